@@ -1,0 +1,205 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using CSVData;
+using CSVDefine;
+
+namespace CSVData
+{
+    /// <summary>
+    /// One spawn candidate: an NPC id and its probability weight as written in the table.
+    /// </summary>
+    public class GenNpcData
+        {
+            public uint NpcId;
+            public uint NpcProb;
+        }
+
+
+        /// <summary>
+        /// One spawn wave of an outland level: the NPC pools and the counts that cap each kind and
+        /// the number alive at once.
+        /// </summary>
+        public class NpcStepListData
+        {
+            public uint Id;
+            public uint OutlandLevelId;
+            public uint Step; // 波次
+            public List<GenNpcData> NormalNpcList;
+            public List<GenNpcData> EliteNpcList;
+            public uint MaxNormalNpcCnt;
+            public uint MaxEliteNpcCnt;
+            public uint MaxLiveCnt;
+        }
+
+        public class NpcStepList
+        {
+            static NpcStepList mInstance;
+            private NpcStepList()
+            {
+
+            }
+            /// <summary>
+            /// Static storage: it stays filled for the whole process after the first load.
+            /// </summary>
+            private static Dictionary<uint, NpcStepListData> mDic = new Dictionary<uint, NpcStepListData>();
+
+
+            string tableName = "NpcStepList";
+
+            public static NpcStepList Instance
+            {
+                get
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new NpcStepList();
+                        mInstance.load();
+
+                    }
+                    return mInstance;
+                }
+            }
+
+            private void load()
+            {
+                CSVTable table = CSVTableBundle.Load(tableName);
+
+                foreach (var record in table.Records)
+                {
+                    // Both NPC group columns must be non-null strings, because
+                    // getNpcListFromString calls Split without a null check.
+                    NpcStepListData d = new NpcStepListData() { Id = CastUtil.ParseUint(record[CSVHead.ID], 0), OutlandLevelId = CastUtil.ParseUint(record[CSVHead.OutlandLevelID], 0), Step = CastUtil.ParseUint(record[CSVHead.Step], 0), NormalNpcList = getNpcListFromString(record[CSVHead.NormalNpcGroup]), MaxNormalNpcCnt = CastUtil.ParseUint(record[CSVHead.MaxNormalNpcCnt], 0), EliteNpcList = getNpcListFromString(record[CSVHead.EliteNpcGroup]), MaxEliteNpcCnt = CastUtil.ParseUint(record[CSVHead.MaxEliteNpcCnt], 0), MaxLiveCnt = CastUtil.ParseUint(record[CSVHead.MaxLiveCnt], 0) };
+
+                    // Ids must be unique across all rows or Add throws.
+                    mDic.Add(d.Id, d);
+                }
+
+
+            }
+            /// <summary>
+            /// Linear scan; the first row matching both the level and the wave number is returned,
+            /// or null if none matches.
+            /// </summary>
+            public NpcStepListData GetNpcStepListDataByStep(int outlandLevelId, int step)
+            {
+
+                NpcStepListData retVal = null;
+                foreach (var d in mDic.Values)
+                {
+                    if (d.OutlandLevelId == outlandLevelId)
+                    {
+                        if (d.Step == step)
+                        {
+                            retVal = d;
+                            break;
+                        }
+                    }
+                }
+
+                return retVal;
+            }
+            /// <summary>
+            /// Returns the first row found for the level with any wave number; dictionary order
+            /// decides which one.
+            /// </summary>
+            public NpcStepListData GetNpcStepListDataByOutlandLevelId(int outlandLevelId)
+            {
+
+                NpcStepListData retVal = null;
+                foreach (var d in mDic.Values)
+                {
+                    if (d.OutlandLevelId == outlandLevelId)
+                    {
+
+                        retVal = d;
+                        break;
+                    }
+                }
+
+                return retVal;
+            }
+
+            /// <summary>
+            /// Parses one entry of the form "[id:prob]", e.g. "[2001:30]" gives NpcId 2001 and
+            /// NpcProb 30; a missing ':' or ']' makes Substring throw.
+            /// </summary>
+            private GenNpcData getGenNpcDataFromString(string param)
+            {
+                if (string.IsNullOrEmpty(param))
+                {
+                    return null;
+                }
+                int midIndex = param.IndexOf(':');
+                int endIndex = param.IndexOf(']');
+
+                string npcId = param.Substring(1, midIndex - 1);
+                string prob = param.Substring(midIndex + 1, endIndex - midIndex - 1);
+
+                GenNpcData d = new GenNpcData() { NpcId = CastUtil.ParseUint(npcId, 0), NpcProb = CastUtil.ParseUint(prob, 0) };
+
+                return d;
+            }
+            /// <summary>
+            /// Entries are separated by ';'; empty pieces from a trailing ';' are skipped, so
+            /// "[1:50];[2:50];" yields two entries.
+            /// </summary>
+            private List<GenNpcData> getNpcListFromString(string param)
+            {
+                List<GenNpcData> retVal = new List<GenNpcData>();
+                string[] list = (param.Split(';'));
+                foreach (var l in list)
+                {
+                    if (string.IsNullOrEmpty(l))
+                    {
+                        continue;
+                    }
+                    else
+                    {
+                        retVal.Add(getGenNpcDataFromString(l));
+                    }
+                }
+                return retVal;
+            }
+
+        }
+
+        /// <summary>
+        /// One row of endless-mode spawn data: the pool and group it belongs to, a wave number, the
+        /// NPC ids paired by index with their counts, and the spawn group ids.
+        /// </summary>
+        public class NpcStepUnlimitedModeData : DataNode
+        {
+            public int PoolId;
+            public int GroupId;
+            public int[] NpcIds;
+            public int[] NpcCnts;
+            public int Step;
+            public int[] SpawnGroupIds;
+        }
+}
+
+namespace Gameplay
+{
+
+    
+
+    public sealed class NpcStepUnlimitedModeCsv : CsvTableBase
+    {
+        private System.Collections.Generic.Dictionary<int, CSVData.NpcStepUnlimitedModeData> mDataDic;
+        private static NpcStepUnlimitedModeCsv mInstance;
+        /// <summary>
+        /// Besides mInstance, the class keeps two more static instance fields.
+        /// </summary>
+        private static NpcStepUnlimitedModeCsv mSecondInstance;
+        private static NpcStepUnlimitedModeCsv mThirdInstance;
+        private int mPoolCount;
+        private int mGroupCount;
+        private int mStepCount;
+        private NpcStepUnlimitedModeCsv()
+        {
+            base.bsi = StringTable.ays(13206);
+            bsg = CSVData.ECSVType.NpcStepUnlimitedMode;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using GameBase;
+using Global;
+using LocalGame.Weapon.Projectile;
+using UnityEngine;
+using LocalGame.Weapon;
+
+namespace GameAI
+{
+    public class AIJumpSpitProjectile:AISpitProjectile
+    {
+        public AIJumpSpitProjectile()
+        {
+            // A lower arc than the base spit projectile.
+            arcHeight = 0.4f;
+        }
+    }
+}

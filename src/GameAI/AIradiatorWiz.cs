@@ -1,0 +1,83 @@
+using Gameplay;
+using UnityEngine;
+
+namespace GameAI
+{
+	public class AIradiatorWiz : AIPawn, ICastSkillIndicator
+	{
+		private int skillCount;
+
+		private bool isAlwaysProjectile;
+
+		public int SpitCounter
+		{
+			get
+			{
+				return this.skillCount;
+			}
+			set
+			{
+				this.skillCount = value;
+			}
+		}
+
+		public bool IsBerserkState { get; protected set; }
+
+		public bool IsSkillState
+		{
+			get
+			{
+				return this.isAlwaysProjectile;
+			}
+			set
+			{
+				this.isAlwaysProjectile = value;
+			}
+		}
+
+		public string RageAnim
+		{
+			get
+			{
+				return "Skill3";
+			}
+		}
+
+		/// <summary>
+		/// Reports the same flag as IsSkillState.
+		/// </summary>
+		public bool IsCastingSkill()
+		{
+			return this.IsSkillState;
+		}
+
+		public static string prefabName = "Ds_Testoff_Waver";
+
+		protected override ItemKind GetMoveMode()
+		{
+			return ItemKind.SpitterWiz;
+		}
+
+		protected override void OnDeath()
+		{
+			base.OnDeath();
+			// Runs after the base death handling and notifies the shared boss logic.
+			this.BossCommon.OnDead();
+		}
+
+		protected override void ApplyBrainTuning()
+		{
+			base.ApplyBrainTuning();
+			playerEntity.drg.edn.egi = 8f;
+			playerEntity.drg.edn.egj = 8f;
+			playerEntity.drg.edn.egk = 0f;
+			playerEntity.drg.edn.egl = 1f;
+			playerEntity.drg.edn.egm = 0f;
+			playerEntity.drg.edn.egn = 0f;
+			playerEntity.drg.edn.ego = 0f;
+			// The same projectile tuning value as AIradiator, plus one extra setting.
+			playerEntity.drg.efa = 4f;
+			playerEntity.drg.efd = 10f;
+		}
+	}
+}

@@ -1,0 +1,37 @@
+namespace GameAI
+{
+    public enum AIType
+    {
+        Normal,
+        Elite,
+        Boss,
+        Enemy,
+        Mercenary,
+        Performer
+    }
+
+    public interface IAnimationPlayer
+    {
+        void OnAnimFinish(string animName);
+    }
+
+    public interface ICastSkillControl
+    {
+        void SetSkillState(bool isSkill);
+    }
+
+    public interface ICastSkillIndicator
+    {
+        bool IsCastingSkill();
+    }
+
+    public interface IIdeaActionOwner
+    {
+        bool CanNormalAttack();
+    }
+
+    public interface IReloadAmmoIndicator
+    {
+        float GetReloadPercent();
+    }
+}

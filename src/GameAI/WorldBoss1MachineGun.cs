@@ -1,0 +1,79 @@
+using System;
+using UnityEngine;
+using GameBase;
+using Gameplay;
+
+namespace GameAI
+{
+	sealed class WorldBoss1MachineGun : Weapon
+	{
+		public WorldBoss1MachineGun()
+		{
+		}
+
+		private AnimEventHandler ahandler;
+
+		private Transform muzzle;
+
+		public UnityEngine.Transform Muzzle
+		{
+			get
+			{
+				return muzzle;
+			}
+			set
+			{
+				muzzle = value;
+			}
+		}
+
+		/// <summary>
+		/// Muzzle must be set first, because the handler is attached to the muzzle's game object.
+		/// </summary>
+		public void Deploy(int sndGrpID, int effectGrpID)
+		{
+			ahandler = Muzzle.gameObject.AddComponent<AnimEventHandler>();
+			ahandler.OwnerType = (AnimEventHandler.HandlerOwnerType)ConstantTable.ayn(36038);
+			ahandler.FirstView = ConstantTable.ayn(36042) != 0;
+			ahandler.PlayerSoundGroupId = sndGrpID;
+			ahandler.PlayerEffectGroupId = effectGrpID;
+		}
+
+		protected override void AddTypeSpecificComponents()
+		{
+			IsShowBulletTrail = ConstantTable.ayn(36046) != 0;
+			iaj.Range = ConstantTable.nif(36050);
+			iaf[ConstantTable.ayn(36054)] = gameObject.AddComponent<RecoilConfig>();
+			iaf[ConstantTable.ayn(36058)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36062), iaj);
+		}
+
+		/// <summary>
+		/// Falls back to the weapon's own position while no muzzle is assigned.
+		/// </summary>
+		public override Vector3 GetFirePosition()
+		{
+			if (muzzle != null)
+			{
+				return muzzle.position;
+			}
+			return iai.Position;
+		}
+
+		/// <summary>
+		/// Until Deploy has run no handler exists, so firing plays no effect or sound.
+		/// </summary>
+		public override void PlayFire(bool isLoop, int mode)
+		{
+			if (ahandler != null)
+			{
+				ahandler.PlayPlayerEffect((EffectType)ConstantTable.ayn(36066));
+				ahandler.PlayPlayerSound((SoundType)ConstantTable.ayn(36070));
+			}
+		}
+
+		public void Update()
+		{
+			WeaponTick();
+		}
+	}
+}

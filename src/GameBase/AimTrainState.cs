@@ -1,0 +1,51 @@
+using System;
+using Gameplay;
+using LocalGame.Event;
+using UISystem;
+
+namespace GameBase
+{
+	public class AimTrainState : TrainState
+	{
+		public AimTrainState()
+		{
+		}
+
+		/// <summary>
+		/// The weapon button is made opaque and time is paused until the player starts aiming.
+		/// </summary>
+		public override void Into()
+		{
+			base.Into();
+			Type[] types = new Type[] { typeof(WeaponBtnWindow) };
+			UIManager.Opaque(types);
+			mMachine.RemoveTranWin(types);
+			TimeSource.Pause();
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(true);
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().AddAimActionStartListener(TriggerAim);
+		}
+
+		public void TriggerAim()
+		{
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(false);
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.Aim);
+			TimeSource.Resume();
+			// The fire listener is added only after aiming, so a shot before aiming does not
+			// advance the step.
+			GameFlow.GetEventSystem().Register<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
+		}
+
+		private void OnWeaponFire(int weaponId)
+		{
+			GotoState(ETrainState.WaitTouchMove);
+		}
+
+		public override void Exit()
+		{
+			base.Exit();
+			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+			InjeceFinishEvent();
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System;
+
+namespace GameBase
+{
+    /// <summary>
+    /// 根据玩法目标Id完成事件
+    /// </summary>
+    public class GamePlayTargetFinishByIdEvent : Event
+    {
+        /// <summary>
+        /// 目标Id
+        /// </summary>
+        private int mTargetId;
+        
+        /// <summary>
+        /// 是否成功完成
+        /// </summary>
+        private bool mSucceed;
+
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        public GamePlayTargetFinishByIdEvent()
+        {
+        }
+
+        /// <summary>
+        /// 载静态数据
+        /// </summary>
+        public override void LoadStaticData(CSVTable eventT)
+        {
+            mTargetId = CastUtil.ParseInt(eventT[mEventId]["Value1"], 0);
+            // Any value above 0 means success; 0, a negative number or an empty cell means
+            // failure.
+            mSucceed = CastUtil.ParseInt(eventT[mEventId]["Value2"], 0) > 0;
+        }
+
+        /// <summary>
+        /// 注册事件
+        /// </summary>
+        public override void Register(Function.Action[] actions)
+        {
+            // The target id and success flag go to the host here, so Notify applies no condition
+            // of its own.
+            GameLevel.hrl().OutlandLogicHost.RegistTargetFinishById(mTargetId, mSucceed, new OutlandLogicHost.TargetFinishNotify(Notify));
+            mActions = actions;
+        }
+
+        /// <summary>
+        /// 根据玩法目标Id完成事件事件通知接受
+        /// </summary>
+        public bool Notify()
+        {
+            Triger();
+            // False keeps the subscription after firing.
+            return false;
+        }
+    }
+}

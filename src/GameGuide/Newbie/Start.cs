@@ -1,0 +1,12 @@
+using A;
+
+namespace GameGuide.Newbie
+{
+    public class Start : GuideStateBase<Start>
+    {
+        public Start()
+        {
+
+        }
+    }
+}

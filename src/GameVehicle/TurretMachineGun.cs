@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GameFramework;
+using GameWeapon;
+using GameAI;
+using GameBase;
+using GameNet;
+using LocalGame.Weapon;
+
+namespace GameVehicle
+{
+	/// <summary>
+	/// This class adds nothing to VehicleWeapon and serves as the turret's spawn type.
+	/// </summary>
+	public class TurretMachineGun : VehicleWeapon
+	{
+		
+	}
+}

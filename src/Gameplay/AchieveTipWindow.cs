@@ -1,0 +1,16 @@
+using UnityEngine;
+using Engine;
+using UnityEngine.Events;
+using Engine.Utility;
+using ZhuXian2;
+using CSVData;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller for achievement tips, paired with GetAchieveTipBhvr.
+    /// </summary>
+    public sealed class AchieveTipWindow : BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using GameFramework;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Locator for the area select screen; it keeps no state.
+    /// </summary>
+    public sealed class AreaSelectPanel : BehaviourLocator<AreaSelectPanel, AreaSelectBhvr>
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GSF;
+using GameAI;
+using GameBase;
+using GameMsg;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Attack points stored per integer key.
+    /// </summary>
+    public sealed class AttackPointTable : ObClassBase
+    {
+        static Dictionary<int, List<AttackPoint>> AttackPointList = new Dictionary<int, List<AttackPoint>>();
+    }
+}

@@ -1,0 +1,17 @@
+using GameFramework;
+using UnityEngine;
+using GameData;
+
+
+namespace Gameplay
+{
+    /// <summary>
+    /// State for the buff screen's red cover timeout and its flags.
+    /// </summary>
+    public sealed class BuffPanel : BehaviourLocator<BuffPanel, UISystem.BuffBhvr>
+    {
+        private float RedCoveTimeOut;
+        private bool IsDelet = false;
+        private bool isGong = false;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+    public sealed class C4FireMode : ClockSource
+    {
+    }
+}

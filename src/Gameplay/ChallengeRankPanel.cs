@@ -1,0 +1,74 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using GameData;
+using GameFramework;
+using UISystem;
+using GameNet;
+using SPlayerInfoRank;
+using ClientService;
+using unitytest;
+
+namespace Gameplay
+{
+    public sealed class ChallengeRankPanel : BehaviourLocator<ChallengeRankPanel, UISystem.ChallengeRankBhvr>
+    {
+		/// <summary>
+		/// Row counts for the top, middle and self sections of the ranking list.
+		/// </summary>
+		public int TopCount;
+		public int MiddleCount;
+		public int SelfCount; 
+
+        INoEndRankData mLastData;
+        List<WeekNoEndRankData> mListRankData = new List<WeekNoEndRankData>();
+        List<SPlayerInfoRankWeekNode> mListRankInfoData = new List<SPlayerInfoRankWeekNode>();
+        List<WeekNoEndRankData> mListLevel = new List<WeekNoEndRankData>();
+        WeekNoEndRankData mAnotherLevel;
+        TaskOverNoEndView.ParamData agencyInfo;
+        /// <summary>
+        /// Created up front so the player's own row exists before any rank data arrives.
+        /// </summary>
+        SPlayerInfoRankWeekNode mPalyInfo = new SPlayerInfoRankWeekNode();
+        List<SPlayerUlidNode> mPlayerIdList;
+
+        #region CMPARE_RANK
+        /// <summary>
+        /// Sorts in ascending order of mRankValue, so the lowest value comes first. Equal values
+        /// compare as 0, and List.Sort does not keep their original order.
+        /// </summary>
+        class CmpareSocre : IComparer<SPlayerInfoRankWeekNode>       //返回值确定大小，若Compare返回值大于0则说明x>y
+        {
+            public int Compare(SPlayerInfoRankWeekNode a, SPlayerInfoRankWeekNode b)
+            {
+				if (a.mRankValue > b.mRankValue)
+				{
+					return 1;
+				}
+				else if (a.mRankValue < b.mRankValue)
+				{
+					return -1;
+				}
+                else
+                {
+                    return 0;
+                }
+            }
+        }
+        #endregion
+
+        #region RankSort
+        /// <summary>
+        /// Ranking list sections in display order. Last follows Self.
+        /// </summary>
+        enum RankSort
+        {
+            Top = 0,
+            Middle,
+            Self,
+            Last
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// MessageId has no initializer here, so it starts at the default zero.
+	/// </summary>
+	public sealed class CharCreateAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId;
+
+		public uint CharId;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Character creation request. Job is a ushort, from 0 to 65535.
+	/// </summary>
+	public sealed class CharCreatePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19400u);
+		public ushort Job;
+	}
+}

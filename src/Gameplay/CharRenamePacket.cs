@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Carries both the old and new name alongside the character id.
+	/// </summary>
+	public sealed class CharRenamePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId;
+
+		public string OldName;
+
+		public string NewName;
+
+		public uint CharId;
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Chat send message. Content is a string that may be null until set.
+	/// </summary>
+	public sealed class ChatSendPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19324u);
+		public uint ChannelId;
+		public string Content;
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UISystem;
+using GameFramework;
+
+namespace Gameplay
+{
+    public sealed class ComboKillPanel : BehaviourLocator<ComboKillPanel, ComboKillBhvr>   
+    {
+        /// <summary>
+        /// mNum is the current combo count. killTimeSpan is how many seconds may pass between kills
+        /// before the combo ends.
+        /// </summary>
+        private int mNum = 0; 
+        private float killTimeSpan = 2.0f;
+        private float perKillTime = 0.0f;
+        private bool IsPlaying = false;
+        private float startTime = 0.0f;
+        /// <summary>
+        /// spanTime is the time step of the effect. scaleTime tracks the scale-up and scale-back
+        /// animation.
+        /// </summary>
+        private float spanTime = 0.2f;
+
+        private bool bScale = false;
+        private bool bScaleBack = false;
+        private float scaleTime = 0;        
+
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using GSF;
+using UnityEngine;
+
+namespace Gameplay
+{
+    #region Camera
+
+    public sealed class CameraController : ObClassBase
+    {
+        private EntityPlan mCameraMode = null;
+        private Camera mCamera = null;
+
+        private float lookX;
+        private float lookY;
+        private float fakeFOV;
+        private float distance;
+
+        public float Roll
+        {
+            get { return mRoll; }
+            set { mRoll = value; }
+        }
+
+        public static CameraController Instance;
+        private float minPitch;
+        private float maxPitch;
+        private bool isLocked;
+        private Transform followTarget;
+        private float mRoll = 0.0f;
+        private float Height = 0f;
+    }
+    #endregion
+
+    internal sealed class LayerIndices : ObClassBase
+    {
+        public LayerIndices()
+        {
+        }
+        /// <summary>
+        /// Layer indices are resolved by name once, on first use of the class.
+        /// </summary>
+        public static readonly int GroundLayer = LayerMask.NameToLayer(StringTable.ays(35967));
+        public static readonly int ActorLayer = LayerMask.NameToLayer(StringTable.ays(35982));
+        public static readonly int WeaponLayer = LayerMask.NameToLayer(StringTable.ays(35993));
+        public static readonly int ProjectileLayer = LayerMask.NameToLayer(StringTable.ays(36022));
+        public static readonly int TriggerLayer = LayerMask.NameToLayer(StringTable.ays(36069));
+        public static readonly int EnemyLayer = LayerMask.NameToLayer(StringTable.ays(36104));
+        public static readonly int ShieldLayer = LayerMask.NameToLayer(StringTable.ays(36111));
+        public static readonly int EffectLayer = LayerMask.NameToLayer(StringTable.ays(36124));
+    }
+
+    /// <summary>
+    /// 射线层标识
+    /// </summary>
+    sealed class LayerMasks : ObClassBase
+    {
+        public LayerMasks()
+        {
+        }
+        static LayerMasks()
+        {
+            // The & 31 keeps the shift inside a 32-bit mask. A layer name that is not found gives
+            // -1, which becomes bit 31.
+            GroundMask = 1 << (LayerIndices.GroundLayer & 31);
+            ActorMask = 1 << (LayerIndices.ActorLayer & 31);
+            ProjectileMask = 1 << (LayerIndices.WeaponLayer & 31) | 1 << (LayerIndices.ProjectileLayer & 31);
+            TriggerMask = 1 << (LayerIndices.TriggerLayer & 31);
+            EnemyMask = 1 << (LayerIndices.EnemyLayer & 31);
+            ShieldMask = 1 << (LayerIndices.ShieldLayer & 31);
+            // SelfMask comes from a constant, not from a layer name.
+            SelfMask = Constants.ayn(40850);
+            // HitMask must be assigned after SelfMask, ActorMask and EnemyMask, and WalkableMask
+            // after HitMask, because each reads the earlier values.
+            HitMask = SelfMask | ActorMask | EnemyMask;
+            WalkableMask = GroundMask | HitMask;
+        }
+        public static readonly int HitMask;
+        public static readonly int GroundMask;
+        public static readonly int ActorMask;
+        public static readonly int ProjectileMask;
+        public static readonly int TriggerMask;
+        public static readonly int EnemyMask;
+        public static readonly int ShieldMask;
+        public static readonly int SelfMask;
+        public static readonly int WalkableMask;
+    }
+
+    public partial struct LayerMaskValue : ObClassBase
+    {
+        private uint value__;
+        public static LayerMaskValue Default = duh(0);
+    }
+
+    public partial struct EntityTag : ObClassBase
+    {
+        public EntityTag(int value)
+        {
+            this.value = value;
+        }
+        /// <summary>
+        /// Values of another type fall back to the base equality.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (obj is EntityTag) return dvj(this, (EntityTag)obj);
+            return base.Equals(obj);
+        }
+        public override int GetHashCode()
+        {
+            // The hash comes from the base, not from value, so equal tags from dvj are not
+            // guaranteed to share a hash code.
+            return base.GetHashCode();
+        }
+        int value;
+        public static EntityTag Player = dvj(Constants.ayn(40858));
+        public static EntityTag Enemy = dvj(Constants.ayn(40862));
+        public static EntityTag Neutral = dvj(Constants.ayn(40866));
+        public static EntityTag Friendly = dvj(Constants.ayn(40870));
+        public static EntityTag Hostile = dvj(Constants.ayn(40874));
+        public static EntityTag Passive = dvj(Constants.ayn(40878));
+        public static EntityTag Boss = dvj(Constants.ayn(40882));
+        public static EntityTag Summon = dvj(Constants.ayn(40886));
+    }
+}

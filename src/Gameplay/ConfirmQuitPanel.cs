@@ -1,0 +1,18 @@
+using UnityEngine;
+using GameFramework;
+using ProtoMessage;
+using ClientService;
+using GameData;
+using Module.Log;
+using GameUtils;
+
+namespace Gameplay
+{    
+    /// <summary>
+    /// Locator for the quit confirmation screen; it keeps no state.
+    /// </summary>
+    public sealed class ConfirmQuitPanel : BehaviourLocator<ConfirmQuitPanel, UISystem.ConfirmQuitBhvr>  
+    {
+
+    }
+}

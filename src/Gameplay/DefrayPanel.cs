@@ -1,0 +1,15 @@
+using ClientService;
+using GameData;
+using GameFramework;
+using GameNet;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Locator for the payment screen; it keeps no state.
+    /// </summary>
+    public sealed class DefrayPanel : BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>
+    {
+
+    }
+}

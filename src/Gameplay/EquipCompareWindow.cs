@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+using Engine.Utility;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller located through BehaviourLocator, which pairs this type with its
+    /// EquipCompareBhvr behaviour.
+    /// </summary>
+    public sealed class EquipCompareWindow : BehaviourLocator<EquipCompareWindow, EquipCompareBhvr>
+    {
+        private IEnumerator ShowLevelButtonRoutine()
+        {
+            // Waits until the end of the frame so the button exists and is laid out before it is
+            // highlighted.
+            yield return new WaitForEndOfFrame();
+            // DontRequireReceiver means no error is raised if nothing on the button handles
+            // "_Highlight".
+            UISystem.UITools.SendMessage(GetTaskProgressBar().CurrentLevelButton.gameObject, "_Highlight", SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>
+        /// Attribute rows that can be compared between two pieces of equipment.
+        /// </summary>
+        private enum AttributeValue
+        {
+            Damage,
+            FiringRate,
+            Accurate,
+            CirticalStrike,
+            Penetrate,
+            Clip,
+            NumberOfBullets,
+            Regain,
+        }
+
+        /// <summary>
+        /// Outcome of comparing one attribute: higher, lower or unchanged.
+        /// </summary>
+        private enum ResultValue
+        {
+            Up,
+            Down,
+            Equal,
+        }
+    }
+}

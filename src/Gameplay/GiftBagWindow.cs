@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller paired with GiftBagBhvr.
+    /// </summary>
+    public sealed class GiftBagWindow : BehaviourLocator<GiftBagWindow, GiftBagBhvr>
+    {
+
+    }
+}

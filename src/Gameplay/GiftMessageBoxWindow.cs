@@ -1,0 +1,17 @@
+namespace Gameplay
+{
+    using UnityEngine;
+
+    public sealed class GiftMessageBoxWindow : BhvrViewBase<GiftMessageBoxWindow, UISystem.GiftMessageBoxBhvr>
+    {
+        /// <summary>
+        /// The reward data the box shows comes from an activity or a quest.
+        /// </summary>
+        private ActivityRewardCsv.RewardData activityRewardData;
+        private QuestRewardCsv.RewardData questRewardData;
+
+        public GiftMessageBoxWindow()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using Engine;
+using UnityEngine.Events;
+using Engine.Utility;
+
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller paired with HelpBhvr.
+    /// </summary>
+    public sealed class HelpWindow : BehaviourLocator<HelpWindow, UISystem.HelpBhvr>
+    {
+        public float scrollOffset = 0;
+    }
+}

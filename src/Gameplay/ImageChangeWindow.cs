@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Engine.Utility;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller paired with ImageChangeBhvr.
+    /// </summary>
+    public sealed class ImageChangeWindow : BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>
+    {
+        public EquipItem imageHelper;
+    }
+}

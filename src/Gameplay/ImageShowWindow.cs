@@ -1,0 +1,14 @@
+using UISystem;
+using Engine.Utility;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller paired with ImageShowBhvr.
+    /// </summary>
+    public sealed class ImageShowWindow : BehaviourLocator<ImageShowWindow, UISystem.ImageShowBhvr>
+    {
+        private EquipItem equipItem;
+    }
+}

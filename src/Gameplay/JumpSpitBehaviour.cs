@@ -1,0 +1,129 @@
+using GameAI;
+using GameAnim.Entity;
+using GameBase;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Gameplay
+{
+    public sealed partial class JumpSpitBehaviour : ActionBase
+    {
+        bool __isPinch;
+        int __spitCount;
+
+
+        public JumpSpitBehaviour(Animation a, Entity2 b) : base(a, b)
+        {
+            // Starts out true, so a berserk wait started before any volley finishes at once.
+            __isPinch = true;
+        }
+        AttackController __ps;
+        float __distanceToTarget;
+
+        bool __cacheYieldStatus;
+
+        float __distanceToCanAttack;
+
+        Vector3 __startHeadPosition;
+
+        float __startAttackMinDistance;
+
+        bool __isMoving;
+
+        Vector3 __cacheMoveTargetPosition;
+
+        private partial struct JumpSpitPhase : ObClassBase
+        {
+            private uint value;
+            public static JumpSpitPhase Jump = fuu(0);
+            public static JumpSpitPhase Spit = fuu(1);
+        }
+
+        JumpSpitPhase __phase;
+
+        float __pauseTimer;
+
+        bool __enableAttack;
+
+        /// <summary>
+        /// Sets the attack flag and keeps it on while a volley runs. It then clears the flag and
+        /// calls the follow-up when the volley ends.
+        /// </summary>
+        IEnumerator BerserkWaitRoutine()
+        {
+            __enableAttack = true;
+
+            while (!__isPinch)
+            {
+                // Checks every 0.2 seconds whether the volley has finished, so the wait can run up
+                // to 0.2 seconds past the end.
+                yield return new WaitForSeconds(0.2f);
+            }
+
+            __enableAttack = false;
+            __n9652595f37edd08c51dfa265();
+        }
+
+        IEnumerator JumpSpitShotRoutine()
+        {
+            // Each volley fires one more shot than the last, up to 3. For example, the shot counts
+            // are 1, 2, 3, 3.
+            __spitCount += 1;
+            int shotsLeft = Mathf.Min(__spitCount, 3);
+            __isPinch = false;
+
+            // The shot count is reduced after the check, so the loop runs exactly as many times as
+            // shotsLeft started with.
+            while (shotsLeft-- > 0)
+            {
+                fup();
+                yield return new WaitForSeconds(0.3f);
+
+                float damage = owner.dsk();
+                Entity2 targetActor = owner.Behavior.edp;
+                // A dead or missing target or owner ends the volley early. The flag reset after
+                // the loop still runs.
+                if ((targetActor == null) ||
+                    (targetActor.dsj() == null) ||
+                    (targetActor.dsj().Dead) ||
+                    (owner.dsj() == null) ||
+                    (owner.dsj().Dead))
+                {
+                    break;
+                }
+
+                var distance = Vector3.Distance(targetActor.dsk() + targetActor.Behavior.eer, owner.dsk());
+                // Flight time grows with distance and stays between 8 and 12. For example, 10
+                // units gives 8 + 0.5 × 4 = 10.
+                var flightTime = 8.0f + Mathf.Clamp01(distance / 20.0f) * 4.0f;
+
+                // Leads the target by its velocity times distance over flight time. For example, a
+                // distance of 10 and a flight time of 10 puts the aim point one velocity step
+                // ahead.
+                var aimPoint = targetActor.dsj().CenterPosition + targetActor.Behavior.eer * (distance / flightTime);
+
+                // This cast throws if the owner's pawn is not an AIJumpSpit.
+                var mouthPosition = ((AIJumpSpit)owner.dsj()).Mouth.position;
+                var aimOffset = aimPoint - mouthPosition;
+
+                var projectile = owner.dsj().GameLevel.hrl<AIJumpSpitProjectile>(owner.dsj(), mouthPosition, Quaternion.identity, false, null);
+                projectile.SetParams(damage, 11.0f, aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, 1.0f);
+
+                // There is no pause after the last shot, so the idle animation is queued straight
+                // away.
+                if (shotsLeft > 0)
+                {
+                    yield return new WaitForSeconds(0.5f);
+                }
+            }
+
+            // Must run before the queued animation so the berserk wait can see the volley has
+            // ended.
+            __isPinch = true;
+            string animName = owner.dsj().__n7a53cc5deb60512f3dacacc7(LayerMaskValue.Default);
+            AnimationState state = anim.CrossFadeQueued(animName, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Engine.Utility;
+using ZhuXian2.CSVData;
+using Font=UnityEngine.Font;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller for level-up display, paired with LevelUpBhvr.
+    /// </summary>
+    public sealed class LevelUpWindow : BehaviourLocator<LevelUpWindow, UISystem.LevelUpBhvr>
+    {
+        public int levelUpCount;
+        public float levelUpTimer;
+        public bool isLevelUpReady = false;
+    }
+}

@@ -1,0 +1,24 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller for loading, paired with LoadingBhvr.
+    /// </summary>
+    public sealed class LoadingWindow : BehaviourLocator<LoadingWindow, UISystem.LoadingBhvr>
+    {
+        private IEnumerator LoadingWaitRoutine()
+        {
+            // Waits one frame end so the loading screen is drawn before nxs runs.
+            yield return new WaitForEndOfFrame();
+            nxs();
+        }
+
+        public enum LoadingType
+        {
+            ENormal,
+            EArena,
+        }
+    }
+}

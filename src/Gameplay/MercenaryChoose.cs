@@ -1,0 +1,15 @@
+using Gameplay;
+using UnityEngine;
+using GameCmd;
+
+namespace Gameplay
+{
+	///佣兵更换场景帧处理
+	public sealed class MercenaryChoose : BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>
+	{
+		/// <summary>
+		/// Equipment slot the mercenary change applies to.
+		/// </summary>
+		public EEquipPos EquipPos;
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// 电影模式的界面
+    /// </summary>
+    public sealed class MovieMode : BehaviourLocator<MovieMode,UISystem.MovieModeBhvr>
+    {
+        /// <summary>
+        /// Component types to hide while movie mode is active.
+        /// </summary>
+        private System.Type[] hudTypes;
+
+        private System.Type[] panelTypes;
+
+        private System.Type[] chatTypes;
+    }
+}

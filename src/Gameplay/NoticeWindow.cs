@@ -1,0 +1,15 @@
+using CSVData;
+using GameUpdate;
+using UISystem;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Window controller for notices, paired with GonggaoBhvr.
+    /// </summary>
+    public sealed class NoticeWindow : BehaviourLocator<NoticeWindow, GonggaoBhvr>
+    {
+        private int noticeIndex = 0;
+    }
+}

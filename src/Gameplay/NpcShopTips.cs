@@ -1,0 +1,48 @@
+using UnityEngine;
+using GameCmd;
+using CSVData;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// NPC商店购买提示框
+    /// 用于天天促销中的每日一搏
+    /// 购买商品二次确认
+    /// </summary>
+    public sealed class NpcShopTips : BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>
+    {
+        /// <summary>
+        /// 出现界面类型
+        /// </summary>
+        public enum WinType
+        {
+            /// <summary>
+            /// 每日一搏界面
+            /// </summary>
+            DayShop,
+            /// <summary>
+            /// 军械库界面
+            /// </summary>
+            BizShop
+        }
+        /// <summary>
+        /// Shop item being confirmed and the quantity to buy. Which fields are used depends on
+        /// winType.
+        /// </summary>
+        private EDayShopType dayShopType;
+        private DayShopWinData winData;
+        private uint itemId = 0;
+        /// <summary>
+        /// DayShop is the daily gamble window and BizShop is the armoury.
+        /// </summary>
+        private WinType winType = WinType.DayShop;
+        private uint buyCount = 0;
+        private DayShopWeaponBox weaponBox;
+        private DailyChallengeTicketItem ticketItem;
+        private ShopItemData shopItem;
+        /// <summary>
+        /// Object the tip box is attached to.
+        /// </summary>
+        private GameObject targetObject;
+    }
+}

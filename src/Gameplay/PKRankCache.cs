@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// PK系统排名
+    /// </summary>
+    public sealed partial class PKRankCache : ObClassBase
+        , IPKRankData
+    {
+
+        private PKRankData selfRankData;
+        private System.Collections.Generic.Dictionary<uint, PKRankData> worldRanks = new System.Collections.Generic.Dictionary<uint, PKRankData>();
+        private System.Collections.Generic.Dictionary<uint, PKRankData> friendRanks = new System.Collections.Generic.Dictionary<uint, PKRankData>();
+        private System.Collections.Generic.List<SPlayerInfoRankValueNode> rankNodes = new System.Collections.Generic.List<SPlayerInfoRankValueNode>();
+
+        /// <summary>
+        /// Keeps only entries whose rank, cast to ushort, is also a key in worldRanks, so entries
+        /// whose rank has no matching key are left out. Output follows dictionary order, not rank
+        /// order.
+        /// </summary>
+        public System.Collections.Generic.List<PKRankData> GetTotalRankListForWorld()
+        {
+            System.Collections.Generic.List<PKRankData> l_pkRankDataList = new System.Collections.Generic.List<PKRankData>();
+            foreach (System.Collections.Generic.KeyValuePair<uint, PKRankData> l_var_Pair in worldRanks)
+            {
+
+                if (worldRanks.ContainsKey((ushort)l_var_Pair.Value.mRank))
+                {
+                    l_pkRankDataList.Add(l_var_Pair.Value);
+
+                }
+            }
+            return l_pkRankDataList;
+        }
+        /// <summary>
+        /// The initial empty list is discarded in favour of BuildFriendRankList's result.
+        /// </summary>
+        public System.Collections.Generic.List<PKRankData> GetTotalRankListForFriend()
+        {
+            System.Collections.Generic.List<PKRankData> l_pkRankDataList = new System.Collections.Generic.List<PKRankData>();
+            l_pkRankDataList = BuildFriendRankList();
+            return l_pkRankDataList;
+        }
+
+        /// <summary>
+        /// Always returns an empty list.
+        /// </summary>
+        public System.Collections.Generic.List<PKRankData> TopFive()
+        {
+            System.Collections.Generic.List<PKRankData> l_pkRankDataList = new System.Collections.Generic.List<PKRankData>();
+            return l_pkRankDataList;
+        }
+
+    }
+}

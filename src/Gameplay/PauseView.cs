@@ -1,0 +1,79 @@
+namespace Gameplay
+{
+    using GameBase;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using UISystem;
+    using UnityEngine;
+    
+    public sealed partial class PauseView : BehaviourLocator<PauseView, PauseBhvr>
+    {
+        public EEquipOrder equipOrder;
+        public SwitchAutoManualPanel.FireMode CurrentFireMode;
+        
+        /// <summary>
+        /// Waits one end-of-frame, then calls ApplyPauseSettings once. It follows the same state
+        /// pattern as the PVP pause iterator.
+        /// </summary>
+        private sealed class PauseWaitCoroutine : System.IDisposable, IEnumerator, IEnumerator<object>
+        {
+            internal int State;
+            internal object CurrentValue;
+            internal PauseView Owner;
+            
+            object IEnumerator<object>.Current
+            {
+                [DebuggerHidden]
+                get { return this.CurrentValue; }
+            }
+            
+            object IEnumerator.Current
+            {
+                [DebuggerHidden]
+                get { return this.CurrentValue; }
+            }
+            
+            public bool MoveNext()
+            {
+                int num1 = this.State;
+                // Overwritten before dispatch, so calling again after completion ends the
+                // sequence.
+                this.State = ConstantTable.ayn(238487);
+                switch (num1)
+                {
+                    case 0:
+                    {
+                        this.CurrentValue = new WaitForEndOfFrame();
+                        this.State = ConstantTable.ayn(238491);
+                        return ConstantTable.ayn(238503) != 0;
+                    }
+                    
+                    case 1:
+                    {
+                        // Settings are applied after the frame is drawn, not in the frame that
+                        // started the coroutine.
+                        this.Owner.ApplyPauseSettings();
+                        this.State = ConstantTable.ayn(238495);
+                        break;
+                    }
+                }
+                return ConstantTable.ayn(238499) != 0;
+            }
+            
+            [DebuggerHidden]
+            public void Dispose()
+            {
+                // Disposing stops any remaining step.
+                this.State = ConstantTable.ayn(238507);
+            }
+            
+            [DebuggerHidden]
+            public void Reset()
+            {
+                throw new NotSupportedException();
+            }
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// 掉落物的加载与投放
+    /// </summary>
+    public sealed partial class PickupDropper : ObClassBase
+    {
+        private static PickupDropper mInstance;
+        private float mLastDropTime;
+        private bool mLoaded;
+        private Dictionary<PickupObj.PickupType, PickupTemplate> mTemplates = new Dictionary<PickupObj.PickupType, PickupTemplate>();
+        private List<PickupObj> mActivePickups = new List<PickupObj>();
+
+        private PickupDropper()
+        {
+        }
+
+        /// <summary>
+        /// 逐个投放掉落物
+        /// </summary>
+        private IEnumerator DropPickups(PickupObj.PickupType type, Vector3 pos, int count, uint itemId)
+        {
+            // Drops are spawned one per iteration with a random 0.05 to 0.15 second pause, so a
+            // count of 5 spreads over roughly 0.25 to 0.75 seconds instead of landing in one
+            // frame.
+            PickupObj pickup = null;
+            for (int i = 0; i < count; i++)
+            {
+                pickup = gwn(type);
+                // gwn may return null; that slot is skipped but the pause still runs, so fewer
+                // than count pickups can appear.
+                if (pickup != null)
+                {
+                    pickup.ItemTypeId = itemId;
+                    pickup.GameObj.SetActive(true);
+                    // Each drop starts one unit above pos, expires after 30 seconds and is pushed
+                    // with force 200.
+                    pickup.DroppedAside(pos + Vector3.up * 1.0f, 30.0f, 200.0f);
+                    mActivePickups.Add(pickup);
+                    mLastDropTime = Time.timeSinceLevelLoad;
+                }
+                yield return new WaitForSeconds(Random.Range(0.05f, 0.15f));
+            }
+        }
+
+        private sealed class PickupLoader
+        {
+            internal string[] urlList;
+            internal PickupDropper owner;
+
+            internal void LoadTemplates()
+            {
+                // Empty URLs, missing cached objects and objects without a PickupObj are skipped
+                // silently.
+                for (int i = 0; i < urlList.Length; i++)
+                {
+                    if (string.IsNullOrEmpty(urlList[i]))
+                        continue;
+
+                    GameObject obj = ResKit.ObjCache.GetObj(urlList[i]) as GameObject;
+                    if (obj == null)
+                        continue;
+
+                    PickupObj pickup = obj.GetComponent<PickupObj>();
+                    if (pickup == null)
+                        continue;
+
+                    // Dictionary.Add throws if two URLs yield the same pickup type, so each type
+                    // must appear once.
+                    owner.mTemplates.Add(pickup.Type, new PickupTemplate(obj, 4, 20));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply with no fields beyond its message id.
+	/// </summary>
+	public sealed class PlayerAirShipAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20972u);
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Airship state reply carrying only a kind byte.
+	/// </summary>
+	public sealed class PlayerAirShipStateAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21008u);
+		public byte Kind;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Airship state message carrying only a ushort count.
+	/// </summary>
+	public sealed class PlayerAirShipStatePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21000u);
+		public ushort Count;
+	}
+}

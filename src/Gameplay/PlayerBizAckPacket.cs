@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply carrying a time and a state byte.
+	/// </summary>
+	public sealed class PlayerBizAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20776u);
+		public uint Time;
+		public byte State;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Buff message. Time is a ushort, so its maximum is 65535.
+	/// </summary>
+	public sealed class PlayerBuffPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20292u);
+		public uint BuffId;
+		public ushort Time;
+	}
+}

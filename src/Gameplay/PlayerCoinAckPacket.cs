@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Coin reply pairing an amount with a reason string.
+	/// </summary>
+	public sealed class PlayerCoinAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20532u);
+		public uint Amount;
+		public string Reason;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Coin message. Amount is a uint and Kind is a ushort.
+	/// </summary>
+	public sealed class PlayerCoinPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20520u);
+		public uint Amount;
+		public ushort Kind;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Equip message carrying a ushort slot.
+	/// </summary>
+	public sealed class PlayerEquipPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20464u);
+		public ushort Slot;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Feedback reply pairing a time with a ushort result.
+	/// </summary>
+	public sealed class PlayerFeedBackAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20600u);
+		public uint Time;
+		public ushort Result;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Feedback message carrying the content, a time and a kind.
+	/// </summary>
+	public sealed class PlayerFeedBackPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20592u);
+		public string Content;
+		public uint Time;
+		public ushort Kind;
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Grade reply carrying a value, a kind byte and flags.
+	/// </summary>
+	public sealed class PlayerGradeAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21168u);
+		public uint Value;
+		public byte Kind;
+		public ushort Flags;
+	}
+}

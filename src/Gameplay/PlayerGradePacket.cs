@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Grade message pairing a uint value with a ushort kind.
+	/// </summary>
+	public sealed class PlayerGradePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21160u);
+		public uint Value;
+		public ushort Kind;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Link reply carrying only a uint time.
+	/// </summary>
+	public sealed class PlayerLinkAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21020u);
+		public uint Time;
+	}
+}

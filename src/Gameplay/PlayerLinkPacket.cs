@@ -1,0 +1,14 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Link message carrying flags and a uint time.
+	/// </summary>
+	public sealed class PlayerLinkPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21012u);
+		public ushort Flags;
+		public uint Time;
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Mail message with the same field layout as its reply.
+	/// </summary>
+	public sealed class PlayerMailPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20312u);
+		public ulong MailId;
+		public ushort Flags;
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Mail read reply carrying only a ushort of flags.
+	/// </summary>
+	public sealed class PlayerMailReadAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20320u);
+		public ushort Flags;
+	}
+}

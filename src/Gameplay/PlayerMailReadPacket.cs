@@ -1,0 +1,14 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Mail read message carrying flags and a ushort count.
+	/// </summary>
+	public sealed class PlayerMailReadPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20324u);
+		public ushort Flags;
+		public ushort Count;
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Money reply. Amount is an unsigned 32-bit value.
+	/// </summary>
+	public sealed class PlayerMoneyAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19916u);
+		public uint Amount;
+		public byte Kind;
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Name message carrying a type, a flag and the name string.
+	/// </summary>
+	public sealed class PlayerNamePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19992u);
+		public byte Type;
+		public byte Flag;
+		public string Name;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Point reply. Value widens to an unsigned 64-bit value here.
+	/// </summary>
+	public sealed class PlayerPointAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21036u);
+		public ulong Value;
+		public byte Kind;
+	}
+}

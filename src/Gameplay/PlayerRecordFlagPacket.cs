@@ -1,0 +1,14 @@
+using System;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Record flag message carrying flags and a ushort count.
+	/// </summary>
+	public sealed class PlayerRecordFlagPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21412u);
+		public ushort Flags;
+		public ushort Count;
+	}
+}

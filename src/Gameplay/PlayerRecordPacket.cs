@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Record message pairing a uint value with a ushort kind.
+	/// </summary>
+	public sealed class PlayerRecordPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21184u);
+		public uint Value;
+		public ushort Kind;
+	}
+}

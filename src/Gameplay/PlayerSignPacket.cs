@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Sign-in message. Day is a ushort here.
+	/// </summary>
+	public sealed class PlayerSignPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20908u);
+		public byte Kind;
+		public ushort Day;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Sign-in state message with the same fields as PlayerSignPacket.
+	/// </summary>
+	public sealed class PlayerSignStatePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20924u);
+		public byte Kind;
+		public ushort Day;
+	}
+}

@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// MessageId has no initializer here, so it starts at the default zero.
+	/// </summary>
+	public sealed class PlayerStatusAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId;
+	}
+}

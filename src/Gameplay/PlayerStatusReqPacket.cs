@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Request with no payload; only the message id is sent.
+	/// </summary>
+	public sealed class PlayerStatusReqPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19560u);
+	}
+}

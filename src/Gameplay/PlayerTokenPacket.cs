@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Token message pairing a 64-bit value with a ushort kind.
+	/// </summary>
+	public sealed class PlayerTokenPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21044u);
+		public ulong Value;
+		public ushort Kind;
+	}
+}

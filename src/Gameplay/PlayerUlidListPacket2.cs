@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// List message. UlidList is a List that may be null until assigned.
+	/// </summary>
+	public sealed class PlayerUlidListPacket2 : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(21064u);
+		public ushort Flags;
+		/// <summary>
+		/// Count is stored apart from UlidList's own Count property.
+		/// </summary>
+		public ushort Count;
+		public uint Time;
+		public uint Score;
+		public byte Kind;
+		public List<SPlayerUlidNode> UlidList;
+	}
+}

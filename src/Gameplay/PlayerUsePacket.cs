@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Message carrying a time and a ushort kind.
+	/// </summary>
+	public sealed class PlayerUsePacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20800u);
+		public uint Time;
+		public ushort Kind;
+	}
+}

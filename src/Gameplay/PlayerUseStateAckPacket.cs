@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply carrying a time and a state byte.
+	/// </summary>
+	public sealed class PlayerUseStateAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(20808u);
+		public uint Time;
+		public byte State;
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace Gameplay
+{
+    public sealed class PurchaseController : ObClassBase
+    {
+        private uint Num = 0;
+        /// <summary>
+        /// Holds the kind of purchase currently in progress.
+        /// </summary>
+        public EBuyType BuyType; //当前的购买类型
+        /// <summary>
+        /// Null means no callback is expected when a money purchase finishes.
+        /// </summary>
+        public BuyMoneyType MoneyType = BuyMoneyType.Null;
+        private OnBuyMoneyFinish mOnBuyMoneyFinish; //回调
+        private PurchaseController.OnBuyFinish mOnBuyFinish;
+        public bool isBuyEnabled;
+        
+        public enum BuyFinishRet {
+            SystemBusy, //系统忙
+            CoinNotEnough, //金币不足
+            Finish, //完成
+        }
+        
+        public enum BuyMoneyType {
+            Null = 0, //默认类型 无回调
+            Normal = 1, //付费购买
+            BuyMoneyFinishCallback = 2, //购买金币完成后的回掉
+        }
+        
+        public delegate void OnBuyFinish(BuyFinishRet ret);
+        
+        public delegate void OnBuyMoneyFinish(bool isSuccess);
+        
+
+        public PurchaseController()
+        {
+            // Buying starts disabled until something enables it.
+            isBuyEnabled = false;
+        }
+    }
+}

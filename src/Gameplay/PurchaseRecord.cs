@@ -1,0 +1,25 @@
+using System;
+using Study;
+using UnityEngine;
+using Util;
+using Object = UnityEngine.Object;
+
+namespace Gameplay
+{
+    public sealed class PurchaseRecord : ObClassBase
+    {
+        public uint PurchaseCount = (uint) 0;
+        public ulong PriceValue = (ulong) 0;
+        public uint RemainingCount = 0;
+        /// <summary>
+        /// Left at the DateTime default until a pending purchase sets its timeout.
+        /// </summary>
+        public DateTime ExpireTime = new DateTime(); //购买等待超时时间节点
+        
+
+        public PurchaseRecord()
+        {
+        
+        }
+    }
+}

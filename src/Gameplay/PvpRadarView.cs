@@ -1,0 +1,22 @@
+namespace Gameplay
+{
+    using NetGame;
+    using System;
+    using System.Collections.Generic;
+    using UISystem;
+    using UnityEngine;
+    
+    /// <summary>
+    /// Radar state. radarIds has a fixed table-driven length, and nearbyPawns is reused between
+    /// scans.
+    /// </summary>
+    public sealed class PvpRadarView : BehaviourLocator<PvpRadarView, PVPRadarBhvr>
+    {
+        /// <summary>
+        /// Static filter, shared by every instance of this view.
+        /// </summary>
+        private static Predicate<NetPawnBase> pawnFilter;
+        private uint[] radarIds = new uint[ConstantTable.ayn(144676)];
+        private List<NetPawnBase> nearbyPawns = new List<NetPawnBase>();
+    }
+}

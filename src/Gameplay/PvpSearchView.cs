@@ -1,0 +1,13 @@
+namespace Gameplay
+{
+    using UISystem;
+    using UnityEngine;
+    
+    public sealed class PvpSearchView : BehaviourLocator<PvpSearchView, PVPSearchBhvr>
+    {
+        /// <summary>
+        /// Text taken from StringTable when the view is constructed.
+        /// </summary>
+        private string searchText = StringTable.ays(94037);
+    }
+}

@@ -1,0 +1,35 @@
+namespace Gameplay
+{
+    using System.Collections.Generic;
+    using UISystem;
+    using UISystem.SubsidiaryUI;
+    
+    /// <summary>
+    /// Settlement screen state. Fail and victory items are kept in separate lists.
+    /// </summary>
+    public sealed class PvpSettleView : BehaviourLocator<PvpSettleView, PVPSettleBhvr>
+    {
+        public List<PVPSettleFailItem> FailItems = new List<PVPSettleFailItem>();
+        public List<PVPSettleVictoryItem> VictoryItems = new List<PVPSettleVictoryItem>();
+        public bool IsWinner;
+        public bool IsDraw;
+        public bool IsRetired;
+        public int ExpReward;
+        private bool isOver;
+        
+        /// <summary>
+        /// Plain accessor with no side effects; setting it does not refresh any UI.
+        /// </summary>
+        public bool IsOver
+        {
+            get
+            {
+                return this.isOver;
+            }
+            set
+            {
+                this.isOver = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Gameplay
+{
+  using System.Diagnostics.CodeAnalysis;
+  using GameAI;
+  using GameBase;
+  using UIWidget;
+  using UnityEngine;
+
+  /// <summary>
+  /// AI线条的行为类
+  /// </summary>
+  public sealed class RagePanel : BhvrViewBase<RagePanel, UISystem.RageBhvr>
+  {
+  }
+} // namespace Gameplay

@@ -1,0 +1,20 @@
+/* This file is auto generate, don't edit it. Thanks.*/
+using ProtocolBuffer;
+using Gameplay;
+namespace Gameplay
+{
+    /// <summary>
+    /// Not in ProtocolRegistry, so timeouts for this type take the unknown-opcode path.
+    /// </summary>
+    public sealed class S2CUnregisteredMessage1 : IByteReader, ObClassBase {
+    }
+    public sealed class S2CUnregisteredMessage2 : IByteReader, ObClassBase {
+    }
+    public sealed class S2CMessage01 : IByteWriter, ObClassBase {
+        /// <summary>
+        /// This type names its opcode ReleaseConnOpCode, not OpCode, and takes it from the network
+        /// constants instead of ConstantTable.
+        /// </summary>
+        public static ushort ReleaseConnOpCode=(ushort)Network.Constant.S2CNetReleaseConnProtocolNum;
+    }
+}

@@ -1,0 +1,33 @@
+namespace Gameplay
+{
+  using System.Diagnostics.CodeAnalysis;
+  using GameBase;
+  using UIWidget;
+  using UnityEngine;
+
+  /// <summary>
+  /// 积分行为
+  /// </summary>
+  public sealed class ScorePanel : BhvrViewBase<ScorePanel, UISystem.ScoreBhvr>
+  {
+    /// <summary>
+    /// 推送数据等待
+    /// </summary>
+    private float propagateWaiting = 1.3f;
+
+    /// <summary>
+    /// 在上一阶段的积分
+    /// </summary>
+    private int lastLevelScore = 0;
+
+    /// <summary>
+    /// 等级积分
+    /// </summary>
+    private int newLevelScore = 0;
+
+    /// <summary>
+    /// 耗费的时间
+    /// </summary>
+    private float progressBarDuration = 0;
+  }
+} // namespace Gameplay

@@ -1,0 +1,85 @@
+namespace Gameplay
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using UnityEngine;
+    using UnityEngine.Assertions;
+
+    public sealed partial class ShowBoxRewardsPanel : BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>
+    {
+        private PlayerEquipGroupPacket mBack;
+        public int currentIndex;
+        private bool[] mIsOwnTag;
+        private uint mEndlessHandler;
+        private ECoinFamily mCoinType;
+        public bool isFinished;
+        private float mTimer;
+        public Dictionary<int, EquipItem> pendingEquips = new Dictionary<int, EquipItem>();
+        public List<EquipItem> convertedItems = new List<EquipItem>();
+        private List<EquipItem> mItemsSave = new List<EquipItem>();
+
+        private IEnumerator ShowItems()
+        {
+            yield return new WaitForSeconds(0.0625f);
+            if (mItemsSave.Count == 1)
+            {
+                GetTaskProgressBar().OneChouObj.SetActive(true);
+                GetTaskProgressBar().TenChouObj.SetActive(false);
+                // A single result uses the one-item layout; any count above one uses the ten-item
+                // layout.
+                GetTaskProgressBar().ExpCount.text = "恭喜抽到1个战宠";
+                for (int i = 0; i < mItemsSave.Count; ++i)
+                {
+                    // mBack.UlidList must have at least as many entries as mItemsSave, since both
+                    // use the same index.
+                    GetTaskProgressBar().OnesItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
+                }
+            }
+            else if (mItemsSave.Count > 1)
+            {
+                GetTaskProgressBar().OneChouObj.SetActive(false);
+                GetTaskProgressBar().TenChouObj.SetActive(true);
+                GetTaskProgressBar().ExpCount.text = "恭喜抽到10个战宠";
+                for (int i = 0; i < mItemsSave.Count; ++i)
+                {
+                    GetTaskProgressBar().TensItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
+                }
+            }
+
+            if (mItemsSave.Count > 1)
+            {
+                isFinished = true;
+                mTimer = 4.458f;
+                // The multi-result reveal starts its animation at slot 7 of TensItems, so that
+                // array needs at least 8 slots.
+                currentIndex = 7;
+                GetTaskProgressBar().TensItems[currentIndex].GetComponent<Animator>().Play("xianshi");
+                GetTaskProgressBar().TenLabel.SetActive(false);
+                GetTaskProgressBar().OneLabel.SetActive(false);
+            }
+            else
+            {
+                // For a single result, a pending equip at currentIndex is shown, moved into
+                // convertedItems and removed so it is handled only once.
+                if (pendingEquips.ContainsKey(currentIndex))
+                {
+                    var newBizData = new EquipItem(pendingEquips[currentIndex].BizType);
+                    newBizData.ItemCount = SecureUInt.ShowCountToItemCount((uint)mBack.UlidList[currentIndex].mCount);
+                    BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().ShowEquip(EquipItem.GetIDFromItemUlid(mBack.UlidList[currentIndex].mUlid), new NewWeapon.EquipShowCallBack(OnEquipShown));
+                    pendingEquips.Remove(currentIndex);
+                    convertedItems.Add(newBizData);
+                }
+                GetTaskProgressBar().OnesItems[0].GetComponent<Animator>().Play("xianshi");
+                GetTaskProgressBar().ButtonAnimationPlay();
+                GetTaskProgressBar().ButtonSetActive.SetActive(false);
+                GetTaskProgressBar().TenLabel.SetActive(false);
+                GetTaskProgressBar().OneLabel.SetActive(false);
+            }
+
+            // This runs on both paths and reads UlidList[currentIndex], so currentIndex must be
+            // valid after either branch.
+            ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, (ulong)mBack.UlidList[currentIndex].mUlid);
+            GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Gameplay
+{
+    using System.Collections.Generic;
+
+    public sealed class SpecialArmorBuyPanel : BehaviourLocator<SpecialArmorBuyPanel, SpecialArmorBuyBhvr>
+    {
+        private EquipItem mItemInfo;
+        /// <summary>
+        /// mInfos holds the rent options from RentEquipCsv; mRentEquip holds one RentEquipInfo.
+        /// </summary>
+        private List<CSVData.RentEquipCsv.RentEquipInfo> mInfos;
+        private CSVData.RentEquipCsv.RentEquipInfo mRentEquip;
+
+        public SpecialArmorBuyPanel()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Gameplay
+{
+    using System.Collections;
+    using UnityEngine;
+
+    public sealed partial class SpecialArmorPanel : BehaviourLocator<SpecialArmorPanel, SpecialArmorBhvr>
+    {
+        private EEquipOrder currentHelmetSelectOrder;
+        private EEquipOrder currentCuriasSelectOrder;
+        private EEquipPos curOrder;
+        private EquipItem curInfo;
+
+        public SpecialArmorPanel()
+        {
+        }
+
+        private IEnumerator AutoShow()
+        {
+            // This delay decides how long the panel waits before the helmet and cuirass tween and
+            // auto-click.
+            yield return new WaitForSeconds(0.3f);//此处控制多长时间后显示
+            HelmetAndCuirassTweenScript();
+            UISystem.UITools.SendMessage(GetTaskProgressBar().HelmetAndCuirass.gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Gameplay
+{
+    using System.Collections;
+
+    public sealed class StarsPanel : BehaviourLocator<StarsPanel, UISystem.StarsBhvr>
+    {
+        /// <summary>
+        /// StarState has three slots, so StarItems must not have more than three entries.
+        /// </summary>
+        private bool[] StarState = new bool[3];
+
+        public StarsPanel()
+        {
+        }
+        
+        private IEnumerator _TryShowStars()
+        {
+            yield return new UnityEngine.WaitForEndOfFrame();
+
+            GamePlayAchieve.AchieveCenter achieveCenter = GameFlow.GetInstance().GetCurrentPlay().AchieveCenter;
+            for (int index = 0; index < GetTaskProgressBar().StarItems.Length; index++)
+            {
+                // Each star's slot index is cast straight to AchievePos, so the UI order has to
+                // match that enum's order.
+                GamePlayAchieve.AchieveCenter.AchieveState achieveState = achieveCenter.GetAchieveState((GamePlayAchieve.AchievePos)index);
+                bool isOwned = GamePlayAchieve.AchieveCenter.AchieveState.ACHIEVE_STATE_ALREADY_FINISH == achieveState;
+                if (isOwned)
+                {
+                    GetTaskProgressBar().StarItems[index].OwnedStar.SetActive(true);
+                }
+                else
+                {
+                    GetTaskProgressBar().StarItems[index].OwnedStar.SetActive(false);
+                }
+                this.StarState[index] = isOwned;
+            }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using GameBase;
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Gameplay
+{
+    public sealed partial class BurstFireComponent : ClockSource
+    {
+        private int delayTime;
+        private int reloadTime;
+        private int firstRepeatTime;
+        private string autoAim;
+        private bool useFirstRepeatTime;
+
+        private AnimationCurve cameraEffect;
+
+        private bool isReloadBullet;
+
+        private float[] roundReloadTime = new float[2];
+
+        private ItemWeapon[] itemProp = new ItemWeapon[2];
+
+        public float cooldown = 1.0f;
+        public float autoAimDelay = 10f;
+        
+        private float[] firsReleaseArray;
+        private float[] repeatArray;
+        private bool[] isAutoAim;
+        private bool isFirstBullet;
+
+        float firstBullet;
+        float numberInterval;
+        float lastFireTime;
+        private Weapon mCurWeapon;
+
+        public BurstFireComponent()
+        {
+            isFirstBullet = true;
+        }
+
+        /// <summary>
+        /// The first wait covers the combined delay from both hum calls; the bullet is marked as
+        /// reloading for the whole sequence.
+        /// </summary>
+        private IEnumerator FireSequence()
+        {
+            float delay = hum(true, 0) + hum(false, firstRepeatTime);
+            hur();
+            isReloadBullet = true;
+            yield return new WaitForSeconds(delay);
+
+            // The reload step only runs if the main fire mode's idg check passes after the delay.
+            if (mCurWeapon.MainFireMode.idg())
+            {
+                reloadTime = firstRepeatTime;
+                hum(reloadTime);
+                hun(true);
+            }
+            // Resets so the next burst starts fresh from its first bullet.
+            firstRepeatTime = 0;
+            isFirstBullet = true;
+            // A short extra wait keeps isReloadBullet set briefly after the reset.
+            yield return new WaitForSeconds(0.1f);
+
+            isReloadBullet = false;
+        }
+
+        /// <summary>
+        /// Auto-aim turns on after autoAimDelay seconds, 10 by default, and is skipped if the
+        /// target is null.
+        /// </summary>
+        private IEnumerator AutoAimSequence(AutoAiming autoAimTarget)
+        {
+            yield return new WaitForSeconds(autoAimDelay);
+            if (autoAimTarget != null)
+            {
+                autoAimTarget.AutoAim(true);
+            }
+        }
+    }
+
+    public class ContinuousFireComponent : ClockSource
+    {
+        protected float reloadDelay;
+
+        private IEnumerator ContinuousFireSequence(float time)
+        {
+            // The wait is scaled by timeScale, and WaitForSeconds is itself scaled too, so the
+            // real delay is time squared over timeScale... the real delay is time unchanged only
+            // when timeScale is 1.
+            yield return new WaitForSeconds(time * Time.timeScale);
+            // ick is lowered only for the duration of the call and restored afterwards.
+            ick -= 1;
+            __n742ef2bb209e9ea73760a276();
+            ick += 1;
+        }
+    }
+}

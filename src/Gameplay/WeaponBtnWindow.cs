@@ -1,0 +1,29 @@
+using GameFramework;
+using UISystem;
+
+namespace Gameplay
+{
+	public sealed class WeaponBtnWindow : BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>
+	{
+		/// <summary>
+		/// Which controller the buttons serve; stays Invalid until one is chosen.
+		/// </summary>
+		private enum State
+		{
+			Invalid = -1,
+			MainChar,
+			VehicleOprator,
+			Count
+		}
+
+		public delegate void Callback();
+
+		private WeaponBtnWindow.State state = WeaponBtnWindow.State.Invalid;
+
+		private bool isShown;
+
+		private UIPanel panel;
+
+		private WeaponBtnWindow.Callback callback;
+	}
+}

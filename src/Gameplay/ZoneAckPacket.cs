@@ -1,0 +1,14 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply with no fields of its own; only the message id identifies it.
+	/// </summary>
+	public sealed class ZoneAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19184u);
+		public ZoneAckPacket()
+			: base()
+		{
+		}
+	}
+}

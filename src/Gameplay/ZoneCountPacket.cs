@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply message carrying a single unsigned count. Its id comes from ConstantTable.
+	/// </summary>
+	public sealed class ZoneCountPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19164u);
+		public uint Count;
+	}
+}

@@ -1,0 +1,14 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Zone detail message. PlayerUlidList is an array that may be null until filled.
+	/// </summary>
+	public sealed class ZoneDetailPacket : IByteWriter, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19176u);
+		public uint ZoneId;
+		public ushort Level;
+		public byte Status;
+		public SPlayerUlidNode[] PlayerUlidList;
+	}
+}

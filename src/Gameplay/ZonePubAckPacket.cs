@@ -1,0 +1,14 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// Reply with no payload. The message id alone marks the acknowledgement.
+	/// </summary>
+	public sealed class ZonePubAckPacket : IByteReader, ObClassBase
+	{
+		public static ushort MessageId = (ushort)ConstantTable.GetInt(19220u);
+		public ZonePubAckPacket()
+			: base()
+		{
+		}
+	}
+}

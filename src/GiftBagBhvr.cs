@@ -1,0 +1,17 @@
+using UnityEngine;
+using UISystem;
+using Message;
+
+/// <summary>
+/// Holds the gift bag window's items and its day-count label.
+/// </summary>
+public class GiftBagBhvr : UIBehavior {
+
+    public enum GroupKey
+    {
+        Hide,       
+    }
+
+    public FirstChargeWinItem[] item;
+    public UILabel NeedDay;
+}

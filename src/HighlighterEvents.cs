@@ -1,0 +1,4 @@
+/// <summary>
+/// Highlighter event.
+/// </summary>
+public delegate void HighlightingEventHandler (bool state, bool zWrite);

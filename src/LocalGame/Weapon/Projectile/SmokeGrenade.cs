@@ -1,0 +1,56 @@
+using UnityEngine;
+
+using GameBase;
+
+namespace LocalGame.Weapon.Projectile
+{
+    public class SmokeGrenade : Grenade
+    {
+        float time;
+        public SmokeGrenade()
+        {
+            bImpactEarthquake = false;
+            // Any positive value arms the timeout in Update; SpawnEffect replaces it with an
+            // absolute time.
+            time = 10;
+        }
+        protected override void SpawnEffect(Vector3 hitPoint)
+        {
+            EffectBox effectBox = EffectDatabase.GetWeaponEffect((int)ItemWeapon.ItemTypeId, EffectType.ET_EXPLODE_SOIL, API.TextureType.TT_1_HIGH);
+            if (!EffectDatabase.ValidBox(effectBox))
+                return;
+            GameObject fx = (GameObject)GameObject.Instantiate(effectBox.Prefab, transform.position, Quaternion.identity);
+            EngineUtil.AutoDestroyEffectObj(fx);
+
+            EffectDuration obj = fx.GetComponent<EffectDuration>();
+
+            // Turns the effect's duration into an absolute deadline, such as 12 plus 8 giving 20,
+            // after which Update destroys the grenade.
+            time = Time.time + obj.Duration;
+            
+        }
+        protected override void OnDetonate()
+        {
+            base.OnDetonate();
+            PlaySound(SoundType.ST_EXPLODE_ENV);
+        }
+        /// <summary>
+        /// Destroys the grenade once Time.time passes the deadline; Destroy can run on every later
+        /// frame until the object is gone.
+        /// </summary>
+        public void Update()
+        {
+            if(time > 1e-5)
+            {
+                if (Time.time > time)
+                {
+                    base.Destroy();
+                }
+            }
+        }
+        public override void Destroy()
+        {
+            base.Destroy();
+        }
+    }
+}

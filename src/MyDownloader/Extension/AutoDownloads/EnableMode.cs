@@ -1,0 +1,11 @@
+using System;
+namespace MyDownloader.Extension.AutoDownloads
+{
+	[Serializable]
+	public enum EnableMode
+	{
+		Active = 1,
+		ActiveWithLimit,
+		Disabled = 3
+	}
+}

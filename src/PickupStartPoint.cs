@@ -1,0 +1,47 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using GameBase;
+using GameSpawners;
+using Gameplay;
+
+
+public class PickupStartPoint : MonoBehaviour
+{
+  /// <summary>
+  /// Duplicates are allowed and Remove drops only one occurrence, so an id added twice needs two
+  /// Unregister calls.
+  /// </summary>
+  static List<int> mSpawnList = new List<int>();
+  public static void Register(int id)
+  {
+    mSpawnList.Add(id);
+  }
+  public static void Unregister(int id)
+  {
+    bool ret = mSpawnList.Remove(id);
+  }
+
+  public int Id;
+  public int StartGroupId;
+  public int PickupDropGroupId;
+
+  public void Init(SwitchRegistry level)
+  {
+  }
+
+  /// <summary>
+  /// Spawns only when this Id is not registered.
+  /// </summary>
+  public void Active()
+  {
+    if (mSpawnList.IndexOf(Id) == -1)
+    {
+      SpawnOne();
+    }
+  }
+
+  void SpawnOne()
+  {
+  }
+}

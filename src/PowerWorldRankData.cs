@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class PowerWorldRankData : MonoBehaviour 
+{
+}

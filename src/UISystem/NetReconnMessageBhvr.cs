@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace UISystem
+{
+	/// <summary>
+	/// Only declares the reconnect dialog events.
+	/// </summary>
+	public class NetReconnMessageBhvr : UIBehavior
+	{
+		public enum GroupKey
+		{
+			OnGotoLogin,
+			OnReconnect,
+		}
+	}
+}
