@@ -1,8 +1,5 @@
 using GameBase;
 using System.Collections.Generic;
-using Loader;
-using ExitGames.Client.Photon;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine;
 using Network;
 using Gameplay;

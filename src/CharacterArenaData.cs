@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameBase;
-using ExitGames.Client.Photon;
 using System;
 using Network;
 using UnityEngine;

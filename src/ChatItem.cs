@@ -1,5 +1,4 @@
 using System;
-using BetaData;
 using System.Text;
 using CSVData;
 using UISystem;

@@ -1,6 +1,5 @@
 using System;
 using CSVData;
-using BetaData;
 using System.Collections.Generic;
 using Gameplay;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UISystem;
-using BetaData;
 using UnityEngine;
 
 public class CustomerServiceItem : UIGridChildItem

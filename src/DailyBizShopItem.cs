@@ -1,6 +1,5 @@
 using CSVData;
 using UISystem;
-using BetaData;
 using Gameplay;
 
 public class DailyBizShopItem : EndlessItem

@@ -1,5 +1,4 @@
 using Gameplay;
-using Pathfinding.RVO;
 using UnityEngine;
 
 /// <summary>

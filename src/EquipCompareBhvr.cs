@@ -1,4 +1,3 @@
-using CMTPClient;
 using UISystem;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GameLogic;
 using GameBase;
 using Gameplay;
 using UnityEngine;

@@ -3,12 +3,10 @@ using System;
 
 using ResKit;
 using ResManage;
-using CommonLib.Spreadsheet;
 
 using LocalGame.Event;
 using GameBase;
 using GameUpdate;
-using DGame;
 using GameAnalytics;
 
 public class GameStart : MonoBehaviour, ObNPMemberBase

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UISystem;
-using Message;
 
 /// <summary>
 /// Holds the gift bag window's items and its day-count label.

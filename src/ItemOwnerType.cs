@@ -1,5 +1,3 @@
-using Pathfinding;
-using Pathfinding.RVO;
 using UnityEngine;
 
 /// <summary>

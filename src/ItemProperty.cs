@@ -1,5 +1,4 @@
 using Gameplay;
-using Logic;
 
 /// <summary>
 /// Pawn property holders with no fields of their own; all stats come from PawnPropertyBase.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UISystem;
 using CSVData;
-using Math;
 using Gameplay;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CSVData;
-using CSVDataBase;
 using Gameplay;
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using CSVData;
 using System;
 using System.Collections.Generic;
-using Games.LogicObj;
 /// <summary>
 /// 奖励
 /// </summary>

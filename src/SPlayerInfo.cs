@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
-using ProtocolBuffer;
 using Gameplay;
 using UnityEngine;
 

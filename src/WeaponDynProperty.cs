@@ -1,5 +1,4 @@
 using Gameplay;
-using Logic;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Gameplay;
-using Hatred;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using GameBase;
-using Global;
 using LocalGame.Weapon.Projectile;
 using LocalGame.Weapon;
-using HutongGames.PlayMaker;
-using LocalGame.Events;
 using Gameplay;
 
 namespace GameAI

@@ -1,5 +1,4 @@
 using GameBase;
-using Global;
 using LocalGame.Weapon.Projectile;
 using UnityEngine;
 using LocalGame.Weapon;

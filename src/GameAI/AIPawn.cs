@@ -6,7 +6,6 @@ using LocalGame.Event;
 using CSVData;
 using GameBase;
 using GamePlayTarget;
-using GameEffect;
 using GameWeapon;
 using Gameplay;
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using GameBase;
-using GameData;
-using Data;
 using Gameplay;
 
 namespace GameAI

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameBase;
-using Global;
 using LocalGame.Weapon.Projectile;
 using LocalGame.Weapon;
 using Gameplay;

@@ -1,11 +1,7 @@
 using UnityEngine;
 using GameBase;
-using Global;
-using LocalGame.Buff;
-using LocalGame.Network;
 using LocalGame.Weapon.Projectile;
 using LocalGame.Weapon;
-using LocalGame.FSM;
 using Gameplay;
 
 namespace GameAI

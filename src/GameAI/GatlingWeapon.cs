@@ -2,7 +2,6 @@ using UnityEngine;
 using LocalGame.Weapon;
 using GameBase;
 using LocalGame.Weapon.Projectile;
-using Effect;
 using Gameplay;
 
 namespace GameAI

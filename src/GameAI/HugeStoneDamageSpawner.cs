@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Gameplay;
-using Hatred;
 using UnityEngine;
 
 //力魔座驾的巨石召唤生成器

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AI;
 
 namespace GameAI
 {

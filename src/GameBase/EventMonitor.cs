@@ -1,4 +1,3 @@
-using DataCenter;
 using Gameplay;
 using ResManage;
 using System;

@@ -1,5 +1,4 @@
 using CSVData;
-using XNetwork;
 using Gameplay;
 
 namespace GameBase

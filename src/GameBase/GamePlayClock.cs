@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ResInfo;
 using CSVData;
 using Gameplay;
 

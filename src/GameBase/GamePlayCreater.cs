@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using ResInfo;
 using CSVData;
 using Gameplay;
 

@@ -1,5 +1,4 @@
 using System;
-using AppDB;
 using UnityEngine;
 using Gameplay;
 

@@ -3,8 +3,6 @@ using System;
 using UnityEngine;
 
 using CSVData;
-using XNetwork;
-using ResInfo;
 using Gameplay;
 
 namespace GameBase

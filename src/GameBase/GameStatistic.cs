@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using GamePlayAchieve;
 using GameAnalytics;
-using CSVDataHelp;
-using ArtisanGameTools;
 using Gameplay;
 
 namespace GameBase

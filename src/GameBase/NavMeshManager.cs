@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResInfo;
 using CSVData;
 using Gameplay;
 

@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using GameCommon;
 using Gameplay;
 using LocalGame.Event;
-using LocalGame.ItemBase;
-using LocalGame.WeaponDataDefine;
 
 
 

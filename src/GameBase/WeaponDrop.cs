@@ -1,4 +1,3 @@
-using API;
 using ResKit;
 using System;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using EventSystem;
 using CSVData;
-using GameDefine;
 using GameBase;
 using Gameplay;
 

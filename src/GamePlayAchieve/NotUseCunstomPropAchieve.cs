@@ -1,7 +1,5 @@
 using UnityEngine;
-using EventSystem;
 using CSVData;
-using GameDefine;
 using Gameplay;
 
 namespace GamePlayAchieve

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSystem;
 using CSVData;
 using Gameplay;
 

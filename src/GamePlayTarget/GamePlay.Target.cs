@@ -6,7 +6,6 @@ using UnityEngine;
 
 using CSVData;
 using UISystem;
-using ResInfo;
 using GameBase;
 using Gameplay;
 

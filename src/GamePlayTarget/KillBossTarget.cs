@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 using CSVData;
 using LocalGame.Event;
 using UISystem;

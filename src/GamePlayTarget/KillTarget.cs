@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Utils;
 using LocalGame.Event;
 using UISystem;
 using GameBase;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using GameBase;
 using GameAI;
 using Gameplay;

@@ -1,10 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework;
 using GameWeapon;
 using GameAI;
 using GameBase;
-using GameNet;
 using LocalGame.Weapon;
 
 namespace GameVehicle

@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework;
 using GameWeapon;
 using GameAI;
 using GameBase;
-using LocalGame.Move;
 using LocalGame.Weapon;
 
 namespace GameVehicle

@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework;
 using GameWeapon;
 using GameAI;
 using GameBase;
 using Gameplay;
-using LocalGame.Move;
 using LocalGame.Weapon;
 
 namespace GameVehicle

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GSF;
 using GameBase;
-using GameData;
-using GameUI;
 
 namespace Gameplay
 {

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using System;
-using GSF;
 using GameAI;
 using GameBase;
-using GameMsg;
 
 namespace Gameplay
 {

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Engine;
-using UnityEngine.Events;
-using Engine.Utility;
-using ZhuXian2;
 using CSVData;
 
 namespace Gameplay

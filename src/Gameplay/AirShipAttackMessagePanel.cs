@@ -1,5 +1,3 @@
-using GameUtils;
-using GameFramework;
 using UnityEngine;
 
 namespace Gameplay

@@ -1,7 +1,5 @@
 using UISystem;
 using UnityEngine;
-using GameFramework;
-using GameNet;
 
 namespace Gameplay
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GSF;
 using GameAI;
 using GameBase;
-using GameMsg;
 
 namespace Gameplay
 {

@@ -1,8 +1,4 @@
 using UnityEngine;
-using GameFramework;
-using Module.Log;
-using unitytest;
-using GameData;
 using UISystem;
 
 namespace Gameplay

@@ -3,7 +3,6 @@ using GameAI;
 using UnityEngine;
 
 using GameBase;
-using Utility;
 
 namespace Gameplay
 {

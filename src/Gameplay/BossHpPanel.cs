@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework;
-using GameData;
 
 
 namespace Gameplay

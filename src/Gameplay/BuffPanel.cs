@@ -1,6 +1,4 @@
-using GameFramework;
 using UnityEngine;
-using GameData;
 
 
 namespace Gameplay

@@ -1,6 +1,3 @@
-using GameData;
-using GameFramework;
-using GameNet;
 using UISystem;
 using UnityEngine;
 

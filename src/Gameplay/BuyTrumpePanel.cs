@@ -1,11 +1,5 @@
 using UnityEngine;
-using GameFramework;
-using GameNet;
-using unitytest;
-using UnityEngine.UI;
-using ClientService;
 using UISystem;
-using GameData;
 
 namespace Gameplay
 {

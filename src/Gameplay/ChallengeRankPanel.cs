@@ -1,13 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
-using GameFramework;
 using UISystem;
-using GameNet;
-using SPlayerInfoRank;
-using ClientService;
-using unitytest;
 
 namespace Gameplay
 {

@@ -1,7 +1,4 @@
-using GameFramework;
 using UnityEngine;
-using GameData;
-using ClientService;
 using UISystem;
 
 namespace Gameplay

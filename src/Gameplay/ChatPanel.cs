@@ -1,8 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
-using GameFramework;
-using GameNet;
 using UISystem;
 using UnityEngine;
 using System;

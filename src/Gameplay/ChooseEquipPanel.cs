@@ -1,10 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections.Generic;
-using GameFramework;
-using GameUtils;
-using GameData;
-using ClientService;
 using UISystem;
 
 namespace Gameplay

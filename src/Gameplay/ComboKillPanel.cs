@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using UISystem;
-using GameFramework;
 
 namespace Gameplay
 {

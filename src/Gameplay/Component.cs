@@ -1,5 +1,4 @@
 using System;
-using GSF;
 using UnityEngine;
 
 namespace Gameplay

@@ -1,10 +1,4 @@
 using UnityEngine;
-using GameFramework;
-using ProtoMessage;
-using ClientService;
-using GameData;
-using Module.Log;
-using GameUtils;
 
 namespace Gameplay
 {    

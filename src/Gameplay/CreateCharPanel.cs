@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using GameFramework;
 using UnityEngine;
-using GameUtils;
-using GameData;
-using GameNet;
 
 
 namespace Gameplay

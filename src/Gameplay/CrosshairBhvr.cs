@@ -1,10 +1,4 @@
 using UnityEngine;
-using GameFramework;
-using GameUtils;
-using GameNet;
-using GameData;
-using ClientService;
-using GameLogic;
 using UISystem;
 
 namespace Gameplay

@@ -1,12 +1,5 @@
 using UnityEngine;
-using GameNet;
-using SPlayerInfoRank;
-using GameFramework;
 using UISystem;
-using GameUtils;
-using GameData;
-using ClientService;
-using unitytest;
 
 /// <summary>
 /// 商店横条数据。

@@ -1,7 +1,3 @@
-using ClientService;
-using GameData;
-using GameFramework;
-using GameNet;
 
 namespace Gameplay
 {

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
-using GameData;
-using GameFramework;
-using GameNet;
 using UISystem;
 using UnityEngine;
-using unitytest;
 
 
 namespace Gameplay

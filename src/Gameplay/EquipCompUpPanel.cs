@@ -1,13 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameFramework;
-using GameLogic;
-using GameNet;
-using GameUtils;
-using GameData;
-using ClientService;
-using SPlayerInfoRank;
-using Module.Log;
 using CSVData;
 using UISystem;
 

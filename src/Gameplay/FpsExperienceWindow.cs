@@ -1,10 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
-using Engine.Utility;
-using Engine.Network;
-using ZhuXian2;
-using Miss9;
-using UnityEngine.UI;
 
 namespace Gameplay
 {

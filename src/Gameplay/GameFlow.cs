@@ -1,9 +1,5 @@
 using System;
-using DataCenter;
 using GameBase;
-using GameBase.LifeCycle;
-using GameStores;
-using MailProto;
 using NetGame;
 using NetGame.GamePlay;
 using ResManage;

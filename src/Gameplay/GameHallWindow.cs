@@ -1,5 +1,4 @@
 using CSVData;
-using Math;
 using UISystem;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Module.Log;
 
 namespace Gameplay
 {

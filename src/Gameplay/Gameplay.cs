@@ -1,6 +1,3 @@
-using AI;
-using Brain;
-using RootLogic;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Engine.Utility;
-using ZhuXian2;
 
 
 namespace Gameplay

@@ -1,7 +1,6 @@
 using CSVData;
 using UISystem;
 using UnityEngine;
-using ZhuXian2;
 
 namespace Gameplay
 {

@@ -1,6 +1,5 @@
 using CSVData;
 using GameUpdate;
-using Stores;
 using UISystem;
 using UnityEngine;
 

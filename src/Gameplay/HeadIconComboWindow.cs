@@ -1,7 +1,4 @@
 using UnityEngine;
-using Engine;
-using UnityEngine.Events;
-using Engine.Utility;
 
 
 namespace Gameplay

@@ -1,5 +1,4 @@
 using UISystem;
-using Engine.Utility;
 using UnityEngine;
 
 namespace Gameplay

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
-using Engine.Utility;
 using System.Collections.Generic;
 using GameUpdate;
 using CSVData;

@@ -3,7 +3,6 @@ using CSVData;
 using UnityEngine;
 using Gameplay;
 using UISystem;
-using Logic;
 
 namespace Gameplay
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Engine;
-using UnityEngine.Events;
 using UISystem;
-using Engine.Utility;
 
 namespace Gameplay
 {

@@ -1,5 +1,4 @@
 using GameAI;
-using GameAnim.Entity;
 using GameBase;
 using System.Collections;
 using System.Collections.Generic;

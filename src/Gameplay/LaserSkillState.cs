@@ -6,7 +6,6 @@ using GameAI;
 using UnityEngine;
 
 using GameBase;
-using Utility;
 
 namespace Gameplay
 {

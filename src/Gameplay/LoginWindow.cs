@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UISystem;
 using UnityEngine;
-using ZhuXian2.CSVData;
 
 namespace Gameplay
 {

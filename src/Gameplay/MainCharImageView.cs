@@ -1,6 +1,4 @@
-using Module.Log;
 using System.Collections;
-using GameCmd;
 using System.Collections.Generic;
 using UnityEngine;
 using UITools = UISystem.UITools;

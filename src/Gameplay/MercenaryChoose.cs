@@ -1,6 +1,5 @@
 using Gameplay;
 using UnityEngine;
-using GameCmd;
 
 namespace Gameplay
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameCmd;
 using UISystem;
 namespace Gameplay
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UISystem;
-using Module.Log;
-using GameCmd;
 using CSVData;
 
 namespace Gameplay

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Module.Log;
 using CSVData;
-using GameCmd;
 using GameAI;
 using System.Collections.Generic;
 

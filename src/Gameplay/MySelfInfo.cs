@@ -1,6 +1,5 @@
 using UnityEngine;
 using UISystem;
-using GameCmd;
 using System.Runtime.CompilerServices;
 namespace Gameplay
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Module.Log;
-using GameCmd;
 using System;
 
 namespace Gameplay

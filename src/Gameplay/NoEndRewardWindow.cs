@@ -1,6 +1,4 @@
-using Stores;
 using UISystem;
-using UnityEngine.UI;
 
 namespace Gameplay
 {

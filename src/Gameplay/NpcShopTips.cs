@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCmd;
 using CSVData;
 
 namespace Gameplay

@@ -1,7 +1,5 @@
 using CSVData;
-using Stores;
 using UISystem;
-using UnityEngine.UI;
 namespace Gameplay
 {
     public sealed class OutlandFinishUi : BhvrViewBase<OutlandFinishUi, UISystem.OutlandFinishBhvr>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CSVData;
-using XNetwork;
 namespace Gameplay
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Study;
 using UnityEngine;
 using Util;
 using Object = UnityEngine.Object;

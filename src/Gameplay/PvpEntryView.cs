@@ -1,6 +1,5 @@
 namespace Gameplay
 {
-    using Pvp;
     using System;
     using System.Collections;
     using System.Collections.Generic;

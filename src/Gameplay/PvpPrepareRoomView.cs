@@ -1,7 +1,6 @@
 namespace Gameplay
 {
     using CSVData;
-    using Pvp;
     using UISystem;
     using UnityEngine;
     

@@ -2,7 +2,6 @@ namespace Gameplay
 {
   using System.Collections;
   using System.Collections.Generic;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

@@ -1,7 +1,6 @@
 namespace Gameplay
 {
   using System.Diagnostics.CodeAnalysis;
-  using XNetwork;
 
   /// <summary>
   /// 闯关匹配的行为类

@@ -3,7 +3,6 @@ namespace Gameplay
   using System.Diagnostics.CodeAnalysis;
   using GameAI;
   using GameBase;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

@@ -1,7 +1,5 @@
 namespace Gameplay
 {
-  using CombatSystem;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

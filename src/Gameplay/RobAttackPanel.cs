@@ -1,10 +1,7 @@
 namespace Gameplay
 {
   using System;
-  using Protocol;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
     /// <summary>
     /// 玩家夺符行为类

@@ -1,10 +1,7 @@
 namespace Gameplay
 {
   using System.Collections.Generic;
-  using Protocol;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
   /// <summary>
   /// 夺符求助界面Logic

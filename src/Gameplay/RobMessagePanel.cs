@@ -1,10 +1,7 @@
 namespace Gameplay
 {
   using System.Diagnostics.CodeAnalysis;
-  using Protocol;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
   /// <summary>
   /// 抢夺符文短信行为

@@ -1,9 +1,6 @@
 namespace Gameplay
 {
-  using Protocol;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
   /// <summary>
   /// 玩家夺符行为类

@@ -3,10 +3,7 @@ namespace Gameplay
   using System.Collections;
   using System.Collections.Generic;
   using System.Diagnostics.CodeAnalysis;
-  using Protocol;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
   /// <summary>
   /// 夺符记录界面行为类

@@ -1,5 +1,4 @@
 /* This file is auto generate, don't edit it. Thanks.*/
-using ProtocolBuffer;
 using Gameplay;
 namespace Gameplay
 {

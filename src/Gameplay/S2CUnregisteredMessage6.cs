@@ -1,6 +1,5 @@
 /* This file is auto generate, don't edit it. Thanks.*/
 
-using ProtocolBuffer;
 using Gameplay;
 
 namespace Gameplay

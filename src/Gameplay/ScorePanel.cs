@@ -2,7 +2,6 @@ namespace Gameplay
 {
   using System.Diagnostics.CodeAnalysis;
   using GameBase;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

@@ -1,8 +1,6 @@
 namespace Gameplay
 {
   using System.Collections;
-  using NGUI.Meshing;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

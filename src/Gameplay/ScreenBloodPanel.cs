@@ -1,8 +1,6 @@
 namespace Gameplay
 {
   using System.Collections.Generic;
-  using Bedrock.Json;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

@@ -1,10 +1,7 @@
 namespace Gameplay
 {
   using System.Diagnostics.CodeAnalysis;
-  using SimpleJSON;
-  using UIWidget;
   using UnityEngine;
-  using XNetwork;
 
   /// <summary>
   /// 搜索好友面板

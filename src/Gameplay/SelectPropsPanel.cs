@@ -1,7 +1,6 @@
 namespace Gameplay
 {
   using System.Collections.Generic;
-  using UIWidget;
   using UnityEngine;
 
   /// <summary>

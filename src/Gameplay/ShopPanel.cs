@@ -5,7 +5,6 @@ namespace Gameplay
     using System.Collections.Generic;
     using CSVData;
     using UnityEngine;
-    using UnityEngine.Assertions;
 
     public sealed class ShopPanel : BehaviourLocator<ShopPanel, ShopBhvr>
     {

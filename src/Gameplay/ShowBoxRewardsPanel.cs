@@ -3,7 +3,6 @@ namespace Gameplay
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;
-    using UnityEngine.Assertions;
 
     public sealed partial class ShowBoxRewardsPanel : BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>
     {

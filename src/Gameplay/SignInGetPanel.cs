@@ -1,6 +1,5 @@
 namespace Gameplay
 {
-    using Models;
 
     public sealed class SignInGetPanel : BehaviourLocator<SignInGetPanel, SignInGetBhvr>
     {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDefine;
 using CSVData;
-using EssDefine;
 
 namespace Gameplay
 {

@@ -5,7 +5,6 @@ using GameEvent;
 using GameAI;
 using UnityEngine;
 using GameBase;
-using Utility;
 
 namespace Gameplay
 {

@@ -5,7 +5,6 @@ using GameAI;
 using UnityEngine;
 
 using GameBase;
-using Utility;
 
 namespace Gameplay
 {

@@ -7,7 +7,6 @@ using GameBase;
 using GameEvent;
 using GameAI;
 
-using Utility;
 
 namespace Gameplay
 {

@@ -1,5 +1,4 @@
 using GameAI;
-using GameAnim.Entity;
 using UnityEngine;
 using GameBase;
 

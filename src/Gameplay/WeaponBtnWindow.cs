@@ -1,4 +1,3 @@
-using GameFramework;
 using UISystem;
 
 namespace Gameplay

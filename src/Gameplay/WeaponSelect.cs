@@ -1,5 +1,4 @@
 using GameBase;
-using GameFramework;
 using UISystem;
 using UnityEngine;
 

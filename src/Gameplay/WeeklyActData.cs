@@ -1,5 +1,4 @@
 using CSVData;
-using SG;
 using System.Collections;
 using UISystem;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ProtoTypeCollections;
 using Util;
-using NetCore;
 using NetGame.GamePlay;
 namespace NetGame
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using BluePoint;
 using Random = UnityEngine.Random;
 
 namespace ResKit

@@ -4,7 +4,6 @@ using GameBase;
 using LocalGame.Event;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using BluePoint;
 
 namespace ResKit
 {

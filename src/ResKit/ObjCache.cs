@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CSVData;
-using Timer;
-using CSVTABLE;
 
 namespace ResKit
 {

@@ -1,11 +1,5 @@
 using UnityEngine;
 using CSVData;
-using ProtoMessage;
-using SDK;
-using Stores;
-using SpeedPool;
-using UnityEngine.Purchasing;
-using Common.Keys;
 namespace UISystem
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CSVData;
-using Protocol;
 
 namespace UISystem
 {

@@ -1,4 +1,3 @@
-using QYNet;
 using System.Collections.Generic;
 using Gameplay;
 using UnityEngine;

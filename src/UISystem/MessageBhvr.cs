@@ -1,8 +1,6 @@
 using UnityEngine;
 using CSVData;
 
-using Message;
-using SDK;
 namespace UISystem
 {
     /// <summary>

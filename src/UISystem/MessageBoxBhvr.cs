@@ -1,6 +1,5 @@
 using UnityEngine;
 using CSVData;
-using Message;
 
 namespace UISystem
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using CSVData;
 
-using Message;
 
 namespace UISystem
 {

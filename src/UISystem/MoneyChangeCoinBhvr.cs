@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using UISystem;
-using Stores;
-using Message;
-using SDK;
 namespace UISystem
 {
     /// <summary>

@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using Gameplay;
-using Data;
 using System;
 using System.Collections.Generic;
-using PVP;
-using GAMEAPI;
 using UISystem;
-using Framework;
 
 namespace UISystem
 {

@@ -1,6 +1,5 @@
 using Gameplay;
 using ShareCode.AC;
-using UI;
 using UISystem;
 using UnityEngine;
 using Util;

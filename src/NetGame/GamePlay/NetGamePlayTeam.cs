@@ -1,7 +1,6 @@
 using Gameplay;
 using ShareCode.AC;
 using System;
-using UI;
 using UnityEngine;
 using Util;
 

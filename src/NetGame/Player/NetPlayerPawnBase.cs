@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Util.DR;
-using Util.Math;
-using Snail.Edit;
 using GameBase;
 using Gameplay;
 using NetGame.PlayerApp;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ResKit;
-using Utils;
 using Gameplay;
 using NetGame.Player;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using NetGame;
-using ProtoTypeCollections;
 
 namespace NetGame.PlayerControl
 {

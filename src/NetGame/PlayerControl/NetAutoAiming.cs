@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using NetGame.Player;
-using ProtoTypeCollections;
 
 namespace NetGame.PlayerControl
 {

@@ -3,14 +3,12 @@ using GameBase;
 using NetGame.Data;
 using NetGame.Event;
 using NetGame.Player;
-using NetGame.Territory;
 using NetGame.Weapon.WeapFire;
 using NetGame.WeaponApp;
 using ShareCode.AC;
 using UISystem;
 using UnityEngine;
 using Util;
-using Behavior.Logic;
 
 namespace NetGame.Weapon
 {
