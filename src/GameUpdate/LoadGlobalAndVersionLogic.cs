@@ -1,5 +1,7 @@
 namespace GameUpdate
 {
+    using UnityEngine;
+
     /// <summary>
     /// Brings the global hash and config, then the version hash and config, up to date in that
     /// order, loads both, and reports once.

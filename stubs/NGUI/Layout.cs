@@ -20,13 +20,6 @@ public class UIGrid : MonoBehaviour
 {
     public delegate void OnItemEvent(UIGridChildItem item);
 
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -58,11 +51,7 @@ public class UIGrid : MonoBehaviour
         {
             int line = maxPerLine > 0 ? i / maxPerLine : 0;
             int cell = maxPerLine > 0 ? i % maxPerLine : i;
-            Vector3 pos = arrangement == Arrangement.Horizontal
-                ? new Vector3(cell * cellWidth, -line * cellHeight, 0f)
-                : new Vector3(line * cellWidth, -cell * cellHeight, 0f);
-            pos.z = children[i].localPosition.z;
-            children[i].localPosition = pos;
+            children[i].localPosition = new Vector3(cell * cellWidth, -line * cellHeight, children[i].localPosition.z);
         }
     }
 

@@ -121,7 +121,6 @@ public static class NGUIText
     {
         None,
         Normal,
-        Colored,
         Uncolored
     }
 

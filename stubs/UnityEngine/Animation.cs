@@ -149,7 +149,6 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
         public AnimationCullingType cullingType { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         Dictionary<string, AnimationState> States
         {
@@ -254,8 +253,6 @@ namespace UnityEngine
             s.enabled = false;
             s.time = 0f;
         }
-
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 
         public void Sample() { }
         public void SyncLayer(int layer) { }

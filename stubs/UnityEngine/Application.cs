@@ -7,13 +7,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public enum NetworkReachability
@@ -34,7 +29,6 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static bool runInBackground { get; set; }
 
-        public static string dataPath { get { return EngineLoop.DataRoot; } }
         public static string streamingAssetsPath { get { return Path.Combine(EngineLoop.DataRoot, "StreamingAssets"); } }
 
         public static string persistentDataPath

@@ -51,8 +51,6 @@ namespace UnityEngine
             set { m_Tag = value ?? "Untagged"; }
         }
 
-        public bool isStatic { get; set; }
-
         public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
@@ -315,27 +313,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.LiveObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy) return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.LiveObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-            }
-            return list.ToArray();
         }
     }
 }

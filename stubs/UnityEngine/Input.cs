@@ -13,18 +13,12 @@ namespace UnityEngine
         T = 116,
         Home = 278,
         End = 279,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        Mouse0 = 323
     }
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended = 3
     }
 
     public static class Input

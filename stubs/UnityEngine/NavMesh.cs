@@ -77,10 +77,6 @@ namespace UnityEngine
             set { SetDestination(value); }
         }
 
-        public bool hasPath { get { return m_HasPath; } }
-
-        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(NavMesh.OnPlane(transform.position), m_Destination) : 0f; } }
-
         public bool SetDestination(Vector3 target)
         {
             m_Destination = NavMesh.OnPlane(target);
@@ -90,19 +86,6 @@ namespace UnityEngine
 
         public void Stop() { isStopped = true; }
         public void Resume() { isStopped = false; }
-
-        public void ResetPath()
-        {
-            m_HasPath = false;
-            velocity = desiredVelocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = NavMesh.OnPlane(newPosition);
-            ResetPath();
-            return true;
-        }
 
         void IEngineTick.EngineTick(float deltaTime)
         {
@@ -137,6 +120,5 @@ namespace UnityEngine
     {
         public Vector3 startPos { get; set; }
         public Vector3 endPos { get; set; }
-        public bool valid { get; set; }
     }
 }

@@ -20,10 +20,6 @@ namespace UnityEngine
             set { m_Name = value ?? string.Empty; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() { return m_InstanceID; }
-
         internal static bool IsAlive(Object o) { return (object)o != null && !o.m_Destroyed; }
 
         public static implicit operator bool(Object exists) { return IsAlive(exists); }
@@ -117,17 +113,4 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
 }

@@ -52,7 +52,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         internal bool m_Enabled = true;
 
@@ -527,6 +527,5 @@ namespace UnityEngine
 
     public class CharacterJoint : Component
     {
-        public Rigidbody connectedBody { get; set; }
     }
 }

@@ -81,6 +81,5 @@ namespace UnityEngine
             return Values.TryGetValue(key, out string v) && v.StartsWith("s") ? v.Substring(1) : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
     }
 }

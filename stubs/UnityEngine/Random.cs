@@ -15,8 +15,6 @@ namespace UnityEngine
             set { s_Seed = value; s_Random = new System.Random(value); }
         }
 
-        public static void InitState(int seed) { Random.seed = seed; }
-
         public static float value { get { return (float)s_Random.NextDouble(); } }
 
         public static float Range(float min, float max)
@@ -39,26 +37,6 @@ namespace UnityEngine
                 Vector3 v;
                 do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
                 return v;
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector2 v;
-                do { v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
-                return v;
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do { v = insideUnitSphere; } while (v.sqrMagnitude < 1E-6f);
-                return v.normalized;
             }
         }
 

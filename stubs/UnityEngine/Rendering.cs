@@ -92,8 +92,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public class Texture2D : Texture
@@ -287,7 +286,6 @@ namespace UnityEngine
     {
         [NonSerialized] LOD[] m_Lods = new LOD[0];
 
-        public int lodCount { get { return m_Lods.Length; } }
         public void SetLODS(LOD[] lods) { m_Lods = lods ?? new LOD[0]; }
         public void RecalculateBounds() { }
     }

@@ -13,10 +13,7 @@ namespace UnityEngine
         public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
         public static float smoothDeltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-        public static float fixedTime { get { return s_FixedTime; } }
         public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.StandIn
 {
-    public enum WaitKind
+    internal enum WaitKind
     {
         NextFrame,
         Seconds,
@@ -18,7 +18,7 @@ namespace UnityEngine.StandIn
         Until
     }
 
-    public static class Coroutines
+    internal static class Coroutines
     {
         static readonly List<Coroutine> s_Running = new List<Coroutine>();
         static int s_Tick;
@@ -174,36 +174,30 @@ namespace UnityEngine.StandIn
             }
         }
 
-        public static int Count { get { return s_Running.Count; } }
     }
 
-    public static class Invoker
+    // MonoBehaviour.Invoke: the method runs once its delay has passed, if its object is active.
+    internal static class Invoker
     {
         sealed class Entry
         {
             public MonoBehaviour Owner;
             public string Method;
             public float At;
-            public float Repeat;
         }
 
         static readonly List<Entry> s_Entries = new List<Entry>();
 
         internal static void Reset() { s_Entries.Clear(); }
 
-        public static void Add(MonoBehaviour owner, string method, float time, float repeat)
+        public static void Add(MonoBehaviour owner, string method, float time)
         {
-            s_Entries.Add(new Entry { Owner = owner, Method = method, At = Time.time + time, Repeat = repeat });
+            s_Entries.Add(new Entry { Owner = owner, Method = method, At = Time.time + time });
         }
 
         public static void Cancel(MonoBehaviour owner, string method)
         {
             s_Entries.RemoveAll(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
-        }
-
-        public static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Entries.Exists(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
         }
 
         internal static void Run()
@@ -212,8 +206,7 @@ namespace UnityEngine.StandIn
             {
                 if (e.Owner.m_Destroyed) { s_Entries.Remove(e); continue; }
                 if (Time.time < e.At || !s_Entries.Contains(e)) continue;
-                if (e.Repeat > 0f) e.At += e.Repeat;
-                else s_Entries.Remove(e);
+                s_Entries.Remove(e);
                 if (e.Owner.m_GameObject != null && e.Owner.m_GameObject.activeInHierarchy) Messages.Call(e.Owner, e.Method);
             }
         }

@@ -10,9 +10,6 @@ namespace UnityEngine.StandIn
 {
     public sealed class SceneData
     {
-        static int s_NextHandle;
-
-        public readonly int Handle = ++s_NextHandle;
         public string Name;
         public int BuildIndex;
         public bool IsLoaded;
@@ -121,12 +118,6 @@ namespace UnityEngine.StandIn
             return buildIndex >= 0 && buildIndex < s_SceneNames.Count ? s_SceneNames[buildIndex] : null;
         }
 
-        internal static int SceneCountInBuild { get { return s_SceneNames.Count; } }
-
-        internal static SceneData ActiveScene { get { return s_ActiveScene; } set { if (value != null && value.IsLoaded) s_ActiveScene = value; } }
-
-        internal static IList<SceneData> LoadedScenes { get { return s_LoadedScenes; } }
-
         internal static bool IsLoading { get { return s_PendingLoads.Count > 0; } }
 
         internal static void Log(string line)
@@ -165,23 +156,6 @@ namespace UnityEngine.StandIn
             }
         }
 
-        internal static SceneData SceneOf(GameObject go)
-        {
-            return go.transform.root.gameObject.m_Scene;
-        }
-
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (GameObject go in s_Objects)
-            {
-                if (go.m_Destroyed || go.transform.m_Parent != null) continue;
-                if ((object)go.transform == t) return i;
-                i++;
-            }
-            return -1;
-        }
-
         internal static void MarkDontDestroyOnLoad(GameObject go)
         {
             go.transform.root.gameObject.m_Scene = s_DontDestroyScene;
@@ -199,7 +173,7 @@ namespace UnityEngine.StandIn
             {
                 foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                 {
-                    if (needed != null && go.GetComponent(needed) == null) AddComponent(go, needed);
+                    if (needed != null && !needed.IsAbstract && go.GetComponent(needed) == null) AddComponent(go, needed);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -384,7 +358,6 @@ namespace UnityEngine.StandIn
             {
                 if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Call(mb, "OnLevelWasLoaded", index);
             }
-            SceneManagement.SceneManager.RaiseSceneLoaded(scene, additive);
         }
 
         // ---- the frame ----

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine.StandIn
 {
-    public static class Messages
+    internal static class Messages
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Dictionary<(Type, string), MethodInfo[]> s_Cache = new Dictionary<(Type, string), MethodInfo[]>();
@@ -31,8 +31,6 @@ namespace UnityEngine.StandIn
                 return found;
             }
         }
-
-        public static bool Has(object target, string name) { return Find(target.GetType(), name).Length > 0; }
 
         // Picks the overload that fits the argument: one parameter when a value is given and the
         // method takes one, else a parameterless method (Unity calls it and drops the value).

@@ -76,7 +76,7 @@ namespace UnityEngine.StandIn
             return child;
         }
 
-        public static Type ResolveType(string name) { return ResolveType(name, typeof(Component)); }
+        internal static Type ResolveType(string name) { return ResolveType(name, typeof(Component)); }
 
         internal static Type ResolveType(string name, Type baseType)
         {

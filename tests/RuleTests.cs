@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using GameEvent;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TimeDisplayTests
+    {
+        [Theory]
+        [InlineData(90061u, DateTimeUtil.TimeLanguage.Symbol, DateTimeUtil.TimePrecision.Second, "1:01:01:01")]
+        [InlineData(90061u, DateTimeUtil.TimeLanguage.Symbol, DateTimeUtil.TimePrecision.Minute, "1:1:1")]
+        [InlineData(3725u, DateTimeUtil.TimeLanguage.Character, DateTimeUtil.TimePrecision.Minute, "1小时2分")]
+        [InlineData(65u, DateTimeUtil.TimeLanguage.Symbol, DateTimeUtil.TimePrecision.Second, "1:05")]
+        [InlineData(0u, DateTimeUtil.TimeLanguage.Symbol, DateTimeUtil.TimePrecision.Minute, "0")]
+        public void CountdownsShowTheirLargestUnitFirst(uint seconds, DateTimeUtil.TimeLanguage language, DateTimeUtil.TimePrecision precision, string expected)
+        {
+            Assert.Equal(expected, DateTimeUtil.SecondToString(seconds, language, precision));
+        }
+
+        [Fact]
+        public void ServerTimeFollowsTheCalibratedClock()
+        {
+            long serverMs = (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600) * 1000;
+            try
+            {
+                DateTimeUtil.CalibrateServerTimeNow(serverMs);
+                Assert.InRange(DateTimeUtil.GetServerUnixTimeNow(), serverMs / 1000 - 1, serverMs / 1000 + 1);
+                long local = DateTimeUtil.Time2UnixTime_DefaultUTC(DateTime.UtcNow);
+                Assert.InRange(DateTimeUtil.Time2ServerUnixTime_DefaultUTC(DateTime.UtcNow) - local, 3599, 3601);
+            }
+            finally
+            {
+                DateTimeUtil.CalibrateServerTimeByLocalMachine();
+            }
+        }
+    }
+
+    public class EventHubTests
+    {
+        public sealed class Listener
+        {
+            public readonly List<int> Heard = new List<int>();
+            public Action<Listener> During;
+
+            public void OnAction(int value)
+            {
+                Heard.Add(value);
+                During?.Invoke(this);
+            }
+        }
+
+        [Fact]
+        public void ListenersChangedDuringADispatchTakeEffectAfterIt()
+        {
+            EventCenter hub = new EventCenter();
+            Listener leaving = new Listener(), joining = new Listener();
+            leaving.During = self => { hub.Unregister(self); hub.Register(joining); };
+            hub.Register(leaving);
+
+            hub.Trigger<Listener>(1);
+            Assert.Equal(new[] { 1 }, leaving.Heard);
+            Assert.Empty(joining.Heard);
+
+            leaving.During = null;
+            hub.Trigger<Listener>(2);
+            Assert.Equal(new[] { 1 }, leaving.Heard);
+            Assert.Equal(new[] { 2 }, joining.Heard);
+        }
+
+        [Fact]
+        public void AnEventReachesOnlyTheListenersOfItsOwnType()
+        {
+            EventCenter hub = new EventCenter();
+            Listener listener = new Listener();
+            hub.Register(listener);
+            hub.Register(listener);
+            hub.Trigger<object>(5);
+            Assert.Empty(listener.Heard);
+            hub.Trigger<Listener>(6);
+            Assert.Equal(new[] { 6 }, listener.Heard);
+        }
+    }
+}
