@@ -171,7 +171,7 @@ namespace UnityEngine.StandIn
             if (type == typeof(Transform)) return go.transform;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
                 {
                     if (needed != null && !needed.IsAbstract && go.GetComponent(needed) == null) AddComponent(go, needed);
                 }
