@@ -2,13 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public static class Version {
-    public static int Minor;
-    public static int Major = 7;
-    public static int Release = 13;
-    public static int Build = 17828;
-}
-
 public class AnimEventHandler : MonoBehaviour, ObNPMemberBase {
     public enum HandlerOwnerType {
         Null = 0,

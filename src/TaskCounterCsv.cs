@@ -1,6 +1,4 @@
 using System.Text;
-using System.Diagnostics;
-using System.Windows;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameEvent;
+using GameBase;
 using Xunit;
 
 namespace Game.Tests

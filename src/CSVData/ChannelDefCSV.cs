@@ -17,7 +17,7 @@ namespace CSVData
         #region override method
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("ChannelDef");
+            CSVTable csv = CSVTableBundle.Load("ChannelDef");
 
             foreach (var row in csv.Records)
             {

@@ -19,7 +19,7 @@ namespace CSVData
 
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("Constant");
+            CSVTable csv = CSVTableBundle.Load("Constant");
 
             foreach (var row in csv.Records)
             {

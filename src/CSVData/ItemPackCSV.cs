@@ -24,7 +24,7 @@ namespace CSVData
 
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("ItemPack");
+            CSVTable csv = CSVTableBundle.Load("ItemPack");
 
             foreach (CSVTable.RowData row in csv.Records)
             {

@@ -20,7 +20,7 @@ namespace CSVData
 
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("LanguageRes");
+            CSVTable csv = CSVTableBundle.Load("LanguageRes");
 
             foreach (var row in csv.Records)
             {

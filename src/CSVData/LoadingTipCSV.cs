@@ -15,7 +15,7 @@ namespace CSVData
 
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("LoadingTIp");
+            CSVTable csv = CSVTableBundle.Load("LoadingTIp");
 
             foreach (var row in csv.Records)
             {

@@ -18,7 +18,7 @@ namespace CSVData
 
         protected override void Load()
         {
-            CSVTable csv = CSVTableDB.Load("Logo");
+            CSVTable csv = CSVTableBundle.Load("Logo");
 
             foreach (var row in csv.Records)
             {

@@ -9,7 +9,7 @@ namespace CSVData
     public class OutlandData : IComparable<OutlandData>
     {
         public int OutlandId;
-        public CSVDefine.EOutlandType MapType;
+        public EOutlandType MapType;
         public int Group;
         public int Index;
         public int UnlockByBeforeId;
@@ -27,10 +27,10 @@ namespace CSVData
         /// Always three slots, whatever the row supplies.
         /// </summary>
         public int[] AchieveIds = new int[3];
-        public CSVDefine.EMainMapDifficultType DifficultParam;
-        public CSVDefine.ENoEndType NoEndDiff;
+        public EMainMapDifficultType DifficultParam;
+        public ENoEndType NoEndDiff;
         public int Diff;
-        public CSVDefine.EEquipOrder WeaponLimit;
+        public EEquipOrder WeaponLimit;
         private string outlandName;
         private string instruction;
         public int HideMoney;

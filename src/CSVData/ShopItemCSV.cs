@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CSVData.Shop;
 
 
 namespace CSVData
@@ -70,7 +69,7 @@ namespace CSVData
         /// </summary>
         protected override void Load()
         {
-            var table = CSVTableDB.Load("Shop_UShop_list");
+            var table = CSVTableBundle.Load("Shop_UShop_list");
             foreach (var it in table.Records)
             {
                 ShopItemData data = new ShopItemData();

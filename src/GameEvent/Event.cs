@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace GameEvent
+namespace GameBase
 {
     /// <summary>
     /// Listener list for one type T. Changes made while Inject is iterating are queued and applied

@@ -60,11 +60,18 @@ namespace GameUpdate
 	public enum UpdateMode
 	{
 		/// <summary>
-		/// Values are set explicitly, so adding a member cannot shift Dynamic or OnlyCsv.
+		/// Values are set explicitly, so adding a member cannot shift the others. NONE reads the
+		/// package's configs and bundles; the hot-update modes read updated bundles from the
+		/// persistent folder (HOTUPDATE_CORE_BAGS all but the Core group). SELF and CYCLE name
+		/// the same modes by how UpdateLogic checks them.
 		/// </summary>
-		UpdateMode_None,
-		UpdateMode_Dynamic = 1,
-		UpdateMode_OnlyCsv = 2
+		NONE,
+		INHOTUPDATE_CORE_BAGS = 1,
+		HOTUPDATE_FULL = 2,
+		HOTUPDATE_CORE_BAGS = 3,
+		NOT_HOTUPDATE = NONE,
+		SELF = HOTUPDATE_FULL,
+		CYCLE = HOTUPDATE_CORE_BAGS
 	}
 	public enum UpdateType
 	{

@@ -1,4 +1,3 @@
-using GameEvent;
 using GameAI;
 using UnityEngine;
 

@@ -8,23 +8,27 @@ namespace ResKit
 	/// </summary>
 	public enum ResGroup
 	{
-		CSV,
-		UI,
+		Static,
+		GameUI,
 		Weapon,
-		Effect,
+		CharEffect,
 		Sound,
 		Mesh,
 		GamePlay,
-		Scene
+		Sence,
+		Strip,
+		UISceneGroup,
+		Core
 	}
 	public enum ResType
 	{
-		AssetBundleRes,
-		ResourceRes
+		AssetsBundle,
+		Resource,
+		File
 	}
 	public enum SceneType
 	{
-		Scene,
-		UIScene
+		LocalGame,
+		UI
 	}
 }

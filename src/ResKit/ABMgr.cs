@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using GameUpdate;
 using Random = UnityEngine.Random;
 
 namespace ResKit
@@ -47,7 +48,7 @@ namespace ResKit
                 // bundle marks it as an error but keeps it cached.
                 if (!fpath.Contains("http://"))
                 {
-                    abRef.assetBundle = AssetBundle.LoadFromFile(fpath);
+                    abRef.assetBundle = AssetBundle.LoadFromFile(fpath.Replace("file://", string.Empty));
                     abRef.Finish = true;
 
                     if (abRef.assetBundle == null)

@@ -5,7 +5,7 @@ namespace ResKit
 		/// <summary>
 		/// Where bundles are read from: the shipped package or a copied directory.
 		/// </summary>
-		SourcePackage,
-		CloneDirectory
+		Local,
+		Server
 	}
 }

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using CSVData;
-using CSVTABLE;
 using GameBase;
 using Gameplay;
 using UnityEngine;
 using CSVPath;
-using GameLogic;
 
 namespace ResKit
 {

@@ -29,7 +29,14 @@ namespace ResKit
             /// <summary>
             /// 可释放缓存 (场景加载)
             /// </summary>
-            LoadScene
+            LoadScene,
+            /// <summary>
+            /// Names other callers use: CacheFrame keeps an object only for the finish callback,
+            /// ECacheFile keeps it for good, ASSET_BUNDLE until the next scene.
+            /// </summary>
+            CacheFrame = NoCache,
+            ECacheFile = Forever,
+            ASSET_BUNDLE = LoadScene
         }
 
         /// <summary>
@@ -110,7 +117,7 @@ namespace ResKit
         /// <param name="progressNotify">进度加载回调</param>
         /// <param name="type">缓存类型</param>
         /// <param name="autoUnload">是否自动卸载</param>
-        static public void StartDownload(string[] uriList, OnAllLoadFinish allFinish, OnLoadProgressChagne progressNotify, CacheType type, ABPathType pType, bool autoUnload = true)
+        static public void StartDownload(string[] uriList, OnAllLoadFinish allFinish = null, OnLoadProgressChagne progressNotify = null, CacheType type = CacheType.Forever, ABPathType abPath = ABPathType.Local, bool autoUnload = true)
         {
             //去除已经缓存的Uri
             List<string> uriCacheList = new List<string>();
@@ -139,7 +146,7 @@ namespace ResKit
             else
             {
                 ResDownLoadHelper helper = new ResDownLoadHelper();
-                helper.SetABPathType(pType);
+                helper.SetABPathType(abPath);
                 helper.SetAutoUnload(autoUnload);
                 helper.StartDownloadCache(uriCacheList.ToArray(), allFinish, progressNotify, type);
             }

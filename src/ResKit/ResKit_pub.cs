@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using GameBase;
-using GameBase.Store;
 
 namespace ResKit
 {
@@ -447,8 +446,8 @@ namespace ResKit
 
     /// <summary>
     /// 统一解析URI
-    /// URI=scheme://path/assetName
-    /// Path=scheme://path/
+    /// URI=scheme:path/assetName
+    /// Path=scheme:path/
     /// </summary>
     public class ResURI
     {
@@ -474,15 +473,12 @@ namespace ResKit
             // Every early return leaves mValid false.
             if (null == uri || uri == string.Empty) return;
 
-            int index = uri.IndexOf("://");
-            if (-1 == index)
-            {
-                return;
-            }
-
-            string scheme = uri.Substring(0, index);
-
-            string path = uri.Substring(index+3, uri.Length-index-3);
+            // Callers write "scheme:path" (e.g. "b:CSV/CSVTables.unity3d/MainAsset"); the
+            // "scheme://path" form parses too, and a bare name is a Resources path.
+            int index = uri.IndexOf(':');
+            string scheme = -1 == index ? ClientDef.resRes : uri.Substring(0, index);
+            int skip = uri.IndexOf("://") == index ? 3 : 1;
+            string path = -1 == index ? uri : uri.Substring(index + skip);
 
             // Only the scheme is tested, with Contains, so any scheme holding one of these markers
             // matches.

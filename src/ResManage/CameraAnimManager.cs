@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Gameplay;
+using Table;
 
 namespace ResManage
 {

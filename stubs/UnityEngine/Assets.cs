@@ -85,7 +85,7 @@ namespace UnityEngine
             return new AssetBundle(Path.GetFullPath(path));
         }
 
-        public bool Contains(string name) { return AssetFiles.Find(m_Root, name) != null; }
+        public bool Contains(string name) { return AssetFiles.Exists(m_Root, name); }
 
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 
