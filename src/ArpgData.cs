@@ -23,6 +23,8 @@ public class ConfigData
 	{
 		EChinese							= 0,
 		EEnglish							= 1,
+		CN									= EChinese,
+		EN									= EEnglish,
 		ELimit								= 2,
 	}
 
@@ -52,6 +54,15 @@ public class ConfigData
 		EFreeExpCard						= 14,	//经验卡免费广告…
 		EEventMsg							= 15,	//活动，排行榜、鸡蛋…
 		ELimit								= 16,	//参数数量限制
+		ConfigMusicVolume					= EBGMusicVolume,
+		ConfigVolume						= EGameVolume,
+		ConfigIsVolumeOn					= EMute,
+		Language							= ELanguage,
+		SNIPINGRIFLE_WMD_AUTO_FIRE			= EAutoFireSnipingRifle,
+		Auto_Aim							= EAutoFireSnipingRifle,
+		AutoSight							= EAimAssistSensitivity,
+		MagnetismStrength					= EAimAssistSensitivity,
+		CE_AutoAim							= EAimAssistSensitivity,
 	}
 
 	private ConfigData()

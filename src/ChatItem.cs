@@ -454,7 +454,7 @@ public partial class ChatItem : MonoBehaviour
                     GameContext.GetArchive().RegisterChatItemCommand(cmmand);
                     
                     sendName = GameContext.GetArchive().getNameByCid(mMsg.ToCid);
-                    if (BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().CheckFilter == LobbyFrame.eFrameState.PrivateChat)
+                    if (BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().CheckFilter == ChatPanel.CheckType.EPrivat)
                     {
                         sendName = BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetLobbyFrame().PrivateCidInput.value;
                     }

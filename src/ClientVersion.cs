@@ -14,6 +14,11 @@ public class ClientVersion
 
 	public int BuildNum { get { return mBuild; } }
 
+	/// <summary>
+	/// The build number this client was made with, used when the platform reports none.
+	/// </summary>
+	public int DefaultVersion { get { return Version.Build; } }
+
 	public override string ToString()
 	{
 		return string.Format("{0}(build: {1})", VerString, BuildNum);

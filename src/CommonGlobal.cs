@@ -245,11 +245,12 @@ public enum EProtocolIdServer2Client
 
 public enum EQuestType
 {
-    E_QuestType_Main,         // 系统任务
+    MAIN,         // 系统任务
+    EMainLine = MAIN,
     E_QuestType_Extra,        // 支线任务
-    E_QuestType_Daily,        // 日常任务
+    DAY,        // 日常任务
     E_QuestType_Ceremony,     // 庆典任务
-    E_QuestType_Activity,     // 活动任务
+    EActivity,     // 活动任务
 };
 
 public enum EQuestCycleType
@@ -281,16 +282,27 @@ public enum ETaskType
 {
     E_TaskType_Quest,              // 日常任务
     E_TaskType_Achieve,               // 隐藏任务
+    ETT_AchieveTask = E_TaskType_Achieve,
     E_TaskType_Activity,              // 活动任务
+    ETT_DialyActivity = E_TaskType_Activity,
     E_TaskType_Unlock,                // 开启任务
 };
 
 public enum ETaskState
 {
-    E_TaskState_UnAccepted,
-    E_TaskState_Accepted,
-    E_TaskState_Finish,
-    E_TaskState_Submit,
+    WAITING,
+    EPreGoing = WAITING,
+    COUNTING,
+    EGoing = COUNTING,
+    NoFinsh = COUNTING,
+    COUNT_FINISHED,
+    EFinish = COUNT_FINISHED,
+    Finish = COUNT_FINISHED,
+    ETS_MsgReady = COUNT_FINISHED,
+    FINISHED,
+    EDoned = FINISHED,
+    HaveSubmit = FINISHED,
+    NoExit,
 };
 
 public enum ETaskUnionType
@@ -371,9 +383,9 @@ public enum EReasonType
 
 public enum EReportType
 {
-	E_ReportType_Plug,	// 玩家作弊
-	E_ReportType_Abuse,  // 玩家辱骂
-	E_ReportType_Inactive,	// 挂机
+	PlugIn,	// 玩家作弊
+	Insult,  // 玩家辱骂
+	TooLongTimeInvisible,	// 挂机
 };
 
 public enum EPvpFireMode
@@ -461,9 +473,10 @@ public enum EPvpTeamReviveMode
 
 public enum EPvpTeamSide
 {
-	E_PvpTeamSide_Left,
-	E_PvpTeamSide_Right,
+	EPvpTeamSide1,
+	EPvpTeamSide2,
 	E_PvpTeamSide_Limit,
+	EPvpTeamNone,
 };
 
 /// <summary>
@@ -490,13 +503,10 @@ public enum EPvpWeaponLimit
 
 public enum ERFriendType
 {
-	E_RFriendType_Friend,
-	E_RFriendType_BeFriend,
-	/// <summary>
-	/// The name uses the PlayerInfoTag prefix, but the value is 2 within this enum.
-	/// </summary>
-	E_PlayerInfoTag_RBeFriend,
-	E_RFriendType_PushFriend,
+	ERFriend,
+	ERRequest,
+	ERApplay,
+	ERPushFriend,
 	E_RFriendType_limit,
 };
 
@@ -577,6 +587,7 @@ public enum ERole
 	E_Role_07 = 7,
 	E_Role_08 = 8,
 	E_Role_09 = 9,
+	Role_Cas,
 };
 
 public enum EShellItemType

@@ -34,13 +34,14 @@ public enum EGameDiffType
 public enum ENoEndType
 {
     /// <summary>
-    /// Easy starts at 1, so Easy=1, Normal=2, Diff=3 and Limit=4; an array indexed directly by this
+    /// GUIDE starts at 1, so GUIDE=1, BEGINNER=2, Diff=3 and Limit=4; an array indexed directly by this
     /// enum needs Limit slots with slot 0 unused, or the value minus 1.
     /// </summary>
-    E_NoEndType_Easy = 1,
-    E_NoEndType_Normal,
+    GUIDE = 1,
+    BEGINNER,
     E_NoEndType_Diff,
     E_NoEndType_Limit,
+    NoEndType21,
 }
 
 // 推送信息类型
@@ -147,22 +148,39 @@ public enum EMailMode
 // 地图模式
 public enum EOutlandType
 {
-    E_OutlandType_Main  = 1, // 主线精英
-    E_OutlandType_Elite = 2, // 挑战
-    E_OutlandType_NoEnd = 3, // 极限
-    E_OutlandType_ActWk = 4, // 活动
-    E_OutlandType_AShip = 5, // 飞艇
-    E_OutlandType_Arena = 6, // 竞技场
-    E_OutlandType_Train = 7, // 训练
-    E_OutlandType_PVP   = 8, // 联机
+    EOutlandType_Normal  = 1, // 主线精英
+    Main = EOutlandType_Normal,
+    MainMap = EOutlandType_Normal,
+    EOUTLAND_NORMAL = EOutlandType_Normal,
+    EOutland_Easy = EOutlandType_Normal,
+    EOutlandType_Elite = 2, // 挑战
+    EliteCopy = EOutlandType_Elite,
+    Challenge = EOutlandType_Elite,
+    EOutlandType_Endless = 3, // 极限
+    NoEnd = EOutlandType_Endless,
+    EOUTLAND_ENDLESS = EOutlandType_Endless,
+    EOUTLAND_NOEND = EOutlandType_Endless,
+    Unlimit = EOutlandType_Endless,
+    StoryChallenge = EOutlandType_Endless,
+    EOutlandType_Activity = 4, // 活动
+    WeeklyChallenge = EOutlandType_Activity,
+    EOutlandType_Rob = 5, // 飞艇
+    Rob = EOutlandType_Rob,
+    EOutlandType_Arena = 6, // 竞技场
+    Arena = EOutlandType_Arena,
+    EOutlandType_Newbie = 7, // 训练
+    Pvp   = 8, // 联机
+    Multiplayer = Pvp,
     /// <summary>
     /// All (9) stands for every opened stage id rather than one map mode, so code that switches on
     /// a single mode must treat it apart.
     /// </summary>
     E_OutlandType_All   = 9, // 所有打开的stageId 如:Info.Open.SiList
+    EOutlandType_Hunting,
+    Treasure,
     /// <summary>
     /// Limit is set to 5, not one past the last member, so it shares the value 5 with
-    /// E_OutlandType_AShip; a loop bounded by Limit stops before AShip and never reaches Arena
+    /// EOutlandType_Rob; a loop bounded by Limit stops before Rob and never reaches Arena
     /// through All.
     /// </summary>
     E_OutlandType_Limit = 5,
@@ -193,19 +211,19 @@ public enum EEventId
 {
     //收集信息
     E_EventId_Client             = 0,
-    E_EventId_Kill               = 1, // 击杀
-    E_EventId_KillMore           = 2, // 多杀
+    KILLMONSTER               = 1, // 击杀
+    ONESHOOTMINBESSTATE           = 2, // 多杀
     E_EventId_Repair             = 3, // 修复
     E_EventId_KillBoss           = 4, // 击杀Boss
-    E_EventId_DoubleExp          = 5,	// 经验双倍型
-    E_EventId_DoubleCoin         = 6,	// 金币双倍型
-    E_EventId_DamagePerFB	     = 7, // 副本每关伤害
+    EDoubleExp          = 5,	// 经验双倍型
+    EDoubleCoin         = 6,	// 金币双倍型
+    FBPLAYERDMG	     = 7, // 副本每关伤害
 
     //服务器信息
     
     E_EventId_Server             = 100,
     E_EventId_Login              = 101, // 登陆操作
-    E_EventId_EarnCoin           = 102, // 获得金币
+    COLLECTCOIN           = 102, // 获得金币
     E_EventId_CostCoin           = 103, // 消耗金币
     E_EventId_FinishTask         = 104, // 完成某任务
     E_EventId_Chapter            = 105, // 通关某章节
@@ -224,7 +242,7 @@ public enum EEventId
     E_EventId_AirshipRevenge     = 118, // 飞艇报复
     E_EventId_Lucky              = 119, // 天降惊喜
     E_EventId_GetItem            = 120, // 获得物品
-    E_EventId_UseItem            = 121, // 使用物品
+    USEITEM            = 121, // 使用物品
     E_EventId_FinishMap          = 122, // 完成地图
     E_EventId_GetStar            = 123, // 获得星星
     E_EventId_Fight              = 124, // 战力提升
@@ -241,7 +259,7 @@ public enum EEventId
     E_EventId_OpenBoxNum         = 135, // 打开宝箱个数
     E_EventId_OutlandQuick       = 136, // 扫荡次数
     E_EventId_GetFEnergy         = 137, // 领取好友体力
-    E_EventId_PassOutland        = 138, // 通关指定关卡
+    EET_DungeonPassDay        = 138, // 通关指定关卡
     E_EventId_RankFlower         = 139, // 赠送鲜花
 	E_EventId_PVPFinish          = 140, // PVP模式结算
 	E_EventId_PVPUseItem         = 141, // PVP使用物品
@@ -299,11 +317,14 @@ public enum EItemBizType
 {
     E_ItemBiz_ChallengeTicket, // 挑战门票
     E_ItemBiz_ShopGreatValue,  // 物超所值特权
+    EItemBizType_GreatValue = E_ItemBiz_ShopGreatValue,
     E_ItemBiz_RoleShop,        // 钻石商店
     E_ItemBiz_CoinChange,      // 点券兑换
 	E_ItemBiz_TreasureBoxShop, // 天降宝箱
 	E_ItemBiz_PVPShop, // PVP商店
 	E_ItemBiz_ShopGiftBag,	//礼包商店
+	E_ItemBiz_GiftBag = E_ItemBiz_ShopGiftBag,
+	E_ItemBiz_Shop,
 }
 
 // 物品等级
@@ -347,7 +368,8 @@ public enum EItemClass
     /// changes their meaning.
     /// </summary>
     E_ItemClass_Coin     = 0,
-    E_ItemClass_Equip    = 1,
+    Item_Equip    = 1,
+    wEquip = Item_Equip,
     E_ItemClass_Prop     = 2,
     E_ItemClass_EquipHole = 3, // 装备空位
 }
@@ -377,16 +399,16 @@ public enum EPlayerInfoTag
     E_PlayerInfoTag_Item        = 3,
     E_PlayerInfoTag_Equip       = 4,
     E_PlayerInfoTag_TagState    = 5,
-    E_PlayerInfoTag_MapState    = 6,
-    E_PlayerInfoTag_UseState    = 7,
+    ePlayerInfo_EnterFuben    = 6,
+    ePlayerInfo_UseItems    = 7,
     E_PlayerInfoTag_BizState    = 8,
-    E_PlayerInfoTag_Counter     = 9, // 玩家所有数量计数信息
-    E_PlayerInfoTag_CounterChange  = 10, // 玩家所有数量计数信息更新消息
+    Counter     = 9, // 玩家所有数量计数信息
+    CounterAV  = 10, // 玩家所有数量计数信息更新消息
     E_PlayerInfoTag_Quest       = 11, // 任务
     E_PlayerInfoTag_Achieve     = 12, // 成就
-    E_PlayerInfoTag_Activity    = 13, // 所有活动
+    Activity    = 13, // 所有活动
     E_PlayerInfoTag_ActivityTemp = 14,
-    E_PlayerInfoTag_Signin      = 15, // 签到信息
+    Signin      = 15, // 签到信息
     E_PlayerInfoTag_RFriend     = 16, // 好友列表
     E_PlayerInfoTag_RBeFriend   = 17, // 好友列表
     E_PlayerInfoTag_RApplyFriend= 18, // 申请好友列表
@@ -402,11 +424,16 @@ public enum EPlayerInfoTag
     E_PlayerInfoTag_Feedback    = 28, // 反馈信息
     E_PlayerInfoTag_Arena       = 29, // 淘汰赛信息
 	E_PlayerInfoTag_EquipGroup  = 30, // 装备信息
+    OpenBoxTimes = 31,
+    NewbieGuide = 32,
+    NewbieOutland = 33,
+    ePlayerInfo_EnterFuben_GameLogic = 34,
+    ePlayerInfo_EnterFuben_RefreshWeaponPiece = 35,
     /// <summary>
-    /// A new section must take the value 31 and move Limit up by one, or arrays sized by Limit will
+    /// A new section must take the value 36 and move Limit up by one, or arrays sized by Limit will
     /// be too small.
     /// </summary>
-    E_PlayerInfoTag_Limit       = 31, // 限定
+    E_PlayerInfoTag_Limit       = 36, // 限定
 }
 
 // 服务器返回状态码
@@ -815,8 +842,8 @@ public enum EHuntingPass
 public enum EHuntingExitRes
 {
     E_HuntingExitRes_GiveUp = 0, // 放弃
-    E_HuntingExitRes_Pass,       // 过关
-    E_HuntingExitRes_Exit,       // 退出
+    ReindeerBossKillSucceed,       // 过关
+    UserExit,       // 退出
 }
 
 // 佣兵属性
@@ -910,10 +937,10 @@ public enum EJumpWindow
 	/// <summary>
 	/// 15 is not used, so the shop tab jumps start at 16; the numbers are fixed and must not shift.
 	/// </summary>
-	EJump_ShopFirearmes = 16, //跳转商店-火器
-	EJump_ShopMercenary = 17, // 跳转商店-雇佣兵
-	EJump_ShopImage = 18,//跳转商店- 立绘
-	EJump_ShopConsumables = 19, //跳转商店- 消耗品
+	EJump_ShopEElite = 16, //跳转商店-火器
+	EJump_ShopECoin = 17, // 跳转商店-雇佣兵
+	EJump_ShopECrystal = 18,//跳转商店- 立绘
+	EJump_ShopECash = 19, //跳转商店- 消耗品
     EJump_ShopEGiftBag = 20,
     EJump_PvpArena = 21 // pvp淘汰赛
 }

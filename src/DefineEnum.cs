@@ -159,6 +159,10 @@ public enum EBoomFamily : int
     E_BoomFamily_Mad,            // 无限炮
     E_BoomFamily_AddHp,          // AddHp
     E_BoomFamily_RPG,            // 爆炸弹
+    SMELEE,
+    SPUNCH,
+    SPURPOSE,
+    SFITNESS,
 };
 
 public enum EBounsFamily : int
@@ -189,20 +193,23 @@ public enum EBuyType : int
     E_BuyType_Null = 0,
     E_BuyType_HallShop,
     E_BuyType_InGame,
+    EBT_Single,
 }
 
 public enum ECampIndex : int
 {
     /// <summary>
-    /// The invalid value is -1, so that E_CampIndex_00 becomes 0 and the camps 00..15 can index a
-    /// 16-entry array directly.
+    /// The invalid value ECI_None is -1, so that ECI_Team1 becomes 0 and the sixteen camps can index
+    /// a 16-entry array directly.
     /// </summary>
-    E_CampIndex_Invalid = -1,
-    E_CampIndex_00,   // 红方
-    E_CampIndex_01,   // 蓝方
-    E_CampIndex_02,
-    E_CampIndex_03,
-    E_CampIndex_04,
+    ECI_None = -1,
+    ECI_Team1,   // 红方
+    Player = ECI_Team1,
+    NPC,   // 蓝方
+    Monster = NPC,
+    Neutral,
+    Wild,
+    CampIndex_D,
     E_CampIndex_05,
     E_CampIndex_06,
     E_CampIndex_07,
@@ -225,13 +232,13 @@ public enum EChannelRegion : int
 
 public enum EChannelType : int
 {
-    E_ChannelType_DevTest = 0,
-    E_ChannelType_DevTestEN = 1,
+    eChannelInner = 0,
+    eChannelEx = 1,
     E_ChannelType_Kuaiyong = 2,              // 快用网
     E_ChannelType_WeiPhone = 3,           // 微手机
     E_ChannelType_PP = 4,                    // PP助手
     E_ChannelType_Baidu91IOS = 5,         // 百度91IOS
-    E_ChannelType_MiPhone = 7,            // 小米手机
+    eChannelXiaomi = 7,            // 小米手机
 	E_ChannelType_UC = 8,                    // UC
     E_ChannelType_iTools = 9,                // iTools
     E_ChannelType_TongBuTui = 10,            // 同步推
@@ -258,7 +265,7 @@ public enum EChannelType : int
 	E_ChannelType_37Meizu = 36, //魅族
     E_ChannelType_JinLi = 37,   // 金立
     E_ChannelType_Naver = 38,   // 韩国NE
-    E_ChannelType_GooglePlay = 39,
+    eChannelGooglePlay = 39,
 
 	E_ChannelType_BaoFeng = 40,   // 暴风
 
@@ -267,8 +274,10 @@ public enum EChannelType : int
     E_ChannelType_Appstore_aly = 99,                  // 形意IOS
     E_ChannelType_XiaoCong = 100,
 
-    E_ChannelType_AppStore = 101,
+    eChannelAppStoreIOS = 101,
     E_ChannelType_AppStoreEn = 102,
+    eChannelAppStoreTW,
+    eChannelComUH,
 };
 
 enum ECharState : int
@@ -279,11 +288,16 @@ enum ECharState : int
 
 public enum EChatType : int
 {
-    E_ChatType_Common = 1,      //世界
-    E_ChatType_Team,            //战队
+    EChatType_World = 1,      //世界
+    CHAT_TYPE_WORLD = EChatType_World,
+    CHAT_TYPE_TEAM,            //战队
     E_ChatType_Person,          //个人
-    E_ChatType_Composite,       //综合
-    E_ChatType_Room,	         //房间
+    EChatType_Game,       //综合
+    EChatType_Group,	         //房间
+    EChatType_Lead,
+    EChatType_AirshipAssistance,
+    CHAT_TYPE_GUILD,
+    CHAT_TYPE_SPEAKER,
 }
 
 public enum EClient2AuthType : int
@@ -323,21 +337,33 @@ public enum EClientSystem : int
 public enum ECoinFamily : int
 {
     E_CoinFamily_Real = 0,   // 钻石/宝石
+    Diamond = E_CoinFamily_Real,
     E_CoinFamily_Money,      // 硬币/金币
+    CashMoney = E_CoinFamily_Money,
+    Gold = E_CoinFamily_Money,
+    ECF_Gold = E_CoinFamily_Money,
+    ECF_GoldCoin = E_CoinFamily_Money,
     E_CoinFamily_Coin,       // 币/游戏币
+    GameMoney = E_CoinFamily_Coin,
     E_CoinFamily_Exp,        // 经验
 
     E_CoinFamily_Ticket,     // 代币券
+    ActiveMoney = E_CoinFamily_Ticket,
+    ECF_Ticket = E_CoinFamily_Ticket,
     E_CoinFamily_Energy,     // 能量
     E_CoinFamily_PCard,      // 猎人阵券
+    PcardCoin = E_CoinFamily_PCard,
 
     E_CoinFamily_QCard,      // 竞技场代币卷
+    ArenaCoin = E_CoinFamily_QCard,
 
     E_CoinFamily_RCard,      // 猎人点卷
 
 	E_CoinFamily_Power,      // 战力
 
     E_CoinFamily_Limit,      // 限制
+    HonorCoin,
+    QIXIACOIN,
 };
 
 //DEVIDE EnlargeCoin动效枚举排序
@@ -382,6 +408,7 @@ public enum EDayShopType : int
     E_DayShopType_PCard = 0,      // 猎人阵券
     E_DayShopType_Ticket,         // 代币券
     E_DayShopType_Money,           // 宝石
+    EDS_BizDaily,
 };
 
 public enum EENPCFamily : int
@@ -398,8 +425,8 @@ public enum EENPCFamily : int
 //装备经验加成
 public enum EEquipExpFamily : int
 {
-    E_EquipExp_Little = 0,    // 小型的EXP石头为101301
-    E_EquipExp_Medium,    // 中型的EXP石头为101302
+    ExpCard01 = 0,    // 小型的EXP石头为101301
+    ExpCard02,    // 中型的EXP石头为101302
     E_EquipExp_Big,       // 大型的EXP石头为101303
 
 	E_EquipExp_LittleMercenary,    // 小型雇佣兵EXP 101304
@@ -443,22 +470,26 @@ public enum EEquipHoleEffect : int
     E_EquipHoleEffect_MoveSpeed,         // 移动速度（百分比）
     E_EquipHoleEffect_ItemEnhance,       // 道具强化（百分比）
     E_EquipHoleEffect_ItemColdDown,      // 道具冷却（百分比）
+    None,
 };
 
 //装备替换顺序的枚举，根据此值来判断 
 public enum EEquipOrder : int
 {
-    E_EquipOrder_WMain01 = 0,
+    belongMelee = 0,
     E_EquipOrder_WMain02,
     E_EquipOrder_WMain03,
-    E_EquipOrder_WDeputy01,
+    belongFitness,
     E_EquipOrder_WDeputy02,
     E_EquipOrder_WDeputy03,
     E_EquipOrder_WCombat,
-    E_EquipOrder_Armor,
+    EEquip_Armor,
 
     E_EquipOrder_Head,
+    EEO_Head = E_EquipOrder_Head,
+    EQUIP_ORDER_SPIRIT_HEAD = E_EquipOrder_Head,
     E_EquipOrder_Frame,
+    EQUIP_ORDER_SPIRIT_BORDER = E_EquipOrder_Frame,
     E_EquipOrder_Pet,
     E_EquipOrder_ENPC,
     E_EquipOrder_Image,
@@ -471,35 +502,52 @@ public enum EEquipOrder : int
 
     E_EquipOrder_WeaponGrenade, //火箭筒类道具
 
+    EquipOrderSecondaryWeapon,
+    EQUIP_ORDER_XIANGQING,
+    EEquip_Weapon,
+    EEquip_Belt,
+    EEquip_Boastplate,
+    EEquip_Shoe,
+    EEquip_Helmet,
+    EEquip_Ware,
+    EEquip_Chest,
+    EEquip_Ammo,
     E_EquipOrder_Limit,// 装备最大数目
 }
 
 //装备使用的pos，与服务器端interface的枚举值对应
 public enum EEquipPos : int
 {
-    E_EquipPos_Null = 0,
-    E_EquipPos_WMain = 1,
-    E_EquipPos_WDeputy,
-    E_EquipPos_WCombat,
-    E_EquipPos_Armor,
+    Equip_Unknow = 0,
+    EEP_WEAPON = 1,
+    EquipPosPrimaryWeapon = EEP_WEAPON,
+    EQUIP_POS_WEAPON = EEP_WEAPON,
+    Type_Weapon = EEP_WEAPON,
+    EEquipMainWeapon1 = EEP_WEAPON,
+    EEP_DEPUTY_WEAPON,
+    EquipPosSecondaryWeapon = EEP_DEPUTY_WEAPON,
+    EEquipSubWeapon1 = EEP_DEPUTY_WEAPON,
+    EquipPosTertiaryWeapon,
+    EquipPosArmour,
     E_EquipPos_Head,
     E_EquipPos_Frame,
-    E_EquipPos_Image,
-    E_EquipPos_Helmet,          //头盔
-    E_EquipPos_Cuirass,         //战甲
-    E_EquipPos_Bomb_01,         //角色使用的装备位置变量
-    E_EquipPos_Bomb_02,
-    E_EquipPos_Bomb_03,
+    EEP_IMAGE,
+    Avatar = EEP_IMAGE,
+    EEquipPos_Cap,          //头盔
+    EEquipPos_Shape,         //战甲
+    ItemInfo1Id,         //角色使用的装备位置变量
+    ItemInfo2Id,
+    ItemInfo3Id,
     E_EquipPos_Bomb_01PVP,      //PVP使用的装备位置变量
     E_EquipPos_Bomb_02PVP,
     E_EquipPos_Bomb_03PVP,
-    E_EquipPos_Pet01,
+    PetPos1,
     E_EquipPos_Pet01WMain,
     E_EquipPos_Pet01Armor,
-    E_EquipPos_Pet02,
+    PetPos2,
     E_EquipPos_Pet02WMain,
     E_EquipPos_Pet02Armor,
-    E_EquipPos_Pet03,
+    PetPos3,
     E_EquipPos_Pet03WMain,
     E_EquipPos_Pet03Armor,
     E_EquipPos_Limit,
@@ -510,6 +558,21 @@ public enum EEquipPos : int
     E_EquipPos_Effect_03 = 56,
     E_EquipPos_MapType_Act = 57,
     E_EquipPos_End,
+    EEP_RIGHTHAND,
+    EEP_MECHA,
+    EEquipPos_Ornament_1,
+    EEquipMainWeapon2,
+    EEquipSubWeapon2,
+    EEquipSubWeapon3,
+    mbackup01,
+    mMainTool01,
+    mMainArming01,
+    mMainTool02,
+    mMainArming02,
+    mAssistant01,
+    mBadge01,
+    mAssistant02,
+    mBadge02,
 }
 
 //装备星级的枚举
@@ -517,6 +580,7 @@ public enum EEquipStar : int
 {
     E_EquipStar_Piece = 0,
     E_EquipStar_2p0,
+    EES1 = E_EquipStar_2p0,
     E_EquipStar_3p0,
     E_EquipStar_4p0,
     E_EquipStar_4p1,

@@ -4,6 +4,7 @@
 public enum EPropOrder
 {
     E_PropOrder_Boom = 0,   // 爆炸物品
+    weapon = E_PropOrder_Boom,
     E_PropOrder_Bouns = 1,   // 奖金道具
     E_PropOrder_Reborn = 2,   // 不死清单
     E_PropOrder_EquipExp = 3,	//装备经验包

@@ -662,4 +662,32 @@ public class EngineUtil
         }
         return false;
     }
+
+    /// <summary>
+    /// Layers a character is put on by side: the player's own team, or the characters the player
+    /// shoots at.
+    /// </summary>
+    public enum Layer
+    {
+        SelfTeammate = ELayer.PlayerTransparent,
+        Characters = ELayer.Enemy,
+    }
+
+    /// <summary>
+    /// The layers creatures are on (players, enemies and their hit boxes).
+    /// </summary>
+    public const int MaskOrCreature = ELayerMask.Player | ELayerMask.Enemy | ELayerMask.HitBox;
+
+    /// <summary>
+    /// The layers a thrown projectile hits in a PVP match.
+    /// </summary>
+    public const uint LAYER_WEAPON_PROJECTILE_HIT = (uint)ELayerMask.PVPShootLayers;
+
+    /// <summary>
+    /// Real seconds since startup.
+    /// </summary>
+    public static float GetSystemRealTime()
+    {
+        return Gameplay.TimeSource.GetTime(true);
+    }
 }

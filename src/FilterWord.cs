@@ -25,15 +25,15 @@ sealed class FilterWord
 		// Used as-is for every region other than the three handled below.
 		Object res = Resources.Load("FilterWords"); 
 
-		if( ClientDef.ChannelRegion == ChannelRegion.eTaiWan )
+		if( ClientDef.ChannelRegion == ClientDef.ChannelRegionCode.eTaiWan )
 		{			
 			res = Resources.Load("FilterWords"); 
 		}
-		else if( ClientDef.ChannelRegion == ChannelRegion.eSouthKr )
+		else if( ClientDef.ChannelRegion == ClientDef.ChannelRegionCode.eSouthKr )
 		{			
 			res = Resources.Load("FilterWords_kor"); 
 		}
-		else if( ClientDef.ChannelRegion == ChannelRegion.eEurope )
+		else if( ClientDef.ChannelRegion == ClientDef.ChannelRegionCode.eEurope )
 		{			
 			res = Resources.Load("FilterWords_eng"); 
 		}

@@ -2,8 +2,10 @@ using UnityEngine;
 
 public enum CharMoveState : byte
 {
-    Upright = 0,
-    Crouched = 1,
+    Stand = 0,
+    kST_Stand = Stand,
+    Crouch = 1,
+    kST_Crouch = Crouch,
     /// <summary>
     /// Max equals 2, the number of states; it is not a state itself.
     /// </summary>
@@ -11,16 +13,20 @@ public enum CharMoveState : byte
 }
 
 /// <summary>
-/// Values are explicit, so reordering is safe; invalid is -1 and the next new member would be 27.
+/// Values up to bossWormCrush are explicit, so reordering them is safe; None is -1. The attacker
+/// kinds from Player on follow at 27 in order.
 /// </summary>
 public enum AttackerType : int
 {
-    invalid = -1,
-    bomb = 0,
+    None = -1,
+    BOMB = 0,
     melee = 1,
-    rad = 2,
+    RAD_FIRE = 2,
     spit = 3,
     bullet = 4,
+    BULLET = bullet,
+    Bullet = bullet,
+    Shoot = bullet,
     vehicleBullet = 5,
     electricBullet = 6,
     gadget = 7,
@@ -32,7 +38,7 @@ public enum AttackerType : int
     scopeProjectile = 13,
     throwStone = 14,
     reviveMedicine = 15,
-    defenceTarget = 16,
+    DefenceTgt = 16,
     sublime = 17,
     outlandLogic = 18,
     timeOut = 19,
@@ -43,6 +49,35 @@ public enum AttackerType : int
     bossStoneWindmill = 24,
     bossKingkongJumpHit = 25,
     bossWormCrush = 26,
+    Player,
+    PLAYER = Player,
+    AT_Player = Player,
+    LocalPlayer = Player,
+    LowGzPlayer,
+    AI,
+    AT_AI = AI,
+    NPC,
+    NpcDefault,
+    NPC_Npc,
+    ENEMY,
+    Badman,
+    PAWN,
+    Normal,
+    AoeSkill,
+    Trap,
+    Throw,
+    ONLY_DAMAGE,
+    AsSelfWeapon,
+    AsMercenaryKilling,
+    AsNpcKilling,
+    Other,
+    EscortTgt,
+    Scene,
+    ESelf,
+    SYSTEM,
+    AI_ENTER_DESTROY_ZONE,
+    ItemBuff,
+    BossQueenTowerBullet,
 }
 
 public enum AttackalbeObjType
@@ -53,6 +88,7 @@ public enum AttackalbeObjType
     WormSpawn,
     Shelter,
     Ragdoll,
+    MONSTER_COMMON,
 }
 
 /// <summary>
@@ -61,6 +97,7 @@ public enum AttackalbeObjType
 public enum Camp
 {
     Camp1,
+    CAMP_A = Camp1,
     Camp2,
     Camp3,
     Camp4,

@@ -2,13 +2,23 @@ using UnityEngine;
 using Gameplay;
 
 /// <summary>
-/// Null (0) means no zone was hit. Monster zones come after the body parts.
+/// None (0) means no zone was hit. Monster zones come after the body parts, and Num, last, is the
+/// number of zones (the size of per-zone tables).
 /// </summary>
 public enum HitBoxPos
 {
-    Null,
+    None,
+    NONE = None,
+    Invalid = None,
 	Head,
-    Chest,
+    HEAD = Head,
+    EHead = Head,
+    Body,
+    HitBoxPos_Body = Body,
+    HBP_BODY = Body,
+    BODY = Body,
+    BodyPart = Body,
+    FlagBody = Body,
 	Belly,
 	LeftArm,
 	RightArm,
@@ -17,33 +27,43 @@ public enum HitBoxPos
     MonsterLeft,
     MonsterRight,
     MonsterCenter,
+    FlyLine,
+    BigBody,
+    BossWeakBloodBladder,
+    LaserPointer,
+    LeftHand,
+    AutoAimPos,
+    BoundCenter,
+    Num,
 }
 
 /// <summary>
 /// Stored as a byte, so every value must fit 0..255. There are gaps at 4..7 and 16..49, and the
-/// Normal and Player effects start at 50.
+/// Normal and Player effects start at 50. The muzzle tables answer only MuzzleSmoke and
+/// MuzzleFlash, so these are the EffectTypeDefault and EffectTypeMuzzle that muzzles play.
 /// </summary>
 public enum EffectType : byte
 {
-    Weapon_KaiHuo = 0,
-    Weapon_DanDao = 1,
-    Weapon_DanHen = 2,
-    Weapon_MingZhong = 3,
-    Weapon_KaiHuo3rd = 8,
-    Weapon_ZiDan = 9,
-    Weapon_DanHen2 = 10,
-    Weapon_LeiZhiQi = 11,
-    Weapon_BaoZou = 12,
+    FX_FIRE1 = 0,
+    ET_Tracer = 1,
+    DecalWhenDamage = 2,
+    BulletHit = 3,
+    FX_FIRE3 = 8,
+    Bullit = 9,
+    ET_Hit = 10,
+    Mine = 11,
+    WEAPON_FIRE_BIG = 12,
     /// <summary>
-    /// MaxEffect (13) is not the highest weapon effect, since DanHen3 and KaiHuo2 are above it.
+    /// WEAPON_FIRE_MIDDLE (13), the max weapon's effect, is not the highest weapon effect, since
+    /// ET_Hit2 and FX_FIRE2 are above it.
     /// </summary>
-    Weapon_MaxEffect = 13,
-    Weapon_DanHen3 = 14,
-    Weapon_KaiHuo2 = 15,
+    WEAPON_FIRE_MIDDLE = 13,
+    ET_Hit2 = 14,
+    FX_FIRE2 = 15,
     Normal_PickupSpawn = 50,
     NOrmal_PickupDestroy = 51,
-    Player_XueJi = 52,
-    Player_Attack = 53,
+    hitWound = 52,
+    AttackHit = 53,
     Player_Attack2 = 54,
     Player_Attack3 = 55,
     Player_Attack4 = 56,
@@ -51,7 +71,39 @@ public enum EffectType : byte
     Player_Attack5 = 58,
     Player_Attack6 = 59,
     Player_Attack7 = 60,
-    Player_CureHp = 61,
-    Player_Respawn = 62,
-    Player_Super = 63,
+    FX_HEAL = 61,
+    PlayerReborn = 62,
+    PlayerBornInvin = 63,
+    EffectTypeDefault,
+    MuzzleSmoke = EffectTypeDefault,
+    EffectTypeMuzzle,
+    MuzzleFlash = EffectTypeMuzzle,
+    Magazine,
+    BulletShell,
+    HitWeapon,
+    SkillRelease,
+    HitHelmet,
+    HitInternalOrgans,
+    HitLimb,
+    HitCritical,
+    HitBUFF,
+    HitBodyArmor,
+    hitPoint,
+    HitHead,
+    PlayerNormalReborn,
+    WpDeploy,
+    WpAnimStart,
+    WpDeployed,
+    ET_EXPLODE_SOIL,
+    ET_AsmokeTrail,
+    ET_GrenadeFlyHit,
+    ET_GrenadeDust,
+    Ray,
+    Lava,
+    FadeFlash,
+    LoopFlash,
+    DoFlash,
+    Die0,
+    FirstLoop,
+    Action6,
 }

@@ -8,6 +8,8 @@ using LocalGame.Event;
 using GameBase;
 using GameUpdate;
 using GameAnalytics;
+using Action = System.Action;
+using SimpleEvent = GameAnalytics.SimpleEvent;
 
 public class GameStart : MonoBehaviour, ObNPMemberBase
 {
@@ -409,7 +411,7 @@ public class GameStart : MonoBehaviour, ObNPMemberBase
 		GameBase.EventCenter eventCenter = Gameplay.GameFlow.GetEventCenter();
 		// This registration is matched by the Unregister in OnDestroy, so the handler is not left
 		// on the shared event center.
-		eventCenter.Register<OnLoadingProgressChanage>(OnLoadLoadingProgressChanage);
+		eventCenter.Register<OnLoadingProgressChanage>(OnLoadProgressChage);
 
 		// Load texture.
 		var path = string.Empty;
@@ -444,7 +446,7 @@ public class GameStart : MonoBehaviour, ObNPMemberBase
 		instance = null;
 
 		GameBase.EventCenter eventCenter = Gameplay.GameFlow.GetEventCenter();
-		eventCenter.Unregister<OnLoadingProgressChanage>(OnLoadLoadingProgressChanage);
+		eventCenter.Unregister<OnLoadingProgressChanage>(OnLoadProgressChage);
 	}
 
 	public void Start()

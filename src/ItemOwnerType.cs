@@ -6,7 +6,10 @@ using UnityEngine;
 public enum ItemOwnerType
 {
 	Monster = 0,
+	NPC = Monster,
 	Player = 1,
+	Own = Player,
+	OwnedWeapon = Player,
 	AssistedFriend = 2,
 	BossFriend = 3,
 	EnemyPlayer = 4,
@@ -24,4 +27,8 @@ public enum ItemOwnerType
     PerformerEnemy = 13,
     PerformerEnemyMercenary01 = 14,
     PerformerEnemyMercenary02 = 15,
+    SceneAI = 16,
+    Enemy = 17,
+    None = 18,
+    Item = 19,
 }

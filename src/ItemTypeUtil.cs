@@ -3,6 +3,11 @@
 /// </summary>
 public class ItemTypeUtil
 {
+    /// <summary>
+    /// The item type of the pixies, the crystal mines (CT_Dl, 地雷).
+    /// </summary>
+    public const uint PIXIE_TYPE_ID = (uint)ItemType.CT_Dl;
+
     public static ItemType ParseItemType(uint itemTypeId)
     {
         // Keeps the top 10 bits, bits 22 to 31.

@@ -14,6 +14,13 @@ public class ItemWeapon
 
 	public int Star;
 
+	/// <summary>
+	/// StarParam and Enchant are the star level under the names the animation event callers use.
+	/// </summary>
+	public int StarParam { get { return Star; } }
+
+	public int Enchant { get { return Star; } }
+
 	public int DefaultZhunJingId;
 
 	public int LeftHandModel;

@@ -70,6 +70,6 @@ public class LanguageSel : MonoBehaviour, ObNPMemberBase
     {
         ELanguages language = mLangs_CNEN[mIndex % mLangs_CNEN.Length];
         SetCurLanguage(language);
-        ConfigData.ConfigData.Instance.SetValue(ConfigEnum.Language, language);
+        ConfigData.Instance.SetValue(ConfigEnum.Language, language);
     }
 }

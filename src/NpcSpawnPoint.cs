@@ -75,11 +75,11 @@ public class NpcSpawnPoint
   {
     if (true == isActive)
     {
-      // The delay counts down by RealTime.deltaTime, and a spawn can happen in the same tick it
+      // The delay counts down by real delta time, and a spawn can happen in the same tick it
       // reaches zero. E.g. 0.01 left with a delta of 0.02: it clamps to 0 and goes on.
       if (delayTimer > 0)
       {
-        delayTimer -= RealTime.deltaTime;
+        delayTimer -= TimeSource.GetDeltaTime(true);
         if (delayTimer <= 0)
         {
           delayTimer = 0;
@@ -131,7 +131,7 @@ public class NpcSpawnPoint
   }
 
   /// <summary>
-  /// Same delay and interval rules as OnTick, but on RealTime.time and with no count limit or level
+  /// Same delay and interval rules as OnTick, but on real time and with no count limit or level
   /// check. The count still rises.
   /// </summary>
   public void SpawnNpc(int npcId, SwitchRegistry gameLevel)
@@ -140,7 +140,7 @@ public class NpcSpawnPoint
     {
       if (delayTimer > 0)
       {
-        delayTimer -= RealTime.deltaTime;
+        delayTimer -= TimeSource.GetDeltaTime(true);
         if (delayTimer <= 0)
         {
           delayTimer = 0;
@@ -151,9 +151,9 @@ public class NpcSpawnPoint
         }
       }
       
-      if (RealTime.time - lastSpawnTime > SpawnInterval)
+      if (TimeSource.GetTime(true) - lastSpawnTime > SpawnInterval)
       {
-        lastSpawnTime = RealTime.time;
+        lastSpawnTime = TimeSource.GetTime(true);
 
         NpcSpawnData data = new NpcSpawnData(this);
         data.NpcId = npcId;

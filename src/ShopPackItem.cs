@@ -1,6 +1,7 @@
 using System;
 using BaseData;
 using CSVData;
+using Gameplay;
 using UISystem;
 using UnityEngine;
 

@@ -13,7 +13,12 @@ public class SimplePosPoint : MonoBehaviour
     PlayerMercenary,
     EnemyMercenary,
     Player,
-    PerformPose
+    PerformPose,
+    PERFORMER_STUDENT,
+    PERFORMER_OFFICER,
+    PERFORMER_SAGE,
+    PLAYER = Player,
+    MERCENARY = PlayerMercenary
   }
 
   /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Windows;
 using System.Collections.Generic;
 using System.Xml.Serialization;

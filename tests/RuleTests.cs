@@ -38,47 +38,39 @@ namespace Game.Tests
 
     public class EventHubTests
     {
-        public sealed class Listener
-        {
-            public readonly List<int> Heard = new List<int>();
-            public Action<Listener> During;
-
-            public void OnAction(int value)
-            {
-                Heard.Add(value);
-                During?.Invoke(this);
-            }
-        }
+        public delegate void OnScore(int value);
 
         [Fact]
         public void ListenersChangedDuringADispatchTakeEffectAfterIt()
         {
             EventCenter hub = new EventCenter();
-            Listener leaving = new Listener(), joining = new Listener();
-            leaving.During = self => { hub.Unregister(self); hub.Register(joining); };
+            List<int> leavingHeard = new List<int>(), joiningHeard = new List<int>();
+            OnScore joining = value => joiningHeard.Add(value);
+            OnScore leaving = null;
+            leaving = value => { leavingHeard.Add(value); hub.Unregister(leaving); hub.Register(joining); };
             hub.Register(leaving);
 
-            hub.Trigger<Listener>(1);
-            Assert.Equal(new[] { 1 }, leaving.Heard);
-            Assert.Empty(joining.Heard);
+            hub.Trigger<OnScore>(1);
+            Assert.Equal(new[] { 1 }, leavingHeard);
+            Assert.Empty(joiningHeard);
 
-            leaving.During = null;
-            hub.Trigger<Listener>(2);
-            Assert.Equal(new[] { 1 }, leaving.Heard);
-            Assert.Equal(new[] { 2 }, joining.Heard);
+            hub.Trigger<OnScore>(2);
+            Assert.Equal(new[] { 1 }, leavingHeard);
+            Assert.Equal(new[] { 2 }, joiningHeard);
         }
 
         [Fact]
         public void AnEventReachesOnlyTheListenersOfItsOwnType()
         {
             EventCenter hub = new EventCenter();
-            Listener listener = new Listener();
+            List<int> heard = new List<int>();
+            OnScore listener = value => heard.Add(value);
             hub.Register(listener);
             hub.Register(listener);
-            hub.Trigger<object>(5);
-            Assert.Empty(listener.Heard);
-            hub.Trigger<Listener>(6);
-            Assert.Equal(new[] { 6 }, listener.Heard);
+            hub.Trigger<Action<int>>(5);
+            Assert.Empty(heard);
+            hub.Trigger<OnScore>(6);
+            Assert.Equal(new[] { 6 }, heard);
         }
     }
 }

@@ -6,12 +6,14 @@ namespace CSVData
     public enum ArmorEffectType
     {
         EAddHp,
+        ArmorEffectNone = EAddHp,
         EArmor,
         ERage,
         EShootSpeed,
         EProtect,
         ENullEffect,
-        ECount
+        ECount,
+        ArmorEffectMax = ECount
     }
 
     public enum ECSVType

@@ -134,6 +134,28 @@ namespace CSVData
                     data.nAIReq = new UInt32[1];
                 }
 
+                data.Icon2 = v["Icon2"];
+                data.btd = v["btd"];
+                data.bsl = CastUtil.ParseUint(v["bsl"], 0);
+                data.ValidSeconds = CastUtil.ParseUint(v["ValidSeconds"], 0);
+                data.FullPathUri = v["FullPathUri"];
+                data.ImageAnim = CastUtil.ParseInt(v["ImageAnim"], 0);
+                data.LWeaponID = CastUtil.ParseInt(v["LWeaponID"], 0);
+                data.RWeaponID = CastUtil.ParseInt(v["RWeaponID"], 0);
+                data.Param1 = CastUtil.ParseFloat(v["Param1"], 0);
+                data.Param2 = CastUtil.ParseFloat(v["Param2"], 0);
+                data.wEquipType = CastUtil.ParseInt(v["wEquipType"], 0);
+                data.GradeSprite = v["GradeSprite"];
+                data.Back = v["Back"];
+                data.PinZhiName = v["PinZhiName"];
+                data.bte = v["bte"];
+                data.ItemEffectId = CastUtil.ParseInt(v["ItemEffectId"], 0);
+                data.CoolDown = CastUtil.ParseFloat(v["CoolDown"], 0);
+                data.SuitType = CastUtil.ParseUint(v["SuitType"], 0);
+                data.IsSuit = CastUtil.ParseInt(v["IsSuit"], 0);
+                data.nnsText = v["nns"];
+                data.nnuText = v["nnu"];
+
                 // Dictionary.Add throws on a repeated id, which stops the load partway.
                 mDic.Add(data.id, data);
             }

@@ -426,6 +426,14 @@ namespace CSVData
             return power;
         }
 
+        /// <summary>
+        /// The power of one hole of an equipment type at the configured maximum star and level.
+        /// </summary>
+        public float GetFullPowerByHole(uint itemTypeId, int hole)
+        {
+            return this.GetPower(itemTypeId, (uint)CommonEquipData.maxStarCount, (uint)CommonEquipData.maxLevelCount, (uint)hole);
+        }
+
         public float GetPerHoleFullPower(ShopItemData item, int i)
         {
             // The shop item's ULid is converted to an item type id. The star and level are always

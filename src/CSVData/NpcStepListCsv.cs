@@ -201,5 +201,84 @@ namespace Gameplay
             base.bsi = StringTable.ays(13206);
             bsg = CSVData.ECSVType.NpcStepUnlimitedMode;
         }
+
+        public static NpcStepUnlimitedModeCsv Instance
+        {
+            get
+            {
+                if (mInstance == null)
+                {
+                    mInstance = new NpcStepUnlimitedModeCsv();
+                    mInstance.Load();
+                }
+                return mInstance;
+            }
+        }
+
+        /// <summary>
+        /// Reads the rows keyed by column "Id"; NpcIds, NpcCnts and SpawnGroupIds are lists
+        /// separated by ';'. mStepCount is the highest step.
+        /// </summary>
+        private void Load()
+        {
+            mDataDic = new System.Collections.Generic.Dictionary<int, CSVData.NpcStepUnlimitedModeData>();
+            CSVTable table = CSVTableBundle.Load(bsi);
+            foreach (CSVTable.RowData row in table.Records)
+            {
+                CSVData.NpcStepUnlimitedModeData data = new CSVData.NpcStepUnlimitedModeData();
+                data.PoolId = CastUtil.ParseInt(row["PoolId"], 0);
+                data.GroupId = CastUtil.ParseInt(row["GroupId"], 0);
+                data.NpcIds = ParseList(row["NpcIds"]);
+                data.NpcCnts = ParseList(row["NpcCnts"]);
+                data.Step = CastUtil.ParseInt(row["Step"], 0);
+                data.SpawnGroupIds = ParseList(row["SpawnGroupIds"]);
+                mStepCount = System.Math.Max(mStepCount, data.Step);
+                // A repeated Id makes Add throw.
+                mDataDic.Add(CastUtil.ParseInt(row["Id"], 0), data);
+            }
+        }
+
+        private static int[] ParseList(string cell)
+        {
+            if (string.IsNullOrEmpty(cell))
+            {
+                return new int[0];
+            }
+            string[] parts = cell.TrimEnd(';').Split(';');
+            int[] values = new int[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                values[i] = CastUtil.ParseInt(parts[i], 0);
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// A random NPC of a random pool among the rows of this spawn group for the round; the
+        /// rounds (from 0) run through steps 1 to the last step and then start over. 0 when no row
+        /// matches.
+        /// </summary>
+        public int RandomBossByRound(SecureInt roundCounter, int groupId)
+        {
+            if (mStepCount <= 0)
+            {
+                return 0;
+            }
+            int step = SecureInt.GetValue(roundCounter) % mStepCount + 1;
+            System.Collections.Generic.List<CSVData.NpcStepUnlimitedModeData> rows = new System.Collections.Generic.List<CSVData.NpcStepUnlimitedModeData>();
+            foreach (CSVData.NpcStepUnlimitedModeData data in mDataDic.Values)
+            {
+                if (data.GroupId == groupId && data.Step == step && data.NpcIds.Length > 0)
+                {
+                    rows.Add(data);
+                }
+            }
+            if (rows.Count == 0)
+            {
+                return 0;
+            }
+            CSVData.NpcStepUnlimitedModeData chosen = rows[RandomUtil.RandomIndex(rows.Count)];
+            return chosen.NpcIds[RandomUtil.RandomIndex(chosen.NpcIds.Length)];
+        }
     }
 }

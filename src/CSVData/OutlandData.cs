@@ -75,6 +75,8 @@ namespace CSVData
         public int AirShipType;
         public int[] DropItems;
         public int BeginNum;
+        public bool SmartAi;
+        public bool SendGLog;
 
         public int CompareTo(OutlandData other)
         {

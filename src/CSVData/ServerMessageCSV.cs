@@ -11,8 +11,8 @@ namespace CSVData
     {
         public enum MessageType
         {
-            NotifyMessageBox = 0,
-            NormalMessageBox = 1,
+            Message_Hint = 0,
+            Message_Popup = 1,
         }
 
         public class MessageData

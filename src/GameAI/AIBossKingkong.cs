@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameBase;
-using GameLogic;
-using GamePlay;
 using Gameplay;
 using LocalGame;
-using DataTable;
 using ResKit;
-using GameUtils;
 
 namespace GameAI
 {
@@ -22,7 +18,7 @@ namespace GameAI
         public class Constant
         {
             /// <summary>
-            /// Preloaded in OnSetAI so that OpenPoisonEffect can fetch it from the cache
+            /// Preloaded in InitializeAnimation so that OpenPoisonEffect can fetch it from the cache
             /// synchronously.
             /// </summary>
             public const string JumpHitPoisonEffect = "b:effects/effect_jingang.unity3d/E_jingang_quan_01";
@@ -156,9 +152,9 @@ namespace GameAI
             int isPlaying = anim.IsPlaying("born") && anim["born"].normalizedTime < 0.99f ? 1 : 0;
             return isPlaying == 0;
         }
-        protected override void OnSetAI(Animation a)
+        protected override void InitializeAnimation(Animation a)
         {
-            base.OnSetAI(a);
+            base.InitializeAnimation(a);
             // Keeps the bones animating offscreen, because skills read mFootBone and mFireBone
             // positions.
             a.cullingType = AnimationCullingType.AlwaysAnimate;
@@ -351,7 +347,7 @@ namespace GameAI
                 RaycastHit tRayCastHit;
                 // Snaps the zone onto ground within 50 m below; otherwise it stays at the boss
                 // position.
-                if (Physics.SphereCast(tDstPos, 0.5f, Vector3.down, out tRayCastHit, 50.0f, 1 << GlobalConstant.nDefaultLayer))
+                if (Physics.SphereCast(tDstPos, 0.5f, Vector3.down, out tRayCastHit, 50.0f, 1 << ELayer.Default))
                 {
                     tDstPos = tRayCastHit.point + Vector3.up * 0.01f;
                 }

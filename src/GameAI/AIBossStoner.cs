@@ -128,9 +128,9 @@ namespace GameAI
         private Transform rightHandNode;  // 右手球体存放位置
         private Transform leftHandNode;   // 左手球体存放位置
 
-        protected override void Awake(Animation _animation)
+        protected override void InitializeAnimation(Animation _animation)
         {
-            base.Awake(_animation);
+            base.InitializeAnimation(_animation);
             // Keeps the animation running while off screen, because animation events drive the
             // stone and windmill skills.
             _animation.cullingType = AnimationCullingType.AlwaysAnimate;

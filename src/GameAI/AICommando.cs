@@ -1,5 +1,3 @@
-using ItemAsset;
-using ResData;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -148,9 +146,9 @@ namespace GameAI
             return 0.0f;
         }
 
-        protected override void __loadWeaponData(Animation lAnim)
+        protected override void InitializeAnimation(Animation lAnim)
         {
-            base.__loadWeaponData(lAnim);
+            base.InitializeAnimation(lAnim);
             var cvs = CSVTableBundle.Load("resources/csv/animation_body");
             var HandR = cvs[BodyShape]["bone_r"];
             var HandL = cvs[BodyShape]["bone_l"];

@@ -110,9 +110,9 @@ public class AIMercenary : AIPawn, IShowPawnName
         ShowDamageFlash = true;
     }
 
-    protected override void __OnCharacterUnitAnimationArgu(Animation ani)
+    protected override void InitializeAnimation(Animation ani)
     {
-        base.__OnCharacterUnitAnimationArgu(ani);
+        base.InitializeAnimation(ani);
         // Bones are bound once the animation component exists, because the spine and weapon bones
         // are looked up among the character's child transforms.
         BindBones(ani);

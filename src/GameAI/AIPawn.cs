@@ -319,7 +319,7 @@ namespace GameAI
                 {
                     if (Dead)
                     {
-                        if (ShouldDissolveOnDeath() || IsPlayDeathAnim || playerEntity.dsj())
+                        if (ShouldDissolveOnDeath() || IsPlayDeathAnim || playerEntity.IsKilledBySystem())
                         {
                             isDissolving = true;
                             AIDeadDissolveEffect dissolve = gameObject.AddComponent<AIDeadDissolveEffect>();
@@ -428,9 +428,17 @@ namespace GameAI
             hitBoxDamageRates[(int)HitBoxPos.BossWeakBloodBladder] = CastUtil.ParseFloat(nt_table[UseProperty.TemplateId]["bossweakbloodbladder_scale"], 1f);
             // LaserPointer reads the same column as BossWeakBloodBladder.
             hitBoxDamageRates[(int) HitBoxPos.LaserPointer] = CastUtil.ParseFloat(nt_table[UseProperty.TemplateId]["bossweakbloodbladder_scale"], 1f);
+            InitProperty();
             List<string> names = new List<string>();
             CollectPreloadPaths(names);
             ObjCache.StartDownload(names.ToArray(), OnAssetsLoaded, null, ObjCache.CacheType.Normal, ABContainer.GetABPathType(ResGroup.Default), true);
+        }
+        /// <summary>
+        /// Lets a pawn whose stats come from elsewhere than the template (mercenaries, enemy
+        /// players) set them once the template row has been read; the template's stay otherwise.
+        /// </summary>
+        protected virtual void InitProperty()
+        {
         }
         protected virtual void CollectPreloadPaths(List<string> paths)
         {
@@ -854,7 +862,7 @@ namespace GameAI
             // on the next Update; otherwise it stays 2 seconds so its death can be seen.
             if (GameLevel.IsResetting || 
                 (DeathEffectObject != null && ShouldDissolveOnDeath() == false && 
-                IsPlayDeathAnim == false && playerEntity.dsj() == false))
+                IsPlayDeathAnim == false && playerEntity.IsKilledBySystem() == false))
             {
                 DestroyTime = Time.time;
             }
@@ -862,7 +870,7 @@ namespace GameAI
             {
                 DestroyTime = Time.time + 2.0f;
             }
-            if(playerEntity.dsj())
+            if(playerEntity.IsKilledBySystem())
             {
                 DestroyTime = Time.time;
             }
@@ -946,7 +954,7 @@ namespace GameAI
                 }
 
                 GameFlow.gpm().Trigger<OnKilling>(param.attackerType, param.attacker as PawnBase,this, (int)finalDamge, Dead, param.dir, param.hitBox, param.weaponTypeId, param.penetCnt, param.bulletID);
-                if (ShowDamageFlash && !playerEntity.dsj() && param.attackerType != AttackerType.Scene && param.attackerType !=AttackerType.Bullet && param.attackerType != AttackerType.None)
+                if (ShowDamageFlash && !playerEntity.IsKilledBySystem() && param.attackerType != AttackerType.Scene && param.attackerType !=AttackerType.Bullet && param.attackerType != AttackerType.None)
                 {
                     ShowDamageFlashText(param.hitPos, param.hitBox, (int)result.Damage, result.IsCriticalHit);
                 }
@@ -1046,7 +1054,7 @@ namespace GameAI
                 if (ShouldDissolveOnDeath())
                 {
 
-                    if (!playerEntity.dsj())
+                    if (!playerEntity.IsKilledBySystem())
                     {
                         ragdollObject = (GameObject)Instantiate(ragdollSource, base.transform.position, base.transform.rotation);
                         Rigidbody[] rbs = ragdollObject.GetComponentsInChildren<Rigidbody>();
@@ -1085,7 +1093,7 @@ namespace GameAI
                 }
                 ragdollObject.transform.parent = base.transform;
             }
-            else if (playerEntity.dsj())
+            else if (playerEntity.IsKilledBySystem())
             {
                 for (int i = 0; i < base.transform.childCount; i++)
                 {

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GameBase;
-using CSProtocol;
 using ResKit;
-using OutlandSerialization;
 using Gameplay;
 
 namespace GameAI
@@ -207,9 +205,9 @@ namespace GameAI
         /// this body shape. The loop stops as soon as every bone whose name is non-empty has been
         /// found.
         /// </summary>
-        protected override void CachePawnTransforms(Animation animation)
+        protected override void InitializeAnimation(Animation animation)
         {
-            base.CachePawnTransforms(animation);
+            base.InitializeAnimation(animation);
 			CSVTable table = CSVTableBundle.Load(PathDefs.s_character);
 			// Each row is looked up by BodyShapeId, so UpdateProperSlot must already have run.
 			string leftHandBonePath = table[mAIBaseData.BodyShapeId][ AIPathDefs.s_leftHandBone];
@@ -630,7 +628,7 @@ namespace GameAI
         /// Sets HP and passive bonuses from the mercenary data. The four skill slots are two skills
         /// each from the first two mercenary skill equipment slots.
         /// </summary>
-        protected override void ActorInitProperty()
+        protected override void InitProperty()
         {
             BossCache SDM = GameLevel.hrl().GamePlayDBCache.MercenaryData;
             if (SDM == null || !SDM.HasMercenaryData())

@@ -1,7 +1,5 @@
 using UnityEngine;
 using GameBase;
-using CSProtocol;
-using OutlandSerialization;
 using Gameplay;
 
 namespace GameAI
@@ -40,7 +38,7 @@ namespace GameAI
         }
 
 
-        protected override void CachePawnTransforms(Animation animation)
+        protected override void InitializeAnimation(Animation animation)
         {
             // This is set before the base call so the name anchors to the root transform.
             namePosition = Transform;
@@ -60,7 +58,7 @@ namespace GameAI
             }
 
 
-            base.CachePawnTransforms(animation);
+            base.InitializeAnimation(animation);
             PlayDeathAnimFlag = true;
             playerEntity.mPawnNetwork.SyncProcessors += OnDoDodgeEvent;
         }
@@ -76,7 +74,7 @@ namespace GameAI
                     transform.position, transform.rotation,
                     true, null);
                 weapon.Instigator = this;
-                // The gun needs the muzzle, so CachePawnTransforms must run first.
+                // The gun needs the muzzle, so InitializeAnimation must run first.
                 weapon.Muzzle = Muzzle;
                 weapon.ItemWeaponTemplate = ItemGenerator.GenerateOneWeapon<ItemWeapon>(weaponType, (int)EEquipPos.EEP_RIGHTHAND, ItemOwnerType.SceneAI, 0);
                 weapon.LoadConfig();

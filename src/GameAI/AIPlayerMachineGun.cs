@@ -96,7 +96,7 @@ namespace GameAI
         /// <summary>
         /// 寻找模型各骨骼
         /// </summary>
-        protected override void PrepareAnims(Animation anis)
+        protected override void InitializeAnimation(Animation anis)
         {
             // Keeps the Animation so PlayFire can set up the "attack" clip later.
             JointAni = anis;
@@ -180,7 +180,7 @@ namespace GameAI
             goEyeAim.transform.localEulerAngles = new Vector3(0, 90, 0);
 
             namePosition = EyeBone;
-            base.PrepareAnims(anis);
+            base.InitializeAnimation(anis);
 
             // Cleared after base setup, so the entity's rotation module does not also turn this
             // pawn.
@@ -552,7 +552,7 @@ namespace GameAI
         public AIPlayerMachineGun1()
         {
             // Wider ±90 degree sweep. These are set in the constructor so they are in place before
-            // PrepareAnims samples the limits.
+            // InitializeAnimation samples the limits.
             idleLeftAngle = new Vector3(0, -90, 0);
             idleRightAngle = new Vector3(0, 90, 0);
         }

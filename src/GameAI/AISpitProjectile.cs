@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using GameBase;
-using GameLogic;
-using GamePlay;
 using Gameplay;
 using LocalGame;
 using ResKit;
@@ -121,7 +119,7 @@ namespace GameAI
             {
                 Vector3 effectPos = Position;
                 RaycastHit groundHit;
-                if (Physics.SphereCast(effectPos, 0.5f, Vector3.down, out groundHit, 50.0f, 1 << GlobalConstant.nDefaultLayer))
+                if (Physics.SphereCast(effectPos, 0.5f, Vector3.down, out groundHit, 50.0f, 1 << ELayer.Default))
                 {
                     effectPos = groundHit.point + Vector3.up * 0.01f;
                 }

@@ -66,11 +66,11 @@ namespace GameAI
             Team = ECampIndex.CampIndex_D;
         }
 
-        override protected void __nbeead77994cf573341ec17b5(Animation animation)
+        override protected void InitializeAnimation(Animation animation)
         {
             // namePosition must be set before the base setup runs, which may read it.
             namePosition = Transform;
-            base.__nbeead77994cf573341ec17b5(animation);
+            base.InitializeAnimation(animation);
             BaitArea baitArea = this.gameObject.AddComponent<BaitArea>();
             Coroutine forLater53 = StartCoroutine(FireLoop());
             if (NavAgent != null)

@@ -39,9 +39,9 @@ namespace GameAI
             return ItemKind.EPAWN_TYPE_ASSISTANT_PLAYER;
         }
 
-        protected override void __OnLoadAnimationPawn(Animation __Com)
+        protected override void InitializeAnimation(Animation __Com)
         {
-            base.__OnLoadAnimationPawn(__Com);
+            base.InitializeAnimation(__Com);
 
             CSVTable PlayerShape_Table = CSVTableBundle.Load("player_shape");
             string HatBone = PlayerShape_Table[BodyShape]["hat"];

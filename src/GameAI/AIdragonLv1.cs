@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LocalGame.Physics;
-using LocalGame.Gameplay;
 using Gameplay;
 
 namespace GameAI
@@ -31,7 +29,7 @@ namespace GameAI
                 return "stand_rage";
             }
         }
-        protected override ItemKind GetAIType()
+        protected override ItemKind GetMoveMode()
         {
             return ItemKind.AI_DRAGON_LV1;
         }
@@ -52,9 +50,9 @@ namespace GameAI
         }
 
 #region Animation
-        protected override void AddAnimationHook (Animation animation)
+        protected override void InitializeAnimation (Animation animation)
         {
-            base.AddAnimationHook (animation);
+            base.InitializeAnimation (animation);
             animation[RageAnim].wrapMode = WrapMode.Loop;
             StartCoroutine (CheckSkill ());
         }

@@ -31,9 +31,9 @@ namespace GameAI
         {
             return ItemKind.AI_GATLING;
         }
-		protected override void AddAnimationHook (Animation animation)
+		protected override void InitializeAnimation (Animation animation)
 		{
-            base.AddAnimationHook (animation);
+            base.InitializeAnimation (animation);
             CSVTable animTable = CSVTableBundle.Load ("game_config/shared/pawn/ai_anim");
             string tmAnimBoneName = animTable[AnimTableID]["tm_animation_name"];
             // One pass over the children finds the head bone named in the anim table and the

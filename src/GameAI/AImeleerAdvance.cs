@@ -14,9 +14,9 @@ public class AImeleerAdvance : AImeleer
 	{  
 	}  
   
-	protected override void __nbeead77994cf573341ec17b5(Animation anim)  
+	protected override void InitializeAnimation(Animation anim)  
 	{  
-		base.__nbeead77994cf573341ec17b5(anim);  
+		base.InitializeAnimation(anim);  
 		Transform transform = null;  
 		CSVTable csvtable = CSVTableBundle.Load("AnimTable");  
 		string text = csvtable[this.AnimTableID]["Chest"];  

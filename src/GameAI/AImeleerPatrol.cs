@@ -8,9 +8,9 @@ namespace GameAI {
 /// </summary>
 public class AImeleerPatrol : AImeleer  
 {
-	protected override void __nbeead77994cf573341ec17b5(Animation anim)  
+	protected override void InitializeAnimation(Animation anim)  
 	{  
-		base.__nbeead77994cf573341ec17b5(anim);  
+		base.InitializeAnimation(anim);  
 		playerEntity.drg.efl = 5;  
 		this.playerEntity.drg.efp = true;  
 		StartCoroutine(this.Patrol());  

@@ -7,9 +7,9 @@ namespace GameAI
     /// </summary>
     public class AImeleerStand : AImeleer
     {
-        protected override void AddAnimationHook(Animation animation)
+        protected override void InitializeAnimation(Animation animation)
         {
-            base.AddAnimationHook(animation);
+            base.InitializeAnimation(animation);
             // The brain machine is stopped right after the animation hooks are set, so this meleer
             // stands still and does not run its behaviour.
             playerEntity.EntityBrain.StopMachine();

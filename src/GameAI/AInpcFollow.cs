@@ -22,9 +22,9 @@ namespace GameAI
             return ItemKind.EPAWN_TYPE_NPC_FOLLOW;
         }
 
-        protected override void __OnLoadAnimationPawn(Animation __Com)
+        protected override void InitializeAnimation(Animation __Com)
         {
-            base.__OnLoadAnimationPawn(__Com);
+            base.InitializeAnimation(__Com);
 
             string HandBone = CSVTableBundle.Load("npc_shape")[AnimTableID]["hand"];
 

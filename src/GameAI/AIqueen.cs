@@ -28,9 +28,9 @@ namespace GameAI
 			}
 		}
 
-		protected override void __nbeead77994cf573341ec17b5(Animation anim)
+		protected override void InitializeAnimation(Animation anim)
 		{
-			base.__nbeead77994cf573341ec17b5(anim);
+			base.InitializeAnimation(anim);
 			// Clip-bound culling keeps the boss animating while its root is off screen but its
 			// limbs are still visible.
 			anim.cullingType = AnimationCullingType.BasedOnClipBounds;

@@ -46,9 +46,9 @@ namespace GameAI
 			this.playerEntity.drg.efh = TimeSource.hgs(ConstantTable.ayn(38110) != 0);
 		}
 
-		protected override void __nbeead77994cf573341ec17b5(Animation anim)
+		protected override void InitializeAnimation(Animation anim)
 		{
-			base.__nbeead77994cf573341ec17b5(anim);
+			base.InitializeAnimation(anim);
 			// Started after the base setup so that the birth clip is already playing when the
 			// first check runs.
 			Coroutine coroutine = base.StartCoroutine(this.BorningChildNpc(anim));

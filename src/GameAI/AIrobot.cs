@@ -9,11 +9,11 @@ public class AIrobot : AImeleer
 		return ItemKind.Claw;  
 	}  
   
-	protected override void __nbeead77994cf573341ec17b5(Animation anim)  
+	protected override void InitializeAnimation(Animation anim)  
 	{  
 		// Set before the base setup runs, so the name tag anchors on the root transform.
 		this.namePosition = base.Transform;  
-		base.__nbeead77994cf573341ec17b5(anim);  
+		base.InitializeAnimation(anim);  
 		// Three quarters of the eye height set by the base setup, for example 2.0 becomes 1.5.
 		this.EyeHeight *= 0.75f;  
 		this.ShowDamageFlash = true;  

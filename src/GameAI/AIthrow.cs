@@ -27,9 +27,9 @@ namespace GameAI
             return "aiThrowStone";
         }
 
-        override protected void __nbeead77994cf573341ec17b5(Animation animation)
+        override protected void InitializeAnimation(Animation animation)
         {
-            base.__nbeead77994cf573341ec17b5(animation);
+            base.InitializeAnimation(animation);
             // Animation is skipped while no renderer is visible, which saves work for off-screen
             // throwers.
             animation.cullingType = AnimationCullingType.BasedOnRenderers;

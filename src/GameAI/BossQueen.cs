@@ -111,9 +111,9 @@ namespace GameAI
             _LoadEffect();
         }
 
-        protected override void __nbeead77994cf573341ec17b5(Animation animationcomponent)
+        protected override void InitializeAnimation(Animation animationcomponent)
         {
-            base.__nbeead77994cf573341ec17b5(animationcomponent);
+            base.InitializeAnimation(animationcomponent);
             animationcomponent[CHANGE_PHASE].wrapMode = WrapMode.ClampForever;
             animationcomponent[IDLE].wrapMode = WrapMode.Loop;
 

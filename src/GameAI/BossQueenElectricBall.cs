@@ -32,12 +32,12 @@ namespace GameAI
             return isHideHP;
         }
 
-        protected override void Awake(Animation _animation)
+        protected override void InitializeAnimation(Animation _animation)
         {
             // Set before base.Awake so the base setup sees the name anchor already pointing at
             // this transform.
             namePosition = Transform;
-            base.Awake(_animation);
+            base.InitializeAnimation(_animation);
         }
 
         protected override void InitStats()
@@ -66,7 +66,7 @@ namespace GameAI
             // Invincibility is lifted at the moment of bursting, so the burst itself can kill or
             // damage the ball.
             isHideHP = ConstantTable.ayn(34086) != 0;
-            playerEntity.dsj(BulletGUID.GenerateBulletGUID(), Hatred.AttackerType.ItemBuff, null);
+            playerEntity.dsj(BulletGUID.GenerateBulletGUID(), AttackerType.ItemBuff, null);
         }
 
         //持续关注场景中角色位置
@@ -156,10 +156,10 @@ namespace GameAI
 
         static int towerCount = 0;
 
-        protected override void Awake(Animation _animation)
+        protected override void InitializeAnimation(Animation _animation)
         {
             namePosition = Transform;
-            base.Awake(_animation);
+            base.InitializeAnimation(_animation);
             playerEntity.EntityBrain.npk();
 
             // The increment in Awake pairs with the decrement in OnDeath to keep the live tower
@@ -185,7 +185,7 @@ namespace GameAI
             {
                 BossQueenTowerProjectile bullet = GameLevel.hrl<BossQueenTowerProjectile>(this, Position, Quaternion.identity, ConstantTable.ayn(231626) != 0, null);
                 // Aims at the player's position at the moment of firing, not a predicted one.
-                bullet.SetParams(playerEntity.dsj(), ConstantTable.nif(231630), player.MyPawn.Position, ConstantTable.ayn(231634), ConstantTable.nif(231638));
+                bullet.SetParams(playerEntity.GetAtk(), ConstantTable.nif(231630), player.MyPawn.Position, ConstantTable.ayn(231634), ConstantTable.nif(231638));
                 yield return new WaitForSeconds(ConstantTable.nif(231642));
             }
         }
@@ -198,7 +198,7 @@ namespace GameAI
     {
         public BossQueenTowerProjectile()
         {
-            attackerKind = Hatred.AttackerType.BossQueenTowerBullet;
+            attackerKind = AttackerType.BossQueenTowerBullet;
 
             modelPath = StringTable.ays(30611);
             impactEffectPath = StringTable.ays(30704);

@@ -21,6 +21,7 @@ namespace GameAI
             Step01,
             Step02,
             Step03,
+            Opening,
         }
 
         public class Constant
@@ -30,6 +31,14 @@ namespace GameAI
 
         //Properties
         public Step CurrentMood { get; protected set; }
+
+        /// <summary>
+        /// Whether the worm breaks off to escape; the plain worm never does.
+        /// </summary>
+        protected virtual bool IsEscapeTriggered()
+        {
+            return false;
+        }
         protected List<string> actionQueue = new List<string>();
         private int curStepIndex;
         public int CurStepIndex { get { return curStepIndex; } }
@@ -97,9 +106,9 @@ namespace GameAI
             return StringTable.ays(31348);
         }
 
-        protected override void __nbeead77994cf573341ec17b5(Animation anim)
+        protected override void InitializeAnimation(Animation anim)
         {
-            base.__nbeead77994cf573341ec17b5(anim);
+            base.InitializeAnimation(anim);
 
             // Animates even off screen, so the bone positions used for the laser, projectiles and
             // aim stay current.
@@ -231,7 +240,7 @@ namespace GameAI
             for (int i = 0; i < tempList.Count; i++)
             {
                 BossWormProjectile projectile = GameLevel.hrl<BossWormProjectile>(this, dest, Quaternion.identity, false, null);
-                projectile.SetParams(playerEntity.dsj(), 10000, tempList[i], 1, 0.5f);
+                projectile.SetParams(playerEntity.GetAtk(), 10000, tempList[i], 1, 0.5f);
             }
         }
 

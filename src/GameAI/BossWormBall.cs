@@ -39,7 +39,7 @@ namespace GameAI
             var c = gameObject.AddComponent<SphereCollider>();
             // Stays on the pass-through layer until the model has loaded, then becomes attackable
             // in OnModelDownloadFinish.
-            EngineUtil.ChangeLayer(gameObject, LayerDefine.BulletThrough);
+            EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycast);
             StartCoroutine(DelayInit());
         }
 
@@ -85,12 +85,12 @@ namespace GameAI
             base.OnModelDownloadFinish();
             if (modelInstance != null)
                 modelInstance.transform.localPosition = Vector3.zero;
-            EngineUtil.ChangeLayer(gameObject, LayerDefine.AttackableObject);
+            EngineUtil.ChangeLayer(gameObject, ELayer.HitBox);
         }
 
         protected override bool OnSweepHit(RaycastHit info, float stepDist, float distLeft)
         {
-            if (info.collider.gameObject.layer == LayerDefine.AttackableObject)
+            if (info.collider.gameObject.layer == ELayer.HitBox)
             {
                 OnImpact();
                 return true;

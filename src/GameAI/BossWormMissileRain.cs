@@ -29,7 +29,7 @@ namespace GameAI
         {
             base.Initialize();
             var c = gameObject.AddComponent<SphereCollider>();
-            EngineUtil.ChangeLayer(gameObject, LayerDefine.BulletThrough);
+            EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycast);
         }
 
         bool executed = false;
@@ -65,12 +65,12 @@ namespace GameAI
             {
                 modelInstance.transform.localPosition = Vector3.zero;
             }
-            EngineUtil.ChangeLayer(gameObject, LayerDefine.AttackableObject);
+            EngineUtil.ChangeLayer(gameObject, ELayer.HitBox);
         }
 
         protected override int GetHitLayerMask()
         {
-            return LayerMaskDefine.MaskBulletTry;
+            return ELayerMask.AIShootLayers;
         }
 
         protected override bool OnSweepHit(RaycastHit info, float stepDist, float distLeft)
@@ -122,7 +122,7 @@ namespace GameAI
                 RaycastHit groundHit;
                 // Puts the effect on ground found within 10 units below, lifted 0.1 units; if no
                 // ground is found it spawns at the missile's position.
-                if (Physics.SphereCast(pos, 1, Vector3.down, out groundHit, 10, LayerMaskDefine.MaskMapGround))
+                if (Physics.SphereCast(pos, 1, Vector3.down, out groundHit, 10, ELayerMask.DefaultOnly))
                 {
                     pos = groundHit.point + Vector3.up * 0.1f;
                 }

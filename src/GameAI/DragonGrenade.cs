@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using GameBase;
-using LocalGame.Buff;
-using LocalGame.Network;
 using LocalGame.Weapon;
-using LocalGame.FSM;
 using Gameplay;
 
 namespace GameAI
@@ -47,7 +44,7 @@ namespace GameAI
 
             // Moving the grenade onto the bullet layer lets the ray in ProcessHit see other
             // bullets as well as terrain and move blocks.
-            EngineUtil.ChangeLayer (this.gameObject, UnitLayer.BULLET.Value);
+            EngineUtil.ChangeLayer (this.gameObject, ELayer.Grenade);
         }
 
         /// <summary>
@@ -59,8 +56,8 @@ namespace GameAI
             bool isExplosion = false;
             // The ray runs along the velocity for the distance travelled this step, so a fast
             // grenade cannot pass through a wall between frames.
-            RaycastHit[] hitAll = Physics.RaycastAll(start, this.velocity.normalized, dis, UnitLayer.GetLayerMask(UnitLayer.BULLET) 
-                | UnitLayer.GetLayerMask(UnitLayer.TERRIAN) | UnitLayer.GetLayerMask(UnitLayer.MOVE_BLOCK));
+            RaycastHit[] hitAll = Physics.RaycastAll(start, this.velocity.normalized, dis, 1 << ELayer.Grenade 
+                | 1 << ELayer.Default | 1 << ELayer.IgnoreRaycastBlockPlayer);
             
             // Sorting nearest first is only needed when there is more than one hit; any hit other
             // than the grenade's own collider sets off the blast.

@@ -1,11 +1,5 @@
-using DataTable;
 using GameBase;
-using GameLogic;
-using GamePlay;
 using LocalGame;
-using LocalGame.ItemSystem;
-using LocalGame.MainMenu;
-using LocalGame.RandomMap;
 using LocalGame.Weapon;
 using ResKit;
 using UnityEngine;
@@ -57,7 +51,7 @@ namespace GameAI
             SphereCollider collider = gameObject.AddComponent<SphereCollider>();
             // Sits on the born-protect layer until its model is loaded, then moves to the obstacle
             // layer in OnModelDownloadFinish.
-            EngineUtil.ChangeLayer(gameObject, GlobalConstant.nBornProtectLayer);
+            EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycast);
             this.useSphereCast = true;
         }
 
@@ -70,7 +64,7 @@ namespace GameAI
                 // sweep origin.
                 modelInstance.transform.localPosition = Vector3.down;
             }
-            EngineUtil.ChangeLayer(gameObject, GlobalConstant.nCCObstacleLayer);
+            EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycastBlockPlayer);
         }
         #endregion
         #region Function
@@ -83,7 +77,7 @@ namespace GameAI
 
         protected override bool OnSweepHit(RaycastHit hit, float fCurDirDistance, float fDeltaTime)
         {
-            if (hit.collider.gameObject.layer == GlobalConstant.nPlayerLayer)
+            if (hit.collider.gameObject.layer == ELayer.PlayerOpaque)
             {
                 // Damages once per flight; later player contacts fall through and return false, so
                 // the ball keeps moving.

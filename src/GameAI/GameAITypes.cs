@@ -3,11 +3,15 @@ namespace GameAI
     public enum AIType
     {
         Normal,
+        NORMAL = Normal,
         Elite,
         Boss,
+        BOSS = Boss,
         Enemy,
         Mercenary,
-        Performer
+        Performer,
+        NORMALPLAYER,
+        BOSSPLAYER
     }
 
     public interface IAnimationPlayer

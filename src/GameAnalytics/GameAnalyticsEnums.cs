@@ -14,8 +14,17 @@ namespace GameAnalytics
         EquipGuide,
         CharGuide,
         MecenaryGuide,
-        SnipingGuide,
-        SignGuide
+        LeftSnipe,
+        SignGuide,
+        LeftSnipe2,
+        LeftSnipe3,
+        TrainWash,
+        MoveLeft,
+        LeftShootHalf,
+        RightShoot,
+        Boom,
+        WashToTheLeft,
+        KaBoom
     }
 
     /// <summary>
@@ -23,10 +32,10 @@ namespace GameAnalytics
     /// </summary>
     public enum GuideSubStep
     {
-        SubStep_01 = 1,
-        SubStep_02,
-        SubStep_03,
-        SubStep_04,
+        a = 1,
+        b,
+        c,
+        d,
         SubStep_05,
         SubStep_06,
         SubStep_07,
@@ -48,14 +57,16 @@ namespace GameAnalytics
     public enum OutlandStatus
     {
         Begin,
-        Success,
-        Fail
+        Completed,
+        Quit
     }
 
     public enum OutlandType
     {
         PVE,
-        PVP
+        PVP,
+        OTHER,
+        HUNTING
     }
 
     public enum PurchaseTypeByMoney
@@ -74,8 +85,8 @@ namespace GameAnalytics
 
     public enum SimpleEvent
     {
-        LauchGame,
-        LoadPackageFinish,
+        StartApp,
+        AfterResLoading,
         LoginWindow,
         CreateCharacter,
         FinishNewbie,

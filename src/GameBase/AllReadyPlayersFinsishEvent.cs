@@ -24,7 +24,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // This event uses no table values; its LoadStaticData reads nothing.
             GameLevel.hrl().OutlandLogicHost.RegistAllReadyPlayersFinish(new OutlandLogicHost.AllReadyPlayersFinishNotify(Notify));

@@ -89,7 +89,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // This receives entries for every zone; the zone id is filtered in ZoneCharInNotify.
             GameLevel.hrl().ZoneHost.RegistZoneCharInEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharInNotify));

@@ -50,7 +50,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // No target value is passed; every change is reported and compared in CounterNotify.
             GameLevel.hrl().CounterHost.RegistCounterChangeEvent(mCounterId, new NotifyCounter(CounterNotify));

@@ -38,7 +38,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             GameLevel.hrl().CounterHost.RegistCounterEvent(mCounterId, mNum, new NotifyCounter(CounterNotify));
             mActions = actions;

@@ -76,9 +76,9 @@ namespace GameBase
 				
 				if( CurrentItem.pickupType == PickupObj.PickupType.TreasureBox )
 				{
-					if( CurrentPlay.OutlandInfo.GetOutlandType() == OutlandType.Treasure )
+					if( CurrentPlay.OutlandInfo.GetOutlandType() == EOutlandType.Treasure )
 					{
-						if( CurrentPlay.OutlandInfo.GetOutlandType() == OutlandType.Treasure)
+						if( CurrentPlay.OutlandInfo.GetOutlandType() == EOutlandType.Treasure)
 						{
 							CurrentPlay.DropTreasureBox();
 						}
@@ -89,7 +89,7 @@ namespace GameBase
 			// A challenge reward is recorded only when no treasure box was counted in this pass.
 			if(!HasDropped)
 			{
-				if(CurrentPlay.OutlandInfo.GetOutlandType() == OutlandType.Challenge )
+				if(CurrentPlay.OutlandInfo.GetOutlandType() == EOutlandType.Challenge )
 				{
 					switch(type)
 					{

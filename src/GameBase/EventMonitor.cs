@@ -15,7 +15,7 @@ namespace GameBase
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			Social.Social.Instance.Init();
-			GameBase.ConfigData.Instance.Init();
+			ConfigData.Instance.Init();
 			PlatformVisualLevel.SetQualityLevel();
 			BelnoRaNotificationManager.Instance.Init();
 		}

@@ -1,13 +1,15 @@
 namespace GameBase
 {
     /// <summary>
-    /// Begin (-1) and End bracket the action ids for range checks. Ids run from 0 to 18, 19 has no
-    /// name, and ActiveScenePickupPointAction is pinned at 20 with later ids counting on from it.
-    /// Inserting above the pin shifts nothing after it, but inserting after 20 renumbers the rest.
+    /// Begin (-1, also NONE) and End (also MAX) bracket the action ids for range checks. Ids run
+    /// from 0 to 18, 19 has no name, and ActiveScenePickupPointAction is pinned at 20 with later
+    /// ids counting on from it. Inserting above the pin shifts nothing after it, but inserting
+    /// after 20 renumbers the rest.
     /// </summary>
     public enum ActionType
     {
         Begin = -1,
+        NONE = Begin,
         ActiveSpawnPointAction,
         CreateTimerAction,
         StartTimerAction,
@@ -68,17 +70,27 @@ namespace GameBase
         /// <summary>
         /// End takes the value after the last action. Any new action goes before End.
         /// </summary>
-        End
+        End,
+        MAX = End,
+        /// <summary>
+        /// The type GamePlayAction gives the SetEndlessTargetAction it builds itself. It lies past
+        /// End, so no table row can name it, and it is not an alias of SetEndlessTargetAction,
+        /// whose name must stay the one ToString gives.
+        /// </summary>
+        SetEndlessTarget
     }
 
     /// <summary>
-    /// Invalid is -1, so EAttack is 0 and is the default of an unset field.
+    /// Invalid is -1, so NORMAL is 0 and is the default of an unset field.
     /// </summary>
     public enum DieType
     {
         Invalid = -1,
-        EAttack,
-        ETimeOver
+        NORMAL,
+        Normal = NORMAL,
+        TIMEUP,
+        Other,
+        MAX
     }
 
     /// <summary>
@@ -103,7 +115,17 @@ namespace GameBase
         ManualFire,
         AutoFire,
         Grenade,
-        GrenadeFire
+        GrenadeFire,
+        DIED,
+        WaitTouchMove,
+        WaitUseProp,
+        WaitGrenadeFire,
+        WaitTipBoomFire,
+        WaitUseSnipingRifle,
+        WaitUseGrenade,
+        WaitSnipingRifleRotate,
+        WaitAutoFire,
+        WaitDestroScopeStarFinish
     }
 
     /// <summary>
@@ -139,32 +161,44 @@ namespace GameBase
     }
 
     /// <summary>
-    /// Invalid is 0, so an unset level type reads as Invalid.
+    /// UnKnow is 0, so an unset level type reads as UnKnow.
     /// </summary>
     public enum LevelType
     {
-        Invalid,
+        UnKnow,
         Login,
         Hall,
-        StandaloneOutland,
-        NetOutland
+        Formal,
+        NetOutland,
+        BigMap,
+        VostokBigMap
     }
 
     public enum LoadingProgressType
     {
         UIRes,
-        UIScenes,
+        UILoad,
         SceneRes,
-        Scenes,
-        CSV,
-        Atlas
+        GameLoad,
+        LoadCsv,
+        Atlas,
+        LoadStarted,
+        Installing,
+        MemInit,
+        LoadPackage
     }
 
     public enum MapLogicType
     {
-        PVELevel,
-        PVPMode,
-        PVPMap
+        PVE,
+        Outland = PVE,
+        EMapLogicBattle = PVE,
+        PVP,
+        PVPMap,
+        Defense,
+        SimulatedDefense,
+        EMapLogicNoEnd,
+        EMapLogicEndless
     }
 
     /// <summary>
@@ -173,13 +207,17 @@ namespace GameBase
     public enum OutlandExitType
     {
         Invalid,
-        Finished,
-        Breaked
+        OET_Success,
+        OET_Break,
+        OET_Falied
     }
 
     public enum RespawnReason
     {
-        NewGame,
-        UseProp
+        Init,
+        ActiveRevive,
+        Reset,
+        Self,
+        ReviveNow
     }
 }

@@ -259,9 +259,9 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            if ( GameLevel.GetLevel() != null )
+            if ( GameLevel.GetGamePlay() != null )
             {
-                GameLevel.GetLevel().Pause = false;
+                GameLevel.GetGamePlay().Pause = false;
             }
         }
     }
@@ -333,9 +333,9 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            if ( GameLevel.GetLevel() != null )
+            if ( GameLevel.GetGamePlay() != null )
             {
-                GameLevel.GetLevel().Pause = true;
+                GameLevel.GetGamePlay().Pause = true;
                 PlayerPawnBase player = Shortcut.GetMainChar();
                 if (player != null)
                 {
@@ -394,9 +394,9 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            if ( GameLevel.GetLevel() != null )
+            if ( GameLevel.GetGamePlay() != null )
             {
-                GameLevel.GetLevel().PlayerReset();
+                GameLevel.GetGamePlay().PlayerReset();
             }
         }
     }

@@ -263,7 +263,7 @@ namespace GameBase
             base.Do();
             // Replaces the current target with one built from the table id; with no current level
             // nothing changes.
-            GamePlay game = GameLevel.GetCurLevel();
+            GamePlay game = GameLevel.GetGamePlay();
             if (game != null)
             {
                 GamePlayTarget.BaseTarget target = GamePlayTarget.BaseTarget.Generate(mTargetId);
@@ -575,7 +575,7 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            GamePlay game = GameFlow.GetLevelData().GetCurLevel();
+            GamePlay game = GameFlow.GetLevelData().GetGamePlay();
             if (game != null)
             {
                 game.OutlandInfo.SetTransferOpen(mIsActive);
@@ -645,7 +645,7 @@ namespace GameBase
             {
                 if (GameFlow.GetLevelData() != null)
                 {
-                    GameFlow.GetLevelData().GetCurLevel().CameraController.PlayCameraAnim(mIndex, mIsLoop);
+                    GameFlow.GetLevelData().GetGamePlay().CameraController.PlayCameraAnim(mIndex, mIsLoop);
                 }
             }
         }
@@ -719,7 +719,7 @@ namespace GameBase
             GamePlay party = GamePlay.Instance;
             if (party != null)
             {
-                if (party.OutlandInfo.OutlandType == OutlandInfo.EOutlandType.Unlimit)
+                if (party.OutlandInfo.OutlandType == EOutlandType.Unlimit)
                 {
                     // The counter holds finished rounds, so the round being set up is one more;
                     // e.g. counter 14 gives round 15, a boss round.
@@ -857,7 +857,7 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            if (GamePlay.Instance.OutlandInfo.OutlandType != OutlandInfo.EOutlandType.Unlimit)
+            if (GamePlay.Instance.OutlandInfo.OutlandType != EOutlandType.Unlimit)
             {
                 return;
             }
@@ -885,7 +885,7 @@ namespace GameBase
         public override void Do()
         {
             base.Do();
-            if (GamePlay.Instance.OutlandInfo.OutlandType != OutlandInfo.EOutlandType.Unlimit)
+            if (GamePlay.Instance.OutlandInfo.OutlandType != EOutlandType.Unlimit)
             {
                 return;
             }
@@ -998,7 +998,7 @@ namespace GameBase
                     if (GameFlow.GetLevelData() != null)
                     {
                         int index = mIndexBegin + RandomUtil.RandomIndex(mIndexEnd - mIndexBegin + 1);
-                        GameFlow.GetLevelData().GetCurLevel().CameraController.PlayCameraAnim(index, mIsLoop);
+                        GameFlow.GetLevelData().GetGamePlay().CameraController.PlayCameraAnim(index, mIsLoop);
                     }
                 }
             }

@@ -143,7 +143,7 @@ namespace GameBase
                 args = DamageParam.Pop();
                 // The damage amount is the pawn's current HP at this moment, so any HP change
                 // later in the frame is not reflected.
-                args.SetParam(pawn.Position, Vector3.zero, SecureFloat.GetValue(pawn.DynProperty.CurHp), AttackerType.NPC, null, false, HitBoxPos.BoundCenter, false, BulletGUID.GenerateBulletGUID(), -1000.00000000f, -1.00000000f);
+                args.SetParam(pawn.Position, Vector3.zero, SecureFloat.GetValue(pawn.DynProperty.CurHp), AttackerType.NPC, null, 0, HitBoxPos.BoundCenter, 0, BulletGUID.GenerateBulletGUID(), -1000.00000000f, -1.00000000f);
                 
                 pawn.TakeDamage(args);
                 // The parameter object comes from a pool and is returned right after use.

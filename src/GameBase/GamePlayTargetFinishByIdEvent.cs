@@ -38,7 +38,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // The target id and success flag go to the host here, so Notify applies no condition
             // of its own.

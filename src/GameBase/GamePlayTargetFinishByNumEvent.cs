@@ -38,7 +38,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // The number and success flag are passed to the host, so Notify has no condition of
             // its own.

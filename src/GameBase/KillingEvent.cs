@@ -47,7 +47,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             GameLevel.hrl().KillingHost.RegistKillingEvent(new KillingHost.KillingEventNotify(KillingEventNotify));
             mActions = actions;

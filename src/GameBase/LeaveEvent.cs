@@ -88,7 +88,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // This receives exits from every zone; ZoneCharOutNotify filters by zone id.
             GameLevel.hrl().ZoneHost.RegistZoneCharOutEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharOutNotify));

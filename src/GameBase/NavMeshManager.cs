@@ -22,6 +22,13 @@ namespace GameBase
             MercenaryFollow,
             MercenaryFight,
             Count,
+            Walkable = NpcWalk,
+            LAND = NpcWalk,
+            MonsterMask = MonsterWalk,
+            Enemy = MonsterWalk,
+            BackgroundAIMask = MonsterWalk,
+            DEEP_WATER = FrogWalk,
+            Object = MercenaryFollow,
         }
 
         private const int mDefaultMask = 0x1;

@@ -1320,7 +1320,14 @@ namespace GameBase
             ECarriageBox = 0, // 加油箱进行中
             ECarriageFuel = 1,
             EAssistBuf = 2,	// 军辅buf，加血
-            ELimit = 3,
+            EInBirth = 3,
+            EndlessRound = 4,
+            PT_PLAYED_UNLIMIT_ANIM = 5,
+            PAWN_TAG_HUNTING_MONSTERRECORD = 6,
+            ELimit = 7,
+            PAWN_ITEM = ECarriageBox,
+            IsPowerTarget = ECarriageFuel,
+            PowerEngine_Capacity = ECarriageFuel,
         }
 	}
 }

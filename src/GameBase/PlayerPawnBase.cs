@@ -323,7 +323,7 @@ namespace GameBase
             // If any other pawn stands within the squared distance threshold of the spawn point,
             // the character is lifted by its height plus a margin so the two bodies do not
             // overlap.
-            foreach (Actor actor in GameLevel.hrl().Values)
+            foreach (Actor actor in GameLevel.GetActorList().Values)
             {
                 if (actor is Pawn)
                 {

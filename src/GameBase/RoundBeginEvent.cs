@@ -17,7 +17,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             GameLevel.hrl().VirusLogicHost.RegistRoundBeginEvent(new VirusLogicHost.RoundBeginEndNotify(Notify));
             mActions = actions;

@@ -53,7 +53,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void  Register(Function.Action[] actions)
+        public override void  Register(Action[] actions)
         { 
             mActions = actions;
         }

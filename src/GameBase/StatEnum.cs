@@ -11,23 +11,30 @@ namespace GameBase
 		ENormalKill,
 		EKnifeKill,
 		EDie,
-		ELimit
+		ELimit,
+		LIMIT_NUM = ELimit
 	}
 	public enum StatCostType
 	{
 		EItem,
-		ELimit
+		Equip = EItem,
+		ELimit,
+		LIMIT_NUM = ELimit
 	}
 	public enum StatGainType
 	{
 		EScore,
+		Wave = EScore,
+		Total = EScore,
 		EItem,
-		ELimit
+		ELimit,
+		LIMIT_NUM = ELimit
 	}
 	public enum StatType
 	{
 		EGameAction,
 		EGameGain,
+		EndlessScore = EGameGain,
 		EGameCost
 	}
 	public enum ValueCompareType

@@ -30,7 +30,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // The step is handed to the spawn point host at registration, so Notify does no step
             // filtering of its own.

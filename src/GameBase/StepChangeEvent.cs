@@ -30,7 +30,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // Subscribed to all step changes; only a change to mNewStep fires the actions.
             GameLevel.hrl().OutlandStepHost.RegistStepChangeEvent(new OutlandStepHost.OutlandStepChangeNotify(Notify));

@@ -30,7 +30,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // Registered for timeouts of every step; only the configured step is let through in
             // Notify.

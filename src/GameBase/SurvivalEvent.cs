@@ -80,7 +80,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // A positive timer id wins and the counter fields are ignored. With both ids at 0 or
             // less nothing is registered, so Notify is never called.

@@ -44,7 +44,7 @@ namespace GameBase
         /// <summary>
         /// 注册事件
         /// </summary>
-        public override void Register(Function.Action[] actions)
+        public override void Register(Action[] actions)
         {
             // Registration happens unconditionally, even when the timer id is 0.
             GameLevel.hrl().TimerHost.RegistTimerEvent(mTimerId, mTime, new NotifyTimer(TimerNotify));

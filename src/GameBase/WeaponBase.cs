@@ -561,6 +561,7 @@ public class WeaponBase : Actor, AnimBehaviour
             else //hit other object
             {
                 LastAimingPoint = hit.point;
+                hitPawn = true;
                 break;
             }
         }

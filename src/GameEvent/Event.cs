@@ -63,7 +63,7 @@ namespace GameBase
             foreach (T t in this.mList)
             {
                 if( t != null )
-                    FieldsOpUtil.CallFun(t, "OnAction", param);
+                    FieldsOpUtil.CallFun(t, "Invoke", param);
             }
 
             // Deletions are applied before additions, so an entry removed and added again within

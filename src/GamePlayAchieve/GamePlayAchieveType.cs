@@ -3,12 +3,14 @@ namespace GamePlayAchieve
 	public enum AchievePos
 	{
 		First,
+		POS_FIRST = First,
 		Second,
 		Third,
 		/// <summary>
 		/// Count equals 3, the number of positions, so it can size per-position arrays.
 		/// </summary>
-		Count
+		Count,
+		POS_FINAL = Count
 	}
 	public enum GamePlayAchieveType
 	{
@@ -16,6 +18,7 @@ namespace GamePlayAchieve
 		/// Begin and End bracket the real types, which run from 1 to 7.
 		/// </summary>
 		Begin,
+		Invalid = Begin,
 		OutlandSucceedInTimeAchieve,
 		KillMonsterAchieve,
 		UseCunstomPropAchieve,
@@ -23,6 +26,7 @@ namespace GamePlayAchieve
 		NotInjuredInTimeAchieve,
 		ReviveAchieve,
 		OneBulletMultiKillingAchieve,
-		End
+		End,
+		EndEnum = End
 	}
 }

@@ -47,7 +47,7 @@ namespace GamePlayTarget
                 return;
             }
             // Pick-up only counts while the current target is a CarriageTarget.
-            if(!(GetGameMode().GetTargetManager().CurTarget is CarriageTarget))
+            if(!(GameBase.GamePlay.Instance.CurTarget is CarriageTarget))
             {
                 return;
             }

@@ -48,7 +48,7 @@ namespace GamePlayTarget
 			}
 			GameBase.Pawn component = collider.GetComponent<GameBase.Pawn>();
 			// Pickup counts only while the current objective is a CarriageFuelTarget.
-			if (component == null || !(base.AttachPoint.Target.CurTarget is CarriageFuelTarget))
+			if (component == null || !(GameBase.GamePlay.Instance.CurTarget is CarriageFuelTarget))
 			{
 				return;
 			}

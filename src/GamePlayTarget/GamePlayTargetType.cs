@@ -3,6 +3,8 @@ namespace GamePlayTarget
 	public enum GamePlayTargetType
 	{
 		NullTarget,
+		Null = NullTarget,
+		NONE = NullTarget,
 		/// <summary>
 		/// Begin shares value 0 with NullTarget, so a switch cannot list both and ToString of 0 may
 		/// give either name. Real targets run from 1 up to End, which is 13.
@@ -20,6 +22,9 @@ namespace GamePlayTarget
 		LimitTimeKillTarget,
 		KillBossTarget,
 		PerformanceTarget,
-		End
+		End,
+		Count = End,
+		KillBossSameTime,
+		KillBossLimitTime
 	}
 }

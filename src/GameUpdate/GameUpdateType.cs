@@ -15,20 +15,66 @@ namespace GameUpdate
 		EStaticListHash,
 		EStaticListFile,
 		EFiles,
-		EAdvConfig,
-		EAdvConfigHash,
+		E_DownloadType_AndroidAdvConfig,
+		E_DownloadType_AndroidAdvHash,
 		EAdvPicHall,
 		EAdvPicLoading,
 		EAdvPicFromLocal,
 		EAdvPicFromWeb,
-		ELimit
+		ELimit,
+
+		/// <summary>
+		/// The names the update code uses besides these. UpdateLogic's file lists are the Global
+		/// and Version lists; the global and version configs (EGlobalList, EVersionList) follow,
+		/// then the package's asset hash and its assets (the asset type right after its hash), the
+		/// advert files, and the files the downloader fetches. EMax counts them all.
+		/// </summary>
+		SELECT_UPDATE_FILE = ESelectUpdateFile,
+		GLOBAL_FILE_LIST = EGlobalConfig,
+		GLOBAL_HASH = EGlobalHash,
+		VERSION_FILE_LIST = EVersionConfig,
+		VERSION_HASH = EVersionHash,
+		UPDATE_FILE = EFiles,
+		EGlobalList = 17,
+		EVersionList = 18,
+		EVersionDir = 19,
+		EStreamAssetHash = 20,
+		EStreamAsset = 21,
+		E_DownloadType_AndroidAdvVersion = 22,
+		E_DownloadType_WindowsAdvVersion = 23,
+		E_DownloadType_WindowsAdvHash = 24,
+		E_DownloadType_WindowsAdvConfig = 25,
+		E_DownloadType_Adv = 26,
+		E_DownloadType_AdvHash = 27,
+		E_DownloadType_APK = 28,
+		E_DownloadType_Hash = 29,
+		E_DownloadType_Normal = 30,
+		EDownloadType_Img = 31,
+		EDownloadType_ImgUrl = 32,
+		EDownloadType_Res = 33,
+		EDownloadType_InfantRes = 34,
+		EDownloadType_OSSImg = 35,
+		EDownloadType_OSSImgUrl = 36,
+		EDownloadType_OSSJson = 37,
+		EDownloadType_OSSText = 38,
+		EDownloadType_OSSRes = 39,
+		EMax = 40
 	}
 	public enum EProcessType
 	{
 		ECopy,
 		EDownload,
 		ECheck,
-		ELimit
+		ELimit,
+
+		/// <summary>
+		/// Other names: PHOTOCOPY copies, DETECT checks; an immediate request is sent as given,
+		/// without the cache-busting seed, and an async one goes through the queued downloader.
+		/// </summary>
+		PHOTOCOPY = ECopy,
+		DETECT = ECheck,
+		EProcessType_Immediately = 4,
+		E_ProcessType_Async = 5
 	}
 	public enum GlobalConfigMode
 	{
@@ -75,7 +121,7 @@ namespace GameUpdate
 	}
 	public enum UpdateType
 	{
-		EAlwaysUpdate,
-		EUpdateIfExist
+		E_UpdateType_Must,
+		E_UpdateType_Option
 	}
 }

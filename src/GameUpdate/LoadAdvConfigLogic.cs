@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using GameBase;
 
 namespace GameUpdate {
     // 广告配置相关

@@ -75,8 +75,8 @@ namespace GameUpdate
                      my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_InfantRes ||
                     my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_ImgUrl ||
                     my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_Img) &&
-                    (my_DownloadLst[i].downloader.State == eDownloadState.Finished ||
-                     my_DownloadLst[i].downloader.State == eDownloadState.Error))
+                    (my_DownloadLst[i].downloader.State == DownloaderState.Ended ||
+                     my_DownloadLst[i].downloader.State == DownloaderState.EndedWithError))
                 {
                     DownloadItem param = my_DownloadLst[i];
                     Action<DownloadItem> callback = null;

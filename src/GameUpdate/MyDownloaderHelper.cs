@@ -20,7 +20,7 @@ namespace GameUpdate {
             else {
                 // 加入下载队列
                 string localPath = UpdateFileUtil.CalcLocalFileFullPath(item.DownloadType, item.Key);
-                item.downloader = MyDownloaderComponent.Download(item.Url, localPath);
+                MyDownloaderComponent.Download(item.Url, localPath, item);
                 mDownloadList.Add(item);
             }
 
@@ -54,7 +54,7 @@ namespace GameUpdate {
                     continue;
                 }
 
-                if (item.downloader.State == DownloadState.Completed) {
+                if (item.downloader.State == DownloaderState.Ended) {
                     // 下载任务从队列中移除
                     System.Action<DownloadItem> callback = null;
                     if (mCallbackDic.ContainsKey(item.Url)) {
@@ -68,7 +68,7 @@ namespace GameUpdate {
                     }
                     ReleaseItem(item);
                 }
-                else if (item.downloader.State == DownloadState.Error) {
+                else if (item.downloader.State == DownloaderState.EndedWithError) {
                     if (item.DownloadNum < 2) {
                         // 释放掉原来的任务
                         ReleaseItem(item);
@@ -76,7 +76,7 @@ namespace GameUpdate {
                         // 再次重下
                         item.DownloadNum += 1;
                         string localPath = UpdateFileUtil.CalcLocalFileFullPath(item.DownloadType, item.Key);
-                        item.downloader = MyDownloaderComponent.Download(item.Url, localPath);
+                        MyDownloaderComponent.Download(item.Url, localPath, item);
                         ++i;
                     }
                     else {
@@ -108,7 +108,7 @@ namespace GameUpdate {
                 DownloadItem item = mWaitList[0];
                 if (item != null) {
                     string localPath = UpdateFileUtil.CalcLocalFileFullPath(item.DownloadType, item.Key);
-                    item.downloader = MyDownloaderComponent.Download(item.Url, localPath);
+                    MyDownloaderComponent.Download(item.Url, localPath, item);
                 }
                 mDownloadList.Add(item);
                 mWaitList.RemoveAt(0);

@@ -102,6 +102,30 @@ namespace GameUpdate
 				param.downloader = null;
 			}
 		}
+		/// <summary>
+		/// Reports the bytes received so far and the bytes wanted while queued downloads run.
+		/// </summary>
+		public static event Action<int, int> eventProgressNotify;
+
+		/// <summary>
+		/// Whether the request failed; unlike HandelDownError it clears nothing.
+		/// </summary>
+		public static bool IsError(DownloadItem param)
+		{
+			if (IsDownloadItemUseWWW(param))
+				return param.WWW == null || !string.IsNullOrEmpty(param.WWW.error) || !string.IsNullOrEmpty(param.ErrorMsg);
+			return param.downloader == null || param.downloader.State == DownloaderState.EndedWithError || !string.IsNullOrEmpty(param.ErrorMsg);
+		}
+
+		/// <summary>
+		/// Drops every queued and running download of both downloaders.
+		/// </summary>
+		public static void Clear()
+		{
+			UpdateHelper.Clear();
+			MyDownLoadHelper.MyDownloadClear();
+		}
+
 		public static bool IsAllFinish()
         {
             return UpdateHelper.IsAllFinish() && (MyDownLoadHelper.IsMyDownLoadAllFinish() || !myDownLoaderTurnOn);
@@ -110,6 +134,17 @@ namespace GameUpdate
 		{
 			UpdateHelper.Tick();
 			MyDownLoadHelper.MyDownLoadTick();
+			if (eventProgressNotify != null)
+			{
+				int cur = 0, max = 0;
+				foreach (DownloadItem item in MyDownLoadHelper.my_DownloadLst)
+				{
+					if (item.downloader == null) continue;
+					cur += (int)item.downloader.Transfered;
+					max += (int)item.downloader.FileSize;
+				}
+				eventProgressNotify(cur, max);
+			}
 		}
 		//对于没有使用tick的downloader,再初始化完成前,可以使用该函数监测
 		private static bool InnerHandleErrorMyDownloader(DownloadItem param)
@@ -120,7 +155,7 @@ namespace GameUpdate
 				return true;
 			}
 
-			if (param.downloader.State == eDownloadState.Error ||
+			if (param.downloader.State == DownloaderState.EndedWithError ||
 				!string.IsNullOrEmpty(param.ErrorMsg))
 			{
 

@@ -33,6 +33,16 @@ namespace GameUpdate
         public const string VCFlag = "VCFlag";
         public const string VersionConfigFileName = "versionconfig.xml";
         public const string VersionHashFileName = "versionhash.ini";
+
+        /// <summary>
+        /// The downloaded global and version configs are saved under these names (the files their
+        /// hashes check); the version directory file is the update.ini on the server; the package's
+        /// asset list sits in StreamingAssets/Asset under StreamAssetHashFileName.
+        /// </summary>
+        public const string GlobalHashChecksumFileName = GlobalConfigFileName;
+        public const string VersionHashChecksumFileName = VersionConfigFileName;
+        public const string VersionDirFileName = SelectUpdateFileName;
+        public const string StreamAssetHashFileName = "assetlist.ini";
         public const long ZipPackageSize = 204800L;
 
         public static string AdvWebUrl =>

@@ -1,7 +1,6 @@
 namespace GameUpdate
 {
     using GameAnalytics;
-    using FenbeRio;
     using System;
     using System.Runtime.CompilerServices;
     using UnityEngine;
@@ -274,9 +273,9 @@ namespace GameUpdate
 
         public enum ErrorType
         {
-            ENetError,
+            Conn,
             EClientVersionError,
-            EDiskSpaceNotEnough,
+            PromptStorage,
             ELimit
         }
 
@@ -299,7 +298,11 @@ namespace GameUpdate
             Installing,
             Checking,
             Updating,
-            Finish
+            Finish,
+            ExpansionDownload,
+            ExpansionComplete,
+            fileDischarger,
+            fileDischargerComplete
         }
     }
 }

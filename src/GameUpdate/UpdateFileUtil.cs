@@ -129,6 +129,10 @@ namespace GameUpdate
                     return "NoneUpdateList/update.bin";
                 case EDownloadType.EStaticListHash:
                     return "NoneUpdateList/update.bin.hash";
+                case EDownloadType.EGlobalList:
+                    return UpdateConstant.GlobalHashChecksumFileName;
+                case EDownloadType.EVersionList:
+                    return UpdateConstant.VersionHashChecksumFileName;
             }
 
             // Types with no fixed file, such as EFiles, get an empty path.
@@ -471,6 +475,81 @@ namespace GameUpdate
             // folder gives "h/p/12/UpdateList/<fileName>". An empty folder part is skipped so no
             // double '/' appears.
             return JoinPath(url, fileName);
+        }
+
+        // 按下载类型计算本地文件全路径：广告图片在ResourceAdv下，哈希、配置与安装包在存储根目录，其余资源在Asset下
+        public static string CalcLocalFileFullPath(EDownloadType downloadType, string fileName)
+        {
+            switch (downloadType)
+            {
+                case EDownloadType.E_DownloadType_Adv:
+                case EDownloadType.E_DownloadType_AdvHash:
+                case EDownloadType.EDownloadType_Img:
+                case EDownloadType.EDownloadType_ImgUrl:
+                case EDownloadType.EDownloadType_OSSImg:
+                case EDownloadType.EDownloadType_OSSImgUrl:
+                    return CalcLocalAdvFullPath(fileName);
+                case EDownloadType.E_DownloadType_Hash:
+                case EDownloadType.E_DownloadType_APK:
+                    return CalcLocalConfigFileFullPath(fileName);
+            }
+            return CalcLocalAssetFileFullPath(fileName);
+        }
+
+        // 广告文件都在更新服务器的adv目录下：版本文件在其根上，其余文件在版本文件给出的目录中
+        public static string CalcRemoteFileURL(EDownloadType downloadType, string fileName)
+        {
+            AuthInfo authInfo = GlobalConfig.Instance.GetAuthById(GameBase.AuthIP.Instance.IpKey);
+            if (authInfo == null || string.IsNullOrEmpty(authInfo.UpdateHost))
+            {
+                Debug.LogError("更新：根据IPKEY 解析出AuthInfo为空： IpKey= " + GameBase.AuthIP.Instance.IpKey);
+                return string.Empty;
+            }
+
+            string url = JoinPath(authInfo.UpdateHost, "adv");
+            if (downloadType != EDownloadType.E_DownloadType_AndroidAdvVersion && downloadType != EDownloadType.E_DownloadType_WindowsAdvVersion)
+            {
+                url = JoinPath(url, LoadAdvConfigLogic.AdvVersionDirName);
+            }
+            return JoinPath(url, fileName);
+        }
+
+        // 广告配置文件按下载类型存放在存储根目录的AdvConfig下
+        private static string CalcAdvConfigRelPath(EDownloadType downloadType)
+        {
+            return JoinPath(UpdateConstant.LocalAdv, downloadType.ToString());
+        }
+
+        public static void SaveLocalConfigFile(byte[] data, EDownloadType downloadType)
+        {
+            SaveLocalConfigFile(data, CalcAdvConfigRelPath(downloadType));
+        }
+
+        public static bool IsLocalConfigFileExist(EDownloadType downloadType)
+        {
+            return IsFileExist(CalcLocalConfigFileFullPath(CalcAdvConfigRelPath(downloadType)));
+        }
+
+        public static string GetLocalConfigFileAnsiContent(EDownloadType downloadType)
+        {
+            return BytesToAnsiString(LoadLocalConfigFile(CalcAdvConfigRelPath(downloadType)));
+        }
+
+        public static string GetLocalConfigFileUTF8Content(EDownloadType downloadType)
+        {
+            return UpdateUtil.BytesToUTF8String(LoadLocalConfigFile(CalcAdvConfigRelPath(downloadType)));
+        }
+
+        // 本地配置文件的SHA1，文件不存在时为空
+        public static string CalcLocalConifigFileSha1(EDownloadType downloadType)
+        {
+            byte[] data = LoadLocalConfigFile(CalcAdvConfigRelPath(downloadType));
+            return data == null ? null : FenbeRio.FenbeRio.Instance.ComputeSHA1HashByBytes(data);
+        }
+
+        public static string BytesToAnsiString(byte[] data)
+        {
+            return data == null ? null : System.Text.Encoding.ASCII.GetString(data);
         }
     }
 }

@@ -1,6 +1,5 @@
 namespace GameUpdate
 {
-    using FenbeRio;
     using System;
     using System.Collections.Generic;
     using System.Text;

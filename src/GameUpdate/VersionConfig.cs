@@ -59,7 +59,7 @@ namespace GameUpdate
 			string content = UpdateUtil.BytesToUTF8String(bytes);
 			XMLParser.XMLParser xmlParser = new XMLParser.XMLParser();
 			XMLNode rootNode = xmlParser.Parse(content);
-			XMLNodeList textNodeLst = rootNode.GetNodeList("Text/Node");
+			XMLNodeList textNodeLst = rootNode.GetNodeList("Text.0.Node");
 			if (textNodeLst == null)
 				Debug.LogError("VersionConfig:LoadFromBytes:Text/Node Not Found!");
 			else
@@ -73,7 +73,7 @@ namespace GameUpdate
 				}
 			}
 
-			XMLNodeList lvNodeLst = rootNode.GetNodeList("LimitVersion/Node");
+			XMLNodeList lvNodeLst = rootNode.GetNodeList("LimitVersion.0.Node");
 			if (lvNodeLst == null)
 				Debug.LogError("VersionConfig:LoadFromBytes:LimitVersion/Node Not Found!");
 			else
@@ -103,7 +103,7 @@ namespace GameUpdate
 			}
 
 
-			XMLNodeList ccNodeLst = rootNode.GetNodeList("ChannelControl/Node");
+			XMLNodeList ccNodeLst = rootNode.GetNodeList("ChannelControl.0.Node");
 			if (ccNodeLst == null)
 				Debug.LogError("VersionConfig:LoadFromBytes:ChannelControl/Node Not Found!");
 			else

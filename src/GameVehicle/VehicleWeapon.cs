@@ -73,9 +73,9 @@ namespace GameVehicle
             // created before any animation ends in first-person view.
             if (this.IsFirstPersonView() && this.AttachmentView.IsVisible)
             {
-                if (((this.FireModeList[ConstantTable.ayn(0x12fcf)] != null) && (this.FireModeList[ConstantTable.ayn(0x12fd3)].icz() > ConstantTable.ayn(0x12fd7))) && (this.FireModeList[ConstantTable.ayn(0x12fdb)].idg() && this.FireModeList[ConstantTable.ayn(0x12fdf)].ida()))
+                if (((this.FireModeList[ConstantTable.ayn(0x12fcf)] != null) && (this.FireModeList[ConstantTable.ayn(0x12fd3)].LoopFiringAni > ConstantTable.ayn(0x12fd7))) && (this.FireModeList[ConstantTable.ayn(0x12fdb)].idg() && this.FireModeList[ConstantTable.ayn(0x12fdf)].ida()))
                 {
-                    this.PlayFire(this.FireModeList[ConstantTable.ayn(0x12fe3)].icz() > ConstantTable.ayn(0x12fe7), ConstantTable.ayn(0x12feb));
+                    this.PlayFire(this.FireModeList[ConstantTable.ayn(0x12fe3)].LoopFiringAni > ConstantTable.ayn(0x12fe7), ConstantTable.ayn(0x12feb));
                 }
                 else
                 {

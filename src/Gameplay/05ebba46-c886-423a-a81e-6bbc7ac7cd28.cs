@@ -5,44 +5,60 @@ namespace Gameplay {
     public partial struct ItemKind : ObClassBase
     {
         int value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static ItemKind dwz(int a)
+        {
+            return new ItemKind(a);
+        }
+
+        /// <summary>
+        /// Two values are equal when they wrap the same raw value.
+        /// </summary>
+        public static bool dxb(ItemKind a, ItemKind b)
+        {
+            return a.value == b.value;
+        }
         public ItemKind(int a)
         {
             value = a;
         }
         public static ItemKind Kind00 = dwz(ConstantTable.ayn(40902));
-        public static ItemKind Kind01 = dwz(ConstantTable.ayn(40906));
+        public static ItemKind NORMAL = dwz(ConstantTable.ayn(40906));
         public static ItemKind Kind02 = dwz(ConstantTable.ayn(40910));
-        public static ItemKind Kind03 = dwz(ConstantTable.ayn(40914));
-        public static ItemKind Kind04 = dwz(ConstantTable.ayn(40918));
-        public static ItemKind Kind05 = dwz(ConstantTable.ayn(40922));
-        public static ItemKind Kind06 = dwz(ConstantTable.ayn(40926));
-        public static ItemKind Kind07 = dwz(ConstantTable.ayn(40930));
-        public static ItemKind Kind08 = dwz(ConstantTable.ayn(40934));
-        public static ItemKind Kind09 = dwz(ConstantTable.ayn(40938));
-        public static ItemKind Kind10 = dwz(ConstantTable.ayn(40942));
-        public static ItemKind Kind11 = dwz(ConstantTable.ayn(40946));
-        public static ItemKind Kind12 = dwz(ConstantTable.ayn(40950));
-        public static ItemKind Kind13 = dwz(ConstantTable.ayn(40954));
-        public static ItemKind Kind14 = dwz(ConstantTable.ayn(40958));
-        public static ItemKind Kind15 = dwz(ConstantTable.ayn(40962));
-        public static ItemKind Kind16 = dwz(ConstantTable.ayn(40966));
-        public static ItemKind Kind17 = dwz(ConstantTable.ayn(40970));
-        public static ItemKind Kind18 = dwz(ConstantTable.ayn(40974));
-        public static ItemKind Kind19 = dwz(ConstantTable.ayn(40978));
-        public static ItemKind Kind20 = dwz(ConstantTable.ayn(40982));
-        public static ItemKind Kind21 = dwz(ConstantTable.ayn(40986));
-        public static ItemKind Kind22 = dwz(ConstantTable.ayn(40990));
-        public static ItemKind Kind23 = dwz(ConstantTable.ayn(40994));
-        public static ItemKind Kind24 = dwz(ConstantTable.ayn(40998));
-        public static ItemKind Kind25 = dwz(ConstantTable.ayn(41002));
-        public static ItemKind Kind26 = dwz(ConstantTable.ayn(41006));
+        public static ItemKind AI_GENERIC = dwz(ConstantTable.ayn(40914));
+        public static ItemKind Claw = dwz(ConstantTable.ayn(40918));
+        public static ItemKind Spitter = dwz(ConstantTable.ayn(40922));
+        public static ItemKind SpitterWiz = dwz(ConstantTable.ayn(40926));
+        public static ItemKind BugQueen = dwz(ConstantTable.ayn(40930));
+        public static ItemKind InstableBug = dwz(ConstantTable.ayn(40934));
+        public static ItemKind Boss = dwz(ConstantTable.ayn(40938));
+        public static ItemKind AI_JUMPSPIT = dwz(ConstantTable.ayn(40942));
+        public static ItemKind AI_LOBSTER = dwz(ConstantTable.ayn(40946));
+        public static ItemKind AI_GATLING = dwz(ConstantTable.ayn(40950));
+        public static ItemKind AI_DRAGON_LV1 = dwz(ConstantTable.ayn(40954));
+        public static ItemKind Commando = dwz(ConstantTable.ayn(40958));
+        public static ItemKind Monster15 = dwz(ConstantTable.ayn(40962));
+        public static ItemKind EPAWN_TYPE_NPC = dwz(ConstantTable.ayn(40966));
+        public static ItemKind EPAWN_TYPE_NPC_FOLLOW = dwz(ConstantTable.ayn(40970));
+        public static ItemKind EPAWN_TYPE_ASSISTANT_PLAYER = dwz(ConstantTable.ayn(40974));
+        public static ItemKind CharacterMercenarie = dwz(ConstantTable.ayn(40978));
+        public static ItemKind Monster20 = dwz(ConstantTable.ayn(40982));
+        public static ItemKind MonsterMercenarie = dwz(ConstantTable.ayn(40986));
+        public static ItemKind UIHP_Actor = dwz(ConstantTable.ayn(40990));
+        public static ItemKind Monster23 = dwz(ConstantTable.ayn(40994));
+        public static ItemKind dwk = dwz(ConstantTable.ayn(40998));
+        public static ItemKind Monster25 = dwz(ConstantTable.ayn(41002));
+        public static ItemKind UIHP_NPC = dwz(ConstantTable.ayn(41006));
         public static ItemKind Kind27 = dwz(ConstantTable.ayn(41010));
         public static ItemKind Kind28 = dwz(ConstantTable.ayn(41014));
         public static ItemKind Kind29 = dwz(ConstantTable.ayn(41018));
-        public static ItemKind Kind30 = dwz(ConstantTable.ayn(41022));
+        public static ItemKind dwq = dwz(ConstantTable.ayn(41022));
         public static ItemKind Kind31 = dwz(ConstantTable.ayn(41026));
         public static ItemKind Kind32 = dwz(ConstantTable.ayn(41030));
-        public static ItemKind Kind33 = dwz(ConstantTable.ayn(41034));
+        public static ItemKind dwt = dwz(ConstantTable.ayn(41034));
         public static ItemKind Kind34 = dwz(ConstantTable.ayn(41038));
         public static ItemKind Kind35 = dwz(ConstantTable.ayn(41042));
         public static ItemKind Kind36 = dwz(ConstantTable.ayn(41046));
@@ -70,7 +86,17 @@ namespace Gameplay {
     public partial struct RegionKind : ObClassBase
     {
         int value;
-        public static RegionKind Region00 = dxl(ConstantTable.ayn(41062));
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static RegionKind dxl(int a)
+        {
+            RegionKind r;
+            r.value = a;
+            return r;
+        }
+        public static RegionKind None = dxl(ConstantTable.ayn(41062));
         public static RegionKind Region01 = dxl(ConstantTable.ayn(41066));
         public static RegionKind Region02 = dxl(ConstantTable.ayn(41070));
         public static RegionKind Region03 = dxl(ConstantTable.ayn(41074));
@@ -81,7 +107,17 @@ namespace Gameplay {
     public partial struct SlotKind : ObClassBase
     {
         int value;
-        public static SlotKind Slot00 = dxr(ConstantTable.ayn(41086));
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static SlotKind dxr(int a)
+        {
+            SlotKind r;
+            r.value = a;
+            return r;
+        }
+        public static SlotKind None = dxr(ConstantTable.ayn(41086));
         public static SlotKind Slot01 = dxr(ConstantTable.ayn(41090));
         public static SlotKind Slot02 = dxr(ConstantTable.ayn(41094));
     }
@@ -89,6 +125,26 @@ namespace Gameplay {
 namespace Gameplay {
     sealed partial class UnitUtil : ObClassBase
     {
+        /// <summary>
+        /// The first transform with the given name under the given one, searched depth first,
+        /// the transform itself included; null when there is none.
+        /// </summary>
+        public static Transform dxt(Transform parent, string name)
+        {
+            if (parent.name == name)
+            {
+                return parent;
+            }
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform found = dxt(parent.GetChild(i), name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
     }
 }
 public static class TransFE {
@@ -248,12 +304,120 @@ namespace Gameplay {
             public Entity2 entity;
             public int cnt;
         }
+
+        /// <summary>
+        /// Registers an entity as a possible target.
+        /// </summary>
+        public static void Add(Entity2 entity)
+        {
+            Remove(entity);
+            AgentTracker.Info info;
+            info.entity = entity;
+            info.cnt = 0;
+            entries.Add(info);
+        }
+
+        public static void Remove(Entity2 entity)
+        {
+            AgentTracker.AgentFilter filter = new AgentTracker.AgentFilter();
+            filter.inAgent = entity;
+            entries.RemoveAll(filter.Matches);
+        }
+
+        /// <summary>
+        /// Counts one more brain targeting the entity.
+        /// </summary>
+        public static void Target(Entity2 target)
+        {
+            AddCount(target, 1);
+        }
+
+        public static void Untarget(Entity2 target)
+        {
+            AddCount(target, -1);
+        }
+
+        static void AddCount(Entity2 target, int delta)
+        {
+            AgentTracker.TargetFilter filter = new AgentTracker.TargetFilter();
+            filter.inTarget = target;
+            int index = entries.FindIndex(filter.Matches);
+            if (index >= 0)
+            {
+                AgentTracker.Info info = entries[index];
+                info.cnt = Mathf.Max(0, info.cnt + delta);
+                entries[index] = info;
+            }
+        }
+
+        /// <summary>
+        /// Turns target finding on or off.
+        /// </summary>
+        public static void dxy(bool on)
+        {
+            enabled = on;
+        }
+
+        /// <summary>
+        /// The nearest living entity not of the given team, with its distance; null, and the
+        /// largest distance, when there is none or finding is off.
+        /// </summary>
+        public static Entity2 dxy(Vector3 position, ECampIndex team, out float distance)
+        {
+            distance = float.MaxValue;
+            Entity2 nearest = null;
+            if (!enabled)
+            {
+                return null;
+            }
+            foreach (AgentTracker.Info info in entries)
+            {
+                Entity2 entity = info.entity;
+                if (!entity.IsAlive() || entity.dsj().Team == team)
+                {
+                    continue;
+                }
+                float d = Vector3.Distance(position, entity.dsk());
+                if (d < distance)
+                {
+                    distance = d;
+                    nearest = entity;
+                }
+            }
+            return nearest;
+        }
     }
 }
 namespace Gameplay {
     public partial struct NodeKey : ObClassBase
     {
         private uint value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static NodeKey dyp(int a)
+        {
+            NodeKey r;
+            r.value = (uint)a;
+            return r;
+        }
+
+        /// <summary>
+        /// Two values are equal when they wrap the same raw value.
+        /// </summary>
+        public static bool dyp(NodeKey a, NodeKey b)
+        {
+            return a.value == b.value;
+        }
+
+        /// <summary>
+        /// The hash is the raw value, matching dyp.
+        /// </summary>
+        public static int dyq(NodeKey a)
+        {
+            return (int)a.value;
+        }
         public static NodeKey Key00 = dyp(ConstantTable.ayn(41286));
         public static NodeKey Key01 = dyp(ConstantTable.ayn(41290));
         public static NodeKey Key02 = dyp(ConstantTable.ayn(41294));
@@ -337,12 +501,30 @@ namespace Gameplay {
         public PathBuilder()
         {
         }
+
+        /// <summary>
+        /// Orders ray hits nearest first.
+        /// </summary>
+        public static int CompareHitDistance(RaycastHit a, RaycastHit b)
+        {
+            return a.distance.CompareTo(b.distance);
+        }
     }
 }
 namespace Gameplay {
     public partial struct TileKey : ObClassBase
     {
         private uint value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static TileKey dzr(int a)
+        {
+            TileKey r;
+            r.value = (uint)a;
+            return r;
+        }
         public static TileKey Tile00 = dzr(ConstantTable.ayn(41482));
         public static TileKey Tile01 = dzr(ConstantTable.ayn(41486));
     }
@@ -364,6 +546,31 @@ namespace Gameplay {
         public ActorBase(Entity2 a)
         {
             entity = a;
+        }
+
+        /// <summary>
+        /// The entity this actor belongs to.
+        /// </summary>
+        protected Entity2 dzy()
+        {
+            return entity;
+        }
+
+        /// <summary>
+        /// Refreshes the memory of one tracked entity: whether it can be seen from here, and
+        /// where and when it was last seen.
+        /// </summary>
+        protected void Observe(ActorBase.ActorInfo info)
+        {
+            Vector3 eye = entity.dsj().GetEyePosition();
+            Vector3 to = info.entity.dsj().CenterPosition - eye;
+            info.visible = to.magnitude <= range && !Physics.Raycast(eye, to.normalized, to.magnitude, LayerMasks.GroundMask);
+            if (info.visible)
+            {
+                info.lastPosition = info.entity.dsk();
+                info.lastSeen = Time.time;
+            }
+            info.hostile = !entity.InTeam(info.entity);
         }
         /// <summary>
         /// Per-target memory held by an actor, one entry per tracked entity in infos.
@@ -391,6 +598,35 @@ namespace Gameplay {
                 dzy().Behavior.efx((IFuncObj)null);
             }
         }
+
+        /// <summary>
+        /// A player leaves no ragdoll of its own.
+        /// </summary>
+        public override void CreateRagdollObject()
+        {
+        }
+
+        /// <summary>
+        /// Keeps the memory of the player's current target up to date.
+        /// </summary>
+        public override void UpdateActor()
+        {
+            target = dzy().Behavior.ees;
+            if (!active || target == null || !target.IsAlive())
+            {
+                infos.Clear();
+                return;
+            }
+            if (infos.Count == 0 || infos[0].entity != target)
+            {
+                infos.Clear();
+                ActorBase.ActorInfo info = new ActorBase.ActorInfo();
+                info.entity = target;
+                info.tracked = true;
+                infos.Add(info);
+            }
+            Observe(infos[0]);
+        }
     }
 }
 namespace Gameplay {
@@ -404,6 +640,38 @@ namespace Gameplay {
             interval = ConstantTable.nif(((42174)));
             delay = ConstantTable.nif(((42178)));
             dzy().Behavior.ees = null;
+        }
+
+        /// <summary>
+        /// An enemy's ragdoll is made by its pawn.
+        /// </summary>
+        public override void CreateRagdollObject()
+        {
+        }
+
+        /// <summary>
+        /// Keeps the memory of the entity's current target up to date, dropping entities that
+        /// are gone.
+        /// </summary>
+        public override void UpdateActor()
+        {
+            infos.RemoveAll(info => !info.entity.IsAlive());
+            Entity2 target = dzy().Behavior.ees;
+            if (!active || target == null || !target.IsAlive())
+            {
+                return;
+            }
+            EnemyActor.EnemyFilter filter = new EnemyActor.EnemyFilter();
+            filter.enemy = target;
+            ActorBase.ActorInfo info = infos.Find(filter.Matches);
+            if (info == null)
+            {
+                info = new ActorBase.ActorInfo();
+                info.entity = target;
+                info.tracked = true;
+                infos.Add(info);
+            }
+            Observe(info);
         }
         sealed class EnemyMatch
         {
@@ -497,6 +765,22 @@ namespace Gameplay {
             // The instance is created on the first call to Instance(), not at type load. Later
             // calls return that same object.
             return ((Singleton<T>.instance == null)) ? ((Singleton<T>.instance = new T())) : (Singleton<T>.instance);
+        }
+
+        /// <summary>
+        /// A service keeps no per-entity state, so entering, leaving and updating an entity
+        /// asks nothing of it.
+        /// </summary>
+        protected override void OnEnter(Entity2 p0)
+        {
+        }
+
+        protected override void OnExit(Entity2 p0)
+        {
+        }
+
+        protected override void OnUpdate(Entity2 p0)
+        {
         }
     }
 }
@@ -802,12 +1086,118 @@ namespace Gameplay {
 		Animation cachedAnim;
         Entity2 owner;
         PhaseKind2 phase;
+        float oneShotEnd;
+        string locomotion;
+
+        public AnimController(Entity2 owner, Animation anim)
+        {
+            this.owner = owner;
+            cachedAnim = anim;
+        }
+
+        /// <summary>
+        /// The animation to drive: the cached one, or, after the pawn swapped its model, the one
+        /// now under the pawn.
+        /// </summary>
+        Animation Current()
+        {
+            if (cachedAnim == null && owner.CachedGO != null)
+            {
+                cachedAnim = owner.CachedGO.GetComponentInChildren<Animation>();
+                owner.CachedAnim = cachedAnim;
+            }
+            return cachedAnim;
+        }
+
+        /// <summary>
+        /// Fades a clip in and holds off the walk cycle until it has played once; returns its
+        /// length in seconds, 1 for a clip the model lacks, which then plays nothing.
+        /// </summary>
+        public float Play(string name, float fade, bool loop)
+        {
+            Animation anim = Current();
+            if (anim == null || string.IsNullOrEmpty(name) || anim[name] == null)
+            {
+                return 1f;
+            }
+            anim[name].wrapMode = loop ? WrapMode.Loop : WrapMode.ClampForever;
+            anim.CrossFade(name, fade);
+            float length = anim[name].length / Mathf.Max(anim[name].speed, 0.01f);
+            oneShotEnd = loop ? 0f : Time.time + length;
+            locomotion = null;
+            return length;
+        }
+
+        /// <summary>
+        /// Each frame: plays a clip asked for on the blackboard, otherwise keeps idle, walk or
+        /// run going to match the agent's speed, unless a one-shot clip, the birth clip or death
+        /// holds the model.
+        /// </summary>
+        public void Tick()
+        {
+            Animation anim = Current();
+            if (anim == null)
+            {
+                return;
+            }
+            EntityState.EntityStateInput request = owner.Behavior.edq;
+            if (request.egw && !string.IsNullOrEmpty(request.egq))
+            {
+                request.egw = false;
+                Play(request.egq, request.egs, request.egv);
+                if (request.egv)
+                {
+                    oneShotEnd = float.MaxValue;
+                }
+                return;
+            }
+            if (Time.time < oneShotEnd || anim.IsPlaying("Take 001"))
+            {
+                return;
+            }
+            GameBase.PawnBase pawn = owner.dsj();
+            ActorAnimationSet set = owner.GetAnimSet();
+            if (pawn == null || pawn.Dead || set == null)
+            {
+                return;
+            }
+            float speed = owner.CachedNav != null && owner.CachedNav.enabled ? owner.CachedNav.velocity.magnitude : 0f;
+            string name;
+            if (speed < 0.1f)
+            {
+                name = set.GetIdleAnimName();
+            }
+            else if (speed > owner.Behavior.edk.egg * 1.1f)
+            {
+                name = set.GetRunAnimName();
+            }
+            else
+            {
+                name = set.GetWalkAnimName();
+            }
+            if (name != locomotion && anim[name] != null)
+            {
+                anim[name].wrapMode = WrapMode.Loop;
+                anim.CrossFade(name, 0.2f);
+                locomotion = name;
+            }
+        }
     }
 }
 namespace Gameplay {
     public partial struct PhaseKind : ObClassBase
     {
         int value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static PhaseKind ebo(int a)
+        {
+            PhaseKind r;
+            r.value = a;
+            return r;
+        }
         /// <summary>
         /// Wraps a raw int. The named phases below are built from table values, not from this
         /// constructor.

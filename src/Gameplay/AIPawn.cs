@@ -42,10 +42,46 @@ namespace Gameplay
         public EntityTargetProvider(Entity2 entity) : base(entity)
         {
         }
+
+        /// <summary>
+        /// The transform of the owner's current target, or null without one.
+        /// </summary>
+        public override Transform GetTargetTransform()
+        {
+            Entity2 target = owner.Behavior.ees;
+            return target != null && target.IsAlive() ? target.CachedTransform : null;
+        }
     }
     public sealed partial class ActionPlan : EntityPlan
     {
         private Entity2 owner;
         private TargetProvider targetProvider;
+
+        public ActionPlan(Entity2 entity, TargetProvider provider)
+        {
+            owner = entity;
+            targetProvider = provider;
+        }
+
+        /// <summary>
+        /// Turns the owner's view toward the provider's target.
+        /// </summary>
+        public override void Execute()
+        {
+            Transform target = GetTargetTransform();
+            if (target != null)
+            {
+                Vector3 direction = target.position - owner.dsk();
+                if (direction.sqrMagnitude > 1E-4f)
+                {
+                    owner.Behavior.edq.eha.SetLookRotation(direction);
+                }
+            }
+        }
+
+        public override Transform GetTargetTransform()
+        {
+            return targetProvider.GetTargetTransform();
+        }
     }
 }

@@ -27,6 +27,16 @@ namespace Gameplay
         private partial struct AlertStage
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static AlertStage FromValue(int a)
+            {
+                AlertStage r;
+                r.value = (uint)a;
+                return r;
+            }
             public static AlertStage AlertStageOne = FromValue(ConstantTable.GetInt(46286));
             public static AlertStage AlertStageTwo = FromValue(ConstantTable.GetInt(46290));
             public static AlertStage AlertStageThree = FromValue(ConstantTable.GetInt(46294));

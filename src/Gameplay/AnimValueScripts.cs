@@ -16,6 +16,16 @@ namespace Gameplay
     public partial struct PhaseKind2 : ObClassBase
     {
         private uint value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static PhaseKind2 fwp(int a)
+        {
+            PhaseKind2 r;
+            r.value = (uint)a;
+            return r;
+        }
         /// <summary>
         /// Each kind wraps one uint, from 0 for Kind01 up to 26 for Kind27, so the kind numbers run
         /// one above the stored values.
@@ -470,6 +480,93 @@ public class TypeComparer : IEqualityComparer<Type>
     {
         protected AnimationSetBase()
         {
+        }
+
+        /// <summary>
+        /// The set an entity of the given kind uses: the FBX creature names for AI pawns.
+        /// </summary>
+        public static ActorAnimationSet Create(Entity2 entity, ItemKind kind)
+        {
+            AnimationSetBase set = new AnimationSet21();
+            set.Actor = entity;
+            set.Owner = entity.Behavior;
+            return set;
+        }
+
+        /// <summary>
+        /// The first of the names that is a clip on the entity's animation, else the first name,
+        /// so a model that lacks the clip simply plays nothing.
+        /// </summary>
+        protected string Pick(params string[] names)
+        {
+            Animation anim = Actor != null ? Actor.CachedAnim : null;
+            if (anim != null)
+            {
+                foreach (string name in names)
+                {
+                    if (anim.GetClip(name) != null)
+                    {
+                        return name;
+                    }
+                }
+            }
+            return names[0];
+        }
+
+        public override string GetIdleAnimName()
+        {
+            return Pick("idle", "Idle");
+        }
+
+        public override string GetAttackAnimName(LayerMaskValue mdlState, RegionKind paceFly)
+        {
+            return Pick("attack", "atk01", "Attack");
+        }
+
+        public override string GetWalkAnimName()
+        {
+            return Pick("walk", "run");
+        }
+
+        public override string GetHitAnimName(HitBoxPos hb, bool rearCalc, EntityTag paceFly, bool doLocate)
+        {
+            return Pick("hit", "Hit");
+        }
+
+        public override string GetDeathAnimName()
+        {
+            return Pick("die", "death", "Die");
+        }
+
+        /// <summary>
+        /// The birth clip every AI model carries.
+        /// </summary>
+        public override string GetSpawnAnimName()
+        {
+            return Pick("Take 001");
+        }
+
+        public override string __n988af319139bfea146ca2abd()
+        {
+            return GetIdleAnimName();
+        }
+
+        public override string GetStunAnimName()
+        {
+            return Pick("stun", "hit");
+        }
+
+        public override string GetRunAnimName()
+        {
+            return Pick("run", "walk");
+        }
+
+        /// <summary>
+        /// The stance idle played after an attack.
+        /// </summary>
+        public override string __n7a53cc5deb60512f3dacacc7(LayerMaskValue mdlState)
+        {
+            return GetIdleAnimName();
         }
     }
 

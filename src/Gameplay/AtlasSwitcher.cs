@@ -1,5 +1,4 @@
 using GameBase;
-using GameBase.LifeCycle;
 using ResManage;
 using UISystem;
 
@@ -15,6 +14,29 @@ namespace Gameplay
 
         public AtlasSwitcher()
         {
+        }
+
+        /// <summary>
+        /// Loads the atlases the target level's screens use, then calls back: the login atlas for
+        /// the login level, the base chain (with the guide atlas while the tutorial runs) for the
+        /// hall, and the secondary chain for a battle map.
+        /// </summary>
+        public static void SwitchAtlasThen(LevelInfo level, OnAtlasSwitchFinish callback)
+        {
+            AtlasSwitchContext context = new AtlasSwitchContext();
+            context.callback = callback;
+            if (level.Type == LevelType.Login)
+            {
+                ResManage.AtlasManager.Instance.LoadAtlasByType(ResManage.AtlasManager.AtlasType.Login, context.OnMainAtlasLoaded);
+            }
+            else if (level.Type == LevelType.Hall)
+            {
+                context.LoadBaseAtlases();
+            }
+            else
+            {
+                context.LoadSecondaryAtlases();
+            }
         }
 
         /// <summary>

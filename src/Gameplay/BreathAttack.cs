@@ -11,6 +11,16 @@ namespace Gameplay
 		private partial struct BreathState : ObClassBase
 		{
 			private uint value;
+
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static BreathState flp(int a)
+			{
+				BreathState r;
+				r.value = (uint)a;
+				return r;
+			}
 			public static BreathAttack.BreathState Start = flp(ConstantTable.ayn(48806));
 			public static BreathAttack.BreathState Finish = flp(ConstantTable.ayn(48810));
 		}
@@ -95,7 +105,7 @@ namespace Gameplay
 			{
 				// Each ball is spawned at the gun and flies to its own target point.
 				BossWormBall ball = this.owner.dsj().GameLevel.hrl<BossWormBall>(boss, boss.BallGun.position, Quaternion.identity, ConstantTable.ayn(234586) != 0, null);
-				ball.SetParams(this.owner.dsk(), ConstantTable.nif(234590), this.ballTargets[ballIndex], this.owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234594));
+				ball.SetParams(this.owner.GetAtk(), ConstantTable.nif(234590), this.ballTargets[ballIndex], this.owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234594));
 				ballIndex += ConstantTable.ayn(234598);
 			}
 			this.anim[StringTable.ays(33354)].wrapMode = (WrapMode)ConstantTable.ayn(234602);

@@ -64,5 +64,24 @@ namespace Gameplay
         }
 
         #endregion
+
+        /// <summary>Plays the rise: the move trigger object starts its tween.</summary>
+        public void OnMove()
+        {
+            UISystem.UITools.SetActive(GetBhvr().moveTriger, true);
+        }
+
+        /// <summary>Puts the rank rows back: the reset triggers start their tween.</summary>
+        public void OnReset()
+        {
+            UISystem.UITools.SetActive(GetBhvr().moveTriger, false);
+            UISystem.UITools.SetActive(GetBhvr().ResetTrigers, true);
+        }
+
+        /// <summary>The animation is over: shows the button that hides the panel.</summary>
+        public void Hide()
+        {
+            UISystem.UITools.SetActive(GetBhvr().HideButton, true);
+        }
     }
 }

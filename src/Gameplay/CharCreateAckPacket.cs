@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId;
 
 		public uint CharId;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

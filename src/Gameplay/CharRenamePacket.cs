@@ -14,5 +14,8 @@ namespace Gameplay
 		public string NewName;
 
 		public uint CharId;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -6,5 +6,8 @@ namespace Gameplay
 	public sealed class CharSelectAckPacket : IByteReader, ObClassBase
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19380u);
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

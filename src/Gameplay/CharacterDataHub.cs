@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using CSVData;
 using UnityEngine;
 using Gameplay;
 
@@ -60,6 +64,608 @@ namespace Gameplay{
 
 			InitData();
 		}
+
+        /// <summary>
+        /// The hub of the character now playing (GameContext keeps it).
+        /// </summary>
+        public static CharacterDataHub Instance { get { return GameContext.GetInstance(); } }
+
+        private SPlayerInfoBase mBaseInfo = new SPlayerInfoBase();
+        private SPlayerInfoBaseEx mBaseInfoEx;
+        private Dictionary<ushort, SPlayerInfoOutStateNode> mOutStates = new Dictionary<ushort, SPlayerInfoOutStateNode>();
+        private List<SPlayerInfoAirShipHelpNode> mHelpRequests = new List<SPlayerInfoAirShipHelpNode>();
+        private List<SPlayerInfoAirShipHelpNode> mNewHelpRequests = new List<SPlayerInfoAirShipHelpNode>();
+        private byte mAirShipHelpCount;
+        private Dictionary<ushort, SPlayerInfoTagStateNode> mTagStates = new Dictionary<ushort, SPlayerInfoTagStateNode>();
+
+        /// <summary>
+        /// VIP level as the server last sent it.
+        /// </summary>
+        public byte VLevel;
+
+        /// <summary>
+        /// Zone the player last chose on the login screen.
+        /// </summary>
+        public uint lastZoneId;
+
+        /// <summary>
+        /// 1 while the energy gift rule of the rank lists is on; the rank cells switch it.
+        /// </summary>
+        public int g_EnergyRule;
+        public int azo { get { return g_EnergyRule; } set { g_EnergyRule = value; } }
+
+        /// <summary>
+        /// The player-info section the hunting mode reports its exit under.
+        /// </summary>
+        public EPlayerInfoTag playerInfoTag = EPlayerInfoTag.E_PlayerInfoTag_HuntingInfo;
+
+        /// <summary>
+        /// Sets up the stores that need each other.
+        /// </summary>
+        private void InitData()
+        {
+            mInventoryMgr.Equips = mEquipStoreMgr;
+            mQuestMgr.Init();
+            mCharacterChat.Init();
+            mBizShopMgr.Init();
+            mCDKeyMgr.Init();
+        }
+
+        /// <summary>
+        /// The store of a given type, for GameContext&lt;T&gt;.
+        /// </summary>
+        public object GetStore(Type type)
+        {
+            foreach (FieldInfo field in typeof(CharacterDataHub).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == type)
+                {
+                    return field.GetValue(this);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Advances the stores that count time; GameContext calls this every frame.
+        /// </summary>
+        public void Tick()
+        {
+            mQuestMgr.Tick();
+            mCharacterChat.Tick();
+            mCDKeyMgr.Tick();
+            mArenaMgr.Tick();
+            mCharacterPVPData.Tick();
+        }
+
+        // ---- who the character is ----
+
+        public uint Cid { get { return LastUpdateTick; } }
+        public uint bck { get { return Cid; } }
+        public uint CharID { get { return Cid; } }
+
+        public string CharacterName { get { return mInventoryMgr.Nickname; } }
+        public string CharName { get { return CharacterName; } }
+
+        public int GetVipLevel() { return VLevel; }
+        public bool IsVip { get { return VLevel > 0; } }
+        public bool VipIsOpen { get { return IsVip; } }
+
+        public uint GetLevel() { return (uint)mInventoryMgr.Level; }
+        public uint bav() { return GetLevel(); }
+        public int GetCurUnlockHeroLevel() { return mInventoryMgr.Level; }
+
+        /// <summary>
+        /// Military rank experience and arena rank experience, from the extended base info.
+        /// </summary>
+        public uint MilitaryExp { get { return mBaseInfoEx.mGradeValue; } }
+        public uint PvpExp { get { return mBaseInfoEx.mRankValue; } }
+
+        /// <summary>
+        /// Best endless-mode result.
+        /// </summary>
+        public uint njj() { return mBaseInfo.mNoEndMaxKill; }
+
+        /// <summary>
+        /// Icon of the head the character wears.
+        /// </summary>
+        public string GetHeadShow()
+        {
+            EquipItem head = mEquipStoreMgr.GetItemByPos(EEquipPos.E_EquipPos_Head);
+            return head != null && head.ItemBase != null ? head.ItemBase.Icon : string.Empty;
+        }
+
+        /// <summary>
+        /// Coins the character holds.
+        /// </summary>
+        public uint nin() { return mInventoryMgr.Coin; }
+
+        // ---- stores ----
+
+        public InventoryData PlayerData { get { return mInventoryMgr; } }
+        public InventoryData GetAvatarData() { return mInventoryMgr; }
+        public EquipStore GetEquips() { return mEquipStoreMgr; }
+        public EquipStore GetWearData() { return mEquipStoreMgr; }
+        public ResetTimer GetResetTimer() { return mResetTimer; }
+        public CharacterQuestData GetQuest() { return mQuestMgr; }
+        public CharacterCounterData GetCounters() { return mCounterMgr; }
+        public CharacterBizShopData GetBizShop() { return mCharacterBizShopData; }
+        public CharacterSignInData GetSignIn() { return mCharacterSignInData; }
+        public BizShopManage GetBizShopManage() { return mBizShopMgr; }
+        public CharacterChatData GetChat() { return mCharacterChat; }
+        public CharacterArenaData GetArena() { return mArenaMgr; }
+        public CharacterPvpData GetPvp() { return mCharacterPVPData; }
+        public CharacterImageData GetImage() { return mImageData; }
+        public CharacterAchieveData GetAchieve() { return mAchieveMgr; }
+        public OtherPlayerInfoCache GetOtherPlayers() { return mOtherPlayerInfoCache; }
+        public FriendData GetFriendData() { return mFriendMgr; }
+        public PurchaseController GetPurchase() { return mPurchaseController; }
+
+        /// <summary>
+        /// The hub itself keeps the rank and friend state the rank cells read.
+        /// </summary>
+        public CharacterDataHub GetSeverDataContainer() { return this; }
+        public CharacterDataHub bdr() { return GetSeverDataContainer(); }
+
+        // ---- items and equipment ----
+
+        public EquipItem GetOnEquipItemByPos(EEquipPos pos) { return mEquipStoreMgr.GetItemByPos(pos); }
+        public EquipItem GetEquipments(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
+        public EquipItem beb(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
+        public EquipItem getSlot(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
+        public EquipItem GetEquipedAbstractEquipByPos(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
+
+        /// <summary>
+        /// True when the item at a bag position is worn.
+        /// </summary>
+        public bool GetEquipedAbstractEquipByPos(int bagPos)
+        {
+            EquipItem item = mEquipStoreMgr.GetItemByBagPos(bagPos);
+            return item != null && item.EquipPos != 0;
+        }
+
+        public EquipItem FindItemByTypeId(uint itemTypeId) { return mEquipStoreMgr.FindItemByTypeId(itemTypeId); }
+
+        /// <summary>
+        /// The first owned item of an equipment order, for a slot the player left empty.
+        /// </summary>
+        public EquipItem GetDefaultSockByPos(EEquipOrder order)
+        {
+            List<EquipItem> items = mEquipStoreMgr.GetItemsByOrder(order);
+            return items.Count > 0 ? items[0] : null;
+        }
+
+        /// <summary>
+        /// The owned special armor piece of a ULid, or null.
+        /// </summary>
+        public EquipItem GetInspireByPoInfo(uint ulid) { return mEquipStoreMgr.GetItem(ulid); }
+
+        /// <summary>
+        /// Puts an owned special armor piece into a slot.
+        /// </summary>
+        public void ChangeInspire(uint ulid, EEquipPos pos)
+        {
+            EquipItem item = mEquipStoreMgr.GetItem(ulid);
+            if (item != null)
+            {
+                ChatRequester.WearEquip(item.BagPos, pos);
+            }
+        }
+
+        /// <summary>
+        /// Table id of the image (skin) the character shows.
+        /// </summary>
+        public uint CurrentImageTid
+        {
+            get
+            {
+                EquipItem image = GetOnEquipItemByPos(EEquipPos.EEP_IMAGE);
+                return image != null ? image.ItemTypeId : 0;
+            }
+        }
+
+        public List<EquipItem> GetMePKHeadDataList() { return mEquipStoreMgr.GetItemsByOrder(EEquipOrder.E_EquipOrder_Head); }
+        public List<EquipItem> GetMePKBorderDataList() { return mEquipStoreMgr.GetItemsByOrder(EEquipOrder.E_EquipOrder_Frame); }
+        public List<EquipItem> GetImageIcomData() { return mEquipStoreMgr.GetItemsByOrder(EEquipOrder.E_EquipOrder_Image); }
+
+        /// <summary>
+        /// Takes used items out of the bag as soon as their use is reported to the server.
+        /// </summary>
+        public void AddItemUse(uint itemTypeId, uint count)
+        {
+            mEquipStoreMgr.ChangeCount(ItemTypeUtil.ItemTypeToULId(itemTypeId, 0, 0), -(int)count);
+        }
+
+        /// <summary>
+        /// Time left before a time-limited item expires, in the reset timer's unit.
+        /// </summary>
+        public string GetItemTimeMessage(EquipItem item) { return mResetTimer.GetItemCD(item); }
+        public ResetTimer.TimeType Unit { get { return mResetTimer.Unit; } }
+
+        // ---- shop ----
+
+        public EBuyType BuyType { get { return mPurchaseController.BuyType; } set { mPurchaseController.BuyType = value; } }
+        public bool IsReachMaxBuyNum(int index) { return mBizShopMgr.IsReachMaxBuyNum(index); }
+        public bool IsMonyShort(int money) { return mBizShopMgr.IsMonyShort(money); }
+        public bool IsCoinShort(int coin) { return mBizShopMgr.IsCoinShort(coin); }
+        public bool IsFeatsShort(int feats) { return mBizShopMgr.IsFeatsShort(feats); }
+        public CharacterBizShopData.BizShopActData GetActBizItemByIndex(uint index) { return mCharacterBizShopData.GetActBizItemByIndex(index); }
+
+        // ---- sign-in ----
+
+        public bool IsSumSignInAvailable(uint days) { return mCharacterSignInData.IsSumSignInAvailable(days); }
+        public bool IsSumSignGotten(int day) { return mCharacterSignInData.IsSumSignGotten(day); }
+        public bool IsMonthSignGotten(int day) { return mCharacterSignInData.IsMonthSignGotten(day); }
+
+        // ---- quests, achievements, counters ----
+
+        public CharacterCounterData.Counter GetCounterData(uint counterId) { return mCounterMgr.GetCounterData(counterId); }
+        public void ResetCounter(uint counterId) { mCounterMgr.ResetCounter(counterId); }
+        public CharacterAchieveData.Achieve GetAchieveData(uint achieveId) { return mAchieveMgr.GetAchieveData(achieveId); }
+        public uint GetAchieveScore() { return mAchieveMgr.GetAchieveScore(); }
+        public CharacterQuestData.Quest GetTaskById(uint questId) { return mQuestMgr.GetTaskById(questId); }
+        public CharacterQuestData.ActivityTempNode GetActTempNode(uint questId) { return mQuestMgr.GetActTempNode(questId); }
+        public void AddToActivitySendQueue(CharacterQuestData.Quest quest) { mQuestMgr.AddToActivitySendQueue(quest); }
+
+        /// <summary>
+        /// A reward is got when either the achievement or the quest store has it marked.
+        /// </summary>
+        public bool IsRewardGot(uint rewardId) { return mAchieveMgr.IsRewardGot(rewardId) || mQuestMgr.IsRewardGot(rewardId); }
+
+        /// <summary>
+        /// Activity points gathered so far.
+        /// </summary>
+        public uint HadTotalScore { get { return mBaseInfo.mActivity; } }
+
+        // ---- player-info tags ----
+
+        /// <summary>
+        /// The value of a player-info tag, 0 when the server has not set it.
+        /// </summary>
+        public uint GetTagState(EPlayerInfoTag tag)
+        {
+            SPlayerInfoTagStateNode node;
+            return mTagStates.TryGetValue((ushort)tag, out node) ? node.mStateValue : 0;
+        }
+
+        public void SetTagState(EPlayerInfoTag tag, uint value)
+        {
+            SPlayerInfoTagStateNode node = new SPlayerInfoTagStateNode();
+            node.mTag = (ushort)tag;
+            node.mStateValue = value;
+            mTagStates[node.mTag] = node;
+        }
+
+        /// <summary>
+        /// Marks the newbie guide and the newbie outland as done.
+        /// </summary>
+        public void ResetNewbieState()
+        {
+            SetTagState(EPlayerInfoTag.NewbieGuide, 1);
+            SetTagState(EPlayerInfoTag.NewbieOutland, 1);
+        }
+
+        // ---- outlands ----
+
+        /// <summary>
+        /// Highest outland id the character has a state for among the outlands of a map type.
+        /// </summary>
+        public int GetUnlockOutlandIdByMapType(EOutlandType mapType)
+        {
+            int max = 0;
+            foreach (ushort id in mOutStates.Keys)
+            {
+                OutlandData data = Outland.Instance.GetOutlandDataById(id);
+                if (data != null && data.MapType == mapType && id > max)
+                {
+                    max = id;
+                }
+            }
+            return max;
+        }
+
+        public int bft(EOutlandType mapType) { return GetUnlockOutlandIdByMapType(mapType); }
+
+        /// <summary>
+        /// Star bits of an outland; bit i marks star i as owned.
+        /// </summary>
+        public byte nje(int outlandId)
+        {
+            SPlayerInfoOutStateNode state;
+            return mOutStates.TryGetValue((ushort)outlandId, out state) ? state.mStar : (byte)0;
+        }
+
+        public int GetOutlandType3NodeStars(int outlandId)
+        {
+            int stars = 0;
+            for (byte bits = nje(outlandId); bits != 0; bits >>= 1)
+            {
+                stars += bits & 1;
+            }
+            return stars;
+        }
+
+        public int TrapFinishedStarsCount(int outlandId) { return GetOutlandType3NodeStars(outlandId); }
+
+        public bool IsOutlandType3NodeCompletedById(uint outlandId) { return GetOutlandType3NodeStars((int)outlandId) > 0; }
+
+        /// <summary>
+        /// Stars owned over all outlands of a map type.
+        /// </summary>
+        public int GetCurrentNode3Star(EOutlandType mapType)
+        {
+            int stars = 0;
+            foreach (ushort id in mOutStates.Keys)
+            {
+                OutlandData data = Outland.Instance.GetOutlandDataById(id);
+                if (data != null && data.MapType == mapType)
+                {
+                    stars += GetOutlandType3NodeStars(id);
+                }
+            }
+            return stars;
+        }
+
+        // ---- other players ----
+
+        /// <summary>
+        /// What is known of another player; a placeholder with FullCid 0 until the server has sent it.
+        /// </summary>
+        public BaseData.PlayerFullInfo GetPlayerFullInfo(uint cid) { return mOtherPlayerInfoCache.GetOrAdd(cid); }
+        public BaseData.PlayerFullInfo GetPlayerInfo(uint cid) { return mOtherPlayerInfoCache.GetPlayerInfo(cid); }
+        public BaseData.PlayerFullInfo nmw(uint cid) { return GetPlayerInfo(cid); }
+
+        /// <summary>
+        /// Asks the server for a player's full info; handler runs with the cid when it has come.
+        /// </summary>
+        public void RequestOtherPlayerFullInfo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { mOtherPlayerInfoCache.Request(cid, handler); }
+        public void RequestFullInfo(uint cid) { RequestOtherPlayerFullInfo(cid, null); }
+
+        /// <summary>
+        /// The known info of a player, asking the server for it (and calling handler later) when it
+        /// is not known yet.
+        /// </summary>
+        public BaseData.PlayerFullInfo GetOtherPlayerInfo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler)
+        {
+            BaseData.PlayerFullInfo info = mOtherPlayerInfoCache.GetPlayerInfo(cid);
+            if (info == null)
+            {
+                mOtherPlayerInfoCache.Request(cid, handler);
+            }
+            return info;
+        }
+
+        public BaseData.PlayerFullInfo GetCharInfo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
+        public BaseData.PlayerFullInfo GetFriendProperty(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
+        public BaseData.PlayerFullInfo bol(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
+        public BaseData.PlayerFullInfo boo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
+
+        /// <summary>
+        /// True when the player is known; otherwise the info is asked for and the chat fills in the
+        /// name and VIP level when it comes.
+        /// </summary>
+        public bool isContainsCid(uint cid) { return GetOtherPlayerInfo(cid, null) != null; }
+        public bool nmv(uint cid) { return isContainsCid(cid); }
+
+        /// <summary>
+        /// Name of a player (the character's own for its cid); empty while it is being asked for.
+        /// </summary>
+        public string getNameByCid(uint cid)
+        {
+            if (cid == Cid)
+            {
+                return CharacterName;
+            }
+            BaseData.PlayerFullInfo info = GetOtherPlayerInfo(cid, null);
+            return info != null ? info.mCName : string.Empty;
+        }
+
+        public string nmx(uint cid) { return getNameByCid(cid); }
+
+        /// <summary>
+        /// VIP level of a player (the character's own for its cid); 0 while it is being asked for.
+        /// </summary>
+        public byte nmy(uint cid)
+        {
+            if (cid == Cid)
+            {
+                return VLevel;
+            }
+            BaseData.PlayerFullInfo info = GetOtherPlayerInfo(cid, null);
+            return info != null ? info.mVLevel : (byte)0;
+        }
+
+        /// <summary>
+        /// The arena store's handler for a loaded enemy.
+        /// </summary>
+        public void OnOtherFullInfoCallBack(uint cid) { mArenaMgr.OnOtherFullInfoCallBack(cid); }
+
+        // ---- friends ----
+
+        public Dictionary<uint, BaseData.FriendInfo> GetFriends() { return mFriendMgr.Friends; }
+        public Dictionary<uint, BaseData.FriendInfo> GetRankDict() { return GetFriends(); }
+        public Dictionary<uint, BaseData.FriendInfo> bly() { return GetRankDict(); }
+        public bool IsFriend(uint cid) { return mFriendMgr.Friends.ContainsKey(cid); }
+        public bool nly(uint cid) { return IsFriend(cid); }
+
+        /// <summary>
+        /// Removes a friend: asks the server, and drops the friend from the list.
+        /// </summary>
+        public void DeleteFriend(uint cid)
+        {
+            ChatRequester.RequestDeleteFriend(cid);
+            mFriendMgr.Friends.Remove(cid);
+        }
+
+        /// <summary>
+        /// Energy gifts sent today, and energy received today.
+        /// </summary>
+        public int count { get { return mFriendMgr.SendEnergyToday; } }
+        public int blh { get { return count; } }
+        public int EnergyToday { get { return mFriendMgr.GetEnergyToday; } }
+
+        // ---- chat ----
+
+        public ulong GetLastMsgIndex(EChatType chatType) { return mCharacterChat.GetLastMsgIndex(chatType); }
+        public List<CharacterChatData.Message> nullNameMessageList { get { return mCharacterChat.nullNameMessageList; } }
+        public List<CharacterChatData.Message> nullVIPLevelMessageList { get { return mCharacterChat.nullVIPLevelMessageList; } }
+        public void RegisterChatItemCommand(CharacterChatData.chatItemCommond cmd) { mCharacterChat.RegisterChatItemCommand(cmd); }
+        public void RegisterChatItemCommonCommand(CharacterChatData.chatItemCommond cmd) { mCharacterChat.RegisterChatItemCommonCommand(cmd); }
+        public void RegisterVipLevelChatCommand(CharacterChatData.chatItemVipLevelCommond cmd) { mCharacterChat.RegisterVipLevelChatCommand(cmd); }
+
+        // ---- airship help ----
+
+        /// <summary>
+        /// Airship help requests from the full player info, and those that came after it.
+        /// </summary>
+        public List<SPlayerInfoAirShipHelpNode> nnf() { return mHelpRequests; }
+        public List<SPlayerInfoAirShipHelpNode> nni() { return mNewHelpRequests; }
+        public void bpy(uint cid) { mHelpRequests.RemoveAll(n => n.mCid == cid); }
+        public void bqa(uint cid) { mNewHelpRequests.RemoveAll(n => n.mCid == cid); }
+
+        /// <summary>
+        /// Airship helps the character gave today.
+        /// </summary>
+        public int bli { get { return mAirShipHelpCount; } }
+
+        // ---- pvp ----
+
+        public List<PvpPlayerInfo> inviteList { get { return mCharacterPVPData.inviteList; } }
+
+        // ---- what the server sends ----
+
+        /// <summary>
+        /// Takes the full player info the server sends after entering the game, section by section.
+        /// </summary>
+        public void UpdateFullInfo(PlayerFullInfoPacket info)
+        {
+            if (info.BaseInfo != null)
+            {
+                mBaseInfo = info.BaseInfo;
+                mInventoryMgr.Nickname = mBaseInfo.mCname;
+                for (int i = 0; i < mBaseInfo.mCoin.Length && i < mInventoryMgr.AttributeValues.Length; i++)
+                {
+                    mInventoryMgr.AttributeValues[i] = mBaseInfo.mCoin[i];
+                }
+            }
+            mBaseInfoEx = info.BaseInfoEx;
+            if (info.TagStateInfo.mList != null)
+            {
+                foreach (SPlayerInfoTagStateNode node in info.TagStateInfo.mList)
+                {
+                    mTagStates[node.mTag] = node;
+                }
+            }
+            if (info.CoinInfo != null)
+            {
+                UpdateCoin(info.CoinInfo.mTag, info.CoinInfo.mValue);
+            }
+            if (info.ItemInfo != null)
+            {
+                mEquipStoreMgr.UpdateData(info.ItemInfo, false);
+            }
+            mEquipStoreMgr.UpdateData(info.EquipInfo, false);
+            if (info.MapStateInfo != null && info.MapStateInfo.mList != null)
+            {
+                foreach (SPlayerInfoOutStateNode node in info.MapStateInfo.mList)
+                {
+                    mOutStates[node.mOutlandId] = node;
+                }
+            }
+            if (info.CounterInfo.mList != null)
+            {
+                foreach (SPlayerInfoCounterNode node in info.CounterInfo.mList)
+                {
+                    mCounterMgr.UpdateData(node);
+                }
+            }
+            if (info.QuestInfo.mList != null)
+            {
+                foreach (SPlayerInfoQuestNode node in info.QuestInfo.mList)
+                {
+                    mQuestMgr.UpdateData(node);
+                }
+            }
+            if (info.ActTempInfo.mList != null)
+            {
+                foreach (SPlayerInfoActTempNode node in info.ActTempInfo.mList)
+                {
+                    mQuestMgr.UpdateData(node);
+                }
+            }
+            if (info.ActivityInfo.mList != null)
+            {
+                foreach (SPlayerInfoActivityNode node in info.ActivityInfo.mList)
+                {
+                    mQuestMgr.UpdateData(node);
+                }
+            }
+            if (info.AchieveInfo.mList != null)
+            {
+                foreach (SPlayerInfoAchieveNode node in info.AchieveInfo.mList)
+                {
+                    mAchieveMgr.UpdateData(node);
+                }
+            }
+            if (info.SignInData != null)
+            {
+                mCharacterSignInData.UpdateSignInData(info.SignInData);
+            }
+            mFriendMgr.UpdateData(info.RecallFriendInfo);
+            if (info.PendingFriendInfo != null)
+            {
+                mFriendMgr.UpdateData(info.PendingFriendInfo);
+            }
+            mFriendMgr.UpdateData(info.AcceptedFriendInfo);
+            mFriendMgr.UpdateData(info.BlockFriendInfo);
+            if (info.AirShipHelpInfo != null)
+            {
+                mAirShipHelpCount = info.AirShipHelpInfo.mHelpCountSelf;
+                mHelpRequests.Clear();
+                mNewHelpRequests.Clear();
+                if (info.AirShipHelpInfo.mList != null)
+                {
+                    mHelpRequests.AddRange(info.AirShipHelpInfo.mList);
+                }
+            }
+            if (info.BizStateInfo != null)
+            {
+                mBizShopMgr.SetDayBuyInfo(info.BizStateInfo, false);
+            }
+            mArenaMgr.HandleArenaRankInfo(info.ArenaPlayerInfo);
+            mArenaMgr.HandleBattleRecords(info.ArenaRecordSet);
+        }
+
+        /// <summary>
+        /// Sets one coin family's amount.
+        /// </summary>
+        public void UpdateCoin(byte coinFamily, uint value)
+        {
+            if (coinFamily < mInventoryMgr.AttributeValues.Length)
+            {
+                mInventoryMgr.AttributeValues[coinFamily] = value;
+            }
+        }
+
+        /// <summary>
+        /// Takes the level and experience the server sends.
+        /// </summary>
+        public void UpdateLevel(ushort level, uint exp)
+        {
+            mInventoryMgr.Level = level;
+            mInventoryMgr.Experience = exp;
+        }
+
+        /// <summary>
+        /// Takes airship help requests that came after the full player info.
+        /// </summary>
+        public void AddHelpRequests(SPlayerInfoAirShipHelpNode[] nodes)
+        {
+            if (nodes != null)
+            {
+                mNewHelpRequests.AddRange(nodes);
+            }
+        }
 
 
     }

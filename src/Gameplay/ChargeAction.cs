@@ -25,6 +25,16 @@ namespace Gameplay
         private partial struct ChargePhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static ChargePhase FromValue(int a)
+            {
+                ChargePhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static ChargePhase ChargePhaseOne = FromValue(ConstantTable.GetInt(46926));
             public static ChargePhase ChargePhaseTwo = FromValue(ConstantTable.GetInt(46930));
             public static ChargePhase ChargePhaseThree = FromValue(ConstantTable.GetInt(46934));

@@ -14,5 +14,8 @@ namespace Gameplay
 		public byte Level;
 		public string Content;
 		public uint Time;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -12,5 +12,8 @@ namespace Gameplay
 		public byte Kind;
 		public byte Flags;
 		public SChatInfoNode[] ChatList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -87,5 +87,17 @@ namespace Gameplay
         public  List<GameObject> CheckedObjects = new List<GameObject>();
         public List<EChatType> ChatTypes = new List<EChatType>();
         #endregion
+
+        /// <summary>The window's Bhvr, which holds the lobby chat frame.</summary>
+        public UISystem.ChatBhvr GetLobbyFrame()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>Lays the chat lines out again after messages changed.</summary>
+        public void jpe()
+        {
+            GetBhvr().grid.Reposition();
+        }
     }
 }

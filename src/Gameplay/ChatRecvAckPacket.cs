@@ -10,5 +10,8 @@ namespace Gameplay
 		public static ushort MessageId;
 
 		public uint Index;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -22,6 +22,444 @@ namespace Gameplay
         private static List<uint> boughtItemIds = new List<uint>();
 
         /// <summary>
+        /// Activity quests asked for again and how many of those asks failed.
+        /// </summary>
+        public static int requestIdCount;
+        public static int requestFailedCount;
+
+        // ---- zones and account ----
+
+        /// <summary>
+        /// Enters a zone that is open.
+        /// </summary>
+        public static void LoadRequest(uint zoneId)
+        {
+            SessionManager.GetInstance().SelectZone(zoneId, false);
+        }
+
+        /// <summary>
+        /// Enters a zone where the account has a character.
+        /// </summary>
+        public static void PlayerEnterZoneRequest(uint zoneId)
+        {
+            SessionManager.GetInstance().SelectZone(zoneId, false);
+        }
+
+        /// <summary>
+        /// Enters a zone to make a new character there; the game server then asks for its name.
+        /// </summary>
+        public static void ReqCheckName(uint zoneId)
+        {
+            SessionManager.GetInstance().SelectZone(zoneId, true);
+        }
+
+        /// <summary>
+        /// Logs in with a stored account: it becomes the account GameContext holds, its last-use time
+        /// is stored, and the auth server is connected.
+        /// </summary>
+        public static void ReqLogin(UserAccount account)
+        {
+            AccountInfo info = GameContext.GetAccountInfo();
+            info.LoginMode = account.IsValid ? AccountInfo._LoginType.Login : AccountInfo._LoginType.GuestRegister;
+            info.AccountSystem = account.ASType;
+            info.Account = account.UserName;
+            info.Password = account.Password;
+            account.Timestamp = DateTime.Now.Ticks;
+            List<UserAccount> accounts = LocalFileUtil.ReadAccountFromFile();
+            accounts.RemoveAll(a => a.UserName == account.UserName && a.ASType == account.ASType);
+            accounts.Insert(0, account);
+            LocalFileUtil.WriteAccountsToFile(accounts);
+            SessionManager.GetInstance().LoginAuth();
+        }
+
+        /// <summary>
+        /// Logs in with the account a channel SDK returned.
+        /// </summary>
+        public static void ReqLogin(EAccountSystemType asType, string uId, string loginCode)
+        {
+            AccountInfo info = GameContext.GetAccountInfo();
+            info.LoginMode = AccountInfo._LoginType.Login;
+            info.AccountSystem = asType;
+            info.Account = uId;
+            info.Password = loginCode;
+            SessionManager.GetInstance().LoginAuth();
+        }
+
+        /// <summary>
+        /// Binds the guest account to a channel account (LoginPacket in register mode).
+        /// </summary>
+        public static void ReqBind(EAccountSystemType asType, string uId, string loginCode)
+        {
+            LoginPacket packet = new LoginPacket();
+            packet.LoginMode = (byte)AccountInfo._LoginType.NormalRegister;
+            packet.AccountSystem = (byte)asType;
+            packet.Account = uId;
+            packet.Password = loginCode;
+            packet.Uid = GameContext.GetAccountInfo().Uid;
+            packet.DeviceId = GameContext.GetAccountInfo().DeviceId;
+            packet.ServerId = GameContext.GetAccountInfo().ServerId;
+            Send(packet);
+        }
+
+        // ---- player info ----
+
+        private static void Send(IByteReader packet)
+        {
+            SessionManager.GetInstance().Send(packet);
+        }
+
+        /// <summary>
+        /// Asks the server again for one section of the player info (PlayerItemPacket: Count is the
+        /// tag, ItemId the entry within it, 0 for all).
+        /// </summary>
+        public static void AskPlayerStateInfo(EPlayerInfoTag tag, uint id)
+        {
+            playerInfoTags[tag] = true;
+            PlayerItemPacket packet = new PlayerItemPacket();
+            packet.Count = (byte)tag;
+            packet.ItemId = id;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Reports one player-info value (PlayerUpdatePacket: Count is the tag, Flags 0 sets the
+        /// value and 1 adds it).
+        /// </summary>
+        private static void SendTagState(EPlayerInfoTag tag, ulong value, ushort flags)
+        {
+            PlayerUpdatePacket packet = new PlayerUpdatePacket();
+            packet.Count = (byte)tag;
+            packet.Flags = flags;
+            packet.TagStateUpdate.mTag = (ushort)tag;
+            packet.TagStateUpdate.mState = (uint)(value >> 32);
+            packet.TagStateUpdate.mStateValue = (uint)value;
+            Send(packet);
+        }
+
+        public static void UpdatePlayerInfo(EPlayerInfoTag tag, ulong value)
+        {
+            SendTagState(tag, value, 0);
+        }
+
+        public static void SendC2SPlayerInfoUpdate(EPlayerInfoTag tag, ulong value)
+        {
+            UpdatePlayerInfo(tag, value);
+        }
+
+        public static void SendC2SPlayerInfoUpdate(EPlayerInfoTag tag, EHuntingExitRes result)
+        {
+            UpdatePlayerInfo(tag, (ulong)result);
+        }
+
+        public static void SetPlayerInfoTag(EPlayerInfoTag tag, ulong value)
+        {
+            UpdatePlayerInfo(tag, value);
+        }
+
+        public static void IncPlayerInfo(EPlayerInfoTag tag, ulong value)
+        {
+            SendTagState(tag, value, 1);
+        }
+
+        /// <summary>
+        /// Asks for the short and the detailed info of another player.
+        /// </summary>
+        public static void RequestPlayerFullInfo(uint cid)
+        {
+            PlayerIdListAckPacket simple = new PlayerIdListAckPacket();
+            simple.IdList.Add(cid);
+            Send(simple);
+            PlayerIdListPacket full = new PlayerIdListPacket();
+            full.IdList.Add(cid);
+            Send(full);
+        }
+
+        public static void RequestFriendProperty(uint cid)
+        {
+            RequestPlayerFullInfo(cid);
+        }
+
+        /// <summary>
+        /// Asks for the short info of a chat sender, which carries the VIP level.
+        /// </summary>
+        public static void GetVipLevelByMsg(uint cid)
+        {
+            PlayerIdListAckPacket simple = new PlayerIdListAckPacket();
+            simple.IdList.Add(cid);
+            Send(simple);
+        }
+
+        // ---- chat ----
+
+        /// <summary>
+        /// Asks for the messages of a channel after lastIndex (PlayerLevelAckPacket: Kind the
+        /// channel, Level 1 while the chat panel is open, Exp the last index).
+        /// </summary>
+        public static void axd(EChatType chatType, bool panelOpen, ulong lastIndex)
+        {
+            PlayerLevelAckPacket packet = new PlayerLevelAckPacket();
+            packet.Kind = (byte)chatType;
+            packet.Level = (byte)(panelOpen ? 1 : 0);
+            packet.Exp = lastIndex;
+            Send(packet);
+        }
+
+        // ---- mail and messages ----
+
+        /// <summary>
+        /// One mail operation (PlayerMailAckPacket: Flags 0 takes the attachments, 1 deletes the
+        /// mail, 2 accepts the coins of a help message, 3 takes back the coins of one's own help).
+        /// </summary>
+        private static void SendMail(ulong mailId, ushort flags)
+        {
+            PlayerMailAckPacket packet = new PlayerMailAckPacket();
+            packet.MailId = mailId;
+            packet.Flags = flags;
+            Send(packet);
+        }
+
+        public static void ReceiveMail(ulong mailId)
+        {
+            SendMail(mailId, 0);
+        }
+
+        public static void DeleteMail(ulong mailId)
+        {
+            SendMail(mailId, 1);
+        }
+
+        public static void axg(ulong mailId)
+        {
+            SendMail(mailId, 2);
+        }
+
+        public static void axd(ulong mailId)
+        {
+            SendMail(mailId, 3);
+        }
+
+        // ---- friends ----
+
+        /// <summary>
+        /// Asks a player to be friends, by cid or, with cid 0, by name (PlayerCoinAckPacket:
+        /// Amount the cid, Reason the name).
+        /// </summary>
+        public static void RequestRequestFriend(string name, uint cid)
+        {
+            PlayerCoinAckPacket packet = new PlayerCoinAckPacket();
+            packet.Amount = cid;
+            packet.Reason = name;
+            Send(packet);
+        }
+
+        public static void AddFriendsCid(string name, uint cid)
+        {
+            RequestRequestFriend(name, cid);
+        }
+
+        public static void FriendOperate(string name)
+        {
+            RequestRequestFriend(name, 0);
+        }
+
+        /// <summary>
+        /// Answers a friend application or ends a friendship (PlayerMessageAckPacket: Kind 0
+        /// accepts, 1 refuses, 2 deletes).
+        /// </summary>
+        public static void RequestOperatFriend(uint cid, byte operation)
+        {
+            PlayerMessageAckPacket packet = new PlayerMessageAckPacket();
+            packet.SenderId = cid;
+            packet.Kind = operation;
+            Send(packet);
+        }
+
+        public static void RequestDeleteFriend(uint cid)
+        {
+            RequestOperatFriend(cid, 2);
+        }
+
+        /// <summary>
+        /// Gives energy to a friend (PlayerStatAckPacket: Value the cid).
+        /// </summary>
+        public static void RequestSentEnergy(uint cid)
+        {
+            PlayerStatAckPacket packet = new PlayerStatAckPacket();
+            packet.Value = cid;
+            Send(packet);
+        }
+
+        public static void Request_EnergyOnFriend(uint cid)
+        {
+            RequestSentEnergy(cid);
+        }
+
+        public static void axv(uint cid)
+        {
+            RequestSentEnergy(cid);
+        }
+
+        // ---- shop ----
+
+        /// <summary>
+        /// Buys a shop item (PlayerBizAckPacket: Time the shop index, State the count).
+        /// </summary>
+        public static void RequestBuyItem(uint index, uint count)
+        {
+            PlayerBizAckPacket packet = new PlayerBizAckPacket();
+            packet.Time = index;
+            packet.State = (byte)count;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Buys an item of the daily shop (PlayerGradeAckPacket: Value the item ULid, Kind the shop,
+        /// Flags the count); the purchase is kept until the answer comes.
+        /// </summary>
+        public static void RequestPlayerBizBuyDaily(_DayShopBuyItem item)
+        {
+            pendingBuyItem = item;
+            PlayerGradeAckPacket packet = new PlayerGradeAckPacket();
+            packet.Value = (uint)item.ItemULId;
+            packet.Kind = (byte)item.ShopType;
+            packet.Flags = (ushort)item.ItemCount;
+            Send(packet);
+        }
+
+        // ---- sign-in and quests ----
+
+        /// <summary>
+        /// Takes the reward for a number of sign-in days (PlayerSignAckPacket).
+        /// </summary>
+        public static void RequestSumSignInReward(uint days)
+        {
+            PlayerSignAckPacket packet = new PlayerSignAckPacket();
+            packet.Day = (byte)days;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Hands in a finished quest (PlayerActivityAckPacket).
+        /// </summary>
+        public static void SubmitTask(uint taskId)
+        {
+            PlayerActivityAckPacket packet = new PlayerActivityAckPacket();
+            packet.ActivityId = taskId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Quests can be handed in while the game server connection is up.
+        /// </summary>
+        public static bool CanSubmitTask()
+        {
+            return NetworkDispatcher.GetInstance().IsConnected;
+        }
+
+        // ---- equipment ----
+
+        /// <summary>
+        /// Puts the item at a bag position into a slot; Equip_Unknow takes it off
+        /// (PlayerUlidSetAckPacket: Count the slot, UlidList the item).
+        /// </summary>
+        public static void WearEquip(int bagPos, EEquipPos pos)
+        {
+            EquipItem item = GameContext.GetInstance().GetEquips().GetItemByBagPos(bagPos);
+            if (item == null)
+            {
+                return;
+            }
+            PlayerUlidSetAckPacket packet = new PlayerUlidSetAckPacket();
+            packet.Count = (byte)pos;
+            packet.UlidList = new ulong[] { item.Ulid };
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Levels an item up with experience cards (Count the item, UlidList the cards).
+        /// </summary>
+        public static void EquipLevelUp(PlayerUlidAckPacket2 request)
+        {
+            Send(request);
+        }
+
+        // ---- outlands ----
+
+        /// <summary>
+        /// Reports a finished hunting run (PlayerQuestAckPacket: QuestId the rounds, Progress the
+        /// score, State, Kind and Flag whether each mercenary lived).
+        /// </summary>
+        public static void SendC2SFubenResult(int rounds, int score, bool mercenary1Alive, bool mercenary2Alive, bool mercenary3Alive)
+        {
+            PlayerQuestAckPacket packet = new PlayerQuestAckPacket();
+            packet.QuestId = (ushort)rounds;
+            packet.Progress = (uint)score;
+            packet.State = (byte)(mercenary1Alive ? 1 : 0);
+            packet.Kind = (byte)(mercenary2Alive ? 1 : 0);
+            packet.Flag = (byte)(mercenary3Alive ? 1 : 0);
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Asks for the result of a sweep of an outland (PlayerScoreAckPacket).
+        /// </summary>
+        public static void WillShowReportWindow(int outlandId)
+        {
+            PlayerScoreAckPacket packet = new PlayerScoreAckPacket();
+            packet.Value = (uint)outlandId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Tells the server a logged outland was finished (PlayerEmptyAckPacket, no answer).
+        /// </summary>
+        public static void SendGameLog()
+        {
+            Send(new PlayerEmptyAckPacket());
+        }
+
+        /// <summary>
+        /// Reports a player (PlayerRecordPageAckPacket: Kind the reason, Value the cid).
+        /// </summary>
+        public static void ReportCid(uint cid, EReportType type)
+        {
+            PlayerRecordPageAckPacket packet = new PlayerRecordPageAckPacket();
+            packet.Kind = (byte)type;
+            packet.Value = cid;
+            Send(packet);
+        }
+
+        // ---- pvp room ----
+
+        public static void SendBeginPvpGameRequest(uint roomId)
+        {
+            ArenaRoomPacket packet = new ArenaRoomPacket();
+            packet.RoomId = roomId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Sets the player ready or not in the PvP room (ArenaMoodPacket: Mood 1 ready).
+        /// </summary>
+        public static void SendArenaRoomReadyRequest(bool ready)
+        {
+            ArenaMoodPacket packet = new ArenaMoodPacket();
+            packet.Mood = (byte)(ready ? 1 : 0);
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Answers a friend's invitation to a PvP room (ArenaRecordPacket: Rank 1 accepts).
+        /// </summary>
+        public static void SendFriIdInviteResponse(uint cid, bool accept)
+        {
+            ArenaRecordPacket packet = new ArenaRecordPacket();
+            packet.Cid = cid;
+            packet.Rank = (byte)(accept ? 1 : 0);
+            Send(packet);
+        }
+
+        /// <summary>
         /// One daily-shop purchase: which item, how many, which currency pays, and the total price
         /// in that currency.
         /// </summary>

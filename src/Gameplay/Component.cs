@@ -28,6 +28,95 @@ namespace Gameplay
         private Transform followTarget;
         private float mRoll = 0.0f;
         private float Height = 0f;
+
+        /// <summary>
+        /// The last one made is the one the player module drives.
+        /// </summary>
+        public CameraController()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// Makes the main camera follow the given transform.
+        /// </summary>
+        public void dtz(Transform target)
+        {
+            followTarget = target;
+            mCamera = Camera.main;
+        }
+
+        /// <summary>
+        /// Follows an entity, or nothing with null.
+        /// </summary>
+        public void SetTargetBehaviour(Entity2 entity)
+        {
+            mCameraMode = null;
+            followTarget = entity != null ? entity.CachedTransform : null;
+        }
+
+        /// <summary>
+        /// Hands the camera to a camera mode (a turret's, a projectile's).
+        /// </summary>
+        public void SetTargetBehaviour(EntityPlan mode)
+        {
+            mCameraMode = mode;
+        }
+
+        /// <summary>
+        /// The field of view to aim with and the pitch range the view is kept in.
+        /// </summary>
+        public void SetAimingFOV(float fov, float pitchMin, float pitchMax)
+        {
+            fakeFOV = fov;
+            minPitch = pitchMin;
+            maxPitch = pitchMax;
+        }
+
+        public Vector3 GetViewDir()
+        {
+            Camera camera = mCamera != null ? mCamera : Camera.main;
+            return camera != null ? camera.transform.forward : Vector3.forward;
+        }
+
+        /// <summary>
+        /// Puts the camera on what it follows: the camera mode's target when a mode is set,
+        /// else the followed transform, raised by Height and rolled by Roll.
+        /// </summary>
+        public void npn()
+        {
+            if (isLocked)
+            {
+                return;
+            }
+            if (mCamera == null)
+            {
+                mCamera = Camera.main;
+            }
+            Transform target = followTarget;
+            if (mCameraMode != null)
+            {
+                mCameraMode.Execute();
+                target = mCameraMode.GetTargetTransform();
+            }
+            if (mCamera == null || target == null)
+            {
+                return;
+            }
+            mCamera.transform.position = target.position + Vector3.up * Height;
+            mCamera.transform.rotation = target.rotation * Quaternion.Euler(0f, 0f, mRoll);
+        }
+
+        /// <summary>
+        /// Applies the aiming field of view once one is set.
+        /// </summary>
+        public void duc()
+        {
+            if (mCamera != null && fakeFOV > 0f)
+            {
+                mCamera.fieldOfView = fakeFOV;
+            }
+        }
     }
     #endregion
 
@@ -88,6 +177,24 @@ namespace Gameplay
     public partial struct LayerMaskValue : ObClassBase
     {
         private uint value__;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static LayerMaskValue duh(int a)
+        {
+            LayerMaskValue r;
+            r.value__ = (uint)a;
+            return r;
+        }
+
+        /// <summary>
+        /// Two values are equal when they wrap the same raw value.
+        /// </summary>
+        public static bool duh(LayerMaskValue a, LayerMaskValue b)
+        {
+            return a.value__ == b.value__;
+        }
         public static LayerMaskValue Default = duh(0);
     }
 
@@ -112,6 +219,22 @@ namespace Gameplay
             return base.GetHashCode();
         }
         int value;
+
+        /// <summary>
+        /// Wraps a raw table value.
+        /// </summary>
+        public static EntityTag dvj(int a)
+        {
+            return new EntityTag(a);
+        }
+
+        /// <summary>
+        /// Two values are equal when they wrap the same raw value.
+        /// </summary>
+        public static bool dvj(EntityTag a, EntityTag b)
+        {
+            return a.value == b.value;
+        }
         public static EntityTag Player = dvj(Constants.ayn(40858));
         public static EntityTag Enemy = dvj(Constants.ayn(40862));
         public static EntityTag Neutral = dvj(Constants.ayn(40866));

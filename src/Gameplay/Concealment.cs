@@ -6,6 +6,22 @@ namespace Gameplay {
   public partial struct StatId : ObClassBase {
     private uint val;
 
+    /// <summary>
+    /// Wraps a raw table value.
+    /// </summary>
+    public static StatId gbq (int a) {
+      StatId r;
+      r.val = (uint)a;
+      return r;
+    }
+
+    /// <summary>
+    /// The raw value, which is also the stat's slot in a StateBlock.
+    /// </summary>
+    public static int gbr (StatId a) {
+      return (int)a.val;
+    }
+
     public static StatId Stat01 = gbq (ConstantTable.ayn (51726));
     public static StatId Stat02 = gbq (ConstantTable.ayn (51730));
     public static StatId Stat03 = gbq (ConstantTable.ayn (51734));
@@ -49,10 +65,88 @@ namespace Gameplay {
     /// updated or its slot will fall outside the array.
     /// </summary>
     private StateEntry[] entries = new StateEntry[StatId.gbr (StatId.Stat34)];
+
+    /// <summary>
+    /// The entry of a stat, made on first use.
+    /// </summary>
+    private StateEntry Entry (StatId a) {
+      int index = StatId.gbr (a);
+      if (entries[index] == null) {
+        entries[index] = new StateEntry ();
+        entries[index].stat = a;
+      }
+      return entries[index];
+    }
+
+    /// <summary>
+    /// Sets a bool stat and stamps the time it was set.
+    /// </summary>
+    public void SetBool (StatId a, bool b) {
+      StateEntry entry = Entry (a);
+      entry.kind = ValueKind.Kind02;
+      entry.boolValue = b;
+      entry.timeValue = Time.time;
+    }
+
+    public void gbv (StatId a, bool b) { SetBool (a, b); }
+    public void gbw (StatId a, bool b) { SetBool (a, b); }
+    public void SetStatus (StatId a, bool b) { SetBool (a, b); }
+    public void SetFlag (StatId a, bool b) { SetBool (a, b); }
+    public void Set (StatId a, bool b) { SetBool (a, b); }
+    public void SetIsplayFire (StatId a, bool b) { SetBool (a, b); }
+    public void SetValue (StatId a, bool b) { SetBool (a, b); }
+    public void SetState (StatId a, bool b) { SetBool (a, b); }
+    public void AddStatus (StatId a, bool b) { SetBool (a, b); }
+    public void SetTrigger (StatId a) { SetBool (a, true); }
+
+    /// <summary>
+    /// A bool stat, or the given default when it was never set as a bool.
+    /// </summary>
+    public bool gby (StatId a, bool b) {
+      StateEntry entry = entries[StatId.gbr (a)];
+      if (entry == null || !ValueKind.gco (entry.kind, ValueKind.Kind02))
+        return b;
+      return entry.boolValue;
+    }
+
+    public bool GetBool (StatId a) { return gby (a, false); }
+    public bool HasStatus (StatId a, bool b) { return gby (a, b); }
+    public bool GetStatus (StatId a) { return gby (a, false); }
+
+    /// <summary>
+    /// Sets a target stat and returns its entry.
+    /// </summary>
+    public StateEntry gbw (StatId a, LayerMaskValue b) {
+      StateEntry entry = Entry (a);
+      entry.kind = ValueKind.Kind09;
+      entry.targetValue = b;
+      entry.timeValue = Time.time;
+      return entry;
+    }
   }
 
   public partial struct ValueKind : ObClassBase {
     private uint val;
+
+    /// <summary>
+    /// Wraps a raw table value.
+    /// </summary>
+    public static ValueKind gco (int a) {
+      ValueKind r;
+      r.val = (uint)a;
+      return r;
+    }
+
+    /// <summary>
+    /// Two values are equal when they wrap the same raw value.
+    /// </summary>
+    public static bool gco (ValueKind a, ValueKind b) {
+      return a.val == b.val;
+    }
+
+    public static bool gcp (ValueKind a, ValueKind b) {
+      return a.val != b.val;
+    }
 
     public static ValueKind Kind01 = gco (ConstantTable.ayn (51926));
     public static ValueKind Kind02 = gco (ConstantTable.ayn (51930));
@@ -177,6 +271,47 @@ namespace Gameplay {
     public abstract void Reset ();
 
     public abstract float GetScore ();
+
+    public BehaviorKind Kind {
+      get { return type; }
+    }
+
+    /// <summary>
+    /// The brain that runs this behaviour.
+    /// </summary>
+    protected BrainController Brain {
+      get { return entity.EntityBrain; }
+    }
+
+    /// <summary>
+    /// The living target of the entity, or null.
+    /// </summary>
+    protected Entity2 Target {
+      get {
+        Entity2 target = entity.Behavior.ees;
+        return target != null && target.IsAlive () ? target : null;
+      }
+    }
+
+    /// <summary>
+    /// Starts the behaviour afresh; it may not start again before its cooldown has passed.
+    /// </summary>
+    public void Activate () {
+      Reset ();
+      Active = true;
+      nextee = Time.time + Cooldown;
+    }
+
+    public void Deactivate () {
+      Active = false;
+    }
+
+    /// <summary>
+    /// Whether the cooldown since the last start has passed.
+    /// </summary>
+    public bool IsReady {
+      get { return Active || Time.time >= nextee; }
+    }
   }
 
   sealed class NullBehavior : ObClassBase {
@@ -196,21 +331,141 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Stands where it is, facing ahead, while nothing else is to be done.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return true;
+    }
+
+    public override bool IsFinished () {
+      return false;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0.1f;
+    }
   }
 
   sealed partial class PatrolBehavior : AiBehavior {
 
     public PatrolBehavior (Entity2 a) : base (BehaviorKind.gdx, a) {}
+
+    bool walking;
+
+    /// <summary>
+    /// Walks to the wander point set on the blackboard (Stat27 with efs) while there is no target.
+    /// </summary>
+    public override void Tick () {
+      if (!walking) {
+        entity.Status.SetBool (StatId.Stat27, false);
+        Brain.MoveTo (entity.Behavior.efs, entity.Behavior.edk.egg);
+        walking = true;
+      }
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target == null;
+    }
+
+    public override bool IsFinished () {
+      return walking && Brain.ReachedDestination ();
+    }
+
+    public override void Reset () {
+      walking = false;
+    }
+
+    public override float GetScore () {
+      return entity.Status.GetBool (StatId.Stat27) || walking ? 0.5f : 0f;
+    }
   }
 
   sealed partial class ScanBehavior : AiBehavior {
 
     public ScanBehavior (Entity2 a) : base (BehaviorKind.gdz, a) {}
+
+    /// <summary>
+    /// Turns round on the spot to look for a target.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+      Brain.Face (entity.dsk () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target == null;
+    }
+
+    public override bool IsFinished () {
+      return Target != null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class ChaseBehavior : AiBehavior {
 
     public ChaseBehavior (Entity2 a) : base (BehaviorKind.geb, a) {}
+
+    /// <summary>
+    /// Goes for the target and attacks it.
+    /// </summary>
+    public override void Tick () {
+      Brain.Engage (Time.deltaTime);
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return Target != null ? 1f : 0f;
+    }
   }
 
   sealed partial class FlankBehavior : AiBehavior {
@@ -228,16 +483,101 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Circles to the side of the target.
+    /// </summary>
+    public override void Tick () {
+      Vector3 side = Vector3.Cross (Target.dsk () - entity.dsk (), Vector3.up).normalized;
+      Brain.MoveTo (Target.dsk () + side * entity.Behavior.efa, entity.Behavior.edk.egh);
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null || Brain.ReachedDestination ();
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class RetreatBehavior : AiBehavior {
 
     public RetreatBehavior (Entity2 a) : base (BehaviorKind.gej, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Tick () {
+      Brain.DoDefense ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null || Brain.ReachedDestination ();
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class CoverBehavior : AiBehavior {
 
     public CoverBehavior (Entity2 a) : base (BehaviorKind.gec, a) {}
+
+    /// <summary>
+    /// Backs away from the target into cover.
+    /// </summary>
+    public override void Tick () {
+      Brain.DoDefense ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null || Brain.ReachedDestination ();
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class AmbushBehavior : AiBehavior {
@@ -253,6 +593,40 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Waits for the target to come into attack range, then attacks.
+    /// </summary>
+    public override void Tick () {
+      Vector3 to = Target.dsk () - entity.dsk ();
+      if (to.magnitude <= entity.Behavior.efa)
+        Brain.Engage (Time.deltaTime);
+      else {
+        Brain.Halt ();
+        Brain.Face (Target.dsk ());
+      }
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class SearchBehavior : AiBehavior {
@@ -260,17 +634,107 @@ namespace Gameplay {
     const float range = 8f;
 
     public SearchBehavior (Entity2 a) : base (BehaviorKind.geu, a) {}
+
+    Vector3 lastSeen;
+
+    /// <summary>
+    /// Walks to where the target was last seen.
+    /// </summary>
+    public override void Tick () {
+      if (Target != null)
+        lastSeen = Target.dsk ();
+      Brain.MoveTo (lastSeen, entity.Behavior.edk.egg);
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return true;
+    }
+
+    public override bool IsFinished () {
+      return Vector3.Distance (entity.dsk (), lastSeen) <= range || Brain.ReachedDestination ();
+    }
+
+    public override void Reset () {
+      lastSeen = entity.dsk ();
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class HideBehavior : AiBehavior {
     const float range = 8f;
 
     public HideBehavior (Entity2 a) : base (BehaviorKind.geh, a) {}
+
+    /// <summary>
+    /// Backs away out of the target's reach.
+    /// </summary>
+    public override void Tick () {
+      Brain.DoDefense ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null || Vector3.Distance (entity.dsk (), Target.dsk ()) >= range;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class AlertBehavior : AiBehavior {
 
     public AlertBehavior (Entity2 a) : base (BehaviorKind.gel, a) {}
+
+    /// <summary>
+    /// Stops and faces the target.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+      Brain.Face (Target.dsk ());
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class CallBehavior : AiBehavior {
@@ -286,11 +750,69 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Stops and faces the target, alerting the entity.
+    /// </summary>
+    public override void Tick () {
+      entity.IsAlert = true;
+      Brain.Halt ();
+      Brain.Face (Target.dsk ());
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return true;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class SupportBehavior : AiBehavior {
 
     public SupportBehavior (Entity2 a) : base (BehaviorKind.gef, a) {}
+
+    /// <summary>
+    /// Holds position while allies fight.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return true;
+    }
+
+    public override bool IsFinished () {
+      return Target != null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class ReloadBehavior : AiBehavior {
@@ -306,21 +828,135 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Stops firing to reload.
+    /// </summary>
+    public override void Tick () {
+      Brain.StopFire ();
+      Brain.Halt ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return true;
+    }
+
+    public override bool IsFinished () {
+      return true;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class HealBehavior : AiBehavior {
 
     public HealBehavior (Entity2 a) : base (BehaviorKind.ged, a) {}
+
+    /// <summary>
+    /// Stands still to recover.
+    /// </summary>
+    public override void Tick () {
+      Brain.StopFire ();
+      Brain.Halt ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return true;
+    }
+
+    public override bool IsFinished () {
+      return Target != null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class LootBehavior : AiBehavior {
 
     public LootBehavior (Entity2 a) : base (BehaviorKind.gee, a) {}
+
+    /// <summary>
+    /// Stands still while nothing threatens.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target == null;
+    }
+
+    public override bool IsFinished () {
+      return Target != null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class ThrowBehavior : AiBehavior {
 
     public ThrowBehavior (Entity2 a) : base (BehaviorKind.gei, a) {}
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Tick () {
+      Brain.Engage (Time.deltaTime);
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null || !Brain.IsAttacking;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class DodgeBehavior : AiBehavior {
@@ -336,11 +972,68 @@ namespace Gameplay {
       get { return sharedCooldown; }
       set { sharedCooldown = value; }
     }
+
+    /// <summary>
+    /// Steps back out of the way of the target.
+    /// </summary>
+    public override void Tick () {
+      Brain.DoDefense ();
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return true;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   sealed partial class TauntBehavior : AiBehavior {
 
     public TauntBehavior (Entity2 a) : base (BehaviorKind.geg, a) {}
+
+    /// <summary>
+    /// Stands facing the target.
+    /// </summary>
+    public override void Tick () {
+      Brain.Halt ();
+      Brain.Face (Target.dsk ());
+    }
+
+    /// <summary>
+    /// Nothing of this behaviour carries from one state block to the other.
+    /// </summary>
+    public override void Blend (StateBlock p0, StateBlock p1) {
+    }
+
+    public override bool CanApply (StateBlock p0) {
+      return Target != null;
+    }
+
+    public override bool IsFinished () {
+      return Target == null;
+    }
+
+    public override void Reset () {
+    }
+
+    public override float GetScore () {
+      return 0f;
+    }
   }
 
   public sealed class MemoryStore : ObClassBase {
@@ -350,6 +1043,13 @@ namespace Gameplay {
 
   public partial struct TaskKind : ObClassBase, IEqualityComparer<TaskKind> {
     private int value;
+
+    /// <summary>
+    /// Wraps a raw table value.
+    /// </summary>
+    public static TaskKind gik (int a) {
+      return new TaskKind (a);
+    }
 
     public TaskKind (int a) {
       value = a;
@@ -459,6 +1159,25 @@ namespace Gameplay {
     }
 
     public abstract void Run ();
+
+    /// <summary>
+    /// The living target of the entity, or null.
+    /// </summary>
+    protected Entity2 Target {
+      get {
+        Entity2 target = entity.Behavior.ees;
+        return target != null && target.IsAlive () ? target : null;
+      }
+    }
+
+    /// <summary>
+    /// Marks the task done.
+    /// </summary>
+    protected void Complete () {
+      started = true;
+      progress = 1f;
+      attempts++;
+    }
   }
 
   sealed class NullTask : ObClassBase {}
@@ -470,6 +1189,13 @@ namespace Gameplay {
     bool layingDown;
 
     public ReviveTask (Entity2 a) : base (TaskKind.Task08, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class CarryTask : TaskBase {
@@ -477,6 +1203,13 @@ namespace Gameplay {
      Modifier02 modifier;
 
     public CarryTask (Entity2 a) : base (TaskKind.Task34, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class BuildTask : TaskBase {
@@ -485,6 +1218,13 @@ namespace Gameplay {
     bool warning;
 
     public BuildTask (Entity2 a) : base (TaskKind.Task01, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class RepairTask : TaskBase {
@@ -492,6 +1232,13 @@ namespace Gameplay {
     Modifier02 modifier;
 
     public RepairTask (Entity2 a) : base (TaskKind.Task28, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class HackTask : TaskBase {
@@ -499,6 +1246,13 @@ namespace Gameplay {
      Modifier02 modifier;
 
     public HackTask (Entity2 a) : base (TaskKind.Task39, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class SignalTask : TaskBase {
@@ -506,6 +1260,13 @@ namespace Gameplay {
      Modifier02 modifier;
 
     public SignalTask (Entity2 a) : base (TaskKind.Task36, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   public sealed partial class DeployTask : TaskBase {
@@ -513,6 +1274,13 @@ namespace Gameplay {
      SoundBehaviour sound;
 
     public DeployTask (Entity2 a) : base (TaskKind.Task30, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class ReloadTask : TaskBase {
@@ -524,6 +1292,14 @@ namespace Gameplay {
     int flag;
 
     public ReloadTask (Entity2 a) : base (TaskKind.Task51, a) {}
+
+    /// <summary>
+    /// Stops firing.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.StopFire ();
+      Complete ();
+    }
   }
 
   sealed partial class SwitchTask : TaskBase {
@@ -535,6 +1311,13 @@ namespace Gameplay {
     int flag;
 
     public SwitchTask (Entity2 a) : base (TaskKind.Task53, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class DetonateTask : TaskBase {
@@ -546,6 +1329,13 @@ namespace Gameplay {
     int flag;
 
     public DetonateTask (Entity2 a) : base (TaskKind.Task52, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class MoveTask : TaskBase {
@@ -553,6 +1343,13 @@ namespace Gameplay {
     static float interval;
 
     public MoveTask (Entity2 a) : base (TaskKind.Task40, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class StrafeTask : TaskBase {
@@ -560,6 +1357,13 @@ namespace Gameplay {
     static float interval;
 
     public StrafeTask (Entity2 a) : base (TaskKind.Task41, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class JumpTask : TaskBase {
@@ -567,6 +1371,13 @@ namespace Gameplay {
     static float interval;
 
     public JumpTask (Entity2 a) : base (TaskKind.Task42, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class ClimbTask : TaskBase {
@@ -575,6 +1386,13 @@ namespace Gameplay {
     StonerController controller;
 
     public ClimbTask (Entity2 a) : base (TaskKind.Task48, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class SlideTask : TaskBase {
@@ -584,6 +1402,14 @@ namespace Gameplay {
     AttackController controller;
 
     public SlideTask (Entity2 a) : base (TaskKind.Task49, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.DoDefense ();
+      Complete ();
+    }
   }
 
   sealed partial class VaultTask : TaskBase {
@@ -593,6 +1419,13 @@ namespace Gameplay {
     BaseController controller;
 
     public VaultTask (Entity2 a) : base (TaskKind.Task50, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class CrouchTask : TaskBase {
@@ -602,6 +1435,14 @@ namespace Gameplay {
     Modifier13 modifier;
 
     public CrouchTask (Entity2 a) : base (TaskKind.Task47, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class RollTask : TaskBase {
@@ -611,6 +1452,14 @@ namespace Gameplay {
     Modifier14 modifier;
 
      public RollTask (Entity2 a) : base (TaskKind.Task45, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.DoDefense ();
+      Complete ();
+    }
   }
 
   sealed partial class PeekTask : TaskBase {
@@ -620,6 +1469,14 @@ namespace Gameplay {
     Modifier15 modifier;
 
     public PeekTask (Entity2 a) : base (TaskKind.Task44, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class LeanTask : TaskBase {
@@ -629,6 +1486,14 @@ namespace Gameplay {
     WormController controller;
 
     public LeanTask (Entity2 a) : base (TaskKind.Task43, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class SprintTask : TaskBase {
@@ -638,6 +1503,13 @@ namespace Gameplay {
     Modifier17 modifier;
 
     public SprintTask (Entity2 a) : base (TaskKind.Task46, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class CoverTask : TaskBase {
@@ -646,6 +1518,14 @@ namespace Gameplay {
     bool flag;
 
     public CoverTask (Entity2 a) : base (TaskKind.Task02, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.DoDefense ();
+      Complete ();
+    }
   }
 
   sealed partial class WatchTask : TaskBase {
@@ -654,6 +1534,14 @@ namespace Gameplay {
     bool confident;
 
     public WatchTask (Entity2 a) : base (TaskKind.Task25, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class ChaseTask : TaskBase {
@@ -664,6 +1552,18 @@ namespace Gameplay {
     Vector3 target;
 
     public ChaseTask (Entity2 a) : base (TaskKind.Task12, a) {}
+
+    /// <summary>
+    /// Moves toward the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class PatrolTask : TaskBase {
@@ -673,6 +1573,14 @@ namespace Gameplay {
     Entity2 other;
 
     public PatrolTask (Entity2 a) : base (TaskKind.Task04, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class PathTask : TaskBase {
@@ -686,6 +1594,14 @@ namespace Gameplay {
     Entity2 cake;
 
     public PathTask (Entity2 a) : base (TaskKind.Task05, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class HealTask : TaskBase {
@@ -693,6 +1609,14 @@ namespace Gameplay {
     Mover05 mover;
 
     public HealTask (Entity2 a) : base (TaskKind.Task03, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class FollowTask : TaskBase {
@@ -704,6 +1628,18 @@ namespace Gameplay {
     Vector3 target;
 
     public FollowTask (Entity2 a) : base (TaskKind.Task13, a) {}
+
+    /// <summary>
+    /// Moves toward the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class CallTask : TaskBase {
@@ -713,6 +1649,14 @@ namespace Gameplay {
     global::AttackController controller;
 
     public CallTask (Entity2 a) : base (TaskKind.Task38, a) {}
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Engage (Time.deltaTime);
+      Complete ();
+    }
   }
 
   sealed partial class AimTask : TaskBase {
@@ -722,6 +1666,18 @@ namespace Gameplay {
     Vector3 target;
 
     public AimTask (Entity2 a) : base (TaskKind.Task06, a) {}
+
+    /// <summary>
+    /// Turns to face the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.Face (target);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class TurnTask : TaskBase {
@@ -730,6 +1686,18 @@ namespace Gameplay {
 
     Vector3 target;
     public TurnTask (Entity2 a) : base (TaskKind.Task10, a) {}
+
+    /// <summary>
+    /// Turns to face the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.Face (target);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class OrbitTask : TaskBase {
@@ -741,6 +1709,18 @@ namespace Gameplay {
     Vector3 target;
 
     public OrbitTask (Entity2 a) : base (TaskKind.Task14, a) {}
+
+    /// <summary>
+    /// Moves toward the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class ScanTask : TaskBase {
@@ -752,6 +1732,14 @@ namespace Gameplay {
     ThreatTask threat;
 
     public ScanTask (Entity2 a) : base (TaskKind.Task22, a) {}
+
+    /// <summary>
+    /// Turns to look around.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Face (entity.dsk () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
+      Complete ();
+    }
   }
 
   sealed partial class FleeTask : TaskBase {
@@ -762,6 +1750,14 @@ namespace Gameplay {
     Vector3 target;
 
     public FleeTask (Entity2 a) : base (TaskKind.Task20, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.DoDefense ();
+      Complete ();
+    }
   }
 
   sealed partial class HideTask : TaskBase {
@@ -772,6 +1768,14 @@ namespace Gameplay {
     Vector3 target;
 
     public HideTask (Entity2 a) : base (TaskKind.Task21, a) {}
+
+    /// <summary>
+    /// Backs away from the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.DoDefense ();
+      Complete ();
+    }
   }
 
   sealed partial class SearchTask : TaskBase {
@@ -782,6 +1786,15 @@ namespace Gameplay {
     Vector3 target;
 
     public SearchTask (Entity2 a) : base (TaskKind.Task19, a) {}
+
+    /// <summary>
+    /// Walks to the entity's wander point.
+    /// </summary>
+    public override void Run () {
+      target = entity.Behavior.efs;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      Complete ();
+    }
   }
 
   sealed partial class GuardTask : TaskBase {
@@ -792,6 +1805,15 @@ namespace Gameplay {
     Vector3 target;
 
     public GuardTask (Entity2 a) : base (TaskKind.Task16, a) {}
+
+    /// <summary>
+    /// Walks to the entity's wander point.
+    /// </summary>
+    public override void Run () {
+      target = entity.Behavior.efs;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      Complete ();
+    }
   }
 
   sealed partial class WaypointTask : TaskBase {
@@ -804,6 +1826,15 @@ namespace Gameplay {
     List<Vector3> points = new List<Vector3> ();
 
     public WaypointTask (Entity2 a) : base (TaskKind.Task17, a) {}
+
+    /// <summary>
+    /// Walks to the entity's wander point.
+    /// </summary>
+    public override void Run () {
+      target = entity.Behavior.efs;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      Complete ();
+    }
   }
 
   sealed partial class PursueTask : TaskBase {
@@ -816,6 +1847,18 @@ namespace Gameplay {
     List<Vector3> points = new List<Vector3> ();
 
     public PursueTask (Entity2 a) : base (TaskKind.Task18, a) {}
+
+    /// <summary>
+    /// Moves toward the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class InterceptTask : TaskBase {
@@ -825,6 +1868,18 @@ namespace Gameplay {
     Vector3 target;
 
     public InterceptTask (Entity2 a) : base (TaskKind.Task15, a) {}
+
+    /// <summary>
+    /// Moves toward the target.
+    /// </summary>
+    public override void Run () {
+      Entity2 t = Target;
+      if (t != null) {
+        target = t.dsk ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+      }
+      Complete ();
+    }
   }
 
   sealed partial class ReturnTask : TaskBase {
@@ -836,6 +1891,15 @@ namespace Gameplay {
     Vector3 target;
 
     public ReturnTask (Entity2 a) : base (TaskKind.Task11, a) {}
+
+    /// <summary>
+    /// Walks to the entity's wander point.
+    /// </summary>
+    public override void Run () {
+      target = entity.Behavior.efs;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      Complete ();
+    }
   }
 
   sealed partial class LootTask : TaskBase {
@@ -843,6 +1907,14 @@ namespace Gameplay {
     SoundBehaviour sound;
 
     public LootTask (Entity2 a) : base (TaskKind.Task09, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   sealed partial class ThreatTask : TaskBase {
@@ -858,6 +1930,14 @@ namespace Gameplay {
     float timer;
 
     public ThreatTask (Entity2 a) : base (TaskKind.Task37, a) {}
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Engage (Time.deltaTime);
+      Complete ();
+    }
 
     /// <summary>
     /// Coroutine that keeps the wait state alive only while keepWaiting stays set; clearing
@@ -887,18 +1967,41 @@ namespace Gameplay {
     EntityBehaviour behaviour;
 
     public ShieldTask (Entity2 a) : base (TaskKind.Task23, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   public sealed partial class DefendTask : TaskBase {
     EntityBehaviour behaviour;
 
     public DefendTask (Entity2 a) : base (TaskKind.Task24, a) {}
+
+    /// <summary>
+    /// Holds still for the step.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Halt ();
+      Complete ();
+    }
   }
 
   public sealed partial class ExplodeTask : TaskBase {
     EntityBehaviour behaviour;
 
     public ExplodeTask (Entity2 a) : base (TaskKind.Task26, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class ScopeTask : TaskBase {
@@ -907,11 +2010,26 @@ namespace Gameplay {
     bool focused;
 
     public ScopeTask (Entity2 a) : base (TaskKind.Task27, a) {}
+
+    /// <summary>
+    /// Stops firing.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.StopFire ();
+      Complete ();
+    }
   }
 
   sealed partial class CallHelpTask : TaskBase {
 
     public CallHelpTask (Entity2 a) : base (TaskKind.Task31, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class BurstTask : TaskBase {
@@ -924,6 +2042,14 @@ namespace Gameplay {
     float time;
 
     public BurstTask (Entity2 a) : base (TaskKind.Task33, a) {}
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Engage (Time.deltaTime);
+      Complete ();
+    }
 
     /// <summary>
     /// Coroutine for one burst: start firing, hold for a number of timed steps, stop firing, then
@@ -986,6 +2112,14 @@ namespace Gameplay {
       // null.
       mg = a.dsj () as GameAI.AIPlayerMachineGun;
     }
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Engage (Time.deltaTime);
+      Complete ();
+    }
   }
 
   sealed partial class FlashlightTask : TaskBase {
@@ -1002,6 +2136,13 @@ namespace Gameplay {
  
 
     public FlashlightTask (Entity2 a) : base (TaskKind.Task32, a) {}
+
+    /// <summary>
+    /// Nothing is needed of the entity for this step; the task completes at once.
+    /// </summary>
+    public override void Run () {
+      Complete ();
+    }
   }
 
   sealed partial class GrenadeTask : TaskBase {
@@ -1010,6 +2151,14 @@ namespace Gameplay {
       static float interval;
 
     public GrenadeTask (Entity2 a) : base (TaskKind.Task29, a) {}
+
+    /// <summary>
+    /// Attacks the target.
+    /// </summary>
+    public override void Run () {
+      entity.EntityBrain.Engage (Time.deltaTime);
+      Complete ();
+    }
   }
 
   sealed class Planner : ObClassBase {
@@ -1025,6 +2174,46 @@ namespace Gameplay {
 
     public Planner (Entity2 a) {
       target = a;
+    }
+
+    /// <summary>
+    /// Adds a behaviour; one of the same kind is replaced.
+    /// </summary>
+    public void Add (AiBehavior a) {
+      dict[a.Kind] = a;
+    }
+
+    /// <summary>
+    /// Runs the best behaviour for this frame: among those that apply to the entity's status
+    /// and are off cooldown, the highest score wins, the running one keeping its place on a
+    /// tie. A finished behaviour stops.
+    /// </summary>
+    public void Update () {
+      AiBehavior best = current;
+      float bestScore = current != null && current.CanApply (target.Status) ? current.GetScore () : float.MinValue;
+      foreach (AiBehavior behavior in dict.Values) {
+        if (behavior == current || !behavior.IsReady || !behavior.CanApply (target.Status))
+          continue;
+        float score = behavior.GetScore ();
+        if (score > bestScore) {
+          best = behavior;
+          bestScore = score;
+        }
+      }
+      if (best != current) {
+        if (current != null)
+          current.Deactivate ();
+        current = best;
+        if (current != null)
+          current.Activate ();
+      }
+      if (current != null) {
+        current.Tick ();
+        if (current.IsFinished ()) {
+          current.Deactivate ();
+          current = null;
+        }
+      }
     }
   }
 }

@@ -113,6 +113,25 @@ namespace Gameplay
 
         }
         /// <summary>
+        /// Ranks the character and its friends among themselves by value, from 1.
+        /// </summary>
+        private List<DayRankData> BuildFriendRankList()
+        {
+            CharacterDataHub hub = GameContext.GetInstance();
+            List<SPlayerInfoRankValueNode> nodes = rankNodes.FindAll(n => hub != null && (n.mCid == hub.Cid || hub.IsFriend(n.mCid)));
+            nodes.Sort(new CmpareSocre());
+            friendRanks.Clear();
+            List<DayRankData> list = new List<DayRankData>();
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                DayRankData data = new DayRankData(nodes[i], i + 1);
+                friendRanks[data.mRank] = data;
+                list.Add(data);
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 分数比较类
         /// </summary> 
         private class CmpareSocre : IComparer<SPlayerInfoRankValueNode>

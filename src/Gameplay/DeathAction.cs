@@ -25,6 +25,16 @@ namespace Gameplay
         private partial struct DeathPhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static DeathPhase FromValue(int a)
+            {
+                DeathPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static DeathPhase DeathPhaseOne = FromValue(ConstantTable.GetInt(47362));
             public static DeathPhase DeathPhaseTwo = FromValue(ConstantTable.GetInt(47366));
             public static DeathPhase DeathPhaseThree = FromValue(ConstantTable.GetInt(47370));

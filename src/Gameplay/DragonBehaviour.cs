@@ -14,6 +14,24 @@ namespace Gameplay
         private partial struct DragonPhase : ObClassBase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static DragonPhase ftj(int a)
+            {
+                DragonPhase r;
+                r.value = (uint)a;
+                return r;
+            }
+
+            /// <summary>
+            /// Two values are equal when they wrap the same raw value.
+            /// </summary>
+            public static bool ftj(DragonPhase a, DragonPhase b)
+            {
+                return a.value == b.value;
+            }
             public static DragonPhase Idle = ftj(0);
             public static DragonPhase Berserk = ftj(1);
         }
@@ -98,7 +116,7 @@ namespace Gameplay
                                 // Only a clear ray to the player's centre on the pawn barrier
                                 // layer counts as a hit. Any blocker between them cancels the
                                 // target.
-                                if (false == Physics.Raycast(owner.dsj().CenterPosition, direction.normalized, out RaycastHit hitInfo, direction.magnitude, (int)OcSceneTpPyStr.PawnBarrierTp))
+                                if (false == Physics.Raycast(owner.dsj().CenterPosition, direction.normalized, out RaycastHit hitInfo, direction.magnitude, ELayerMask.BlockPlayer))
                                 {
                                     __targetToTouch = target;
                                 }
@@ -172,7 +190,7 @@ namespace Gameplay
                         grenade.transform.forward = throwDir;
                         grenade.Transform.Rotate(grenade.transform.right, 30.0f);
                         grenade.Velocity = grenade.transform.forward * 15.0f;
-                        grenade.Damage = owner.dsk();
+                        grenade.Damage = owner.GetAtk();
                         // Throws one grenade every 0.04 seconds, so the six take about 0.24
                         // seconds in all.
                         yield return new WaitForSeconds(0.04f);

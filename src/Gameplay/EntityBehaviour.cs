@@ -7,6 +7,40 @@ namespace Gameplay
         public EntityBehaviour.ReleaseDelegate ReleaseHandler;
         protected EntityBehaviour.BehaviourFlag state;
 
+        /// <summary>
+        /// Clears the behaviour for reuse; subclasses clear their own data too.
+        /// </summary>
+        public virtual void Reset()
+        {
+            state = BehaviourFlag.FlagIdle;
+        }
+
+        public void Activate()
+        {
+            state = BehaviourFlag.FlagActive;
+        }
+
+        public void Deactivate()
+        {
+            state = BehaviourFlag.FlagIdle;
+        }
+
+        public bool IsActive
+        {
+            get { return state == BehaviourFlag.FlagActive; }
+        }
+
+        /// <summary>
+        /// Hands the behaviour back to the pool it came from.
+        /// </summary>
+        public void Release()
+        {
+            if (ReleaseHandler != null)
+            {
+                ReleaseHandler(this);
+            }
+        }
+
         public partial struct BehaviourFlag
         {
             private int value;
@@ -14,6 +48,24 @@ namespace Gameplay
             public BehaviourFlag(int value)
             {
                 this.value = value;
+            }
+
+            /// <summary>
+            /// Table values are plain ints, so they convert straight into a flag.
+            /// </summary>
+            public static implicit operator BehaviourFlag(int value)
+            {
+                return new BehaviourFlag(value);
+            }
+
+            public static bool operator ==(BehaviourFlag a, BehaviourFlag b)
+            {
+                return a.value == b.value;
+            }
+
+            public static bool operator !=(BehaviourFlag a, BehaviourFlag b)
+            {
+                return a.value != b.value;
             }
 
             public static EntityBehaviour.BehaviourFlag FlagIdle = ConstantTable.GetInt(43694);

@@ -15,27 +15,27 @@ namespace Gameplay
         /// </summary>
         public EntityState.BehavProcessor BehaviourHandler;
         public bool Bool1;
-        public bool Bool2;
+        public bool edh;
         public RegionKind Region;
-        public float Float2;
-        public EntityState.EntityStateTiming Timing;
+        public float edj;
+        public EntityState.EntityStateTiming edk;
         public bool EnableGravity;
-        public float Float3;
-        public EntityState.EntityStateMovement Movement;
-        public EntityState.EntityStateStamina Stamina;
-        public Entity2 Owner;
+        public float edm;
+        public EntityState.EntityStateMovement edn;
+        public EntityState.EntityStateStamina edo;
+        public Entity2 edp;
         /// <summary>
         /// Input-side view state: rotation, move velocity and speed, camera data and interaction
         /// target.
         /// </summary>
         public EntityState.EntityStateInput ViewState;
-        public float Float4;
+        public float edr;
         public float Float5;
         public float Float6;
         public bool Bool3;
         public UnityEngine.Vector3 Vec1;
-        public EntityState.EntityStateAiming Aiming;
-        public float Float7;
+        public EntityState.EntityStateAiming edw;
+        public float edx;
         public float Float8;
         public InteractionObject Interaction;
         public bool Bool4;
@@ -46,46 +46,46 @@ namespace Gameplay
         private float privateFloat1;
         private bool privateBool1;
         private float privateFloat2;
-        public UnityEngine.Vector3 Vec2;
+        public UnityEngine.Vector3 eei;
         public bool Bool6;
-        public float Float10;
-        public float Float11;
-        public float Float12;
+        public float eek;
+        public float eel;
+        public float eem;
         public Entity2 Target1;
         /// <summary>
         /// Set from the constant table in PlayerModule.SetupControl.
         /// </summary>
         public float Gravity;
         public SlotKind Slot;
-        public float Float13;
-        public UnityEngine.Vector3 Vec3;
-        public Entity2 Target2;
+        public float eeq;
+        public UnityEngine.Vector3 eer;
+        public Entity2 ees;
         public bool Bool7;
         public bool Bool8;
         private bool privateBool2;
         public float Float14;
-        public float Float15;
-        public float Float16;
-        public float Float17;
-        public float Float18;
-        public float Float19;
-        public float Float20;
-        public float Float21;
-        public int Int1;
+        public float eex;
+        public float eey;
+        public float eez;
+        public float efa;
+        public float efb;
+        public float efc;
+        public float efd;
+        public int efe;
         public int Int2;
         public float Float22;
-        public float Float23;
-        public float Float24;
+        public float efh;
+        public float efi;
         public float Float25;
-        public float Float26;
-        public float Float27;
-        public float Float28;
+        public float efk;
+        public float efl;
+        public float efm;
         public float Float29;
         public float Float30;
-        public bool Bool9;
+        public bool efp;
         public bool Bool10;
         public int Int3;
-        public UnityEngine.Vector3 Vec4;
+        public UnityEngine.Vector3 efs;
         private IFuncObj currentFuncObj;
         private AttackPoint currentAttackPoint;
         private PathDestroyable currentPathDestroyable;
@@ -95,18 +95,18 @@ namespace Gameplay
         {
             behaviours = new List<EntityBehaviour>();
             Region = RegionKind.None;
-            Timing = new EntityState.EntityStateTiming();
-            Movement = new EntityState.EntityStateMovement();
-            Stamina = new EntityState.EntityStateStamina();
+            edk = new EntityState.EntityStateTiming();
+            edn = new EntityState.EntityStateMovement();
+            edo = new EntityState.EntityStateStamina();
             ViewState = new EntityState.EntityStateInput();
             Bool3 = ConstantTable.GetInt(43494) != 0;
-            Aiming = new EntityState.EntityStateAiming();
-            Float11 = ConstantTable.GetFloat(43498);
-            Float12 = ConstantTable.GetFloat(43502);
+            edw = new EntityState.EntityStateAiming();
+            eel = ConstantTable.GetFloat(43498);
+            eem = ConstantTable.GetFloat(43502);
             Slot = SlotKind.None;
-            Float21 = ConstantTable.GetFloat(43506);
-            Float27 = ConstantTable.GetFloat(43510);
-            Float28 = ConstantTable.GetFloat(43514);
+            efd = ConstantTable.GetFloat(43506);
+            efl = ConstantTable.GetFloat(43510);
+            efm = ConstantTable.GetFloat(43514);
             Float29 = ConstantTable.GetFloat(43518);
             Float30 = ConstantTable.GetFloat(43522);
             Path = new EntityStatePath(this);
@@ -140,10 +140,70 @@ namespace Gameplay
             set { stop = value; }
         }
 
+        /// <summary>
+        /// The behaviour event; the brain and the pawn classes subscribe under these names.
+        /// </summary>
+        public event EntityState.BehavProcessor edf
+        {
+            add { BehaviourHandler += value; }
+            remove { BehaviourHandler -= value; }
+        }
+
+        public event EntityState.BehavProcessor BehaviorEvent { add { edf += value; } remove { edf -= value; } }
+
+        public event EntityState.BehavProcessor SyncProcessors { add { edf += value; } remove { edf -= value; } }
+
+        /// <summary>
+        /// Sends a behaviour event to every subscriber.
+        /// </summary>
+        public void efx(EntityBehaviour behaviour)
+        {
+            if (BehaviourHandler != null)
+            {
+                BehaviourHandler(behaviour);
+            }
+        }
+
+        public void AddBehaviour(EntityBehaviour behaviour) { efx(behaviour); }
+
+        public void RaiseBehaviorEvent(EntityBehaviour behaviour) { efx(behaviour); }
+
+        public void NetState_Fire(EntityBehaviour behaviour) { efx(behaviour); }
+
+        public void DispatchBehaviour(EntityBehaviour behaviour) { efx(behaviour); }
+
+        /// <summary>
+        /// Sets the object the entity is using; null when it uses none.
+        /// </summary>
+        public void efx(IFuncObj funcObj)
+        {
+            CurrentFuncObj = funcObj;
+        }
+
+        /// <summary>
+        /// The view and animation request block, under the names the callers use.
+        /// </summary>
+        public EntityState.EntityStateInput edq { get { return ViewState; } }
+
+        public EntityState.EntityStateInput MyData { get { return ViewState; } }
+
+        public EntityState.EntityStateInput Steering { get { return ViewState; } }
+
+        public EntityState.EntityStateInput NetData { get { return ViewState; } }
+
+        public EntityState.EntityStateInput AnimData { get { return ViewState; } }
+
+        public EntityState.EntityStateInput curAnimStates { get { return ViewState; } }
+
+        /// <summary>
+        /// How close a move stops before its destination.
+        /// </summary>
+        public ref float StoppingDistance { get { return ref efb; } }
+
         public sealed class EntityStateTiming : ObClassBase
         {
-            public float StartDelay = ConstantTable.GetFloat(43526);
-            public float EndDelay = ConstantTable.GetFloat(43530);
+            public float egg = ConstantTable.GetFloat(43526);
+            public float egh = ConstantTable.GetFloat(43530);
         }
 
         public sealed class EntityStateMovement : ObClassBase
@@ -155,53 +215,84 @@ namespace Gameplay
             public float Param5;
             public float Param6;
             public float Param7;
+
+            public ref float egi { get { return ref Param1; } }
+            public ref float egj { get { return ref Param2; } }
+            public ref float egk { get { return ref Param3; } }
+            public ref float egl { get { return ref Param4; } }
+            public ref float egm { get { return ref Param5; } }
+            public ref float egn { get { return ref Param6; } }
+            public ref float ego { get { return ref Param7; } }
         }
 
         public sealed class EntityStateStamina : ObClassBase
         {
-            public float Value;
+            public float egp;
         }
 
         public sealed class EntityStateInput : ObClassBase
         {
-            public string Text1;
-            public string Text2;
-            public float Float1;
+            public string egq;
+            public string egr;
+            public float egs;
             public UnityEngine.Vector3 CameraPosition;
             public InteractionObject InteractTarget;
-            public bool Bool1;
-            public bool Bool2;
+            public bool egv;
+            public bool egw;
             public UnityEngine.Vector3 MoveVelocity;
             public float MoveSpeed;
-            public List<UnityEngine.GameObject> Objects;
+            public List<UnityEngine.GameObject> egz;
             /// <summary>
             /// View rotation; pitch is kept in range by ClampViewPitch.
             /// </summary>
             public UnityEngine.Quaternion Rotation;
-            public string Text3;
+            public string ehb;
 
             public EntityStateInput()
             {
-                Bool2 = ConstantTable.GetInt(43542) != 0;
-                Objects = new List<UnityEngine.GameObject>();
+                egw = ConstantTable.GetInt(43542) != 0;
+                egz = new List<UnityEngine.GameObject>();
             }
+
+            public ref UnityEngine.Vector3 egx { get { return ref MoveVelocity; } }
+            public ref float egy { get { return ref MoveSpeed; } }
+            public ref UnityEngine.Quaternion eha { get { return ref Rotation; } }
+            public ref UnityEngine.Quaternion ViewQuaternion { get { return ref Rotation; } }
+            public ref UnityEngine.Quaternion AimRotation { get { return ref Rotation; } }
+            public ref UnityEngine.Quaternion Rot { get { return ref Rotation; } }
+            public ref UnityEngine.Quaternion LookRotation { get { return ref Rotation; } }
+
+            /// <summary>
+            /// An animation request: egw asks for egq (sub name egr) to be faded in over egs
+            /// seconds, looping when egv; the animation module clears egw when it plays it.
+            /// </summary>
+            public ref bool bChangeAnim { get { return ref egw; } }
+            public ref bool behaviourFlag { get { return ref egw; } }
+            public ref string mAnimation { get { return ref egq; } }
+            public ref string behaviourType { get { return ref egq; } }
+            public ref float mAnimBlendTime { get { return ref egs; } }
+            public ref float crossFadeSec { get { return ref egs; } }
+            public ref string mAnimSubName { get { return ref egr; } }
+            public ref string lastBehaviorType { get { return ref egr; } }
+            public ref bool bNeedChangePriority { get { return ref egv; } }
+            public ref bool loop { get { return ref egv; } }
         }
 
         public sealed class EntityStateAiming : ObClassBase
         {
-            public float AimParam1 = ConstantTable.GetFloat(43546);
-            public float AimParam2 = ConstantTable.GetFloat(43550);
-            public float AimParam3 = ConstantTable.GetFloat(43554);
-            public float AimParam4 = ConstantTable.GetFloat(43558);
-            public float AimParam5 = ConstantTable.GetFloat(43562);
-            public float AimParam6 = ConstantTable.GetFloat(43566);
-            public float AimParam7 = ConstantTable.GetFloat(43570);
-            public float AimParam8 = ConstantTable.GetFloat(43574);
-            public float AimParam9 = ConstantTable.GetFloat(43578);
-            public float AimParam10 = ConstantTable.GetFloat(43582);
-            public float AimParam11 = ConstantTable.GetFloat(43586);
-            public float AimParam12 = ConstantTable.GetFloat(43590);
-            public float AimParam13 = ConstantTable.GetFloat(43594);
+            public float ehd = ConstantTable.GetFloat(43546);
+            public float ehe = ConstantTable.GetFloat(43550);
+            public float ehf = ConstantTable.GetFloat(43554);
+            public float ehg = ConstantTable.GetFloat(43558);
+            public float ehh = ConstantTable.GetFloat(43562);
+            public float ehi = ConstantTable.GetFloat(43566);
+            public float ehj = ConstantTable.GetFloat(43570);
+            public float ehk = ConstantTable.GetFloat(43574);
+            public float ehl = ConstantTable.GetFloat(43578);
+            public float ehm = ConstantTable.GetFloat(43582);
+            public float ehn = ConstantTable.GetFloat(43586);
+            public float eho = ConstantTable.GetFloat(43590);
+            public float ehp = ConstantTable.GetFloat(43594);
         }
 
         /// <summary>

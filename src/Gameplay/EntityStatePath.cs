@@ -22,6 +22,16 @@ namespace Gameplay
             private int value;
 
             /// <summary>
+            /// Table values are plain ints, so they convert straight into a path state.
+            /// </summary>
+            public static implicit operator EntityStatePath.PathState(int value)
+            {
+                EntityStatePath.PathState state;
+                state.value = value;
+                return state;
+            }
+
+            /// <summary>
             /// Path states are table-defined integers, so they are compared by value.
             /// </summary>
             public static EntityStatePath.PathState StateIdle = ConstantTable.GetInt(43610);

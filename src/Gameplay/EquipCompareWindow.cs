@@ -43,5 +43,11 @@ namespace Gameplay
             Down,
             Equal,
         }
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new EquipCompareBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
     }
 }

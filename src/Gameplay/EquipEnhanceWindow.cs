@@ -11,5 +11,24 @@ namespace Gameplay
     {
         private EquipEnhanceLvlUpCtrl lvlUpCtrl;
         private EquipItem selectedItem;
+
+        /// <summary>The equipment being enhanced.</summary>
+        public EquipItem CurrItem
+        {
+            get { return selectedItem; }
+        }
+
+        /// <summary>Opens the enhance window on the equipment.</summary>
+        public void BeginEnhanceWithEquip(EquipItem item)
+        {
+            selectedItem = item;
+            OpenWindow();
+        }
+
+        /// <summary>Opens the enhance window on the equipment, as BeginEnhanceWithEquip does (null: none chosen yet).</summary>
+        public void jue(EquipItem item)
+        {
+            BeginEnhanceWithEquip(item);
+        }
     }
 }

@@ -8,5 +8,19 @@ namespace Gameplay
     public sealed class FireBtnWindow : BehaviourLocator<FireBtnWindow, UISystem.FireBtnBhvr>
     {
         private bool isFiring = false;
+
+        /// <summary>The fire button now fires the turret: it stops any firing and shows the turret arrow.</summary>
+        public void EnterTurretMode()
+        {
+            isFiring = false;
+            UISystem.UITools.SetActive(GetBhvr().FireArrow, true);
+        }
+
+        /// <summary>The fire button fires the weapon again.</summary>
+        public void ExitTurretMode()
+        {
+            isFiring = false;
+            UISystem.UITools.SetActive(GetBhvr().FireArrow, false);
+        }
     }
 }

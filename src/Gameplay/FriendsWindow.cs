@@ -17,5 +17,19 @@ namespace Gameplay
         public float refreshInterval = 0.0f;
         //好友类型
         public ERFriendType friendType;
+
+        /// <summary>Makes the list sort and refresh again at the next tick.</summary>
+        public void UpdateEffect()
+        {
+            sortTimer = 0f;
+        }
+
+        /// <summary>Opens the chat window on a private chat with the player.</summary>
+        public void OpenPrivateChatWin(uint cid)
+        {
+            ChatPanel chat = BehaviourLocator<ChatPanel, UISystem.ChatBhvr>.GetTaskProgressBar();
+            chat.OpenWindow();
+            chat.GetBhvr().PrivateCidInput.value = cid.ToString();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameBase;
 using NetGame;
 using NetGame.GamePlay;
@@ -11,7 +12,7 @@ namespace Gameplay
 {
 	public sealed partial class GameFlow : ObClassBase
 	{
-		private static EventCenter eventCenter = new EventCenter();
+		private static EventCenter eventCenter = EventCenter.Instance;
 		private static SwitchRegistry switchRegistry;
 		private static NetGameLevel netGameLevel;
 		private static NetPosPointManager posPointManager;
@@ -29,6 +30,215 @@ namespace Gameplay
 		{
 			GameFlow.enabledFlag = (ConstantTable.GetInt(57506) != 0);
 			GameFlow.interval = new TimeSpan(ConstantTable.GetInt(57510), ConstantTable.GetInt(57514), ConstantTable.GetInt(57518));
+		}
+
+		private static readonly GameFlow instance = new GameFlow();
+
+		/// <summary>
+		/// The one flow: the event hub, the level being played and the arena level are reached
+		/// through it.
+		/// </summary>
+		public static GameFlow GetInstance()
+		{
+			return instance;
+		}
+
+		/// <summary>
+		/// The game's one event hub, under each name its callers use.
+		/// </summary>
+		public static EventCenter GetEventCenter()
+		{
+			return eventCenter;
+		}
+
+		public static EventCenter gpm() { return eventCenter; }
+		public static EventCenter GetEventSystem() { return eventCenter; }
+
+		public void Register<T>(T func) { eventCenter.Register(func); }
+		public void Unregister<T>(T func) { eventCenter.Unregister(func); }
+		public void Trigger<T>(params object[] param) { eventCenter.Trigger<T>(param); }
+
+		/// <summary>
+		/// The level of the battle being played, or null outside one.
+		/// </summary>
+		public static SwitchRegistry GetLevelData()
+		{
+			return switchRegistry;
+		}
+
+		public GameBase.MapLogicSwitchCenter GetGameMode()
+		{
+			return switchRegistry == null ? null : switchRegistry.GetSwitchCenter();
+		}
+
+		public GameBase.GamePlay GetGamePlay()
+		{
+			return switchRegistry == null ? null : switchRegistry.GetGamePlay();
+		}
+
+		public GameBase.GamePlay GetCurrentPlay() { return GetGamePlay(); }
+
+		public List<T> GetNetActors<T>() where T : NetActor
+		{
+			return netGameLevel == null ? new List<T>() : netGameLevel.GetNetActors<T>();
+		}
+
+		/// <summary>
+		/// The local player's pawn, or null when none is being played.
+		/// </summary>
+		public static PawnBase GetMyPlayer()
+		{
+			return PlayerController.TheController == null ? null : PlayerController.TheController.MyPawn;
+		}
+
+		/// <summary>
+		/// True while a battle (local or arena) is being played.
+		/// </summary>
+		public static bool IsPlaying()
+		{
+			return instance.GetGamePlay() != null || netGameLevel != null;
+		}
+
+		public static bool IsGaming() { return IsPlaying(); }
+
+		/// <summary>
+		/// True while the hall is the level loaded.
+		/// </summary>
+		public static bool IsLobby()
+		{
+			return LevelLoader.Instance != null && LevelLoader.Instance.LevelLoaded.Type == LevelType.Hall;
+		}
+
+		/// <summary>
+		/// Runs first in every frame. When the play-time interval is enabled, it counts play time
+		/// from the first frame and restarts the count each time an interval has passed.
+		/// </summary>
+		public static void UpdateBegin()
+		{
+			if (!enabledFlag)
+			{
+				return;
+			}
+			DateTime now = DateTime.Now;
+			if (lastTime == default(DateTime) || now - lastTime >= interval)
+			{
+				lastTime = now;
+			}
+		}
+
+		/// <summary>
+		/// Shows the loading screen over the opening scene and loads the login level, whose arrival
+		/// opens the login window.
+		/// </summary>
+		public static void ShowLoadingProgress()
+		{
+			BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().OpenWindow();
+			LevelLoader.Instance.LoadLevel(new LevelInfo(LevelType.Login, SceneConfig.LoginScene));
+		}
+
+		/// <summary>
+		/// Before a level switch: the login atlas is dropped when the login level is left.
+		/// </summary>
+		public static void UnloadAtlas()
+		{
+			if (LevelLoader.Instance.LevelLoaded.Type == LevelType.Login)
+			{
+				AtlasManager.Instance.UnloadAtlasByType(AtlasManager.AtlasType.Login);
+			}
+		}
+
+		/// <summary>
+		/// Back at the login level, no character is being played any more.
+		/// </summary>
+		public static void ResetLocalPlayer()
+		{
+			EndGamePlay();
+			GameContext.ClearCharacters();
+		}
+
+		/// <summary>
+		/// On arriving at the arena map: the arena level is made, and the players' position points
+		/// are read from this flow's manager.
+		/// </summary>
+		public static void InitVostokPlayer()
+		{
+			netGameLevel = new NetGameLevel();
+			if (posPointManager == null)
+			{
+				posPointManager = new NetPosPointManager();
+			}
+			NetGame.Main.MapRef = posPointManager;
+		}
+
+		/// <summary>
+		/// Starts the battle described by param (the last one is kept).
+		/// </summary>
+		public static void GoToNextBattle(GamePlayInitParam param)
+		{
+			lastInitParam = initParam;
+			initParam = param;
+			StartGamePlay();
+		}
+
+		/// <summary>
+		/// Builds the level and its gameplay for the current init param; the gameplay then loads
+		/// its map.
+		/// </summary>
+		public static void StartGamePlay()
+		{
+			EndGamePlay();
+			switchRegistry = new SwitchRegistry();
+			if (!GamePlayCreater.CreateGamePlay(switchRegistry, initParam))
+			{
+				UnityEngine.Debug.LogError("CreateGamePlay failed, outland " + initParam.OutlandId);
+			}
+		}
+
+		/// <summary>
+		/// The battle is won: the gameplay settles as a success.
+		/// </summary>
+		public static void nts()
+		{
+			GameBase.GamePlay gamePlay = instance.GetGamePlay();
+			if (gamePlay != null)
+			{
+				gamePlay.OutlandSucceed();
+			}
+		}
+
+		/// <summary>
+		/// Ends the battle and goes back to the hall level.
+		/// </summary>
+		public static void ReturnToHall()
+		{
+			EndGamePlay();
+			LevelLoader.Instance.LoadLevel(new LevelInfo(LevelType.Hall, SceneConfig.HallScene));
+		}
+
+		/// <summary>
+		/// After a battle's statistics are sent, the player's whole info is asked for again, so
+		/// the hall shows what the battle earned.
+		/// </summary>
+		public static void CollectPlayerProperty()
+		{
+			ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.E_PlayerInfoTag_Limit, 0);
+		}
+
+		public static void GameQuit()
+		{
+			Application.Quit();
+		}
+
+		static void EndGamePlay()
+		{
+			if (switchRegistry != null)
+			{
+				foreach (Actor actor in new List<Actor>(switchRegistry.GetActorList().Values))
+				{
+					actor.Destroy();
+				}
+				switchRegistry = null;
+			}
 		}
 
 		private sealed class GamePlayLoader

@@ -1,4 +1,5 @@
 using CSVData;
+using System.Collections.Generic;
 using UISystem;
 using UnityEngine;
 
@@ -18,5 +19,64 @@ namespace Gameplay
         private int maxEnergy = 0;
         private int refreshCount = 0;
         private float refreshInterval;
+
+        /// <summary>Whether the hall offers to quit the game (set by the login flows whose quit leaves the game).</summary>
+        public bool enableExitGame;
+
+        /// <summary>Whether the hall is open.</summary>
+        public bool IsActive()
+        {
+            return isActive;
+        }
+
+        /// <summary>Shows the newest chat messages on the hall's chat lines, newest last.</summary>
+        public void jwn(List<CharacterChatData.Message> messages)
+        {
+            GameHallBhvr bhvr = GetBhvr();
+            if (bhvr == null)
+            {
+                return;
+            }
+            int count = bhvr.CommonChats.Length;
+            for (int i = 0; i < count; i++)
+            {
+                int index = messages.Count - count + i;
+                GameHallChatInfo chat = bhvr.CommonChats[i];
+                if (index < 0)
+                {
+                    UITools.SetActive(chat.RootObj, false);
+                    continue;
+                }
+                UITools.SetActive(chat.RootObj, true);
+                chat.SenderName.text = messages[index].SenderName + ":";
+                chat.Text.text = messages[index].Text;
+            }
+        }
+
+        /// <summary>Shows the chat messages again, as jwn does (after a sender's name came in).</summary>
+        public void jwo(List<CharacterChatData.Message> messages)
+        {
+            jwn(messages);
+        }
+
+        /// <summary>Shows the new-chat mark when game chat messages came in.</summary>
+        public void jwp(int newCount)
+        {
+            UITools.SetActive(GetBhvr().NewChatTip, newCount > 0);
+        }
+
+        /// <summary>Opens the hall and, over it, the mercenary strengthen window.</summary>
+        public void jwn(int mercenaryId)
+        {
+            OpenWindow();
+            BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar().OpenWindow();
+        }
+
+        /// <summary>Opens the hall and, over it, the money-to-coin exchange, where energy is bought.</summary>
+        public void jxb()
+        {
+            OpenWindow();
+            BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().OpenWindow();
+        }
     }
 }

@@ -18,12 +18,55 @@ namespace Gameplay
         /// </summary>
         public enum Type
         {
-            EKillTarget,
-            ECarriagePickUpBox,
+            KILLING,
+            TRANSPORT,
             ECarriagePutDownBox,
             ECarriagePickUpFuel,
             ECarriagePutDownFuel,
             ELimit
+        }
+
+        /// <summary>Shows the count with the type's icon and opens the window.</summary>
+        public void OpenView(TaskCounterView.Type type, int count)
+        {
+            TaskCounterBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                for (int i = 0; i < bhvr.TypeObjs.Length; i++)
+                {
+                    UITools.SetActive(bhvr.TypeObjs[i], i == (int)type);
+                }
+                UITools.FillLabel(bhvr.CountText, count);
+            }
+            OpenWindow();
+        }
+
+        /// <summary>Shows the count for the type, as OpenView does.</summary>
+        public void ResetText(TaskCounterView.Type type, int count)
+        {
+            OpenView(type, count);
+        }
+
+        /// <summary>Shows the count as "current/most".</summary>
+        public void ResetText(int curNum, int maxNum)
+        {
+            TaskCounterBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.FillLabel(bhvr.CountText, string.Format("{0}/{1}", curNum, maxNum));
+            }
+        }
+
+        /// <summary>Closes the window.</summary>
+        public void Hide()
+        {
+            CloseWindow();
+        }
+
+        /// <summary>Closes the window.</summary>
+        public void CloseView()
+        {
+            CloseWindow();
         }
     }
 
@@ -31,6 +74,30 @@ namespace Gameplay
     {
         public TaskFinishView()
         {
+        }
+
+        /// <summary>
+        /// Shows the success or the failure banner and closes it after the Bhvr's ShowTime.
+        /// </summary>
+        public void FinishTask(bool success)
+        {
+            TaskFinishBhvr bhvr = GetBhvr();
+            if (bhvr == null)
+            {
+                return;
+            }
+            UITools.SetActive(bhvr.SuccessObj, success);
+            UITools.SetActive(bhvr.FailObj, !success);
+            OpenWindow();
+            FinishDelayIterator delay = new FinishDelayIterator();
+            delay.time = bhvr.ShowTime;
+            delay.owner = this;
+            bhvr.StartCoroutine(delay);
+        }
+
+        private void OnFinishDelayElapsed()
+        {
+            CloseWindow();
         }
         #region
 
@@ -119,6 +186,41 @@ namespace Gameplay
 
         public TaskGoalTextView()
         {
+        }
+
+        /// <summary>
+        /// Shows the goal: the message textId when it is not 0, else the static text textType.
+        /// </summary>
+        public void SetTaskText(GamePlayTarget.GamePlayTargetType targetType, int textId, StaticText.TextType textType)
+        {
+            this.goalId = textId;
+            this.textType = textType;
+            TaskGoalTextBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                string text = textId != 0 ? Localization.Get(CSVData.MessageData.Instance.GetMessageInfoById(textId).Param1) : StaticText.LoadString(textType);
+                UITools.FillLabel(bhvr.GoalText, text);
+            }
+            OpenWindow();
+        }
+
+        /// <summary>Shows the goal, as SetTaskText does.</summary>
+        public void SetText(GamePlayTarget.GamePlayTargetType targetType, int textId, StaticText.TextType textType)
+        {
+            SetTaskText(targetType, textId, textType);
+        }
+
+        /// <summary>Forgets the goal and closes the window.</summary>
+        public void ClearTaskText()
+        {
+            this.goalId = 0;
+            this.textType = StaticText.TextType.TextType_invalid;
+            TaskGoalTextBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.FillLabel(bhvr.GoalText, string.Empty);
+            }
+            CloseWindow();
         }
     }
 
@@ -225,15 +327,139 @@ namespace Gameplay
 
         public enum EffectType
         {
-            EAddCapacity,
-            EReduceCapacity,
-            ERotateIcon
+            INCREASE,
+            DECREASE,
+            BLINK,
+            NORMAL
         }
 
         /// <summary>
         /// Polled to read the bar's current progress.
         /// </summary>
         public delegate float GetProgress();
+
+        /// <summary>The effect the icon plays: every effect but NORMAL blinks it.</summary>
+        private EffectType effectType = EffectType.NORMAL;
+        /// <summary>Time.time when the running effect started.</summary>
+        private float effectStartTime;
+
+        /// <summary>
+        /// Opens the bar for the type; it then follows getProgress every frame. The icon plays the
+        /// current effect for effectDuration seconds.
+        /// </summary>
+        public void ShowProgressbar(TaskProgressbarBhvr.Type type, TaskProgressbarView.GetProgress getProgress, float effectDuration)
+        {
+            this.getProgress = getProgress;
+            this.effectDuration = effectDuration;
+            Show(type, getProgress(), false);
+        }
+
+        /// <summary>Opens the bar for the type at a fixed progress; effect picks the warning colour and starts the icon effect.</summary>
+        public void ShowProgressbar(TaskProgressbarBhvr.Type type, float progress, bool effect)
+        {
+            this.getProgress = null;
+            Show(type, progress, effect);
+        }
+
+        /// <summary>Opens the bar, as the polled ShowProgressbar does.</summary>
+        public void OpenView(TaskProgressbarBhvr.Type type, TaskProgressbarView.GetProgress getProgress, float effectDuration)
+        {
+            ShowProgressbar(type, getProgress, effectDuration);
+        }
+
+        /// <summary>Sets the effect the icon plays from now on.</summary>
+        public void SetEffect(TaskProgressbarView.EffectType effectType)
+        {
+            this.effectType = effectType;
+            this.isEffectActive = effectType != EffectType.NORMAL;
+            this.effectStartTime = Time.time;
+        }
+
+        /// <summary>Plays the effect once, for effectDuration seconds.</summary>
+        public void Hit(TaskProgressbarView.EffectType effectType)
+        {
+            SetEffect(effectType);
+        }
+
+        /// <summary>Fills the bar, stops following the progress and closes it.</summary>
+        public void FinishProgress()
+        {
+            this.getProgress = null;
+            TaskProgressbarBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                bhvr.ProgressBar.value = 1f;
+            }
+            CloseView();
+        }
+
+        /// <summary>Stops following the progress, sets the effect and closes the bar.</summary>
+        public void CloseView(TaskProgressbarView.EffectType effectType = EffectType.NORMAL)
+        {
+            SetEffect(effectType);
+            this.getProgress = null;
+            this.isActive = false;
+            CloseWindow();
+        }
+
+        private void Show(TaskProgressbarBhvr.Type type, float progress, bool warning)
+        {
+            TaskProgressbarBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                for (int i = 0; i < bhvr.TypeIcons.Length; i++)
+                {
+                    UITools.SetActive(bhvr.TypeIcons[i].gameObject, i == (int)type);
+                }
+                if (this.iconSprite != null)
+                {
+                    this.iconSprite.alpha = 1f;
+                }
+                this.iconSprite = (int)type < bhvr.TypeIcons.Length ? bhvr.TypeIcons[(int)type] : null;
+                bhvr.ProgressBar.value = progress;
+                if (bhvr.ProgressBar.foregroundWidget != null)
+                {
+                    bhvr.ProgressBar.foregroundWidget.color = warning ? this.warningColor : this.normalColor;
+                }
+            }
+            if (warning)
+            {
+                SetEffect(EffectType.BLINK);
+            }
+            this.isActive = true;
+            OpenWindow();
+        }
+
+        /// <summary>Follows the progress and blinks the icon while an effect runs.</summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (!this.isActive || !base.isActive)
+            {
+                return;
+            }
+            TaskProgressbarBhvr bhvr = GetBhvr();
+            if (bhvr == null)
+            {
+                return;
+            }
+            if (this.getProgress != null)
+            {
+                bhvr.ProgressBar.value = this.getProgress();
+            }
+            if (this.iconSprite != null)
+            {
+                if (this.isEffectActive && Time.time - this.effectStartTime < this.effectDuration)
+                {
+                    this.iconSprite.alpha = Mathf.PingPong(Time.time - this.effectStartTime, 1f);
+                }
+                else
+                {
+                    this.isEffectActive = false;
+                    this.iconSprite.alpha = 1f;
+                }
+            }
+        }
     }
     public sealed class TaskTargetShowView : BhvrViewBase<TaskTargetShowView, TaskTargetShowBhvr>
     {
@@ -241,6 +467,31 @@ namespace Gameplay
 
         public TaskTargetShowView()
         {
+        }
+
+        /// <summary>
+        /// Shows the message (its Param1 text formatted with param) for the Bhvr's ShowTime
+        /// seconds; the window closes itself in Tick.
+        /// </summary>
+        public void ShowAsync(CSVData.MessageInfo data, object[] param)
+        {
+            TaskTargetShowBhvr bhvr = GetBhvr();
+            if (bhvr == null)
+            {
+                return;
+            }
+            UITools.FillLabel(bhvr.TargetText, string.Format(Localization.Get(data.Param1), param));
+            this.showTime = Time.time + bhvr.ShowTime;
+            OpenWindow();
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+            if (isActive && Time.time >= this.showTime)
+            {
+                CloseWindow();
+            }
         }
     }
 
@@ -260,6 +511,83 @@ namespace Gameplay
         /// Polled for the current time; lastSeconds and totalSeconds hold whole seconds.
         /// </summary>
         public delegate float GetCurTime();
+
+        /// <summary>Opens the timer; it then shows getCurTime as minutes and seconds.</summary>
+        public void BeginCount(GamePlayTarget.GamePlayTargetType targetType, TaskTimerView.GetCurTime getCurTime)
+        {
+            this.getCurTime = getCurTime;
+            this.totalSeconds = (int)getCurTime();
+            this.lastSeconds = -1;
+            TaskTimerBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                bhvr.TimeText.color = this.normalColor;
+            }
+            OpenWindow();
+            ShowTime();
+        }
+
+        /// <summary>Opens the timer, as BeginCount does.</summary>
+        public void SetTimer(GamePlayTarget.GamePlayTargetType targetType, TaskTimerView.GetCurTime getCurTime)
+        {
+            BeginCount(targetType, getCurTime);
+        }
+
+        /// <summary>The time label's colour as the prefab has it, used again by each BeginCount.</summary>
+        private Color normalColor;
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            this.normalColor = GetBhvr().TimeText.color;
+        }
+
+        /// <summary>Shows the time in red, as the time is running out.</summary>
+        public void TimerColorChange()
+        {
+            TaskTimerBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                bhvr.TimeText.color = Color.red;
+            }
+        }
+
+        /// <summary>Stops the timer and closes it.</summary>
+        public void FinishProgress()
+        {
+            Hide();
+        }
+
+        /// <summary>Stops the timer and closes it.</summary>
+        public void Hide()
+        {
+            this.getCurTime = null;
+            CloseWindow();
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+            if (isActive)
+            {
+                ShowTime();
+            }
+        }
+
+        private void ShowTime()
+        {
+            TaskTimerBhvr bhvr = GetBhvr();
+            if (this.getCurTime == null || bhvr == null)
+            {
+                return;
+            }
+            int seconds = Mathf.Max(0, (int)this.getCurTime());
+            if (seconds != this.lastSeconds)
+            {
+                this.lastSeconds = seconds;
+                UITools.FillLabel(bhvr.TimeText, string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60));
+            }
+        }
     }
     public sealed class TaskView : BhvrViewBase<TaskView, TaskBhvr>
     {
@@ -308,6 +636,80 @@ namespace Gameplay
         public TelescopeView()
         {
         }
+
+        /// <summary>
+        /// Opens the window with the named telescope's overlay and gives that overlay, or null
+        /// when the Bhvr has none of that name.
+        /// </summary>
+        public TelescopeBhvr.TelescopeParam ShowUI(string name)
+        {
+            TelescopeBhvr bhvr = GetBhvr();
+            TelescopeBhvr.TelescopeParam shown = null;
+            if (bhvr != null)
+            {
+                foreach (TelescopeBhvr.TelescopeParam param in bhvr.Telescopes)
+                {
+                    bool match = param.Name == name;
+                    UITools.SetActive(param.RootObj, match);
+                    if (match)
+                    {
+                        shown = param;
+                    }
+                }
+                UITools.SetActive(bhvr.ProgressBar.gameObject, false);
+            }
+            this.operatingProgress = null;
+            OpenWindow();
+            return shown;
+        }
+
+        /// <summary>Closes the window.</summary>
+        public void HideUI()
+        {
+            this.operatingProgress = null;
+            CloseWindow();
+        }
+
+        /// <summary>Shows the progress bar; it then follows operatingProgress every frame.</summary>
+        public void ShowOperatingProgress(OperatingProgress operatingProgress)
+        {
+            this.operatingProgress = operatingProgress;
+            TelescopeBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.SetActive(bhvr.ProgressBar.gameObject, true);
+                bhvr.ProgressBar.value = operatingProgress();
+            }
+        }
+
+        /// <summary>Shows or hides the automatic fire sign.</summary>
+        public void SetAutoFireState(bool on)
+        {
+            TelescopeBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.SetActive(bhvr.AutoFireObj, on);
+            }
+        }
+
+        /// <summary>Shows or hides the manual fire sign.</summary>
+        public void SetManualFireState(bool on)
+        {
+            TelescopeBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.SetActive(bhvr.ManualFireObj, on);
+            }
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+            if (isActive && this.operatingProgress != null)
+            {
+                GetBhvr().ProgressBar.value = this.operatingProgress();
+            }
+        }
     }
 
     public sealed class TipView : BhvrViewBase<TipView, TipBhvr>
@@ -316,6 +718,26 @@ namespace Gameplay
 
         public TipView()
         {
+        }
+
+        /// <summary>Shows the item's tip at pos.</summary>
+        public void ShowTip(EquipItem item, Transform pos)
+        {
+            TipBhvr bhvr = GetBhvr();
+            if (bhvr == null || item == null)
+            {
+                return;
+            }
+            this.tipPosition = pos.position;
+            bhvr.TipRoot.position = this.tipPosition;
+            UITools.FillSprite(bhvr.Icon, item.ItemBase.icon);
+            OpenWindow();
+        }
+
+        /// <summary>Shows the item's tip at pos, as ShowTip does.</summary>
+        public void OnCreateTip(EquipItem item, Transform pos)
+        {
+            ShowTip(item, pos);
         }
     }
     public sealed class TrainingFuncView : BhvrViewBase<TrainingFuncView, TrainingFuncBhvr>
@@ -333,15 +755,51 @@ namespace Gameplay
         /// </summary>
         public enum FuncType
         {
-            Stars,
-            ChangeWeapon,
+            GetWinRep,
+            WeaponChange,
             Rage,
-            SnipingRifle,
-            Grenade,
+            SnipingRifleSwitch,
+            UseGrenade,
             Count
         }
 
         public delegate void OnClickCallback();
+
+        /// <summary>
+        /// Opens the window on the function's page; its button closes the window and runs
+        /// onClickCallback.
+        /// </summary>
+        public void OpenWin(TrainingFuncView.FuncType funcType, TrainingFuncView.OnClickCallback onClickCallback)
+        {
+            this.funcType = funcType;
+            this.onClickCallback = onClickCallback;
+            TrainingFuncBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                for (int i = 0; i < bhvr.FuncObjs.Length; i++)
+                {
+                    UITools.SetActive(bhvr.FuncObjs[i], i == (int)funcType);
+                }
+            }
+            OpenWindow();
+        }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TrainingFuncBhvr.GroupKey.OnOKClick, OnOKClick);
+        }
+
+        private void OnOKClick()
+        {
+            CloseWindow();
+            TrainingFuncView.OnClickCallback callback = this.onClickCallback;
+            this.onClickCallback = null;
+            if (callback != null)
+            {
+                callback();
+            }
+        }
     }
 
     public sealed class TrainingGuideView : BhvrViewBase<TrainingGuideView, TrainingGuideBhvr>
@@ -357,15 +815,55 @@ namespace Gameplay
         /// </summary>
         public enum GuideType
         {
-            RepairObstacle,
-            ShootTraining,
-            AimTraining,
+            Fuck2,
+            K,
+            Aim,
             NewAimTraining,
-            WalkFrobitRotate,
-            WalkWithRotate,
-            AimTarget,
-            QuickSwitchFireMode,
+            F2,
+            MoveTips,
+            L,
+            F,
             Invalid
+        }
+
+        /// <summary>Opens the window with no guide shown.</summary>
+        public void OpenWin()
+        {
+            OpenWin(GuideType.Invalid);
+        }
+
+        /// <summary>Opens the window showing the guide of the type.</summary>
+        public void OpenWin(TrainingGuideView.GuideType guideType)
+        {
+            this.guideType = guideType;
+            TrainingGuideBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                for (int i = 0; i < bhvr.GuideObjs.Length; i++)
+                {
+                    UITools.SetActive(bhvr.GuideObjs[i], i == (int)guideType);
+                }
+            }
+            OpenWindow();
+        }
+
+        /// <summary>Hides the guide and closes the window.</summary>
+        public void CloseGuide()
+        {
+            this.guideType = GuideType.Invalid;
+            CloseWindow();
+        }
+
+        /// <summary>Whether the window is open.</summary>
+        public bool IsOpen()
+        {
+            return isActive;
+        }
+
+        /// <summary>The guide shown, Invalid when none.</summary>
+        public TrainingGuideView.GuideType GetGuideType()
+        {
+            return this.guideType;
         }
     }
     public sealed class TrainingHoldView : BhvrViewBase<TrainingHoldView, TrainingHoldBhvr>
@@ -389,12 +887,51 @@ namespace Gameplay
         public TrainingRotateView()
         {
         }
+
+        /// <summary>Opens the window.</summary>
+        public void OpenWin()
+        {
+            OpenWindow();
+        }
+
+        /// <summary>Shows the right-hand rotate board.</summary>
+        public void OpenRightBoard()
+        {
+            TrainingRotateBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.SetActive(bhvr.RightBoard, true);
+            }
+        }
+
+        /// <summary>Hides the board and closes the window.</summary>
+        public void CloseWin()
+        {
+            TrainingRotateBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.SetActive(bhvr.RightBoard, false);
+            }
+            CloseWindow();
+        }
     }
 
     public sealed class TrainingWalkView : BhvrViewBase<TrainingWalkView, TrainingWalkBhvr>
     {
         public TrainingWalkView()
         {
+        }
+
+        /// <summary>Opens the window.</summary>
+        public void OpenWin()
+        {
+            OpenWindow();
+        }
+
+        /// <summary>Closes the window.</summary>
+        public void CloseWin()
+        {
+            CloseWindow();
         }
     }
     public sealed class TrialBindView : BhvrViewBase<TrialBindView, TrialBindBhvr>
@@ -426,6 +963,18 @@ namespace Gameplay
         public TrialBindView()
         {
         }
+
+        /// <summary>Opens the window.</summary>
+        public void ShowUI()
+        {
+            OpenWindow();
+        }
+
+        /// <summary>Closes the window.</summary>
+        public void HideUI()
+        {
+            CloseWindow();
+        }
     }
     public sealed partial class UISystemView : BhvrViewBase<UISystemView, UISystemBhvr>
     {
@@ -435,6 +984,17 @@ namespace Gameplay
         private string iapChoiceKey = "IAP_PERMANENT_CHOICE";
 
         public UISystemView()
+        {
+        }
+
+        /// <summary>The window's Bhvr.</summary>
+        public UISystemBhvr NewUI
+        {
+            get { return GetBhvr(); }
+        }
+
+        /// <summary>Runs when EndOfFrameIterator is done; the view has nothing left to do then.</summary>
+        private void OnEndOfFrame()
         {
         }
         #region
@@ -514,6 +1074,17 @@ namespace Gameplay
 
         public UnlimitGameCntView()
         {
+        }
+
+        /// <summary>Counts one more normal monster or box and shows the count.</summary>
+        public void KillNormalMonsterOrRemainerBox()
+        {
+            this.gameCount++;
+            UnlimitGameCntBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.FillLabel(bhvr.CountText, this.gameCount);
+            }
         }
     }
 

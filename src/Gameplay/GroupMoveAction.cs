@@ -24,6 +24,16 @@ namespace Gameplay
         private partial struct PriorityLevel
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static PriorityLevel FromValue(int a)
+            {
+                PriorityLevel r;
+                r.value = (uint)a;
+                return r;
+            }
             public static PriorityLevel PriorityLow = FromValue(ConstantTable.GetInt(45962));
             public static PriorityLevel PriorityMid = FromValue(ConstantTable.GetInt(45966));
             public static PriorityLevel PriorityHigh = FromValue(ConstantTable.GetInt(45970));

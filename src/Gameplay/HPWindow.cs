@@ -17,5 +17,50 @@ namespace Gameplay
         protected int currentHp;
         private float targetHp = 0;
         private float hpTimer = 0;
+
+        /// <summary>Opens or closes the health display.</summary>
+        public void SetVisible(bool visible)
+        {
+            if (visible)
+            {
+                OpenWindow();
+            }
+            else
+            {
+                CloseWindow();
+            }
+        }
+
+        /// <summary>Shows or hides the danger effect (the player is in range of a missile or projectile).</summary>
+        public void jyt(bool inDanger)
+        {
+            UISystem.HPBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UISystem.UITools.SetActive(bhvr.DangerEffect, inDanger);
+            }
+        }
+
+        /// <summary>Starts the ash effect over the display.</summary>
+        public void jyu()
+        {
+            UISystem.HPBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UISystem.UITools.SetActive(bhvr.AshAlpha.gameObject, true);
+                bhvr.AshAlpha.ResetToBeginning();
+                bhvr.AshAlpha.enabled = true;
+            }
+        }
+
+        /// <summary>Ends the ash effect.</summary>
+        public void jyv()
+        {
+            UISystem.HPBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UISystem.UITools.SetActive(bhvr.AshAlpha.gameObject, false);
+            }
+        }
     }
 }

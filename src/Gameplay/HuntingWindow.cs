@@ -31,5 +31,11 @@ namespace Gameplay
         /// </summary>
         private Vector2 pressPoint;					//判断点击与点击后拖动
         public CallBackRefresh refreshCallback = null;
+
+        /// <summary>Opens the hunting window.</summary>
+        public void kag()
+        {
+            OpenWindow();
+        }
     }
 }

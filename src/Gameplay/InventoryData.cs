@@ -53,5 +53,49 @@ namespace Gameplay
             IsActive = false;
             retryCount = 0;
         }
+
+        /// <summary>
+        /// The character's items; the hub sets it.
+        /// </summary>
+        public EquipStore Equips;
+
+        public string NickName { get { return Nickname; } }
+
+        /// <summary>
+        /// Game coins the character holds.
+        /// </summary>
+        public uint Coin { get { return AttributeValues[(int)ECoinFamily.E_CoinFamily_Coin]; } }
+
+        public EquipItem GetEquipNode(EEquipPos pos)
+        {
+            return Equips.GetItemByPos(pos);
+        }
+
+        public EquipItem GetEquipByPos(EEquipPos pos)
+        {
+            return Equips.GetItemByPos(pos);
+        }
+
+        /// <summary>
+        /// The item worn in a slot for a level; every level uses the same worn items.
+        /// </summary>
+        public EquipItem GetEquipByPos(EEquipPos pos, object outland)
+        {
+            return Equips.GetItemAt(pos, outland);
+        }
+
+        public bool IsCoinShort(int coin)
+        {
+            return GameContext.GetInstance().IsCoinShort(coin);
+        }
+
+        /// <summary>
+        /// Starts buying money: the purchase controller keeps what to do when it is done, and the
+        /// recharge window opens.
+        /// </summary>
+        public void DoBuyMoney(PurchaseController.OnBuyMoneyFinish onFinish, PurchaseController.BuyMoneyType type, uint amount)
+        {
+            GameContext.GetInstance().GetPurchase().BeginBuyMoney(onFinish, type, amount);
+        }
     }
 }

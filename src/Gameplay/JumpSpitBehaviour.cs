@@ -36,6 +36,16 @@ namespace Gameplay
         private partial struct JumpSpitPhase : ObClassBase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static JumpSpitPhase fuu(int a)
+            {
+                JumpSpitPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static JumpSpitPhase Jump = fuu(0);
             public static JumpSpitPhase Spit = fuu(1);
         }
@@ -80,7 +90,7 @@ namespace Gameplay
                 fup();
                 yield return new WaitForSeconds(0.3f);
 
-                float damage = owner.dsk();
+                float damage = owner.GetAtk();
                 Entity2 targetActor = owner.Behavior.edp;
                 // A dead or missing target or owner ends the volley early. The flag reset after
                 // the loop still runs.
@@ -121,7 +131,7 @@ namespace Gameplay
             // Must run before the queued animation so the berserk wait can see the volley has
             // ended.
             __isPinch = true;
-            string animName = owner.dsj().__n7a53cc5deb60512f3dacacc7(LayerMaskValue.Default);
+            string animName = owner.GetAnimSet().__n7a53cc5deb60512f3dacacc7(LayerMaskValue.Default);
             AnimationState state = anim.CrossFadeQueued(animName, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         }
     }

@@ -10,6 +10,16 @@ namespace Gameplay
 		private partial struct LaserState : ObClassBase
 		{
 			private uint value;
+
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static LaserState fje(int a)
+			{
+				LaserState r;
+				r.value = (uint)a;
+				return r;
+			}
 			public static LaserAttack.LaserState Enter = fje(ConstantTable.ayn(48434));
 			public static LaserAttack.LaserState Exit = fje(ConstantTable.ayn(48438));
 		}
@@ -66,7 +76,7 @@ namespace Gameplay
 				{
 					// Fractional damage carries over between frames: at 7.5 per second and 0.1 s
 					// frames, 0.75 then 1.5 gives one hit and keeps 0.5.
-					float damageAccumulator = this.owner.dsn() * smoothTime + damageRemainder;
+					float damageAccumulator = this.owner.GetAtk() * smoothTime + damageRemainder;
 					float damageAmount = Mathf.Floor(damageAccumulator);
 					damageRemainder = damageAccumulator - damageAmount;
 					if (damageAmount > ConstantTable.nif(234378))

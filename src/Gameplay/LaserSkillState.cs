@@ -36,6 +36,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static LaserSkillKey ffd(int a)
+			{
+				LaserSkillKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static LaserSkillKey FirstKey = ffd(ConstantTable.ayn(47914));
 			public static LaserSkillKey SecondKey = ffd(ConstantTable.ayn(47918));
 		}

@@ -20,5 +20,29 @@ namespace Gameplay
             ENormal,
             EArena,
         }
+
+        /// <summary>Closes the loading screen.</summary>
+        public void Hide()
+        {
+            CloseWindow();
+        }
+
+        /// <summary>Whether the loading screen is up.</summary>
+        public bool IsShowing()
+        {
+            return isActive;
+        }
+
+        /// <summary>Whether the loading screen is up, as IsShowing gives it.</summary>
+        public bool IsOn()
+        {
+            return IsShowing();
+        }
+
+        /// <summary>Whether the loading screen is up, as IsShowing gives it.</summary>
+        public bool IsLoading()
+        {
+            return IsShowing();
+        }
     }
 }

@@ -52,5 +52,80 @@ namespace Gameplay
             yield return new WaitForSeconds(0.1f);
             loginActions[actionIndex].Do();
         }
+
+        /// <summary>The window's Bhvr.</summary>
+        public LoginBhvr NewUI
+        {
+            get { return GetBhvr(); }
+        }
+
+        /// <summary>The zone the player picked, null before a pick.</summary>
+        public CharacterZoneInfo.ZoneInfoNode SelectedZone
+        {
+            get { return selectedZone; }
+            set { selectedZone = value; }
+        }
+
+        /// <summary>
+        /// Opens the login window on its first stage (the account); the login actions of the channel
+        /// are made on the first call. show false closes it.
+        /// </summary>
+        public void SwitchToPCLogin(bool show)
+        {
+            if (!show)
+            {
+                CloseWindow();
+                return;
+            }
+            if (!isInitialized)
+            {
+                isInitialized = true;
+                loginActions = new List<LoginAction>();
+                if (LoginAction.LoginActionGroup == LoginActionGroup.DevTest)
+                {
+                    loginActions.Add(new LoginActionDevTest1st(this));
+                    loginActions.Add(new LoginActionDevTest2nd(this));
+                }
+                else
+                {
+                    loginActions.Add(new LoginActionCommonSDK1st(this));
+                    loginActions.Add(new LoginActionCommonSDK2nd(this));
+                }
+            }
+            actionIndex = 0;
+            loginStep = 0;
+            isLoginStarted = false;
+            OpenWindow();
+            loginActions[actionIndex].ShowUI();
+        }
+
+        /// <summary>No zone is picked yet: shows the zone list so the player picks one.</summary>
+        public void Do()
+        {
+            UITools.SetActive(NewUI.ZoneListObj, true);
+        }
+
+        /// <summary>Logs in with a stored account (a guest or a test account).</summary>
+        public void Do(UserAccount account)
+        {
+            currentAccount = account;
+            isLoginStarted = true;
+            ChatRequester.ReqLogin(account);
+        }
+
+        /// <summary>Logs in with the account the channel SDK returned.</summary>
+        public void Do(EAccountSystemType asType, string uId, string loginCode)
+        {
+            isLoginStarted = true;
+            ChatRequester.ReqLogin(asType, uId, loginCode);
+        }
+
+        /// <summary>Shows the login screen's message box with the text; btnCount 0 hides its button.</summary>
+        public void ShowDailog(StaticText.TextType textType, bool show, int btnCount)
+        {
+            UITools.SetActive(NewUI.MessageboxObj, show);
+            UITools.SetActive(NewUI.MessageboxBtnObj, btnCount > 0);
+            UITools.FillLabel(NewUI.MessageboxText, StaticText.LoadString(textType));
+        }
     }
 }

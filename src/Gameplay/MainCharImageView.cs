@@ -54,5 +54,48 @@ namespace Gameplay
 				nzk();
 			}
 		}
+
+		/// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+		public new UISystem.MainCharImageBhvr GetTaskProgressBar()
+		{
+		    return GetBhvr();
+		}
+
+		/// <summary>The window's Bhvr (the static Get of the base gives the window).</summary>
+		public new UISystem.MainCharImageBhvr Get()
+		{
+		    return GetBhvr();
+		}
+
+		/// <summary>Whether the window is open.</summary>
+		public bool IsOpen()
+		{
+		    return isActive;
+		}
+
+		/// <summary>Opens the window.</summary>
+		public void ShowWindow()
+		{
+		    IsShown = true;
+		    OpenWindow();
+		}
+
+		/// <summary>The refresh asked for is done.</summary>
+		private void kdo()
+		{
+		    IsDirty = false;
+		}
+
+		/// <summary>The mercenary info window is open over this view: the view's back picture is hidden.</summary>
+		private void kdq()
+		{
+		    GetTaskProgressBar().BackPicture.alpha = 0f;
+		}
+
+		/// <summary>The view stands alone: its back picture shows.</summary>
+		private void nzk()
+		{
+		    GetTaskProgressBar().BackPicture.alpha = 1f;
+		}
 	}
 }

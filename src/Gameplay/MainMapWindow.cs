@@ -240,5 +240,40 @@ namespace Gameplay
                 throw new System.NotSupportedException();
             }
         }
+
+        /// <summary>The window's Bhvr (the static jgz of the base gives the window).</summary>
+        public new UISystem.MainMapBhvr jgz()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>Opens the map on the outland.</summary>
+        public void keb(uint outlandId)
+        {
+            OpenWindow();
+            SwitchOutland((int)outlandId);
+        }
+
+        /// <summary>
+        /// Selects the outland; its enter and reset buttons show again 0.1 s later, if it is still the
+        /// one selected.
+        /// </summary>
+        public void SwitchOutland(int outlandId)
+        {
+            currentOutland = CSVData.Outland.Instance.GetOutlandDataById(outlandId);
+            selectionAssister.SetSelectedOutlandId(outlandId);
+            UISystem.UITools.SetActive(jgz().EnterBtnRoot, false);
+            UISystem.UITools.SetActive(jgz().ResetBtnRoot, false);
+            RefreshButtonsRoutine routine = new RefreshButtonsRoutine();
+            routine.owner = this;
+            routine.outlandId = outlandId;
+            CoroutineUtil.StartCoroutine(routine);
+        }
+
+        /// <summary>The buttons of the selected outland are up to date.</summary>
+        private void keh()
+        {
+            needRefresh = false;
+        }
     }
 }

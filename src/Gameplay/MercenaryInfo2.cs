@@ -63,11 +63,11 @@ namespace Gameplay
 			yield return new WaitForEndOfFrame();
 			if (CurrentType == MercenaryType.Main)
 			{
-				UISystem.UITools.SendMessage(GetTaskProgressBar().MainCheckBox.gameObject, "onChange");
+				UISystem.UITools.SendMessage(GetBhvr().MainCheckBox.gameObject, "onChange");
 			}
 			else
 			{
-				UISystem.UITools.SendMessage(GetTaskProgressBar().MercenaryCheckBox.gameObject, "onChange");
+				UISystem.UITools.SendMessage(GetBhvr().MercenaryCheckBox.gameObject, "onChange");
 			}
 			// Set after the message, so code that reads isSelected knows the toggle has already
 			// happened.

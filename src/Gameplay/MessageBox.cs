@@ -266,5 +266,100 @@ namespace Gameplay
             /// </summary>
             EHall
         };
+
+        /// <summary>
+        /// Queues the box; it shows at once when no other box is up, else after the boxes before
+        /// it are answered.
+        /// </summary>
+        public static void Show(Event e)
+        {
+            MessageBox box = GetTaskProgressBar();
+            box.eventQueue.Add(e);
+            if (!box.isActive)
+            {
+                box.ShowFirst();
+            }
+        }
+
+        /// <summary>Queues the box, as Show does.</summary>
+        public static void ShowMessage(Event e) { Show(e); }
+
+        /// <summary>Queues the box, as Show does.</summary>
+        public static void ShowMessageBox(Event e) { Show(e); }
+
+        /// <summary>Queues the box, as Show does.</summary>
+        public static void PopMessageBox(Event e) { Show(e); }
+
+        /// <summary>Answers the box's buttons (an int ButtonType from the prefab).</summary>
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessageOneMessage(MessageBoxBhvr.GroupKey.OnBtnClick, OnBtnClick);
+        }
+
+        /// <summary>Closing the box from outside drops the boxes still waiting.</summary>
+        public override void CloseWindow()
+        {
+            eventQueue.Clear();
+            base.CloseWindow();
+        }
+
+        /// <summary>Fills the Bhvr from the first queued box, with the button row of its type, and opens it.</summary>
+        private void ShowFirst()
+        {
+            Event e = eventQueue[0];
+            MessageBoxBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UITools.FillLabel(bhvr.ContentText, e.ShowText);
+                bool single = e.BoxType == BoxType.OK;
+                bool horizon = e.BoxType == BoxType.OkCancelHorizontal;
+                UITools.SetActive(bhvr.SingleRootObj, single);
+                UITools.SetActive(bhvr.DoubleRootObj, !single && !horizon);
+                UITools.SetActive(bhvr.HorizonDoubleRootObj, horizon);
+                if (single)
+                {
+                    UITools.FillLabel(bhvr.SingleBtnLabel, e.SingleText);
+                }
+                else if (horizon)
+                {
+                    UITools.FillLabel(bhvr.HorizonDoubleBtnLabel0, e.DoubleText0);
+                    UITools.FillLabel(bhvr.HorizonDoubleBtnLabel1, e.DoubleText1);
+                }
+                else
+                {
+                    UITools.FillLabel(bhvr.DoubleBtnLabel0, e.DoubleText0);
+                    UITools.FillLabel(bhvr.DoubleBtnLabel1, e.DoubleText1);
+                }
+                if (bhvr.checkBox != null)
+                {
+                    bhvr.checkBox.value = false;
+                    UITools.SetActive(bhvr.checkBox.gameObject, !string.IsNullOrEmpty(e.CheckText));
+                }
+            }
+            OpenWindow();
+        }
+
+        /// <summary>
+        /// Closes the box and runs the pressed button's callback, then shows the next queued box
+        /// unless the callback opened one.
+        /// </summary>
+        private void OnBtnClick(int button)
+        {
+            if (eventQueue.Count == 0)
+            {
+                return;
+            }
+            Event e = eventQueue[0];
+            eventQueue.RemoveAt(0);
+            MessageBoxBhvr bhvr = GetBhvr();
+            bool isCheck = bhvr.checkBox != null && bhvr.checkBox.value;
+            base.CloseWindow();
+            e.Do((ButtonType)button, isCheck);
+            if (eventQueue.Count > 0 && !isActive)
+            {
+                ShowFirst();
+            }
+        }
     }
 }

@@ -15,5 +15,17 @@ namespace Gameplay
         private System.Type[] panelTypes;
 
         private System.Type[] chatTypes;
+
+        /// <summary>Opens the movie bars.</summary>
+        public void Show()
+        {
+            OpenWindow();
+        }
+
+        /// <summary>Closes the movie bars.</summary>
+        public void Hide()
+        {
+            CloseWindow();
+        }
     }
 }

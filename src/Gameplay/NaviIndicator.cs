@@ -29,5 +29,29 @@ namespace Gameplay
         private int currentIndex;
         private int targetIndex;
         private float elapsed = 0;
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new UISystem.NaviIndicatorBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>Opens the indicator.</summary>
+        public void ShowIndicator()
+        {
+            OpenWindow();
+        }
+
+        /// <summary>Closes the indicator.</summary>
+        public void HideIndicator()
+        {
+            CloseWindow();
+        }
+
+        /// <summary>Shows how far the search is, as a whole percent.</summary>
+        public void UpdatePercent(float percent)
+        {
+            UISystem.UITools.FillLabel(GetTaskProgressBar().Text, string.Format("{0}%", (int)(percent * 100f)));
+        }
     }
 }

@@ -43,5 +43,143 @@ namespace Gameplay
             get { return this.guc; }
             set { this.guc = value; }
         }
+
+        private SecureInt mOutlandStep = SecureInt.FromInt(0);
+        private ModeType mMode;
+        private int mResurrectionCount;
+        private bool mMonsterCanAttackPlayer = true;
+        private bool mTransferOpen;
+        private bool mIsAutoMaxHp;
+
+        /// <summary>
+        /// Id of the level (its row in the outland table).
+        /// </summary>
+        public int OutlandID
+        {
+            get { return mOutlandId; }
+        }
+
+        public void SetOutlandID(int outlandId)
+        {
+            mOutlandId = outlandId;
+        }
+
+        public int GetOutlandID() { return OutlandID; }
+        public int gud() { return OutlandID; }
+        public int GetCurrentId() { return OutlandID; }
+        public int Id { get { return OutlandID; } }
+        public int MapId { get { return OutlandID; } }
+        public int CurOutwordId { get { return OutlandID; } }
+
+        /// <summary>
+        /// The level's mode (main line, elite, endless...).
+        /// </summary>
+        public EOutlandType OutlandType
+        {
+            get { return mOutlandType; }
+            set { mOutlandType = value; }
+        }
+
+        public EOutlandType GetOutlandType() { return OutlandType; }
+        public EOutlandType MapType { get { return OutlandType; } }
+
+        public ModeType mode
+        {
+            get { return mMode; }
+            set { mMode = value; }
+        }
+
+        public ModeType GetMode() { return mode; }
+
+        /// <summary>
+        /// The wave the level is at.
+        /// </summary>
+        public SecureInt OutlandStep
+        {
+            get { return mOutlandStep; }
+            set { mOutlandStep = value; }
+        }
+
+        /// <summary>
+        /// Moves on to the next wave; true when it did.
+        /// </summary>
+        public bool StepAdd()
+        {
+            mOutlandStep = SecureInt.Get(mOutlandStep) + 1;
+            return true;
+        }
+
+        /// <summary>
+        /// Story, camera and tutorial steps are skipped (a replay of a passed level).
+        /// </summary>
+        public bool IsSkipGuide
+        {
+            get { return mIsSkipGuide; }
+            set { mIsSkipGuide = value; }
+        }
+
+        public bool IsVisible() { return IsSkipGuide; }
+
+        /// <summary>
+        /// The level has been won; the enemies stop.
+        /// </summary>
+        public bool IsPassed
+        {
+            get { return mIsPassed; }
+            set { mIsPassed = value; }
+        }
+
+        public bool guh() { return IsPassed; }
+
+        /// <summary>
+        /// The sounds the level's logic plays.
+        /// </summary>
+        public UnityEngine.AudioClip[] OutlandPlayAudio
+        {
+            get { return Clips; }
+        }
+
+        public int GetResurrectionCount()
+        {
+            return mResurrectionCount;
+        }
+
+        public void SetResurrectionCount(int count)
+        {
+            mResurrectionCount = count;
+        }
+
+        public bool MonsterCanAttackPlayer
+        {
+            get { return mMonsterCanAttackPlayer; }
+        }
+
+        public void SetMonsterCanAttackPlayer(bool canAttack)
+        {
+            mMonsterCanAttackPlayer = canAttack;
+        }
+
+        public bool IsTransferOpen
+        {
+            get { return mTransferOpen; }
+        }
+
+        public void SetTransferOpen(bool open)
+        {
+            mTransferOpen = open;
+        }
+
+        /// <summary>
+        /// The player's health is refilled instead of dying (tutorial levels).
+        /// </summary>
+        public bool IsAutoMaxHp()
+        {
+            return mIsAutoMaxHp;
+        }
+
+        public void SetAutoMaxHp(bool autoMaxHp)
+        {
+            mIsAutoMaxHp = autoMaxHp;
+        }
     }
 }

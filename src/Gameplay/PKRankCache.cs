@@ -44,6 +44,25 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// Ranks the character and its friends among themselves by value, from 1.
+        /// </summary>
+        private System.Collections.Generic.List<PKRankData> BuildFriendRankList()
+        {
+            CharacterDataHub hub = GameContext.GetInstance();
+            System.Collections.Generic.List<SPlayerInfoRankValueNode> nodes = rankNodes.FindAll(n => hub != null && (n.mCid == hub.Cid || hub.IsFriend(n.mCid)));
+            nodes.Sort(new CmpareSocre());
+            friendRanks.Clear();
+            System.Collections.Generic.List<PKRankData> list = new System.Collections.Generic.List<PKRankData>();
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                PKRankData data = new PKRankData(nodes[i], i + 1);
+                friendRanks[data.mCid] = data;
+                list.Add(data);
+            }
+            return list;
+        }
+
+        /// <summary>
         /// Always returns an empty list.
         /// </summary>
         public System.Collections.Generic.List<PKRankData> TopFive()

@@ -14,5 +14,11 @@ using UISystem;
 		        // DontRequireReceiver means no OnClick receiver is required.
 		        UITools.SendMessage(jgz().Toggle[0].gameObject, "OnClick", SendMessageOptions.DontRequireReceiver);
 		    }
+
+			/// <summary>The window's Bhvr (the static jgz of the base gives the window).</summary>
+			public new PKRuleBhvr jgz()
+			{
+			    return GetBhvr();
+			}
 		}
 	}

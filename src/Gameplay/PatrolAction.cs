@@ -26,6 +26,16 @@ namespace Gameplay
         private partial struct PatrolStage
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static PatrolStage FromValue(int a)
+            {
+                PatrolStage r;
+                r.value = (uint)a;
+                return r;
+            }
             public static PatrolStage PatrolStageOne = FromValue(ConstantTable.GetInt(46518));
             public static PatrolStage PatrolStageTwo = FromValue(ConstantTable.GetInt(46522));
             public static PatrolStage PatrolStageThree = FromValue(ConstantTable.GetInt(46526));

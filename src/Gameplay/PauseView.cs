@@ -75,5 +75,25 @@ namespace Gameplay
                 throw new NotSupportedException();
             }
         }
+
+        /// <summary>Opens the pause menu of a PvP game.</summary>
+        public void OpenPvpPause()
+        {
+            BehaviourLocator<PvpPauseView, PVPPauseBhvr>.GetTaskProgressBar().OpenWindow();
+        }
+
+        /// <summary>Opens the pause menu when the application is put in the background; the game pauses at the end of the frame.</summary>
+        public void OpenPatch()
+        {
+            OpenWindow();
+            PauseWaitCoroutine routine = new PauseWaitCoroutine();
+            routine.Owner = this;
+            CoroutineUtil.StartCoroutine(routine);
+        }
+
+        private void ApplyPauseSettings()
+        {
+            TimeSource.Pause();
+        }
     }
 }

@@ -7,5 +7,8 @@ namespace Gameplay
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20380u);
 		public ushort AchieveId;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

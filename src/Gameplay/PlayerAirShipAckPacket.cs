@@ -6,5 +6,8 @@ namespace Gameplay
 	public sealed class PlayerAirShipAckPacket : IByteReader, ObClassBase
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20972u);
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

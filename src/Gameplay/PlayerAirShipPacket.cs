@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20964u);
 		public ushort Count;
 		public SAirShipInfo AirShipInfo;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

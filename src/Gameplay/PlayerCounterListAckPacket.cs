@@ -7,5 +7,8 @@ namespace Gameplay
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20932u);
 		public uint Count;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

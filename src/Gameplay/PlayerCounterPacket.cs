@@ -9,5 +9,8 @@ namespace Gameplay
 		public byte Kind;
 		public int Value;
 		public ushort Id;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -10,5 +10,8 @@ namespace Gameplay
 		public byte Level;
 		public ushort Power;
 		public string Guild;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -12,5 +12,8 @@ namespace Gameplay
 		public string Guild;
 		public ushort Title;
 		public string Signature;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -6,5 +6,8 @@ namespace Gameplay
 	public sealed class PlayerEmptyAckPacket : IByteReader, ObClassBase
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(21080u);
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -12,5 +12,8 @@ namespace Gameplay
 		public SClientInfoNode ClientInfo = default(SClientInfoNode);
 		public string PlayerName;
 		public uint Level;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

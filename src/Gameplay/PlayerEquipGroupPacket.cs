@@ -10,5 +10,8 @@ namespace Gameplay
 		public ushort Count;
 		public byte Kind;
 		public SPlayerUlidNode[] UlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

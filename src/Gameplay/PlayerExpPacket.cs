@@ -10,5 +10,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19960u);
 		public uint Exp;
 		public ushort Level;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20600u);
 		public uint Time;
 		public ushort Result;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

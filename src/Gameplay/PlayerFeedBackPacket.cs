@@ -11,5 +11,8 @@ namespace Gameplay
 		public string Content;
 		public uint Time;
 		public ushort Kind;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

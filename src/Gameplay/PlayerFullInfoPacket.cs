@@ -52,5 +52,8 @@ namespace Gameplay
 		public SArenaRecordSet ArenaRecordSet;
 		public SPlayerInfoHunting HuntingInfo;
 		public SPlayerInfoEquipGroup EquipGroupInfo;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -11,5 +11,8 @@ namespace Gameplay
 		public uint Value;
 		public byte Kind;
 		public ushort Flags;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -9,5 +9,8 @@ namespace Gameplay
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(21500u);
 		public List<uint> IdList = new List<uint>();
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -11,5 +11,8 @@ namespace Gameplay
 		public uint PlayerId;
 		public uint Reason;
 		public SClientInfoNode ClientInfo = default(SClientInfoNode);
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -9,5 +9,8 @@ namespace Gameplay
 		public byte Kind;
 		public byte Level;
 		public ulong Exp;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -10,5 +10,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20324u);
 		public ushort Flags;
 		public ushort Count;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -12,5 +12,8 @@ namespace Gameplay
 		public byte Count;
 		public ushort Time;
 		public SPlayerMailUlidNode[] MailList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

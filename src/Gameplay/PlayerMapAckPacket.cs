@@ -36,5 +36,8 @@ namespace Gameplay
 
 		public ushort MapId;
 		public uint Time;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

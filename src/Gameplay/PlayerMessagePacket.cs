@@ -11,5 +11,8 @@ namespace Gameplay
 		public uint SenderId;
 		public string Content;
 		public ushort Channel;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -10,5 +10,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19916u);
 		public uint Amount;
 		public byte Kind;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -15,5 +15,8 @@ namespace Gameplay
 		public byte Type;
 		public byte Flag;
 		public string Name;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -11,5 +11,8 @@ namespace Gameplay
 		public byte Type;
 		public byte Flag;
 		public string Name;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -9,5 +9,8 @@ namespace Gameplay
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20544u);
 		public string Notice;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

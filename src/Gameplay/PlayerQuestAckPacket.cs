@@ -13,5 +13,8 @@ namespace Gameplay
 		public byte State;
 		public byte Kind;
 		public byte Flag;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -17,5 +17,8 @@ namespace Gameplay
 		public uint Progress;
 		public byte Kind;
 		public List<SPlayerUlidNode> UlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -7,5 +7,8 @@ namespace Gameplay
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20820u);
 		public byte Kind;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

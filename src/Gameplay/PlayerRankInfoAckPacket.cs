@@ -9,5 +9,8 @@ namespace Gameplay
 		public byte Kind;
 		public ushort Count;
 		public string Name;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -19,5 +19,8 @@ namespace Gameplay
 		/// </summary>
 		public byte Count;
 		public List<SPlayerUlidNode> UlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -18,5 +18,8 @@ namespace Gameplay
 		public uint Score;
 		public byte Kind;
 		public List<SPlayerUlidNode> UlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

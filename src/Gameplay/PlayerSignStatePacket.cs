@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20924u);
 		public byte Kind;
 		public ushort Day;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -9,5 +9,8 @@ namespace Gameplay
 		public ushort Count;
 		public byte Kind;
 		public SPlayerInfoSimpleInfo[] SimpleInfoList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

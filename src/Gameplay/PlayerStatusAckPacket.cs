@@ -6,5 +6,8 @@ namespace Gameplay
 	public sealed class PlayerStatusAckPacket : IByteReader, ObClassBase
 	{
 		public static ushort MessageId;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

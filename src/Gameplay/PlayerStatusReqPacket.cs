@@ -6,5 +6,8 @@ namespace Gameplay
 	public sealed class PlayerStatusReqPacket : IByteWriter, ObClassBase
 	{
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19560u);
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -10,5 +10,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(20716u);
 		public byte Count;
 		public List<ulong> UlidList;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -11,5 +11,8 @@ namespace Gameplay
 		public ushort Flags;
 		public byte Count;
 		public ulong[] UlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -23,5 +23,8 @@ namespace Gameplay
 		public SPlayerUpdateRankMsg RankMsgUpdate = new SPlayerUpdateRankMsg();
 		public SPlayerUpdateMoodMsg MoodMsgUpdate = new SPlayerUpdateMoodMsg();
 		public SPlayerUpdateConfig ConfigUpdate = default(SPlayerUpdateConfig);
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19980u);
 		public byte Level;
 		public byte State;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -13,6 +13,16 @@ namespace Gameplay
 		private partial struct PoisonState : ObClassBase
 		{
 			private uint value;
+
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static PoisonState fkw(int a)
+			{
+				PoisonState r;
+				r.value = (uint)a;
+				return r;
+			}
 			public static PoisonAttack.PoisonState Start = fkw(ConstantTable.ayn(48714));
 			public static PoisonAttack.PoisonState Finish = fkw(ConstantTable.ayn(48718));
 		}

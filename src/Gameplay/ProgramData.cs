@@ -19,6 +19,9 @@ namespace Gameplay
         /// packets must never share one.
         /// </summary>
         public static ushort MessageId = (ushort)ConstantTable.ayn(21548);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     /// <summary>
     /// Sent with the room to join and the slot within it. SlotIndex is a ushort, so it holds at
@@ -31,6 +34,9 @@ namespace Gameplay
         public uint RoomId;
         public ushort SlotIndex;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21552);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
     /// <summary>
     /// Packets without instance fields carry only their message id; the body is empty.
@@ -40,6 +46,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21560);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     public sealed class ArenaStatusPacket
     : IByteWriter
@@ -47,6 +56,9 @@ namespace Gameplay
     {
         public ushort Status;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21564);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
     public sealed class ArenaTimePacket
     : IByteReader
@@ -54,6 +66,9 @@ namespace Gameplay
     {
         public uint Timestamp;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21572);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     public sealed class ArenaJoinPacket
     : IByteWriter
@@ -64,12 +79,18 @@ namespace Gameplay
         public ushort Level;
         public uint Score;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21576);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
     public sealed class ArenaExitPacket
     : IByteReader
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21584);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     /// <summary>
     /// PlayerInfos is a plain array with no count field beside it, so its length is the entry
@@ -81,6 +102,9 @@ namespace Gameplay
     {
         public SArenaPlayerInfoNode[] PlayerInfos;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21600);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
 }
@@ -121,6 +145,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21604);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaRankPacket
@@ -129,6 +156,9 @@ namespace Gameplay
     {
         public ushort Rank;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21608);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaScorePacket
@@ -137,6 +167,9 @@ namespace Gameplay
     {
         public ushort Points;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21616);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -151,6 +184,9 @@ namespace Gameplay
         public byte Team;
         public SPlayerUlidNode[] UlidList;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21628);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaBanPacket
@@ -159,6 +195,9 @@ namespace Gameplay
     {
         public uint BanTime;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21636);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaVotePacket
@@ -168,6 +207,9 @@ namespace Gameplay
         public uint Target;
         public ushort VoteType;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21640);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaCancelPacket
@@ -175,6 +217,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21648);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaItemBuyPacket
@@ -183,6 +228,9 @@ namespace Gameplay
     {
         public SPlayerInfoItemBuyActive ItemBuyActive;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21672);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     /// <summary>
@@ -197,6 +245,9 @@ namespace Gameplay
         private string Verify;
         private string OpenId;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21740);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaSeatPacket
@@ -205,6 +256,9 @@ namespace Gameplay
     {
         public ushort SeatIndex;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21744);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaRoomPacket
@@ -215,6 +269,9 @@ namespace Gameplay
         public ushort Capacity;
         public ushort Flags;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21752);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaRoomStatePacket
@@ -223,6 +280,9 @@ namespace Gameplay
     {
         public ushort State;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21756);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaInvitePacket
@@ -231,6 +291,9 @@ namespace Gameplay
     {
         public uint Cid;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21764);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -256,6 +319,9 @@ namespace Gameplay
         public SArenaRoomMember[] Members;
         public SArenaRoomMember[] Spectators;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21784);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaRewardPacket
@@ -264,6 +330,9 @@ namespace Gameplay
     {
         public uint Reward;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21792);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaLevelPacket
@@ -272,6 +341,9 @@ namespace Gameplay
     {
         public ushort Level;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21796);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaRecordPacket
@@ -281,6 +353,9 @@ namespace Gameplay
         public uint Cid;
         public byte Rank;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21804);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaQueuePacket
@@ -290,6 +365,9 @@ namespace Gameplay
         public ushort Position;
         public uint WaitSeconds;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21808);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaAbandonPacket
@@ -297,6 +375,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21816);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaRematchPacket
@@ -305,6 +386,9 @@ namespace Gameplay
     {
         public ushort Mode;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21820);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaLeaveRoomPacket
@@ -312,6 +396,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21828);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaKickPacket
@@ -321,6 +408,9 @@ namespace Gameplay
         public uint Cid;
         public ushort Reason;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21832);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaPausePacket
@@ -328,6 +418,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21840);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -342,6 +435,9 @@ namespace Gameplay
         public string Tag;
         public uint Color;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21852);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaSettingsPacket
@@ -354,6 +450,9 @@ namespace Gameplay
         public byte Flag4;
         public byte Flag5;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21860);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaMapPacket
@@ -362,6 +461,9 @@ namespace Gameplay
     {
         public ushort MapIndex;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21864);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaPlayerStatePacket
@@ -375,6 +477,9 @@ namespace Gameplay
         public byte Slot4;
         public byte Slot5;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21872);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaTeamPacket
@@ -383,6 +488,9 @@ namespace Gameplay
     {
         public ushort TeamIndex;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21876);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaScoreBoardPacket
@@ -391,6 +499,9 @@ namespace Gameplay
     {
         public uint Points;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21884);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaWinPacket
@@ -399,6 +510,9 @@ namespace Gameplay
     {
         public ushort Result;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21888);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaLoadoutPacket
@@ -412,6 +526,9 @@ namespace Gameplay
         public byte Item5;
         public byte Item6;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21896);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaSpawnPacket
@@ -421,6 +538,9 @@ namespace Gameplay
         public ushort Slot;
         public uint Cid;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21900);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaReconnectPacket
@@ -428,6 +548,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21908);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -441,6 +564,9 @@ namespace Gameplay
         public uint Hp;
 
         public static ushort MessageId = (ushort)ConstantTable.ayn(21912);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaDamagePacket
@@ -449,6 +575,9 @@ namespace Gameplay
     {
         public uint Damage;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21920);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaKillPacket
@@ -458,6 +587,9 @@ namespace Gameplay
         public uint Cid;
         public ushort Weapon;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21924);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaAssistPacket
@@ -467,6 +599,9 @@ namespace Gameplay
         public uint Killer;
         public uint Victim;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21932);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaRespawnPacket
@@ -475,6 +610,9 @@ namespace Gameplay
     {
         public ushort Delay;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21936);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaFlagPacket
@@ -484,6 +622,9 @@ namespace Gameplay
         public uint Cid;
         public byte Color;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21944);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaTimerPacket
@@ -492,6 +633,9 @@ namespace Gameplay
     {
         public ushort Frame;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21948);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaMoodPacket
@@ -500,6 +644,9 @@ namespace Gameplay
     {
         public byte Mood;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21956);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     public sealed class ArenaBonusPacket
@@ -508,6 +655,9 @@ namespace Gameplay
     {
         public ushort Bonus;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21960);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaHeartbeatPacket
@@ -515,6 +665,9 @@ namespace Gameplay
     , ObClassBase
     {
         public static ushort MessageId = (ushort)ConstantTable.ayn(21968);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -527,6 +680,9 @@ namespace Gameplay
         public byte Flag;
         public uint[] IdList;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21980);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaEmotePacket
@@ -536,6 +692,9 @@ namespace Gameplay
         public uint Cid;
         public byte Emote;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21988);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -548,6 +707,9 @@ namespace Gameplay
         private uint LastSeasonScore;
         private ushort LastSeasonRank;
         public static ushort MessageId = (ushort)ConstantTable.ayn(22012);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 
     public sealed class ArenaNoticePacket
@@ -558,6 +720,9 @@ namespace Gameplay
         public byte NoticeType;
 
         public static ushort MessageId = (ushort)ConstantTable.ayn(22020);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 
     /// <summary>
@@ -569,5 +734,8 @@ namespace Gameplay
     {
         private ushort Value;
         public static ushort MessageId = (ushort)ConstantTable.ayn(22024);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

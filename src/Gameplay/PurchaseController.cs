@@ -27,6 +27,7 @@ namespace Gameplay
             Null = 0, //默认类型 无回调
             Normal = 1, //付费购买
             BuyMoneyFinishCallback = 2, //购买金币完成后的回掉
+            BuyMoney = Normal,
         }
         
         public delegate void OnBuyFinish(BuyFinishRet ret);
@@ -38,6 +39,30 @@ namespace Gameplay
         {
             // Buying starts disabled until something enables it.
             isBuyEnabled = false;
+        }
+
+        /// <summary>
+        /// Keeps the amount to buy and what to call when it is bought, and opens the recharge window.
+        /// </summary>
+        public void BeginBuyMoney(OnBuyMoneyFinish onFinish, BuyMoneyType type, uint amount)
+        {
+            Num = amount;
+            MoneyType = type;
+            mOnBuyMoneyFinish = onFinish;
+            BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
+        }
+
+        /// <summary>
+        /// Ends a money purchase and tells whoever started it.
+        /// </summary>
+        public void EndBuyMoney(bool isSuccess)
+        {
+            OnBuyMoneyFinish onFinish = mOnBuyMoneyFinish;
+            mOnBuyMoneyFinish = null;
+            Num = 0;
+            MoneyType = BuyMoneyType.Null;
+            if (onFinish != null)
+                onFinish(isSuccess);
         }
     }
 }

@@ -11,5 +11,12 @@ namespace Gameplay
         private bool isShowing;
         private float elapsedTime;
         private float showDuration = ConstantTable.nif(146996);
+
+        /// <summary>Takes the invitation down.</summary>
+        public void Close()
+        {
+            isShowing = false;
+            CloseWindow();
+        }
     }
 }

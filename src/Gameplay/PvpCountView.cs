@@ -11,5 +11,26 @@ namespace Gameplay
         private int currentIndex;
         private int startValue = ConstantTable.ayn(143708);
         private int[] values = new int[ConstantTable.ayn(143712)];
+
+        /// <summary>Opens the count with the starting target.</summary>
+        public void Show()
+        {
+            Show(startValue);
+        }
+
+        /// <summary>Opens the count with the target to reach.</summary>
+        public void Show(int targetCount)
+        {
+            startValue = targetCount;
+            currentIndex = 0;
+            UITools.FillLabel(GetBhvr().TargetText, targetCount);
+            OpenWindow();
+        }
+
+        /// <summary>Closes the count.</summary>
+        public void Hide()
+        {
+            CloseWindow();
+        }
     }
 }

@@ -232,5 +232,11 @@ namespace Gameplay
                 throw new NotSupportedException();
             }
         }
+
+        /// <summary>The window's Bhvr.</summary>
+        public PvpEntryBhvr jgz()
+        {
+            return GetBhvr();
+        }
     }
 }

@@ -73,5 +73,11 @@ namespace Gameplay
                 throw new NotSupportedException();
             }
         }
+
+        /// <summary>Closes the pause menu.</summary>
+        public void ClosePauseMenu()
+        {
+            CloseWindow();
+        }
     }
 }

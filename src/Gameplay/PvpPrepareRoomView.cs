@@ -20,5 +20,11 @@ namespace Gameplay
         private uint roomId;
         private int maxPlayerCount = ConstantTable.ayn(148228);
         private EPvpTeamMode teamMode = (EPvpTeamMode) ConstantTable.ayn(148232);
+
+        /// <summary>Opens the room.</summary>
+        public void Open()
+        {
+            OpenWindow();
+        }
     }
 }

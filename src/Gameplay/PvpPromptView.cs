@@ -144,5 +144,30 @@ namespace Gameplay
                 throw new NotSupportedException();
             }
         }
+
+        /// <summary>The window's Bhvr.</summary>
+        public PVPPromptBhvr jgz()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>Opens the prompt and shows the begin-game tween after its delay.</summary>
+        public void kpm(float initTime = 0f)
+        {
+            OpenWindow();
+            PromptBeginTweenCoroutine routine = new PromptBeginTweenCoroutine();
+            routine.Owner = this;
+            CoroutineUtil.StartCoroutine(routine);
+        }
+
+        /// <summary>Opens the prompt and shows the super-time tween after initTime seconds.</summary>
+        public void kpn(float initTime = 0f)
+        {
+            OpenWindow();
+            PromptSuperTweenCoroutine routine = new PromptSuperTweenCoroutine();
+            routine.Owner = this;
+            routine.SuperTime = initTime;
+            CoroutineUtil.StartCoroutine(routine);
+        }
     }
 }

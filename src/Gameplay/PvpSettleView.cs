@@ -31,5 +31,11 @@ namespace Gameplay
                 this.isOver = value;
             }
         }
+
+        /// <summary>Opens the settlement.</summary>
+        public void Show()
+        {
+            OpenWindow();
+        }
     }
 }

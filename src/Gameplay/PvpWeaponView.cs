@@ -193,5 +193,11 @@ namespace Gameplay
             TurretOprator,
             ScopeProjectileOprator
         }
+
+        /// <summary>The window's Bhvr.</summary>
+        public PVPWeaponBhvr jgz()
+        {
+            return GetBhvr();
+        }
     }
 }

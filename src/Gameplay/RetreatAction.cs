@@ -24,6 +24,16 @@ namespace Gameplay
         private partial struct RetreatPhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static RetreatPhase FromValue(int a)
+            {
+                RetreatPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static RetreatPhase RetreatPhaseOne = FromValue(ConstantTable.GetInt(46642));
             public static RetreatPhase RetreatPhaseTwo = FromValue(ConstantTable.GetInt(46646));
             public static RetreatPhase RetreatPhaseThree = FromValue(ConstantTable.GetInt(46650));

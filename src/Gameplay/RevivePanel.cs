@@ -35,17 +35,17 @@ namespace Gameplay
       /// <summary>
       /// 普通样式
       /// </summary>
-      Nomal,
+      NORMAL,
 
       /// <summary>
       /// 切磋样式
       /// </summary>
-      Pk,
+      TRAIN,
 
       /// <summary>
       /// 无限塔
       /// </summary>
-      Endless,
+      SHIP,
 
       /// <summary>
       /// count
@@ -61,17 +61,70 @@ namespace Gameplay
       /// <summary>
       /// The palyer.
       /// </summary>
-      Palyer = 0,
+      Normal = 0,
 
       /// <summary>
       /// playregtarget
       /// </summary>
-      GamePlayTarget
+      Counter,
+
+      SELF_REVIVE,
+
+      TEAM_REVIVE
     }
 
     /// <summary>
     /// 表示一个复活事件 type表明复活的角色类型，否则为是玩家  revived 表示是否真正复活，如果否则表示死亡处理
     /// </summary>
     public delegate void OnRevieve(ReviveType type, bool revived);
+
+      /// <summary>
+      /// Offers the revive in the style; the player's answer (revive or give up) closes the panel and
+      /// is passed to onRevieve.
+      /// </summary>
+      public void kwe(ReviveType reviveType, OnRevieve onRevieve, UIStyle uiStyle, GameBase.DieType dieType)
+      {
+          this.reviveType = reviveType;
+          this.onRevieve = onRevieve;
+          this.uiStyle = uiStyle;
+          this.dieType = dieType;
+          UISystem.ReviveBhvr bhvr = GetBhvr();
+          if (bhvr != null)
+          {
+              for (int i = 0; i < bhvr.StyleObjs.Length; i++)
+              {
+                  UISystem.UITools.SetActive(bhvr.StyleObjs[i], i == (int)uiStyle);
+              }
+          }
+          OpenWindow();
+      }
+
+      public override void AddBehaviour(UISystem.UIBehavior bhvr)
+      {
+          base.AddBehaviour(bhvr);
+          GetBhvr().RegisterMessage(UISystem.ReviveBhvr.GroupKey.OnRevive, OnRevive);
+          GetBhvr().RegisterMessage(UISystem.ReviveBhvr.GroupKey.OnGiveUp, OnGiveUp);
+      }
+
+      private void OnRevive()
+      {
+          Answer(true);
+      }
+
+      private void OnGiveUp()
+      {
+          Answer(false);
+      }
+
+      private void Answer(bool revived)
+      {
+          CloseWindow();
+          OnRevieve callback = this.onRevieve;
+          this.onRevieve = null;
+          if (callback != null)
+          {
+              callback(this.reviveType, revived);
+          }
+      }
   }
 } // namespace Gameplay

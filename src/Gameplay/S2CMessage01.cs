@@ -6,8 +6,12 @@ namespace Gameplay
     /// Not in ProtocolRegistry, so timeouts for this type take the unknown-opcode path.
     /// </summary>
     public sealed class S2CUnregisteredMessage1 : IByteReader, ObClassBase {
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     public sealed class S2CUnregisteredMessage2 : IByteReader, ObClassBase {
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
     public sealed class S2CMessage01 : IByteWriter, ObClassBase {
         /// <summary>
@@ -15,5 +19,8 @@ namespace Gameplay
         /// constants instead of ConstantTable.
         /// </summary>
         public static ushort ReleaseConnOpCode=(ushort)Network.Constant.S2CNetReleaseConnProtocolNum;
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

@@ -12,6 +12,9 @@ namespace Gameplay
         /// 错误码
         /// </summary>
         public ushort Index;
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
     /// <summary>
     /// 推送带数字错误码广播
@@ -21,5 +24,8 @@ namespace Gameplay
         /// Not registered, so a timeout on this opcode is only logged.
         /// </summary>
         public static ushort OpCode=(ushort)ConstantTable.GetInt(19016);
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 }

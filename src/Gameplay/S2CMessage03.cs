@@ -10,5 +10,8 @@ namespace Gameplay
         /// Registered; a timeout disconnects unless the type's tip function handles it.
         /// </summary>
         public static ushort OpCode=(ushort)ConstantTable.GetInt(19020);
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

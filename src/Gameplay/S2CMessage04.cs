@@ -14,5 +14,8 @@ namespace Gameplay
         /// 命令码
         /// </summary>
         public uint Amount;
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

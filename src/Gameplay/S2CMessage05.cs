@@ -41,5 +41,8 @@ namespace Gameplay
         public string Description;
         
 
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

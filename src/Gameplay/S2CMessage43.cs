@@ -21,5 +21,8 @@ namespace Gameplay
         public ushort  Rank;
         
 
+
+        public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+        public void Reset() { Network.PacketCodec.Reset(this); }
     }
 }

@@ -31,5 +31,8 @@ namespace Gameplay
         private string CommandInfo;
         
 
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 }

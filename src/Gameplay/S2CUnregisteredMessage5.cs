@@ -21,5 +21,8 @@ namespace Gameplay
         public byte  Level;
         
 
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 }

@@ -20,5 +20,8 @@ namespace Gameplay
         public byte  Status;
         
 
+
+        public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+        public int GetLength() { return GetData().Length; }
     }
 }

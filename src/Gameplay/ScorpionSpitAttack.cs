@@ -45,7 +45,7 @@ using GameBase;
         }
 
         private IEnumerator ScorpionSpitFireRoutine() {
-            float spitSpeed = owner.dsk();
+            float spitSpeed = owner.GetAtk();
             spitFinished = ConstantTable.ayn(234958) != 0;
             // Each iteration fires from a different entry of FirePosList, so the loop bound must
             // not exceed that list's length.

@@ -93,5 +93,43 @@ namespace Gameplay
         }
       }
     }
+
+      /// <summary>
+      /// Fades the screen out and in again; onHalfCall runs when it is fully dark, after the fade
+      /// tween's duration, and the panel closes after the same time again.
+      /// </summary>
+      public void StartFade(AlphaType alphaType, OnHalfCall onHalfCall)
+      {
+        this.alphaType = alphaType;
+        this.onHalfCall = onHalfCall;
+        OpenWindow();
+        CoroutineUtil.StartCoroutine(FadeRoutine());
+      }
+
+      /// <summary>Fades the screen as StartFade does, for the scene camera animation.</summary>
+      public void kyp(OnHalfCall onHalfCall)
+      {
+        StartFade(AlphaType.SceneCameraAnimBegin, onHalfCall);
+      }
+
+      private IEnumerator FadeRoutine()
+      {
+        TweenAlpha tween = this.GetBhvr().GetComponentInChildren<TweenAlpha>();
+        float half = tween != null ? tween.duration : 0f;
+        if (tween != null)
+        {
+          tween.ResetToBeginning();
+          tween.enabled = true;
+        }
+        yield return new WaitForSeconds(half);
+        OnHalfCall callback = this.onHalfCall;
+        this.onHalfCall = null;
+        if (callback != null)
+        {
+          callback();
+        }
+        yield return new WaitForSeconds(half);
+        CloseWindow();
+      }
   }
 } // namespace Gameplay

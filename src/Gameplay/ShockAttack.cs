@@ -14,6 +14,16 @@ namespace Gameplay
 			/// A wrapped numeric id for the shock phase, set from table values.
 			/// </summary>
 			private uint value;
+
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static ShockState fjz(int a)
+			{
+				ShockState r;
+				r.value = (uint)a;
+				return r;
+			}
 			public static ShockAttack.ShockState Start = fjz(ConstantTable.ayn(48602));
 			public static ShockAttack.ShockState Finish = fjz(ConstantTable.ayn(48606));
 		}

@@ -247,9 +247,27 @@ namespace Gameplay
         public enum CheckType
         {
             ETreasureBox = 0,
-            EGreatValue,
+            ECheckEnhance,
             EDailyShop,
-            EGiftBag,
+            ECheckLibao,
         };
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new ShopBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>
+        /// Opens the shop on the tab (its toggle is clicked at the end of the frame); param picks the
+        /// tab's sub-tab.
+        /// </summary>
+        public void lai(CheckType checkType, int param = 0)
+        {
+            CurrentCheckType = checkType;
+            checkTypeInstance = param;
+            OpenWindow();
+            CoroutineUtil.StartCoroutine(UpdateItems(param));
+        }
     }
 }

@@ -80,5 +80,11 @@ namespace Gameplay
             ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, (ulong)mBack.UlidList[currentIndex].mUlid);
             GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new ShowBoxRewardsBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
     }
 }

@@ -12,5 +12,17 @@ namespace Gameplay
         }
 
         public delegate void Callback();
+
+        /// <summary>The window's Bhvr.</summary>
+        public UISystem.SnipingRifleBtnBhvr GetRoot()
+        {
+            return GetBhvr();
+        }
+
+        /// <summary>Sets what the aim button runs when pressed.</summary>
+        public void SetCallback(Callback callback)
+        {
+            _callback = callback;
+        }
     }
 }

@@ -54,5 +54,11 @@ namespace Gameplay
             }
         }
  
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new UISystem.SocialShareBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
     }
 }

@@ -25,6 +25,16 @@ namespace Gameplay
         private partial struct SpawnPhase : ObClassBase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static SpawnPhase fua(int a)
+            {
+                SpawnPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             /// <summary>
             /// Spawn is stored as 0 and Throw as 1.
             /// </summary>

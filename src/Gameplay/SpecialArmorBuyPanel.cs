@@ -14,5 +14,12 @@ namespace Gameplay
         public SpecialArmorBuyPanel()
         {
         }
+
+        /// <summary>Opens the window on the armour piece to buy.</summary>
+        public void BuyArmor(EquipItem equip)
+        {
+            mItemInfo = equip;
+            OpenWindow();
+        }
     }
 }

@@ -22,5 +22,11 @@ namespace Gameplay
             HelmetAndCuirassTweenScript();
             UISystem.UITools.SendMessage(GetTaskProgressBar().HelmetAndCuirass.gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new SpecialArmorBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
     }
 }

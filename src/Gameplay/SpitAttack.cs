@@ -51,7 +51,7 @@ using GameBase;
             // The shot count is reset for the triple spitter below, so the fire loop's length
             // depends on the spitter type.
             int remainingShots = ConstantTable.ayn(234814);
-            float spitSpeed = owner.dsk();
+            float spitSpeed = owner.GetAtk();
             if (owner.dsj() is GameAI.AIspitTriple) {
                 remainingShots = ConstantTable.ayn(234818);
                 spitFinished = ConstantTable.ayn(234822) != 0;

@@ -35,5 +35,11 @@ namespace Gameplay
                 this.StarState[index] = isOwned;
             }
         }
+
+        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
+        public new UISystem.StarsBhvr GetTaskProgressBar()
+        {
+            return GetBhvr();
+        }
     }
 }

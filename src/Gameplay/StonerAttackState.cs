@@ -29,6 +29,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static StonerAttackKey fhk(int a)
+			{
+				StonerAttackKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static StonerAttackKey FirstKey = fhk(ConstantTable.ayn(48170));
 			public static StonerAttackKey SecondKey = fhk(ConstantTable.ayn(48174));
 		}

@@ -29,6 +29,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static StonerSkillKey fgr(int a)
+			{
+				StonerSkillKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static StonerSkillKey FirstKey = fgr(ConstantTable.ayn(48082));
 			public static StonerSkillKey SecondKey = fgr(ConstantTable.ayn(48086));
 		}

@@ -33,9 +33,9 @@ namespace Gameplay
 
         public enum MosterPropertyType
         {
-            Hp = 0,
+            Health = 0,
             DamageList,
-            Speed,
+            AttackSpeed,
         }
 
         protected StreagthParam Strength;

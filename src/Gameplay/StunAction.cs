@@ -25,6 +25,16 @@ namespace Gameplay
         private partial struct StunPhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static StunPhase FromValue(int a)
+            {
+                StunPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static StunPhase StunPhaseOne = FromValue(ConstantTable.GetInt(47062));
             public static StunPhase StunPhaseTwo = FromValue(ConstantTable.GetInt(47066));
             public static StunPhase StunPhaseThree = FromValue(ConstantTable.GetInt(47070));

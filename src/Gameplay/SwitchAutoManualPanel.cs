@@ -18,5 +18,37 @@ namespace Gameplay
             ManualFixFire,
             ManualUnFixFire
         }
+
+        /// <summary>Whether the panel is open.</summary>
+        public bool IsActive()
+        {
+            return isActive;
+        }
+
+        /// <summary>Whether the panel is open, as IsActive gives it.</summary>
+        public bool IsOpen()
+        {
+            return IsActive();
+        }
+
+        /// <summary>Switches the fire mode to manual.</summary>
+        public void ForceManual()
+        {
+            fireMode = FireMode.ManualFixFire;
+        }
+
+        /// <summary>Opens the panel for the game's fire mode: a mode that fixes the fire mode sets it, Free leaves the player's.</summary>
+        public void ShowOnMode(ShareCode.AC.GameFireMode mode)
+        {
+            if (mode == ShareCode.AC.GameFireMode.Auto)
+            {
+                fireMode = FireMode.AutoFire;
+            }
+            else if (mode == ShareCode.AC.GameFireMode.Manu)
+            {
+                fireMode = FireMode.ManualFixFire;
+            }
+            OpenWindow();
+        }
     }
 }

@@ -50,5 +50,59 @@ namespace Gameplay
                 return 0;
             }
         }
+
+        /// <summary>
+        /// Queues a system message (a Localization key); the heaviest message shows first, each for the
+        /// Bhvr's ShowTime seconds, lastTime times.
+        /// </summary>
+        public void ShowSystemMsg(string key, int weights, uint lastTime = 1)
+        {
+            TextInfo info = new TextInfo();
+            info.mText = Localization.Get(key);
+            info.Weights = weights;
+            info.mLastTime = lastTime;
+            mTexts.Add(info);
+            mTexts.Sort(new CmpareWeight());
+            mUpdate = true;
+            mIsCanDisplay = true;
+            if (!isActive)
+            {
+                ShowNext();
+            }
+        }
+
+        /// <summary>Changes to the next message when the shown one's time is up, and closes when none is left.</summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (isActive && mIsCanDisplay && Time.time >= mWaitTimer)
+            {
+                ShowNext();
+            }
+        }
+
+        private void ShowNext()
+        {
+            if (mTexts.Count == 0)
+            {
+                mIsCanDisplay = false;
+                CloseWindow();
+                return;
+            }
+            TextInfo info = mTexts[mTexts.Count - 1];
+            info.mLastTime--;
+            if (info.mLastTime == 0)
+            {
+                mTexts.RemoveAt(mTexts.Count - 1);
+            }
+            UISystem.SystemShowBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UISystem.UITools.FillLabel(bhvr.MsgText, info.mText);
+                mWaitTimer = Time.time + bhvr.ShowTime;
+            }
+            mUpdate = false;
+            OpenWindow();
+        }
     }
 }

@@ -18,11 +18,54 @@ namespace Gameplay
             /// <summary>
             /// The values start at 1, so 0 is not a valid open type.
             /// </summary>
-            EOpenSmooth = 1,
-            EOpenShock,
-            EOpenNormal
+            ESmooth = 1,
+            EShock,
+            ENormal
         }
 
         public delegate void FinishCallBack();
+
+        /// <summary>
+        /// Plays the story group line by line on the talkers of the Bhvr; finishCall runs after the last
+        /// line.
+        /// </summary>
+        public void ShowTalkPopUI(int groupId, FinishCallBack finishCall)
+        {
+            mData = CSVData.Story.Instance.GetStoryByGroupId(groupId);
+            mFinishCall = finishCall;
+            mStoryId = 0;
+            OpenWindow();
+            ShowLine();
+        }
+
+        /// <summary>The shown line is done: shows the next one, or ends the talk after the last.</summary>
+        public void ldr()
+        {
+            mStoryId++;
+            ShowLine();
+        }
+
+        private void ShowLine()
+        {
+            if (mData == null || mStoryId >= mData.Count)
+            {
+                CloseWindow();
+                FinishCallBack callback = mFinishCall;
+                mFinishCall = null;
+                if (callback != null)
+                {
+                    callback();
+                }
+                return;
+            }
+            CSVData.StoryData data = mData[mStoryId];
+            mOpenPanelType = data.OpenType;
+            UISystem.TalkBhvr bhvr = GetBhvr();
+            for (int i = 0; i < bhvr.Talkers.Length; i++)
+            {
+                UISystem.UITools.SetActive(bhvr.Talkers[i].gameObject, i == data.Pos);
+            }
+            bhvr.Talkers[data.Pos].OpenByType((EOpenType)data.OpenType, data.Name, data.Icon, data.Content);
+        }
     }
 }

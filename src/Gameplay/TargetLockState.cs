@@ -22,6 +22,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static TargetLockKey fdr(int a)
+			{
+				TargetLockKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static TargetLockKey FirstKey = fdr(ConstantTable.ayn(47706));
 			public static TargetLockKey SecondKey = fdr(ConstantTable.ayn(47710));
 			public static TargetLockKey ThirdKey = fdr(ConstantTable.ayn(47714));

@@ -22,5 +22,69 @@ namespace Gameplay
             public object[] param;
             public float mTimer;
         }
+
+        /// <summary>
+        /// Shows the message on the label of its FontIndex, replacing the one there. A static message
+        /// stays until CloseMsg; any other goes after the Bhvr's ShowTime.
+        /// </summary>
+        public void ShowTargetMsg(CSVData.MessageInfo data, object[] param, bool isStatic)
+        {
+            _Item item = new _Item();
+            item.mData = data;
+            item.param = param;
+            item.mTimer = isStatic ? 0f : Time.time + GetBhvr().ShowTime;
+            mItems[data.FontIndex] = item;
+            UILabel label = GetBhvr().Labels[data.FontIndex];
+            label.text = string.Format(Localization.Get(data.Param1), param ?? new object[0]);
+            label.color = data.Color;
+            UISystem.UITools.SetActive(label.gameObject, true);
+            IsVisible = true;
+            OpenWindow();
+        }
+
+        /// <summary>Shows the message, as ShowTargetMsg does.</summary>
+        public void ActivateAlliance(CSVData.MessageInfo data, object[] param, bool isStatic)
+        {
+            ShowTargetMsg(data, param, isStatic);
+        }
+
+        /// <summary>Takes every message down and closes the window.</summary>
+        public void CloseMsg()
+        {
+            foreach (int fontIndex in mItems.Keys)
+            {
+                UISystem.UITools.SetActive(GetBhvr().Labels[fontIndex].gameObject, false);
+            }
+            mItems.Clear();
+            IsVisible = false;
+            CloseWindow();
+        }
+
+        /// <summary>Takes down the messages whose time is up; the window closes with the last one.</summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (!isActive || mItems.Count == 0)
+            {
+                return;
+            }
+            List<int> expired = new List<int>();
+            foreach (KeyValuePair<int, _Item> pair in mItems)
+            {
+                if (pair.Value.mTimer > 0f && Time.time >= pair.Value.mTimer)
+                {
+                    expired.Add(pair.Key);
+                }
+            }
+            foreach (int fontIndex in expired)
+            {
+                mItems.Remove(fontIndex);
+                UISystem.UITools.SetActive(GetBhvr().Labels[fontIndex].gameObject, false);
+            }
+            if (expired.Count > 0 && mItems.Count == 0)
+            {
+                CloseMsg();
+            }
+        }
     }
 }

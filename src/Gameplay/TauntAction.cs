@@ -25,6 +25,16 @@ namespace Gameplay
         private partial struct TauntPhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static TauntPhase FromValue(int a)
+            {
+                TauntPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static TauntPhase TauntPhaseOne = FromValue(ConstantTable.GetInt(46786));
             public static TauntPhase TauntPhaseTwo = FromValue(ConstantTable.GetInt(46790));
             public static TauntPhase TauntPhaseThree = FromValue(ConstantTable.GetInt(46794));

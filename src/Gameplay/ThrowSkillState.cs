@@ -29,6 +29,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static ThrowSkillKey fej(int a)
+			{
+				ThrowSkillKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static ThrowSkillKey FirstKey = fej(ConstantTable.ayn(47830));
 			public static ThrowSkillKey SecondKey = fej(ConstantTable.ayn(47834));
 		}

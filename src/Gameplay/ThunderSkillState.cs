@@ -38,6 +38,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static ThunderSkillKey ffy(int a)
+			{
+				ThunderSkillKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static ThunderSkillKey FirstKey = ffy(ConstantTable.ayn(47998));
 			public static ThunderSkillKey SecondKey = ffy(ConstantTable.ayn(48002));
 		}

@@ -35,6 +35,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static StateKey fct(int a)
+			{
+				StateKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static StateKey FirstKey = fct(ConstantTable.ayn(47450));
 			public static StateKey SecondKey = fct(ConstantTable.ayn(47454));
 		}

@@ -29,6 +29,21 @@ namespace Gameplay
         }
 
         public static void NewT1() { UIManager.StaticAddWindow<T, T1>(); }
+
+        /// <summary>Registers the pair with UIManager; the name the callers use for NewT1.</summary>
+        public static void Register() { NewT1(); }
+
+        /// <summary>The window, as GetTaskProgressBar gives it.</summary>
+        public static T Get() { return GetTaskProgressBar(); }
+
+        /// <summary>The window, as GetTaskProgressBar gives it.</summary>
+        public static T GetInstance() { return GetTaskProgressBar(); }
+
+        /// <summary>The window's Bhvr, as GetWin gives it.</summary>
+        public new T1 GetBehaviour() { return GetWin(); }
+
+        /// <summary>The window's Bhvr, as GetWin gives it.</summary>
+        public T1 GetBhvr() { return GetWin(); }
     }
 
     public class BgmController : ObClassBase
@@ -56,6 +71,302 @@ namespace Gameplay
             yield return new WaitForFixedUpdate();
 
             AtlasManager.Instance.UnloadAtlasByType(type);
+        }
+
+        /// <summary>
+        /// How many Transform calls are not yet matched by Opaque; the window is see-through while
+        /// it is above 0.
+        /// </summary>
+        private int _tranCnt;
+        /// <summary>The Time.time at which a delayed close hides the Bhvr object.</summary>
+        private float _hideTime;
+
+        /// <summary>_state while the window is closed.</summary>
+        private const int StateHidden = 0;
+        /// <summary>_state while the window is open.</summary>
+        private const int StateShown = 1;
+        /// <summary>_state while a closed window waits HideDelayTime before its object is hidden.</summary>
+        private const int StateHiding = 2;
+
+        /// <summary>
+        /// Between HideWindow(true) and HideWindow(), closes hide the Bhvr object at once instead
+        /// of after its HideDelayTime, and are counted for Dissolve.
+        /// </summary>
+        public static void HideWindow(bool atOnce = false)
+        {
+            _checkUseGC = atOnce;
+        }
+
+        /// <summary>Sets the flag that OpenWindow raises when a window opens.</summary>
+        public static void Trans(bool opened)
+        {
+            OpenUIWin = opened;
+        }
+
+        /// <summary>
+        /// After a bulk close, frees the assets the closed windows no longer use.
+        /// </summary>
+        public static void Dissolve()
+        {
+            if (_gcCounter > 0)
+            {
+                _gcCounter = 0;
+                Resources.UnloadUnusedAssets();
+                GC.Collect();
+            }
+        }
+
+        /// <summary>
+        /// The music source: the AudioSource on the main camera, added on first use.
+        /// </summary>
+        public static AudioSource mainCamera
+        {
+            get
+            {
+                Camera camera = Camera.main;
+                if (camera == null)
+                {
+                    return null;
+                }
+                AudioSource source = camera.GetComponent<AudioSource>();
+                if (source == null)
+                {
+                    source = camera.gameObject.AddComponent<AudioSource>();
+                }
+                return source;
+            }
+        }
+
+        /// <summary>The music source, as mainCamera gives it.</summary>
+        public static AudioSource nxn()
+        {
+            return mainCamera;
+        }
+
+        /// <summary>
+        /// The source the UI sounds play on, made on first use on an object kept across scene
+        /// loads.
+        /// </summary>
+        public static AudioSource GetAudioSource()
+        {
+            if (_openWinAuSour == null)
+            {
+                GameObject go = new GameObject(typeof(BgmController).Name);
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _openWinAuSour = go.AddComponent<AudioSource>();
+            }
+            return _openWinAuSour;
+        }
+
+        /// <summary>Runs once when UIManager creates the window, before its Bhvr is attached.</summary>
+        public virtual void Init()
+        {
+        }
+
+        /// <summary>
+        /// Attaches the window's Bhvr: runs its Init (which hides it), then shows it again if the
+        /// window was opened before the Bhvr came.
+        /// </summary>
+        public virtual void AddBehaviour(UIBehavior bhvr)
+        {
+            win = bhvr;
+            win.Init();
+            WinInit = true;
+            if (WinShow)
+            {
+                ShowBehaviour();
+            }
+        }
+
+        /// <summary>The attached Bhvr, or null before AddBehaviour.</summary>
+        public UIBehavior GetBehaviour()
+        {
+            return win;
+        }
+
+        /// <summary>Whether the window is open.</summary>
+        public bool isActive
+        {
+            get { return WinShow; }
+        }
+
+        /// <summary>Whether the window is open, as isActive gives it.</summary>
+        public bool jhr()
+        {
+            return isActive;
+        }
+
+        /// <summary>
+        /// Shows the window's Bhvr object and closes the other windows of its group.
+        /// </summary>
+        public virtual void OpenWindow()
+        {
+            WinShow = true;
+            _state = StateShown;
+            OpenUIWin = true;
+            if (win != null)
+            {
+                ShowBehaviour();
+            }
+        }
+
+        /// <summary>Opens the window, as OpenWindow does.</summary>
+        public void nxq()
+        {
+            OpenWindow();
+        }
+
+        private void ShowBehaviour()
+        {
+            UIManager.HideSameGroupWindow(win);
+            win.gameObject.SetActive(true);
+            if (win.HideTrigerObj != null)
+            {
+                win.HideTrigerObj.SetActive(false);
+            }
+            if (win.ShowTrigerObj != null)
+            {
+                win.ShowTrigerObj.SetActive(true);
+            }
+        }
+
+        /// <summary>
+        /// Hides the window's Bhvr object, after its HideDelayTime unless inside HideWindow(true).
+        /// A window without a Bhvr is only marked closed.
+        /// </summary>
+        public virtual void CloseWindow()
+        {
+            WinShow = false;
+            if (win == null)
+            {
+                _state = StateHidden;
+                return;
+            }
+            if (_state == StateShown)
+            {
+                if (_checkUseGC)
+                {
+                    _gcCounter++;
+                }
+                if (win.ShowTrigerObj != null)
+                {
+                    win.ShowTrigerObj.SetActive(false);
+                }
+                if (win.HideTrigerObj != null)
+                {
+                    win.HideTrigerObj.SetActive(true);
+                }
+                if (!_checkUseGC && win.HideDelayTime > 0f && win.gameObject.activeSelf)
+                {
+                    _state = StateHiding;
+                    _hideTime = Time.time + win.HideDelayTime;
+                    return;
+                }
+            }
+            else if (_state == StateHiding && !_checkUseGC)
+            {
+                return;
+            }
+            _state = StateHidden;
+            win.gameObject.SetActive(false);
+        }
+
+        /// <summary>Closes the window, as CloseWindow does.</summary>
+        public void nxs()
+        {
+            CloseWindow();
+        }
+
+        /// <summary>Called every frame; hides the Bhvr object once a delayed close is due.</summary>
+        public virtual void Tick()
+        {
+            if (_state == StateHiding && Time.time >= _hideTime)
+            {
+                _state = StateHidden;
+                if (win != null)
+                {
+                    win.gameObject.SetActive(false);
+                }
+            }
+        }
+
+        /// <summary>Called when the player goes back to login, for windows that keep player data.</summary>
+        public virtual void ClearDataForLogin()
+        {
+        }
+
+        /// <summary>Whether the window is see-through (Transform called more often than Opaque).</summary>
+        public bool IsTransform
+        {
+            get { return _tranCnt > 0; }
+        }
+
+        /// <summary>
+        /// Makes the window see-through: the first call hides its panels and renderers and turns
+        /// its colliders off, remembering which were on. Each call must be matched by Opaque.
+        /// </summary>
+        public void Transform()
+        {
+            _tranCnt++;
+            if (_tranCnt == 1 && win != null)
+            {
+                foreach (UIPanel panel in win.PanelList)
+                {
+                    panel.alpha = 0f;
+                }
+                foreach (Renderer renderer in win.RendererList)
+                {
+                    renderer.enabled = false;
+                }
+                foreach (UIBehavior._ColliderItem item in win.ColliderList)
+                {
+                    item.Enable = item.Collider.enabled;
+                    item.Collider.enabled = false;
+                }
+            }
+        }
+
+        /// <summary>Undoes one Transform; the last one makes the window visible and clickable again.</summary>
+        public void Opaque()
+        {
+            if (_tranCnt > 0)
+            {
+                _tranCnt--;
+                if (_tranCnt == 0)
+                {
+                    Restore();
+                }
+            }
+        }
+
+        /// <summary>Drops every pending Transform and makes the window visible and clickable again.</summary>
+        public void ResetTranCnt()
+        {
+            if (_tranCnt > 0)
+            {
+                _tranCnt = 0;
+                Restore();
+            }
+        }
+
+        private void Restore()
+        {
+            if (win == null)
+            {
+                return;
+            }
+            foreach (UIPanel panel in win.PanelList)
+            {
+                panel.alpha = 1f;
+            }
+            foreach (Renderer renderer in win.RendererList)
+            {
+                renderer.enabled = true;
+            }
+            foreach (UIBehavior._ColliderItem item in win.ColliderList)
+            {
+                item.Collider.enabled = item.Enable;
+            }
         }
     }
 }

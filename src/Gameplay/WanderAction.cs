@@ -253,6 +253,16 @@ namespace Gameplay
         private partial struct WanderPhase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static WanderPhase FromValue(int a)
+            {
+                WanderPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             public static WanderPhase WanderPhaseOne = FromValue(ConstantTable.GetInt(47218));
             public static WanderPhase WanderPhaseTwo = FromValue(ConstantTable.GetInt(47222));
             public static WanderPhase WanderPhaseThree = FromValue(ConstantTable.GetInt(47226));

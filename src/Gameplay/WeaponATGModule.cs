@@ -39,6 +39,57 @@ namespace Gameplay
             isFirstBullet = true;
         }
 
+        private bool mZooming;
+        private bool mLaserOn;
+
+        /// <summary>
+        /// True while looking through the scope.
+        /// </summary>
+        public bool IsZooming()
+        {
+            return mZooming;
+        }
+
+        /// <summary>
+        /// Goes into or out of the scope, if the mode has one.
+        /// </summary>
+        public void SwitchTelescope()
+        {
+            mZooming = IsTelescope && !mZooming;
+        }
+
+        public override float GetDefaultFov()
+        {
+            return mZooming && ItemWeapon != null ? ItemWeapon.WeaponFOV2 : base.GetDefaultFov();
+        }
+
+        /// <summary>
+        /// The laser sight is on while the owner aims through the scope.
+        /// </summary>
+        public void UpdateLaserState()
+        {
+            mLaserOn = mZooming;
+        }
+
+        public bool IsLaserOn
+        {
+            get { return mLaserOn; }
+        }
+
+        /// <summary>
+        /// A bolt-action weapon kicks after each shot while the bolt is worked; true between shots.
+        /// </summary>
+        public bool IfCanShockAfterBolt()
+        {
+            return ItemWeapon != null && ItemWeapon.PumpAm > 0 && !IsFirstFireDelay();
+        }
+
+        public override void OnPutDown()
+        {
+            base.OnPutDown();
+            mZooming = false;
+        }
+
         /// <summary>
         /// The first wait covers the combined delay from both hum calls; the bullet is marked as
         /// reloading for the whole sequence.

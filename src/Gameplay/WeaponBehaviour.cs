@@ -32,6 +32,16 @@ namespace Gameplay
         private partial struct WeaponPhase : ObClassBase
         {
             private uint value;
+
+            /// <summary>
+            /// Wraps a raw table value.
+            /// </summary>
+            public static WeaponPhase fvl(int a)
+            {
+                WeaponPhase r;
+                r.value = (uint)a;
+                return r;
+            }
             /// <summary>
             /// Ready is stored as 0, Firing as 1 and Reloading as 2.
             /// </summary>

@@ -24,5 +24,17 @@ namespace Gameplay
 		private UIPanel panel;
 
 		private WeaponBtnWindow.Callback callback;
+
+		/// <summary>The window's Bhvr.</summary>
+		public WeaponBtnBhvr GetRoot()
+		{
+		    return GetBhvr();
+		}
+
+		/// <summary>Sets what runs when an aim starts from the weapon button.</summary>
+		public void AddAimActionStartListener(Callback callback)
+		{
+		    this.callback = callback;
+		}
 	}
 }

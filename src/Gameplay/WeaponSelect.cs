@@ -153,5 +153,17 @@ namespace Gameplay
 			TurretOprator,
 			ScopeProjectileOprator
 		}
+
+		/// <summary>The window's Bhvr.</summary>
+		public WeaponBhvr GetRoot()
+		{
+		    return GetBhvr();
+		}
+
+		/// <summary>Whether the window is open.</summary>
+		public bool IsActive()
+		{
+		    return base.isActive;
+		}
 	}
 }

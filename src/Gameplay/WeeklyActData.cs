@@ -60,5 +60,8 @@ namespace Gameplay
 			yield return new WaitForSeconds(ConstantTable.GetFloat(239523));
 			Refresh(outlandData, stageLevel);
 		}
+
+		/// <summary>Whether a weekly activity stage is being played.</summary>
+		public bool IsPlayingCarnival;
 	}
 }

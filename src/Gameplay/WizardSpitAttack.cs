@@ -60,7 +60,7 @@ using GameBase;
                 Vector3 eyePosition = owner.dsj().GetEyePosition();
                 Vector3 aimDirection = aimPoint - eyePosition;
                 GameAI.AIWizProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>((GameBase.Actor)owner.dsj(), eyePosition, Quaternion.identity, ConstantTable.ayn(235114) != 0, null);
-                projectile.SetParams(owner.dsk(), ConstantTable.nif(235118), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235122));
+                projectile.SetParams(owner.GetAtk(), ConstantTable.nif(235118), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235122));
                 yield return new WaitForSeconds(ConstantTable.nif(235126));
             }
             // SpitCounter wraps by modulo; landing back on 0 marks a completed cycle and triggers
@@ -104,7 +104,7 @@ using GameBase;
                     Vector3 fallbackEye = owner.dsj().GetEyePosition();
                     Vector3 fallbackDirection = fallbackAim - fallbackEye;
                     GameAI.AIWizProjectile fallbackProjectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>((GameBase.Actor)owner.dsj(), fallbackEye, Quaternion.identity, ConstantTable.ayn(235238) != 0, null);
-                    fallbackProjectile.SetParams(owner.dsk(), ConstantTable.nif(235242), fallbackAim, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235246));
+                    fallbackProjectile.SetParams(owner.GetAtk(), ConstantTable.nif(235242), fallbackAim, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235246));
                     yield return new WaitForSeconds(ConstantTable.nif(235250));
                 }
             }

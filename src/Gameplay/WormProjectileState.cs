@@ -29,6 +29,16 @@ namespace Gameplay
 		{
 			uint value;
 
+			/// <summary>
+			/// Wraps a raw table value.
+			/// </summary>
+			public static WormProjectileKey fim(int a)
+			{
+				WormProjectileKey r;
+				r.value = (uint)a;
+				return r;
+			}
+
 			public static WormProjectileKey FirstKey = fim(ConstantTable.ayn(48338));
 			public static WormProjectileKey SecondKey = fim(ConstantTable.ayn(48342));
 		}

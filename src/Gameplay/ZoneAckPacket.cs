@@ -10,5 +10,8 @@ namespace Gameplay
 			: base()
 		{
 		}
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

@@ -10,5 +10,8 @@ namespace Gameplay
 		public ushort Level;
 		public byte Status;
 		public SPlayerUlidNode[] PlayerUlidList;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

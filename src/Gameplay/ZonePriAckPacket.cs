@@ -8,5 +8,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19280u);
 		public uint ZoneId;
 		public uint Token;
+
+		public byte[] GetData() { return Network.PacketCodec.Encode(this); }
+		public int GetLength() { return GetData().Length; }
 	}
 }

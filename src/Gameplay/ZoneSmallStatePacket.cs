@@ -13,5 +13,8 @@ namespace Gameplay
 		public static ushort MessageId = (ushort)ConstantTable.GetInt(19156u);
 		public byte State;
 		public ushort Flags;
+
+		public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
+		public void Reset() { Network.PacketCodec.Reset(this); }
 	}
 }

@@ -24,7 +24,11 @@ namespace Network
 		/// </summary>
 		ActiveErrorDisconn = 1,
 		ActiveDataFinishDisconn,
-		PassiveErrorDisconn
+		PassiveErrorDisconn,
+		/// <summary>
+		/// An awaited reply did not come in time.
+		/// </summary>
+		R_TIMEOUT
 	}
 	public interface INetCallBack
 	{

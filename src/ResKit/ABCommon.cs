@@ -18,7 +18,22 @@ namespace ResKit
 		Sence,
 		Strip,
 		UISceneGroup,
-		Core
+		Core,
+		// Other names the loaders use for the same groups.
+		Common = Static,
+		DEFAULT = Static,
+		Default = Static,
+		ERG_Sound = Sound,
+		WeaponOutward = Weapon,
+		Character = Mesh,
+		Char = Mesh,
+		BodyShape = Mesh,
+		Head = Mesh,
+		ab_pawnObjs = Mesh,
+		ResGroupType_Param = Mesh,
+		Game = GamePlay,
+		Battle = GamePlay,
+		SCENE = Sence
 	}
 	public enum ResType
 	{
@@ -29,6 +44,9 @@ namespace ResKit
 	public enum SceneType
 	{
 		LocalGame,
-		UI
+		UI,
+		// A scene added on top of the current one is a UI scene; a world is a game scene.
+		ChangeSceneAdditive = UI,
+		World = LocalGame
 	}
 }

@@ -36,7 +36,22 @@ namespace ResKit
             /// </summary>
             CacheFrame = NoCache,
             ECacheFile = Forever,
-            ASSET_BUNDLE = LoadScene
+            ASSET_BUNDLE = LoadScene,
+            /// <summary>
+            /// More names the loaders use: NoneCleanOut is never freed, WORLD_CACHE lives with the
+            /// scene, the rest are freed with the game play.
+            /// </summary>
+            NoneCleanOut = Forever,
+            WORLD_CACHE = LoadScene,
+            ECT_On = GamePlay,
+            Normal = GamePlay,
+            Cache = GamePlay,
+            PreCache = GamePlay,
+            CT_Key = GamePlay,
+            WEAPON = GamePlay,
+            SELF_REF = GamePlay,
+            UNSAFE_LOW = GamePlay,
+            CACHE_BUNDLE = GamePlay
         }
 
         /// <summary>
@@ -55,7 +70,12 @@ namespace ResKit
             /// <summary>
             /// 场景加载缓存
             /// </summary>
-            LoadScene
+            LoadScene,
+            /// <summary>
+            /// The level loader's names: unused game-play objects, and the scene caches over the limit.
+            /// </summary>
+            RemoveUnUsed = GamePlay,
+            RemoveOverLimit = LoadScene
         }
 
         /// <summary>

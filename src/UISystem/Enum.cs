@@ -1,45 +1,66 @@
 namespace UISystem
 {
 	/// <summary>
-	/// There is one member per login channel. OnlySelf is 0, the default.
+	/// There is one member per login channel. DevTest is 0, the default.
 	/// </summary>
 	public enum LoginActionGroup
 	{
-		OnlySelf,
+		DevTest,
 		OnlyKuaiyong,
 		OnlyWeiPhone,
-		OnlyPP,
-		OnlyXiaomi,
-		OnlyUC,
+		PPCommonSDK,
+		Xiaomi,
+		UC,
 		OnlyBaidu91IOS,
-		OnlyBaiduDuoku,
+		BaiduCommonSDK,
 		OnlyTongBuTui,
 		OnlyiTools,
-		OnlyWanDouJia,
+		HJYV5,
 		OnlyHaiMa,
 		OnlyALY,
-		OnlyLenovo,
+		Lenovo,
 		OnlyMomoIOSAppstore,
 		OnlyMomoAndroid,
 		OnlyTenctenAndroid,
 		OnlyBuBuGao,
-		OnlyHuaWei,
-		OnlyOppo,
+		Huawei,
+		OPPO,
 		Only4399,
-		OnlyAnZhi,
+		Anzhi,
 		OnlyMeizu,
-		Only360,
+		QihooCommonSDK,
 		OnlyJinLi,
 		OnlyCoolPad,
 		OnlyYouku,
 		OnlyMZW,
 		OnlyNaver,
 		OnlyBaoFeng,
-		OnlyCommonSDK
+		CommonSDK1st,
+		MumayiCommonSDK,
+		AlipayCommonSDK,
+		UWanCommonSDK,
+		Vivo,
+		JinanUnion,
+		XunleiCommonSDK,
+		OnlineGameV4,
+		SougouV5,
+		ShangHaiYunYing,
+		LeguJiasongV5,
+		LaoziV5,
+		ShunWangV5,
+		CaihongIOS,
+		LetvP4,
+		ChinaDonews2,
+		ChinaDonews,
+		Koobee2,
+		Koobee,
+		VankeWallet,
+		Qutoutiao
 	}
 	public enum NoEndRankType
 	{
 		FriendRank,
-		WorldRank
+		WorldRank,
+		Fighter
 	}
 }

@@ -97,5 +97,21 @@ namespace UISystem
 		public GameHallChatInfo[] CommonChats;
 
 		public GameObject VipObj;
+
+		/// <summary>The hall's Bhvr, null before the windows are made.</summary>
+		public static GameHallBhvr Instance
+		{
+		    get
+		    {
+		        Gameplay.GameHallWindow win = Gameplay.BehaviourLocator<Gameplay.GameHallWindow, GameHallBhvr>.GetTaskProgressBar();
+		        return win != null ? win.GetBhvr() : null;
+		    }
+		}
+
+		/// <summary>Whether the hall is on screen.</summary>
+		public bool IsActive()
+		{
+		    return gameObject.activeInHierarchy;
+		}
 	}
 }

@@ -92,12 +92,12 @@ namespace UISystem
         }
 
         /// <summary>
-        /// Returns false when win tests false, or when the two memory readings are low. In that
+        /// Returns false when win is null, or when the two memory readings are low. In that
         /// case a message is shown and the caller stops.
         /// </summary>
         protected bool CheckMemery()
         {
-            if (!win)
+            if (win == null)
             {
                 return false;
             }

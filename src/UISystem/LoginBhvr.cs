@@ -93,5 +93,21 @@ namespace UISystem
 		/// Starts as three null entries; the array set in the inspector replaces it.
 		/// </summary>
 		public _InfoItem[] InfoItems = new _InfoItem[3] { null, null, null };
+
+		/// <summary>The login window's Bhvr, null before the windows are made.</summary>
+		public static LoginBhvr Instance
+		{
+		    get
+		    {
+		        Gameplay.LoginWindow win = Gameplay.BehaviourLocator<Gameplay.LoginWindow, LoginBhvr>.GetTaskProgressBar();
+		        return win != null ? win.GetBhvr() : null;
+		    }
+		}
+
+		/// <summary>Whether the login screen is on screen.</summary>
+		public bool IsActive()
+		{
+		    return gameObject.activeInHierarchy;
+		}
 	}
 }

@@ -1,5 +1,7 @@
 using CSVData;
+using Gameplay;
 using UnityEngine;
+using ERegionType = ClientDef.ChannelRegionCode;
 
 namespace UISystem
 {

@@ -660,5 +660,21 @@ namespace UISystem
             }
         }
 
+        /// <summary>
+        /// Whether an open, not see-through window blocks the mouse focus on the 3D scene (its Bhvr's
+        /// BlockFocus).
+        /// </summary>
+        public static bool FocusInUI()
+        {
+            foreach (var w in mWindowDic.Values)
+            {
+                UIBehavior bhvr = w.GetBehaviour();
+                if (bhvr != null && bhvr.BlockFocus && w.isActive && !w.IsTransform)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
     }
 }

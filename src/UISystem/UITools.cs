@@ -131,5 +131,17 @@ namespace UISystem
 
             return null;
         }
+
+        /// <summary>The label's width in pixels.</summary>
+        public static int GetWidgetWidth(UILabel label)
+        {
+            return label.width;
+        }
+
+        /// <summary>Sets the sprite's width in pixels.</summary>
+        public static void SetWidgetWidth(UISprite sprite, int width)
+        {
+            sprite.width = width;
+        }
     }
 }

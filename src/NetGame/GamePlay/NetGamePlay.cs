@@ -2,6 +2,7 @@ using Gameplay;
 using ShareCode.AC;
 using UISystem;
 using UnityEngine;
+using Table;
 using Util;
 
 namespace NetGame.GamePlay

@@ -212,6 +212,21 @@ namespace NetGame.Player
         }
 
         /// <summary>
+        /// The carried weapon the selection UI lists first, leaving out the weapon in hand when
+        /// excludeUsing is set.
+        /// </summary>
+        NetWeapon GetWeaponToChange(bool excludeUsing)
+        {
+            List<NetWeapon> candidates = new List<NetWeapon>();
+            foreach (NetWeapon weapon in CarryWeapons)
+            {
+                if (weapon.IsUISelectable && !(excludeUsing && weapon == this.Weapon))
+                    candidates.Add(weapon);
+            }
+            return GetWeaponToChange(candidates);
+        }
+
+        /// <summary>
         /// 获取需要切换到的武器
         /// </summary>
         /// <returns>The weapon to change.</returns>

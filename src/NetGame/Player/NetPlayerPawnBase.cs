@@ -93,6 +93,11 @@ namespace NetGame.Player
             set { mCid = value; }
         }
 
+        /// <summary>
+        /// The spawn point the server last placed the pawn at (RPC_AC_PlayerAlive).
+        /// </summary>
+        public int PosPointId { get; set; }
+
         public CharacterController CharController
         {
             get { return charController; }
@@ -757,7 +762,7 @@ namespace NetGame.Player
         {
             if (charController != null)
             {
-                charController.enabled = enabled;
+                charController.enabled = enable;
             }
 
             if (!enable)

@@ -104,7 +104,7 @@ namespace NetGame.PlayerControl
             {
                 NetPawnBase nearestEnemy = null;
 
-                Vector3 direction = characher.GetViewDirection();
+                Vector3 direction = characher.GetViewDirection(Vector3.zero);
                 Vector3 position = characher.GetEyePosition();
                 RaycastHit[] cols = Physics.SphereCastAll(position, AffectRadius, direction, 0, EngineUtil.MaskOrCreature);
                 if (cols.Length > 0)

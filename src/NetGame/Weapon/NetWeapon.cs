@@ -354,7 +354,7 @@ namespace NetGame.Weapon
         {
             //初始化武器属性
             string[] WeaponTypeClassName = new string[(UInt16)EFireMode.MODE_NUM];
-            WeaponTypeClassName[(byte)EFireMode.MODE_NORMAL] = "GameLogic.WeapFire.NetFireNormal";
+            WeaponTypeClassName[(byte)EFireMode.MODE_NORMAL] = "NetGame.Weapon.WeapFire.NetWeapFireNormal";
 
             var itemType = ItemTypeUtil.ParseItemType(PropertyStatic.WeaponBaseId.ItemTypeId);
             switch (itemType)
@@ -1522,7 +1522,7 @@ namespace NetGame.Weapon
                                                         {
                                                             NetGame.Player.NetPlayerPawn owner = Instigator as NetGame.Player.NetPlayerPawn;
                                                             if (owner != null)
-                                                                owner.SwitchWeapon();
+                                                                owner.SwitchWeapon(true);
                                                         }
                                                     }
                                                 }
@@ -1706,6 +1706,8 @@ namespace NetGame.Weapon
             BringUp = 1,
             PutDown = 2,
             ReadyToFire = 3,
+            Zoom = 4,
+            TacticalSprint = 5,
         }
     }
 }

@@ -8,6 +8,19 @@ namespace NetGame.Weapon
         {
             IsDroppable = true;
         }
+        /// <summary>
+        /// Seconds into the fire animation after which the throw has happened (the delay before
+        /// the throw).
+        /// </summary>
+        protected float AttackEvadeTime
+        {
+            get { return PropertyStatic.EffectDelayTime; }
+        }
+        public override void CreateWeaponFire()
+        {
+            FireMode[(int)FireModeType.Prime] = new WeapFire.NetWeapFireThrow();
+            FireMode[(int)FireModeType.Prime].Initialize(this, (int)FireModeType.Prime);
+        }
         protected override void BringupFinished(bool[] asThirdPerson)
         {
             if (FireMode[(int)FireModeType.Prime] != null)

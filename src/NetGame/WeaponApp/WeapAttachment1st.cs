@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using NetGame.WeaponApp;
 using ShareCode.AC;
+using WeaponState = NetGame.Weapon.NetWeapon.WeaponState;
 
 namespace NetGame.WeaponApp
 {
@@ -576,6 +577,15 @@ namespace NetGame.WeaponApp
                 }
             }
             CorrectSlowAnimation();
+        }
+
+        /// <summary>
+        /// Keeps the weapon's animation time scale in step with the game's time scale.
+        /// </summary>
+        void CorrectSlowAnimation()
+        {
+            if (animTimeScale != null)
+                animTimeScale.TimeScale = Gameplay.TimeSource.TimeScale;
         }
 
         void CheckBob()

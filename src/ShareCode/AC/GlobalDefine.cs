@@ -34,7 +34,8 @@ namespace ShareCode.AC
 	{
 		TeamRevive,
 		PersonRevive,
-		Singles
+		Singles,
+		Single = Singles
 	}
 	public enum GamePlayModeState : byte
 	{

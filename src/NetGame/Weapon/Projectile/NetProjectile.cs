@@ -112,6 +112,7 @@ namespace NetGame.Weapon.Projectile
         }
         protected virtual void LogicMoveNotify(float elapse)
         {
+            UpdateMotion(elapse);
         }
         protected virtual void LogicBorn(Vector3 location, Vector3 velocity)
         {
@@ -121,6 +122,29 @@ namespace NetGame.Weapon.Projectile
         {
             return false;
         }
+        /// <summary>
+        /// The projectile is shown once its static data (speed, weapon) and owner are known.
+        /// </summary>
+        protected override void OnPawnInit()
+        {
+            base.OnPawnInit();
+            InitializeVisuals();
+        }
+
+        /// <summary>
+        /// Builds what the projectile looks like.
+        /// </summary>
+        protected virtual void InitializeVisuals()
+        {
+        }
+
+        /// <summary>
+        /// Runs after each move step with the seconds it covered.
+        /// </summary>
+        protected virtual void UpdateMotion(float deltaTime)
+        {
+        }
+
         private void OnOwnerChange(NetActor actor)
         {
             Owner = actor;

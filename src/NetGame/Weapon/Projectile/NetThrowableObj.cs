@@ -99,6 +99,14 @@ namespace NetGame.Weapon.Projectile
 
         protected virtual void OnVisualsInitialized()
         {
+            LogicFlyingSound();
+        }
+
+        /// <summary>
+        /// The sound and effects of the object in flight, started once it is shown.
+        /// </summary>
+        protected virtual void LogicFlyingSound()
+        {
         }
 
         protected void OnModelLoaded()

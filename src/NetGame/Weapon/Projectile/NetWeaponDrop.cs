@@ -1,5 +1,3 @@
-using ShareCode.Attr.Define;
-using ShareCode.Common;
 using ShareCode.AC;
 using NetGame.Player;
 using NetGame.Data;
@@ -241,8 +239,8 @@ namespace NetGame.Weapon.Projectile
                 {
                     // Only one drop is registered at a time: entering a second drop while one is
                     // listed adds nothing.
-                    if (!BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-                    BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().AddWeaponDrop(this);
+                    if (!BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
+                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().AddWeaponDrop(this);
 
                 }
             }
@@ -255,8 +253,8 @@ namespace NetGame.Weapon.Projectile
             {
                 if (player.IsMainChar)
                 {
-                    if (BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-                    BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
+                    if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
+                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
                 }
             }
         }
@@ -266,8 +264,8 @@ namespace NetGame.Weapon.Projectile
         /// </summary>
         public void OnDestroy()
         {
-            if (BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-            BehaviourLocator<PickupWeaponView, NetGame.UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
+            if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
+            BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
         }
 
         private NetGame.Player.NetPlayerPawnBase GetPawnFromCollider(Collider player)

@@ -6,6 +6,7 @@ using GameWeapon;
 using NetGame.Damage;
 using NetGame.Player;
 using NetGame.WeaponApp;
+using PawnState = ShareCode.AC.PawnPoseState;
 
 namespace NetGame.Weapon.WeapFire
 {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// One challenger of the arena panel.
+/// </summary>
+public class ArenaPlayerInfoItem : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a pawn whose name is shown above it.
+/// </summary>
+public interface IShowPawnName
+{
+}

@@ -1,0 +1,29 @@
+using System.IO;
+
+namespace GameUpdate {
+    // Reads and writes local files by their full path.
+    public class GameFileUtil {
+        public static bool IsFileExist(string fullPath) {
+            return UpdateFileUtil.IsFileExist(fullPath);
+        }
+
+        // Null when the file is missing.
+        public static byte[] LoadLocalFile(string fullPath) {
+            if (!IsFileExist(fullPath)) {
+                return null;
+            }
+            return File.ReadAllBytes(fullPath);
+        }
+
+        public static void SaveLocalFile(byte[] data, string fullPath) {
+            if (data == null) {
+                return;
+            }
+            string dirPath = Path.GetDirectoryName(fullPath);
+            if (!string.IsNullOrEmpty(dirPath)) {
+                Directory.CreateDirectory(dirPath);
+            }
+            File.WriteAllBytes(fullPath, data);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Gameplay
+{
+    /// <summary>
+    /// A behaviour event that asks nothing of the listeners; they pass it over.
+    /// </summary>
+    public sealed class NonTriggerEvent : EntityBehaviour
+    {
+    }
+}

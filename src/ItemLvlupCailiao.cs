@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The level-up material block of an item tip.
+/// </summary>
+public class ItemLvlupCailiao : MonoBehaviour
+{
+}

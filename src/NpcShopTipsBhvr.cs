@@ -1,0 +1,8 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the NpcShopTips window's prefab.
+/// </summary>
+public class NpcShopTipsBhvr : UIBehavior
+{
+}

@@ -1,0 +1,8 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the PKRankKey window's prefab.
+/// </summary>
+public class PKRankBhvr : UIBehavior
+{
+}

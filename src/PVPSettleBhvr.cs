@@ -1,0 +1,8 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the PvpSettleView window's prefab.
+/// </summary>
+public class PVPSettleBhvr : UIBehavior
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The piece (fragment) item of the bag.
+/// </summary>
+public class PieceItem : MonoBehaviour
+{
+}

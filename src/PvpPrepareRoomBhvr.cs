@@ -1,0 +1,8 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the PvpPrepareRoomView window's prefab.
+/// </summary>
+public class PvpPrepareRoomBhvr : UIBehavior
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// One entry of the rob help list.
+/// </summary>
+public class RobHelpItem : MonoBehaviour
+{
+}

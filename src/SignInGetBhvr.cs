@@ -1,0 +1,8 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the SignInGetPanel window's prefab.
+/// </summary>
+public class SignInGetBhvr : UIBehavior
+{
+}

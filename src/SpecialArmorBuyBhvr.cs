@@ -1,0 +1,20 @@
+using UISystem;
+
+/// <summary>
+/// The widgets of the SpecialArmorBuyPanel window's prefab.
+/// </summary>
+public class SpecialArmorBuyBhvr : UIBehavior
+{
+
+	/// <summary>The special armour buy window's Bhvr.</summary>
+	public static SpecialArmorBuyBhvr Instance
+	{
+	    get { return Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetTaskProgressBar().GetBhvr(); }
+	}
+
+	/// <summary>Opens the buy window on the armour piece.</summary>
+	public void BuyArmor(Gameplay.EquipItem equip)
+	{
+	    Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetTaskProgressBar().BuyArmor(equip);
+	}
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the NoEndRewardWindow window's prefab.
+    /// </summary>
+    public class NoEndRewardBhvr : UIBehavior
+    {
+    }
+}

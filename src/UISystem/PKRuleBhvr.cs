@@ -1,0 +1,10 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PKRuleWindow window's prefab.
+    /// </summary>
+    public class PKRuleBhvr : UIBehavior
+    {
+        public UIToggle[] Toggle;
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PvpComboKillView window's prefab.
+    /// </summary>
+    public class PVPComboKillBhvr : UIBehavior
+    {
+    }
+}

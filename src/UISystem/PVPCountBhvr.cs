@@ -1,0 +1,10 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PvpCountView window's prefab.
+    /// </summary>
+    public class PVPCountBhvr : UIBehavior
+    {
+        public UILabel TargetText;
+    }
+}

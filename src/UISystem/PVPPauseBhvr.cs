@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PvpPauseView window's prefab.
+    /// </summary>
+    public class PVPPauseBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PvpSearchView window's prefab.
+    /// </summary>
+    public class PVPSearchBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PauseView window's prefab.
+    /// </summary>
+    public class PauseBhvr : UIBehavior
+    {
+    }
+}

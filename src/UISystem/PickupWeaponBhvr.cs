@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PickupWeaponView window's prefab.
+    /// </summary>
+    public class PickupWeaponBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the PvpPlayerInfoView window's prefab.
+    /// </summary>
+    public class PvpPlayerInfoBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the RobMessagePanel window's prefab.
+    /// </summary>
+    public class RobMessageBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the ScreenBloodPanel window's prefab.
+    /// </summary>
+    public class ScreenBloodBhvr : UIBehavior
+    {
+    }
+}

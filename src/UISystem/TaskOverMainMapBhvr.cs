@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the TaskOverMainMapView window's prefab.
+    /// </summary>
+    public class TaskOverMainMapBhvr : UIBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the TaskOverNoEndView window's prefab.
+    /// </summary>
+    public class TaskOverNoEndBhvr : UIBehavior
+    {
+    }
+}

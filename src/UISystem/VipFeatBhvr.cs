@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the VipFeatView window's prefab.
+    /// </summary>
+    public class VipFeatBhvr : UIBehavior
+    {
+    }
+}

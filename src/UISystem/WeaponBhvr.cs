@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the WeaponSelect window's prefab.
+    /// </summary>
+    public class WeaponBhvr : UIBehavior
+    {
+        /// <summary>One weapon slot.</summary>
+        [System.Serializable]
+        public class _UIItem
+        {
+            public UISprite WeaponIcon;
+            public UILabel CurBulletText;
+            public UILabel MiddleText;
+            public UILabel MaxBulletText;
+            public UISlider ProgressBar;
+
+            public void SetWeaponIconColor(Color color)
+            {
+                WeaponIcon.color = color;
+            }
+
+            public void SetProgressBarColor(Color color)
+            {
+                ProgressBar.foregroundWidget.color = color;
+            }
+        }
+
+        public GameObject GuideArrow;
+        public _UIItem[] UIItems;
+    }
+}

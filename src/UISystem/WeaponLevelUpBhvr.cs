@@ -1,0 +1,9 @@
+namespace UISystem
+{
+    /// <summary>
+    /// The widgets of the WeaponLevelUpWindow window's prefab.
+    /// </summary>
+    public class WeaponLevelUpBhvr : UIBehavior
+    {
+    }
+}
