@@ -7,6 +7,11 @@ public class AnimEventHandler : MonoBehaviour, ObNPMemberBase {
         Null = 0,
         Character = 1,
         Weapon = 2,
+        Player = Character,
+        PLAYER = Character,
+        AI = Character,
+        WeaponView = Weapon,
+        WEAPON_ATTACHMENT_3RD = Weapon,
     }
     Dictionary<SoundGroup, AudioSource> _audioMap = new Dictionary<SoundGroup, AudioSource>();
     Dictionary<long, List<EffectPoint>> _effectMap = new Dictionary<long, List<EffectPoint>>();

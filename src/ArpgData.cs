@@ -63,6 +63,9 @@ public class ConfigData
 		AutoSight							= EAimAssistSensitivity,
 		MagnetismStrength					= EAimAssistSensitivity,
 		CE_AutoAim							= EAimAssistSensitivity,
+		CE_AutoAimCorrect					= EAimAssistSensitivity,
+		eET_GameSetting_FilterEffects		= EGraphicQuality,
+		bIsEditorEnum						= ELeftHand,
 	}
 
 	private ConfigData()

@@ -128,9 +128,9 @@ public class BizShopManage : ObNPMemberBase
 
                 MessageBox.Show(new MessageBox.Event(tip,
                                                                                 CoinShortMessage,
-                                                                                param: lackCoin,
-                                                                                leftText: string.Empty,
-                                                                                rightText: string.Empty));
+                                                                                null, lackCoin, null,
+                                                                                string.Empty,
+                                                                                string.Empty));
                 
                 return true; 
             }
@@ -145,7 +145,7 @@ public class BizShopManage : ObNPMemberBase
         {
             if (GameContext.GetInstance().PlayerData.AttributeValues[(int) ECoinFamily.ActiveMoney] < feats)
             {
-                UISystem.Instance.NotifyMessageBox(StaticText.LoadString(StaticText.TextType.LackFeatsComfirm));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackFeatsComfirm));
 
                 return true; 
             }
@@ -160,7 +160,7 @@ public class BizShopManage : ObNPMemberBase
         {
             if (GameContext.GetInstance().PlayerData.AttributeValues[(int) ECoinFamily.PcardCoin] < feats)
             {
-                UISystem.Instance.NotifyMessageBox(StaticText.LoadString(StaticText.TextType.LackPcardComfirm));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackPcardComfirm));
 
                 return true; 
             }

@@ -35,6 +35,19 @@ public partial class CharacterArenaData
         }
 
         /// <summary>
+        /// Takes the server's record: the enemy, the match time, the ranks gained, and from mMode
+        /// whether the player was the one attacked (bit 0) and whether the player won (bit 1).
+        /// </summary>
+        public void SetData(SArenaRecord record)
+        {
+            EnemyCid = record.mCid;
+            battleTimeStamp = record.mMatchTime;
+            RankChanged = record.mUpRank;
+            BeAttack = (record.mMode & 1) != 0;
+            IWin = (record.mMode & 2) != 0;
+        }
+
+        /// <summary>
         /// The list gets the record itself as its item.
         /// </summary>
         public object GetData()
@@ -254,7 +267,7 @@ public partial class CharacterArenaData
         GamePlayInitParam param = new GamePlayInitParam();
         // The outland comes from the last join result, so mRecentlyResult must be set before this
         // callback runs.
-        param.OutlandId = (uint)mRecentlyResult.outlandId;
+        param.OutlandId = mRecentlyResult.outlandId;
         param.MainCid = GameContext.GetInstance().LastUpdateTick;
         GameFlow.GoToNextBattle(param);
     }

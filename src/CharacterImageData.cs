@@ -59,7 +59,8 @@ public class CharacterImageData : ObNPMemberBase
     public enum HandType
     {
         Left,
-        Right
+        Right,
+        OneHand = Left
     }
     /// <summary>
     /// 存储在显示区域中武器的 id，URL, 位置，旋转，缩放，类型（左右）

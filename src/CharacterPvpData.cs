@@ -356,6 +356,31 @@ public class CharacterPvpData
         return param;
     }
 
+    string arenaAddress;
+    ushort arenaPort;
+
+    /// <summary>
+    /// The match begins on the arena server at address:port: the room's state becomes the game
+    /// state and the map of OutlandId loads.
+    /// </summary>
+    public void EnterArena(string address, ushort port)
+    {
+        arenaAddress = address;
+        arenaPort = port;
+        OnPlayerStateChange(playerState == PlayerState.EStateInQuickRoom ? PlayerState.EStateInQuickGame : PlayerState.EStateInGame);
+        PVPOutlandCSV.PVPOutlandItem outland = CSVBase<PVPOutlandCSV>.Instance.GetItem((int)OutlandId);
+        string mapName = CSVBase<MapCSV>.Instance.GetItem(outland.MapId).MapName;
+        GameBase.LevelLoader.Instance.LoadLevel(new GameBase.LevelInfo(GameBase.LevelType.VostokBigMap, mapName));
+    }
+
+    /// <summary>
+    /// The arena map is there: joins the arena server named by EnterArena, for level.
+    /// </summary>
+    public void ConnectArena(NetGame.NetGameLevel level)
+    {
+        NetGame.NetMessageManager.Connect(arenaAddress, arenaPort, GetArenaLoginParam(), level);
+    }
+
     public bool IsInRoom()
     {
         return (PlayerState.EStateInRoom == playerState);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Gameplay;
 using Network;
-using Network.Packets;
 using UISystem;
 using UnityEngine;
 
@@ -152,9 +151,9 @@ public partial class CharacterQuestData : ObNPMemberBase
     public void UpdateData(SPlayerInfoActivityNode aQuest)
     {
         var counterData = TaskCounterCsv.Instance.GetCounterById(aQuest.mCounterId);
-        if (counterData.EventId == EEventId.EDoubleExp || counterData.EventId == EEventId.EDoubleCoin)
+        if ((EEventId)counterData.EventId == EEventId.EDoubleExp || (EEventId)counterData.EventId == EEventId.EDoubleCoin)
         {
-            if (counterData.EventId == EEventId.EDoubleExp)
+            if ((EEventId)counterData.EventId == EEventId.EDoubleExp)
             {
                 mEventDic.Add(EEventId.EDoubleExp, true);
             }
@@ -604,6 +603,15 @@ public partial class CharacterQuestData : ObNPMemberBase
         public EQuestType GetQuestType()
         {
             return QuestData.QuestType;
+        }
+
+        /// <summary>
+        /// A quest whose table row sets QuestSwitch is kept out of the lists and counts; quests
+        /// without it (activity quests among them) show.
+        /// </summary>
+        public bool IsHideQuest
+        {
+            get { return !QuestData.IsQuestControlBySwitch; }
         }
 
         public virtual CharacterCounterData.Counter CounterData

@@ -17,7 +17,7 @@ public static class CoroutineUtil
         return GlobalCoroutine.Instance.StartCoroutine(routine);
     }
 
-    public static void StopCoroutine(Coroutine routine)
+    public static void StopCoroutine(IEnumerator routine)
     {
         GlobalCoroutine.Instance.StopCoroutine(routine);
     }

@@ -57,7 +57,7 @@ public class CountDownMessage
         timer.Regist(NotifyTimer);
         if (mStopWhenLoadMap)
         {
-            Singleton<WatcherManager>.Instance.Register<LocalGame.Event.OnMapLoadFinish>(OnMapLoadFinish);
+            GameFlow.GetEventSystem().Register<LocalGame.Event.OnMapLoadFinish>(OnMapLoadFinish);
         }
         Add(this);
     }
@@ -155,7 +155,7 @@ public class CountDownMessage
         mRuning = false;
         if (mStopWhenLoadMap)
         {
-            Singleton<WatcherManager>.Instance.Unregister<LocalGame.Event.OnMapLoadFinish>(OnMapLoadFinish);
+            GameFlow.GetEventSystem().Unregister<LocalGame.Event.OnMapLoadFinish>(OnMapLoadFinish);
         }
         Remove(this);
 

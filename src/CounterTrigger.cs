@@ -171,9 +171,9 @@ public class CounterTrigger
 
     private void AddToTempEvent(EEventId eventId, int[] param, uint count)
     {
-        // Without a host in the event centre, or while a batch is being processed, the event is
+        // Outside a battle (no gameplay), or while a batch is being processed, the event is
         // sent right away and applied to local counters.
-        if ((this.isSending || (GameFlow.GetEventCenter() == null)) || (GameFlow.GetEventCenter().GetHost() == null))
+        if ((this.isSending || (GameFlow.GetEventCenter() == null)) || (GameFlow.GetInstance().GetGamePlay() == null))
         {
             List<CharacterCounterData.Counter> groupListByEventType = GameContext.GetCounterData().GetGroupListByEventType(eventId);
             if (groupListByEventType != null)

@@ -10,14 +10,20 @@ public class DateTimeUtil
     public enum TimeLanguage
     {
         Symbol,
-        Character
+        Character,
+        CHINESE = Character,
+        Chinese = Character,
+        Ch = Character,
+        Class = Symbol
     }
 
     public enum TimePrecision
     {
         Minute,
         Second,
-        Mutant
+        Mutant,
+        SECOND = Second,
+        MMSS = Second
     }
 
     /// <summary>
@@ -302,6 +308,12 @@ public class DateTimeUtil
         // Only whole seconds are used. The result has DateTimeKind.Utc.
         TimeSpan ts = new TimeSpan(unixTime * TimeSpan.TicksPerSecond);
         return utc.Add(ts);
+    }
+
+    //两个unixTime的差值（秒）转为TimeSpan
+    public static TimeSpan UnixTimeDelta2TimeSpan(long delta)
+    {
+        return new TimeSpan(delta * TimeSpan.TicksPerSecond);
     }
 
     //系统默认为UTC时钟，这个接口就是UTC可以

@@ -11,8 +11,10 @@ public abstract class EndlessItem : MonoBehaviour
     /// <summary>The index of the item's row in the list's data.</summary>
     public int RealIndex;
 
-    /// <summary>Shows the row's data.</summary>
-    public abstract void SetData(IEndlessDataProvider dataOffer);
+    /// <summary>Shows the row's data; items filled another way leave it empty.</summary>
+    public virtual void SetData(IEndlessDataProvider dataOffer)
+    {
+    }
 
     /// <summary>Refreshes what the item shows from the data it already has; items that show nothing else leave it empty.</summary>
     public virtual void UpdateUI()

@@ -405,6 +405,160 @@ public class EngineUtil
 
 
 
+    /// <summary>
+    /// Sound a projectile plays in flight: the one the local grenade plays when it is thrown.
+    /// </summary>
+    public const int SOUND_PROJECTILE_FLYING = (int)SoundType.ST_Ready;
+
+    /// <summary>
+    /// Puts the clips of an animation asset (a prefab holding an Animation) on target's Animation,
+    /// added if missing. With addEndEvent every clip gets, once, an "OnAnimEnd" event at its end;
+    /// the target's AnimEventHandler hands those to animObj.
+    /// </summary>
+    public static Animation CreateAnim(GameObject target, UnityEngine.Object animAsset, AnimBehaviour animObj, bool addEndEvent)
+    {
+        Animation anim = target.GetComponent<Animation>();
+        if (anim == null)
+        {
+            anim = target.AddComponent<Animation>();
+        }
+        GameObject animPrefab = animAsset as GameObject;
+        Animation source = animPrefab != null ? animPrefab.GetComponent<Animation>() : null;
+        if (source != null)
+        {
+            foreach (AnimationState state in source)
+            {
+                if (addEndEvent)
+                {
+                    AddEndEvent(state.clip, state.name, mClipFlagDic);
+                }
+                anim.AddClip(state.clip, state.name);
+            }
+            anim.clip = source.clip;
+            anim.wrapMode = source.wrapMode;
+        }
+        if (animObj != null)
+        {
+            AnimEventHandler handler = target.GetComponent<AnimEventHandler>();
+            if (handler == null)
+            {
+                handler = target.AddComponent<AnimEventHandler>();
+            }
+            handler.AnimObject = animObj;
+        }
+        return anim;
+    }
+
+    /// <summary>
+    /// Builds an animated model: the animation asset (the skeleton with its Animation) is made
+    /// under parent, the children of the mesh asset are moved onto it and their skinned meshes
+    /// bound to its bones by name. animObj, when given, gets the clips' end events.
+    /// </summary>
+    public static Animation CreateAnimAndMesh(Transform parent, UnityEngine.Object animAsset, UnityEngine.Object meshAsset, AnimBehaviour animObj = null)
+    {
+        GameObject root = (GameObject)GameObject.Instantiate(animAsset);
+        if (parent != null)
+        {
+            root.transform.parent = parent;
+            root.transform.localPosition = Vector3.zero;
+            root.transform.localRotation = Quaternion.identity;
+        }
+        if (meshAsset != null)
+        {
+            GameObject mesh = (GameObject)GameObject.Instantiate(meshAsset);
+            Transform[] bones = root.GetComponentsInChildren<Transform>();
+            SkinnedMeshRenderer[] skins = mesh.GetComponentsInChildren<SkinnedMeshRenderer>();
+            while (mesh.transform.childCount > 0)
+            {
+                Transform child = mesh.transform.GetChild(0);
+                Vector3 pos = child.localPosition;
+                Quaternion rot = child.localRotation;
+                Vector3 scale = child.localScale;
+                child.parent = root.transform;
+                child.localPosition = pos;
+                child.localRotation = rot;
+                child.localScale = scale;
+            }
+            foreach (SkinnedMeshRenderer skin in skins)
+            {
+                Transform[] skinBones = skin.bones;
+                for (int i = 0; i < skinBones.Length; i++)
+                {
+                    if (skinBones[i] != null)
+                    {
+                        Transform bone = FindTransformByName(bones, skinBones[i].name);
+                        if (bone != null)
+                        {
+                            skinBones[i] = bone;
+                        }
+                    }
+                }
+                skin.bones = skinBones;
+                if (skin.rootBone != null)
+                {
+                    Transform rootBone = FindTransformByName(bones, skin.rootBone.name);
+                    if (rootBone != null)
+                    {
+                        skin.rootBone = rootBone;
+                    }
+                }
+            }
+            GameObject.Destroy(mesh);
+        }
+        Animation anim = root.GetComponent<Animation>();
+        if (anim == null)
+        {
+            anim = root.AddComponent<Animation>();
+        }
+        if (animObj != null)
+        {
+            foreach (AnimationState state in anim)
+            {
+                AddEndEvent(state.clip, state.name, mClipFlagDic);
+            }
+            AnimEventHandler handler = root.GetComponent<AnimEventHandler>();
+            if (handler == null)
+            {
+                handler = root.AddComponent<AnimEventHandler>();
+            }
+            handler.AnimObject = animObj;
+        }
+        return anim;
+    }
+
+    /// <summary>
+    /// Animates a model shown in the UI: the clips of the animation asset are put on the model
+    /// (as CreateAnim does), each clip with its end event added once.
+    /// </summary>
+    public static Animation Create3DAnim(GameObject model, UnityEngine.Object animAsset)
+    {
+        Animation anim = CreateAnim(model, animAsset, null, false);
+        foreach (AnimationState state in anim)
+        {
+            AddEndEvent(state.clip, state.name, ImageAnimFlagDic);
+        }
+        return anim;
+    }
+
+    /// <summary>
+    /// Adds an "OnAnimEnd" event with the clip's name at its end, once per clip (flags keeps
+    /// which clips have it).
+    /// </summary>
+    private static void AddEndEvent(AnimationClip clip, string name, Dictionary<int, bool> flags)
+    {
+        if (clip == null || flags.ContainsKey(clip.GetHashCode()))
+        {
+            return;
+        }
+        AnimationEvent animationEvent = new AnimationEvent();
+        animationEvent.functionName = "OnAnimEnd";
+        animationEvent.time = clip.length;
+        animationEvent.stringParameter = name;
+        animationEvent.messageOptions = SendMessageOptions.DontRequireReceiver;
+        clip.AddEvent(animationEvent);
+        flags[clip.GetHashCode()] = true;
+    }
+
     public static void ClearClipFlagDic()
     {
         mClipFlagDic.Clear();

@@ -19,7 +19,7 @@ public class EquipEnhanceLvlUpCtrl
 	private uint upToMaxLevelExp;
 	private float curInterval;
 	//当前装备提升等级所使用的材料列表
-	private uint[] expCardToUse = new uint[EquipFamilyManager.FAMILY_COUNT];
+	private uint[] expCardToUse = new uint[EquipStore.FAMILY_COUNT];
 	/// <summary>
 	/// Tick steps only once both timers pass: timeDuration at least 0.1s since the last step and
 	/// curInterval at least 0.5s since the press began. curInterval is not cleared per step, so

@@ -39,10 +39,10 @@ public class GameMessage
         End = 6
     }
 
-    public static class MessageId
+    public static class EGameMsgType
     {
-        public const int OutlandTimeOut_2minLeftWarning = 12;     // 公共场景滞留超时剩余2分钟提醒
-        public const int OutlandTimeOut_1minLeftWarning = 13;     // 公共场景滞留超时剩余1分钟提醒
+        public const int GCM_LIFETIMER_ALERT = 12;     // 公共场景滞留超时剩余2分钟提醒
+        public const int GCM_LIFETIMER_WARNING = 13;     // 公共场景滞留超时剩余1分钟提醒
     }
 
     private static SecTimer mSecTimer;
@@ -123,13 +123,13 @@ public class GameMessage
     /// </summary>
     static void ShowCountDownMessage(CSVData.MessageInfo data, params object[] param)
     {
-        if (Global.Instance.mMapLogic == null)
+        if (GameFlow.GetInstance().GetGameMode() == null)
         {
             return;
         }
         int timerId = data.Param2;
         float totalTime = data.Param3;
-        Timer timer = Global.Instance.mMapLogic.TimerHost.GetTimer(timerId);
+        Timer timer = GameFlow.GetInstance().GetGameMode().TimerHost.GetTimer(timerId);
         if (timer == null)
         {
             return;
@@ -183,7 +183,7 @@ public class GameMessage
         if (data.UISoundType > 0)
         {
             SoundType soundType = (SoundType)data.UISoundType;
-            SoundDatabase.PlayUISound(MapLogic.PlayerAvatar, soundType);
+            SoundDatabase.PlayUISound(BgmController.GetAudioSource(), soundType);
         }
 
     }

@@ -20,6 +20,14 @@ public class ItemTypeUtil
         return (ItemType)ParseItemType((uint)itemTypeId);
     }
 
+    /// <summary>
+    /// An id cell of a table; text that is not a number reads as 0.
+    /// </summary>
+    public static ItemType ParseItemType(string itemTypeId)
+    {
+        return ParseItemType(CastUtil.ParseUint(itemTypeId));
+    }
+
     public static EItemClass ParseItemClass(uint itemTypeId)
     {
         // Keeps the top 6 bits, bits 26 to 31.

@@ -176,16 +176,16 @@ public class JumpWindowUtil
                 switch (param)
                 {
                     case (uint)EJumpWindow.EJump_ShopEElite://精英
-                        param = (uint)EQiangHuaSwitch.EEJingYing;
+                        param = (uint)EJumpShop.EJump_ShopFirearmes;
                         break;
                     case (uint)EJumpWindow.EJump_ShopECoin://金币
-                        param = (uint)EQiangHuaSwitch.EJinBi;
+                        param = (uint)EJumpShop.EJump_ShopMercenary;
                         break;
                     case (uint)EJumpWindow.EJump_ShopECrystal://水晶
-                        param = (uint)EQiangHuaSwitch.EShuiJing;
+                        param = (uint)EJumpShop.EJump_ShopImage;
                         break;
                     case (uint)EJumpWindow.EJump_ShopECash://特惠钻
-                        param = (uint)EQiangHuaSwitch.ETeHuiZuan;
+                        param = (uint)EJumpShop.EJump_ShopConsumables;
                         break;
                 }
                 // Opens the enhance tab, with the mapped param selecting the sub-tab.

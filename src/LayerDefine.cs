@@ -9,10 +9,8 @@ public static class LayerDefine
     public const int ENEMY = ELayer.Enemy;
     public const int HIDE_BULLET = ELayer.IgnoreRaycast;
     public const int Ignore_Ray_Layer = ELayer.IgnoreRaycast;
-    public const int BulletThrough = ELayer.IgnoreRaycast;
     public const int Character = ELayer.PlayerOpaque;
     public const int CharacterIndex = ELayer.PlayerOpaque;
-    public const int AttackableObject = ELayer.InteractiveObject;
     public const int AttackableIndex = ELayer.InteractiveObject;
     public const int GroundItemIndex = ELayer.Buff;
     public const int LaserMapIndex = ELayer.Volume;

@@ -28,7 +28,7 @@ public class MessageItem : EndlessItem, ObNPMemberBase
             Info = item;
             // Friend mails show only the name line; the coin label is set only for the other mail
             // types, so a reused row can keep an older coin value.
-            if (item.MessageType == (int)EMAIL_TYPE.EMAIL_TYPE_FRIEND)
+            if (item.MessageType == (int)EMailType.E_MailType_Friend)
             {
                 FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), Gameplay.GameContext.awo().nmx(item.Cid));
             }

@@ -110,7 +110,7 @@ public class NpcSpawnPoint
           NpcSpawnData data = new NpcSpawnData(this);
           try
           {
-            int my_id = GameFlow.GetInstance().GetGameMode().OutlandInfo.GetCurrentId();
+            int my_id = GameFlow.GetInstance().GetGamePlay().OutlandInfo.GetCurrentId();
             OutlandData od = CSVData.Outland.Instance.GetOutlandDataById(my_id);
             if (od == null)
             {

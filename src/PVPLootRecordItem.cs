@@ -34,7 +34,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
             string ChangeCoinCount = string.Empty;
             // mType picks the ship template and, modulo 4, the resource named in the text. For
             // example, mType 6 gives 2, which is the rare-earth label.
-            switch (RobInfo.mType % 4)
+            switch ((int)RobInfo.mType % 4)
             {
                 case 0:
                     ChangeCoinCount = StaticText.LoadString(StaticText.TextType.OILPOT);
@@ -102,7 +102,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
                             RevengeLabelObj.SetActive(false);
                             BeRevengeLabelObj.SetActive(false);
                         }
-                        else if (RobInfo.mRevenge == 1)
+                        else if ((int)RobInfo.mRevenge == 1)
                         {
                             RevengeBtnObj.SetActive(false);
                             RevengeLabelObj.SetActive(true);
@@ -143,7 +143,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
                             RevengeLabelObj.SetActive(false);
                             BeRevengeLabelObj.SetActive(false);
                         }
-                        else if (RobInfo.mRevenge == 1)
+                        else if ((int)RobInfo.mRevenge == 1)
                         {
                             RevengeBtnObj.SetActive(false);
                             RevengeLabelObj.SetActive(true);

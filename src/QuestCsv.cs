@@ -84,7 +84,7 @@ public class QuestCsv
                     }
                     // Returns the first quest in chain order not yet Complete; quests missing from
                     // player data are logged and skipped.
-                    if (quest.State < CharacterQuestData.EState.Complete)
+                    if (quest.State < ETaskState.EFinish)
                         return quest;
                 }
                 if (mainTasks.Count == 0) return null;
@@ -111,11 +111,11 @@ public class QuestCsv
                     CharacterQuestData.Quest quest = GameContext.Quest.GetTaskById(mainTasks[i].QuestId);
                     // Despite the name, this is true when some quest is still in progress or
                     // already Submited; Complete-but-unsubmitted quests alone give false.
-                    if (quest != null && quest.State < CharacterQuestData.EState.Complete)
+                    if (quest != null && quest.State < ETaskState.EFinish)
                     {
                         return true;
                     }
-                    else if (quest != null && quest.State == CharacterQuestData.EState.Submited)
+                    else if (quest != null && quest.State == ETaskState.EDoned)
                     {
                         return true;
                     }
@@ -133,7 +133,7 @@ public class QuestCsv
                 CharacterQuestData.Quest lastquest = GameContext.Quest.GetTaskById(mainTasks[mainTasks.Count - 1].QuestId);
                 if (lastquest != null)
                 {
-                    return lastquest.State == CharacterQuestData.EState.Submited;
+                    return lastquest.State == ETaskState.EDoned;
                 }
                 return false;
             }
@@ -198,7 +198,7 @@ public class QuestCsv
                     Debug.LogError("BUG : 未找到日常任务  " + dayTasks[i].QuestId);
                     continue;
                 }
-                if (quest.State < CharacterQuestData.EState.Complete)
+                if (quest.State < ETaskState.EFinish)
                     return quest;
             }
             if (dayTasks.Count == 0) return null;
@@ -222,11 +222,11 @@ public class QuestCsv
             for (int i = 0; i < dayTasks.Count; i++)
             {
                 CharacterQuestData.Quest quest = GameContext.Quest.GetTaskById(dayTasks[i].QuestId);
-                if (quest != null && quest.State < CharacterQuestData.EState.Complete)
+                if (quest != null && quest.State < ETaskState.EFinish)
                 {
                     return true;
                 }
-                else if (quest != null && quest.State == CharacterQuestData.EState.Submited)
+                else if (quest != null && quest.State == ETaskState.EDoned)
                 {
                     return true;
                 }
@@ -247,7 +247,7 @@ public class QuestCsv
             CharacterQuestData.Quest lastquest = GameContext.Quest.GetTaskById(dayTasks[dayTasks.Count - 1].QuestId);
             if (lastquest != null)
             {
-                return lastquest.State == CharacterQuestData.EState.Submited;
+                return lastquest.State == ETaskState.EDoned;
             }
             return false;
         }

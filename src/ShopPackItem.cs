@@ -213,7 +213,7 @@ public class ShopPackItem : EndlessItem
 		else
 		{
 			// Always requests a quantity of one. The returned flag is not used.
-			bool flag = GameProcedure.GetMyPlayerData().RequestBuyGoods(new ShopBuyParam(data, 1u), true);
+			bool flag = Gameplay.GameContext.GetPlayerData().RequestBuyGoods(new ShopBuyParam(data, 1u), true);
 		}
 	}
 

@@ -95,6 +95,14 @@ public class Timer
     }
 
     /// <summary>
+    /// Game seconds of the current frame.
+    /// </summary>
+    public static float FrameDeltaTime
+    {
+        get { return Gameplay.TimeSource.GetDeltaTime(false); }
+    }
+
+    /// <summary>
     /// Real seconds since the game started.
     /// </summary>
     public static float GetSystemTimeSinceGameStart()

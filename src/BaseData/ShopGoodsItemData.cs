@@ -12,7 +12,7 @@ namespace BaseData
     {
         public byte AdvFlag;
         public string ADIconName;
-        public ItemData ItemData = null;
+        public Gameplay.ItemBaseData ItemData = null;
         public uint ItemGrede;
         public int ItemLevel;
         public uint OriginalPrice;
@@ -195,11 +195,11 @@ namespace BaseData
         /// </summary>
         public string GetServiceTimeString()
         {
-            if (this.ItemData.mDefaultTime > 0)
+            if (this.ItemData.ValidSeconds > 0)
             {
                 // Only the largest non-zero unit is shown. For example, 90000 s is 1 day 1 hour
                 // and shows as 1 day.
-                TimeSpan span = new TimeSpan(0, 0, (int) this.ItemData.mDefaultTime);
+                TimeSpan span = new TimeSpan(0, 0, (int) this.ItemData.ValidSeconds);
                 if (span.Days <= 0)
                 {
                     if (span.Hours <= 0)
@@ -254,7 +254,7 @@ namespace BaseData
             this.MaxBuyNum = item.LimitDay;
             this.LimitAll = item.LimitAll;
             this.LimitDay = item.LimitDay;
-            this.ItemGrede = ItemData.mRare;
+            this.ItemGrede = ItemData.grade;
             return true;
         }
 
@@ -271,7 +271,7 @@ namespace BaseData
             this.AdvFlag = 0;
             this.ItemULid = itemULId;
             this.ItemTypeId = ItemTypeUtil.ItemULidToTypeId(this.ItemULid);
-            this.ItemData = (ItemData)ItemBaseCsv.Instance.GetItemData(this.ItemTypeId);
+            this.ItemData = (Gameplay.ItemBaseData)ItemBaseCsv.Instance.GetItemData(this.ItemTypeId);
             if (this.ItemData == null)
             {
                 return false;
@@ -285,7 +285,7 @@ namespace BaseData
             this.MaxBuyNum = 0;
             this.LimitAll = 0;
             this.LimitDay = 0;
-            this.ItemGrede = this.ItemData.mRare;
+            this.ItemGrede = this.ItemData.grade;
             return true;
         }
     }

@@ -74,6 +74,11 @@ namespace CSVData
         }
 
         /// <summary>
+        /// Coins a card without experience is worth, as EquipItem.ItemMoneyValue prices a card.
+        /// </summary>
+        public uint DefaultCardCoinValue { get { return GetUnitMaterialCostByLevel(GetItemLevelByExp(0)); } }
+
+        /// <summary>
         /// Clamps to count - 1 rather than count, so any level above count - 1 returns the NeedExp
         /// of row count - 1.
         /// </summary>

@@ -6,7 +6,8 @@ namespace FenbeRio
 {
     /// <summary>
     /// Fallback implementation for platforms without a native caller. It returns empty or zero
-    /// values so callers never get null from these strings.
+    /// values so callers never get null from these strings; the free disk space is that of the
+    /// drive holding the saved data.
     /// </summary>
     public class FenbeRioDefault : FenbeRio
     {
@@ -78,7 +79,7 @@ namespace FenbeRio
 
         public override long GetAvailableDiskSpace()
         {
-            return (long)0;
+            return new System.IO.DriveInfo(System.IO.Path.GetPathRoot(System.IO.Path.GetFullPath(Application.persistentDataPath))).AvailableFreeSpace;
         }
 
         public override bool SetSkipBackup(string path)

@@ -353,7 +353,7 @@ namespace GameAI
             // 获得对玩家方造成伤害的目标
             List<GameBase.PawnBase> allTarget = new List<GameBase.PawnBase>();
 
-            foreach (GameBase.PawnBase child in GameFlow.gpm().hrl<GameBase.PawnBase>())
+            foreach (GameBase.PawnBase child in GameFlow.GetLevelData().hrl<GameBase.PawnBase>())
             {
                 if (child == null)
                     continue;

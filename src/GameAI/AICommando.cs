@@ -102,7 +102,7 @@ namespace GameAI
             get
             {
                 // Smart AI dodges a shorter distance and can dodge twice as often.
-                if (ResData.CSVData.Outland.Instance.IsSmartAi())
+                if (CSVData.Outland.Instance.IsSmartAi())
                 {
                     return 6.0f;
                 }
@@ -113,7 +113,7 @@ namespace GameAI
         {
             get
             {
-                if (ResData.CSVData.Outland.Instance.IsSmartAi())
+                if (CSVData.Outland.Instance.IsSmartAi())
                 {
                     return 15f;
                 }
@@ -237,7 +237,7 @@ namespace GameAI
         {
             var actorTable = CSVTableBundle.Load("Role/Actor");
             int weaponId = CastUtil.ParseInt(actorTable[NpcId]["weapon_id"], 600273);
-            ItemType type = GameBase.ItemTypeUtil.ParseItemType(weaponId);
+            ItemType type = ItemTypeUtil.ParseItemType(weaponId);
             ItemWeapon itemWeapon = ItemGenerator.GenerateOneWeapon<ItemWeapon>(weaponId, 1, ItemOwnerType.NPC, Shortcut.GetMainChar().UseProperty.Cid);
             GameBase.Weapon newWeapon = GameBase.WeaponBase.CreateWeapon(itemWeapon, this);
             newWeapon.Instigator = this;

@@ -32,6 +32,9 @@ public class AIMercenary : AIPawn, IShowPawnName
         /// 敌方佣兵2号
         /// </summary>
         EnemyMercenary02,
+        Boss = EnemyMercenary01,
+        Guard = EnemyMercenary02,
+        Hostage,
     }
     
     public class MercenaryBaseData
@@ -343,23 +346,23 @@ public class AIMercenary : AIPawn, IShowPawnName
         {
             if (m_skillItemList[i] == null)
                 continue;
-            // Only skill types from WeaponIncrease up to, but not including, CureIncrease add a
+            // Only skill types from DMG up to, but not including, LIFESTEAL add a
             // bonus. Null entries and other types are skipped.
-            if (m_skillItemList[i].type >= SkillType.WeaponIncrease && m_skillItemList[i].type < SkillType.CureIncrease)
+            if (m_skillItemList[i].type >= MercenarySkillInfo.SkillItem.SkillType.DMG && m_skillItemList[i].type < MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)
             {
-                if (m_skillItemList[i].type == SkillType.WeaponIncrease)
+                if (m_skillItemList[i].type == MercenarySkillInfo.SkillItem.SkillType.DMG)
                 {
                     UseProperty.DamageFactorWeapon += m_skillItemList[i].GetParam1ByStar(arr_star[i]);
                 }
-                else if (m_skillItemList[i].type == SkillType.ArmorIncrease)
+                else if (m_skillItemList[i].type == MercenarySkillInfo.SkillItem.SkillType.ARMOR)
                 {
                     UseProperty.ArmorFactor += m_skillItemList[i].GetParam1ByStar(arr_star[i]);
                 }
-                else if (m_skillItemList[i].type == SkillType.CritIncrease)
+                else if (m_skillItemList[i].type == MercenarySkillInfo.SkillItem.SkillType.CRIT)
                 {
                     UseProperty.CriticalHitRateFactor += m_skillItemList[i].GetParam1ByStar(arr_star[i]);
                 }
-                else if(m_skillItemList[i].type == SkillType.CureIncrease)
+                else if(m_skillItemList[i].type == MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)
                 {
                     UseProperty.CureHpCoef += m_skillItemList[i].GetParam1ByStar(arr_star[i]);
                 }

@@ -24,6 +24,7 @@ namespace GameAI
         protected string MeshPath = string.Empty;
         protected string AnimPath = string.Empty;
         protected float WalkAnimDistance = 0.15f;
+        protected float has = 1f;
         protected string SpawnEffectPath = string.Empty;
         protected string DeathEffectPath = string.Empty;
         protected GameObject SpawnEffectObject = null;
@@ -57,6 +58,7 @@ namespace GameAI
         private float[] injuryDamages = new float[(int) AIInjuryType.Num];
         private bool isDissolving;
         private float seeCheckTimer;
+        private BossCommon bossCommon = new BossCommon();
         private AIType aiType;
         private float beginDecScoreTime;
         public AIPawnProperty UseProperty
@@ -110,6 +112,10 @@ namespace GameAI
         public bool IsCanKillBySystem
         {
             get { return CanKillBySystemFlag; }
+        }
+        public BossCommon BossCommon
+        {
+            get { return bossCommon; }
         }
         public bool IsCauseProtect
         {
@@ -290,7 +296,7 @@ namespace GameAI
                             seeCheckTimer = 0.1f;
                             var selfpos = PlayerController.TheController.MainPawn.CenterPosition;
                             var enemypos = GetEyePosition();
-                            if (EngineUtil.CheckCanSee(GameFlow.gpm(), selfpos, enemypos - selfpos))
+                            if (EngineUtil.CheckCanSee(GameLevel, selfpos, enemypos - selfpos))
                             {
                                 BeginDecScoreTime = Time.realtimeSinceStartup;
                             }
@@ -334,8 +340,8 @@ namespace GameAI
             // zero so an extra decrement cannot make it negative.
             if(IsMonster)
             {
-                GameLevel.hrl(GameLevel.hrl() - 1);
-                if(GameLevel.hrl() < 0)
+                GameLevel.hrl(GameLevel.MonsterCount - 1);
+                if(GameLevel.MonsterCount < 0)
                 {
                     GameLevel.hrl(0);
                 }
@@ -362,7 +368,7 @@ namespace GameAI
             LoadNpcTemplateData();
             if(IsMonster)
             {
-                GameLevel.hrl(GameLevel.hrl() + 1);
+                GameLevel.hrl(GameLevel.MonsterCount + 1);
             }
         }
         /// <summary>
@@ -534,7 +540,7 @@ namespace GameAI
                 NavAgent.autoTraverseOffMeshLink = true;
                 NavAgent.height = CastUtil.ParseFloat(nt_table[this.NpcId]["height"]);
                 NavAgent.radius = bodyRadius;
-                NavAgent.walkableMask = GameLevel.hrl().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
+                NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
             }
             Transform[] joints = ChildTransforms;
             foreach (Transform t in joints)
@@ -561,7 +567,7 @@ namespace GameAI
             playerEntity.Behavior.edo.egp = CastUtil.ParseFloat(nt_table[this.NpcId]["speed_turn"], 180f);
             anim.cullingType = AnimationCullingType.BasedOnClipBounds;
 
-            PlatformVisualAI.Init(this.gameObject);
+            PlatformVisualLevel.Init(this.gameObject);
         }
         protected virtual void ApplyBrainTuning()
         {
@@ -623,7 +629,7 @@ namespace GameAI
                 {
                     foreach(StrengthBase.MosterPropertyType mosterPropertyType in propertyTypes)
                     {
-                        GameLevel.hrl().MonsterStrength.guq(this, mosterPropertyType);
+                        GameLevel.GetGamePlay().MonsterStrength.guq(this, mosterPropertyType);
                     }
                 }
             }
@@ -712,7 +718,7 @@ namespace GameAI
         }
         public void LateUpdate()
         {
-            if (GameLevel.hrl().OutlandInfo.guh())
+            if (GameLevel.GetGamePlay().OutlandInfo.guh())
                 return;
             base.LateUpdate();
         }
@@ -796,7 +802,7 @@ namespace GameAI
                     return true;
                 }
             }
-            if (GameLevel.hrl().OutlandInfo.guh())
+            if (GameLevel.GetGamePlay().OutlandInfo.guh())
                 return true;
             return false;
         }
@@ -909,7 +915,7 @@ namespace GameAI
                     // also set a positive DeltaDamage.
                     int deltacount = (int)(CurDamage / DeltaDamage);
                     //NPC击杀奖励系数
-                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(GameLevel.hrl().OutlandInfo.gud());
+                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetGamePlay().OutlandInfo.gud());
                     if (deltacount > 0)
                     {
                         GameBase.GameStatistic.Instance.AddStatGain(GameBase.StatGainType.Wave, (int)(ScorePerDelta * deltacount * outlandData.ScoreRate));
@@ -1125,7 +1131,7 @@ namespace GameAI
         {
             if (this.NavAgent != null)
             {
-                this.NavAgent.walkableMask = this.GameLevel.hrl().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
+                this.NavAgent.walkableMask = this.GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
             }
         }
         /// <summary>
@@ -1135,13 +1141,13 @@ namespace GameAI
         public static AIPawn CreateBot(NpcSpawnData data, SwitchRegistry gameLevel)
         {
             bool IsSpawnNearPlayer = false;
-            if (gameLevel != null && gameLevel.hrl() != null)
+            if (gameLevel != null && gameLevel.GetGamePlay() != null)
             {
                 CSVData.NPCTemplateData _NPCTemplateData = CSVData.NPCTemplate.Instance.GetNpcById(data.NpcId);
                 if (_NPCTemplateData != null)
                 {
-                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(GameFlow.gpm().hrl().OutlandInfo.gud());
-                    gameLevel.hrl().MaxScore += (int)(_NPCTemplateData.MaxScore * outlandData.ScoreRate);
+                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(gameLevel.GetGamePlay().OutlandInfo.gud());
+                    gameLevel.GetGamePlay().MaxScore += (int)(_NPCTemplateData.MaxScore * outlandData.ScoreRate);
                     IsSpawnNearPlayer = outlandData.IsSpawnNearPlayer;
                 }
             }
@@ -1163,7 +1169,7 @@ namespace GameAI
             {
                 if(aiType == AIType.NORMAL || aiType == AIType.NORMALPLAYER)
                 {
-                    int mask = gameLevel.hrl().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
+                    int mask = gameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.MonsterMask);
                     Vector3 madpos = GameBase.PlayerController.TheController.Viewer.Position;
                     NavMeshPath navPath = new NavMeshPath();
                     if (NavMesh.CalculatePath(data.Pos, madpos, mask, navPath))
@@ -1210,11 +1216,11 @@ namespace GameAI
             AIPawn bot = (AIPawn)gameLevel.hrl(type, null, pos, rot, false);
             bot.InitializeAI(data);
 
-            if(gameLevel.hrl() != null)
+            if(gameLevel.GetGamePlay() != null)
             {
-                if(gameLevel.hrl().CurTarget is GamePlayTarget.KillBossTarget)
+                if(gameLevel.GetGamePlay().CurTarget is GamePlayTarget.KillBossTarget)
                 {
-                    KillBossTarget killBossTarget = gameLevel.hrl().CurTarget as KillBossTarget;
+                    KillBossTarget killBossTarget = gameLevel.GetGamePlay().CurTarget as KillBossTarget;
                     if (killBossTarget.GetTargetId() == data.NpcId)
                     {
                         bot.IsBossTarget = true;

@@ -255,7 +255,7 @@ namespace GameAI
             // This needs mUpperBody, which was just cached, to restrict the shoot and reload clips
             // to the upper body.
             OnAISyncProcessor();
-            NavAgent.walkableMask = GameLevel.hrl().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.LAND);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.LAND);
             animation.cullingType = AnimationCullingType.BasedOnRenderers;
             // Every network event passed to SyncProcessors now goes through the damage-triggered
             // dodge check.
@@ -336,7 +336,7 @@ namespace GameAI
                 playerEntity.mPawnNetwork.meleeAttackRange = itemMeeleWeapon.Range;
                 // Stores the reciprocal of ShootInterval, so a ShootInterval of 2 gives 0.5.
                 playerEntity.mPawnNetwork.meleeAttackInterval = 1.0f / m_melllWeapon.ItemWeapon.ShootInterval;
-                DamageList[(int)DamageFrom.Melee] = weapon.ItemWeapon.Damage;
+                DamageList[(int)DamageType.DMG_NORMAL] = weapon.ItemWeapon.Damage;
 
             }
 		}
@@ -630,7 +630,7 @@ namespace GameAI
         /// </summary>
         protected override void InitProperty()
         {
-            BossCache SDM = GameLevel.hrl().GamePlayDBCache.MercenaryData;
+            BossCache SDM = GameLevel.GetGamePlay().GamePlayDBCache.MercenaryData;
             if (SDM == null || !SDM.HasMercenaryData())
             {
                 Debug.LogError("雇佣兵数据没有更新");
@@ -645,7 +645,7 @@ namespace GameAI
             MercenarySkillInfo.SkillItem[] mercenarySkillItem = new MercenarySkillInfo.SkillItem[4];
             uint[] mercenarySkillItemSlotLevel = new uint[4];
           
-            EquipSlotData skillItem0 = GameLevel.hrl().GamePlayDBCache.MercenarySkillInfo[0];
+            EquipSlotData skillItem0 = GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfo[0];
             if (skillItem0 != null)
             {
                 if (skillItem0.HasSkillItem())
@@ -658,7 +658,7 @@ namespace GameAI
                 }
             }
           
-            EquipSlotData skillItem1 = GameLevel.hrl().GamePlayDBCache.MercenarySkillInfo[1];
+            EquipSlotData skillItem1 = GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfo[1];
             if (skillItem1 != null)
             {
                 if (skillItem1.HasSkillItem())
@@ -675,24 +675,24 @@ namespace GameAI
             {
               	if (mercenarySkillItem[mercenarySkillItemIndex] == null) continue;
              
-                // Only passive types in the range [btj, btn) add to properties. Other types are
+                // Only passive types in the range [DMG, LIFESTEAL] add to properties. Other types are
                 // skipped.
-                if (mercenarySkillItem[mercenarySkillItemIndex].type >= XmlRes.XmlMercenarySkillItem.LevyItemType.btj && mercenarySkillItem[mercenarySkillItemIndex].type < XmlRes.XmlMercenarySkillItem.LevyItemType.btn)//被动类技能
+                if (mercenarySkillItem[mercenarySkillItemIndex].type >= MercenarySkillInfo.SkillItem.SkillType.DMG && mercenarySkillItem[mercenarySkillItemIndex].type <= MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)//被动类技能
                 {
 
-                    if (mercenarySkillItem[mercenarySkillItemIndex].type == XmlRes.XmlMercenarySkillItem.LevyItemType.btj)
+                    if (mercenarySkillItem[mercenarySkillItemIndex].type == MercenarySkillInfo.SkillItem.SkillType.DMG)
                     {
                         UseProperty.DamageFactorWeapon += mercenarySkillItem[mercenarySkillItemIndex].GetParam1ByStar(mercenarySkillItemSlotLevel[mercenarySkillItemIndex]);
                     }
-                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == XmlRes.XmlMercenarySkillItem.LevyItemType.btk)
+                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == MercenarySkillInfo.SkillItem.SkillType.ARMOR)
                     {
                         UseProperty.ArmorFactor += mercenarySkillItem[mercenarySkillItemIndex].GetParam1ByStar(mercenarySkillItemSlotLevel[mercenarySkillItemIndex]);
                     }
-                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == XmlRes.XmlMercenarySkillItem.LevyItemType.btl)
+                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == MercenarySkillInfo.SkillItem.SkillType.CRIT)
                     {
                         UseProperty.CriticalHitRateFactor += mercenarySkillItem[mercenarySkillItemIndex].GetParam1ByStar(mercenarySkillItemSlotLevel[mercenarySkillItemIndex]);
                     }
-                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == XmlRes.XmlMercenarySkillItem.LevyItemType.btm)
+                    else if (mercenarySkillItem[mercenarySkillItemIndex].type == MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)
                     {
                         UseProperty.CureHpCoef += mercenarySkillItem[mercenarySkillItemIndex].GetParam1ByStar(mercenarySkillItemSlotLevel[mercenarySkillItemIndex]);
                     }
@@ -708,7 +708,7 @@ namespace GameAI
 
         private void UpdateProperSlot()
         {
-            BossCache SDM = GameLevel.hrl().GamePlayDBCache.MercenaryData;
+            BossCache SDM = GameLevel.GetGamePlay().GamePlayDBCache.MercenaryData;
             if (SDM == null) 
             {
                 Debug.LogError("no SDM");

@@ -70,7 +70,7 @@ namespace GameAI
             int weaponType = CastUtil.ParseInt(table[NpcId][AIPathDefs.s_weaponId],1);
             if (weaponType > 0)
             {
-                PlayerHelicopterGun weapon = GameLevel.hrl<GameBase.PlayerHelicopterGun>(this,
+                PlayerHelicopterGun weapon = GameLevel.hrl<PlayerHelicopterGun>(this,
                     transform.position, transform.rotation,
                     true, null);
                 weapon.Instigator = this;

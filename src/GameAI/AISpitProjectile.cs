@@ -131,7 +131,7 @@ namespace GameAI
                 long bulletGuid = BulletGUID.GenerateBulletGUID();
                 foreach (PawnBase target in GameLevel.GetActorList<PawnBase>())
                 {
-                    PawnBase owner = mCaster ? mCaster as PawnBase : null;
+                    PawnBase owner = Owner ? Owner as PawnBase : null;
                     if (target == null || target.Dead || target.IsTeammate(owner))
                     {
                         continue;
@@ -163,7 +163,7 @@ namespace GameAI
         {
             HitBoxFlag flag = hit.collider.GetComponent<HitBoxFlag>();
             // Passes through the caster's own hit boxes; anything else ends the flight.
-            if (flag != null && flag.Owner == mCaster)
+            if (flag != null && flag.Owner == Owner)
             {
                 return false;
             }
@@ -252,7 +252,7 @@ namespace GameAI
                     }
                 }
                 // Any projectile whose caster is gone is removed, even mid-flight.
-                if (mCaster == null)
+                if (Owner == null)
                 {
                     Destroy();
                 }

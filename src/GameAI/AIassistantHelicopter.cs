@@ -119,7 +119,7 @@ namespace GameAI
                     GameFlow.gpm().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
                     long nums = BulletGUID.GenerateBulletGUID();
                     DamageParam damageParam = DamageParam.Pop();
-                    damageParam.SetParam(Position, Transform.forward, 100000000.0f, default(AttackerType), this, 1, (HitBoxPos)(PlayerDamagePart.Body), 1, nums, 1.0F, 1.0F);
+                    damageParam.SetParam(Position, Transform.forward, 100000000.0f, default(AttackerType), this, 1, HitBoxPos.Body, 1, nums, 1.0F, 1.0F);
                     TakeDamage(damageParam);
                     damageParam.PushBack();
                     return;

@@ -75,9 +75,9 @@ namespace GameAI
             // unparsable entry gives -1 and leaves the unit unarmed.
             if (npcWeaponWid > 0)
             {
-                GatlingWeapon weapon = GameLevel.Singleton.SpawnActor<GatlingWeapon>(this, this.transform.position, this.transform.rotation, true);
+                GatlingWeapon weapon = GameLevel.SpawnActor<GatlingWeapon>(this, this.transform.position, this.transform.rotation, true);
                 weapon.Instigator = this;
-                weapon.ItemWeaponTemplate = LocalGame.Weapon.ItemGenerator.GenerateOneWeapon<ItemWeapon> (npcWeaponWid, 1, LocalGame.Weapon.ItemOwnerType.NPC, 0);
+                weapon.ItemWeaponTemplate = ItemGenerator.GenerateOneWeapon<ItemWeapon> (npcWeaponWid, 1, ItemOwnerType.NPC, 0);
                 weapon.LoadConfig();
                 this.ChangeWeapon (weapon, false, false);
 

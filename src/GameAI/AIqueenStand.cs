@@ -64,7 +64,7 @@ namespace GameAI
 			Vector3 vector = position.normalized * 8f;
 
 			Vector3 a = this.Position + vector;
-			int num = GameLevel.hrl().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.BackgroundAIMask);
+			int num = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.BackgroundAIMask);
 			// When the navmesh is blocked on the way out, the minion spawns at the blocking hit
 			// point.
 			if (NavMesh.Raycast(this.Position, a, out navMeshHit, num))

@@ -231,7 +231,7 @@ namespace GameAI
                 {
                     if (p.Dead == false && !(p is BossQueen))
                     {
-                        p.KilledBySystem();
+                        p.KilledBySystem(AttackerType.SYSTEM);
                     }
                 }
             }
@@ -470,6 +470,21 @@ namespace GameAI
 
                 yield return new WaitForSeconds(0.5f);
             }
+        }
+
+        /// <summary>
+        /// One attack: every launcher that has a target in the group launches a missile at it.
+        /// </summary>
+        IEnumerator _onAttackEach(int phase, int group)
+        {
+            foreach (var info in missileInfo)
+            {
+                if (info.groupTarget != null && info.groupTarget[phase] != null && info.groupTarget[phase][group] != null)
+                {
+                    StartCoroutine(_launchMissile(info, phase, group));
+                }
+            }
+            yield break;
         }
 
         IEnumerator _launchMissile(MissileInfo info, int phase, int group)

@@ -55,7 +55,7 @@ namespace GameAI
             base.Destroy();
         }
 
-        protected override Vector3 __n452ba1ddef80246c48be7690()
+        protected override Vector3 CalcDstPos()
         {
             float delta = UnityEngine.Time.time - flightStartTime;
 

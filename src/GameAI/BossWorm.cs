@@ -119,7 +119,7 @@ namespace GameAI
 				System.Text.Encoding.ASCII.GetString(new byte[] { 101, 102, 102, 101, 99, 116, 115, 47, 101, 102, 102, 101, 99, 116, 115, 95, 104, 121, 100, 114, 97, 108, 105, 115, 107, 46, 117, 110, 105, 116, 121, 51, 100, 47, 69, 102, 102, 101, 99, 116, 115, 95, 104, 121, 100, 114, 97, 108, 105, 115, 107, 95, 100, 117, 113, 117, 97, 110, 95, 48, 49 })  
 			};
 
-            ABContainer.ABPathType abpath = ABContainer.GetABPathType(ResGroup.Game);
+            ABPathType abpath = ABContainer.GetABPathType(ResGroup.Game);
             // Preloads the laser and cloud resources. GetObj can still return null before they
             // arrive, and the open methods then do nothing.
             ObjCache.StartDownload(resPath, abPath: abpath);
@@ -287,7 +287,7 @@ namespace GameAI
                 RaycastHit hitHelper;
                 // Drops the cloud onto the ground within 10 units below the marker and lifts it
                 // 0.2 above the hit point. On a miss it stays at the marker.
-                if (Physics.SphereCast(pos, 0.5f, Vector3.down, out hitHelper, 10, (int)LevelLayer.Default))
+                if (Physics.SphereCast(pos, 0.5f, Vector3.down, out hitHelper, 10, ELayerMask.DefaultOnly))
                     pos = hitHelper.point + Vector3.up * 0.2f;
 
                 // Only one cloud is tracked. Opening a second one overwrites the reference before

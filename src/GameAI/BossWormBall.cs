@@ -141,7 +141,7 @@ namespace GameAI
             Transform.forward = forceDir;
         }
 
-        protected override Vector3 CalculateEstimatePos()
+        protected override Vector3 CalcDstPos()
         {
             float realtime = Time.time - flightStartTime;
             if (realtime < curveEndTime)

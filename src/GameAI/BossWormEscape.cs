@@ -163,5 +163,27 @@ namespace GameAI
 			mIsDestroyed = false;
 			StartCoroutine(MissileRainRoutine());
 		}
+
+		/// <summary>
+		/// Drops one missile on each target point in turn, MissileRainInterval apart, from
+		/// MissileRainHeight above it, round after round until the boss is destroyed. Each missile
+		/// carries the boss's attack and the blast of the worm's own projectiles.
+		/// </summary>
+		IEnumerator MissileRainRoutine()
+		{
+			while (!mIsDestroyed && mMissileTargets.Count > 0)
+			{
+				foreach (Vector3 target in mMissileTargets)
+				{
+					if (mIsDestroyed)
+					{
+						yield break;
+					}
+					BossWormMissileRain missile = GameLevel.hrl<BossWormMissileRain>(this, target + Vector3.up * Constant.MissileRainHeight, Quaternion.identity, false, null);
+					missile.SetParams(playerEntity.GetAtk(), 10000, target, 1, Constant.MissileRainTime);
+					yield return new WaitForSeconds(Constant.MissileRainInterval);
+				}
+			}
+		}
 	}
 }

@@ -100,7 +100,7 @@ namespace GameAI
             targetPosition = dest;
         }
 
-        protected override Vector3 CalculateEstimatePos()
+        protected override Vector3 CalcDstPos()
         {
             float realtime = Time.time - flightStartTime;
             // Past the flight time, Evaluate holds the last key, so the missile rests at dest.

@@ -13,21 +13,21 @@ namespace GameAI
     {
         public BurnAshParticle()
         {
-            hitFxpath = "FX_AshStormHitEnemy";
+            impactEffectPath = "FX_AshStormHitEnemy";
         }
 
         /// <summary>
         /// Removes the tip effect, plays the burst effect, then damages every non-teammate pawn
-        /// within outburstRange.
+        /// within blastRadius.
         /// </summary>
-        protected override void ApplyAreaDamage()
+        protected override void ExplodeAndDamage()
         {
-            if (null != tipFxGameObject)
+            if (null != modelInstance)
             {
-                UnityEngine.Object.Destroy(tipFxGameObject);
-                tipFxGameObject = null;
+                UnityEngine.Object.Destroy(modelInstance);
+                modelInstance = null;
             }
-            UnityEngine.Object obj = ResKit.ObjCache.GetObj(fxpath);
+            UnityEngine.Object obj = ResKit.ObjCache.GetObj(impactEffectPath);
             if (obj != null)
             {
                 GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(obj, base.transform.position, base.transform.rotation);
@@ -59,10 +59,10 @@ namespace GameAI
                 // Distance is measured to the body surface with a floor of 0.01. For example, a
                 // centre 5 away with radius 1.5 gives 3.5.
                 float num2 = Mathf.Max(Vector3.Distance(current.CenterPosition, Position) - current.BodyRadius, 0.01f);
-                if (num2 < outburstRange)
+                if (num2 < blastRadius)
                 {
                     DamageParam damageParam = DamageParam.Pop();
-                    damageParam.SetParam(Position, Vector3.Normalize(current.Position - Position), damageValue, damageType, casterV, playerEnergyAdd, (HitBoxPos)(PlayerDamagePart.Body), 1, num, 1f, 1f);
+                    damageParam.SetParam(Position, Vector3.Normalize(current.Position - Position), blastDamage, attackerKind, casterV, sourceItemId, HitBoxPos.Body, 1, num, 1f, 1f);
                     current.TakeDamage(damageParam);
                     damageParam.PushBack();
                 }

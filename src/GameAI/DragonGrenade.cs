@@ -39,10 +39,10 @@ namespace GameAI
             AttackalbeObjEmpty aoe = this.gameObject.AddComponent<AttackalbeObjEmpty> ();
             // The grenade gets its own health, a tenth of the boss's, so the instigator must be an
             // AIdragonLv1 or this cast throws.
-            aoe.SetMaxHP (((AIdragonLv1)instigator).MaxHealth * 0.1f);
+            aoe.SetMaxHP (((AIdragonLv1)Owner).MaxHealth * 0.1f);
             SphereCollider sc = this.gameObject.AddComponent<SphereCollider> ();
 
-            // Moving the grenade onto the bullet layer lets the ray in ProcessHit see other
+            // Moving the grenade onto the bullet layer lets the ray in CustomGravity see other
             // bullets as well as terrain and move blocks.
             EngineUtil.ChangeLayer (this.gameObject, ELayer.Grenade);
         }
@@ -50,7 +50,7 @@ namespace GameAI
         /// <summary>
         /// Processes the hit.
         /// </summary>
-        protected override void ProcessHit (Vector3 start,Vector3 end){
+        protected override void CustomGravity (Vector3 start,Vector3 end){
             // 在boss释放死亡特效后不能invoke,故而射线检测
             float dis = Vector3.Distance (end, start);
             bool isExplosion = false;
@@ -95,9 +95,9 @@ namespace GameAI
 
             // 计算玩家伤害
             long bulletGUID = BulletGUID.GenerateBulletGUID ();
-            foreach(PawnBase pawnOther in GameLevel.Singleton.CurrentPawns)
+            foreach(PawnBase pawnOther in GameLevel.GetActors<PawnBase>())
             {
-                PawnBase pawnSelf = instigator as PawnBase;
+                PawnBase pawnSelf = Owner as PawnBase;
                 if(pawnOther == null || pawnOther.Dead || pawnOther.IsTeammate (pawnSelf))
                     continue;
 
@@ -174,7 +174,7 @@ namespace GameAI
             }
             
             
-            PawnBase pawn = instigator as PawnBase;
+            PawnBase pawn = Owner as PawnBase;
             
             if(pawn != null){
                 float dis = MathConsts.FarAwayDistance ;

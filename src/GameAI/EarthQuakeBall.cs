@@ -98,7 +98,7 @@ namespace GameAI
                 long nBulletGuid = BulletGUID.GenerateBulletGUID();
                 foreach (PawnBase itor in GameLevel.GetActorList<PawnBase>())
                 {
-                    PawnBase owner = mCaster ? mCaster as PawnBase : null;
+                    PawnBase owner = Owner ? Owner as PawnBase : null;
 
                     if (itor == null || itor.Dead)
                     {
@@ -178,7 +178,7 @@ namespace GameAI
             float t2 = flightDuration - t;
 
             // Homes on the caster's current x/z, kept at the target's height.
-            Vector3 tlocation = mCaster.Position;
+            Vector3 tlocation = Owner.Position;
             tlocation.y = targetPosition.y;
             // In the final 0.1 s the position freezes, which avoids a near-zero smoothing time.
             if (t2 > 0.1f)

@@ -76,7 +76,7 @@ namespace GameAI
 			int num8 = this.zCurve.AddKey(time, dest.z);
 		}
 
-		protected override Vector3 __n452ba1ddef80246c48be7690()
+		protected override Vector3 CalcDstPos()
 		{
 			// The curves are keyed in seconds since flight start, so elapsed time indexes them
 			// directly.

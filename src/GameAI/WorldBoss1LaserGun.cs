@@ -74,10 +74,10 @@ namespace GameAI
 		protected override void AddTypeSpecificComponents()
 		{
 			IsShowBulletTrail = ConstantTable.ayn(36134) != 0;
-			iaj.Range = ConstantTable.nif(36138);
+			ItemData.Range = ConstantTable.nif(36138);
 			laserState = gameObject.AddComponent<LaserGunState>();
-			iaf[ConstantTable.ayn(36142)] = laserState;
-			iaf[ConstantTable.ayn(36146)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36150), iaj);
+			FireModeList[ConstantTable.ayn(36142)] = laserState;
+			FireModeList[ConstantTable.ayn(36146)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36150), ItemData);
 		}
 
 		public override Vector3 GetFirePosition()
@@ -86,7 +86,7 @@ namespace GameAI
 			{
 				return muzzle.position;
 			}
-			return iai.Position;
+			return OwnerPawn.Position;
 		}
 
 		/// <summary>

@@ -42,13 +42,13 @@ namespace GameAI
 		protected override void AddTypeSpecificComponents()
 		{
 			IsShowBulletTrail = ConstantTable.ayn(36046) != 0;
-			iaj.Range = ConstantTable.nif(36050);
-			iaf[ConstantTable.ayn(36054)] = gameObject.AddComponent<RecoilConfig>();
-			iaf[ConstantTable.ayn(36058)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36062), iaj);
+			ItemData.Range = ConstantTable.nif(36050);
+			FireModeList[ConstantTable.ayn(36054)] = gameObject.AddComponent<RecoilConfig>();
+			FireModeList[ConstantTable.ayn(36058)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36062), ItemData);
 		}
 
 		/// <summary>
-		/// Falls back to the weapon's own position while no muzzle is assigned.
+		/// Falls back to the owner's position while no muzzle is assigned.
 		/// </summary>
 		public override Vector3 GetFirePosition()
 		{
@@ -56,7 +56,7 @@ namespace GameAI
 			{
 				return muzzle.position;
 			}
-			return iai.Position;
+			return OwnerPawn.Position;
 		}
 
 		/// <summary>

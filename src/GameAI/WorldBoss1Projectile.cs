@@ -111,7 +111,7 @@ namespace GameAI
 			base.Destroy();
 		}
 
-		protected override Vector3 __n452ba1ddef80246c48be7690()
+		protected override Vector3 CalcDstPos()
 		{
 			float elapsed = Time.time - this.flightStartTime;
 			// After the rise, an untargeted missile ignores the curves and moves on from its

@@ -126,6 +126,23 @@ namespace GameBase
             }
             bool flag = anim.Play(name);
         }
+        /// <summary>
+        /// Puts every clip of the main and weapon camera animations back to normal speed.
+        /// </summary>
+        public static void ResetCameraAnimationSpeed()
+        {
+            foreach (Animation anim in new Animation[] { Cameras.CachedMainCameraAnim, Cameras.CachedWeaponCameraRootAnim })
+            {
+                if (anim == null)
+                {
+                    continue;
+                }
+                foreach (AnimationState state in anim)
+                {
+                    state.speed = 1f;
+                }
+            }
+        }
         public static void PlayMainCameraAnim(string name, bool isPlay, int layer)
         {
             if (isPlay)

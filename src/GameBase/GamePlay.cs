@@ -436,7 +436,7 @@ namespace GameBase
         public void AllPlayersLoadFinished()
         {
             // 预加载对应副本的玩法资源
-            ResKit.GamePlayResLoad.StartLoad(outlandInfo.OutlandID, outlandInfo.OutlandID, OnResourcesLoaded);
+            ResKit.GamePlayResLoad.StartLoad(outlandInfo.OutlandID, (uint)outlandInfo.OutlandID, OnResourcesLoaded);
         }
 
         protected void OnResourcesLoaded()

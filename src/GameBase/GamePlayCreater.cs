@@ -32,7 +32,7 @@ namespace GameBase
             infoById = Outland.Instance.GetOutlandDataById(param.OutlandId);
             // For this map type the main cid from the caller is overwritten before the type lookup
             // and Init, so both see the replaced value.
-            if (infoById != null && infoById.MapType == 8L)
+            if (infoById != null && (long)infoById.MapType == 8L)
             {
                 param.MainCid = 31001U;
             }
@@ -56,7 +56,7 @@ namespace GameBase
         /// <param name="param">The init param</param>
         private static Type GetGamePlayType(GamePlayInitParam param)
         {
-            return Type.GetType("GamePlayTarget." + string.Empty);
+            return typeof(GamePlay);
         }
     }
 #pragma warning restore 0168 // variable declared but not used.

@@ -143,7 +143,7 @@ namespace GameBase
                     {
                         NewbieGuide.Instance.PostNextStep(StringTable.Get(41718));
                     }
-                    CounterTrigger.Instance.FinishFBEvent(GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
+                    CounterTrigger.Instance.FinishFBEvent((int)GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
                     // The game log is sent only for outland types the outland table allows.
                     if (CSVData.Outland.Instance.CanSendGLog(GamePlay.Instance.OutlandInfo.GetOutlandType()))
                     {
@@ -158,7 +158,7 @@ namespace GameBase
             }
             else if ((int)gamePlay.OutlandInfo.GetOutlandType() == (int)EOutlandType.EOutlandType_Endless)
             {
-                CounterTrigger.Instance.FinishFBEvent(GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
+                CounterTrigger.Instance.FinishFBEvent((int)GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
                 int score;
                 // The total endless score is read from statistics before the exit is sent.
                 score = GameStatistic.Instance.GetStatData_Int(StatType.EndlessScore, StatGainType.Total);
@@ -174,7 +174,7 @@ namespace GameBase
             {
                 if (succeed)
                 {
-                    CounterTrigger.Instance.FinishFBEvent(GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
+                    CounterTrigger.Instance.FinishFBEvent((int)GamePlay.Instance.OutlandInfo.GetOutlandType(), 1U);
                 }
                 // Activity returns to the hall whether or not it succeeded. Only success counts
                 // the event.

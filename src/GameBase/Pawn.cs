@@ -451,7 +451,7 @@ namespace GameBase
 
 		private bool CheckGrounded()
 		{
-            if(moveParam.moveState != MoveState.Normal)
+            if(moveParam.moveState != CharMoveState.Stand)
                 return true;
 			Vector3 position = Position;
             // Moves the body up by a fraction of its height to probe collisions, then restores the
@@ -636,7 +636,7 @@ namespace GameBase
 		{
 			if(mCharDatabase == null)
 				return;
-			bool ignoreFieldWeapon = CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetInstance().OutlandInfo.GetOutlandID()).WeaponLimit == ConstantTable.GetInt(69347);
+			bool ignoreFieldWeapon = (int)CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetInstance().OutlandInfo.GetOutlandID()).WeaponLimit == ConstantTable.GetInt(69347);
 
 			EEquipPos[] poss = new EEquipPos[]
 			{
@@ -1187,7 +1187,7 @@ namespace GameBase
 
             if (mag > 0.1f)
             {
-                if (MoveParam.moveState == MoveState.Normal)
+                if (MoveParam.moveState == CharMoveState.Stand)
                 {
                     if (MoveParam.phyState == PhysicsState.Normal)
                     {

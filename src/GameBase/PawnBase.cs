@@ -948,6 +948,22 @@ namespace GameBase
 		{
 		}
 
+		/// <summary>
+		/// The live pawns of type T on this pawn's level that are not its teammates.
+		/// </summary>
+		public System.Collections.Generic.List<T> GetEnemies<T>() where T : PawnBase
+		{
+			System.Collections.Generic.List<T> enemies = new System.Collections.Generic.List<T>();
+			foreach (T pawn in GameLevel.GetPawnsAlive<T>())
+			{
+				if (!IsTeammate(pawn))
+				{
+					enemies.Add(pawn);
+				}
+			}
+			return enemies;
+		}
+
 		//是否队友
 		public virtual bool IsTeammate(PawnBase pawn)
 		{

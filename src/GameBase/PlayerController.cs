@@ -369,7 +369,12 @@ namespace GameBase
             EProtect,
             EAssistRage,
             EAshState,
-            ELimit
+            ELimit,
+            Rage = ERage,
+            Jump,
+            Resurrect,
+            CoolDown,
+            Hurt1
         }
     }
 

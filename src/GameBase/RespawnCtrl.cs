@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-#if ENABLE_MONO
 namespace GameBase
 {
     public class RespawnCtrl : MonoBehaviour, ObNPMemberBase
@@ -120,6 +119,7 @@ namespace GameBase
             NoRespawn = -1,
             FixPoint = 0,
             RandomPoint = 1,
+            NORMAL = RandomPoint,
             Here = 2
         }
 
@@ -140,4 +140,3 @@ namespace GameBase
         }
     }
 }
-#endif

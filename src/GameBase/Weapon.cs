@@ -50,6 +50,8 @@ namespace GameBase
             BringUp, //拿起+拿起动画
             PutDown, //放下+放下动画
             ReadyToFire,
+            Idle = ReadyToFire,
+            Firing = ReadyToFire,
         }
 
         protected Weapon PendingWeaponRef;
@@ -176,6 +178,54 @@ namespace GameBase
 
         #region Property
         public int GetCartridgeCapacity() { return ItemWeapon.CartridgeCapacity; }
+
+        /// <summary>
+        /// Rush factor (WeaponBase.GetRushFactor) from which the first-person model takes its rush
+        /// pose: any move state faster than the plain speed.
+        /// </summary>
+        public const float SPRINT_POS_FACTOR = 1f;
+
+        /// <summary>
+        /// True when the weapon is held by the pawn this client plays.
+        /// </summary>
+        public bool IsLocalControlled()
+        {
+            PlayerPawnBase player = OwnerPawn as PlayerPawnBase;
+            return player != null && player.IsMainChar();
+        }
+
+        /// <summary>
+        /// Fire input is read unless the first-person model is still playing its bring-up.
+        /// </summary>
+        public bool IsCanFire()
+        {
+            if (FirstViewAttachment == null || FirstViewAttachment.AnimComponent == null || string.IsNullOrEmpty(FirstViewAttachment.BringUpAnim))
+            {
+                return true;
+            }
+            return !FirstViewAttachment.AnimComponent.IsPlaying(FirstViewAttachment.BringUpAnim);
+        }
+
+        /// <summary>
+        /// A reload can be forced while the clip is not full and no reload runs.
+        /// </summary>
+        public bool CanForceReload()
+        {
+            return !Reloading && GetAmmoAmount(0) < GetCartridgeCapacity();
+        }
+
+        /// <summary>
+        /// Records the fire keys into keys: slot i (fire mode i) is down while mouse button i is
+        /// held; all are up while the pointer is on the UI.
+        /// </summary>
+        void KeyDownAry(bool[] keys)
+        {
+            bool onUI = UISystem.UIManager.FocusInUI();
+            for (int i = 0; i < keys.Length && i < FireModeCount; i++)
+            {
+                keys[i] = !onUI && Input.GetMouseButton(i);
+            }
+        }
         public int GetWeaponTypeId() { return ItemWeapon.ItemTypeId; }
 
         public bool MainFireModeAvailable()
@@ -1379,7 +1429,7 @@ namespace GameBase
         /// 是否显示第一人称武器模型。
         /// </summary>
         /// <param name="isShow"></param>
-        public void ShowFirstAttachment(bool isShow)
+        public override void ShowFirstAttachment(bool isShow)
         {
             if (FirstViewAttachment != null)
             {

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using Gameplay;
+using NetGame.WeaponApp;
+using WPNSTATE = GameBase.Weapon.EWeaponState;
+using WPNTELESTATE = GameBase.WeaponBase.ETelescopeState;
 
 namespace GameBase
 {

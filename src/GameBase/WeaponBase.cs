@@ -142,9 +142,37 @@ public class WeaponBase : Actor, AnimBehaviour
         set { ; }
     }
     
+    /// <summary>
+    /// Shows or hides the first-person model; a weapon without one has nothing to show.
+    /// </summary>
+    public virtual void ShowFirstAttachment(bool isShow)
+    {
+    }
+
     public virtual bool IsHUDXXX
     {
         get { return false; }
+    }
+
+    /// <summary>
+    /// Same as IsHUDXXX: the weapon is busy (reloading) and takes no reload.
+    /// </summary>
+    public bool IsBusy
+    {
+        get { return IsHUDXXX; }
+    }
+
+    /// <summary>
+    /// Speed rate of the owner's current move state (0 while it keeps its plain speed); the
+    /// first-person model takes its rush pose from Weapon.SPRINT_POS_FACTOR on.
+    /// </summary>
+    public float GetRushFactor()
+    {
+        if (OwnerPawn == null)
+        {
+            return 0f;
+        }
+        return OwnerPawn.moveSpeedRate[(byte)OwnerPawn.MoveParam.moveState];
     }
 
     // 开火距离
@@ -688,7 +716,8 @@ public class WeaponBase : Actor, AnimBehaviour
     public enum ETelescopeState
     {
         None,
-        AimModel,
+        ZOOM,
+        Normal = None,
     }
 
     public virtual void LoadConfig()

@@ -136,7 +136,7 @@ namespace GameBase
                 return;
             // Indexed by MeshPart, with entries filled only when the appearance row has a positive
             // mesh-modify id.
-            string[] downloadPart = new string[5];
+            string[] downloadPart = new string[(int)MeshAllPart.EMP_MESH_ALL_PART];
             CSVTable appearCSV = CSVTableBundle.Load(Strings.WEAPON_APPEARANCE_PATH);
             int meshModifyId = CastUtil.ParseInt(appearCSV[itemWeapon.AppearanceId][Strings.WEAPON_MODIFY], -1);
             if (meshModifyId > 0)

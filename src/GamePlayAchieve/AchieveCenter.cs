@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameBase;
 using CSVData;
-using EventSystem;
 using Gameplay;
 
 namespace GamePlayAchieve
@@ -61,7 +60,7 @@ namespace GamePlayAchieve
 
         /// <summary>
         /// Each array holds one slot per star position, indexed by the integer value of
-        /// EssDefine.AchievePos; all three are indexed in step.
+        /// AchievePos; all three are indexed in step.
         /// </summary>
         private int[] mAchieveIds = new int[Global.ConstAchieveCountMaxInGamePlay];
         private BaseAchieve[] mAchieves = new BaseAchieve[Global.ConstAchieveCountMaxInGamePlay];
@@ -117,7 +116,7 @@ namespace GamePlayAchieve
                     mInitStates[i] = (((1 << i) & singleStarInitBits) > 0);
                     // 已经完成成就不重复初始化
                     if (!mInitStates[i])
-                        mAchieves[i] = BaseAchieve.Generate(gamePlay, curOutlandData.AchieveIds[i], (EssDefine.AchievePos)i);
+                        mAchieves[i] = BaseAchieve.Generate(gamePlay, curOutlandData.AchieveIds[i], (AchievePos)i);
                 }
             }
         }
@@ -177,14 +176,14 @@ namespace GamePlayAchieve
             }
         }
 
-        public bool IsAchieved(EssDefine.AchievePos pos)
+        public bool IsAchieved(AchievePos pos)
         {
             var tmpState = GetAchieveState(pos);
             // IgnoreSettleAchieved does not count: a goal met in a failed run yields no star.
             return ((tmpState == AchieveState.OwnedAchieved) || (tmpState == AchieveState.SettleAchieved));
         }
 
-        public string GetAchieveText(EssDefine.AchievePos pos)
+        public string GetAchieveText(AchievePos pos)
         {
             int posId = (int)pos;
             if ((posId < 0) || (posId >= mAchieveIds.Length))
@@ -204,7 +203,7 @@ namespace GamePlayAchieve
         /// The check order matters: an owned star wins over any goal state, and Achieved is tested
         /// before Failed.
         /// </summary>
-        public AchieveState GetAchieveState(EssDefine.AchievePos pos)
+        public AchieveState GetAchieveState(AchievePos pos)
         {
             int posId = (int)pos;
             if ((posId < 0) || (posId >= mAchieves.Length))

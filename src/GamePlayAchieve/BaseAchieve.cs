@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using GameBase;
 using CSVData;
-using EventSystem;
 using Gameplay;
 
 namespace GamePlayAchieve
@@ -38,13 +37,13 @@ namespace GamePlayAchieve
         private bool mWorking;
         private bool mAchieved;
         private string mIntro = string.Empty;
-        private EssDefine.AchievePos mPos;
+        private AchievePos mPos;
 
         /// <summary>
         /// Returns null for a non-positive id, an id missing from the table or an out-of-range
         /// type, leaving the slot empty (Invalid).
         /// </summary>
-        public static BaseAchieve Generate(GamePlay gamePlay, int achieveId, EssDefine.AchievePos pos)
+        public static BaseAchieve Generate(GamePlay gamePlay, int achieveId, AchievePos pos)
         {
             if (achieveId <= 0)
                 return null;
@@ -88,7 +87,7 @@ namespace GamePlayAchieve
 
         public string Intro { get { return mIntro; } }
 
-        public EssDefine.AchievePos Pos { get {return mPos;} }
+        public AchievePos Pos { get {return mPos;} }
 
         public void Start()
         {

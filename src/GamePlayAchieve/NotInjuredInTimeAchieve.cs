@@ -1,7 +1,5 @@
 using UnityEngine;
-using EventSystem;
 using CSVData;
-using GameDefine;
 using GameBase;
 using Gameplay;
 
@@ -46,7 +44,7 @@ namespace GamePlayAchieve
             }
         }
 
-        private void OnKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing, Vector3 dir, EssDefine.HitBoxPos hitPos, int weaponTypeId, int penetrateTimes, long bulletGUID)
+        private void OnKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing, Vector3 dir, HitBoxPos hitPos, int weaponTypeId, int penetrateTimes, long bulletGUID)
         {
             if (!Working)
                 return;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using EventSystem;
 using CSVData;
-using GameDefine;
 using GameBase;
 using Gameplay;
 
@@ -28,7 +26,7 @@ namespace GamePlayAchieve
             GameFlow.gpm().Unregister<LocalGame.Event.OnKilling>(OnKilling);
         }
 
-        private void OnKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing, Vector3 dir, EssDefine.HitBoxPos hitPos, int weaponTypeId, int penetrateTimes, long bulletGUID)
+        private void OnKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing, Vector3 dir, HitBoxPos hitPos, int weaponTypeId, int penetrateTimes, long bulletGUID)
         {
             if (!Working)
                 return;

@@ -346,7 +346,7 @@ namespace GamePlayTarget
             MessageInfo info;
             info = new MessageInfo();
             info.Param1 = StaticText.LoadKey(textType);
-            info.FontIndex = 0U;
+            info.FontIndex = 0;
             info.Type = 2L;
             object[] array;
             array = new object[1];

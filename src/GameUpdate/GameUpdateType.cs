@@ -26,7 +26,7 @@ namespace GameUpdate
 		/// <summary>
 		/// The names the update code uses besides these. UpdateLogic's file lists are the Global
 		/// and Version lists; the global and version configs (EGlobalList, EVersionList) follow,
-		/// then the package's asset hash and its assets (the asset type right after its hash), the
+		/// then the package's asset list (kept as the local global list) and its assets, the
 		/// advert files, and the files the downloader fetches. EMax counts them all.
 		/// </summary>
 		SELECT_UPDATE_FILE = ESelectUpdateFile,
@@ -68,10 +68,11 @@ namespace GameUpdate
 		ELimit,
 
 		/// <summary>
-		/// Other names: PHOTOCOPY copies, DETECT checks; an immediate request is sent as given,
-		/// without the cache-busting seed, and an async one goes through the queued downloader.
+		/// Other names: PHOTOCOPY downloads the update (UpdateLogic copies the server's files
+		/// down), DETECT checks; an immediate request is sent as given, without the
+		/// cache-busting seed, and an async one goes through the queued downloader.
 		/// </summary>
-		PHOTOCOPY = ECopy,
+		PHOTOCOPY = EDownload,
 		DETECT = ECheck,
 		EProcessType_Immediately = 4,
 		E_ProcessType_Async = 5

@@ -5,8 +5,8 @@ using System.Text;
 namespace GameUpdate
 {
     /// <summary>
-    /// Copies the bundled hash lists and asset files into local storage, and in update mode 2 also
-    /// downloads them, reporting progress and a single success result.
+    /// Copies the package's asset list and the asset files it names into local storage (the list
+    /// is kept as the local global list), reporting progress and a single success result.
     /// </summary>
     public class InstallLogic
     {
@@ -43,21 +43,6 @@ namespace GameUpdate
 			ProxyDownloader.AddDownloadRequest (strResourceUrl, UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash, EProcessType.ECopy, OnDownloadFinish);
 			//将下载数量的统计申请时也加进去
 			++mListFileCount;
-
-			strResourceUrl = UpdateFileUtil.CalcPackageAssetFileURL (UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash);
-			ProxyDownloader.AddDownloadRequest (strResourceUrl, UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash, EProcessType.ECopy, OnDownloadFinish);
-			// Update mode 2 queues the same requests again with the download process type after
-			// the copy ones.
-			if ((int)ClientDef.UpdateMode == 2) // 外网热更模式
-			{
-				strResourceUrl = UpdateFileUtil.CalcPackageAssetFileURL (UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash);
-				ProxyDownloader.AddDownloadRequest (strResourceUrl, UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash, EProcessType.EDownload, OnDownloadFinish);
-				//将下载数量的统计申请时也加进去
-				++mListFileCount;
-
-				strResourceUrl = UpdateFileUtil.CalcPackageAssetFileURL (UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash);
-				ProxyDownloader.AddDownloadRequest (strResourceUrl, UpdateConstant.StreamAssetHashFileName, EDownloadType.EStreamAssetHash, EProcessType.EDownload, OnDownloadFinish);
-			}
 		}
 
 
@@ -88,11 +73,11 @@ namespace GameUpdate
                 UpateLogic_ListHash(param);
             }
             else if (param.DownloadType == EDownloadType.EGlobalList ||
-                param.DownloadType == EDownloadType.EVersionList)
+                param.DownloadType == EDownloadType.EVersionList || param.DownloadType == EDownloadType.EStreamAssetHash)
             {
                 UpdateLogic_ListFile(param);
             }
-            else if (param.DownloadType == EDownloadType.EStreamAssetHash)
+            else if (param.DownloadType == EDownloadType.EStreamAsset)
             {
                 UpdateLogic_File(param);
             }
@@ -105,7 +90,7 @@ namespace GameUpdate
             {
                 // Config files are saved in this order only after every asset request has
                 // finished.
-                EDownloadType[] apDownloadType = { EDownloadType.EGlobalHash, EDownloadType.EGlobalList, EDownloadType.EVersionHash, EDownloadType.EVersionList };
+                EDownloadType[] apDownloadType = { EDownloadType.EGlobalHash, EDownloadType.EGlobalList, EDownloadType.EVersionHash, EDownloadType.EVersionList, EDownloadType.EStreamAssetHash };
 
                 foreach (EDownloadType type in apDownloadType)
                 {
@@ -115,7 +100,7 @@ namespace GameUpdate
                         UpdateFileUtil.SaveLocalConfigFile(mConfBuffer[(int)type], strConfPath);
                         // The hash check reads the buffer at the next enum value, so the list type
                         // must directly follow its hash type in the enum.
-                        if (type == EDownloadType.EVersionHash || type == EDownloadType.EStreamAssetHash)
+                        if (type == EDownloadType.EVersionHash)
                         {
                             string strNewHash = FenbeRio.FenbeRio.Instance.ComputeSHA1HashByBytes(mConfBuffer[(int)type + 1]);
                             if (strNewHash.CompareTo(Encoding.UTF8.GetString(mConfBuffer[(int)type])) != 0)
@@ -134,7 +119,7 @@ namespace GameUpdate
                 }
 
                 //为了更新资源
-                PlayerPrefs.SetString("VersionName", ClientDef.ClientVersion.VerString);
+                PlayerPrefs.SetString(UpdateConstant.InstalledFlagKey, UpdateConstant.InstalledFlagValue);
 
 				CallbackFinish (true);
             }

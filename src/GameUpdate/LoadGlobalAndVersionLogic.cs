@@ -17,7 +17,7 @@ namespace GameUpdate
 			mCallback = callback;
 			// Only the global hash is requested here; each later step queues the next request from
 			// its handler.
-			ProxyDownloader.AddDownloadRequest (UpdateConstant.GlobalHashURL, UpdateConstant.GlobalHashFileName, EDownloadType.EGlobalHash, EProcessType.ECopy, OnDownloadFinish);
+			ProxyDownloader.AddDownloadRequest (UpdateConstant.GlobalHashURL, UpdateConstant.GlobalHashFileName, EDownloadType.EGlobalHash, EProcessType.EDownload, OnDownloadFinish);
 		}
 
         private static void CallbackFinish(bool success)

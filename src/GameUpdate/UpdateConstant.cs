@@ -45,14 +45,31 @@ namespace GameUpdate
         public const string StreamAssetHashFileName = "assetlist.ini";
         public const long ZipPackageSize = 204800L;
 
+        /// <summary>
+        /// Where the config URLs below are fetched from: when set (for example
+        /// "http://127.0.0.1:9101"), it takes the place of the scheme and host of the configured
+        /// URL, so the configs come from that server; unset, the configured URL is used.
+        /// </summary>
+        public static string ConfigHost = null;
+
+        private static string OnConfigHost(string url)
+        {
+            if (string.IsNullOrEmpty(ConfigHost))
+            {
+                return url;
+            }
+            System.Uri uri = new System.Uri(url);
+            return ConfigHost.TrimEnd('/') + uri.PathAndQuery;
+        }
+
         public static string AdvWebUrl =>
-            _GlobalConfigs[(int) ClientDef.GlobalConfigMode].Fifth;
+            OnConfigHost(_GlobalConfigs[(int) ClientDef.GlobalConfigMode].Fifth);
 
         public static string GlobalConfigURL =>
-            _GlobalConfigs[(int) ClientDef.GlobalConfigMode].First;
+            OnConfigHost(_GlobalConfigs[(int) ClientDef.GlobalConfigMode].First);
 
         public static string GlobalHashURL =>
-            _GlobalConfigs[(int) ClientDef.GlobalConfigMode].Second;
+            OnConfigHost(_GlobalConfigs[(int) ClientDef.GlobalConfigMode].Second);
 
         public static string InstalledFlagValue =>
             ClientDef.ClientVersion.VerString;
@@ -61,9 +78,9 @@ namespace GameUpdate
             _LocalGlobalConfigs[(int) ClientDef.GlobalConfigMode];
 
         public static string VersionConfigURL =>
-            _GlobalConfigs[(int) ClientDef.GlobalConfigMode].Third;
+            OnConfigHost(_GlobalConfigs[(int) ClientDef.GlobalConfigMode].Third);
 
         public static string VersionHashURL =>
-            _GlobalConfigs[(int) ClientDef.GlobalConfigMode].Fourth;
+            OnConfigHost(_GlobalConfigs[(int) ClientDef.GlobalConfigMode].Fourth);
     }
 }

@@ -114,6 +114,7 @@ namespace GameUpdate
             switch (downloadType)
             {
                 case EDownloadType.EGlobalConfig:
+                case EDownloadType.EStreamAssetHash:
                     return "Global/update.bin";
                 case EDownloadType.EGlobalHash:
                     return "Global/update.bin.hash";

@@ -55,7 +55,7 @@ namespace GameUpdate
 
         private static void DownloadFile(EDownloadType downloadType, EProcessType procType, string fileName)
         {
-            if (procType == EProcessType.DETECT)
+            if (procType == EProcessType.ECopy)
             {
                 string url = UpdateFileUtil.CalcPackageAssetFileURL(fileName, downloadType);
                 ProxyDownloader.AddDownloadRequest(url, fileName, downloadType, procType, new Action<DownloadItem>(UpdateLogic.OnDownloadFinish));
@@ -87,7 +87,7 @@ namespace GameUpdate
                 }
                 else if ((param.DownloadType == EDownloadType.GLOBAL_HASH) || (param.DownloadType == EDownloadType.VERSION_HASH))
                 {
-                    UpateLogic_ListHash(param, "list.ini", "hash.ini", param.DownloadType + 2);
+                    UpateLogic_ListHash(param, "hash.ini", "list.ini", param.DownloadType - 1);
                 }
                 else if ((param.DownloadType == EDownloadType.GLOBAL_FILE_LIST) || (param.DownloadType == EDownloadType.VERSION_FILE_LIST))
                 {
@@ -111,11 +111,11 @@ namespace GameUpdate
                                 string str3 = FenbeRio.FenbeRio.Instance.ComputeSHA1HashByBytes(mConfBuffer[((int)type) - 1]);
                                 if (str3.CompareTo(Encoding.UTF8.GetString(mConfBuffer[(int)type])) != 0)
                                 {
-                                    PlayerPrefs.SetInt(((EDownloadType)(((int)type) + 1)).ToString(), 1);
+                                    PlayerPrefs.SetInt(((EDownloadType)(((int)type) - 1)).ToString(), 0);
                                 }
                                 else
                                 {
-                                    PlayerPrefs.SetInt(((EDownloadType)(((int)type) + 1)).ToString(), 1);
+                                    PlayerPrefs.SetInt(((EDownloadType)(((int)type) - 1)).ToString(), 1);
                                 }
                             }
                             mConfBuffer[(int)type] = null;
@@ -159,7 +159,7 @@ namespace GameUpdate
             byte[] curfile = UpdateFileUtil.LoadLocalConfigFile(relPath);
             List<string> list = UpdateUtil.CalcDiffFileList(param.WWW.bytes, UpdateFileUtil.LoadLocalConfigFile(relPath), out totalsize);
             mNeedDownloadSize += totalsize;
-            if (param.ProcType == EProcessType.DETECT)
+            if (param.ProcType == EProcessType.PHOTOCOPY)
             {
                 foreach (string str2 in list)
                 {
@@ -170,7 +170,7 @@ namespace GameUpdate
             {
                 List<string> list2 = UpdateUtil.CalcMissingFileList(param.WWW.bytes, out totalsize, list);
                 mNeedDownloadSize += totalsize;
-                if (param.ProcType == EProcessType.DETECT)
+                if (param.ProcType == EProcessType.PHOTOCOPY)
                 {
                     foreach (string str3 in list2)
                     {
@@ -195,7 +195,7 @@ namespace GameUpdate
                     CheckFinish(mNeedDownloadSize);
                 }
             }
-            else if ((ClientDef.UpdateMode == UpdateMode.CYCLE) && (mIsCheck && (param.DownloadType == EDownloadType.UPDATE_FILE)))
+            else if ((ClientDef.UpdateMode == UpdateMode.CYCLE) && (mIsCheck && (param.DownloadType == EDownloadType.GLOBAL_FILE_LIST)))
             {
                 CheckFinish(mNeedDownloadSize);
             }

@@ -19,7 +19,7 @@ namespace GameVehicle
 			// This weapon is built from a single generated item with no owner. It is not built
 			// from a config id list like the turret's.
 			trackweapon = GameLevel.Spawn<WeaponProjectile>( transform.position, transform.rotation, false );
-			trackweapon.Instigator = (Actor)this;
+			trackweapon.Instigator = this;
 			
 			ItemWeapon inst = ItemGenerator.GenerateOneWeapon<ItemWeapon>( weaponUniqueId, 1, ItemOwnerType.None, 0 );
 			trackweapon.ItemWeaponTemplate = inst;

@@ -29,7 +29,7 @@ namespace GameVehicle
 			// The vehicle is set as the spawned gun's instigator, so the gun's shots are
 			// attributed to this vehicle.
 			trackweapon = GameLevel.Spawn<TurretMachineGun>(transform.position, transform.rotation, false );
-			trackweapon.Instigator = (Actor)this;
+			trackweapon.Instigator = this;
 			
 			Type[] empytTypeList = new Type[] { typeof(SealedManagedObject), };
 			

@@ -20,5 +20,37 @@ namespace Gameplay
             this.owner = owner;
             ownerTransform = this.owner.CachedTransform;
         }
+
+        /// <summary>
+        /// Ends the action; the routines that run it stop at their next check.
+        /// </summary>
+        protected void __n9652595f37edd08c51dfa265()
+        {
+            isFinished = true;
+        }
+
+        /// <summary>
+        /// Same as __n9652595f37edd08c51dfa265.
+        /// </summary>
+        protected void Finish()
+        {
+            __n9652595f37edd08c51dfa265();
+        }
+
+        /// <summary>
+        /// True once the action has ended.
+        /// </summary>
+        protected bool __n77adfc95029e73b173f60e55()
+        {
+            return isFinished;
+        }
+
+        /// <summary>
+        /// Fades the owner's animation over to the clip named animName.
+        /// </summary>
+        protected void evf(string animName, float fadeLength, PlayMode mode)
+        {
+            anim.CrossFade(animName, fadeLength, mode);
+        }
     }
 }

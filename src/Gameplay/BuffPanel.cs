@@ -11,5 +11,18 @@ namespace Gameplay
         private float RedCoveTimeOut;
         private bool IsDelet = false;
         private bool isGong = false;
+
+        /// <summary>Shows (true) or hides the buff panel.</summary>
+        public void jmf(bool show)
+        {
+            if (show)
+            {
+                OpenWindow();
+            }
+            else
+            {
+                CloseWindow();
+            }
+        }
     }
 }

@@ -109,6 +109,7 @@ namespace Gameplay{
             mCharacterChat.Init();
             mBizShopMgr.Init();
             mCDKeyMgr.Init();
+            mCharacterPVPData.Init();
         }
 
         /// <summary>
@@ -148,6 +149,11 @@ namespace Gameplay{
         public string CharName { get { return CharacterName; } }
 
         public int GetVipLevel() { return VLevel; }
+
+        /// <summary>
+        /// The server's number of an outland type; EOutlandType holds the server's values.
+        /// </summary>
+        public int GetServerOutlandType(EOutlandType type) { return (int)type; }
         public bool IsVip { get { return VLevel > 0; } }
         public bool VipIsOpen { get { return IsVip; } }
 
@@ -193,12 +199,8 @@ namespace Gameplay{
         public CharacterSignInData GetSignIn() { return mCharacterSignInData; }
         public BizShopManage GetBizShopManage() { return mBizShopMgr; }
         public CharacterChatData GetChat() { return mCharacterChat; }
-        public CharacterArenaData GetArena() { return mArenaMgr; }
         public CharacterPvpData GetPvp() { return mCharacterPVPData; }
-        public CharacterImageData GetImage() { return mImageData; }
-        public CharacterAchieveData GetAchieve() { return mAchieveMgr; }
         public OtherPlayerInfoCache GetOtherPlayers() { return mOtherPlayerInfoCache; }
-        public FriendData GetFriendData() { return mFriendMgr; }
         public PurchaseController GetPurchase() { return mPurchaseController; }
 
         /// <summary>
@@ -289,6 +291,26 @@ namespace Gameplay{
         public bool IsMonyShort(int money) { return mBizShopMgr.IsMonyShort(money); }
         public bool IsCoinShort(int coin) { return mBizShopMgr.IsCoinShort(coin); }
         public bool IsFeatsShort(int feats) { return mBizShopMgr.IsFeatsShort(feats); }
+
+        /// <summary>
+        /// Buys shop goods. With check set, a currency the player is short of stops the purchase
+        /// (the Is*Short checks prompt the player); otherwise the request goes to the server.
+        /// </summary>
+        public bool RequestBuyGoods(BaseData.ShopBuyParam param, bool check)
+        {
+            if (check)
+            {
+                int price = (int)(param.Price * param.Count);
+                if ((param.CurrencyType == ECoinFamily.CashMoney && IsMonyShort(price))
+                    || (param.CurrencyType == ECoinFamily.GameMoney && IsCoinShort(price))
+                    || (param.CurrencyType == ECoinFamily.ActiveMoney && IsFeatsShort(price)))
+                {
+                    return false;
+                }
+            }
+            ChatRequester.RequestBuyItem(param.ShopItemId, param.Count);
+            return true;
+        }
         public CharacterBizShopData.BizShopActData GetActBizItemByIndex(uint index) { return mCharacterBizShopData.GetActBizItemByIndex(index); }
 
         // ---- sign-in ----
@@ -654,17 +676,6 @@ namespace Gameplay{
         {
             mInventoryMgr.Level = level;
             mInventoryMgr.Experience = exp;
-        }
-
-        /// <summary>
-        /// Takes airship help requests that came after the full player info.
-        /// </summary>
-        public void AddHelpRequests(SPlayerInfoAirShipHelpNode[] nodes)
-        {
-            if (nodes != null)
-            {
-                mNewHelpRequests.AddRange(nodes);
-            }
         }
 
 

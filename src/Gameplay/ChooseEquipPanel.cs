@@ -29,5 +29,30 @@ namespace Gameplay
         /// </summary>
         EquipItem SelectedItem;
         EquipItem PreSelectedItem;
+
+        /// <summary>
+        /// Selects the shown item of the given type; a new selection is passed to the choice
+        /// callback.
+        /// </summary>
+        public void SetCurToggled(uint typeId)
+        {
+            PreSelectedItem = SelectedItem;
+            SelectedItem = null;
+            if (showData != null)
+            {
+                foreach (EquipItem item in showData)
+                {
+                    if (item.TypeId == typeId)
+                    {
+                        SelectedItem = item;
+                        break;
+                    }
+                }
+            }
+            if (SelectedItem != PreSelectedItem && choiceCallBack != null)
+            {
+                choiceCallBack(SelectedItem);
+            }
+        }
     }
 }

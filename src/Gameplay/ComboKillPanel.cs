@@ -24,5 +24,38 @@ namespace Gameplay
         private bool bScaleBack = false;
         private float scaleTime = 0;        
 
+
+        /// <summary>
+        /// The player killed a monster: a kill within killTimeSpan of the last one adds to the
+        /// combo, otherwise a new combo starts.
+        /// </summary>
+        public void AddComboKill(uint weaponUniqueId, Vector3 hitPos)
+        {
+            float now = TimeSource.GetTime(false);
+            if (IsPlaying && now - perKillTime <= killTimeSpan)
+            {
+                mNum++;
+            }
+            else
+            {
+                mNum = 1;
+                startTime = now;
+            }
+            perKillTime = now;
+            IsPlaying = true;
+            OpenWindow();
+        }
+
+        /// <summary>Ends the combo and hides the panel once killTimeSpan passes without a kill.</summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (IsPlaying && TimeSource.GetTime(false) - perKillTime > killTimeSpan)
+            {
+                IsPlaying = false;
+                mNum = 0;
+                CloseWindow();
+            }
+        }
     }
 }

@@ -144,7 +144,7 @@ namespace Gameplay
             // null.
             if (dragonAI.IsBerserkState)
             {
-                Coroutine _ = owner.dsj().StartCoroutine(nsj());
+                Coroutine _ = owner.dsj().StartCoroutine(GrenadeThrowRoutine());
             }
             else
             {

@@ -246,7 +246,7 @@ namespace Gameplay
             /// View rotation; pitch is kept in range by ClampViewPitch.
             /// </summary>
             public UnityEngine.Quaternion Rotation;
-            public string ehb;
+            public string Text3;
 
             public EntityStateInput()
             {

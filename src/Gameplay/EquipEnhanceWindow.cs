@@ -30,5 +30,11 @@ namespace Gameplay
         {
             BeginEnhanceWithEquip(item);
         }
+
+        /// <summary>Whether the equipment is newly got (not yet looked at).</summary>
+        public bool HasNewEquip(EquipItem item)
+        {
+            return item.IsNewItem();
+        }
     }
 }

@@ -49,6 +49,13 @@ namespace Gameplay
         /// </summary>
         public int BagPos;
 
+        /// <summary>
+        /// An empty item (ULid 0), until a window is given the one to show.
+        /// </summary>
+        public EquipItem()
+        {
+        }
+
         public EquipItem(uint ulid)
         {
             mUlid = ulid;
@@ -114,6 +121,7 @@ namespace Gameplay
         public uint equipId { get { return mUlid; } }
         public uint XMLID { get { return mUlid; } }
         public uint itemIndex { get { return mUlid; } }
+        public uint BizType { get { return mUlid; } }
 
         /// <summary>
         /// The item table id.
@@ -145,6 +153,7 @@ namespace Gameplay
         public uint ItemCount { get { return mCount; } set { mCount = value; } }
         public SecureUInt TheNum { get { return SecureUInt.FromValue(mCount); } set { mCount = SecureUInt.ToValue(value); } }
         public uint equipSoulNum { get { return mCount; } }
+        public SecureUInt itemValue { get { return TheNum; } }
 
         public uint EquipPos { get { return mEquipPos; } set { mEquipPos = (byte)value; } }
         public uint equipPos { get { return mEquipPos; } }
@@ -176,6 +185,11 @@ namespace Gameplay
         }
 
         // ---- star, level, experience ----
+
+        /// <summary>
+        /// Quality of the item: the grade of its table row.
+        /// </summary>
+        public SecureUInt itemQuality { get { return SecureUInt.FromValue(ItemBase.grade); } }
 
         public uint Star { get { return ItemTypeUtil.GetStarByItemULid(mUlid); } }
         public uint StarLevel { get { return Star; } }

@@ -124,11 +124,6 @@ namespace Gameplay
             return item;
         }
 
-        public IEnumerable<EquipItem> GetAllItems()
-        {
-            return mItems.Values;
-        }
-
         /// <summary>
         /// The item worn in a slot, or null.
         /// </summary>

@@ -157,12 +157,24 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// On arriving at the arena map: the arena level is made, and the players' position points
-		/// are read from this flow's manager.
+		/// The arena level: made on first use (the arena connection and the arena map share it).
+		/// </summary>
+		public static NetGameLevel GetNetGameLevel()
+		{
+			if (netGameLevel == null)
+			{
+				netGameLevel = new NetGameLevel();
+			}
+			return netGameLevel;
+		}
+
+		/// <summary>
+		/// On arriving at the arena map: the player joins the arena server with the arena level, and
+		/// the players' position points are read from this flow's manager.
 		/// </summary>
 		public static void InitVostokPlayer()
 		{
-			netGameLevel = new NetGameLevel();
+			GameContext.GetInstance().GetPvp().ConnectArena(GetNetGameLevel());
 			if (posPointManager == null)
 			{
 				posPointManager = new NetPosPointManager();
@@ -231,6 +243,11 @@ namespace Gameplay
 
 		static void EndGamePlay()
 		{
+			if (NetMessageManager.Instance != null)
+			{
+				NetMessageManager.Instance.Exit();
+			}
+			netGameLevel = null;
 			if (switchRegistry != null)
 			{
 				foreach (Actor actor in new List<Actor>(switchRegistry.GetActorList().Values))

@@ -145,11 +145,6 @@ namespace Gameplay
             }
         }
 
-        public bool IsHidden(GameObject go)
-        {
-            return mHiddenGos.Contains(go);
-        }
-
         /// <summary>
         /// The walkable areas changed: the guide path is recomputed now (force) or on the next tick.
         /// </summary>

@@ -4,7 +4,7 @@ namespace Gameplay
 {
     /// <summary>
     /// One row of the item table (ItemBaseCsv). Name, BaseDescribe and Style hold localization keys:
-    /// the one-argument form stores the key, the bare form returns the localized text.
+    /// the one-argument form stores the key, the bare form (Name, BaseDescribe) returns the text.
     /// </summary>
     public class ItemBaseData
     {
@@ -89,6 +89,12 @@ namespace Gameplay
 
         public string iconID { get { return icon; } }
 
+        public string IconPath { get { return icon; } }
+
+        public string iconAtlasPath { get { return icon; } }
+
+        public uint Grade { get { return grade; } }
+
         public void Name(string name)
         {
             mName = name;
@@ -140,11 +146,6 @@ namespace Gameplay
             mStyle = style;
         }
 
-        public string Style()
-        {
-            return Localization.Get(mStyle);
-        }
-
         /// <summary>The ItemType column holds the localization key of the type name.</summary>
         public string GetTypeName()
         {
@@ -162,6 +163,11 @@ namespace Gameplay
         }
 
         public string Quantity_Grade()
+        {
+            return GetGradeSprite();
+        }
+
+        public string GetItemQuality()
         {
             return GetGradeSprite();
         }

@@ -41,6 +41,11 @@ namespace Gameplay
         public global::System.Single Duration;
 
         public global::System.Single Pressure;
+
+        public InputEventType Payload()
+        {
+            return InputEventType.Touch;
+        }
     }
 
     public partial struct KeyInputEvent : ObClassBase, IInputEvent
@@ -58,5 +63,10 @@ namespace Gameplay
         public global::System.Boolean IsRepeat;
 
         public global::System.Boolean IsModifier;
+
+        public InputEventType Payload()
+        {
+            return InputEventType.Key;
+        }
     }
 }

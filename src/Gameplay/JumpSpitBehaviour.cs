@@ -75,6 +75,15 @@ namespace Gameplay
             __n9652595f37edd08c51dfa265();
         }
 
+        /// <summary>
+        /// Plays the attack clip for one spit shot.
+        /// </summary>
+        void fup()
+        {
+            string animName = owner.GetAnimSet().GetAttackAnimName(LayerMaskValue.Default, owner.Behavior.Region);
+            anim.CrossFade(animName, 0.1f);
+        }
+
         IEnumerator JumpSpitShotRoutine()
         {
             // Each volley fires one more shot than the last, up to 3. For example, the shot counts

@@ -15,5 +15,21 @@ namespace Gameplay
 			hwu = ConstantTable.nif(36106);
 			hwv = ConstantTable.nif(36110);
 		}
+
+		private float powerupTime;
+
+		/// <summary>
+		/// The powerup clip's length: each press fires its first shot only once the powerup has played.
+		/// </summary>
+		public void djb(float time)
+		{
+			powerupTime = time;
+		}
+
+		public override void StartFire()
+		{
+			StartFireTime += powerupTime;
+			base.StartFire();
+		}
 	}
 }

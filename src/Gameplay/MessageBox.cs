@@ -96,7 +96,7 @@ namespace Gameplay
             /// Event.
             /// </summary>
             public Event(string content, MessageBoxCallBack callback0, MessageBoxCallBack callback1,
-            object callbackParam0, object callbackParam1, string doubleBtnLabel0 = "", string doubleBtnLabel1 = "")
+            object callbackParam0, object callbackParam1 = null, string doubleBtnLabel0 = "", string doubleBtnLabel1 = "")
             {
                 CallBackFuncs = new MessageBoxCallBack[2];
                 CallBackParams = new object[2];

@@ -21,5 +21,16 @@ namespace Gameplay
         private int targetIndex;
         private FirstShowCallBack firstShowCallBack;
         private bool hasShown;
+
+        /// <summary>
+        /// Puts the arrow back at its cached edge position, from where it points again.
+        /// </summary>
+        public void UpdateArrowOrigin()
+        {
+            if (win != null)
+            {
+                GetBhvr().ArrowPos.position = GetBhvr().ArrowPrimaryPos.position;
+            }
+        }
     }
 }

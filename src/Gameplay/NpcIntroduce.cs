@@ -15,5 +15,16 @@ namespace Gameplay
 
         //指定特定的音效播放速度
         private float playbackSpeed = 0.0f;
+
+        /// <summary>The NPC introduced now.</summary>
+        private int npcId;
+
+        /// <summary>Opens the introduction of an NPC from its first step.</summary>
+        public void ShowNpcIntroduce(int npcId)
+        {
+            this.npcId = npcId;
+            StepIndex = 0;
+            OpenWindow();
+        }
     }
 }

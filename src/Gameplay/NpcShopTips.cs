@@ -43,5 +43,13 @@ namespace Gameplay
         /// Object the tip box is attached to.
         /// </summary>
         private GameObject targetObject;
+
+        /// <summary>Opens the tip box on an armoury item.</summary>
+        public void Show(ShopItemData item)
+        {
+            shopItem = item;
+            winType = WinType.BizShop;
+            OpenWindow();
+        }
     }
 }

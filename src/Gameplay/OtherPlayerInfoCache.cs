@@ -69,14 +69,6 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Sets what to call whenever a player's info has come.
-        /// </summary>
-        public void SetReceiveHandler(OnReceiveOtherFullSuccess handler)
-        {
-            onReceiveSuccess = handler;
-        }
-
-        /// <summary>
         /// Takes a player's short info (name, levels, power, head and frame).
         /// </summary>
         public void OnReceive(SPlayerInfoSimpleInfo node)
@@ -132,10 +124,6 @@ namespace Gameplay
                 }
             }
             GameContext.GetInstance().GetChat().UpdateNameAndVIPLevel(cid);
-            if (onReceiveSuccess != null)
-            {
-                onReceiveSuccess(cid);
-            }
             foreach (global::BaseData.OtherInfoCallbakCmd cmd in doneCallbacks)
             {
                 cmd.Do();

@@ -12,5 +12,14 @@ namespace Gameplay
             Succeed,
             Fail,
         }
+
+        private FinishType finishType;
+
+        /// <summary>Shows the end of the outland run, succeeded or failed.</summary>
+        public void kmh(bool succeed)
+        {
+            finishType = succeed ? FinishType.Succeed : FinishType.Fail;
+            OpenWindow();
+        }
     }
 }

@@ -176,10 +176,5 @@ namespace Gameplay
         {
             return mIsAutoMaxHp;
         }
-
-        public void SetAutoMaxHp(bool autoMaxHp)
-        {
-            mIsAutoMaxHp = autoMaxHp;
-        }
     }
 }

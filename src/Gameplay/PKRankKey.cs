@@ -9,11 +9,11 @@ using UISystem;
 		    public static int SharedCounter;
 		    public bool IsEnabled;
 		    public int SelectedIndex;
-		    public RankType CurrentRank;
+		    public RankType kmr;
             /// <summary>
             /// Defaults to the WordBtn tab rather than FriendBtn, the enum's zero value.
             /// </summary>
-            public BtnType CurrentButton = BtnType.WordBtn;
+            public BtnType kms = BtnType.WordBtn;
 		    private RankType lastRank;
 		    private BtnType lastButton;
 
@@ -29,12 +29,30 @@ using UISystem;
                 Challenge,
                 //- 会赛排行榜
                 Pk,
+                ERankArena = Pk,
 		    }
 
 		    public enum BtnType
 		    {
                 FriendBtn = 0,
                 WordBtn = 1,
+                EBtnRankMe = 2,
 		    }
+
+            /// <summary>Which arena's ranking the list shows; 0 is the first.</summary>
+            public int ArenaType;
+
+            /// <summary>
+            /// Shows the ranking of a type on a tab; the list is read again on the next refresh.
+            /// </summary>
+            public void kmy(RankType rank, BtnType button)
+            {
+                lastRank = kmr;
+                lastButton = kms;
+                kmr = rank;
+                kms = button;
+                isDirty = true;
+                OpenWindow();
+            }
 		}
 	}

@@ -336,7 +336,7 @@ namespace NetGame.PlayerControl
                 // only while the key is held.
                 if (IsKeepStateWhenKeyUp)
                 {
-                    if (player.MoveParam.moveState != NetGame.Player.MoveState.Crouch)
+                    if (player.MoveParam.moveState != CharMoveState.Crouch)
                         player.StartCrouch();
                     else
                         player.StopCrouch();

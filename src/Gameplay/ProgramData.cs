@@ -78,6 +78,7 @@ namespace Gameplay
         public ushort Mode;
         public ushort Level;
         public uint Score;
+        public int outlandId;
         public static ushort MessageId = (ushort)ConstantTable.ayn(21576);
 
         public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }

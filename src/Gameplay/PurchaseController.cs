@@ -51,18 +51,5 @@ namespace Gameplay
             mOnBuyMoneyFinish = onFinish;
             BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
         }
-
-        /// <summary>
-        /// Ends a money purchase and tells whoever started it.
-        /// </summary>
-        public void EndBuyMoney(bool isSuccess)
-        {
-            OnBuyMoneyFinish onFinish = mOnBuyMoneyFinish;
-            mOnBuyMoneyFinish = null;
-            Num = 0;
-            MoneyType = BuyMoneyType.Null;
-            if (onFinish != null)
-                onFinish(isSuccess);
-        }
     }
 }

@@ -11,5 +11,14 @@ namespace Gameplay
     public sealed class PvpCombatView : BehaviourLocator<PvpCombatView, PVPCombatBhvr>
     {
         public NetPlayerPawnBase OwnerPawn;
+
+        /// <summary>Whether the ammo counter is shown (the weapon in hand uses ammo).</summary>
+        public bool IsAmmoShown;
+
+        /// <summary>Shows or hides the ammo counter for the weapon now in hand.</summary>
+        public void ShowAmmo(bool show)
+        {
+            IsAmmoShown = show;
+        }
     }
 }

@@ -238,5 +238,14 @@ namespace Gameplay
         {
             return GetBhvr();
         }
+
+        /// <summary>The polling loop that watches the create-room selection.</summary>
+        private IEnumerator oag()
+        {
+            PvpEntrySelectCoroutine routine = new PvpEntrySelectCoroutine();
+            routine.State = 0;
+            routine.Owner = this;
+            return routine;
+        }
     }
 }

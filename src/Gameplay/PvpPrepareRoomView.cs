@@ -26,5 +26,14 @@ namespace Gameplay
         {
             OpenWindow();
         }
+
+        /// <summary>The room's chat lines, newest last.</summary>
+        private System.Collections.Generic.List<CharacterChatData.Message> chatMessages;
+
+        /// <summary>The room's chat channel has new lines.</summary>
+        public void kul(System.Collections.Generic.List<CharacterChatData.Message> messages)
+        {
+            chatMessages = messages;
+        }
     }
 }

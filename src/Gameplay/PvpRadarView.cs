@@ -18,5 +18,19 @@ namespace Gameplay
         private static Predicate<NetPawnBase> pawnFilter;
         private uint[] radarIds = new uint[ConstantTable.ayn(144676)];
         private List<NetPawnBase> nearbyPawns = new List<NetPawnBase>();
+
+        /// <summary>
+        /// The main player was hit by attacker: its id is put first in radarIds, the older ones move
+        /// back and the oldest drops out.
+        /// </summary>
+        public void kpy(NetPawnBase attacker)
+        {
+            if (radarIds.Length == 0)
+            {
+                return;
+            }
+            Array.Copy(radarIds, 0, radarIds, 1, radarIds.Length - 1);
+            radarIds[0] = attacker.ActorId;
+        }
     }
 }

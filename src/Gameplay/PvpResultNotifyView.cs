@@ -15,5 +15,23 @@ namespace Gameplay
             Fail,
             Draw
         }
+
+        /// <summary>
+        /// Shows the round result for the main player's camp: Success when its camp index won,
+        /// otherwise Fail.
+        /// </summary>
+        public void Show(int succeedCampIndex)
+        {
+            NetGame.Player.NetPlayerPawnBase main = NetGame.NetShortcut.GetMainChar();
+            if (main != null && (int)main.Camp == succeedCampIndex)
+            {
+                Result = NotifyResult.Success;
+            }
+            else
+            {
+                Result = NotifyResult.Fail;
+            }
+            OpenWindow();
+        }
     }
 }

@@ -2,7 +2,6 @@ namespace Gameplay
 {
     using System.Collections.Generic;
     using UISystem;
-    using UISystem.SubsidiaryUI;
     
     /// <summary>
     /// Settlement screen state. Fail and victory items are kept in separate lists.

@@ -199,5 +199,21 @@ namespace Gameplay
         {
             return GetBhvr();
         }
+
+        /// <summary>
+        /// The main player's carried weapons changed: every slot binds its weapon again.
+        /// </summary>
+        public void krq()
+        {
+            for (int i = 0; i < dataItems.Length; i++)
+            {
+                if (dataItems[i] == null)
+                {
+                    dataItems[i] = new _DataItem();
+                    dataItems[i].Init(this, i);
+                }
+                dataItems[i].LoadWeapon();
+            }
+        }
     }
 }

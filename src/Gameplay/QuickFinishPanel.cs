@@ -85,12 +85,12 @@ namespace Gameplay
 
       // Repeat-sweep and reset buttons appear only once this outland has been completed at least
       // once; with zero completions all three stay hidden.
-      if (GameContext.Instance().OutlandCompleteTimes(this.outlandField.OutlandId) > 0)
+      if (GameContext.Instance.OutlandCompleteTimes(this.outlandField.OutlandId) > 0)
       {
         this.GetBhvr().sweepOneTimeBtn.gameObject.SetActive(true);
         // The many-times button is shown only when ReachLimit is set, independently of the
         // one-time button.
-        if (GameContext.Instance().ReachLimit)
+        if (GameContext.Instance.ReachLimit)
         {
           this.GetBhvr().sweepManyTimesBtn.gameObject.SetActive(true);
         }
@@ -167,6 +167,14 @@ namespace Gameplay
       }
 
       yield break;
+    }
+
+    /// <summary>
+    /// 快速扫荡的角色升级: runs RefreshSweepButtonsRoutine.
+    /// </summary>
+    public void LevelUp()
+    {
+      CoroutineUtil.StartCoroutine(this.RefreshSweepButtonsRoutine());
     }
   }
 } // namespace Gameplay

@@ -25,5 +25,29 @@ namespace Gameplay{
 		public ResetTimer(){
 		}
 
+		/// <summary>
+		/// Time left before the item expires, in whole days, else hours, else minutes (Unit and
+		/// Interval keep the count); empty for an item that never expires.
+		/// </summary>
+		public string GetItemCD(EquipItem item){
+			if (item.DeadTime == 0){
+				return string.Empty;
+			}
+			int left = Mathf.Max(item.limitTime, 0);
+			if (left >= 86400){
+				Unit = TimeType.Day;
+				Interval = left / 86400;
+				return Interval + "d";
+			}
+			if (left >= 3600){
+				Unit = TimeType.Hour;
+				Interval = left / 3600;
+				return Interval + "h";
+			}
+			Unit = TimeType.Minute;
+			Interval = left / 60;
+			return Interval + "m";
+		}
+
     }
 }

@@ -41,5 +41,71 @@ namespace Gameplay
       this.RefreshRecords();
       this.UpdateTabState();
     }
+
+    /// <summary>
+    /// Whether the panel is open.
+    /// </summary>
+    public bool IsForeground()
+    {
+      return isActive;
+    }
+
+    /// <summary>
+    /// Selects a record tab (0 attack records, 1 defence records) and shows its records.
+    /// </summary>
+    public void OnSelectTab(int tab)
+    {
+      recordTab = (AirShipManager.MyClickTab)tab;
+      RefreshRecords();
+    }
+
+    /// <summary>
+    /// Shows the records of the selected tab again.
+    /// </summary>
+    public void RefreshRecords()
+    {
+      if ((int)recordTab == 0)
+      {
+        mRobAttackRecordInfoEX();
+      }
+      else
+      {
+        mRobDefenseRecordInfoEX();
+      }
+    }
+
+    /// <summary>
+    /// The attack records changed: the attack tab is the one shown.
+    /// </summary>
+    public void mRobAttackRecordInfoEX()
+    {
+      recordTab = (AirShipManager.MyClickTab)0;
+      UpdateTabState();
+    }
+
+    /// <summary>
+    /// The defence records changed: the defence tab is the one shown.
+    /// </summary>
+    public void mRobDefenseRecordInfoEX()
+    {
+      recordTab = (AirShipManager.MyClickTab)1;
+      UpdateTabState();
+    }
+
+    /// <summary>
+    /// Checks the checkbox of the selected tab and clears the others.
+    /// </summary>
+    public void UpdateTabState()
+    {
+      if (win == null)
+      {
+        return;
+      }
+      UIToggle[] checkboxes = this.GetBhvr().RecordCheckbox;
+      for (int i = 0; i < checkboxes.Length; i++)
+      {
+        checkboxes[i].value = i == (int)recordTab;
+      }
+    }
   }
 } // namespace Gameplay

@@ -28,5 +28,15 @@ namespace Gameplay
     /// 耗费的时间
     /// </summary>
     private float progressBarDuration = 0;
+
+    /// <summary>
+    /// The score changed: the shown score moves on to the current total of the run.
+    /// </summary>
+    public void RefreshScore()
+    {
+      lastLevelScore = newLevelScore;
+      newLevelScore = GameStatistic.Instance.GetStatData_Int(StatType.EGameGain, StatGainType.EScore);
+      progressBarDuration = 0;
+    }
   }
 } // namespace Gameplay

@@ -50,6 +50,6 @@ namespace Gameplay
         public static bool cwh(SecureFloat a, SecureFloat b) { return GetValue(a) < GetValue(b); }
 
         public static implicit operator SecureFloat(float value) { return Create(value); }
-        public static explicit operator float(SecureFloat value) { return GetValue(value); }
+        public static implicit operator float(SecureFloat value) { return GetValue(value); }
     }
 }

@@ -205,6 +205,7 @@ namespace Gameplay
         public static float CalculateDeltaTime(bool real) { return GetDeltaTime(real); }
         public static float CalculateRealDeltaTime() { return GetDeltaTime(true); }
         public static float GetFixedDeltaTime() { return GetFixedDeltaTime(false); }
+        public static float Evaluate(bool real) { return GetDeltaTime(real); }
 
         /// <summary>
         /// Stops game time and the engine until Resume.

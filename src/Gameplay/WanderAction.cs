@@ -250,6 +250,18 @@ namespace Gameplay
             }
         }
 
+        /// <summary>
+        /// Stamps lastSeenTime while the owner's brain has a living target.
+        /// </summary>
+        private void RefreshTarget()
+        {
+            Entity2 seen = owner.Behavior.edp;
+            if (seen != null && seen.IsAlive())
+            {
+                lastSeenTime = TimeSource.GetTime(true);
+            }
+        }
+
         private partial struct WanderPhase
         {
             private uint value;

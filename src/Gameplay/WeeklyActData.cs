@@ -63,5 +63,19 @@ namespace Gameplay
 
 		/// <summary>Whether a weekly activity stage is being played.</summary>
 		public bool IsPlayingCarnival;
+
+		/// <summary>Shows the stored stage again for the selected difficulty.</summary>
+		private void Refresh()
+		{
+			Refresh(outlandData, stageLevel);
+		}
+
+		/// <summary>Shows a stage; the selected difficulty becomes the current one.</summary>
+		private void Refresh(OutlandData data, int level)
+		{
+			outlandData = data;
+			stageLevel = level;
+			currentDifficulty = selectedDifficulty;
+		}
 	}
 }

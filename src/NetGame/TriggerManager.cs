@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace NetGame
 {
     /// <summary>
-    /// Which TriggerEnum events are launched at the moment; a launched event stays on until it is
-    /// set off.
+    /// Which TriggerEnum events are launched at the moment.
     /// </summary>
     public class TriggerManager
     {
@@ -15,18 +14,6 @@ namespace NetGame
         public static TriggerManager Instance
         {
             get { return sInstance; }
-        }
-
-        public void SetEvent(TriggerEnum trigger, bool launched)
-        {
-            if (launched)
-            {
-                mLaunched.Add(trigger);
-            }
-            else
-            {
-                mLaunched.Remove(trigger);
-            }
         }
 
         public bool IsLaunchedEvent(TriggerEnum trigger)

@@ -78,14 +78,6 @@ public class SessionManager
         NetworkDispatcher.GetInstance().Connect(mGameServerAddress, mGameServerPort, ConnectState.Session);
     }
 
-    /// <summary>
-    /// Key the auth server gave the account; the zone request carries it.
-    /// </summary>
-    public void SetToken(uint token)
-    {
-        mToken = token;
-    }
-
     public uint Token
     {
         get { return mToken; }

@@ -19,11 +19,6 @@ public class SessionService
     }
 
     /// <summary>
-    /// Runs when the character has entered the game and its full info has come.
-    /// </summary>
-    public event Action EnterGame;
-
-    /// <summary>
     /// Runs when the zone lists have come (public list, then the account's list).
     /// </summary>
     public event Action ZoneListChanged;
@@ -186,6 +181,9 @@ public class SessionService
         SessionManager.GetInstance().Send(info);
     }
 
+    /// <summary>
+    /// The character's whole info; the first one, at the login level, takes the player to the hall.
+    /// </summary>
     private void OnFullInfo(PlayerFullInfoPacket packet)
     {
         CharacterDataHub hub = GameContext.GetInstance();
@@ -194,9 +192,9 @@ public class SessionService
             return;
         }
         hub.UpdateFullInfo(packet);
-        if (EnterGame != null)
+        if (GameBase.LevelLoader.Instance.LevelLoaded.Type == GameBase.LevelType.Login)
         {
-            EnterGame();
+            GameFlow.ReturnToHall();
         }
     }
 

@@ -12,7 +12,7 @@ namespace UISystem
         /// <summary>
         /// Public fields are serialized with the prefab, so renaming one clears what was assigned.
         /// </summary>
-        public AdvPosition AdvData;
+        public GameUpdate.AdvPosition AdvData;
         public UITexture mUITexture;
 
         public UIButton Button;

@@ -14,6 +14,7 @@ namespace UISystem
             WinEnhanceWeapon,
             WinEnhanceMercenary,
             WinTaskOverArena,
+            Arena = WinTaskOverArena,
             WinBag,
         }
         /// <summary>
@@ -87,7 +88,7 @@ namespace UISystem
 
             // The outland portal opens unless the caller asked to skip it.
             if (!mExcudeOutlandEnter)
-                Gameplay.BehaviourLocator<Gameplay.OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar().kmn();
+                Gameplay.BehaviourLocator<Gameplay.OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar().OpenWindow();
             
             // Skipping applies to one return only, after which the portal opens again by default.
             mExcudeOutlandEnter = false;

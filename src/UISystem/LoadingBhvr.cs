@@ -10,7 +10,7 @@ namespace UISystem
         /// <summary>
         /// 显示的广告（广告的位置，广告的时间点）
         /// </summary>
-        public AdvPosition AdvData;
+        public GameUpdate.AdvPosition AdvData;
 		public UILabel RandomText;
 		public UILabel ProgressText;
         public UITexture BGTexture;

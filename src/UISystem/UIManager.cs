@@ -372,8 +372,8 @@ namespace UISystem
                 {
                     if (!BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive)
                     {
-                        // When DoNotOpenDrugWnd returns true, Escape does nothing in the lobby.
-                        if (!TimeSource.DoNotOpenDrugWnd())
+                        // While the reconnect prompt or the announcement board is up, Escape does nothing in the lobby.
+                        if (!TimeSource.IsReconnectOpened() && !TimeSource.IsAnnouncementOpened())
                         {
                             // Escape toggles the lobby: an open system view is closed, and
                             // otherwise the pause view opens in its PvP or normal form.
@@ -383,7 +383,7 @@ namespace UISystem
                             }
                             else
                             {
-                                if (!TimeSource.IsInPvp())
+                                if (GameBase.LevelLoader.Instance.LevelLoaded.Type != GameBase.LevelType.VostokBigMap)
                                 {
                                     BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenWindow();
                                 }

@@ -749,6 +749,15 @@ namespace Util
             return t;
         }
 
+        /// <summary>从数据流中解析一个Vector3 (x, y, z floats, as In(Vector3) writes them)</summary>
+        public RPCStreamParser Out(out UnityEngine.Vector3 param)
+        {
+            float dx = 0.0f, dy = 0.0f, dz = 0.0f;
+            RPCStreamParser t = Out(out dx).Out(out dy).Out(out dz);
+            param = new UnityEngine.Vector3(dx, dy, dz);
+            return t;
+        }
+
         /// <summary>
         /// 解析数据,int,String
         /// </summary>

@@ -25,11 +25,12 @@ namespace Gameplay
     }
 }
 
-// The hidden strings of the SDK layer: each field holds its own name.
+// The hidden literals of the SDK layer: each field holds its own name, or, where the game reads it as a
+// number, the number its name ends with.
 public static class CommonSdk
 {
     public static readonly string UI_ai_full = "UI_ai_full";
-    public static readonly string adjust_tone_178 = "adjust_tone_178";
+    public static readonly int adjust_tone_178 = 178;
     public static readonly string approach_sack_7 = "approach_sack_7";
     public static readonly string art_weak_7 = "art_weak_7";
     public static readonly string attach_module_64 = "attach_module_64";
@@ -44,11 +45,11 @@ public static class CommonSdk
     public static readonly string dedi_mean_208 = "dedi_mean_208";
     public static readonly string dedi_moon_207 = "dedi_moon_207";
     public static readonly string desk_golf_192 = "desk_golf_192";
-    public static readonly string effect_free_105 = "effect_free_105";
-    public static readonly string even_nest_90 = "even_nest_90";
+    public static readonly int effect_free_105 = 105;
+    public static readonly int even_nest_90 = 90;
     public static readonly string foot_past_158 = "foot_past_158";
-    public static readonly string forth_soft_161 = "forth_soft_161";
-    public static readonly string guess_vote_198 = "guess_vote_198";
+    public static readonly int forth_soft_161 = 161;
+    public static readonly int guess_vote_198 = 198;
     public static readonly string high_moon_206 = "high_moon_206";
     public static readonly string hope_plain_28 = "hope_plain_28";
     public static readonly string horn_tag_125 = "horn_tag_125";
@@ -62,20 +63,20 @@ public static class CommonSdk
     public static readonly string next_scack_194 = "next_scack_194";
     public static readonly string path_chart_170 = "path_chart_170";
     public static readonly string peace_turn_156 = "peace_turn_156";
-    public static readonly string phase_male_178 = "phase_male_178";
-    public static readonly string public_mark_151 = "public_mark_151";
+    public static readonly int phase_male_178 = 178;
+    public static readonly int public_mark_151 = 151;
     public static readonly string scale_tell_48 = "scale_tell_48";
-    public static readonly string school_gear_161 = "school_gear_161";
+    public static readonly int school_gear_161 = 161;
     public static readonly string sea_earth_39 = "sea_earth_39";
     public static readonly string sign_safe_176 = "sign_safe_176";
     public static readonly string skill_glass_176 = "skill_glass_176";
-    public static readonly string space_eat_118 = "space_eat_118";
-    public static readonly string space_paint_173 = "space_paint_173";
+    public static readonly int space_eat_118 = 118;
+    public static readonly int space_paint_173 = 173;
     public static readonly string team_oven_75 = "team_oven_75";
-    public static readonly string view_model_166 = "view_model_166";
+    public static readonly int view_model_166 = 166;
     public static readonly string weak_scale_6 = "weak_scale_6";
     public static readonly string well_sort_60 = "well_sort_60";
-    public static readonly string when_war_133 = "when_war_133";
+    public static readonly int when_war_133 = 133;
     public static readonly string year_film_17 = "year_film_17";
     public static readonly string yellow_fire_12 = "yellow_fire_12";
 }

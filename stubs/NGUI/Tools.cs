@@ -1,5 +1,5 @@
 // Stand-in for the NGUI widget library (the game's modified copy): tweens, NGUITools, NGUIText, NGUIMath,
-// BetterList and Localization. Localization loads real dictionaries: a language file is text with one
+// BetterList, ByteReader (UTF-8 text read line by line) and Localization. Localization loads real dictionaries: a language file is text with one
 // "key = value" line per entry ("\n" in a value is a line break, lines starting with // are comments);
 // the language loaded last is the current one, and a missing key shows as itself.
 using System;
@@ -74,6 +74,24 @@ public class BetterList<T>
     public T this[int i] { get { return mList[i]; } set { mList[i] = value; } }
     public void Add(T item) { mList.Add(item); }
     public bool Remove(T item) { return mList.Remove(item); }
+}
+
+public class ByteReader
+{
+    readonly string[] mLines;
+    int mNext;
+
+    public ByteReader(byte[] bytes)
+    {
+        string text = bytes == null ? string.Empty : new System.Text.UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF');
+        mLines = text.Length == 0 ? new string[0] : text.Replace("\r\n", "\n").Split('\n');
+    }
+
+    /// <summary>The next line without its line break, or null at the end.</summary>
+    public string ReadLine()
+    {
+        return mNext < mLines.Length ? mLines[mNext++] : null;
+    }
 }
 
 public static class NGUITools

@@ -40,7 +40,7 @@ namespace LocalGame.Event
 	/// </summary>
 	public delegate void OnMainCharBringUpWeapon(int itemUniqueId);
 	public delegate void OnMainCharBringUpWeaponFinish(int itemUniqueId);
-	public delegate void OnMainCharBringUpWeaponObj(Weapon weapon);
+	public delegate void OnMainCharBringUpWeaponObj(GameBase.Weapon weapon);
 	public delegate void OnMainCharChangedWeapon(int newWeaponUniqueId);
 	public delegate void OnMainCharEndRage();
 	/// <summary>

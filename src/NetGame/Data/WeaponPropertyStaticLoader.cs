@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using CSVData;
 using ShareCode.AC;
+using PropertyType = CSVData.EPropertyType;
 
 namespace NetGame.Data
 {

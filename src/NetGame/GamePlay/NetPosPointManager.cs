@@ -71,7 +71,7 @@ namespace NetGame.GamePlay
                 if (IsMatch(pos) == false) // 筛选
                     continue;
 
-                if (pos.Camp == Camp.CAMP_A)
+                if ((Camp)pos.Camp == Camp.CAMP_A)
                 {
                     posPointsA.Add(pos);
                 }

@@ -12,7 +12,7 @@ namespace NetGame.Weapon
     /// (Instigator). It holds the static weapon data, one fire logic per EFireMode slot, the ammo of
     /// each slot (clip and bag) and the aim probe that auto fire uses.
     /// </summary>
-    public class NetWeaponBase : NetActor
+    public class NetWeaponBase : NetActor, AnimBehaviour
     {
         /// <summary>
         /// Seconds a target must stay aimed at before auto fire starts. No value is known, so there

@@ -1,20 +1,17 @@
 using UnityEngine;
 
-namespace NetGame.WeaponApp
+/// <summary>
+/// Keeps the AudioSource on its object at the game's sound volume (NGUITools.soundVolume, which
+/// the sound settings and mute set).
+/// </summary>
+public class AudioVolumeController : MonoBehaviour
 {
-    /// <summary>
-    /// Keeps the AudioSource on its object at the game's sound volume (NGUITools.soundVolume, which
-    /// the sound settings and mute set).
-    /// </summary>
-    public class AudioVolumeController : MonoBehaviour
+    public void Update()
     {
-        public void Update()
+        AudioSource source = GetComponent<AudioSource>();
+        if (source != null)
         {
-            AudioSource source = GetComponent<AudioSource>();
-            if (source != null)
-            {
-                source.volume = NGUITools.soundVolume;
-            }
+            source.volume = NGUITools.soundVolume;
         }
     }
 }

@@ -253,6 +253,26 @@ namespace ShareCode.AC
 		/// </summary>
 		public float S_Crouch_SpreadMax;
 		/// <summary>
+		/// 初始精度
+		/// </summary>
+		public float S_InitialAccuracy;
+		/// <summary>
+		/// 精度除数项
+		/// </summary>
+		public float S_AccuracyDivisor;
+		/// <summary>
+		/// 精度偏移
+		/// </summary>
+		public float S_AccuracyOffset;
+		/// <summary>
+		/// 最大精度
+		/// </summary>
+		public float S_MaxAccuracy;
+		/// <summary>
+		/// 最小精度
+		/// </summary>
+		public float S_MinAccuracy;
+		/// <summary>
 		/// 枪口上扬缓冲值1
 		/// </summary>
 		public float B_Stand_UpBase;

@@ -22,6 +22,22 @@ namespace LocalGame.Weapon.Projectile
         public Projectile()
         {
         }
+        /// <summary>
+        /// The actor that launched this projectile (its Owner).
+        /// </summary>
+        protected Actor instigatorActor
+        {
+            get { return Owner; }
+        }
+
+        /// <summary>
+        /// Same as instigatorActor.
+        /// </summary>
+        protected Actor owner
+        {
+            get { return instigatorActor; }
+        }
+
         public Vector3 Velocity
         {
             set { velocity = value; }

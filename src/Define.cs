@@ -1,0 +1,11 @@
+/// <summary>
+/// Names of the nodes PawnApp builds under a pawn's skeleton for its worn look, and the error
+/// it logs when a worn mesh has a bone the skeleton lacks.
+/// </summary>
+public static class Define
+{
+    public const string StaticBoneTName = "StaticBoneT";
+    public const string RootObjTName = "RootObjT";
+    public const string RootObjTNameLow = "RootObjTLow";
+    public const string FindBoneErrorHintInfo = "PawnApp: bone not found on the skeleton";
+}

@@ -1,0 +1,38 @@
+using GamePlayAchieve;
+
+namespace GameBase
+{
+    /// <summary>
+    /// Game-wide values of the local battle: the running map logic, the achievement slots a
+    /// battle has, and the fuben ids that the map logic treats specially.
+    /// </summary>
+    public class Global
+    {
+        /// <summary>
+        /// One slot per achievement position.
+        /// </summary>
+        public const int ConstAchieveCountMaxInGamePlay = (int)AchievePos.Count;
+
+        /// <summary>
+        /// Fuben ids of the crystal map (crosshair training) and the doorway map (no crosshair);
+        /// their ids are not in the source, so no fuben is taken for them.
+        /// </summary>
+        public const int FB_ID_CRYSTAL = -1;
+        public const int FB_ID_DOORWAY = -2;
+
+        private static Global sInstance = new Global();
+
+        public static Global Instance
+        {
+            get { return sInstance; }
+        }
+
+        /// <summary>
+        /// The map logic of the running battle, or null outside one.
+        /// </summary>
+        public MapLogicSwitchCenter mMapLogic
+        {
+            get { return Gameplay.GameFlow.GetInstance().GetGameMode(); }
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using ResKit;
+using ResManage;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs on the repository's data folder, as the host does; saved state goes to a temporary folder.
+    /// </summary>
+    public abstract class DataTest : IDisposable
+    {
+        protected readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        public static string RepoData
+        {
+            get
+            {
+                string dir = AppContext.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
+                return Path.Combine(dir, "data");
+            }
+        }
+
+        protected DataTest()
+        {
+            EngineLoop.DataRoot = RepoData;
+            EngineLoop.PersistentRoot = Persistent;
+            EngineLoop.Reset();
+        }
+
+        /// <summary>Runs frames (and the game's ticker, as GameStart.Update does) until done or the limit.</summary>
+        protected static void RunUntil(Func<bool> done, int limit = 300)
+        {
+            for (int i = 0; i < limit && !done(); i++)
+            {
+                GameBase.Ticker.Tick();
+                EngineLoop.Step();
+            }
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            try { Directory.Delete(Persistent, true); } catch (IOException) { }
+        }
+    }
+
+    public class DataLoadTests : DataTest
+    {
+        const string CSVBundleURI = "b:CSV/CSVTables.unity3d/MainAsset";
+        const string TextAssetURI = "b:CSV/CSVTables.unity3d/TextAsset";
+
+        [Fact]
+        public void TheTableBundleLoadsAsBootAsksForItAndAnswersByRowAndColumn()
+        {
+            string atlas = null, bundle = null;
+            bool done = false;
+            ObjCache.StartDownload(new[] { CSVBundleURI, TextAssetURI }, () =>
+            {
+                CSVTableBundle.Initialize(ObjCache.GetObj(CSVBundleURI));
+                CSVTable table = CSVTableBundle.Load("uiresource");
+                atlas = table[1]["atlasname"];
+                bundle = table[1][ClientDef.UIDirName];
+                TextManager.Instance.LocalTextContainer = (TextContainer)ObjCache.GetObj(TextAssetURI);
+                done = true;
+            }, null, ObjCache.CacheType.CacheFrame, ABContainer.GetABPathType(ResGroup.Static), false);
+            RunUntil(() => done);
+
+            Assert.Equal("LoginAtlas", atlas);
+            Assert.Equal("b:ui/cn/login.unity3d/LoginAtlas", bundle);
+            Assert.Equal("b:ui/cn/login.unity3d/LoginAtlas", UIResCsv.Instance.GetBundleByName("LoginAtlas"));
+            Assert.Equal(2, TextManager.Instance.LocalTextContainer.Languages.Count);
+        }
+
+        [Fact]
+        public void TheFontBundleLoadsBeforeItsCallback()
+        {
+            bool called = false;
+            FontManager.Instance.LoadFont(() => called = true);
+            RunUntil(() => called);
+            Assert.True(called);
+            Assert.NotNull(FontManager.Instance.GetFontByName("UIFontMain"));
+        }
+    }
+
+    public class DataRuleTests : DataTest
+    {
+        [Theory]
+        [InlineData("12", 5, 12)]
+        [InlineData("", 5, 5)]
+        [InlineData("x1", 5, 5)]
+        [InlineData(null, 7, 7)]
+        public void NumbersFallBackToTheDefaultOnEmptyOrBadCells(string cell, int fallback, int expected)
+        {
+            Assert.Equal(expected, CastUtil.ParseInt(cell, fallback));
+        }
+
+        [Fact]
+        public void AMissingTableRowOrColumnReadsAsAbsent()
+        {
+            CSVTable table = ScriptableObject.CreateInstance<CSVTable>();
+            typeof(CSVTable).GetField("text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(table, "***comment\nid,name\n3,\"a, b\"\n");
+            Assert.True(table.IsExistKey(3));
+            Assert.False(table.IsExistKey(4));
+            Assert.Null(table[4]);
+            Assert.Equal("a, b", table[3]["name"]);
+            Assert.Null(table[3]["missing"]);
+        }
+
+        [Fact]
+        public void AnUnknownTableNameGivesNull()
+        {
+            CSVTableBundle bundle = ScriptableObject.CreateInstance<CSVTableBundle>();
+            bundle.tables = new System.Collections.Generic.List<CSVTable>();
+            CSVTableBundle.Initialize(bundle);
+            Assert.Null(CSVTableBundle.Load("no_such_table"));
+        }
+
+        [Theory]
+        [InlineData("b:CSV/CSVTables.unity3d/MainAsset", ResType.AssetsBundle, "CSV/CSVTables.unity3d", "MainAsset")]
+        [InlineData("b://ui/cn/baseui.unity3d/BaseUIRoot", ResType.AssetsBundle, "ui/cn/baseui.unity3d", "BaseUIRoot")]
+        [InlineData("UIFontcn", ResType.Resource, "UIFontcn", null)]
+        public void ResourceUrisSplitIntoKindPathAndName(string uri, ResType type, string path, string name)
+        {
+            ResURI parsed = new ResURI(uri);
+            Assert.True(parsed.mValid);
+            Assert.Equal(type, parsed.mType);
+            Assert.Equal(path, parsed.mPath);
+            Assert.Equal(name, parsed.mName);
+        }
+    }
+}
