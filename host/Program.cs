@@ -1,7 +1,8 @@
 // The example host: it does the engine's part and no more. It points the engine stand-in at the data
 // folder, says what each scene the game loads holds (scenes are engine assets, so their objects are
 // made here, each with blank children for the references its scripts declare), loads the boot scene
-// and runs frames until the game quits or the frame limit, echoing the game's log.
+// and runs frames until the game quits or the frame limit, echoing the game's log; at the end it names
+// the screens left open.
 //
 //   dotnet run --project host [-- --frames N] [--data DIR]
 using System;
@@ -10,7 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
@@ -27,6 +28,10 @@ static class Program
         SceneManager.LoadScene(BootScene);
         int ran = EngineLoop.Run(frames);
         Console.WriteLine(EngineLoop.QuitRequested ? "The game quit after " + ran + " frames." : "Stopped after " + ran + " frames.");
+        foreach (UISystem.UIBehavior screen in UnityEngine.Object.FindObjectsOfType<UISystem.UIBehavior>())
+        {
+            Console.WriteLine("Open screen: " + screen.GetType().Name);
+        }
         return 0;
     }
 
@@ -52,13 +57,16 @@ static class Program
 
     static void BuildOpeningScene()
     {
-        GameObject camera = Placeholders.Create("Main Camera", typeof(Camera), typeof(AudioListener));
+        GameObject camera = Placeholders.Create("Main Camera", typeof(Camera));
         camera.tag = "MainCamera";
         Placeholders.Create("EventMonitor", typeof(GameBase.EventMonitor));
         Placeholders.Create("LevelLoader", typeof(GameBase.LevelLoader));
         GameBase.Loading loading = Placeholders.Create("Loading", typeof(GameBase.Loading)).GetComponent<GameBase.Loading>();
+        // A window is a BehaviourLocator<window, behaviour>; its behaviour is what the scene holds.
         Type[] behaviours = typeof(UISystem.UIBehavior).Assembly.GetTypes()
-            .Where(t => t.IsSubclassOf(typeof(UISystem.UIBehavior)) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+            .Select(t => t.BaseType)
+            .Where(b => b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Gameplay.BehaviourLocator<,>))
+            .Select(b => b.GetGenericArguments()[1]).Where(t => !t.IsGenericParameter).Distinct()
             .OrderBy(t => t.FullName, StringComparer.Ordinal).ToArray();
         foreach (Type behaviour in behaviours)
         {

@@ -144,8 +144,8 @@ public class ConfigData
 		// are still saved.
 		if (GameContext.awo() != null)
 		{
-			GameContext.awo().azo	= "";
-			GameContext.awo().azn	= "";
+			GameContext.awo().azo	= 1;
+			GameContext.awo().azn	= 0;
 
 			PlayerUpdatePacket dto						= new PlayerUpdatePacket();
 			dto.Count 							= 1;

@@ -2,8 +2,21 @@ using GameBase;
 using UnityEngine;
 
 /// <summary>
-/// Adds nothing of its own and is the type the activator works with.
+/// Keeps which kind of object it is; the type the activator works with.
 /// </summary>
 public class AttackalbeObjWithModel : AttackalbeObj
 {
+    private AttackalbeObjType mObjType;
+
+    public AttackalbeObjWithModel()
+    {
+    }
+
+    /// <summary>
+    /// A subclass names the kind of object it is (WormSpawn: a common monster).
+    /// </summary>
+    public AttackalbeObjWithModel(AttackalbeObjType objType)
+    {
+        mObjType = objType;
+    }
 }

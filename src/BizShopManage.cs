@@ -41,8 +41,8 @@ public class BizShopManage : ObNPMemberBase
         }
 
         // The shop view is refreshed only while its form is open.
-        if (UISystem.Instance.IsFormOpen(FormType.Shop))
-            UISystem.Instance.BizShopBhvr.UpdateDayShopState();
+        if (BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().isActive)
+            BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().UpdateDayShopState();
     }
 
     /// <summary>
@@ -171,7 +171,7 @@ public class BizShopManage : ObNPMemberBase
 
     public void CoinShortMessage(object param)
     {
-        UISystem.Instance.MoneyChangeCoinBhvr.PayCoin(param);
+        BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetTaskProgressBar().PayCoin(param);
     }
 
     #endregion

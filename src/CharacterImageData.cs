@@ -370,13 +370,12 @@ public class CharacterImageData : ObNPMemberBase
                 BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty = false;
             }
 
-            // Only the deputy id stored on the main weapon's type entry is tracked. It is updated
-            // just when it differs from the last one seen.
-            if (GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON) != null)
+            // The deputy weapon's id is updated just when it differs from the last one seen.
+            if (GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON) != null)
             {
-                if (mCurDeputyWeaponTid != GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON).TypeEntry.DeputyWeaponID)
+                if (mCurDeputyWeaponTid != GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON).TypeId)
                 {
-                    mCurDeputyWeaponTid = GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON).TypeEntry.DeputyWeaponID;
+                    mCurDeputyWeaponTid = GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON).TypeId;
                     if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown == false)
                     {
                         BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown = true;

@@ -8,6 +8,7 @@ public class ChatFaceCsv
 {
     private static ChatFaceCsv mInstance;
     private Dictionary<string, string> mSprites = new Dictionary<string, string>();
+    private List<string> mCodes = new List<string>();
 
     public static ChatFaceCsv Instance
     {
@@ -31,6 +32,7 @@ public class ChatFaceCsv
             if (!mSprites.ContainsKey(row["Code"]))
             {
                 mSprites.Add(row["Code"], row["SpriteName"]);
+                mCodes.Add(row["Code"]);
             }
         }
     }
@@ -42,5 +44,13 @@ public class ChatFaceCsv
     {
         string sprite;
         return code != null && mSprites.TryGetValue(code, out sprite) ? sprite : string.Empty;
+    }
+
+    /// <summary>
+    /// The face codes, in table order, that a chat message may hold.
+    /// </summary>
+    public List<string> GetChatFaceCodes()
+    {
+        return mCodes;
     }
 }

@@ -97,6 +97,45 @@ public partial class ChatItem : MonoBehaviour
         NotVipBackGround.width = (int)(width + 49);
     }
 
+    /// <summary>
+    /// Splits the message into text and face segments, in order, into typeList; at each place the
+    /// longest face code of the chat face table that starts there is taken as a face.
+    /// </summary>
+    void ParseSymbol(string text)
+    {
+        List<string> codes = ChatFaceCsv.Instance.GetChatFaceCodes();
+        StringBuilder pending = new StringBuilder();
+        int i = 0;
+        while (i < text.Length)
+        {
+            string face = null;
+            foreach (string code in codes)
+            {
+                if (!string.IsNullOrEmpty(code) && string.CompareOrdinal(text, i, code, 0, code.Length) == 0 && (face == null || code.Length > face.Length))
+                {
+                    face = code;
+                }
+            }
+            if (face == null)
+            {
+                pending.Append(text[i]);
+                i++;
+                continue;
+            }
+            if (pending.Length > 0)
+            {
+                typeList.Add(new LabelType(pending.ToString(), InfoType.Text));
+                pending.Length = 0;
+            }
+            typeList.Add(new LabelType(face, InfoType.Face));
+            i += face.Length;
+        }
+        if (pending.Length > 0)
+        {
+            typeList.Add(new LabelType(pending.ToString(), InfoType.Text));
+        }
+    }
+
     public void FindFriend()
     {
         // Never sends a friend request for the player's own messages.

@@ -46,7 +46,8 @@ public static class ClientDef
         EChannelType_Koobee2,
         EChannelType_Vanke,
         EChannelType_MomoAppstore,
-        EChannelType_MomoAndroid
+        EChannelType_MomoAndroid,
+        EChannelType_Youku
     }
 
     /// <summary>The region a build is published in.</summary>

@@ -1,3 +1,4 @@
+using LitJson;
 /// <summary>
 /// Values are grouped in blocks by range: currencies 0–8, equipment from 4096 in steps of 64, and
 /// consumable props from 8192. A new code must stay inside its block's range, and existing codes

@@ -112,7 +112,7 @@ public class EquipEnhanceLvlUpCtrl
 			{
 				// The level check uses the picks made before this step, so a step may still push
 				// the preview one level past the player level cap.
-				uint itemLvl = ItemLevelExp.Instance.GetItemLevelByExp(selectedItem.Exp + CalcuTotalUsingCardExp(), ItemLevelExp.BASE_EXP_LEV, ItemLevelExp.INCREASE_PERCENT, ItemLevelExp.INCREASE_PERLEV_BYHUNDRED);
+				uint itemLvl = ItemLevelExp.Instance.GetItemLevelByExp(selectedItem.Exp + CalcuTotalUsingCardExp());
 				if (expCardToUse[(int)curExpType] < availableExpCard // 足够多的材料可用
 					&& CalcuTotalUsingCardExp() < upToMaxLevelExp
 					&& itemLvl < GameContext<InventoryData>.instance.Level*FARMING_STRING.LEVEL_MULTIPLE_SWITCH) // 玩家等级的倍数
@@ -154,7 +154,7 @@ public class EquipEnhanceLvlUpCtrl
 		// Preview only; nothing is sent here. Each card adds the front card's Exp times the picked
 		// count.
 		uint futureExp = selectedItem.Exp + totalExp;
-		uint futureExpLevel = ItemLevelExp.Instance.GetItemLevelByExp(futureExp, ItemLevelExp.BASE_EXP_LEV, ItemLevelExp.INCREASE_PERCENT, ItemLevelExp.INCREASE_PERLEV_BYHUNDRED);
+		uint futureExpLevel = ItemLevelExp.Instance.GetItemLevelByExp(futureExp);
 		ui.LvlUpCurLvlupNeedExp.text = selectedItem.GetPercentExpLabel(futureExp, futureExpLevel);
 		ui.LvlUpExpProgressBar.value = selectedItem.GetExpProportion(futureExp, futureExpLevel);
 	}
@@ -271,7 +271,7 @@ public class EquipEnhanceLvlUpCtrl
 
 		// Level that the item plus the picks already reached. Only adding is refused at the cap;
 		// removing is always allowed.
-		uint itemLvl = ItemLevelExp.Instance.GetItemLevelByExp(selectedItem.Exp + CalcuTotalUsingCardExp(), ItemLevelExp.BASE_EXP_LEV, ItemLevelExp.INCREASE_PERCENT, ItemLevelExp.INCREASE_PERLEV_BYHUNDRED);
+		uint itemLvl = ItemLevelExp.Instance.GetItemLevelByExp(selectedItem.Exp + CalcuTotalUsingCardExp());
 		if (itemLvl >= GameContext<InventoryData>.instance.Level * FARMING_STRING.LEVEL_MULTIPLE_SWITCH && (pressType == EPressType.PressAdd)) // 每次只能增加玩家等级的倍数
 		{
 			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_LEVEL));
@@ -450,7 +450,7 @@ public class EquipEnhanceLvlUpCtrl
 			EquipItem card = GameContext<EquipStore>.instance.GetFamilyFrontItem(EEquipExpFamily.ExpCard01);
 			// Assumes a front card exists, since AvailableExpCardNumber returned more than zero.
 			currExp = selectedItem.Exp + card.Exp * (uint)card1Number;
-			itemLevel = ItemLevelExp.Instance.GetItemLevelByExp(currExp, ItemLevelExp.BASE_EXP_LEV, ItemLevelExp.INCREASE_PERCENT, ItemLevelExp.INCREASE_PERLEV_BYHUNDRED);
+			itemLevel = ItemLevelExp.Instance.GetItemLevelByExp(currExp);
 		}
 		
 
@@ -513,7 +513,7 @@ public class EquipEnhanceLvlUpCtrl
 			{
 				break;
 			}
-			uint futrueLv = ItemLevelExp.Instance.GetItemLevelByExp(curExp + card.Exp * (uint)i, ItemLevelExp.BASE_EXP_LEV, ItemLevelExp.INCREASE_PERCENT, ItemLevelExp.INCREASE_PERLEV_BYHUNDRED);
+			uint futrueLv = ItemLevelExp.Instance.GetItemLevelByExp(curExp + card.Exp * (uint)i);
 			// The cap only stops the loop when the starting level is already at or past it;
 			// otherwise levels above it can still be picked.
 			if (futrueLv > levelLimit && weaponLevel >= levelLimit)

@@ -46,6 +46,18 @@ public partial class MercenaryChooseItem : EndlessItem
         EquipedBox.SetActive(GameContext.GetInstance().GetEquipedAbstractEquipByPos(mEquip.BagPos));
         UpDataUI();
     }
+
+    /// <summary>Shows the mercenary's icon, name and stars.</summary>
+    private void UpDataUI()
+    {
+        UITools.FillSprite(MercenaryIcon, mEquip.ItemBase.Icon);
+        UITools.FillLabel(MercenaryName, mEquip.ItemBase.Name());
+        for (int i = 0; i < Stars.Length; i++)
+        {
+            Stars[i].SetActive(i < mEquip.Star);
+        }
+    }
+
     public void SetToggleValue(bool isCheck)
     {
     }

@@ -97,8 +97,8 @@ public class NpcSpawnPoint
         // A negative MaxSpawnCount means no limit; 0 means OnTick never spawns.
         if (MaxSpawnCount < 0 || currentSpawnCount < MaxSpawnCount)
         {
-          // Spawning goes ahead only while GetLevel() is below 1.
-          if (gameLevel.GetLevel() >= 1)
+          // Spawning goes ahead only while no monster of the level is alive.
+          if (gameLevel.MonsterCount >= 1)
           {
             return;
           }

@@ -25,9 +25,9 @@ public class PickupObj : MonoBehaviour, ObNPMemberBase
     {
         Ammo01 = 0,
         Coin01 = 1,
-        LuckyBox = 2,
+        TreasureBox = 2,
         CrudeIron = 3,
-        Health = 4,
+        Medical = 4,
         Blueprint = 5,
 
         /// <summary>

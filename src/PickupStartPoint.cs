@@ -40,7 +40,14 @@ public class PickupStartPoint : MonoBehaviour
     }
   }
 
+  /// <summary>
+  /// Drops the pickups of PickupDropGroupId (its pick-drop entries) at this point.
+  /// </summary>
   void SpawnOne()
   {
+    foreach (DropEntry item in DropMonitor.Instance.GetDropItems(PickupDropGroupId, DropType.CRI_PICK_DROP))
+    {
+      PickupDropper.Instance.PickUp(transform.position, item.pickupType, item.dropItemId, (int)item.count);
+    }
   }
 }

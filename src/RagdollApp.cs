@@ -10,7 +10,7 @@ public class RagdollApp : MonoBehaviour ,ObNPMemberBase
 
     public void InitBody(GameObject mesh)
     {
-        app.Init(mesh);
+        app.Init(mesh, false);
     }
 
     /// <summary>

@@ -72,16 +72,21 @@ public class SceneNpc : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves to newState and lets the NPC react to it.
+    /// Moves to newState, lets the NPC react to it and tells the level's state-change events.
     /// </summary>
     public void SetState(SceneNpcState newState, PlayerPawnBase pawn)
     {
+        SceneNpcState oldState = mState;
         mState = newState;
         if (pawn != null)
         {
             mOperator = pawn;
         }
         HandleStateChange(newState);
+        if (mLevel != null)
+        {
+            mLevel.GetSwitchCenter().SceneNpcHost.InjectNpcChangeStateEvent(this, oldState, newState);
+        }
     }
 
     protected virtual void HandleStateChange(SceneNpcState newState)

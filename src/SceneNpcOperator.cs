@@ -237,11 +237,9 @@ public class SceneNpcOperator
                         {
                             if (null != mPawn)
                             {
-                                // While crouching or walking the ray passes players with a smaller
-                                // 0.1 step; otherwise it uses 0.3.
-                                if(mPawn.MoveParam.moveState == EPawnMoveState.Crouch ||
-                                    mPawn.MoveParam.moveState == EPawnMoveState.Walk ||
-                                    mPawn.MoveParam.moveState == EPawnMoveState.DashWalk)
+                                // While crouching the ray passes players with a smaller 0.1 step;
+                                // otherwise it uses 0.3.
+                                if(mPawn.MoveParam.moveState == CharMoveState.Crouch)
                                 {
                                     temp_leftDetectDistance -= (hit.distance + 0.1f);
                                     rayOrigin = hit.point + forward.normalized * 0.1f;

@@ -10,7 +10,12 @@ public class TransferPoint : MonoBehaviour
     public enum TransferPointType
     {
         AfferentPoint,
-        OutGoingPoint
+        OutGoingPoint,
+        /// <summary>
+        /// The escort ship's two points, arrived at in turn: the same two points.
+        /// </summary>
+        RED = AfferentPoint,
+        BLUE = OutGoingPoint
     }
 
     public TransferPointType type;

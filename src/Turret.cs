@@ -434,7 +434,7 @@ public class Turret : MonoBehaviour
     {
         if (!isEnableFire)
         {
-            if (weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring())
+            if (weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring)
             {
                 weapon.ClientStopFire(MouseKey.MOUSE_KEY_BUTTON0);
             }
@@ -443,14 +443,14 @@ public class Turret : MonoBehaviour
 
         if (fireTarget.Target != null && fireTarget.IsInFieldOfView && fireTarget.InRange)   //瞄准--->开火
         {
-            if (!weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring())
+            if (!weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring)
             {
                 weapon.ClientStartFire(MouseKey.MOUSE_KEY_BUTTON0);
             }
         }
         else
         {
-            if (weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring())    //未瞄准--->停火
+            if (weapon.FireMode[MouseKey.MOUSE_KEY_BUTTON0].IsFiring)    //未瞄准--->停火
             {
                 weapon.ClientStopFire(MouseKey.MOUSE_KEY_BUTTON0);
             }

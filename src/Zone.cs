@@ -57,7 +57,7 @@ public class Zone : ZoneTriger {
         GameBase.PlayerPawnBase pawn = GetPawn(other);
         if (pawn == null)
             return;
-        
+        RemovePlayer(pawn);
     }
 
     private GameBase.PlayerPawnBase GetPawn(Collider other)

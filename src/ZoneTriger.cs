@@ -14,7 +14,7 @@ public class ZoneTriger : MonoBehaviour,ObNPMemberBase {
 	/// <summary>
 	/// The same handler added twice runs twice.
 	/// </summary>
-	public void Register(TrigerNotify enterNotify,bool enterDelayCallback, TrigerNotify exitNotify,bool exitDelayCallback) {
+	public void Register(TrigerNotify enterNotify,bool enterDelayCallback, TrigerNotify exitNotify = null,bool exitDelayCallback = false) {
 		if(enterNotify != null) {
 			if(enterDelayCallback) {
 				delayTrigerEnter += enterNotify;
@@ -34,7 +34,7 @@ public class ZoneTriger : MonoBehaviour,ObNPMemberBase {
 		}
 	}
 
-	public void Unregister(TrigerNotify enterNotify,TrigerNotify exitNotify) {
+	public void Unregister(TrigerNotify enterNotify,TrigerNotify exitNotify = null) {
 		if(enterNotify != null) {
 			onTrigerEnter -= enterNotify;
 		}

@@ -29,6 +29,11 @@ namespace GameAI
         private String    mWoundRightAnim;
 
         /// <summary>
+        /// Seconds of shooting one play of the shoot clip stands for (set on the prefab).
+        /// </summary>
+        public float AnimShootTime;
+
+        /// <summary>
         /// The body stays in place on death instead of dissolving.
         /// </summary>
         protected override bool ShouldDissolveOnDeath()

@@ -13,6 +13,11 @@ namespace GameAI
 {
     public class AIPawn : PawnBase
     {
+        /// <summary>
+        /// The protect interval the melee npcs tune their brain with; the same as the default that
+        /// ApplyBrainTuning gives every npc.
+        /// </summary>
+        protected const float NpcProtectInterval = 1f;
         protected NpcSpawnData NpcData = null;
         protected int DropCostMin;
         protected int DropCostMax;
@@ -1248,7 +1253,7 @@ namespace GameAI
         {
             AIPerformer performer = gameLevel.hrl<AIPerformer>(null, pos, rot, false);
             performer.SetSpawnData(spawnData);
-            bool isPlayer = spawnData.Type == AIPerformer.ePerformerType.Water || spawnData.Type == AIPerformer.ePerformerType.Player;
+            bool isPlayer = spawnData.Type == AIPerformer.AIPerformerType.Water || spawnData.Type == AIPerformer.AIPerformerType.Player;
             NpcSpawnData data = new NpcSpawnData(10211, performer.Position, performer.Rotation);
             // Water and Player performers get attack point group 100, others 0.
             data.AttackPointGroupId = isPlayer ? 100 : 0;

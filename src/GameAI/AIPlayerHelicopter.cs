@@ -15,6 +15,11 @@ namespace GameAI
         //ai 使用的枪口，和枪口特效相同
         public Transform Muzzle { get; set; }
 
+        /// <summary>
+        /// Name of the cannon's muzzle bone (set on the prefab).
+        /// </summary>
+        public string HeliCannonMuzzle;
+
         protected override ItemKind GetMoveMode()
         {
             return ItemKind.UIHP_NPC;
@@ -49,7 +54,7 @@ namespace GameAI
                 // bones. A bone with an empty name would throw on t.name[0].
                 if (t.name[0] == 'j')
                 {
-                    if (t.name == GameConstant.s_heliCannonMuzzle)
+                    if (t.name == HeliCannonMuzzle)
                     {
                         Muzzle = t;
                         break;

@@ -13,6 +13,15 @@ namespace GameAI
         private const string STORM = "b:effects/effect_queen.unity3d/Queen_liuxingyu_01";
         private const string CHUSHENG = "b:effects/effect_queen.unity3d/Queen_chusheng_02";
 
+        /// <summary>
+        /// Clip names of the outro, the phase change and the second phase, and the radius in which
+        /// a summoned helper's spot is sampled on the NavMesh (set on the prefab).
+        /// </summary>
+        public string OUTRO;
+        public string CHANGE_PHASE;
+        public string PHASE_2;
+        public float stepDist;
+
         protected List<string> actionList = new List<string>();
         protected int actionIndex = 0;
 

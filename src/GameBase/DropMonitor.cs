@@ -147,7 +147,7 @@ namespace GameBase
 			// If there is no controller or pawn, the check passes and the health pickup still
 			// drops.
 			if(PlayerController.TheController!=null && PlayerController.TheController.MainPawn!=null
-				&& PlayerController.TheController.MainPawn.PawnState.CurState == PawnState.States.Dead  )
+				&& PlayerController.TheController.MainPawn.Dead  )
 				return ;	//if main pawn dead yet , drop nothing.				
         	GamePlay gp = GamePlay.Instance;
 			H05OutlandLevel lv = CSVData.Outland.Instance.GetH05OutlandLevel(gp.OutlandInfo.GetOutlandType());

@@ -885,7 +885,7 @@ namespace GameBase
                         if (pawn.Dead)
                         {
                             // 防止玩家被敌人击中，出现：[主角死亡]->[主角死亡后通知敌人玩家锁定]->[主角尸体认为自己没死亡]的状况
-                            pawn.SetPos(pawn.Position, pawn.Rotation, SocketToServerReason.Revive);
+                            pawn.SetPos(pawn.Position, pawn.Rotation, 0);
                             pawn.Respawn(RespawnReason.Self);
                         }
                     }
@@ -988,7 +988,7 @@ namespace GameBase
 
         public void OnCameraAnimLoaded()
         {
-            var animation = ResManage.Cameras.CachedMainCameraAnim;
+            var animation = Cameras.CachedMainCameraAnim;
             AnimListObj animListObj = ResManage.CameraAnimManager.Instance.GetCameraAnimByType(Table.CameraAnimCsv.AnimType.CAMERA);
             if (animListObj != null)
             {
@@ -1001,7 +1001,7 @@ namespace GameBase
                 }
             }
 
-            animation = ResManage.Cameras.CachedWeaponCameraRootAnim;
+            animation = Cameras.CachedWeaponCameraRootAnim;
             animListObj = ResManage.CameraAnimManager.Instance.GetCameraAnimByType(Table.CameraAnimCsv.AnimType.WEAPON);
             if (animListObj != null)
             {
@@ -1059,7 +1059,7 @@ namespace GameBase
                         CounterTrigger.Instance.KillUnitEvent((uint)(npc.NpcId), (uint)TaskCircleCsv.CounterType.KILL_UNIT, (uint)((hitPos == HitBoxPos.HEAD) ? 2 : 1), (uint)(outlandInfo.OutlandID), false, false,
                             0);
 
-                        if (npc.AIType == AIPawn.AIType.OUTLAND_MONSTER_BOSS)
+                        if (npc.AIType == AIType.Boss)
                         {
                             CounterTrigger.Instance.BossKilledEvent((uint)(npc.NpcId), (uint)(outlandInfo.OutlandID), 1);
                         }

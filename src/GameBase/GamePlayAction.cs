@@ -950,7 +950,7 @@ namespace GameBase
         {
             base.Do();
 
-            List<GameAI.BossWormEscape> bosses = GameFlow.GetLevelData().GetLiveAutoStartAIPawns<GameAI.BossWormEscape>();
+            List<GameAI.BossWormEscape> bosses = GameFlow.GetLevelData().GetPawnsAlive<GameAI.BossWormEscape>();
 
             // Only bosses that are neither destroyed nor dead start their performance.
             foreach (GameAI.BossWormEscape boss in bosses)

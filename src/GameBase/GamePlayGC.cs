@@ -25,7 +25,7 @@ namespace GameBase
         {
             // The channel toolbar is hidden for the session and shown again in Destroy under the
             // same channel check.
-            if (ClientDef.ChannelType == ChannelType.CHANNEL_TYPE_YOUKU)
+            if (ClientDef.ChannelType == ClientDef.EChannelType.EChannelType_Youku)
             {
                 YoukuSDKCaller.HideToolbar();
             }
@@ -33,7 +33,7 @@ namespace GameBase
             // Icon locking is on for the whole session and is turned off again in Destroy.
             ResManage.AtlasManager.Instance.SetLockIconFlag(true);
 
-            SessionHooks.AddingNodeLook();
+            NetGame.ImpactEffectSpawner.Initialize();
             GameWeapon.BulletTrailManager.StartWorking();
             // The tower count is reset on both entry and exit, so no count carries between
             // sessions.
@@ -42,13 +42,13 @@ namespace GameBase
 
         public override void Destroy()
         {
-            if (ClientDef.ChannelType == ChannelType.CHANNEL_TYPE_YOUKU)
+            if (ClientDef.ChannelType == ClientDef.EChannelType.EChannelType_Youku)
             {
                 YoukuSDKCaller.ShowToolbar();
             }
             ResManage.AtlasManager.Instance.SetLockIconFlag(false);
 
-            SessionHooks.StopWorking();
+            NetGame.ImpactEffectSpawner.Destroy();
             GameWeapon.BulletTrailManager.StopWorking();
             GameAI.BossQueenTower.ResetTowerCount();
 

@@ -32,7 +32,7 @@ namespace GameBase
             mInstance = this;
             LoadingProgressType type = LoadingProgressType.LoadStarted;
             EventCenter eventCenter = GameFlow.GetEventCenter();
-            object[] objArgs = new object[] { type, "LoadingProgress.." };
+            object[] objArgs = new object[] { type, 0f };
             eventCenter.Trigger<LocalGame.Event.OnLoadingProgressChanage>(objArgs);
             if (!Localization.localizationHasBeenSet && (TextManager.Instance.LocalTextContainer != null))
             {

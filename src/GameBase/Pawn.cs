@@ -1286,6 +1286,21 @@ namespace GameBase
 
 		
 		/// <summary>
+		/// The carried weapon the selection UI lists first, leaving out the weapon in hand when
+		/// excludeUsing is set.
+		/// </summary>
+		private Weapon GetWeaponToChange(bool excludeUsing)
+		{
+			List<Weapon> weaponSel = new List<Weapon>();
+			foreach (Weapon item in CarryWeapons)
+			{
+				if (item.IsUISelectable && !(excludeUsing && item == this.weapon))
+					weaponSel.Add(item);
+			}
+			return FindSelectWeaponToChangeByOrder(weaponSel);
+		}
+
+		/// <summary>
 		/// Finds the select weapon to change by order.
 		/// 找出要装备的武器
 		/// </summary>

@@ -671,6 +671,24 @@ namespace GameBase
             }
         }
 
+        /// <summary>
+        /// Writes what the HUD draws from the pawn under the viewer's crosshair: the aim tracking
+        /// while auto aim is on and it is a live enemy, and the auto-attack marker.
+        /// </summary>
+        private void UpdateCrosshair()
+        {
+            PawnBase target = null;
+            bool showIndicator = false;
+            if ((this.mViewer != null) && (this.mViewer == this.mMyPawn) && !this.mViewer.Dead && (this.mViewer.Weapon != null))
+            {
+                target = this.mViewer.Weapon.GetAimingTarget() as PawnBase;
+                showIndicator = !this.mViewer.Weapon.IsHideCrossHair;
+            }
+            bool enemy = (target != null) && !target.Dead && !target.IsInvincible() && !this.mViewer.IsTeammate(target);
+            AimState.Instance.Track(enemy && EnableAutoAim, enemy ? target.GetAutoAimPosition() : Vector3.zero);
+            CrosshairState.Instance.SetTarget(target != null, (target != null) ? target.CenterPosition : Vector3.zero, !enemy, showIndicator);
+        }
+
         public void Update()
         {
             // Movement runs before camera follow and view, so the camera uses this frame's pawn
@@ -681,6 +699,7 @@ namespace GameBase
             this.UpdateView();
             this.UpdateCameraShake();
             this.UpdateThirdPersonCamera();
+            this.UpdateCrosshair();
             this.m_NodeDoorOperator.Tick();
             if (this.m_CameraPosSync != null)
             {

@@ -1131,7 +1131,7 @@ namespace GameBase
 
         public override float GetEyeFOV()
         {
-            if (GameSession.hrl().isPreCrossed) return Gameplay.ConstantTable.nif(71615);
+            if (GamePlay.Instance.isPreCrossed) return Gameplay.ConstantTable.nif(71615);
 
             if (weapon != null)
             {

@@ -132,7 +132,7 @@ namespace GameBase
                 return false;
             ItemType itemType = ItemTypeUtil.ParseItemType(ItemTypeId);
             // Medicare items skip the view target and weapon checks below.
-            if (EPropType.PT_Medicare == (EPropType)itemType)
+            if (itemType == ItemType.HEALTH)
                 return true;
 
             PawnBase target = Shortcut.GetViewTarget();
@@ -179,9 +179,9 @@ namespace GameBase
     {
         public enum PropSlot
         {
-            Prop1,
+            ACTIVESKILL1,
             Prop2,
-            Prop3,
+            CHANGEEQUIP2,
             Count
         }
 

@@ -55,6 +55,7 @@ namespace GameBase
         /// </summary>
         public override void  Register(Action[] actions)
         { 
+            GameLevel.GetCurLevel().SceneNpcHost.RegistNpcChangeStateEvent(new SceneNpcHost.NpcChangeStateNotify(NpcChangeStateNotify));
             mActions = actions;
         }
 

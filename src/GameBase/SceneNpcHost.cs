@@ -9,7 +9,13 @@ namespace GameBase
     /// </summary>
     public class SceneNpcHost
     {
+        /// <summary>
+        /// Returning true unregisters the listener.
+        /// </summary>
+        public delegate bool NpcChangeStateNotify(SceneNpc npc, SceneNpcState oldState, SceneNpcState newState);
+
         private List<SceneNpc> mNpcs = new List<SceneNpc>();
+        private List<NpcChangeStateNotify> mChangeState = new List<NpcChangeStateNotify>();
 
         public SceneNpcHost()
         {
@@ -40,9 +46,26 @@ namespace GameBase
             return mNpcs.FindAll(npc => npc.NpcGroupId == npcGroupId).ToArray();
         }
 
+        public void RegistNpcChangeStateEvent(NpcChangeStateNotify notify)
+        {
+            mChangeState.Add(notify);
+        }
+
+        public void InjectNpcChangeStateEvent(SceneNpc npc, SceneNpcState oldState, SceneNpcState newState)
+        {
+            foreach (NpcChangeStateNotify notify in mChangeState.ToArray())
+            {
+                if (notify(npc, oldState, newState))
+                {
+                    mChangeState.Remove(notify);
+                }
+            }
+        }
+
         public void Clear()
         {
             mNpcs.Clear();
+            mChangeState.Clear();
         }
     }
 }

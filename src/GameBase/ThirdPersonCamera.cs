@@ -360,6 +360,19 @@ namespace GameBase
 		
 		/////////////////////////////////////// update per frame ///////////////////////////////////////
 
+		/// <summary>
+		/// Per frame while this view is on (PlayerController): turns the camera by the input, then
+		/// moves it to its distance.
+		/// </summary>
+		public void UpdateCamera()
+		{
+			if(target == null)
+				return;
+
+			UpdateRotation();
+			UpdateCameraPosition();
+		}
+
 		void UpdateRotation() 
 		{
 			// Calculate yaw

@@ -644,6 +644,7 @@ namespace GameBase
         public void ForceReadyToFire()
         {
             CurrentState = EWeaponState.ReadyToFire;
+            IsEnableFire = true;
 
             PlayIdle();
         }
@@ -750,6 +751,7 @@ namespace GameBase
             }
 
             CurrentState = EWeaponState.ReadyToFire;
+            IsEnableFire = true;
 
             PlayerPawnBase player = OwnerPawn as PlayerPawnBase;
             if (player != null)

@@ -657,7 +657,7 @@ public class WeaponBase : Actor, AnimBehaviour
 
         // Team1 additionally excludes the character and attackable layers. The other teams keep
         // both and exclude only laser, ground item and enemy background.
-        if (OwnerPawn!=null && OwnerPawn.Team == EPawnTeam.Team1)
+        if (OwnerPawn!=null && OwnerPawn.Team == ECampIndex.ECI_Team1)
         {
             layerMask = ~(1 << LayerDefine.LaserMapIndex | 1 << LayerDefine.CharacterIndex | 1 << LayerDefine.GroundItemIndex | 1 << LayerDefine.AttackableIndex | 1 << LayerDefine.EnemyBackgroundIndex);
         }

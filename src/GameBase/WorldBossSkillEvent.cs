@@ -6,6 +6,15 @@ namespace GameBase
     public class WorldBossSkillEvent : SimpleEvent
     {
         /// <summary>
+        /// The boss skill moments a boss reports; the value is the skill id the event is configured
+        /// with (Value1).
+        /// </summary>
+        public enum EventAction
+        {
+            Start
+        }
+
+        /// <summary>
         /// 技能ID
         /// </summary>
         private int mSkillId = 0;

@@ -70,7 +70,7 @@ namespace GamePlayTarget
             }
 
             CSVTable csvTable;
-            csvTable = CSVTableBundle.Load(AssetManager.GetResPath(ResType_t.RES_TYPE_CSV, 94));
+            csvTable = CSVTableBundle.Load("gameplay_target");
             // The id must exist as a key in the target table, or no target is made.
             if (!csvTable.IsExistKey<int>(targetId))
             {

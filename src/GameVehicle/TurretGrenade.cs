@@ -12,6 +12,34 @@ namespace GameVehicle
     /// </summary>
     internal sealed class TurretGrenade : LocalGame.Weapon.Projectile.Grenade
     {
+        /// <summary>
+        /// Acceleration of the flight, added to the velocity every step.
+        /// </summary>
+        Vector3 angularVelocity;
+
+        /// <summary>
+        /// Time of the last flight step; negative until the first Update.
+        /// </summary>
+        float spiralStartTime = -1f;
+
+        /// <summary>
+        /// Seconds between two flight steps.
+        /// </summary>
+        public float spiralDpTime;
+
+        /// <summary>
+        /// The trail of the grenade's prefab; the turret grenade flies without it.
+        /// </summary>
+        public GameObject trail;
+
+        /// <summary>
+        /// Layers the flight sweep hits: all but the hidden-bullet layer.
+        /// </summary>
+        static class Constant
+        {
+            public static readonly int MASK_TERRAIN_OBJECT_NOT_LAYERBULLET = ~(1 << LayerDefine.HIDE_BULLET);
+        }
+
         public TurretGrenade()
         {
             // The grenade has no spin, and its target type is AIPawn.
@@ -49,7 +77,7 @@ namespace GameVehicle
 			if (flag != null)
 			{
 				// Hitting the shooter's own hitbox stops the sweep without dealing damage.
-				if( flag.Owner == this.mInstigator )
+				if( flag.Owner == GetInstigatorPlayer() )
 					return true;
 			}
 			

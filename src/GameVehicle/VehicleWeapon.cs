@@ -51,6 +51,7 @@ namespace GameVehicle
             this.DynProperty.CurBulletCount -= SecureInt.cvo(this.PrimaryAmmo);
             this.IsHideCrossHair = ConstantTable.ayn(0x12fc3) != 0;
             this.BulletEffect = EffectDatabase.GetWeaponEffect(this.ItemData.ItemTypeId, (EffectType)(byte)ConstantTable.ayn(0x12fc7), (TextureType)ConstantTable.ayn(0x12fcb));
+            this.IsEnableFire = true;
         }
 
         private void CreateAttach()

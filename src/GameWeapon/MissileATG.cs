@@ -25,7 +25,7 @@ namespace GameWeapon
             // -9.8 here, unlike the -588 used by thrown objects, so the missile barely drops.
             gravityAcceleration = new Vector3(0, -9.8f ,0);
             spinSpeed = 360.0f;
-            m_sOpponentType = typeof(Pawn); // just keep all rockets seeking to all raycast
+            targetType = typeof(Pawn); // just keep all rockets seeking to all raycast
         }
 
         private void ShowExplodeEffect(Vector3 hitPoint)

@@ -47,7 +47,7 @@ public class WeaponDropC4 : GameBase.WeaponDrop
         long bulletGuid = BulletGUID.GenerateBulletGUID();
         foreach (var item in PawnList)
         {
-            GameBase.Pawn attacker = dropOwner ? dropOwner as GameBase.Pawn : null;
+            GameBase.Pawn attacker = owner ? owner as GameBase.Pawn : null;
             DamageParam dmg = DamageParam.Pop();
             // Damage falls off linearly with distance, then the reduction value is added. E.g.
             // damage 100, range 10, distance 4 gives 60 plus the reduction value. All hits share

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Gameplay
 {
     public sealed partial class AimAngle
@@ -62,6 +64,53 @@ namespace Gameplay
             targetAngle = currentAngle;
             this.speed = speed;
             isSettled = ConstantTable.GetInt(45330) != 0;
+        }
+
+        /// <summary>
+        /// The angle now.
+        /// </summary>
+        public float GetValue()
+        {
+            return currentAngle;
+        }
+
+        /// <summary>
+        /// How far the angle still has to turn to reach its target.
+        /// </summary>
+        public float GetMaxAngle()
+        {
+            return Mathf.Abs(CachedItemOne.NormalizeAngle(targetAngle - currentAngle));
+        }
+
+        /// <summary>
+        /// Sets the angle to turn to, kept in range.
+        /// </summary>
+        public void Reset(float angle)
+        {
+            targetAngle = ClampToRange(angle);
+            isSettled = GetMaxAngle() <= 0f;
+        }
+
+        /// <summary>
+        /// Turns the angle toward its target by at most speed degrees per second.
+        /// </summary>
+        public void UpdateConstrain(float deltaTime)
+        {
+            if (isSettled)
+            {
+                return;
+            }
+            float step = speed * deltaTime;
+            currentAngle = CachedItemOne.NormalizeAngle(currentAngle + Mathf.Clamp(CachedItemOne.NormalizeAngle(targetAngle - currentAngle), -step, step));
+            isSettled = GetMaxAngle() <= 0f;
+        }
+
+        /// <summary>
+        /// The normalised angle, held between the bounds.
+        /// </summary>
+        private float ClampToRange(float angle)
+        {
+            return Mathf.Clamp(CachedItemOne.NormalizeAngle(angle), minAngle, maxAngle);
         }
     }
 }

@@ -33,19 +33,6 @@ namespace Gameplay
             set { isRepeat = value; }
         }
 
-        /// <summary>
-        /// The target locked by SetHomingTarget, or null.
-        /// </summary>
-        public MonoBehaviour HomingTarget
-        {
-            get { return mHomingTarget; }
-        }
-
-        public bool IsEffectEnabled
-        {
-            get { return mEffectEnabled; }
-        }
-
         public void SetEffectEnabled(bool enabled)
         {
             mEffectEnabled = enabled;

@@ -76,6 +76,7 @@ namespace Gameplay{
         private List<SPlayerInfoAirShipHelpNode> mHelpRequests = new List<SPlayerInfoAirShipHelpNode>();
         private List<SPlayerInfoAirShipHelpNode> mNewHelpRequests = new List<SPlayerInfoAirShipHelpNode>();
         private byte mAirShipHelpCount;
+        private Action mRobRevengeFound;
         private Dictionary<ushort, SPlayerInfoTagStateNode> mTagStates = new Dictionary<ushort, SPlayerInfoTagStateNode>();
 
         /// <summary>
@@ -93,6 +94,11 @@ namespace Gameplay{
         /// </summary>
         public int g_EnergyRule;
         public int azo { get { return g_EnergyRule; } set { g_EnergyRule = value; } }
+
+        /// <summary>
+        /// 1 while the player shows the VIP info to others (the server's mIsShowVipInfo).
+        /// </summary>
+        public int azn { get { return mBaseInfoEx.mIsShowVipInfo; } set { mBaseInfoEx.mIsShowVipInfo = (byte)value; } }
 
         /// <summary>
         /// The player-info section the hunting mode reports its exit under.
@@ -251,6 +257,51 @@ namespace Gameplay{
             if (item != null)
             {
                 ChatRequester.WearEquip(item.BagPos, pos);
+            }
+        }
+
+        /// <summary>
+        /// Wears again in the helmet (EEquipPos_Cap) or armour (EEquipPos_Shape) slot the first
+        /// owned helmet or cuirass that is not worn, after the special piece there was put away.
+        /// </summary>
+        public void ClicWear(EEquipPos pos)
+        {
+            EEquipOrder[] orders;
+            if (pos == EEquipPos.EEquipPos_Cap)
+            {
+                orders = new EEquipOrder[] { EEquipOrder.E_EquipOrder_HelmetAttack, EEquipOrder.E_EquipOrder_HelmetDef };
+            }
+            else if (pos == EEquipPos.EEquipPos_Shape)
+            {
+                orders = new EEquipOrder[] { EEquipOrder.E_EquipOrder_CuirassAttack, EEquipOrder.E_EquipOrder_CuirassDef };
+            }
+            else
+            {
+                return;
+            }
+            foreach (EEquipOrder order in orders)
+            {
+                foreach (EquipItem item in mEquipStoreMgr.GetItemsByOrder(order))
+                {
+                    if (item.EquipPos == 0)
+                    {
+                        ChatRequester.WearEquip(item.BagPos, pos);
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The mercenary of a pet position was taken off: it is marked so at once, so its skills
+        /// stop counting for the character before the server's update comes.
+        /// </summary>
+        public void CharacterSecondarySkillSet(EEquipPos pos)
+        {
+            EquipItem mercenary = GetOnEquipItemByPos(pos);
+            if (mercenary != null)
+            {
+                mercenary.EquipPos = (uint)EEquipPos.Equip_Unknow;
             }
         }
 
@@ -428,6 +479,55 @@ namespace Gameplay{
             return stars;
         }
 
+        /// <summary>
+        /// Times the character entered an outland today.
+        /// </summary>
+        public int OutlandCompleteTimes(int outlandId)
+        {
+            SPlayerInfoOutStateNode state;
+            return mOutStates.TryGetValue((ushort)outlandId, out state) ? state.mDayEnterCount : 0;
+        }
+
+        /// <summary>
+        /// True when the character may sweep an outland many times at once: a VIP may.
+        /// </summary>
+        public bool ReachLimit { get { return IsVip; } }
+
+        /// <summary>
+        /// How the outland the character entered last ended for its three mercenaries.
+        /// </summary>
+        public class LastOutlandState
+        {
+            public int OutlandId;
+            public bool MercenaryAlive1;
+            public bool MercenaryAlive2;
+            public bool MercenaryAlive3;
+        }
+
+        /// <summary>
+        /// The state of the outland entered last (the latest mEnterLast): a mercenary lived when
+        /// it has blood left. All false with outland 0 before any outland.
+        /// </summary>
+        public LastOutlandState njk()
+        {
+            LastOutlandState result = new LastOutlandState();
+            bool found = false;
+            uint lastEnter = 0;
+            foreach (SPlayerInfoOutStateNode state in mOutStates.Values)
+            {
+                if (!found || state.mEnterLast > lastEnter)
+                {
+                    found = true;
+                    lastEnter = state.mEnterLast;
+                    result.OutlandId = state.mOutlandId;
+                    result.MercenaryAlive1 = state.mPet1Blood > 0;
+                    result.MercenaryAlive2 = state.mPet2Blood > 0;
+                    result.MercenaryAlive3 = state.mPet3Blood > 0;
+                }
+            }
+            return result;
+        }
+
         // ---- other players ----
 
         /// <summary>
@@ -549,6 +649,29 @@ namespace Gameplay{
         /// Airship helps the character gave today.
         /// </summary>
         public int bli { get { return mAirShipHelpCount; } }
+
+        /// <summary>
+        /// Asks the server for the airship of a loot record's robber; onFound runs when the server
+        /// sends it.
+        /// </summary>
+        public void RobRevenge(ulong recordIndex, Action onFound)
+        {
+            mRobRevengeFound = onFound;
+            ChatRequester.RequestRobRevenge(recordIndex);
+        }
+
+        /// <summary>
+        /// The airship to take revenge on has come.
+        /// </summary>
+        public void OnRobRevengeFound()
+        {
+            Action onFound = mRobRevengeFound;
+            mRobRevengeFound = null;
+            if (onFound != null)
+            {
+                onFound();
+            }
+        }
 
         // ---- pvp ----
 

@@ -401,6 +401,17 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// Asks for the airship of the robber of a loot record (PlayerDiamondAckPacket: Amount the
+        /// record's index); the server answers with PlayerAirShipPacket.
+        /// </summary>
+        public static void RequestRobRevenge(ulong recordIndex)
+        {
+            PlayerDiamondAckPacket packet = new PlayerDiamondAckPacket();
+            packet.Amount = recordIndex;
+            Send(packet);
+        }
+
+        /// <summary>
         /// Asks for the result of a sweep of an outland (PlayerScoreAckPacket).
         /// </summary>
         public static void WillShowReportWindow(int outlandId)

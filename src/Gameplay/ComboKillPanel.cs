@@ -29,7 +29,7 @@ namespace Gameplay
         /// The player killed a monster: a kill within killTimeSpan of the last one adds to the
         /// combo, otherwise a new combo starts.
         /// </summary>
-        public void AddComboKill(uint weaponUniqueId, Vector3 hitPos)
+        public void AddComboKill(uint weaponUniqueId, HitBoxPos hitPos)
         {
             float now = TimeSource.GetTime(false);
             if (IsPlaying && now - perKillTime <= killTimeSpan)

@@ -81,6 +81,8 @@ namespace Gameplay
 
         public EntityState PlayerState2 { get { return Behavior; } }
 
+        public EntityState MyData { get { return Behavior; } }
+
         /// <summary>
         /// The brain, under the names the pawn classes use for its tuning and events.
         /// </summary>

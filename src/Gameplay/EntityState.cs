@@ -180,6 +180,8 @@ namespace Gameplay
             CurrentFuncObj = funcObj;
         }
 
+        public bool IsGravity { get { return EnableGravity; } set { EnableGravity = value; } }
+
         /// <summary>
         /// The view and animation request block, under the names the callers use.
         /// </summary>

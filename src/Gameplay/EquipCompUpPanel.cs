@@ -33,9 +33,9 @@ namespace Gameplay
 		/// </summary>
 		private int mCurToggle = (int)UpGradeType.OneKeyToUpGrade;	//当前选中物品
 		/// <summary>
-		/// One chip use count for each cell, sized to PlayerInfo.mCells.
+		/// One chip use count for each cell (hole) of the equipment.
 		/// </summary>
-		private uint[] m_chipUseNumArray = new uint[(int)PlayerInfo.mCells];
+		private uint[] m_chipUseNumArray = new uint[(int)EEquipHole.E_EquipHole_Limit];
 		private uint mCompState;    //装备组件强化状态
 		/// <summary>
 		/// IsUpgradeRunning is true while an upgrade is in progress, so other code can check it.

@@ -30,6 +30,26 @@ namespace Gameplay
             }
         }
 
+        /// <summary>
+        /// One material a component hole needs to level up: its item, icon, and how many the
+        /// player has and needs.
+        /// </summary>
+        public class HoleNeedMaterailData
+        {
+            public uint ItemTypeId;
+            public string Icon;
+            public uint CurNumber;
+            public uint NeedNumber;
+        }
+
+        /// <summary>
+        /// A parameter of the item's table row.
+        /// </summary>
+        public struct ItemParam
+        {
+            public float value;
+        }
+
         private uint mUlid;
         private uint mCount = 1;
         private byte mEquipPos;
@@ -38,6 +58,7 @@ namespace Gameplay
         private byte[] mHoleLevels = new byte[(int)EEquipHole.E_EquipHole_Limit];
         private int mDeadTime;
         private uint mLevel = 1;
+        private ItemBaseData mItemBase;
 
         /// <summary>
         /// Set for an item received after the full player info, until the player has seen it.
@@ -134,9 +155,14 @@ namespace Gameplay
         public uint type { get { return ItemTypeId; } }
 
         /// <summary>
-        /// The row of the item table; the other names read the same row.
+        /// The row of the item table; the other names read the same row. A window may give the
+        /// item the row to show instead.
         /// </summary>
-        public ItemBaseData ItemBase { get { return ItemBaseCsv.Instance.GetItemData(ItemTypeId); } }
+        public ItemBaseData ItemBase
+        {
+            get { return mItemBase ?? ItemBaseCsv.Instance.GetItemData(ItemTypeId); }
+            set { mItemBase = value; }
+        }
         public ItemBaseData BaseData { get { return ItemBase; } }
         public ItemBaseData mCfg { get { return ItemBase; } }
         public ItemBaseData bie { get { return ItemBase; } }
@@ -153,6 +179,7 @@ namespace Gameplay
         public uint ItemCount { get { return mCount; } set { mCount = value; } }
         public SecureUInt TheNum { get { return SecureUInt.FromValue(mCount); } set { mCount = SecureUInt.ToValue(value); } }
         public uint equipSoulNum { get { return mCount; } }
+        public uint bio { get { return mCount; } }
         public SecureUInt itemValue { get { return TheNum; } }
 
         public uint EquipPos { get { return mEquipPos; } set { mEquipPos = (byte)value; } }
@@ -211,6 +238,9 @@ namespace Gameplay
         public uint GetJunQiLevel() { return GetLv(); }
         public uint bis() { return GetLv(); }
         public uint enhanceLv { get { return GetLv(); } }
+        public uint GetStrenthen() { return GetLv(); }
+        public uint GetLevyItemSlotLevel() { return GetLv(); }
+        public uint GetRankVal() { return Star; }
 
         public SecureUInt Level { get { return SecureUInt.FromValue(GetLv()); } }
         public SecureUInt itemLevel { get { return Level; } }
@@ -278,6 +308,50 @@ namespace Gameplay
         {
             return mLevel < EquipMaxLevel();
         }
+
+        /// <summary>
+        /// True for a piece that belongs to a suit (the item table's IsSuit is set).
+        /// </summary>
+        public bool Suit { get { return ItemBase.IsSuit != 0; } }
+
+        // ---- quality colours ----
+
+        /// <summary>
+        /// Quality of the item, the grade of its table row: 1 white, 2 blue, 3 purple, 4 gold,
+        /// 5 orange.
+        /// </summary>
+        public uint GetCurrentQuality() { return SecureUInt.GetValue(itemQuality); }
+        public uint ColorLevel { get { return GetCurrentQuality(); } }
+
+        /// <summary>
+        /// The frame sprite of a quality or star colour: "ItemQuality_" and the number.
+        /// </summary>
+        public string GetQualityIconByIndex(int index) { return "ItemQuality_" + index; }
+        public string GetItemColorBgByColor(int color) { return GetQualityIconByIndex(color); }
+        public string GetStarColorSprite(int star) { return GetQualityIconByIndex(star); }
+        public string GetQualityColor() { return GetQualityIconByIndex((int)GetCurrentQuality()); }
+
+        /// <summary>
+        /// The sprite of a strengthening level's colour: "StrenLevel_" and the level.
+        /// </summary>
+        public string GetStrenLevelName(int level) { return "StrenLevel_" + level; }
+
+        /// <summary>
+        /// The colour of the item's quality; any other quality shows white.
+        /// </summary>
+        public Color GetColor()
+        {
+            switch (GetCurrentQuality())
+            {
+                case 2: return new Color32(74, 160, 255, 255);
+                case 3: return new Color32(186, 92, 255, 255);
+                case 4: return new Color32(255, 221, 0, 255);
+                case 5: return new Color32(255, 122, 0, 255);
+                default: return new Color32(255, 255, 255, 255);
+            }
+        }
+
+        public Color TransferWordGetColor() { return GetColor(); }
 
         // ---- component holes ----
 
@@ -381,6 +455,104 @@ namespace Gameplay
         public uint GetAttackPower() { return GetCombatPower(); }
         public uint GetDefencePower() { return GetCombatPower(); }
 
+        // ---- gun, melee and armour stats ----
+
+        public float GetShootInterval() { return GetProperty(EPropertyType.E_ShootInterval); }
+        public float GetShotShootInterval() { return GetProperty(EPropertyType.E_Melee_ShootInterval); }
+
+        /// <summary>
+        /// Rounds per minute: sixty seconds over the shoot interval.
+        /// </summary>
+        public float GetFireRate() { return 60f / GetShootInterval(); }
+
+        /// <summary>
+        /// Spread of the shots; the accuracy bars show less spread as more accuracy.
+        /// </summary>
+        public float GetVertical() { return GetProperty(EPropertyType.E_Spread); }
+        public float GetPenetration() { return GetProperty(EPropertyType.E_Penetration); }
+        public float GetRec() { return GetProperty(EPropertyType.E_Recoil); }
+        public float GetRoc() { return GetProperty(EPropertyType.E_RecoilRecovery); }
+        public float GetMinShockDistance() { return GetProperty(EPropertyType.E_MinShockDistance); }
+
+        /// <summary>
+        /// Life of an armour, the base of the wearer's maximum HP.
+        /// </summary>
+        public float GetBaseProperty() { return GetProperty(EPropertyType.E_MaxHp); }
+        public float GetArmorProperty() { return GetProperty(EPropertyType.E_Armor); }
+        public float GetAddSpeedExtent() { return GetProperty(EPropertyType.E_AddSpeed); }
+        public float GetAddReloadSpeedExtent() { return GetProperty(EPropertyType.E_AddReloadSpeed); }
+        public float GetAddPropPropertyExtent() { return GetProperty(EPropertyType.E_AddPropProperty); }
+        public float GetAddPropCoolDownExtent() { return GetProperty(EPropertyType.E_AddPropCoolDown); }
+
+        /// <summary>
+        /// Durability of a mecha, in thousandths of its HP.
+        /// </summary>
+        public float GetDurability() { return GetProperty(EPropertyType.E_Durability); }
+
+        // The names the weapon panels use for the same stats.
+        public float GetBulletHurt() { return GetDamage(); }
+        public float GetPowerRate() { return GetDamage(); }
+        public float GetSkill1() { return GetDamage(); }
+        public float GetRate() { return GetFireRate(); }
+        public float GetRateRate() { return GetFireRate(); }
+        public float RPM() { return GetFireRate(); }
+        public float GetRpmRate() { return GetFireRate(); }
+        public float GetSkill2() { return GetFireRate(); }
+        public float GetMrc() { return GetVertical(); }
+        public float GetMrcRate() { return GetVertical(); }
+        public float GetSkill3() { return GetVertical(); }
+        public float GetLucky() { return GetCriticalHitRate(); }
+        public float GetLuckyRate() { return GetCriticalHitRate(); }
+        public float GetCriticalRate() { return GetCriticalHitRate(); }
+        public float GetSkill4() { return GetCriticalHitRate(); }
+        public float GetVcp() { return GetPenetration(); }
+        public float GetPenetrationRange() { return GetPenetration(); }
+        public float GetSkill5() { return GetPenetration(); }
+        public float GetRCT() { return GetLoadDuration(); }
+        public float GetSkill6() { return GetLoadDuration(); }
+        public float GetTBC() { return GetCartridgeCapacity(); }
+        public float GetClipCount() { return GetCartridgeCapacity(); }
+        public float GetSkill7() { return GetCartridgeCapacity(); }
+        public float GetReloadBulle() { return GetRefillRate(); }
+        public float GetRecRate() { return GetRec(); }
+        public float GetRocRate() { return GetRoc(); }
+        public float GetSkill8() { return GetRoc(); }
+
+        // The names the armour and mercenary panels and the mercenaries use: life, armour,
+        // critical hit, reload, speed, prop power and prop cool-down, as a pawn wears them.
+        public float calcMaxHp() { return GetBaseProperty(); }
+        public float GetJunQiMaxLife() { return GetBaseProperty(); }
+        public float Hp() { return GetBaseProperty(); }
+        public float HpInfo() { return GetBaseProperty(); }
+        public float calcArmor() { return GetArmorProperty(); }
+        public float Armor() { return GetArmorProperty(); }
+        public float ArmorInfo() { return GetArmorProperty(); }
+        public float calcCritHitRate() { return GetCriticalHitRate(); }
+        public float ImpactResistance() { return GetCriticalHitRate(); }
+        public float ImpactResistanceInfo() { return GetCriticalHitRate(); }
+        public float ComplexityResistance() { return GetAddReloadSpeedExtent(); }
+        public float ComplexityResistanceInfo() { return GetAddReloadSpeedExtent(); }
+        public float Mobility() { return GetAddSpeedExtent(); }
+        public float MobilityInfo() { return GetAddSpeedExtent(); }
+        public float AttackValue() { return GetAddPropPropertyExtent(); }
+        public float AttackValueInfo() { return GetAddPropPropertyExtent(); }
+        public float CoolDownTime() { return GetAddPropCoolDownExtent(); }
+        public float CoolDownTimeInfo() { return GetAddPropCoolDownExtent(); }
+        public uint Power() { return GetCombatPower(); }
+
+        /// <summary>
+        /// The first parameter of the item's table row, as an advance-star item adds it to a factor.
+        /// </summary>
+        public ItemParam param1 { get { return new ItemParam { value = ItemBase.Param1 }; } }
+
+        /// <summary>
+        /// The effect of an armour at the item's level, or null when the armour has none.
+        /// </summary>
+        public ArmorEffectData GetArmorEffectData()
+        {
+            return ArmorEffect.Instance.GetData((ArmorEffectType)ItemBase.ItemEffectId, (int)GetLv());
+        }
+
         /// <summary>
         /// The equipment row of the item at its star.
         /// </summary>
@@ -403,6 +575,52 @@ namespace Gameplay
         }
 
         public static EquipItem Build(EquipItem item, uint level) { return CreateAtLevel(item, level); }
+        public static EquipItem GetUpgradeMax(EquipItem item, uint level) { return CreateAtLevel(item, level); }
+
+        /// <summary>
+        /// The reference weapon a panel's bar measures an attribute against: among the weapons
+        /// of the item's type in the equipment table, each at its highest level, the one with the
+        /// most of the attribute (ACCURATE: the least spread). The item itself when there is none.
+        /// </summary>
+        public static EquipItem DefaultValue(EquipItem item, AttributeCalculate.Define define)
+        {
+            EquipItem best = item;
+            float bestValue = 0;
+            ItemType kind = ItemTypeUtil.ParseItemType(item.ItemTypeId);
+            foreach (ItemEquipData data in ItemEquipCsv.Instance.DataById.Values)
+            {
+                if (data.Hole != 0 || ItemTypeUtil.ParseItemType(data.ItemTypeId) != kind)
+                {
+                    continue;
+                }
+                EquipItem candidate = new EquipItem(ItemTypeUtil.ItemTypeToULId(data.ItemTypeId, data.Star));
+                candidate.mLevel = candidate.EquipMaxLevel();
+                float value = AttributeValue(candidate, define);
+                bool better = define == AttributeCalculate.Define.ACCURATE ? value < bestValue : value > bestValue;
+                if (best == item || better)
+                {
+                    best = candidate;
+                    bestValue = value;
+                }
+            }
+            return best;
+        }
+
+        private static float AttributeValue(EquipItem item, AttributeCalculate.Define define)
+        {
+            switch (define)
+            {
+                case AttributeCalculate.Define.POWER: return item.GetPowerRate();
+                case AttributeCalculate.Define.RATE: return item.GetRateRate();
+                case AttributeCalculate.Define.MRC:
+                case AttributeCalculate.Define.ACCURATE: return item.GetMrcRate();
+                case AttributeCalculate.Define.LUCKY: return item.GetLuckyRate();
+                case AttributeCalculate.Define.VCP: return item.GetVcp();
+                case AttributeCalculate.Define.RPM: return item.GetRpmRate();
+                case AttributeCalculate.Define.REC: return item.GetRecRate();
+                default: return item.GetRocRate();
+            }
+        }
 
         /// <summary>
         /// A template item of a table id at the lowest star and level.

@@ -10,9 +10,9 @@ namespace Gameplay
         private EquipItem targetItem;
         private int selectedIndex = 0;
         /// <summary>
-        /// One count per experience level, so the array length always equals Config.EXP_LEVEL.
+        /// One count per experience level, so the array length always equals EquipStore.FAMILY_COUNT.
         /// </summary>
-        private uint[] expItemCounts = new uint[Config.EXP_LEVEL];
+        private uint[] expItemCounts = new uint[EquipStore.FAMILY_COUNT];
         public bool isPressing = false;
         public uint levelCount = 0;
         private bool isMaxLevel = false;

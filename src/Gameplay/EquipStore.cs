@@ -18,6 +18,17 @@ namespace Gameplay
         private Dictionary<uint, EquipItem> mItems = new Dictionary<uint, EquipItem>();
 
         /// <summary>
+        /// Asks the server for the enhance state of an equipment (PlayerEquipAckPacket: EquipId the
+        /// item's ULid).
+        /// </summary>
+        public static void SendLookUpEnhance(ulong equipId)
+        {
+            PlayerEquipAckPacket packet = new PlayerEquipAckPacket();
+            packet.EquipId = (uint)equipId;
+            SessionManager.GetInstance().Send(packet);
+        }
+
+        /// <summary>
         /// Takes the full equipment list; equipment no longer listed is dropped.
         /// </summary>
         public void UpdateData(SPlayerInfoEquip info, bool isNew)
@@ -35,7 +46,7 @@ namespace Gameplay
                 }
                 else
                 {
-                    item = new EquipItem(node);
+                    item = EquipmentItem.IsMercenary(node.mULid) ? new EquipmentItem(node) : new EquipItem(node);
                     item.newItem = isNew;
                     mItems[node.mULid] = item;
                 }
@@ -86,7 +97,7 @@ namespace Gameplay
                 {
                     return;
                 }
-                item = new EquipItem(ulid);
+                item = EquipmentItem.IsMercenary(ulid) ? new EquipmentItem(ulid) : new EquipItem(ulid);
                 item.SetCount(0);
                 item.newItem = true;
                 mItems[ulid] = item;

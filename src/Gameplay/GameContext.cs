@@ -7,6 +7,7 @@ namespace Gameplay
         public static int SceneCount;
 
         private static AccountInfo accountInfo = new AccountInfo();
+        private static ResourceManager resourceManager = new ResourceManager();
         /// <summary>
         /// These are static, so every GameContext instance shares them. currentHub starts null.
         /// </summary>
@@ -47,6 +48,11 @@ namespace Gameplay
         public static CharacterBizShopData GetItemBizTemplate() { return currentHub != null ? currentHub.GetBizShop() : null; }
 
         public static AccountInfo GetAccountInfo() { return accountInfo; }
+
+        /// <summary>
+        /// The loader of the models the item windows show.
+        /// </summary>
+        public static ResourceManager GetResourceManager() { return resourceManager; }
 
         /// <summary>
         /// The data hub of a character, made on first use; the game loads pawns from it.

@@ -6,7 +6,7 @@ namespace Gameplay
     /// One row of the item table (ItemBaseCsv). Name, BaseDescribe and Style hold localization keys:
     /// the one-argument form stores the key, the bare form (Name, BaseDescribe) returns the text.
     /// </summary>
-    public class ItemBaseData
+    public class ItemBaseData : IComparable<ItemBaseData>
     {
         public uint id;
         public uint classId;
@@ -206,6 +206,12 @@ namespace Gameplay
         public string GetBack()
         {
             return Back;
+        }
+
+        /// <summary>Items are ordered by id; the same item compares 0.</summary>
+        public int CompareTo(ItemBaseData other)
+        {
+            return id.CompareTo(other.id);
         }
 
         public bool IsArmor()

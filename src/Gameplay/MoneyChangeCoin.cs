@@ -28,5 +28,11 @@ namespace Gameplay
         private bool isAutoIncreasing = false;
         //最低补充日结算阀值（用来判断是否需要重新展示补充日结算界面的）
         private string minSettleThreshold;
+
+        /// <summary>Opens the exchange when the player lacks lackCoin game coins for a purchase.</summary>
+        public void PayCoin(object lackCoin)
+        {
+            OpenWindow();
+        }
     }
 }

@@ -51,5 +51,27 @@ namespace Gameplay
             winType = WinType.BizShop;
             OpenWindow();
         }
+
+        /// <summary>Opens the tip box on a goods entry of the shop list, as on an armoury item.</summary>
+        public void ShowGoods(BaseData.ShopGoodsItemData goods)
+        {
+            ShopItemData item = new ShopItemData();
+            item.Index = goods.Index;
+            item.ItemULid = goods.ItemULid;
+            item.ItemTypeId = goods.ItemTypeId;
+            item.Star = goods.Star;
+            item.ItemLevel = goods.ItemLevel;
+            item.Count = goods.Count;
+            item.Money = goods.Money;
+            item.Coin = goods.Coin;
+            item.Feats = goods.Feats;
+            item.Cost = goods.Cost;
+            item.CostType = goods.CostType;
+            item.MaxBuyNum = goods.MaxBuyNum;
+            item.ADIconName = goods.ADIconName;
+            item.ItemData = goods.ItemData;
+            item.ItemGrede = goods.ItemGrede;
+            Show(item);
+        }
     }
 }

@@ -15,8 +15,108 @@ namespace Gameplay
         private Dictionary<PickupObj.PickupType, PickupTemplate> mTemplates = new Dictionary<PickupObj.PickupType, PickupTemplate>();
         private List<PickupObj> mActivePickups = new List<PickupObj>();
 
+        /// <summary>
+        /// How near (m) a pawn must be to collect a pickup, before the outland's extra radius.
+        /// </summary>
+        private const float PickupReach = 1f;
+
         private PickupDropper()
         {
+        }
+
+        public static PickupDropper Instance
+        {
+            get
+            {
+                if (mInstance == null)
+                {
+                    mInstance = new PickupDropper();
+                }
+                return mInstance;
+            }
+        }
+
+        public static PickupDropper GetInstance() { return Instance; }
+
+        /// <summary>
+        /// Loads the pickup prefabs and makes their pools; once per level, until destroyPool.
+        /// </summary>
+        public void initializePool()
+        {
+            if (mLoaded)
+            {
+                return;
+            }
+            mLoaded = true;
+            PickupLoader loader = new PickupLoader();
+            loader.urlList = PickupObj.PickupObjURLs;
+            loader.owner = this;
+            ResKit.ObjCache.StartDownload(loader.urlList, loader.LoadTemplates, null, ResKit.ObjCache.CacheType.GamePlay);
+        }
+
+        public void destroyPool()
+        {
+            foreach (PickupTemplate template in mTemplates.Values)
+            {
+                template.Clear();
+            }
+            mTemplates.Clear();
+            mActivePickups.Clear();
+            mLoaded = false;
+        }
+
+        /// <summary>
+        /// Per frame: the pickups that are gone go back to their pools.
+        /// </summary>
+        public void update()
+        {
+            for (int i = mActivePickups.Count - 1; i >= 0; i--)
+            {
+                PickupObj pickup = mActivePickups[i];
+                if (pickup.ShouldBeDestroyed)
+                {
+                    mActivePickups.RemoveAt(i);
+                    mTemplates[pickup.Type].Recycle(pickup);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Drops count pickups of the type carrying the item at pos.
+        /// </summary>
+        public void PickUp(Vector3 pos, PickupObj.PickupType type, string itemId, int count = 1)
+        {
+            CoroutineUtil.StartCoroutine(DropPickups(type, pos, count, CastUtil.ParseUint(itemId, 0)));
+        }
+
+        /// <summary>
+        /// The pawn collects the dropped pickups that can be picked up and lie within PickupReach
+        /// plus radius of it.
+        /// </summary>
+        public void CheckCacheNeedPickUp(GameBase.Pawn pawn, float radius)
+        {
+            foreach (PickupObj pickup in mActivePickups)
+            {
+                if (pickup.CanPickedUp() && Vector3.Distance(pickup.Position, pawn.Position) <= PickupReach + radius)
+                {
+                    pawn.PickUp(pickup);
+                    pickup.PickedUpObj();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A pickup of the type from its pool, or null when the type has no pool or the pool is
+        /// used up.
+        /// </summary>
+        private PickupObj gwn(PickupObj.PickupType type)
+        {
+            PickupTemplate template;
+            if (!mTemplates.TryGetValue(type, out template))
+            {
+                return null;
+            }
+            return template.Spawn();
         }
 
         /// <summary>

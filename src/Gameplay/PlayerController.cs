@@ -20,16 +20,55 @@ namespace Gameplay
             controller = owner;
             rootTransform = new GameObject(ToString()).transform;
         }
+
+        /// <summary>
+        /// The camera anchor.
+        /// </summary>
+        public Transform iqx()
+        {
+            return rootTransform;
+        }
     }
 
     public sealed partial class ThirdPersonCameraMode : CameraModeBase
     {
+        /// <summary>
+        /// How far behind the player's eyes the camera sits.
+        /// </summary>
+        private const float BehindDistance = 3f;
+
         public ThirdPersonCameraMode(NetGame.PlayerControl.Controller owner) : base(owner) { }
+
+        /// <summary>
+        /// Turns the anchor to the view and puts it behind the player's eyes along the view.
+        /// </summary>
+        public override void ApplyView()
+        {
+            rootTransform.rotation = controller.InputData.viewRotation;
+            var player = controller.GetPlayerFunc();
+            if (player != null)
+            {
+                rootTransform.position = player.GetEyePosition() - rootTransform.forward * BehindDistance;
+            }
+        }
     }
 
     public sealed partial class FirstPersonCameraMode : CameraModeBase
     {
         public FirstPersonCameraMode(NetGame.PlayerControl.Controller owner) : base(owner) { }
+
+        /// <summary>
+        /// Turns the anchor to the view and puts it at the player's eyes.
+        /// </summary>
+        public override void ApplyView()
+        {
+            rootTransform.rotation = controller.InputData.viewRotation;
+            var player = controller.GetPlayerFunc();
+            if (player != null)
+            {
+                rootTransform.position = player.GetEyePosition();
+            }
+        }
     }
 }
 
@@ -153,6 +192,27 @@ namespace NetGame.PlayerControl
 
             if (Gameplay.CrosshairState.hok.hoo && player != null)
                 player.Jump();
+
+            UpdateCrosshair();
+        }
+
+        /// <summary>
+        /// Writes what the HUD draws from the enemy under the player's crosshair: the aim tracking
+        /// while auto-aim holds a target, and the auto-attack marker.
+        /// </summary>
+        protected void UpdateCrosshair()
+        {
+            var player = GetPlayerFunc();
+            NetGame.NetPawnBase target = null;
+            bool showIndicator = false;
+            if (player != null && !player.IsDead() && player.Weapon != null)
+            {
+                target = player.Weapon.GetAimingEnemyTarget() as NetGame.NetPawnBase;
+                showIndicator = !player.Weapon.IsHideCrossHair;
+            }
+            bool enemy = target != null && !target.IsDead() && !target.IsInvincible && !player.IsTeammate(target);
+            Gameplay.AimState.Instance.Track(enemy && autoAimer != null && autoAimer.IsAimingTarget, enemy ? target.GetAutoAimPosition() : Vector3.zero);
+            Gameplay.CrosshairState.Instance.SetTarget(target != null, target != null ? target.Position : Vector3.zero, !enemy, showIndicator);
         }
 
         public void LateUpdate()
@@ -272,12 +332,12 @@ namespace NetGame.PlayerControl
         {
             // Direction and speed are always reset when there is no move input, so the player
             // stops instead of keeping its last velocity.
-            if (move.hhk())
+            if (move.HasInput())
             {
-                if (move.hhk() != Vector3.zero)
+                if (move.GetDirection() != Vector3.zero)
                 {
-                    InputData.moveDirection = move.hhk();
-                    InputData.moveSpeed = move.hhk();
+                    InputData.moveDirection = move.GetDirection();
+                    InputData.moveSpeed = move.GetSpeed();
                 }
                 else
                 {
@@ -291,9 +351,9 @@ namespace NetGame.PlayerControl
                 InputData.moveSpeed = Gameplay.ConstantTable.nif(96136);
             }
 
-            if (view.hhp())
+            if (view.HasMovement())
             {
-                Vector3 delta = new Vector3(view.hhn, view.hhm);
+                Vector3 delta = new Vector3(view.DeltaY, view.DeltaX);
 
                 // The aim-assist adjuster runs before the auto-aimer, which sees the already
                 // adjusted delta; swapping the order changes the aim feel.

@@ -7,5 +7,20 @@ namespace Gameplay
         /// </summary>
         public static ushort KeyValue = (ushort)ConstantTable.GetInt(92748);
         public uint Uid;
+
+        /// <summary>
+        /// The body: Uid.
+        /// </summary>
+        public byte[] GetChecksum()
+        {
+            byte[] data = new byte[GetLength()];
+            new Util.RPCStreamMaker(data).In(Uid);
+            return data;
+        }
+
+        public int GetLength()
+        {
+            return 4;
+        }
     }
 }

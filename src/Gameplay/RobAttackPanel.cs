@@ -27,5 +27,13 @@ namespace Gameplay
     /// 右边的倒计跳时间
     /// </summary>
     private int showSeconds = 0;
+
+    /// <summary>
+    /// The search for the airship to take revenge on found it: the attack window opens on it.
+    /// </summary>
+    public void mRobFindRevangeSucceedEX()
+    {
+        OpenWindow();
+    }
     }
 } // namespace Gameplay

@@ -7,5 +7,20 @@ namespace Gameplay
         /// </summary>
         public static ushort SecondaryKey = (ushort)ConstantTable.GetInt(92756);
         public uint SecondaryUid;
+
+        /// <summary>
+        /// The body: SecondaryUid.
+        /// </summary>
+        public byte[] GetChecksum()
+        {
+            byte[] data = new byte[GetLength()];
+            new Util.RPCStreamMaker(data).In(SecondaryUid);
+            return data;
+        }
+
+        public int GetLength()
+        {
+            return 4;
+        }
     }
 }

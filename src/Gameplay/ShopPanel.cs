@@ -269,5 +269,14 @@ namespace Gameplay
             OpenWindow();
             CoroutineUtil.StartCoroutine(UpdateItems(param));
         }
+
+        /// <summary>
+        /// The day's purchase counts changed: clicks the current tab again at the end of the frame so
+        /// its items are shown anew.
+        /// </summary>
+        public void UpdateDayShopState()
+        {
+            CoroutineUtil.StartCoroutine(UpdateItems(checkTypeInstance));
+        }
     }
 }

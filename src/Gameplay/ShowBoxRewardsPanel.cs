@@ -63,7 +63,7 @@ namespace Gameplay
                 if (pendingEquips.ContainsKey(currentIndex))
                 {
                     var newBizData = new EquipItem(pendingEquips[currentIndex].BizType);
-                    newBizData.ItemCount = SecureUInt.ShowCountToItemCount((uint)mBack.UlidList[currentIndex].mCount);
+                    newBizData.ItemCount = (uint)mBack.UlidList[currentIndex].mCount;
                     BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().ShowEquip(EquipItem.GetIDFromItemUlid(mBack.UlidList[currentIndex].mUlid), new NewWeapon.EquipShowCallBack(OnEquipShown));
                     pendingEquips.Remove(currentIndex);
                     convertedItems.Add(newBizData);
@@ -79,6 +79,12 @@ namespace Gameplay
             // valid after either branch.
             ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, (ulong)mBack.UlidList[currentIndex].mUlid);
             GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>The new equipment's window was closed: the buttons hidden while it showed come back.</summary>
+        private void OnEquipShown()
+        {
+            GetTaskProgressBar().ButtonSetActive.SetActive(true);
         }
 
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>

@@ -9,7 +9,7 @@ namespace Gameplay
     {
         private bool mIsCanScene;
         private string mScreenshotpath = string.Empty;
-        private BgmController mSocialSharePkg;
+        private SocialSharePkg mSocialSharePkg;
         private bool mStart;
         private JPGEncoder mUtility;
 
@@ -54,6 +54,12 @@ namespace Gameplay
             }
         }
  
+
+        /// <summary>Whether the share package names a picture for the screenshot to be written to.</summary>
+        private bool CalcSharePicIsExist()
+        {
+            return mSocialSharePkg != null && !string.IsNullOrEmpty(mSocialSharePkg.mSharePicPath);
+        }
 
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
         public new UISystem.SocialShareBhvr GetTaskProgressBar()

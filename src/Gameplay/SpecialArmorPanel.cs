@@ -23,6 +23,16 @@ namespace Gameplay
             UISystem.UITools.SendMessage(GetTaskProgressBar().HelmetAndCuirass.gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
 
+        /// <summary>Plays the tweens of the helmet and cuirass button from their start.</summary>
+        private void HelmetAndCuirassTweenScript()
+        {
+            foreach (UITweener tween in GetTaskProgressBar().HelmetAndCuirass.gameObject.GetComponentsInChildren<UITweener>(true))
+            {
+                tween.ResetToBeginning();
+                tween.enabled = true;
+            }
+        }
+
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
         public new SpecialArmorBhvr GetTaskProgressBar()
         {

@@ -23,7 +23,7 @@ namespace Gameplay
                 // Each star's slot index is cast straight to AchievePos, so the UI order has to
                 // match that enum's order.
                 GamePlayAchieve.AchieveCenter.AchieveState achieveState = achieveCenter.GetAchieveState((GamePlayAchieve.AchievePos)index);
-                bool isOwned = GamePlayAchieve.AchieveCenter.AchieveState.ACHIEVE_STATE_ALREADY_FINISH == achieveState;
+                bool isOwned = GamePlayAchieve.AchieveCenter.AchieveState.OwnedAchieved == achieveState;
                 if (isOwned)
                 {
                     GetTaskProgressBar().StarItems[index].OwnedStar.SetActive(true);

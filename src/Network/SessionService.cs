@@ -59,6 +59,7 @@ public class SessionService
         dispatcher.Register<ArenaQueuePacket>(p => Hub(h => h.GetPvp().AwnserFriendInvite(p)));
         dispatcher.Register<ArenaKillPacket>(p => Hub(h => h.GetPvp().SearchRoomProceser(p)));
         dispatcher.Register<ArenaIdListPacket>(p => Hub(h => h.GetPvp().GetInviteListProceser(p)));
+        dispatcher.Register<PlayerAirShipPacket>(p => Hub(h => h.OnRobRevengeFound()));
     }
 
     private static void Hub(Action<CharacterDataHub> action)

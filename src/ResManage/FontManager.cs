@@ -72,9 +72,10 @@ namespace ResManage
                             continue;
                         }
                         // Dictionary.Add throws on a duplicate key, so two fonts with the same
-                        // name, or a second run of this handler, would throw here.
+                        // name would throw here.
                         m_FontDic.Add(loadFont.name, loadFont);
                     }
+                    m_LoadFinishState = true;
                     if (null != callback)
                     {
                         callback();

@@ -116,6 +116,11 @@ public class UIAtlas : MonoBehaviour
 {
 }
 
+// NGUI's spinning-icon script: nothing is drawn, so it has nothing to turn.
+public class Spin : MonoBehaviour
+{
+}
+
 public class UIFont : MonoBehaviour
 {
 }

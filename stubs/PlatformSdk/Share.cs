@@ -54,3 +54,11 @@ public static class MomoAppstoreSDKListener
 
     public static Action<EShareResult> eventShareResult;
 }
+
+// The partner video platform's SDK toolbar (a floating menu the game hides while a battle is played);
+// nothing is drawn here.
+public static class YoukuSDKCaller
+{
+    public static void HideToolbar() { }
+    public static void ShowToolbar() { }
+}

@@ -9,6 +9,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { }
 
         public T Call<T>(string methodName, params object[] args) { return default(T); }
+
+        public T GetStatic<T>(string fieldName) { return default(T); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

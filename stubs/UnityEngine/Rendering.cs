@@ -112,7 +112,10 @@ namespace UnityEngine
             return true;
         }
 
+        // Nothing is rendered, so the pixels read from the screen stay blank.
         public void ReadPixels(Rect source, int destX, int destY) { }
+
+        public Color[] GetPixels() { return new Color[width * height]; }
         public void Apply() { }
     }
 
@@ -296,7 +299,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
-        public void Simulate(float t) { }
+        public void Simulate(float t, bool withChildren, bool restart) { }
     }
 
     public class ParticleAnimator : Component

@@ -354,6 +354,7 @@ namespace UnityEngine.StandIn
             {
                 s_CreateScene = null;
             }
+            Log("[engine] Loaded scene " + name + (additive ? " (additive)" : string.Empty));
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Call(mb, "OnLevelWasLoaded", index);

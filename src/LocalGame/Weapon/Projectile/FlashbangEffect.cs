@@ -115,7 +115,7 @@ namespace LocalGame.Weapon.Projectile
 		protected override void OnActivated()
 		{
 			base.OnActivated();
-			PlayToolSound(SoundType.SOUND_EXPLODE);
+			PlaySound(SoundType.SOUND_EXPLODE);
 		}
 	}
 }

@@ -20,16 +20,31 @@ namespace LocalGame.Weapon.Projectile
         private bool mExploded = false;
         private float mEffectRange = 0; //>0 有特效
 
+        /// <summary>
+        /// The blast shakes the camera when it is near.
+        /// </summary>
+        protected bool bImpactEarthquake = true;
+
+        /// <summary>
+        /// OnDetonate(Vector3) runs only when the local player can see the blast.
+        /// </summary>
+        protected bool needsVisibility = false;
+
+        /// <summary>
+        /// Least share of the damage at the edge of the range; the blast here deals flat damage.
+        /// </summary>
+        protected float minDamagePercent = 1f;
+
         //override
         protected override void LoadConfig()
         {
             base.LoadConfig();
             // The weapon's LoadDuration replaces the 3-second default as the fuse time.
             fuseDelay = this.ItemWeapon.LoadDuration;
-            if(hsq != null)
+            if(controller != null)
             {
-                // Stays 0 when hsq is null, so the decal is placed at the grenade's own position.
-                mEffectRange = hsq.radius;
+                // Stays 0 when controller is null, so the decal is placed at the grenade's own position.
+                mEffectRange = controller.radius;
             }
         }
 
@@ -78,11 +93,11 @@ namespace LocalGame.Weapon.Projectile
                     if (go1.GetComponent<Projector>() != null)
                     {
                         GameObject go = Instantiate(go1);
-                        if (hsr != null)
+                        if (lastHit != null)
                         {
-                            // The projector faces into the surface given by hsr's normal. When hsr
-                            // is null, it points along the grenade's local down instead.
-                            go.transform.forward = -hsr.normal;
+                            // The projector faces into the surface given by lastHit's normal. When
+                            // lastHit is null, it points along the grenade's local down instead.
+                            go.transform.forward = -lastHit.normal;
                         }
                         else
                         {
@@ -96,6 +111,55 @@ namespace LocalGame.Weapon.Projectile
                     }
                 }
             }
+            SpawnEffect(position);
+        }
+
+        /// <summary>
+        /// Spawns a grenade type's own blast effect, after the common hit effects.
+        /// </summary>
+        protected virtual void SpawnEffect(Vector3 hitPoint)
+        {
+        }
+
+        /// <summary>
+        /// Runs when the fuse is lit (Deploy).
+        /// </summary>
+        protected virtual void OnActivated()
+        {
+        }
+
+        /// <summary>
+        /// Runs after the blast, at its position (only if the local player sees it when
+        /// needsVisibility is set); by default it runs OnDetonate().
+        /// </summary>
+        protected virtual void OnDetonate(Vector3 explodePos)
+        {
+            OnDetonate();
+        }
+
+        protected virtual void OnDetonate()
+        {
+        }
+
+        /// <summary>
+        /// Shakes the main camera when it is within its shake distance of the blast.
+        /// </summary>
+        private void ShakeCamera(Vector3 position)
+        {
+            CameraShakeEffect cseff = Cameras.MainCameraShakeEffect;
+            if (cseff != null && Vector3.Distance(position, cseff.transform.position) < cseff.AffectDistance)
+            {
+                cseff.DoShake();
+            }
+        }
+
+        /// <summary>
+        /// Whether the local player's pawn has a line of sight to the position.
+        /// </summary>
+        private bool IsSeenByPlayer(Vector3 position)
+        {
+            PlayerController controller = PlayerController.TheController;
+            return controller != null && controller.MyPawn != null && HasLineOfSight(position, controller.MyPawn);
         }
 
         /// <summary>
@@ -238,6 +302,7 @@ namespace LocalGame.Weapon.Projectile
         public void Deploy()
         {
             Coroutine c = StartCoroutine(FuseRoutine());
+            OnActivated();
         }
 
         protected IEnumerator FuseRoutine()
@@ -261,6 +326,14 @@ namespace LocalGame.Weapon.Projectile
             // returns early.
             mExploded = true;
             Explode(position);
+            if (bImpactEarthquake)
+            {
+                ShakeCamera(position);
+            }
+            if (!needsVisibility || IsSeenByPlayer(position))
+            {
+                OnDetonate(position);
+            }
             Coroutine c = StartCoroutine(DestroyRoutine());
         }
 

@@ -38,6 +38,15 @@ namespace LocalGame.Weapon.Projectile
 			return true;
 		}
 
+		/// <summary>
+		/// Runs after each raycast step with the step's time; by default it turns the grenade as
+		/// ThrowableObject spins it.
+		/// </summary>
+		protected virtual void OnUpdated( float stepTime )
+		{
+			CustomTransformProcess( stepTime );
+		}
+
 		public void Update()
 		{
 			// A zero time counts as unset and is started on the first Update.

@@ -142,10 +142,27 @@ namespace LocalGame.Weapon.Projectile
         /// Fuse in seconds; the rocket explodes on its own once this falls below 0.01.
         /// </summary>
         private float delayContact = 0.2f;
+
+        /// <summary>
+        /// Launch speed of a rocket, as the PvP throw (NetWeaponThrow) uses.
+        /// </summary>
+        private const float LaunchSpeed = 40f;
+
+        /// <summary>
+        /// Launches a rocket of the weapon's item from its fire position along its instigator's
+        /// view.
+        /// </summary>
+        public static RocketRPG Launch(GameBase.WeaponBase weapon)
+        {
+            Vector3 direction = weapon.Instigator.GetViewDirection(Vector3.zero);
+            RocketRPG rocket = weapon.GameLevel.Spawn<RocketRPG>(weapon.Instigator, weapon.GetFirePosition(), Quaternion.LookRotation(direction));
+            rocket.SetParam(weapon.ItemWeapon, direction * LaunchSpeed);
+            return rocket;
+        }
         protected override void LoadConfig()
         {
             base.LoadConfig();
-            m_sOpponentType = typeof(GameAI.AIPawn);
+            targetType = typeof(GameAI.AIPawn);
             gravityAcceleration = new Vector3(0, 0, 0);
             spinEnabled = false;
             assetPath = "CheapDirt";
@@ -197,7 +214,7 @@ namespace LocalGame.Weapon.Projectile
             if (delayContact > 0.01f)
             {
                 // Real time is used, so the fuse runs regardless of time scale.
-                delayContact -= Utility.GetDeltaTime(true); // realtime
+                delayContact -= Gameplay.TimeSource.GetDeltaTime(true); // realtime
                 if (delayContact < 0.01f)
                     Explode(Position);
             }

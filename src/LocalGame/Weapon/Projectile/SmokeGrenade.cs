@@ -16,7 +16,7 @@ namespace LocalGame.Weapon.Projectile
         }
         protected override void SpawnEffect(Vector3 hitPoint)
         {
-            EffectBox effectBox = EffectDatabase.GetWeaponEffect((int)ItemWeapon.ItemTypeId, EffectType.ET_EXPLODE_SOIL, API.TextureType.TT_1_HIGH);
+            EffectBox effectBox = EffectDatabase.GetWeaponEffect((int)ItemWeapon.ItemTypeId, EffectType.ET_EXPLODE_SOIL, TextureType.Default);
             if (!EffectDatabase.ValidBox(effectBox))
                 return;
             GameObject fx = (GameObject)GameObject.Instantiate(effectBox.Prefab, transform.position, Quaternion.identity);

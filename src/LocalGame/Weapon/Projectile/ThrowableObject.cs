@@ -21,6 +21,11 @@ namespace LocalGame.Weapon.Projectile
 
         protected string assetPath;
 
+        /// <summary>
+        /// Horizontal speed below which a bounce leaves the object at rest.
+        /// </summary>
+        protected const float EPSILON = MathUtil.EPSILON_PHY;
+
         public ItemWeapon ItemWeapon
         {
             get { return itemWeapon; }
@@ -68,9 +73,25 @@ namespace LocalGame.Weapon.Projectile
             velocity = _velocity;
 
             transform.forward = velocity.normalized;
+            OnSetVelocity();
             LoadConfig();
             PreloadAsset();
             InitMesh();
+            onReady();
+        }
+
+        /// <summary>
+        /// Runs once the throw's velocity is set.
+        /// </summary>
+        protected virtual void OnSetVelocity()
+        {
+        }
+
+        /// <summary>
+        /// Runs when the object is set up and thrown (SetParam).
+        /// </summary>
+        protected virtual void onReady()
+        {
         }
 
         virtual protected void LoadConfig() 
