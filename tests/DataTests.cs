@@ -87,6 +87,18 @@ namespace Game.Tests
         }
     }
 
+    public class AtlasLoadTests : DataTest
+    {
+        [Fact]
+        public void AnAtlasContainerBundleHandsItsAtlasesToTheManager()
+        {
+            bool called = false;
+            AtlasManager.Instance.LoadAtlasByType(AtlasManager.AtlasType.EFirstRecharge, () => called = true);
+            RunUntil(() => called);
+            Assert.NotNull(AtlasManager.Instance.GetAtlasRefByName("FirstRechargeAtlas", null));
+        }
+    }
+
     public class DataRuleTests : DataTest
     {
         [Theory]

@@ -15,14 +15,18 @@ namespace GameUpdate {
             return File.ReadAllBytes(fullPath);
         }
 
-        public static void SaveLocalFile(byte[] data, string fullPath) {
-            if (data == null) {
-                return;
-            }
+        public static void CreateDirByFilePath(string fullPath) {
             string dirPath = Path.GetDirectoryName(fullPath);
             if (!string.IsNullOrEmpty(dirPath)) {
                 Directory.CreateDirectory(dirPath);
             }
+        }
+
+        public static void SaveLocalFile(byte[] data, string fullPath) {
+            if (data == null) {
+                return;
+            }
+            CreateDirByFilePath(fullPath);
             File.WriteAllBytes(fullPath, data);
         }
     }

@@ -548,6 +548,16 @@ namespace GameUpdate
             return data == null ? null : FenbeRio.FenbeRio.Instance.ComputeSHA1HashByBytes(data);
         }
 
+        /// <summary>
+        /// The entries of a file list ("relpath,hash,size" lines); the list carries no version, so
+        /// it is 0.
+        /// </summary>
+        public static void ParseFileInfoList(byte[] data, out System.Collections.Generic.List<GameUpdate.FileInfo> list, out int version)
+        {
+            list = new System.Collections.Generic.List<GameUpdate.FileInfo>(UpdateUtil.ParseList(data).Values);
+            version = 0;
+        }
+
         public static string BytesToAnsiString(byte[] data)
         {
             return data == null ? null : System.Text.Encoding.ASCII.GetString(data);
