@@ -11,11 +11,6 @@ public class EffectPoint : MonoBehaviour
 
     private GameObject mEffect;
 
-    public GameObject Effect
-    {
-        get { return mEffect; }
-    }
-
     public void Play(GameObject prefab)
     {
         if (prefab == null)

@@ -64,14 +64,6 @@ public class SceneNpc : MonoBehaviour
     }
 
     /// <summary>
-    /// The pawn that last requested the operation.
-    /// </summary>
-    public PlayerPawnBase Operator
-    {
-        get { return mOperator; }
-    }
-
-    /// <summary>
     /// Moves to newState, lets the NPC react to it and tells the level's state-change events.
     /// </summary>
     public void SetState(SceneNpcState newState, PlayerPawnBase pawn)

@@ -26,13 +26,5 @@ namespace GameBase
         {
             get { return sInstance; }
         }
-
-        /// <summary>
-        /// The map logic of the running battle, or null outside one.
-        /// </summary>
-        public MapLogicSwitchCenter mMapLogic
-        {
-            get { return Gameplay.GameFlow.GetInstance().GetGameMode(); }
-        }
     }
 }

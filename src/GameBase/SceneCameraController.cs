@@ -14,11 +14,6 @@ namespace GameBase
         private int mPlayingIndex = -1;
         private bool mLoop;
 
-        public int PlayingIndex
-        {
-            get { return mPlayingIndex; }
-        }
-
         public void Load(OutlandLevelCfg cfg)
         {
             mAnim = cfg != null ? cfg.CameraAnim : null;

@@ -36,45 +36,6 @@ namespace Gameplay
         public static GuideHelper GetInstance() { return Instance(); }
         public static GuideHelper gvr() { return Instance(); }
 
-        /// <summary>
-        /// The object guided to now, or null.
-        /// </summary>
-        public GameObject CurrentGuide
-        {
-            get { return mCurrentGuide; }
-        }
-
-        public bool IsCurrentGuideShown
-        {
-            get { return mShowCurrentGuide; }
-        }
-
-        /// <summary>
-        /// The NPCs always guided to, each with its show flag.
-        /// </summary>
-        public Dictionary<GameObject, bool> Npcs
-        {
-            get { return mNpcs; }
-        }
-
-        public List<GameObject> ShowGos
-        {
-            get { return mShowGos; }
-        }
-
-        /// <summary>
-        /// The nav path from the player to the current guide object; valid only when HasGuidePath.
-        /// </summary>
-        public NavMeshPath GuidePath
-        {
-            get { return mGuidePath; }
-        }
-
-        public bool HasGuidePath
-        {
-            get { return mGuidePathValid; }
-        }
-
         public void SetCurrentGuide(GameObject go, bool show)
         {
             mCurrentGuide = go;

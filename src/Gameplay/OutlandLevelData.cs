@@ -149,19 +149,9 @@ namespace Gameplay
             mResurrectionCount = count;
         }
 
-        public bool MonsterCanAttackPlayer
-        {
-            get { return mMonsterCanAttackPlayer; }
-        }
-
         public void SetMonsterCanAttackPlayer(bool canAttack)
         {
             mMonsterCanAttackPlayer = canAttack;
-        }
-
-        public bool IsTransferOpen
-        {
-            get { return mTransferOpen; }
         }
 
         public void SetTransferOpen(bool open)

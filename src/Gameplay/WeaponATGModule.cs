@@ -71,11 +71,6 @@ namespace Gameplay
             mLaserOn = mZooming;
         }
 
-        public bool IsLaserOn
-        {
-            get { return mLaserOn; }
-        }
-
         /// <summary>
         /// A bolt-action weapon kicks after each shot while the bolt is worked; true between shots.
         /// </summary>

@@ -30,11 +30,6 @@ public class SessionManager
     /// </summary>
     public float PingInterval = 15f;
 
-    public bool HasFocus
-    {
-        get { return mHasFocus; }
-    }
-
     public uint ZoneId
     {
         get { return mZoneId; }
