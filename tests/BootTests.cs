@@ -117,6 +117,34 @@ namespace Game.Tests
             Assert.NotEqual(UpdateController.UpdateState.CheckingNewVersion, UpdateController.State);
             Assert.False(Shown(g => g.NewVerMessageBox));
         }
+
+        [Fact]
+        public void WithoutTheUpdateServerTheNetErrorBoxOffersReconnectAndExit()
+        {
+            ClientDef.UpdateMode = UpdateMode.HOTUPDATE_FULL;
+            UpdateConstant.ConfigHost = "http://127.0.0.1:9";
+            try
+            {
+                Assert.True(Boot(() => Shown(g => g.NormalMessageBox)));
+            }
+            finally
+            {
+                ClientDef.UpdateMode = UpdateMode.NONE;
+                UpdateConstant.ConfigHost = null;
+            }
+            Click(GameStart.Instance.NormalMessageBox, 1);
+            Assert.True(EngineLoop.QuitRequested);
+        }
+
+        [Fact]
+        public void TheDownloaderAskingAboutMobileDataShowsTheWifiBox()
+        {
+            Assert.True(Boot(() => GameStart.Instance != null));
+            CommonSDKListener.eventSetCellularDialogVisible(true);
+            Assert.True(Shown(g => g.NormalMessageBox));
+            Click(GameStart.Instance.NormalMessageBox, 1);
+            Assert.False(Shown(g => g.NormalMessageBox));
+        }
     }
 
     public class GameStartRuleTests : EngineTest

@@ -79,9 +79,14 @@ namespace UnityEngine.StandIn
         /// <summary>Where log lines are echoed; the host points it at the console.</summary>
         public static TextWriter LogWriter;
 
-        /// <summary>Clears the world, the scenes, time and input: a fresh player (tests call it).</summary>
+        /// <summary>Clears the world, the scenes, time and input: a fresh player (tests call it). The live
+        /// objects are destroyed first, as when the player quits (their OnDisable/OnDestroy run).</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_Objects.ToArray())
+            {
+                if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyObject(go, false);
+            }
             foreach (GameObject go in s_Objects.ToArray()) go.m_Destroyed = true;
             s_Objects.Clear();
             s_Behaviours.Clear();
