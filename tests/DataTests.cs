@@ -73,6 +73,7 @@ namespace Game.Tests
             Assert.Equal("LoginAtlas", atlas);
             Assert.Equal("b:ui/cn/login.unity3d/LoginAtlas", bundle);
             Assert.Equal("b:ui/cn/login.unity3d/LoginAtlas", UIResCsv.Instance.GetBundleByName("LoginAtlas"));
+            Assert.Equal(3u, CSVData.ItemBaseCsv.Instance.GetItemData(12011).grade);
             Assert.Equal(2, TextManager.Instance.LocalTextContainer.Languages.Count);
         }
 

@@ -62,8 +62,8 @@ namespace CSVData
 
                 for (uint i = 0; i < 4; i += 1)
                 {
-                    data.aWard[i] = CastUtil.ParseUint(record["Award"] + (int)(i + 1));
-                    data.aWardCount[i] = CastUtil.ParseUint(record["AwardCount"] + (int)(i + 1));
+                    data.aWard[i] = CastUtil.ParseUint(record["Award" + (int)(i + 1)]);
+                    data.aWardCount[i] = CastUtil.ParseUint(record["AwardCount" + (int)(i + 1)]);
                 }
 
                 // id must be unique. A duplicate makes Add throw, and the rows read so far stay in

@@ -50,8 +50,8 @@ namespace CSVData {
                 item.dailyFeatsLimit = CastUtil.ParseUint(data["DailyFeatsLimit"], 0);
                 item.weekAwardName = CastUtil.ParseUint(data["WeekAwardName"], 0);
                 for (int i = 0; i < item.weekAward.Length; i++) {
-                    item.weekAward[i] = CastUtil.ParseUint(data["WeekAward"] + (i + 1), 0);
-                    item.weekAwardCnt[i] = CastUtil.ParseUint(data["WeekAwardCnt"] + (i + 1), 0);
+                    item.weekAward[i] = CastUtil.ParseUint(data["WeekAward" + (i + 1)], 0);
+                    item.weekAwardCnt[i] = CastUtil.ParseUint(data["WeekAwardCnt" + (i + 1)], 0);
                 }
                 // Dictionary.Add throws ArgumentException on a repeated id, so the sheet must hold
                 // each id once. Two blank ids count as a repeat, because both become 0.

@@ -23,7 +23,7 @@ namespace CSVData
         public uint dailyRankLimit;
         public uint dailyFeatsLimit;
         public uint weekAwardName;
-        public uint[] weekAward;
-        public uint[] weekAwardCnt;
+        public uint[] weekAward = new uint[3];
+        public uint[] weekAwardCnt = new uint[3];
     }
 }
