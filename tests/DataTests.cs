@@ -30,6 +30,7 @@ namespace Game.Tests
             EngineLoop.DataRoot = RepoData;
             EngineLoop.PersistentRoot = Persistent;
             EngineLoop.Reset();
+            GameUpdate.ProxyDownloader.Clear();
         }
 
         /// <summary>Runs frames (and the game's ticker, as GameStart.Update does) until done or the limit.</summary>
