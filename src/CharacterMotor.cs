@@ -20,14 +20,6 @@ public class CharacterMotor : MonoBehaviour
     private CharacterController mController;
     private float mVerticalSpeed;
 
-    /// <summary>
-    /// The velocity of the last move, vertical part included.
-    /// </summary>
-    public Vector3 velocity
-    {
-        get { return new Vector3(inputMoveDirection.x, mVerticalSpeed, inputMoveDirection.z); }
-    }
-
     public void UpdateFunction(float deltaTime)
     {
         if (mController == null)

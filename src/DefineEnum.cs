@@ -232,13 +232,13 @@ public enum EChannelRegion : int
 
 public enum EChannelType : int
 {
-    eChannelInner = 0,
-    eChannelEx = 1,
+    E_ChannelType_DevTest = 0,
+    E_ChannelType_DevTestEN = 1,
     E_ChannelType_Kuaiyong = 2,              // 快用网
     E_ChannelType_WeiPhone = 3,           // 微手机
     E_ChannelType_PP = 4,                    // PP助手
     E_ChannelType_Baidu91IOS = 5,         // 百度91IOS
-    eChannelXiaomi = 7,            // 小米手机
+    E_ChannelType_MiPhone = 7,            // 小米手机
 	E_ChannelType_UC = 8,                    // UC
     E_ChannelType_iTools = 9,                // iTools
     E_ChannelType_TongBuTui = 10,            // 同步推
@@ -265,7 +265,7 @@ public enum EChannelType : int
 	E_ChannelType_37Meizu = 36, //魅族
     E_ChannelType_JinLi = 37,   // 金立
     E_ChannelType_Naver = 38,   // 韩国NE
-    eChannelGooglePlay = 39,
+    E_ChannelType_GooglePlay = 39,
 
 	E_ChannelType_BaoFeng = 40,   // 暴风
 
@@ -274,10 +274,8 @@ public enum EChannelType : int
     E_ChannelType_Appstore_aly = 99,                  // 形意IOS
     E_ChannelType_XiaoCong = 100,
 
-    eChannelAppStoreIOS = 101,
+    E_ChannelType_AppStore = 101,
     E_ChannelType_AppStoreEn = 102,
-    eChannelAppStoreTW,
-    eChannelComUH,
 };
 
 enum ECharState : int

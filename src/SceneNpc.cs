@@ -52,11 +52,6 @@ public class SceneNpc : MonoBehaviour
         mLevel = level;
     }
 
-    public SwitchRegistry GameLevel
-    {
-        get { return mLevel; }
-    }
-
     public SceneNpcState State
     {
         get { return mState; }

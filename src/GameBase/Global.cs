@@ -3,8 +3,8 @@ using GamePlayAchieve;
 namespace GameBase
 {
     /// <summary>
-    /// Game-wide values of the local battle: the running map logic, the achievement slots a
-    /// battle has, and the fuben ids that the map logic treats specially.
+    /// Game-wide values of the local battle: the achievement slots a battle has, and the fuben
+    /// ids that the map logic treats specially.
     /// </summary>
     public class Global
     {
@@ -20,11 +20,5 @@ namespace GameBase
         public const int FB_ID_CRYSTAL = -1;
         public const int FB_ID_DOORWAY = -2;
 
-        private static Global sInstance = new Global();
-
-        public static Global Instance
-        {
-            get { return sInstance; }
-        }
     }
 }

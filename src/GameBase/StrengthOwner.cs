@@ -19,23 +19,6 @@ namespace GameBase
             mParams.Clear();
         }
 
-        /// <summary>
-        /// The strength rule in force; none by default.
-        /// </summary>
-        public StrengthBase Strength
-        {
-            get { return mStrength; }
-            set { mStrength = value; }
-        }
-
-        /// <summary>
-        /// The parameters added so far, oldest first.
-        /// </summary>
-        public List<StrengthBase.StreagthParam> Params
-        {
-            get { return mParams; }
-        }
-
         public void AddAIStrength(StrengthBase.StreagthParam param)
         {
             mParams.Add(param);

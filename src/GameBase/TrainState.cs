@@ -22,11 +22,6 @@ namespace GameBase
             mState = state;
         }
 
-        public ETrainState State
-        {
-            get { return mState; }
-        }
-
         public virtual void Into()
         {
         }

@@ -16,11 +16,6 @@ namespace GameBase
         private ETrainState mCurStateType = ETrainState.None;
         private List<Type> mTranWins = new List<Type>();
 
-        public ETrainState CurState
-        {
-            get { return mCurStateType; }
-        }
-
         /// <summary>
         /// Leaves the current step and starts the given one; false when that step has no class.
         /// </summary>

@@ -25,11 +25,6 @@ namespace Gameplay
             state = BehaviourFlag.FlagIdle;
         }
 
-        public bool IsActive
-        {
-            get { return state == BehaviourFlag.FlagActive; }
-        }
-
         /// <summary>
         /// Hands the behaviour back to the pool it came from.
         /// </summary>

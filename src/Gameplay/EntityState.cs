@@ -164,14 +164,6 @@ namespace Gameplay
             }
         }
 
-        public void AddBehaviour(EntityBehaviour behaviour) { efx(behaviour); }
-
-        public void RaiseBehaviorEvent(EntityBehaviour behaviour) { efx(behaviour); }
-
-        public void NetState_Fire(EntityBehaviour behaviour) { efx(behaviour); }
-
-        public void DispatchBehaviour(EntityBehaviour behaviour) { efx(behaviour); }
-
         /// <summary>
         /// Sets the object the entity is using; null when it uses none.
         /// </summary>
@@ -190,12 +182,6 @@ namespace Gameplay
         public EntityState.EntityStateInput MyData { get { return ViewState; } }
 
         public EntityState.EntityStateInput Steering { get { return ViewState; } }
-
-        public EntityState.EntityStateInput NetData { get { return ViewState; } }
-
-        public EntityState.EntityStateInput AnimData { get { return ViewState; } }
-
-        public EntityState.EntityStateInput curAnimStates { get { return ViewState; } }
 
         /// <summary>
         /// How close a move stops before its destination.

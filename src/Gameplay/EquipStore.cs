@@ -123,11 +123,6 @@ namespace Gameplay
             }
         }
 
-        public void Clear()
-        {
-            mItems.Clear();
-        }
-
         public EquipItem GetItem(uint ulid)
         {
             EquipItem item;

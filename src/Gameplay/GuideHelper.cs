@@ -66,11 +66,6 @@ namespace Gameplay
             }
         }
 
-        public bool IsFinished(GameObject go)
-        {
-            return mFinished.Contains(go);
-        }
-
         public void AddNpc(GameObject go, bool show)
         {
             mNpcs[go] = show;

@@ -53,11 +53,6 @@ namespace NetGame
             get { return sInstance; }
         }
 
-        public NetGameLevel GameLevel
-        {
-            get { return mLevel; }
-        }
-
         public bool IsConnected
         {
             get { return mSocket != null && mConnecting == null; }

@@ -30,11 +30,6 @@ public class SessionManager
     /// </summary>
     public float PingInterval = 15f;
 
-    public uint ZoneId
-    {
-        get { return mZoneId; }
-    }
-
     public bool IsNewRole
     {
         get { return mNewRole; }

@@ -24,7 +24,6 @@ namespace MyDownloader.Core
 
     public class RemoteFileInfo
     {
-        public long FileSize;
     }
 
     public class CalculatedSegment

@@ -148,11 +148,6 @@ public class UIPlayTween : MonoBehaviour
     }
 }
 
-public class UIPlaySound : MonoBehaviour
-{
-    public AudioClip audioClip;
-}
-
 public class UILocalize : MonoBehaviour
 {
     public string key;

@@ -20,7 +20,6 @@ public class UIWidget : MonoBehaviour
     [SerializeField] Color mColor = Color.white;
     [SerializeField] int mWidth = 100;
     [SerializeField] int mHeight = 100;
-    [SerializeField] int mDepth;
     [SerializeField] Pivot mPivot = Pivot.Center;
 
     public Color color { get { return mColor; } set { mColor = value; } }
@@ -33,7 +32,6 @@ public class UIWidget : MonoBehaviour
 
     public int width { get { return mWidth; } set { mWidth = value < 2 ? 2 : value; } }
     public int height { get { return mHeight; } set { mHeight = value < 2 ? 2 : value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
     public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }

@@ -177,8 +177,6 @@ namespace UnityEngine
 
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 
-        public int GetClipCount() { return States.Count; }
-
         public bool isPlaying
         {
             get
@@ -309,8 +307,6 @@ namespace UnityEngine
         public AnimationCurve() { }
 
         public AnimationCurve(params Keyframe[] keys) { m_Keys.AddRange(keys); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-
-        public Keyframe[] keys { get { return m_Keys.ToArray(); } }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

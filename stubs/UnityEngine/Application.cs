@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { EngineLoop.QueueLoad(name, false); }
 
-        public static void LoadLevel(int index) { EngineLoop.QueueLoad(EngineLoop.SceneNameAt(index), false); }
-
         public static void LoadLevelAdditive(string name) { EngineLoop.QueueLoad(name, true); }
     }
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
         internal Type m_Type0, m_Type1;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     public enum SendMessageOptions

@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public bool isDone { get { return m_IsDone; } }
         public float progress { get { return m_IsDone ? 1f : m_Progress; } }
-        public int priority { get; set; }
 
         public bool allowSceneActivation
         {

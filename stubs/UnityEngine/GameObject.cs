@@ -21,11 +21,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -65,12 +60,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -96,24 +85,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (Alive(c) && TypeNameMatches(c.GetType(), type)) return c;
-            }
-            return null;
-        }
-
-        static bool TypeNameMatches(Type t, string name)
-        {
-            for (; t != null; t = t.BaseType)
-            {
-                if (t.Name == name || t.FullName == name) return true;
-            }
-            return false;
-        }
-
         static bool Alive(Component c) { return !c.m_Destroyed; }
 
         public Component[] GetComponents(Type type)
@@ -128,14 +99,6 @@ namespace UnityEngine
             List<Component> list = new List<Component>();
             CollectComponents(typeof(T), list);
             return Cast<T>(list);
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            List<Component> list = new List<Component>();
-            CollectComponents(typeof(T), list);
-            foreach (Component c in list) results.Add((T)(object)c);
         }
 
         internal void CollectComponents(Type type, List<Component> list)
@@ -153,8 +116,6 @@ namespace UnityEngine
             return result;
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
@@ -169,16 +130,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(type, includeInactive, list);
-            return list.ToArray();
-        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
@@ -187,12 +138,6 @@ namespace UnityEngine
             List<Component> list = new List<Component>();
             CollectInChildren(typeof(T), includeInactive, list);
             return Cast<T>(list);
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
         }
 
         internal void CollectInChildren(Type type, bool includeInactive, List<Component> list)
@@ -218,24 +163,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-                t.gameObject.CollectComponents(type, list);
-            }
-            return list.ToArray();
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return Cast<T>(new List<Component>(GetComponentsInParent(typeof(T), includeInactive)));
-        }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -249,8 +176,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
@@ -266,8 +191,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)

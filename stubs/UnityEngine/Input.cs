@@ -31,15 +31,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        /// <summary>Holds or releases a key (or mouse button) from the next frame on.</summary>
-        public static void SetKey(KeyCode key, bool held)
-        {
-            if (held) s_Wanted.Add(key);
-            else s_Wanted.Remove(key);
-        }
-
-        public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
-
         internal static void ResetState()
         {
             s_Wanted.Clear();
@@ -62,7 +53,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKeyDown(string name) { return System.Enum.TryParse(name, true, out KeyCode key) && GetKeyDown(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButton(int button) { return s_Held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(KeyCode.Mouse0 + button); }

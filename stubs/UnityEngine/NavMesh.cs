@@ -118,7 +118,5 @@ namespace UnityEngine
 
     public struct OffMeshLinkData
     {
-        public Vector3 startPos { get; set; }
-        public Vector3 endPos { get; set; }
     }
 }

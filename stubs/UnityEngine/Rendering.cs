@@ -161,7 +161,6 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh sharedMesh { get; set; }
     }
 
     public enum CameraClearFlags
@@ -264,13 +263,10 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
     }
 
     public class Projector : Behaviour
     {
-        public Material material { get; set; }
     }
 
     public struct LOD

@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { EngineLoop.QueueLoad(sceneName, mode == LoadSceneMode.Additive); }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             return EngineLoop.QueueLoad(sceneName, mode == LoadSceneMode.Additive);

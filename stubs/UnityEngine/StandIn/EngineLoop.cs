@@ -118,13 +118,6 @@ namespace UnityEngine.StandIn
             s_SceneBuilders[name] = build;
         }
 
-        internal static string SceneNameAt(int buildIndex)
-        {
-            return buildIndex >= 0 && buildIndex < s_SceneNames.Count ? s_SceneNames[buildIndex] : null;
-        }
-
-        internal static bool IsLoading { get { return s_PendingLoads.Count > 0; } }
-
         internal static void Log(string line)
         {
             LogLines.Add(line);
@@ -430,15 +423,6 @@ namespace UnityEngine.StandIn
             int frames = 0;
             while (frames < maxFrames && Step()) frames++;
             return frames;
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every script, as the player does when the app is suspended or resumed.</summary>
-        public static void SendApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-            {
-                if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Call(mb, "OnApplicationPause", paused);
-            }
         }
 
         static void RunStarts()
