@@ -2,11 +2,15 @@
 // folder, says what each scene the game loads holds (scenes are engine assets, so their objects are
 // made here, each with blank children for the references its scripts declare), loads the boot scene
 // and runs frames until the game quits or the frame limit, echoing the game's log; at the end it names
-// the screens left open.
+// the screens left open. It stands in for the touch screen too: each window behaviour gets a child per
+// member of its GroupKey carrying a UIMessageTriger, and lines read from standard input click, press,
+// type and wait (see Command).
 //
-//   dotnet run --project host [-- --frames N] [--data DIR]
+//   dotnet run --project host [-- --frames N] [--data DIR] [--update-mode MODE] [--config-host URL] [< input]
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -21,12 +25,26 @@ public static class Program
         {
             if (args[i] == "--frames") frames = int.Parse(args[++i]);
             else if (args[i] == "--data") data = args[++i];
+            else if (args[i] == "--update-mode") ClientDef.UpdateMode = Enum.Parse<GameUpdate.UpdateMode>(args[++i]);
+            else if (args[i] == "--config-host") GameUpdate.UpdateConstant.ConfigHost = args[++i];
         }
         EngineLoop.DataRoot = data;
         EngineLoop.LogWriter = Console.Out;
         RegisterScenes();
         SceneManager.LoadScene(BootScene);
-        int ran = EngineLoop.Run(frames);
+        s_FrameLimit = frames;
+        new Thread(ReadInput) { IsBackground = true }.Start();
+        while (true)
+        {
+            // Piped input runs frames where it waits, up to its end; a console's lines come between frames.
+            string line;
+            while (Console.IsInputRedirected ? s_Lines.TryTake(out line, Timeout.Infinite) : s_Lines.TryTake(out line))
+            {
+                Command(line);
+            }
+            if (!Frame()) break;
+        }
+        int ran = s_Frames;
         Console.WriteLine(EngineLoop.QuitRequested ? "The game quit after " + ran + " frames." : "Stopped after " + ran + " frames.");
         foreach (UISystem.UIBehavior screen in UnityEngine.Object.FindObjectsOfType<UISystem.UIBehavior>())
         {
@@ -36,6 +54,103 @@ public static class Program
     }
 
     public const string BootScene = "Boot";
+
+    static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
+    static int s_FrameLimit = int.MaxValue;
+    static int s_Frames;
+
+    static void ReadInput()
+    {
+        for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
+        {
+            s_Lines.Add(line);
+        }
+        s_Lines.CompleteAdding();
+    }
+
+    /// <summary>Runs one frame, with a pause so a reply over loopback can arrive between frames; false
+    /// once the game quit or the frame limit is reached.</summary>
+    static bool Frame()
+    {
+        if (s_Frames >= s_FrameLimit || !EngineLoop.Step()) return false;
+        s_Frames++;
+        Thread.Sleep(1);
+        return true;
+    }
+
+    /// <summary>Runs one line of input, as a player's touch or key would come between frames:
+    /// <c>click PATH [INT]</c> (OnClick; the int goes with the UIMessageTriger's ParamType.Int),
+    /// <c>press PATH</c> / <c>release PATH</c> (OnPress true/false), <c>type PATH TEXT</c> (the UIInput's
+    /// value), <c>key NAME</c> (a KeyCode held for one frame), <c>wait N</c> (frames) and <c>screens</c>
+    /// (each open window behaviour with the text of its shown labels). A path names the first active
+    /// object found by it from any object (<c>LoginBhvr/OnLoginBtnClick</c>); # starts a comment.</summary>
+    public static void Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        try
+        {
+            if (words[0] == "wait")
+            {
+                for (int n = int.Parse(words[1]); n > 0 && Frame(); n--)
+                {
+                }
+                return;
+            }
+            if (words[0] == "key")
+            {
+                KeyCode key = Enum.Parse<KeyCode>(words[1]);
+                Input.SetKey(key, true);
+                Frame();
+                Input.SetKey(key, false);
+                return;
+            }
+            if (words[0] == "screens")
+            {
+                foreach (UISystem.UIBehavior screen in UnityEngine.Object.FindObjectsOfType<UISystem.UIBehavior>())
+                {
+                    Console.WriteLine("Screen " + screen.GetType().Name);
+                    foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
+                    {
+                        if (label.text.Length > 0) Console.WriteLine("  " + label.name + ": " + label.text);
+                    }
+                }
+                return;
+            }
+            if (Array.IndexOf(new[] { "click", "press", "release", "type" }, words[0]) < 0)
+            {
+                Console.WriteLine("Unknown command: " + line);
+                return;
+            }
+            GameObject target = GameObject.Find(words[1]);
+            if (target == null)
+            {
+                Console.WriteLine("No active object at " + words[1]);
+            }
+            else if (words[0] == "click")
+            {
+                if (words.Length > 2)
+                {
+                    UIMessageTriger triger = target.GetComponent<UIMessageTriger>();
+                    triger.paramType = UIMessageTriger.ParamType.Int;
+                    triger.param = int.Parse(words[2]);
+                }
+                target.SendMessage("OnClick");
+            }
+            else if (words[0] == "press" || words[0] == "release")
+            {
+                target.SendMessage("OnPress", words[0] == "press");
+            }
+            else
+            {
+                target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException)
+        {
+            Console.WriteLine("Bad command: " + line + " (" + e.Message + ")");
+        }
+    }
 
     /// <summary>What each scene the game loads holds.</summary>
     public static void RegisterScenes()
@@ -70,7 +185,22 @@ public static class Program
             .OrderBy(t => t.FullName, StringComparer.Ordinal).ToArray();
         foreach (Type behaviour in behaviours)
         {
-            Placeholders.Create(behaviour.Name, behaviour).transform.SetParent(loading.GameUIRoot2D.transform, false);
+            GameObject window = Placeholders.Create(behaviour.Name, behaviour);
+            window.transform.SetParent(loading.GameUIRoot2D.transform, false);
+            // The prefab's widgets: a child per member of the behaviour's GroupKey, named after it,
+            // whose trigger sends that member to the behaviour. Where a button field has the member's
+            // name (MenuBhvr.CloseMenuWin), its child is the widget.
+            Type groupKey = behaviour.GetNestedType("GroupKey");
+            foreach (string member in groupKey != null && groupKey.IsEnum ? Enum.GetNames(groupKey) : new string[0])
+            {
+                Transform widget = window.transform.Find(member);
+                if (widget == null)
+                {
+                    widget = new GameObject(member).transform;
+                    widget.SetParent(window.transform, false);
+                }
+                widget.gameObject.AddComponent<UIMessageTriger>().groupKey = Convert.ToInt32(Enum.Parse(groupKey, member));
+            }
         }
     }
 }

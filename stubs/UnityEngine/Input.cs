@@ -51,6 +51,13 @@ namespace UnityEngine
             s_Held.UnionWith(s_Wanted);
         }
 
+        /// <summary>Holds or lets go of a key (or mouse button) from the next frame on.</summary>
+        public static void SetKey(KeyCode key, bool held)
+        {
+            if (held) s_Wanted.Add(key);
+            else s_Wanted.Remove(key);
+        }
+
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
