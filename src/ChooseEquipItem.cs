@@ -98,6 +98,12 @@ public class ChooseZoneFrame : MonoBehaviour, ObNPMemberBase
         this.gameObject.SetActive(false);
     }
 
+    /// <summary>A zone item was clicked: the login window takes the zone.</summary>
+    public void SelectZone(CharacterZoneInfo.ZoneInfoNode zone)
+    {
+        BehaviourLocator<LoginWindow, UISystem.LoginBhvr>.GetTaskProgressBar().OnZoneSelected(zone);
+    }
+
     private void PrivateZoneListSetData()
     {
         List<CharacterZoneInfo.ZoneInfoNode> list = CharacterZoneInfo.GetPrivateZoneInfo();
@@ -126,5 +132,30 @@ public class ChooseZoneFrame : MonoBehaviour, ObNPMemberBase
         }
 
         AllZoneEndlessList.SetData(datas);
+    }
+}
+
+/// <summary>
+/// One zone of ChooseZoneFrame's lists: its number, name and state; a click picks it.
+/// </summary>
+public class ChooseZoneItem : EndlessItem
+{
+    public UILabel ZoneNumber;
+    public UILabel ZoneName;
+    public UILabel ZoneState;
+
+    private ZoneInfoData mData;
+
+    public override void SetData(IEndlessDataProvider dataOffer)
+    {
+        mData = dataOffer as ZoneInfoData;
+        UISystem.UITools.FillLabel(ZoneNumber, mData.Data.ZoneId);
+        UISystem.UITools.FillLabel(ZoneName, mData.Data.ZoneName);
+        UISystem.UITools.FillLabel(ZoneState, LoginWindow.ZoneStateText(mData.Data.ZoneState));
+    }
+
+    public void OnClick()
+    {
+        mData.mParent.SelectZone(mData.Data);
     }
 }

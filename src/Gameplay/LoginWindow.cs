@@ -97,12 +97,236 @@ namespace Gameplay
             isLoginStarted = false;
             OpenWindow();
             loginActions[actionIndex].ShowUI();
+            NewUI.LanguageSel.SetCurLanguage((ConfigData.ELanguages)ConfigData.Instance.GetValue(ConfigData.ConfigEnum.Language));
+        }
+
+        /// <summary>Follows the session: the zone lists coming in mean the account is logged in.</summary>
+        public override void Init()
+        {
+            SessionService.GetInstance().ZoneListChanged += OnZoneListChanged;
+        }
+
+        /// <summary>Answers every button of the login screen.</summary>
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            LoginBhvr ui = GetBhvr();
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnLoginBtnClick, OnLoginBtnClick);
+            ui.RegisterMessage(LoginBhvr.GroupKey.LoginClicked, LoginClicked);
+            ui.RegisterMessage(LoginBhvr.GroupKey.RegClicked, RegClicked);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnLocalAccount, OnLocalAccount);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnOtherAccount, OnOtherAccount);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnNewBtnClick, OnOtherAccount);
+            ui.RegisterMessage(LoginBhvr.GroupKey.DeleteClicked, DeleteClicked);
+            ui.RegisterMessage(LoginBhvr.GroupKey.TrialPlay, TrialPlay);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnQQClicked, OnChannelLogin);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnWeixinClicked, OnChannelLogin);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnChoiceZoneClick, OnChoiceZoneClick);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnHClick, OnHClick);
+            ui.RegisterMessage(LoginBhvr.GroupKey.LeftClicked, LeftClicked);
+            ui.RegisterMessage(LoginBhvr.GroupKey.RightClicked, RightClicked);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnLanguageLeft, OnLanguageLeft);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnLanguageRight, OnLanguageRight);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnInfoClick, OnInfoClick);
+            ui.RegisterMessage(LoginBhvr.GroupKey.HideNotify, HideNotify);
+            ui.RegisterMessage(LoginBhvr.GroupKey.OnNotifyClickCloseBtn, OnNotifyClickCloseBtn);
+            ui.RegisterMessage(LoginBhvr.GroupKey.Quit, Application.Quit);
+        }
+
+        /// <summary>The start button runs the login action of the current stage.</summary>
+        private void OnLoginBtnClick()
+        {
+            CoroutineUtil.StartCoroutine(LoginActionRoutine());
+        }
+
+        /// <summary>
+        /// The first zone list after a login moves the screen to its second stage (the zone); a list
+        /// on screen is refreshed.
+        /// </summary>
+        private void OnZoneListChanged()
+        {
+            if (actionIndex == 0 && isLoginStarted)
+            {
+                actionIndex = 1;
+                loginActions[actionIndex].ShowUI();
+            }
+            if (NewUI.ChoosZonePanel.gameObject.activeSelf)
+            {
+                NewUI.ChoosZonePanel.Show();
+            }
+        }
+
+        /// <summary>
+        /// The account typed in the test login panel, which then closes; null while its name is empty.
+        /// </summary>
+        private UserAccount TypedAccount()
+        {
+            AccountDialogDevTest panel = NewUI.LoginAndRegPanel;
+            if (string.IsNullOrEmpty(panel.NameInput.value))
+            {
+                return null;
+            }
+            UserAccount account = new UserAccount();
+            account.UserName = panel.NameInput.value;
+            account.Password = panel.PasswordInput.value;
+            account.ASType = EAccountSystemType.E_AccountSystemType_Self;
+            UITools.SetActive(panel.gameObject, false);
+            return account;
+        }
+
+        /// <summary>Logs in with the typed name and password.</summary>
+        private void LoginClicked()
+        {
+            UserAccount account = TypedAccount();
+            if (account != null)
+            {
+                Do(account);
+            }
+        }
+
+        /// <summary>Registers the typed name and password: the login goes out in register mode.</summary>
+        private void RegClicked()
+        {
+            UserAccount account = TypedAccount();
+            if (account != null)
+            {
+                Do(account);
+                GameContext.GetAccountInfo().LoginMode = AccountInfo._LoginType.NormalRegister;
+            }
+        }
+
+        /// <summary>The account entry opens the account panel of the current stage.</summary>
+        private void OnLocalAccount()
+        {
+            loginActions[actionIndex].OnAccountClick();
+        }
+
+        /// <summary>Another or a new account: the test login panel opens empty.</summary>
+        private void OnOtherAccount()
+        {
+            UITools.SetActive(NewUI.LoginAndRegPanel.gameObject, true);
+            NewUI.LoginAndRegPanel.OnPopulateView(AccountDialogDevTest.ViewNoAccount);
+        }
+
+        /// <summary>Forgets the stored account the entry shows (the last used one).</summary>
+        private void DeleteClicked()
+        {
+            List<UserAccount> accounts = LocalFileUtil.ReadAccountFromFile();
+            if (accounts.Count > 0)
+            {
+                accounts.RemoveAt(0);
+                LocalFileUtil.WriteAccountsToFile(accounts);
+            }
+            loginActions[actionIndex].ShowUI();
+        }
+
+        /// <summary>Plays as a guest: the stored guest account, or a new one the server registers.</summary>
+        private void TrialPlay()
+        {
+            UserAccount guest = LocalFileUtil.ReadAccountFromFile().Find(a => a.IsGuest);
+            if (guest == null)
+            {
+                guest = new UserAccount();
+                guest.IsGuest = true;
+            }
+            Do(guest);
+        }
+
+        /// <summary>QQ and Weixin log in through the channel SDK, which answers to the SDK login flow.</summary>
+        private void OnChannelLogin()
+        {
+            CommonSDKCaller.Relogin();
+        }
+
+        /// <summary>Opens the zone list, filled from the zones the server sent.</summary>
+        private void OnChoiceZoneClick()
+        {
+            UITools.SetActive(NewUI.ZoneListObj, true);
+            NewUI.ChoosZonePanel.Show();
+        }
+
+        /// <summary>Closes the zone list.</summary>
+        private void OnHClick()
+        {
+            NewUI.ChoosZonePanel.Hide();
+            UITools.SetActive(NewUI.ZoneListObj, false);
+        }
+
+        private void LeftClicked()
+        {
+            NewUI.ChoosZonePanel.AllZoneEndlessList.MoveToPrevious();
+        }
+
+        private void RightClicked()
+        {
+            NewUI.ChoosZonePanel.AllZoneEndlessList.MoveToNext();
+        }
+
+        /// <summary>
+        /// A zone picked in the list becomes the one the start button enters; the entry shows its
+        /// number, name and state, and the list closes.
+        /// </summary>
+        public void OnZoneSelected(CharacterZoneInfo.ZoneInfoNode zone)
+        {
+            SelectedZone = zone;
+            UITools.FillLabel(NewUI.ZoneNumber, zone.ZoneId);
+            UITools.FillLabel(NewUI.ZoneName, zone.ZoneName);
+            UITools.FillLabel(NewUI.ZoneState, ZoneStateText(zone.ZoneState));
+            OnHClick();
+        }
+
+        /// <summary>The state shown with a zone: full, or under maintenance (invalid); open zones show none.</summary>
+        public static string ZoneStateText(AS.EZoneState state)
+        {
+            if (state == AS.EZoneState.EZONE_STATE_FULL)
+            {
+                return StaticText.LoadString(StaticText.TextType.ST_ZoneFull);
+            }
+            if (state == AS.EZoneState.EZONE_STATE_INVALID)
+            {
+                return StaticText.LoadString(StaticText.TextType.ST_ZoneMainTain);
+            }
+            return string.Empty;
+        }
+
+        private void OnLanguageLeft()
+        {
+            NewUI.LanguageSel.OnLeftClick();
+            ConfigData.Instance.SaveData();
+        }
+
+        private void OnLanguageRight()
+        {
+            NewUI.LanguageSel.OnRightClick();
+            ConfigData.Instance.SaveData();
+        }
+
+        private void OnInfoClick()
+        {
+            foreach (LoginBhvr._InfoItem item in NewUI.InfoItems)
+            {
+                item.Show(true);
+            }
+        }
+
+        private void HideNotify()
+        {
+            foreach (LoginBhvr._InfoItem item in NewUI.InfoItems)
+            {
+                item.Show(false);
+            }
+        }
+
+        /// <summary>Closes the login screen's message box.</summary>
+        private void OnNotifyClickCloseBtn()
+        {
+            UITools.SetActive(NewUI.MessageboxObj, false);
         }
 
         /// <summary>No zone is picked yet: shows the zone list so the player picks one.</summary>
         public void Do()
         {
-            UITools.SetActive(NewUI.ZoneListObj, true);
+            OnChoiceZoneClick();
         }
 
         /// <summary>Logs in with a stored account (a guest or a test account).</summary>

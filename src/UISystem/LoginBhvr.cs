@@ -89,6 +89,9 @@ namespace UISystem
 		public UILabel ZoneName;
 		public UILabel ZoneState;
 
+		/// <summary>The language selector the language buttons step.</summary>
+		public LanguageSel LanguageSel;
+
 		/// <summary>
 		/// Starts as three null entries; the array set in the inspector replaces it.
 		/// </summary>

@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Diagnostics;
+using System.Threading;
+using Gameplay;
+using UISystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The login screen's buttons, clicked on the window the boot opens (no game server runs).
+    /// </summary>
+    public class LoginWindowTests : DataTest
+    {
+        /// <summary>
+        /// The windows live in statics made once a process; an earlier boot's are dropped so this
+        /// boot makes its own.
+        /// </summary>
+        static void DropEarlierWindows()
+        {
+            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
+            var windows = (IDictionary)typeof(UIManager).GetField("mWindowDic", Static).GetValue(null);
+            foreach (object window in windows.Values)
+            {
+                Type type = window.GetType();
+                while (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(BehaviourLocator<,>)) type = type.BaseType;
+                type.GetField("_win", Static).SetValue(null, null);
+            }
+            windows.Clear();
+            ((IDictionary)typeof(UIManager).GetField("mTypeDic", Static).GetValue(null)).Clear();
+        }
+
+        static LoginBhvr BootToLogin()
+        {
+            DropEarlierWindows();
+            Program.RegisterScenes();
+            SceneManager.LoadScene(Program.BootScene);
+            LoginWindow window = null;
+            for (Stopwatch watch = Stopwatch.StartNew(); watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
+            {
+                window = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
+                if (window != null && window.isActive) break;
+                EngineLoop.Step();
+            }
+            return window.GetBhvr();
+        }
+
+        static void Click(UIBehavior bhvr, Enum key)
+        {
+            bhvr.MessageRespond(new object[] { bhvr.gameObject, Convert.ToInt32(key), (int)UIMessageTriger.Trigger.Normal });
+        }
+
+        static void Until(Func<bool> done)
+        {
+            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 10; Thread.Sleep(1))
+            {
+                EngineLoop.Step();
+            }
+        }
+
+        [Fact]
+        public void StartWithoutAStoredAccountOpensTheTestPanelAndATypedLoginIsStoredAndTried()
+        {
+            LoginBhvr login = BootToLogin();
+            AccountDialogDevTest panel = login.LoginAndRegPanel;
+            // The prefab's account panels: the test login panel, the channel panel, the account panel.
+            login.AccountDetailObjs = new[] { panel.gameObject, login.AccountDetail1Channel1Guest.gameObject, panel.gameObject };
+            panel.gameObject.SetActive(false);
+            login.MessageboxObj.SetActive(false);
+            panel.NameInput.value = "left over";
+
+            Click(login, LoginBhvr.GroupKey.OnLoginBtnClick);
+            Until(() => panel.gameObject.activeSelf);
+            Assert.Equal(string.Empty, panel.NameInput.value);
+
+            panel.NameInput.value = "tester";
+            panel.PasswordInput.value = "secret";
+            Click(login, LoginBhvr.GroupKey.LoginClicked);
+            Assert.Equal("tester", LocalFileUtil.ReadAccountFromFile()[0].UserName);
+            Until(() => login.MessageboxObj.activeSelf);
+            Assert.True(login.MessageboxObj.activeSelf);
+        }
+
+        [Fact]
+        public void TheLanguageButtonsStepTheConfiguredLanguage()
+        {
+            LoginBhvr login = BootToLogin();
+            int before = ConfigData.Instance.GetValue(ConfigData.ConfigEnum.Language);
+            Click(login, LoginBhvr.GroupKey.OnLanguageRight);
+            Assert.NotEqual(before, ConfigData.Instance.GetValue(ConfigData.ConfigEnum.Language));
+            Click(login, LoginBhvr.GroupKey.OnLanguageLeft);
+            Assert.Equal(before, ConfigData.Instance.GetValue(ConfigData.ConfigEnum.Language));
+        }
+
+        [Fact]
+        public void ARandomNameComesFromTheRoleNameTable()
+        {
+            BootToLogin();
+            CreateCharBhvr create = BehaviourLocator<CreateCharPanel, CreateCharBhvr>.GetTaskProgressBar().GetBhvr();
+            Click(create, CreateCharBhvr.GroupKey.ChangeRandomName);
+            Assert.Contains(create.CharName.value, new[] { "Jack", "Leon", "Max", "Rex", "Finn", "Cole" });
+        }
+    }
+}
