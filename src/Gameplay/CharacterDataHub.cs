@@ -116,6 +116,24 @@ namespace Gameplay{
             mBizShopMgr.Init();
             mCDKeyMgr.Init();
             mCharacterPVPData.Init();
+            RegisterReplies();
+        }
+
+        private static bool mRepliesRegistered;
+
+        /// <summary>
+        /// Registers, once, the replies whose data this hub keeps: a coin family's new amount
+        /// (Kind the family, Amount the value) and the mood line the server took (Title).
+        /// </summary>
+        private static void RegisterReplies()
+        {
+            if (mRepliesRegistered)
+            {
+                return;
+            }
+            mRepliesRegistered = true;
+            NetworkDispatcher.GetInstance().Register<PlayerCoinPacket>(p => { if (Instance != null) Instance.UpdateCoin((byte)p.Kind, p.Amount); });
+            NetworkDispatcher.GetInstance().Register<PlayerTitlePacket>(p => { if (Instance != null) Instance.MoodMsg = p.Title; });
         }
 
         /// <summary>
@@ -191,6 +209,55 @@ namespace Gameplay{
         /// Coins the character holds.
         /// </summary>
         public uint nin() { return mInventoryMgr.Coin; }
+
+        /// <summary>
+        /// Icon of the head frame the character wears.
+        /// </summary>
+        public string GetFrameShow()
+        {
+            EquipItem frame = mEquipStoreMgr.GetItemByPos(EEquipPos.E_EquipPos_Frame);
+            return frame != null && frame.ItemBase != null ? frame.ItemBase.Icon : string.Empty;
+        }
+
+        /// <summary>
+        /// Amount the character holds of one coin family (money, coins, energy...).
+        /// </summary>
+        public uint GetCoin(ECoinFamily family)
+        {
+            return (int)family < mInventoryMgr.AttributeValues.Length ? mInventoryMgr.AttributeValues[(int)family] : 0;
+        }
+
+        /// <summary>
+        /// Attack: the combat power of the worn main and deputy weapons.
+        /// </summary>
+        public uint GetAttack()
+        {
+            return WornPower(EEquipPos.EEP_WEAPON) + WornPower(EEquipPos.EEP_DEPUTY_WEAPON);
+        }
+
+        /// <summary>
+        /// Defence: the combat power of the worn helmet and armour.
+        /// </summary>
+        public uint GetDefense()
+        {
+            return WornPower(EEquipPos.EEquipPos_Cap) + WornPower(EEquipPos.EEquipPos_Shape);
+        }
+
+        private uint WornPower(EEquipPos pos)
+        {
+            EquipItem item = GetOnEquipItemByPos(pos);
+            return item != null ? item.GetCombatPower() : 0;
+        }
+
+        /// <summary>
+        /// Players asking to be friends, for the hall's red tip.
+        /// </summary>
+        public int FriendApplicantCount { get { return mFriendMgr.Applicants.Count; } }
+
+        /// <summary>
+        /// The mood line the player shows to others.
+        /// </summary>
+        public string MoodMsg { get { return mBaseInfoEx.mMoodMsg; } set { mBaseInfoEx.mMoodMsg = value; } }
 
         // ---- stores ----
 
@@ -797,8 +864,13 @@ namespace Gameplay{
         /// </summary>
         public void UpdateLevel(ushort level, uint exp)
         {
+            int lastLevel = mInventoryMgr.Level;
             mInventoryMgr.Level = level;
             mInventoryMgr.Experience = exp;
+            if (lastLevel > 0 && level > lastLevel)
+            {
+                BehaviourLocator<LevelUpWindow, UISystem.LevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(lastLevel, level);
+            }
         }
 
 

@@ -383,6 +383,30 @@ namespace Gameplay
             Send(request);
         }
 
+        // ---- hall: energy and profile ----
+
+        /// <summary>
+        /// Buys energy with money (PlayerEquipGroupAckPacket: GroupId the coin family bought); the
+        /// server answers each changed family with a PlayerCoinPacket, or with an error code.
+        /// </summary>
+        public static void RequestBuyEnergy()
+        {
+            PlayerEquipGroupAckPacket packet = new PlayerEquipGroupAckPacket();
+            packet.GroupId = (uint)ECoinFamily.E_CoinFamily_Energy;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Sets the player's mood line (PlayerAvatarAckPacket: Avatar the text); the server answers
+        /// with the line it keeps (PlayerTitlePacket).
+        /// </summary>
+        public static void RequestChangeMood(string mood)
+        {
+            PlayerAvatarAckPacket packet = new PlayerAvatarAckPacket();
+            packet.Avatar = mood;
+            Send(packet);
+        }
+
         // ---- outlands ----
 
         /// <summary>

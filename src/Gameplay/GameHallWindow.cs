@@ -72,11 +72,135 @@ namespace Gameplay
             BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar().OpenWindow();
         }
 
-        /// <summary>Opens the hall and, over it, the money-to-coin exchange, where energy is bought.</summary>
+        /// <summary>Opens the hall and, over it, the box that buys energy.</summary>
         public void jxb()
         {
             OpenWindow();
-            BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().OpenWindow();
+            ClickBuyEnergy();
+        }
+
+        /// <summary>Answers each of the hall's buttons.</summary>
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GameHallBhvr hall = GetBhvr();
+            hall.RegisterMessage(GameHallBhvr.GroupKey.BagBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EquipEnhance, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ChangeEquipBtnMsg, () => Open(BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.FriendBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Friend, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ShowWinBtnMsg, () => Open(BehaviourLocator<ImageShowWindow, ImageShowBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.PowerRankBtnMsg, ClickPowerRank);
+            hall.RegisterMessage(GameHallBhvr.GroupKey.HeadBtnMsg, () => Open(BehaviourLocator<MySelfInfo, MySelfInfoBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OutlandBtnMsg, () => Open(BehaviourLocator<OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnChatClick, () => Open(BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMailBtn, () => Open(BehaviourLocator<MailboxWindow, Mailbhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickBuyEnergy, ClickBuyEnergy);
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMoneyChange, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_CoinExchange, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickDefrayBtn, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Charge, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateTask, () => Open(BehaviourLocator<ActivateTaskWindow, ActivateTaskBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickTaskBtn, () => Open(BehaviourLocator<TaskView, TaskBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickShopBtn, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Shop, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickCompeteMap, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_PK, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickSignIn, () => Open(BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickEquipType, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EquipEnhance, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.EquipLevelUp, ClickEquipLevelUp);
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickMercenary, () => Open(BehaviourLocator<Mercenary, MercenaryBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnCheckVipPrivilege, () => Open(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMainMap, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_MainMap, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickEndless, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EndlessFB, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickChallenge, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_BossFB, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickPK, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_PvpArena, 0));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickCharacterAttribute, () => Open(BehaviourLocator<CharacterAttributesPanel, CharacterAttributesBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateShow, () => Open(BehaviourLocator<AdvWindow, AdvBhvr>.GetTaskProgressBar()));
+        }
+
+        /// <summary>Opens a window over the hall, the others but the hall closed, as JumpWindowUtil does.</summary>
+        private static void Open(BgmController window)
+        {
+            UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
+            window.OpenWindow();
+        }
+
+        /// <summary>Opens the rankings on the power list, the player's own place first.</summary>
+        private void ClickPowerRank()
+        {
+            UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
+            PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar();
+            rankWindow.kmr = PKRankKey.RankType.Power;
+            rankWindow.kms = PKRankKey.BtnType.EBtnRankMe;
+            rankWindow.kmy(rankWindow.kmr, rankWindow.kms);
+        }
+
+        /// <summary>Opens the enhance window on the main weapon.</summary>
+        private void ClickEquipLevelUp()
+        {
+            UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
+            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().jue(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON));
+        }
+
+        /// <summary>
+        /// Asks whether to buy energy; on yes the server takes the money and gives the energy, or
+        /// answers with the error (not enough money, the day's limit).
+        /// </summary>
+        private void ClickBuyEnergy()
+        {
+            MessageBox.Show(new MessageBox.Event(StaticText.LoadString(StaticText.TextType.ST_EnergyTipContent),
+                param => ChatRequester.RequestBuyEnergy(), (MessageBox.MessageBoxCallBack)null, (object)null));
+        }
+
+        /// <summary>Shows the character's data, then what waits for the return to the hall.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            Refresh();
+            GameHallPostShowManager.Instance.ShowWindow();
+        }
+
+        /// <summary>Shows the character's data again every refresh interval while the hall is open, so the server's updates reach it.</summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (!isActive)
+            {
+                return;
+            }
+            refreshInterval -= Time.deltaTime;
+            if (refreshInterval <= 0f)
+            {
+                refreshInterval = RefreshSeconds;
+                Refresh();
+            }
+        }
+
+        /// <summary>Seconds between two refreshes of the open hall.</summary>
+        private const float RefreshSeconds = 0.5f;
+
+        /// <summary>Fills the hall from the character's data: name, level, head and frame, money, energy, attack, defence, VIP and the red tips.</summary>
+        private void Refresh()
+        {
+            GameHallBhvr bhvr = GetBhvr();
+            CharacterDataHub hub = GameContext.GetInstance();
+            if (bhvr == null || hub == null)
+            {
+                return;
+            }
+            refreshCount++;
+            energyValue = (int)hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            UITools.FillLabel(bhvr.RoleName, hub.CharacterName ?? string.Empty);
+            UITools.FillLabel(bhvr.RoleLevel, hub.GetLevel());
+            UITools.FillSprite(bhvr.HeadIcon, hub.GetHeadShow());
+            UITools.FillSprite(bhvr.FrameIcon, hub.GetFrameShow());
+            UITools.FillLabel(bhvr.CoinText, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            UITools.FillLabel(bhvr.MoneyText, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
+            UITools.FillLabel(bhvr.EnergyText, energyValue);
+            UITools.FillLabel(bhvr.Attack, hub.GetAttack());
+            UITools.FillLabel(bhvr.Defense, hub.GetDefense());
+            UITools.SetActive(bhvr.VipObj, hub.IsVip);
+            CharVip.VipInfo vip = CharVip.Instance.GetVIPInfoByVipLevel(hub.GetVipLevel());
+            if (vip != null)
+            {
+                UITools.FillSprite(bhvr.VipIcon, vip.Icon);
+            }
+            UITools.SetActive(bhvr.FriendsRequest, hub.FriendApplicantCount > 0);
         }
     }
 }

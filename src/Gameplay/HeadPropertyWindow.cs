@@ -31,5 +31,27 @@ namespace Gameplay
         /// Five properties in use, although the enum defines eight.
         /// </summary>
         public int propertyCount = 0x5;
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(HeadPropertyBhvr.GroupKey.HideBtnMsg, CloseWindow);
+        }
+
+        /// <summary>Shows each property's base value with its bonus, one label a property.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            List<UILabel> labels = GetBhvr().HeadIconProperty;
+            for (int i = 0; i < propertyCount && i < labels.Count; i++)
+            {
+                HeadProperty property = (HeadProperty)i;
+                float value;
+                float bonus;
+                propertyBase.TryGetValue(property, out value);
+                propertyBonus.TryGetValue(property, out bonus);
+                UITools.FillLabel(labels[i], value + bonus);
+            }
+        }
     }
 }
