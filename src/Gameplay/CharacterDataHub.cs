@@ -119,6 +119,18 @@ namespace Gameplay{
             RegisterReplies();
         }
 
+        /// <summary>
+        /// Shows the changed data on the hall when it is open.
+        /// </summary>
+        private void RefreshHall()
+        {
+            GameHallWindow hall = BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetTaskProgressBar();
+            if (hall != null && this == Instance)
+            {
+                hall.Refresh();
+            }
+        }
+
         private static bool mRepliesRegistered;
 
         /// <summary>
@@ -857,6 +869,7 @@ namespace Gameplay{
             {
                 mInventoryMgr.AttributeValues[coinFamily] = value;
             }
+            RefreshHall();
         }
 
         /// <summary>
@@ -867,6 +880,7 @@ namespace Gameplay{
             int lastLevel = mInventoryMgr.Level;
             mInventoryMgr.Level = level;
             mInventoryMgr.Experience = exp;
+            RefreshHall();
             if (lastLevel > 0 && level > lastLevel)
             {
                 BehaviourLocator<LevelUpWindow, UISystem.LevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(lastLevel, level);

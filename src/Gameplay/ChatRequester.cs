@@ -407,6 +407,19 @@ namespace Gameplay
             Send(packet);
         }
 
+        /// <summary>
+        /// Sends a question to customer service (PlayerNameAckPacket: Type the question's kind,
+        /// Flag 1 when ticked to be answered, Name the text).
+        /// </summary>
+        public static void RequestCustomerService(byte kind, bool answer, string text)
+        {
+            PlayerNameAckPacket packet = new PlayerNameAckPacket();
+            packet.Type = kind;
+            packet.Flag = (byte)(answer ? 1 : 0);
+            packet.Name = text;
+            Send(packet);
+        }
+
         // ---- outlands ----
 
         /// <summary>

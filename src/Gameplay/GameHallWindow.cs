@@ -155,31 +155,16 @@ namespace Gameplay
             GameHallPostShowManager.Instance.ShowWindow();
         }
 
-        /// <summary>Shows the character's data again every refresh interval while the hall is open, so the server's updates reach it.</summary>
-        public override void Tick()
-        {
-            base.Tick();
-            if (!isActive)
-            {
-                return;
-            }
-            refreshInterval -= Time.deltaTime;
-            if (refreshInterval <= 0f)
-            {
-                refreshInterval = RefreshSeconds;
-                Refresh();
-            }
-        }
-
-        /// <summary>Seconds between two refreshes of the open hall.</summary>
-        private const float RefreshSeconds = 0.5f;
-
-        /// <summary>Fills the hall from the character's data: name, level, head and frame, money, energy, attack, defence, VIP and the red tips.</summary>
-        private void Refresh()
+        /// <summary>
+        /// Fills the open hall from the character's data: name, level, head and frame, money,
+        /// energy, attack, defence, VIP and the red tips (the data classes call it when the
+        /// server's updates change them, as CharacterChatData calls jwn).
+        /// </summary>
+        public void Refresh()
         {
             GameHallBhvr bhvr = GetBhvr();
             CharacterDataHub hub = GameContext.GetInstance();
-            if (bhvr == null || hub == null)
+            if (bhvr == null || hub == null || !isActive)
             {
                 return;
             }

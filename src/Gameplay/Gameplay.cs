@@ -993,6 +993,16 @@ namespace Gameplay
             get { return GetBhvr(); }
         }
 
+        /// <summary>Closing the settings saves them.</summary>
+        public override void CloseWindow()
+        {
+            if (isActive)
+            {
+                ConfigData.Instance.SaveData();
+            }
+            base.CloseWindow();
+        }
+
         /// <summary>Runs when EndOfFrameIterator is done; the view has nothing left to do then.</summary>
         private void OnEndOfFrame()
         {

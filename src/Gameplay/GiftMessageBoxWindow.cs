@@ -13,5 +13,11 @@ namespace Gameplay
         public GiftMessageBoxWindow()
         {
         }
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.GiftMessageBoxBhvr.GroupKey.Hide, CloseWindow);
+        }
     }
 }
