@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using ResKit;
 using ResManage;
 using UnityEngine;
@@ -31,6 +33,25 @@ namespace Game.Tests
             EngineLoop.PersistentRoot = Persistent;
             EngineLoop.Reset();
             GameUpdate.ProxyDownloader.Clear();
+            DropEarlierWindows();
+        }
+
+        /// <summary>
+        /// The windows live in statics made once a process; an earlier boot's are dropped so each
+        /// test's boot makes its own.
+        /// </summary>
+        static void DropEarlierWindows()
+        {
+            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
+            var windows = (IDictionary)typeof(UISystem.UIManager).GetField("mWindowDic", Static).GetValue(null);
+            foreach (object window in windows.Values)
+            {
+                Type type = window.GetType();
+                while (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(Gameplay.BehaviourLocator<,>)) type = type.BaseType;
+                type.GetField("_win", Static).SetValue(null, null);
+            }
+            windows.Clear();
+            ((IDictionary)typeof(UISystem.UIManager).GetField("mTypeDic", Static).GetValue(null)).Clear();
         }
 
         /// <summary>Runs frames (and the game's ticker, as GameStart.Update does) until done or the limit.</summary>

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using System.Diagnostics;
 using System.Threading;
 using Gameplay;
@@ -17,27 +15,8 @@ namespace Game.Tests
     /// </summary>
     public class LoginWindowTests : DataTest
     {
-        /// <summary>
-        /// The windows live in statics made once a process; an earlier boot's are dropped so this
-        /// boot makes its own.
-        /// </summary>
-        static void DropEarlierWindows()
-        {
-            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-            var windows = (IDictionary)typeof(UIManager).GetField("mWindowDic", Static).GetValue(null);
-            foreach (object window in windows.Values)
-            {
-                Type type = window.GetType();
-                while (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(BehaviourLocator<,>)) type = type.BaseType;
-                type.GetField("_win", Static).SetValue(null, null);
-            }
-            windows.Clear();
-            ((IDictionary)typeof(UIManager).GetField("mTypeDic", Static).GetValue(null)).Clear();
-        }
-
         static LoginBhvr BootToLogin()
         {
-            DropEarlierWindows();
             Program.RegisterScenes();
             SceneManager.LoadScene(Program.BootScene);
             LoginWindow window = null;
