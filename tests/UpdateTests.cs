@@ -29,9 +29,13 @@ namespace Game.Tests
         {
             foreach (string dir in new[] { "BelnoraLocal", "Asset" })
             {
-                Directory.CreateDirectory(Path.Combine(Root, "data/StreamingAssets", dir));
-                foreach (string file in Directory.GetFiles(Path.Combine(DataTest.RepoData, "StreamingAssets", dir)))
-                    File.Copy(file, Path.Combine(Root, "data/StreamingAssets", dir, Path.GetFileName(file)));
+                string from = Path.Combine(DataTest.RepoData, "StreamingAssets", dir);
+                foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                {
+                    string target = Path.Combine(Root, "data/StreamingAssets", dir, Path.GetRelativePath(from, file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target);
+                }
             }
             EngineLoop.DataRoot = Path.Combine(Root, "data");
             EngineLoop.PersistentRoot = Path.Combine(Root, "persistent");

@@ -1,0 +1,91 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Gameplay;
+using GameUpdate;
+using UISystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UpdateServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A first start in an update mode as a new user makes it: the host's boot against the update server
+    /// stand-in serving a copy of data/UpdateServer whose list names one more file.
+    /// </summary>
+    public class UpdateModeStartTests : DataTest
+    {
+        static bool Boot(Func<bool> done)
+        {
+            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
+            {
+                EngineLoop.Step();
+            }
+            return done();
+        }
+
+        /// <summary>UIManager makes the windows once a process (Init); a boot in a test starts without
+        /// them, as in a new process, and leaves none for the next test's boot.</summary>
+        static void NoWindows()
+        {
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+            IDictionary windows = (IDictionary)typeof(UIManager).GetField("mWindowDic", flags).GetValue(null);
+            foreach (Type window in windows.Keys)
+            {
+                Type locator = window;
+                while (locator.GetField("_win", flags) == null) locator = locator.BaseType;
+                locator.GetField("_win", flags).SetValue(null, null);
+            }
+            windows.Clear();
+            ((IDictionary)typeof(UIManager).GetField("mTypeDic", flags).GetValue(null)).Clear();
+        }
+
+        [Fact]
+        public void AFirstFullUpdateStartDownloadsTheNewFileLoadsTheSavedTablesAndOpensTheLoginWindow()
+        {
+            string server = Path.Combine(Persistent, "server");
+            foreach (string file in Directory.GetFiles(Path.Combine(RepoData, "UpdateServer"), "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(server, Path.GetRelativePath(Path.Combine(RepoData, "UpdateServer"), file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            byte[] added = System.Text.Encoding.UTF8.GetBytes("made for the try");
+            File.WriteAllBytes(Path.Combine(server, "windows/17828/added.txt"), added);
+            File.AppendAllText(Path.Combine(server, "windows/17828/list.ini"),
+                "added.txt," + FenbeRio.FenbeRio.Instance.ComputeSHA1HashByBytes(added) + "," + added.Length + "\n");
+            ClientDef.UpdateMode = UpdateMode.HOTUPDATE_FULL;
+            UpdateConstant.ConfigHost = "http://127.0.0.1:" + FileServer.DefaultPort;
+            bool loginOpen;
+            NoWindows();
+            try
+            {
+                using (new FileServer(server))
+                {
+                    Program.RegisterScenes();
+                    SceneManager.LoadScene(Program.BootScene);
+                    Boot(() => GameStart.Instance != null && GameStart.Instance.NormalMessageBox.Buttons[0].Message.functionName == "HandleButtonMessage");
+                    Assert.Equal(UpdateController.UpdateState.Checking, UpdateController.State);
+                    GameStart.Instance.NormalMessageBox.Buttons[0].Message.gameObject.SendMessage("OnClick");
+                    loginOpen = Boot(() => BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
+                        && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive);
+                }
+            }
+            finally
+            {
+                ClientDef.UpdateMode = UpdateMode.NONE;
+                UpdateConstant.ConfigHost = null;
+                NoWindows();
+            }
+            Assert.Equal(added, File.ReadAllBytes(Path.Combine(Persistent, "Asset/added.txt")));
+            Assert.True(File.Exists(Path.Combine(Persistent, "Asset/CSV/CSVTables.unity3d/MainAsset.asset")));
+            Assert.NotNull(CSVTableBundle.Load("uiresource"));
+            Assert.True(loginOpen);
+        }
+    }
+}
