@@ -70,7 +70,7 @@ namespace Game.Tests
             }
         }
 
-        static void CopyTree(string from, string to)
+        internal static void CopyTree(string from, string to)
         {
             foreach (string file in System.IO.Directory.GetFiles(from, "*", System.IO.SearchOption.AllDirectories))
             {

@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Gameplay;
 using GameUpdate;
@@ -29,32 +27,11 @@ namespace Game.Tests
             return done();
         }
 
-        /// <summary>UIManager makes the windows once a process (Init); a boot in a test starts without
-        /// them, as in a new process, and leaves none for the next test's boot.</summary>
-        static void NoWindows()
-        {
-            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
-            IDictionary windows = (IDictionary)typeof(UIManager).GetField("mWindowDic", flags).GetValue(null);
-            foreach (Type window in windows.Keys)
-            {
-                Type locator = window;
-                while (locator.GetField("_win", flags) == null) locator = locator.BaseType;
-                locator.GetField("_win", flags).SetValue(null, null);
-            }
-            windows.Clear();
-            ((IDictionary)typeof(UIManager).GetField("mTypeDic", flags).GetValue(null)).Clear();
-        }
-
         [Fact]
         public void AFirstFullUpdateStartDownloadsTheNewFileLoadsTheSavedTablesAndOpensTheLoginWindow()
         {
             string server = Path.Combine(Persistent, "server");
-            foreach (string file in Directory.GetFiles(Path.Combine(RepoData, "UpdateServer"), "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(server, Path.GetRelativePath(Path.Combine(RepoData, "UpdateServer"), file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            BootTests.CopyTree(Path.Combine(RepoData, "UpdateServer"), server);
             byte[] added = System.Text.Encoding.UTF8.GetBytes("made for the try");
             File.WriteAllBytes(Path.Combine(server, "windows/17828/added.txt"), added);
             File.AppendAllText(Path.Combine(server, "windows/17828/list.ini"),
@@ -62,7 +39,6 @@ namespace Game.Tests
             ClientDef.UpdateMode = UpdateMode.HOTUPDATE_FULL;
             UpdateConstant.ConfigHost = "http://127.0.0.1:" + FileServer.DefaultPort;
             bool loginOpen;
-            NoWindows();
             try
             {
                 using (new FileServer(server))
@@ -80,7 +56,6 @@ namespace Game.Tests
             {
                 ClientDef.UpdateMode = UpdateMode.NONE;
                 UpdateConstant.ConfigHost = null;
-                NoWindows();
             }
             Assert.Equal(added, File.ReadAllBytes(Path.Combine(Persistent, "Asset/added.txt")));
             Assert.True(File.Exists(Path.Combine(Persistent, "Asset/CSV/CSVTables.unity3d/MainAsset.asset")));
