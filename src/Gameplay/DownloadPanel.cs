@@ -28,6 +28,20 @@ namespace Gameplay
         {
             bInstall = false;
         }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(DownloadBhvr.GroupKey.Close, CloseWindow);
+            GetBhvr().RegisterMessage(DownloadBhvr.GroupKey.OnReconnect, OnReconnect);
+        }
+
+        /// <summary>Reconnect starts the update again, as the boot's network-error box does.</summary>
+        private void OnReconnect()
+        {
+            mBlNoNet = false;
+            GameUpdate.UpdateController.StartWorking();
+        }
     }
 
 

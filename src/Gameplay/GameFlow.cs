@@ -236,9 +236,16 @@ namespace Gameplay
 			ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.E_PlayerInfoTag_Limit, 0);
 		}
 
+		/// <summary>
+		/// Leaves the game for the login screen: the session and the characters' data are dropped,
+		/// the windows forget the player, and the login level is loaded (its arrival opens the login
+		/// window).
+		/// </summary>
 		public static void GameQuit()
 		{
-			Application.Quit();
+			SessionManager.GetInstance().OnlyCleanData();
+			UIManager.ClearDataForLogin();
+			ShowLoadingProgress();
 		}
 
 		static void EndGamePlay()

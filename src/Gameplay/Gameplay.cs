@@ -970,10 +970,46 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Closes the window.</summary>
+        /// <summary>
+        /// Closes the window; called when the server confirms the bind, the guest account stored on
+        /// the device then becomes the bound account (newest first in the file).
+        /// </summary>
         public void HideUI()
         {
             CloseWindow();
+            if (bindStep != 1)
+            {
+                return;
+            }
+            bindStep = 0;
+            List<UserAccount> accounts = LocalFileUtil.ReadAccountFromFile();
+            UserAccount guest = accounts.Find(a => a.IsGuest);
+            if (guest != null)
+            {
+                guest.Bind(EAccountSystemType.E_AccountSystemType_Self, accountName, accountPassword);
+                if (accountComparison == null)
+                {
+                    accountComparison = (x, y) => y.Timestamp.CompareTo(x.Timestamp);
+                }
+                accounts.Sort(accountComparison);
+                LocalFileUtil.WriteAccountsToFile(accounts);
+            }
+        }
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TrialBindBhvr.GroupKey.OnBind, OnBind);
+            GetBhvr().RegisterMessage(TrialBindBhvr.GroupKey.OnClose, CloseWindow);
+        }
+
+        /// <summary>Asks the server to bind the guest account to the name and password typed in.</summary>
+        private void OnBind()
+        {
+            accountName = GetBhvr().AccountInput.value;
+            accountPassword = GetBhvr().PasswordInput.value;
+            bindStep = 1;
+            ChatRequester.ReqBind(EAccountSystemType.E_AccountSystemType_Self, accountName, accountPassword);
         }
     }
     public sealed partial class UISystemView : BhvrViewBase<UISystemView, UISystemBhvr>

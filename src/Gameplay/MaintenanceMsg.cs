@@ -9,5 +9,25 @@ namespace Gameplay
     {
         //维护公告列表数据
         private List<MaintainBoardItem> boardItems = new List<MaintainBoardItem>();
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(MaintenanceMsgBhvr.GroupKey.OnHide, CloseWindow);
+            GetBhvr().RegisterMessage(MaintenanceMsgBhvr.GroupKey.OnUpdateInfoClick, OnUpdateInfoClick);
+        }
+
+        /// <summary>Opens the message with its text.</summary>
+        public void ShowMsg(string text)
+        {
+            OpenWindow();
+            UISystem.UITools.FillLabel(GetBhvr().Text, text);
+        }
+
+        /// <summary>The update-info button opens the maintenance board.</summary>
+        private void OnUpdateInfoClick()
+        {
+            BehaviourLocator<MaintenanceBoard, MaintenanceBoardBhvr>.GetTaskProgressBar().OpenWindow();
+        }
     }
 }

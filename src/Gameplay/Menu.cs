@@ -8,5 +8,53 @@ using UISystem;
         /// </summary>
         public sealed class Menu : BehaviourLocator<Menu, UISystem.MenuBhvr>
         {
+            public override void AddBehaviour(UIBehavior bhvr)
+            {
+                base.AddBehaviour(bhvr);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ClickUsersCenter, OnClickUsersCenter);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ShowPublicBoardWin, OnShowPublicBoardWin);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ClickHelp, OnClickHelp);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ClickExchange, OnClickExchange);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ShowSystemBtnMsg, OnShowSystemBtnMsg);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.ClickReturnLogining, OnClickReturnLogining);
+                GetBhvr().RegisterMessage(MenuBhvr.GroupKey.CloseMenuWin, CloseWindow);
+            }
+
+            /// <summary>The user centre is the login channel's: its login action answers the event.</summary>
+            private void OnClickUsersCenter()
+            {
+                GameFlow.GetInstance().Trigger<LocalGame.Event.OnShowUserCenter>();
+            }
+
+            /// <summary>The public board is the announcement window.</summary>
+            private void OnShowPublicBoardWin()
+            {
+                BehaviourLocator<NoticeWindow, GonggaoBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+
+            private void OnClickHelp()
+            {
+                BehaviourLocator<HelpWindow, HelpBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+
+            /// <summary>The exchange button opens the CDKey panel.</summary>
+            private void OnClickExchange()
+            {
+                BehaviourLocator<CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+
+            private void OnShowSystemBtnMsg()
+            {
+                BehaviourLocator<UISystemView, UISystemBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+
+            /// <summary>
+            /// Back to login goes through the login action of the channel, which registered for the
+            /// event (a test login quits the game flow at once, a channel login logs out of its SDK first).
+            /// </summary>
+            private void OnClickReturnLogining()
+            {
+                GameFlow.GetInstance().Trigger<LocalGame.Event.OnQuitToLogin>();
+            }
         }
     }
