@@ -1,7 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 using Gameplay;
 using UISystem;
 using UnityEngine;
@@ -15,68 +11,18 @@ namespace Game.Tests
     /// The login screen's way out: Escape's quit prompt and the menu's back-to-login, run from the
     /// open login window as the host boots to it.
     /// </summary>
-    public class AccountWindowTests : DataTest, IDisposable
+    public class AccountWindowTests : DataTest
     {
-        public AccountWindowTests()
-        {
-            ForgetWindows();
-        }
-
-        void IDisposable.Dispose()
-        {
-            ForgetWindows();
-            Dispose();
-        }
-
-        /// <summary>
-        /// UIManager makes its windows once a process and each window type caches its instance, so
-        /// a boot after another one in the test process starts from no windows, as a fresh player does.
-        /// </summary>
-        static void ForgetWindows()
-        {
-            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-            Dictionary<Type, Type> registered = (Dictionary<Type, Type>)typeof(UIManager).GetField("mTypeDic", statics).GetValue(null);
-            foreach (Type window in registered.Values)
-            {
-                Type locator = window;
-                while (!locator.IsGenericType || locator.GetGenericTypeDefinition() != typeof(BehaviourLocator<,>))
-                {
-                    locator = locator.BaseType;
-                }
-                locator.GetField("_win", statics).SetValue(null, null);
-            }
-            registered.Clear();
-            ((IDictionary)typeof(UIManager).GetField("mWindowDic", statics).GetValue(null)).Clear();
-        }
-
-        static bool LoginOpen()
-        {
-            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
-                && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive
-                && !BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive;
-        }
-
         static void BootToLogin()
         {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            RunUntil(LoginOpen, 3000);
-            Assert.True(LoginOpen());
-        }
-
-        /// <summary>Holds the key as a host does (the stand-in keeps the wanted keys and reads them each frame).</summary>
-        static void HoldKey(KeyCode key)
-        {
-            HashSet<KeyCode> wanted = (HashSet<KeyCode>)typeof(Input).GetField("s_Wanted", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            wanted.Add(key);
+            Assert.True(Boot(() => LoginOpen() && !BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive));
         }
 
         [Fact]
         public void EscapeOnTheLoginScreenAsksToQuitAndItsOkQuits()
         {
             BootToLogin();
-            HoldKey(KeyCode.Escape);
-            EngineLoop.Step();
+            Program.Command("key Escape");
             MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(box.isActive);
             box.GetBhvr().MessageRespondOneParam(new object[] { box.GetBhvr().gameObject, (int)MessageBoxBhvr.GroupKey.OnBtnClick, 0, (int)MessageBox.ButtonType.OK });

@@ -17,23 +17,6 @@ namespace Game.Tests
     /// </summary>
     public class BootTests : DataTest
     {
-        static bool Boot(Func<bool> done)
-        {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                EngineLoop.Step();
-            }
-            return done();
-        }
-
-        static bool LoginOpen()
-        {
-            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
-                && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive;
-        }
-
         [Fact]
         public void TheBootLoadsTheTablesAndTheOpeningSceneAndOpensTheLoginWindow()
         {

@@ -1,10 +1,15 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.Threading;
+using Gameplay;
+using UISystem;
 using System.IO;
 using System.Reflection;
 using ResKit;
 using ResManage;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -37,8 +42,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The windows live in statics made once a process; an earlier boot's are dropped so each
-        /// test's boot makes its own.
+        /// The windows and the event hub's handlers live in statics made once a process; an earlier
+        /// boot's are dropped so each test's boot makes its own.
         /// </summary>
         static void DropEarlierWindows()
         {
@@ -52,6 +57,25 @@ namespace Game.Tests
             }
             windows.Clear();
             ((IDictionary)typeof(UISystem.UIManager).GetField("mTypeDic", Static).GetValue(null)).Clear();
+            ((IDictionary)typeof(GameBase.EventCenter).GetField("mEvents", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameBase.EventCenter.Instance)).Clear();
+        }
+
+        /// <summary>Boots as the host does (its scenes) and runs frames in real time until done, at most 20 s.</summary>
+        protected static bool Boot(Func<bool> done)
+        {
+            Program.RegisterScenes();
+            SceneManager.LoadScene(Program.BootScene);
+            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
+            {
+                EngineLoop.Step();
+            }
+            return done();
+        }
+
+        protected static bool LoginOpen()
+        {
+            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
+                && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive;
         }
 
         /// <summary>Runs frames (and the game's ticker, as GameStart.Update does) until done or the limit.</summary>

@@ -87,7 +87,7 @@ namespace Gameplay
             hall.RegisterMessage(GameHallBhvr.GroupKey.BagBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EquipEnhance, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ChangeEquipBtnMsg, () => Open(BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.FriendBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Friend, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ShowWinBtnMsg, () => Open(BehaviourLocator<ImageShowWindow, ImageShowBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ShowWinBtnMsg, () => Open(BehaviourLocator<Menu, MenuBhvr>.GetTaskProgressBar()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.PowerRankBtnMsg, ClickPowerRank);
             hall.RegisterMessage(GameHallBhvr.GroupKey.HeadBtnMsg, () => Open(BehaviourLocator<MySelfInfo, MySelfInfoBhvr>.GetTaskProgressBar()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.OutlandBtnMsg, () => Open(BehaviourLocator<OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar()));
