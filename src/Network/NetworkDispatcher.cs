@@ -277,7 +277,10 @@ public class NetworkDispatcher
         }
     }
 
-    private static ushort OpCodeOf(Type type, ushort reply)
+    /// <summary>
+    /// The opcode a request of the type goes out under (the servers find its class by it).
+    /// </summary>
+    public static ushort OpCodeOf(Type type, ushort reply)
     {
         System.Reflection.FieldInfo field = type.GetField("MessageId") ?? type.GetField("OpCode");
         return field != null ? (ushort)field.GetValue(null) : reply;
