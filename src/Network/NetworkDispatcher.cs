@@ -337,6 +337,11 @@ public class NetworkDispatcher
     private void Dispatch(ushort opcode, byte[] body)
     {
         mAwaited.Remove(opcode);
+        if (opcode == S2CMessage02.OpCode)
+        {
+            // An error code is the answer to the requests waiting: they were refused.
+            mAwaited.Clear();
+        }
         List<Action> bare;
         if (mBareHandlers.TryGetValue(opcode, out bare))
         {

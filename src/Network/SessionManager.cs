@@ -17,6 +17,7 @@ public class SessionManager
     private uint mZoneId;
     private uint mToken;
     private bool mNewRole;
+    private bool mReconnecting;
     private string mGameServerAddress;
     private ushort mGameServerPort;
 
@@ -40,7 +41,51 @@ public class SessionManager
     /// </summary>
     public void LoginAuth()
     {
-        NetworkDispatcher.GetInstance().Connect(GameBase.AuthIP.Instance.IP, GameBase.AuthIP.Instance.Port, ConnectState.Auth);
+        Connect(GameBase.AuthIP.Instance.IP, GameBase.AuthIP.Instance.Port, ConnectState.Auth);
+    }
+
+    /// <summary>
+    /// Connects with the linking tip up; SessionService takes it down when the result comes.
+    /// </summary>
+    private void Connect(string ip, int port, ConnectState state)
+    {
+        NetLinkingState linking = BehaviourLocator<NetLinkingState, UISystem.NetLinkingStateBhvr>.GetTaskProgressBar();
+        if (linking != null)
+        {
+            linking.OpenWindow();
+        }
+        NetworkDispatcher.GetInstance().Connect(ip, port, state);
+    }
+
+    /// <summary>
+    /// After a lost connection: logs the same account in again; once logged in, the zone it was
+    /// in is entered again (ResumeZone).
+    /// </summary>
+    public void Reconnect()
+    {
+        mReconnecting = true;
+        LoginAuth();
+    }
+
+    /// <summary>
+    /// Runs when the account is logged in: a reconnect enters the zone it was in.
+    /// </summary>
+    public void ResumeZone()
+    {
+        if (mReconnecting)
+        {
+            mReconnecting = false;
+            SelectZone(mZoneId, false);
+        }
+    }
+
+    /// <summary>
+    /// Gives up the session and goes back to the login screen.
+    /// </summary>
+    public void GotoLogin()
+    {
+        OnlyCleanData();
+        GameFlow.ShowLoadingProgress();
     }
 
     /// <summary>
@@ -65,7 +110,7 @@ public class SessionManager
         mGameServerAddress = server.Address;
         mGameServerPort = server.Port;
         NetworkDispatcher.Send(new S2CUnregisteredMessage1());
-        NetworkDispatcher.GetInstance().Connect(mGameServerAddress, mGameServerPort, ConnectState.Session);
+        Connect(mGameServerAddress, mGameServerPort, ConnectState.Session);
     }
 
     public uint Token
@@ -111,5 +156,6 @@ public class SessionManager
         mZoneId = 0;
         mToken = 0;
         mNewRole = false;
+        mReconnecting = false;
     }
 }

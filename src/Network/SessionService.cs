@@ -91,6 +91,23 @@ public class SessionService
                 }
             }
         }
+        if (notify == NetRecNotifyType.S2C_ConnSvrOk || notify == NetRecNotifyType.S2C_ConnSvrErr)
+        {
+            NetLinkingState linking = BehaviourLocator<NetLinkingState, NetLinkingStateBhvr>.GetTaskProgressBar();
+            if (linking != null)
+            {
+                linking.CloseWindow();
+            }
+        }
+        if (state == ConnectState.Session && (notify == NetRecNotifyType.S2C_SendOrRecvErr || notify == NetRecNotifyType.S2C_DisConnOk))
+        {
+            // The connection is lost after login: reconnect or go back to the login screen.
+            NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetTaskProgressBar();
+            if (reconnect != null)
+            {
+                reconnect.Show(p => SessionManager.GetInstance().Reconnect(), p => SessionManager.GetInstance().GotoLogin());
+            }
+        }
         else if (notify == NetRecNotifyType.S2C_ConnSvrErr || notify == NetRecNotifyType.S2C_SendOrRecvErr)
         {
             var login = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
@@ -144,6 +161,7 @@ public class SessionService
     {
         SessionManager.GetInstance().Send(new ZoneAckPacket());
         SessionManager.GetInstance().Send(new ZonePubAckPacket());
+        SessionManager.GetInstance().ResumeZone();
     }
 
     private void OnZonePubList(ZonePubListPacket packet)
