@@ -44,6 +44,9 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            // UIManager's windows outlive the engine. Going back to login leaves the loading screen up
+            // (the login level waits for the hall's, which the stand-in's atlas types stop): closed.
+            BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().CloseWindow();
             EngineLoop.Reset();
             try { Directory.Delete(mPersistent, true); } catch (IOException) { }
         }

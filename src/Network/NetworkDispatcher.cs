@@ -138,8 +138,8 @@ public class NetworkDispatcher
             }
             mStream = stream;
             mConnected = true;
+            Notify(NetRecNotifyType.S2C_ConnSvrOk);
         }
-        Notify(NetRecNotifyType.S2C_ConnSvrOk);
         byte[] head = new byte[Network.Constant.PacketHeadSize];
         try
         {
@@ -170,8 +170,8 @@ public class NetworkDispatcher
                     return;
                 }
                 mConnected = false;
+                Notify(NetRecNotifyType.S2C_SendOrRecvErr);
             }
-            Notify(NetRecNotifyType.S2C_SendOrRecvErr);
         }
     }
 
@@ -212,6 +212,9 @@ public class NetworkDispatcher
             mStream = null;
             mConnected = false;
             mReceived.Clear();
+            // What the old connection reported is no longer news (the check and the report are
+            // under the same lock in Run, so none comes after this).
+            mNotifies.Clear();
         }
         mAwaited.Clear();
         if (reason != DisconncetType.ActiveDataFinishDisconn && mState != ConnectState.None)
