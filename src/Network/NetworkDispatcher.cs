@@ -138,8 +138,8 @@ public class NetworkDispatcher
             }
             mStream = stream;
             mConnected = true;
+            Notify(NetRecNotifyType.S2C_ConnSvrOk);
         }
-        Notify(NetRecNotifyType.S2C_ConnSvrOk);
         byte[] head = new byte[Network.Constant.PacketHeadSize];
         try
         {
@@ -170,8 +170,8 @@ public class NetworkDispatcher
                     return;
                 }
                 mConnected = false;
+                Notify(NetRecNotifyType.S2C_SendOrRecvErr);
             }
-            Notify(NetRecNotifyType.S2C_SendOrRecvErr);
         }
     }
 
@@ -212,6 +212,9 @@ public class NetworkDispatcher
             mStream = null;
             mConnected = false;
             mReceived.Clear();
+            // What the old connection reported is no longer news (the check and the report are
+            // under the same lock in Run, so none comes after this).
+            mNotifies.Clear();
         }
         mAwaited.Clear();
         if (reason != DisconncetType.ActiveDataFinishDisconn && mState != ConnectState.None)
@@ -277,7 +280,10 @@ public class NetworkDispatcher
         }
     }
 
-    private static ushort OpCodeOf(Type type, ushort reply)
+    /// <summary>
+    /// The opcode a request of the type goes out under (the servers find its class by it).
+    /// </summary>
+    public static ushort OpCodeOf(Type type, ushort reply)
     {
         System.Reflection.FieldInfo field = type.GetField("MessageId") ?? type.GetField("OpCode");
         return field != null ? (ushort)field.GetValue(null) : reply;
@@ -334,6 +340,11 @@ public class NetworkDispatcher
     private void Dispatch(ushort opcode, byte[] body)
     {
         mAwaited.Remove(opcode);
+        if (opcode == S2CMessage02.OpCode)
+        {
+            // An error code is the answer to the requests waiting: they were refused.
+            mAwaited.Clear();
+        }
         List<Action> bare;
         if (mBareHandlers.TryGetValue(opcode, out bare))
         {
