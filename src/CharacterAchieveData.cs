@@ -113,6 +113,36 @@ public class CharacterAchieveData : ObNPMemberBase
         }
     }
 
+    private static bool sRepliesRegistered;
+
+    /// <summary>
+    /// Registers, once for all characters, the reply to an achievement's reward taken.
+    /// </summary>
+    public CharacterAchieveData()
+    {
+        if (!sRepliesRegistered)
+        {
+            sRepliesRegistered = true;
+            NetworkDispatcher.GetInstance().Register<PlayerCounterPacket>(OnSubmitAchieve);
+        }
+    }
+
+    /// <summary>
+    /// An achievement's reward was taken: Id is the achievement, Kind its state now and Value the
+    /// achievement score.
+    /// </summary>
+    public static void OnSubmitAchieve(PlayerCounterPacket packet)
+    {
+        CharacterAchieveData data = GameContext<CharacterAchieveData>.instance;
+        if (data == null)
+        {
+            return;
+        }
+        data.UpdateData(packet.Id, (ETaskState)packet.Kind);
+        data.AchieveScoreFromServer = (uint)packet.Value;
+        TaskView.GetTaskProgressBar().Refresh();
+    }
+
     #region Data define
 
     public uint RewardBitFlag;

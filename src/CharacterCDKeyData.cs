@@ -71,6 +71,36 @@ public class CharacterCDKeyData : ObNPMemberBase
         {
             this.mTryTimes = CharacterCDKeyData.TRY_COUNT;
         }
+        RegisterReplies();
     }
     #endregion
+
+    static bool sRepliesRegistered;
+
+    /// <summary>
+    /// Registers, once for all characters, the answers to a key sent: PlayerMessagePacket when the
+    /// key was taken (its gift comes as a mail), a CDKey error code when it was refused.
+    /// </summary>
+    static void RegisterReplies()
+    {
+        if (sRepliesRegistered)
+        {
+            return;
+        }
+        sRepliesRegistered = true;
+        NetworkDispatcher.GetInstance().Register<Gameplay.PlayerMessagePacket>(p => Gameplay.BehaviourLocator<Gameplay.CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OnKeyTaken());
+        NetworkDispatcher.GetInstance().Register<Gameplay.S2CMessage02>(OnError);
+    }
+
+    /// <summary>
+    /// A refused key counts as a wrong try.
+    /// </summary>
+    static void OnError(Gameplay.S2CMessage02 packet)
+    {
+        CharacterCDKeyData data = Gameplay.GameContext<CharacterCDKeyData>.instance;
+        if (data != null && packet.Index >= (ushort)EErrorCode.E_ECode_CDKey_SysLimit && packet.Index <= (ushort)EErrorCode.E_ECode_CDKey_Time)
+        {
+            data.ErrorTry();
+        }
+    }
 }

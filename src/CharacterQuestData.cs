@@ -452,6 +452,55 @@ public partial class CharacterQuestData : ObNPMemberBase
         checkTime = Time.time;
         delayTime = ClientConst.SECOND_OF_DAY;
         isCheckSystem = true;
+        RegisterReplies();
+    }
+
+    private static bool sRepliesRegistered;
+
+    /// <summary>
+    /// Registers, once for all characters, the replies to a quest handed in and to a liveness box
+    /// taken; they change the quests of the character now playing.
+    /// </summary>
+    private static void RegisterReplies()
+    {
+        if (sRepliesRegistered)
+        {
+            return;
+        }
+        sRepliesRegistered = true;
+        NetworkDispatcher.GetInstance().Register<PlayerActTempPacket>(OnSubmitTask);
+        NetworkDispatcher.GetInstance().Register<PlayerCounterListPacket>(OnActivityReward);
+    }
+
+    /// <summary>
+    /// A quest was handed in: ActivityId is the quest, Step its state now; the open task windows
+    /// show it.
+    /// </summary>
+    public static void OnSubmitTask(PlayerActTempPacket packet)
+    {
+        CharacterQuestData quests = GameContext.Quest;
+        if (quests == null)
+        {
+            return;
+        }
+        quests.UpdateSubmitTimes(packet.ActivityId);
+        quests.UpdateData(packet.ActivityId, (ETaskState)packet.Step);
+        TaskView.GetTaskProgressBar().Refresh();
+        ActivateTaskWindow.GetTaskProgressBar().Refresh();
+    }
+
+    /// <summary>
+    /// A liveness box was taken: Count is the reward flags now, Flags the box taken.
+    /// </summary>
+    public static void OnActivityReward(PlayerCounterListPacket packet)
+    {
+        CharacterQuestData quests = GameContext.Quest;
+        if (quests == null)
+        {
+            return;
+        }
+        quests.SetRewardBitFlag(packet.Count);
+        ActivateTaskWindow.GetTaskProgressBar().Refresh();
     }
 
     /// <summary>

@@ -16,6 +16,47 @@ public class CharacterSignInData
 
     public CharacterSignInData()
     {
+        if (!sRepliesRegistered)
+        {
+            sRepliesRegistered = true;
+            NetworkDispatcher.GetInstance().Register<ZoneDetailPacket>(OnMonthSignIn);
+            NetworkDispatcher.GetInstance().Register<PlayerSignStatePacket>(OnSumSignIn);
+        }
+    }
+
+    private static bool sRepliesRegistered;
+
+    /// <summary>
+    /// Today was signed: ZoneId is the day signed, Level the days signed this month, PlayerUlidList
+    /// the items given. The sign-in panel shows the days and the get panel the reward.
+    /// </summary>
+    public static void OnMonthSignIn(ZoneDetailPacket packet)
+    {
+        CharacterSignInData data = GameContext<CharacterSignInData>.instance;
+        if (data == null)
+        {
+            return;
+        }
+        data.mSignDays = packet.Level;
+        data.mTodaySigned = true;
+        data.SignToday();
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().Refresh();
+        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetTaskProgressBar().ShowMonthSignIn(packet);
+    }
+
+    /// <summary>
+    /// The reward for a number of signed days was taken: Day is that number.
+    /// </summary>
+    public static void OnSumSignIn(PlayerSignStatePacket packet)
+    {
+        CharacterSignInData data = GameContext<CharacterSignInData>.instance;
+        if (data == null)
+        {
+            return;
+        }
+        data.sumSignBits |= 1u << packet.Day;
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().Refresh();
+        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetTaskProgressBar().ShowSumSignIn();
     }
 
 

@@ -8,5 +8,16 @@ namespace Gameplay
     /// </summary>
     public sealed class AchieveTipWindow : BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>
     {
+        /// <summary>
+        /// Shows the tip of a finished achievement, or of a finished task.
+        /// </summary>
+        public void ShowTip(bool isAchieve)
+        {
+            OpenWindow();
+            UISystem.GetAchieveTipBhvr bhvr = GetBhvr();
+            UISystem.UITools.SetActive(bhvr.AchieveObj, isAchieve);
+            UISystem.UITools.SetActive(bhvr.TaskObj, !isAchieve);
+            bhvr.TriggerBtn.isEnabled = true;
+        }
     }
 }

@@ -238,6 +238,40 @@ namespace Gameplay
             SendMail(mailId, 3);
         }
 
+        /// <summary>
+        /// Marks the character's mails read once the mailbox is open (PlayerMailReadAckPacket: Flags
+        /// 1).
+        /// </summary>
+        public static void ReadMail()
+        {
+            PlayerMailReadAckPacket packet = new PlayerMailReadAckPacket();
+            packet.Flags = 1;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Takes the attachments of several mails at once (PlayerUlidAckPacket: UlidList the mail
+        /// ids).
+        /// </summary>
+        public static void ReceiveAllMail(List<ulong> mailIds)
+        {
+            PlayerUlidAckPacket packet = new PlayerUlidAckPacket();
+            packet.Count = (byte)mailIds.Count;
+            packet.UlidList = mailIds.ToArray();
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Exchanges a CDKey for its gift, which comes as a mail (PlayerNoticePacket: Notice the
+        /// key).
+        /// </summary>
+        public static void UseCDKey(string key)
+        {
+            PlayerNoticePacket packet = new PlayerNoticePacket();
+            packet.Notice = key;
+            Send(packet);
+        }
+
         // ---- friends ----
 
         /// <summary>
@@ -335,6 +369,37 @@ namespace Gameplay
         {
             PlayerSignAckPacket packet = new PlayerSignAckPacket();
             packet.Day = (byte)days;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Signs in for a day of the month and takes its reward (ZoneCountPacket: Count the day).
+        /// </summary>
+        public static void RequestMonthSignIn(uint day)
+        {
+            ZoneCountPacket packet = new ZoneCountPacket();
+            packet.Count = day;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Takes the reward of a finished achievement (PlayerAchieveAckPacket).
+        /// </summary>
+        public static void SubmitAchieve(uint achieveId)
+        {
+            PlayerAchieveAckPacket packet = new PlayerAchieveAckPacket();
+            packet.AchieveId = (int)achieveId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Takes a liveness box of the activity window (PlayerCounterListAckPacket: Count the
+        /// reward id).
+        /// </summary>
+        public static void RequestActivityReward(uint rewardId)
+        {
+            PlayerCounterListAckPacket packet = new PlayerCounterListAckPacket();
+            packet.Count = rewardId;
             Send(packet);
         }
 

@@ -611,6 +611,117 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// Opens the window on a list (achievements, main-line, daily or activity quests).
+        /// </summary>
+        public void ShowTask(TaskView.CheckType checkType)
+        {
+            primaryCheckType = checkType;
+            selectedIndex = 0;
+            isShown = true;
+            isDirty = true;
+            OpenWindow();
+            BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetTaskProgressBar().CloseWindow();
+            Tick();
+        }
+
+        public override void CloseWindow()
+        {
+            isShown = false;
+            base.CloseWindow();
+        }
+
+        /// <summary>
+        /// Asks for the list to be built again on the next frame, after a reply changed it.
+        /// </summary>
+        public void Refresh()
+        {
+            isDirty = true;
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+            if (isShown && isDirty)
+            {
+                isDirty = false;
+                endlessDataProviders = BuildList(primaryCheckType);
+            }
+        }
+
+        /// <summary>
+        /// The rows of a list: one per achievement group, per main-line or daily quest chain, or
+        /// per activity quest.
+        /// </summary>
+        private static List<IEndlessDataProvider> BuildList(TaskView.CheckType checkType)
+        {
+            List<IEndlessDataProvider> list = new List<IEndlessDataProvider>();
+            switch (checkType)
+            {
+                case TaskView.CheckType.EAchieve:
+                    list.AddRange(AchieveCsv.Instance.GetAchieveGroups().ToArray());
+                    break;
+                case TaskView.CheckType.EMainQuest:
+                    list.AddRange(new List<QuestCsv.MainTask>(QuestCsv.Instance.GetMainTasks().Values).ToArray());
+                    break;
+                case TaskView.CheckType.EDailyQuest:
+                    list.AddRange(new List<QuestCsv.DayTask>(QuestCsv.Instance.GetDayTasks().Values).ToArray());
+                    break;
+                case TaskView.CheckType.EActivate:
+                    list.AddRange(GameContext.Quest.GetTaskByQuestType(EQuestType.EActivity).ToArray());
+                    break;
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The rows now shown.
+        /// </summary>
+        public List<IEndlessDataProvider> GetList()
+        {
+            return endlessDataProviders;
+        }
+
+        /// <summary>
+        /// Hands in the row's finished quest, or takes the reward of the row's finished
+        /// achievement; a row with nothing finished sends nothing.
+        /// </summary>
+        public void SubmitTask(int index)
+        {
+            selectedIndex = index;
+            IEndlessDataProvider row = endlessDataProviders[index];
+            CharacterQuestData.Quest quest = null;
+            if (row is QuestCsv.MainTask)
+            {
+                quest = ((QuestCsv.MainTask)row).SearchCurProcedingTask();
+            }
+            else if (row is QuestCsv.DayTask)
+            {
+                quest = ((QuestCsv.DayTask)row).SearchCurProcedingTask();
+            }
+            else if (row is CharacterQuestData.Quest)
+            {
+                quest = (CharacterQuestData.Quest)row;
+            }
+            else if (row is AchieveCsv.AchieveGroup)
+            {
+                foreach (AchieveCsv.AchieveData data in ((AchieveCsv.AchieveGroup)row).Achieves)
+                {
+                    CharacterAchieveData.Achieve achieve = GameContext.GetInstance().GetAchieveData(data.AchieveId);
+                    if (achieve != null && achieve.State == ETaskState.COUNT_FINISHED)
+                    {
+                        ChatRequester.SubmitAchieve(achieve.AchieveId);
+                        return;
+                    }
+                }
+                return;
+            }
+            if (quest != null && quest.State == ETaskState.EFinish && ChatRequester.CanSubmitTask())
+            {
+                ChatRequester.SubmitTask(quest.TaskId);
+            }
+        }
+
+        /// <summary>
         /// ELimit ends the list and is the default for both check slots, so keep it last.
         /// </summary>
         public enum CheckType
@@ -1094,6 +1205,27 @@ namespace Gameplay
 
         public VipFeatView()
         {
+        }
+
+        /// <summary>
+        /// Opens the list of what every VIP level gives, on the player's level.
+        /// </summary>
+        public void ShowVipFeat()
+        {
+            vipLevel = GameContext.GetInstance().GetVipLevel();
+            OpenWindow();
+            List<IEndlessDataProvider> list = new List<IEndlessDataProvider>();
+            int index = 0;
+            for (int level = 0; CSVData.CharVip.Instance.GetVIPInfoByVipLevel(level) != null; level++)
+            {
+                if (level == vipLevel)
+                {
+                    index = list.Count;
+                }
+                list.Add(CSVData.CharVip.Instance.GetVIPInfoByVipLevel(level));
+            }
+            GetBhvr().EndlessList.SetData(list);
+            GetBhvr().EndlessList.ZoomToIndex(index);
         }
     }
     public sealed class WaitingDataView : BhvrViewBase<WaitingDataView, WaitingDataBhvr>

@@ -135,5 +135,39 @@ namespace Gameplay
             /// </summary>
             EChoose = 0, //筛选按下
         }
+
+        /// <summary>
+        /// Points the mask at one step of a screen: only that screen's root and the step's object
+        /// of its array show.
+        /// </summary>
+        public void Play(WinType winType, int step)
+        {
+            OpenWindow();
+            GuideMaskBhvr bhvr = GetBhvr();
+            GameObject[][] screens = Screens(bhvr);
+            for (int i = 0; i < screens.Length; i++)
+            {
+                for (int j = 0; j < screens[i].Length; j++)
+                {
+                    UISystem.UITools.SetActive(screens[i][j], i == (int)winType && j == step);
+                }
+            }
+            for (int i = 0; i < bhvr.Roots.Length; i++)
+            {
+                UISystem.UITools.SetActive(bhvr.Roots[i], i == (int)winType);
+            }
+        }
+
+        /// <summary>
+        /// The step objects of each screen, in WinType order.
+        /// </summary>
+        private static GameObject[][] Screens(GuideMaskBhvr bhvr)
+        {
+            return new GameObject[][]
+            {
+                bhvr.Rooms, bhvr.Jianglizong, bhvr.MapCheck49, bhvr.MapZhuxian48, bhvr.WeaponCheck12, bhvr.ItemQianghua5,
+                bhvr.Qiandao27, bhvr.NpcShop, bhvr.NewBaoxiang, bhvr.YongBing35, bhvr.PackageShaixuan4
+            };
+        }
     }
 }

@@ -43,5 +43,24 @@ namespace Gameplay
             EHunt_Hard, // 解锁精英青龙难度
             EPvp, //捣蛋侠
         }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(GuideBhvr.GroupKey.OnClickGoOn, CloseWindow);
+        }
+
+        /// <summary>
+        /// Shows the pop-up of a kind: only its panel of Panels shows; going on closes it.
+        /// </summary>
+        public void Show(ShowType showType)
+        {
+            OpenWindow();
+            GameObject[] panels = GetBhvr().Panels;
+            for (int i = 0; i < panels.Length; i++)
+            {
+                UITools.SetActive(panels[i], i == (int)showType);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UISystem;
+using System.Collections.Generic;
 namespace Gameplay
 {
     /// <summary>
@@ -7,5 +8,68 @@ namespace Gameplay
     /// </summary>
     public sealed class MessageWindow : BehaviourLocator<MessageWindow,MessageBhvr>
     {
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(MessageBhvr.GroupKey.HideBtn, CloseWindow);
+            GetBhvr().RegisterMessage(MessageBhvr.GroupKey.GetAllBtn, OnGetAll);
+        }
+
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            Refresh();
+        }
+
+        /// <summary>
+        /// Lists the friends' help and energy messages and, on the second tab, the help coins to
+        /// take back, with their counts and red points.
+        /// </summary>
+        public void Refresh()
+        {
+            MessageBhvr bhvr = GetBhvr();
+            if (!isActive || bhvr == null)
+            {
+                return;
+            }
+            CharacterMailData mails = GameContext<CharacterMailData>.instance;
+            List<BaseData.MessageHelpOrEnergy> messages = mails.GetMessages(false);
+            List<BaseData.MessageHelpOrEnergy> coinBacks = mails.GetMessages(true);
+            int energyCount = 0;
+            foreach (BaseData.MessageHelpOrEnergy message in messages)
+            {
+                if (message.HelpType == (int)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY)
+                {
+                    energyCount++;
+                }
+            }
+            bhvr.EndlessList.SetData(new List<IEndlessDataProvider>(messages.ToArray()));
+            bhvr.CoinBackEndlessList.SetData(new List<IEndlessDataProvider>(coinBacks.ToArray()));
+            UITools.FillLabel(bhvr.GetEnergyNum, energyCount);
+            UITools.FillLabel(bhvr.GiveEnergyFriendNum, messages.Count);
+            UITools.FillLabel(bhvr.HelpBackCoinFriendNum, coinBacks.Count);
+            UITools.SetActive(bhvr.EnergyRedPointObj, messages.Count > 0);
+            UITools.SetActive(bhvr.HelpRedPointObj, coinBacks.Count > 0);
+        }
+
+        /// <summary>
+        /// Takes the coins of every message of the tab shown: the help coins back on the second
+        /// tab, the friends' help coins on the first.
+        /// </summary>
+        private void OnGetAll()
+        {
+            bool coinBack = GetBhvr().ChangeCheckbox[1].value;
+            foreach (BaseData.MessageHelpOrEnergy message in GameContext<CharacterMailData>.instance.GetMessages(coinBack))
+            {
+                if (coinBack)
+                {
+                    ChatRequester.axd(message.MailId);
+                }
+                else
+                {
+                    ChatRequester.axg(message.MailId);
+                }
+            }
+        }
     }
 }

@@ -17,6 +17,72 @@ namespace Gameplay
         {
         }
 
+        public override void Init()
+        {
+            Social.Social.Instance.RegisterShareDelegete(OnShareSucceed, OnShareFailed, OnShareEnable);
+        }
+
+        /// <summary>
+        /// Opens the share window on a screenshot of the screen now shown; the share buttons wait
+        /// until the picture is encoded (and written to the package's picture path, if it names
+        /// one).
+        /// </summary>
+        public void ShowShare(SocialSharePkg socialSharePkg)
+        {
+            this.mSocialSharePkg = socialSharePkg;
+            this.mIsCanScene = false;
+            this.mStart = true;
+            this.mScreenshotpath = CalcSharePicIsExist() ? GameUpdate.UpdateFileUtil.CalcLocalAssetFileFullPath(socialSharePkg.mSharePicPath) : string.Empty;
+            OpenWindow();
+            GetTaskProgressBar().ShareImgBtn.isEnabled = false;
+            GetTaskProgressBar().ShareToFriendImgBtn.isEnabled = false;
+            Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            texture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
+            texture.Apply();
+            CoroutineUtil.StartCoroutine(Screenshot(texture));
+        }
+
+        /// <summary>Shares the screenshot on the player's message board.</summary>
+        public void ShareImg()
+        {
+            Share(Social.Social.ShareType.MessageBoard);
+        }
+
+        /// <summary>Shares the screenshot with a friend the player picks.</summary>
+        public void ShareToFriend()
+        {
+            Share(Social.Social.ShareType.ToSelectFriend);
+        }
+
+        private void Share(Social.Social.ShareType shareType)
+        {
+            if (this.mIsCanScene)
+            {
+                Social.Social.Instance.Share(string.Empty, string.Empty, this.mScreenshotpath, shareType);
+            }
+        }
+
+        private void OnShareSucceed()
+        {
+            this.mStart = false;
+            CloseWindow();
+        }
+
+        /// <summary>A failed share leaves the window open so the player can try again.</summary>
+        private void OnShareFailed()
+        {
+            this.mStart = false;
+        }
+
+        private void OnShareEnable(bool enable)
+        {
+            if (GetTaskProgressBar() != null)
+            {
+                GetTaskProgressBar().ShareImgBtn.isEnabled = enable && this.mIsCanScene;
+                GetTaskProgressBar().ShareToFriendImgBtn.isEnabled = enable && this.mIsCanScene;
+            }
+        }
+
         private IEnumerator Screenshot(Texture2D texture)
         {
             // The encoder is given a quality of 75 and finishes over later frames, so the wait

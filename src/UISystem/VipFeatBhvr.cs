@@ -5,5 +5,7 @@ namespace UISystem
     /// </summary>
     public class VipFeatBhvr : UIBehavior
     {
+        /// <summary>One VipFeatureDescItem row per VIP level.</summary>
+        public EndlessList EndlessList;
     }
 }
