@@ -188,7 +188,13 @@ public class CharacterAchieveData : ObNPMemberBase
     {
         if (achieves.ContainsKey(node.mAid))
         {
+            ETaskState before = achieves[node.mAid].State;
             achieves[node.mAid].UpdateState((ETaskState)node.mAchieveState);
+            // An achievement that reaches its count in a later update raises the tip.
+            if (before < ETaskState.COUNT_FINISHED && achieves[node.mAid].State == ETaskState.COUNT_FINISHED)
+            {
+                BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>.GetTaskProgressBar().ShowTip(true);
+            }
         }
         else
         {

@@ -62,7 +62,13 @@ public partial class CharacterQuestData : ObNPMemberBase
     {
         if (mTaskDic.ContainsKey(node.mQid))
         {
+            ETaskState before = mTaskDic[node.mQid].State;
             mTaskDic[node.mQid].UpdateState((ETaskState) node.mState);
+            // A quest that reaches its count in a later update raises the tip.
+            if (before < ETaskState.EFinish && mTaskDic[node.mQid].State == ETaskState.EFinish)
+            {
+                BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetTaskProgressBar().ShowTip(false);
+            }
             mTaskDic[node.mQid].mDeadEnd = node.mDeadEnd;
             mTaskDic[node.mQid].CounterId = node.mCounterId;
         }

@@ -15,6 +15,10 @@ namespace Gameplay
         {
             OpenWindow();
             UISystem.GetAchieveTipBhvr bhvr = GetBhvr();
+            if (bhvr == null)
+            {
+                return;
+            }
             UISystem.UITools.SetActive(bhvr.AchieveObj, isAchieve);
             UISystem.UITools.SetActive(bhvr.TaskObj, !isAchieve);
             bhvr.TriggerBtn.isEnabled = true;

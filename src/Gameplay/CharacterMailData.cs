@@ -20,9 +20,9 @@ namespace Gameplay
             public const byte Gotted = 1;
 
             /// <summary>
-            /// MailType of a mail sent to every player, which nobody can delete.
+            /// MailType of a mail sent to every player (a system mail), which nobody can delete.
             /// </summary>
-            public const byte PublicMail = 1;
+            public const byte PublicMail = (byte)EMailType.E_MailType_System;
 
             /// <summary>
             /// One reward: how many of the item, and at which level.
