@@ -674,14 +674,6 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// The rows now shown.
-        /// </summary>
-        public List<IEndlessDataProvider> GetList()
-        {
-            return endlessDataProviders;
-        }
-
-        /// <summary>
         /// Hands in the row's finished quest, or takes the reward of the row's finished
         /// achievement; a row with nothing finished sends nothing.
         /// </summary>
