@@ -113,6 +113,36 @@ public class CharacterAchieveData : ObNPMemberBase
         }
     }
 
+    private static bool sRepliesRegistered;
+
+    /// <summary>
+    /// Registers, once for all characters, the reply to an achievement's reward taken.
+    /// </summary>
+    public CharacterAchieveData()
+    {
+        if (!sRepliesRegistered)
+        {
+            sRepliesRegistered = true;
+            NetworkDispatcher.GetInstance().Register<PlayerCounterPacket>(OnSubmitAchieve);
+        }
+    }
+
+    /// <summary>
+    /// An achievement's reward was taken: Id is the achievement, Kind its state now and Value the
+    /// achievement score.
+    /// </summary>
+    public static void OnSubmitAchieve(PlayerCounterPacket packet)
+    {
+        CharacterAchieveData data = GameContext<CharacterAchieveData>.instance;
+        if (data == null)
+        {
+            return;
+        }
+        data.UpdateData(packet.Id, (ETaskState)packet.Kind);
+        data.AchieveScoreFromServer = (uint)packet.Value;
+        TaskView.GetTaskProgressBar().Refresh();
+    }
+
     #region Data define
 
     public uint RewardBitFlag;
@@ -158,7 +188,13 @@ public class CharacterAchieveData : ObNPMemberBase
     {
         if (achieves.ContainsKey(node.mAid))
         {
+            ETaskState before = achieves[node.mAid].State;
             achieves[node.mAid].UpdateState((ETaskState)node.mAchieveState);
+            // An achievement that reaches its count in a later update raises the tip.
+            if (before < ETaskState.COUNT_FINISHED && achieves[node.mAid].State == ETaskState.COUNT_FINISHED)
+            {
+                BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>.GetTaskProgressBar().ShowTip(true);
+            }
         }
         else
         {
