@@ -108,6 +108,45 @@ public class CharacterChatData : ObNPMemberBase
     public List<CharacterChatData.Message> nullVIPLevelMessageList = new List<Message>();
 
     /// <summary>
+    /// The replies to a chat line sent and to an airship help agreed are handled once for the whole
+    /// process, on the chat of the character now playing.
+    /// </summary>
+    static CharacterChatData()
+    {
+        global::NetworkDispatcher.GetInstance().Register<ChatInfoPagePacket>(p => { if (GameContext.GetInstance() != null) GameContext.GetInstance().GetChat().OnSent(p); });
+        global::NetworkDispatcher.GetInstance().Register<PlayerAirShipKillPacket>(p => { if (GameContext.GetInstance() != null) GameContext.GetInstance().GetChat().OnHelpAgreed(p); });
+    }
+
+    /// <summary>
+    /// The answer to a chat line (Page the error code, 0 when sent): a refusal is shown, a line sent
+    /// makes the channels be asked for at the next tick, so it shows as every reader sees it.
+    /// </summary>
+    public void OnSent(ChatInfoPagePacket packet)
+    {
+        if (packet.Page != (ushort)EErrorCode.E_ECode_Succeed)
+        {
+            ServerMessageHandler.HandleMessage((EErrorCode)packet.Page);
+            return;
+        }
+        RequestImidiately();
+    }
+
+    /// <summary>
+    /// The answer to an airship help agreed (Count the helps the character has left): the request
+    /// answered leaves the list.
+    /// </summary>
+    public void OnHelpAgreed(PlayerAirShipKillPacket packet)
+    {
+        List<SPlayerInfoAirShipHelpNode> requests = GameContext.awo().nnf();
+        if (requests.Count > 0)
+        {
+            GameContext.awo().bpy(requests[0].mCid);
+        }
+        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess));
+        BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
+    }
+
+    /// <summary>
     /// Resets limits, last indexes and unread flags for the five channels; the stored message lists
     /// themselves are kept.
     /// </summary>

@@ -204,6 +204,31 @@ namespace Gameplay
             Send(packet);
         }
 
+        /// <summary>
+        /// Sends a chat line (ChatInfoAckPacket: Kind the channel, Cid and Name the receiver of a
+        /// private line, by cid or by name, Content the line).
+        /// </summary>
+        public static void SendChat(EChatType chatType, uint toCid, string toName, string text)
+        {
+            ChatInfoAckPacket packet = new ChatInfoAckPacket();
+            packet.Kind = (byte)chatType;
+            packet.Cid = toCid;
+            packet.Name = toName;
+            packet.Content = text;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Agrees to defend the airship of a pending help request (PlayerAirShipHelpAckPacket: Kind
+        /// the request's place in the character's list).
+        /// </summary>
+        public static void AgreeAirShipHelp(int requestIndex)
+        {
+            PlayerAirShipHelpAckPacket packet = new PlayerAirShipHelpAckPacket();
+            packet.Kind = (byte)requestIndex;
+            Send(packet);
+        }
+
         // ---- mail and messages ----
 
         /// <summary>
@@ -286,6 +311,17 @@ namespace Gameplay
         {
             PlayerStatAckPacket packet = new PlayerStatAckPacket();
             packet.Value = cid;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Looks a player up by name (PlayerNoticePacket: Notice the name); the answer carries the
+        /// player's cid, 0 when nobody has the name.
+        /// </summary>
+        public static void SearchFriend(string name)
+        {
+            PlayerNoticePacket packet = new PlayerNoticePacket();
+            packet.Notice = name;
             Send(packet);
         }
 
