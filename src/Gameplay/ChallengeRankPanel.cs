@@ -65,6 +65,38 @@ namespace Gameplay
 
         #endregion
 
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(ChallengeRankBhvr.GroupKey.Next, CloseWindow);
+            GetBhvr().RegisterMessage(ChallengeRankBhvr.GroupKey.JumpOver, OnJumpOver);
+        }
+
+        /// <summary>
+        /// Starts the rise from the beginning: the rise trigger plays, the buttons that end it wait
+        /// for the animation.
+        /// </summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            ChallengeRankBhvr bhvr = GetBhvr();
+            if (bhvr != null)
+            {
+                UISystem.UITools.SetActive(bhvr.ResetTrigers, false);
+                UISystem.UITools.SetActive(bhvr.moveTriger, false);
+                UISystem.UITools.SetActive(bhvr.HideButton, false);
+                UISystem.UITools.SetActive(bhvr.RiseTriger, true);
+            }
+        }
+
+        /// <summary>Skips the animation to its end: the rows put back and the button shown.</summary>
+        private void OnJumpOver()
+        {
+            UISystem.UITools.SetActive(GetBhvr().RiseTriger, false);
+            OnReset();
+            Hide();
+        }
+
         /// <summary>Plays the rise: the move trigger object starts its tween.</summary>
         public void OnMove()
         {

@@ -18,6 +18,7 @@ namespace Gameplay{
         private FriendData mFriendMgr = new FriendData();
         private PurchaseController mPurchaseController = new PurchaseController();
         private PKRankCache mPKRankCache = new PKRankCache();
+        private WeekNoEndRankCache mWeekNoEndRankCache = new WeekNoEndRankCache();
         private LootData mLootMgr = new LootData();
         private DayRankManager mDayRankMgr = new DayRankManager();
         private DungeonData mDungeonMgr = new DungeonData();

@@ -335,6 +335,18 @@ namespace Gameplay
             RequestSentEnergy(cid);
         }
 
+        // ---- rankings ----
+
+        /// <summary>
+        /// Leaves a message on the character's rank row (PlayerRankNameAckPacket: Name the message).
+        /// </summary>
+        public static void LeaveRankMessage(string message)
+        {
+            PlayerRankNameAckPacket packet = new PlayerRankNameAckPacket();
+            packet.Name = message;
+            Send(packet);
+        }
+
         // ---- shop ----
 
         /// <summary>

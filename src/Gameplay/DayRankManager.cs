@@ -31,6 +31,15 @@ namespace Gameplay
         private DateTime lastFlowerTime;
 
         /// <summary>
+        /// The answer to a message left on the rank row goes to the leave-message window, once for
+        /// the whole process.
+        /// </summary>
+        static DayRankManager()
+        {
+            global::NetworkDispatcher.GetInstance().Register<PlayerRankPagePacket>(p => BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetTaskProgressBar().OnLeft(p));
+        }
+
+        /// <summary>
         /// 取得自身等级信息
         /// </summary>
         /// <returns></returns>

@@ -15,6 +15,43 @@ namespace Gameplay
         private System.Collections.Generic.List<SPlayerInfoRankValueNode> rankNodes = new System.Collections.Generic.List<SPlayerInfoRankValueNode>();
 
         /// <summary>
+        /// The ranking asked for last (power or PK) comes in the RankValueInfo section of the player
+        /// info; it is taken once for the whole process, into the cache of the character now playing.
+        /// </summary>
+        static PKRankCache()
+        {
+            global::NetworkDispatcher.GetInstance().Register<PlayerFullInfoPacket>(p =>
+            {
+                PKRankCache cache = GameContext<PKRankCache>.instance;
+                if (cache != null && p.RankValueInfo != null && p.RankValueInfo.mRankList != null)
+                {
+                    cache.UpdateData(p.RankValueInfo);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Takes the rows of a ranking, keyed by their rank as the world list reads them, and the
+        /// character's own row.
+        /// </summary>
+        public void UpdateData(SPlayerInfoRankValue info)
+        {
+            rankNodes = new System.Collections.Generic.List<SPlayerInfoRankValueNode>(info.mRankList);
+            worldRanks.Clear();
+            selfRankData = null;
+            foreach (SPlayerInfoRankValueNode node in rankNodes)
+            {
+                PKRankData data = new PKRankData(node);
+                worldRanks[(ushort)data.mRank] = data;
+                if (data.mWSelf != null)
+                {
+                    selfRankData = data;
+                }
+            }
+            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().Refresh();
+        }
+
+        /// <summary>
         /// Keeps only entries whose rank, cast to ushort, is also a key in worldRanks, so entries
         /// whose rank has no matching key are left out. Output follows dictionary order, not rank
         /// order.
