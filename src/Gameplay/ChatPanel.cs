@@ -136,6 +136,27 @@ namespace Gameplay
             IsOpen = false;
         }
 
+        /// <summary>
+        /// While open, shows the channel again when a line came that is not shown, and counts down
+        /// the seconds before the next line may be sent.
+        /// </summary>
+        public override void Tick()
+        {
+            base.Tick();
+            if (!isActive || GetBhvr() == null)
+            {
+                return;
+            }
+            List<CharacterChatData.Message> messages = GameContext.GetInstance().GetChat().GetNewMessageList(_chatType);
+            if (messages.Count > 0 && (mRecentlyChatRecords == null || !mRecentlyChatRecords.Contains(messages[messages.Count - 1])))
+            {
+                ShowMessages();
+            }
+            _chatCoolTime = (int)Math.Ceiling(spanTime - (DateTime.Now - lastChatTime).TotalSeconds);
+            GetBhvr().SendMsgBtn.isEnabled = _chatCoolTime <= 0;
+            UITools.FillLabel(GetBhvr().BtnCountDown, _chatCoolTime > 0 ? _chatCoolTime.ToString() : string.Empty);
+        }
+
         /// <summary>Opens the window if needed and shows one channel.</summary>
         public void ShowTab(CheckType type)
         {
