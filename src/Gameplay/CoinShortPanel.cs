@@ -14,5 +14,33 @@ namespace Gameplay
         public BuyMoneyToCoin BuyMoneyCallback;
 
         public delegate void BuyMoneyToCoin();
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.CoinShortBhvr.GroupKey.Hide, CloseWindow);
+            GetBhvr().RegisterMessage(UISystem.CoinShortBhvr.GroupKey.OnClickBtn, OnClickBtn);
+        }
+
+        /// <summary>
+        /// Covers the shortfall with money: the callback given, or the money-to-coin exchange when
+        /// game coins ran short, or the recharge screen.
+        /// </summary>
+        private void OnClickBtn()
+        {
+            CloseWindow();
+            if (BuyMoneyCallback != null)
+            {
+                BuyMoneyCallback();
+            }
+            else if (mCoinType == (uint)ECoinFamily.GameMoney)
+            {
+                BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+            else
+            {
+                BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
+            }
+        }
     }
 }

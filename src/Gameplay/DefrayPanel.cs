@@ -6,6 +6,48 @@ namespace Gameplay
     /// </summary>
     public sealed class DefrayPanel : BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>
     {
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.DefrayBhvr.GroupKey.OnHide, CloseWindow);
+            GetBhvr().RegisterMessage(UISystem.DefrayBhvr.GroupKey.OnCheckVipPrivilege, OnCheckVipPrivilege);
+            GetBhvr().RegisterMessageOneMessage(UISystem.DefrayBhvr.GroupKey.OnClickBuyBtn, OnClickBuyBtn);
+        }
 
+        /// <summary>Opens the screen on the player's VIP level and the next one.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            UISystem.DefrayBhvr bhvr = GetBhvr();
+            if (bhvr == null || GameContext.GetInstance() == null)
+            {
+                return;
+            }
+            int vipLevel = GameContext.GetInstance().GetVipLevel();
+            CSVData.CharVip.VipInfo vip = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(vipLevel);
+            CSVData.CharVip.VipInfo nextVip = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(vipLevel + 1);
+            UISystem.UITools.SetActive(bhvr.VipObj, vip != null);
+            if (vip != null)
+            {
+                UISystem.UITools.FillSprite(bhvr.VipLevelIcon, vip.Icon);
+            }
+            UISystem.UITools.SetActive(bhvr.NextVipLevelObj, nextVip != null);
+            if (nextVip != null)
+            {
+                UISystem.UITools.FillSprite(bhvr.NextVipIcon, nextVip.Icon);
+            }
+        }
+
+        /// <summary>Shows what each VIP level grants.</summary>
+        private void OnCheckVipPrivilege()
+        {
+            BehaviourLocator<VipFeatView, UISystem.VipFeatBhvr>.GetTaskProgressBar().OpenWindow();
+        }
+
+        /// <summary>Pays for the recharge product of the button's place in the list.</summary>
+        private void OnClickBuyBtn(int productIndex)
+        {
+            GameContext.GetInstance().GetPurchase().BuyProduct((uint)productIndex);
+        }
     }
 }

@@ -51,5 +51,32 @@ namespace Gameplay
             mOnBuyMoneyFinish = onFinish;
             BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
         }
+
+        /// <summary>
+        /// Pays for a recharge product through the store; the store's answer ends the purchase.
+        /// </summary>
+        public void BuyProduct(uint productId)
+        {
+            IAP.IAP.Instance.Purchase(productId, OnPurchaseFinish);
+        }
+
+        /// <summary>
+        /// The store answered: an unpaid purchase tells the player and whoever waits for the money.
+        /// A paid one is credited by the server, which sends the new money.
+        /// </summary>
+        private void OnPurchaseFinish(uint productId, bool paid)
+        {
+            if (!paid)
+            {
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable));
+            }
+            OnBuyMoneyFinish onFinish = mOnBuyMoneyFinish;
+            mOnBuyMoneyFinish = null;
+            MoneyType = BuyMoneyType.Null;
+            if (onFinish != null)
+            {
+                onFinish(paid);
+            }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the app-store billing worker: no store is reachable here, so nothing is ever paid.
-// The game only starts, ticks, resumes and stops it.
+// The game starts, ticks, resumes and stops it, and asks it to pay for a product.
 namespace IAP
 {
     public class IAP
@@ -10,5 +10,11 @@ namespace IAP
         public void Uninit() { }
         public void Tick() { }
         public void OnApplicationResume() { }
+
+        /// <summary>Asks the store to pay for the product; no store answers here, so the purchase ends unpaid.</summary>
+        public void Purchase(uint productId, System.Action<uint, bool> onFinish)
+        {
+            onFinish(productId, false);
+        }
     }
 }
