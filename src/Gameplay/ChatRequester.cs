@@ -326,6 +326,59 @@ namespace Gameplay
             Send(packet);
         }
 
+        /// <summary>How many times the daily shop was refreshed today, as the server last said.</summary>
+        public static int DayShopRefreshCount
+        {
+            get { return dayShopRefreshCount; }
+        }
+
+        /// <summary>
+        /// The server answered the pending daily-shop purchase (PlayerScorePacket: Value the item
+        /// ULid, Kind the EErrorCode): a bought item is kept, a refusal is told to the player.
+        /// </summary>
+        public static void OnPlayerBizBuyDaily(PlayerScorePacket packet)
+        {
+            _DayShopBuyItem item = pendingBuyItem;
+            pendingBuyItem = null;
+            if (packet.Kind != (ushort)EErrorCode.E_ECode_Succeed)
+            {
+                ServerMessageHandler.HandleMessage((EErrorCode)packet.Kind);
+                return;
+            }
+            if (item != null)
+            {
+                boughtItemIds.Add((uint)item.ItemULId);
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the goods of a daily shop for money (PlayerUseAckPacket: Kind the shop, Time
+        /// the refreshes done so far).
+        /// </summary>
+        public static void RequestDayShopRefresh(EDayShopType shopType)
+        {
+            PlayerUseAckPacket packet = new PlayerUseAckPacket();
+            packet.Kind = (byte)shopType;
+            packet.Time = (uint)dayShopRefreshCount;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// The server answered a refresh (PlayerUsePacket: Time the refreshes done today, Kind the
+        /// EErrorCode): the day's purchases start over.
+        /// </summary>
+        public static void OnDayShopRefresh(PlayerUsePacket packet)
+        {
+            if (packet.Kind != (ushort)EErrorCode.E_ECode_Succeed)
+            {
+                ServerMessageHandler.HandleMessage((EErrorCode)packet.Kind);
+                return;
+            }
+            dayShopRefreshCount = (int)packet.Time;
+            boughtItemIds.Clear();
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_RefreshDayShopSuccess));
+        }
+
         // ---- sign-in and quests ----
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UISystem;
 using CSVData;
@@ -33,6 +34,151 @@ namespace Gameplay
         public void PayCoin(object lackCoin)
         {
             OpenWindow();
+            ItemBizTemplate.ItemBizData exchange = GetExchange();
+            if (exchange != null && exchange.ItemCount > 0)
+            {
+                StepCount(((int)(uint)lackCoin + exchange.ItemCount - 1) / exchange.ItemCount - changeCount);
+            }
+        }
+
+        /// <summary>
+        /// How many units of the exchange row the player changes at once (at least one).
+        /// </summary>
+        private int changeCount = 1;
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnHide, OnHide);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnChangeBtn, OnChangeBtn);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnAddBtn, OnAddBtn);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnSubBtn, OnSubBtn);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnPressAddBtn, OnPressAddBtn);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnPressSubBtn, OnPressSubBtn);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnReleaseAddBtn, OnRelease);
+            GetBhvr().RegisterMessage(MoneyChangeCoinBhvr.GroupKey.OnReleaseSubBtn, OnRelease);
+        }
+
+        /// <summary>The coin-exchange row of the shop table: its cost buys its item count of game coins.</summary>
+        private ItemBizTemplate.ItemBizData GetExchange()
+        {
+            List<ItemBizTemplate.ItemBizData> rows = ItemBizTemplate.Instance.GetShopItems(EItemBizType.E_ItemBiz_CoinChange);
+            return rows.Count > 0 ? rows[0] : null;
+        }
+
+        /// <summary>Opens the exchange on one unit.</summary>
+        public override void OpenWindow()
+        {
+            changeCount = 1;
+            base.OpenWindow();
+            ShowCount();
+        }
+
+        /// <summary>
+        /// The most units the player's money pays for (the request carries the count in a byte).
+        /// </summary>
+        private int GetMaxCount(ItemBizTemplate.ItemBizData exchange)
+        {
+            uint money = GameContext.GetInstance().PlayerData.AttributeValues[(int)exchange.CostType];
+            return (int)Mathf.Clamp(exchange.Cost == 0 ? byte.MaxValue : money / exchange.Cost, 1, byte.MaxValue);
+        }
+
+        private void ShowCount()
+        {
+            ItemBizTemplate.ItemBizData exchange = GetExchange();
+            MoneyChangeCoinBhvr bhvr = GetBhvr();
+            if (exchange == null || bhvr == null)
+            {
+                return;
+            }
+            UITools.FillLabel(bhvr.MoneyText[0], changeCount);
+            UITools.FillLabel(bhvr.MoneyText[1], changeCount * exchange.Cost);
+            UITools.FillLabel(bhvr.MoneyCountText, changeCount * exchange.ItemCount);
+            bhvr.inputLimit.value = changeCount.ToString();
+        }
+
+        /// <summary>Changes the count by step, kept between one and what the money pays for.</summary>
+        private void StepCount(int step)
+        {
+            ItemBizTemplate.ItemBizData exchange = GetExchange();
+            if (exchange == null)
+            {
+                return;
+            }
+            changeCount = Mathf.Clamp(changeCount + step, 1, GetMaxCount(exchange));
+            ShowCount();
+        }
+
+        private void OnHide()
+        {
+            isHolding = false;
+            CloseWindow();
+        }
+
+        private void OnAddBtn()
+        {
+            StepCount(1);
+        }
+
+        private void OnSubBtn()
+        {
+            StepCount(-1);
+        }
+
+        /// <summary>A held add button steps the count up every AutoIncreaseInterval until released.</summary>
+        private void OnPressAddBtn()
+        {
+            isHolding = true;
+            isAutoIncreasing = true;
+            autoIncreaseTimer = 0f;
+        }
+
+        /// <summary>A held subtract button steps the count down every AutoIncreaseInterval until released.</summary>
+        private void OnPressSubBtn()
+        {
+            isHolding = true;
+            isAutoIncreasing = false;
+            autoIncreaseTimer = 0f;
+        }
+
+        private void OnRelease()
+        {
+            isHolding = false;
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+            if (!isHolding)
+            {
+                return;
+            }
+            autoIncreaseTimer += Time.deltaTime;
+            while (autoIncreaseTimer >= AutoIncreaseInterval)
+            {
+                autoIncreaseTimer -= AutoIncreaseInterval;
+                StepCount(isAutoIncreasing ? 1 : -1);
+            }
+        }
+
+        /// <summary>
+        /// Changes the chosen units: money the player lacks goes to the money purchase, otherwise
+        /// the shop buys that many units of the exchange row.
+        /// </summary>
+        private void OnChangeBtn()
+        {
+            ItemBizTemplate.ItemBizData exchange = GetExchange();
+            if (exchange == null)
+            {
+                return;
+            }
+            if (GameContext.GetInstance().IsMonyShort((int)(changeCount * exchange.Cost)))
+            {
+                return;
+            }
+            GameContext.GetInstance().BuyType = EBuyType.EBT_Single;
+            ChatRequester.RequestBuyItem(exchange.BizIndex, (uint)changeCount);
+            CloseWindow();
         }
     }
 }

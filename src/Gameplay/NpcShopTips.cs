@@ -52,6 +52,16 @@ namespace Gameplay
             OpenWindow();
         }
 
+        /// <summary>Opens the tip box on a row of a daily shop: its item and price in the shop's coin.</summary>
+        public void ShowDayShop(EDayShopType shopType, DayShopWinData data)
+        {
+            dayShopType = shopType;
+            winData = data;
+            itemId = data.ItemTypeId;
+            winType = WinType.DayShop;
+            OpenWindow();
+        }
+
         /// <summary>Opens the tip box on a goods entry of the shop list, as on an armoury item.</summary>
         public void ShowGoods(BaseData.ShopGoodsItemData goods)
         {
