@@ -252,6 +252,31 @@ namespace Gameplay
             ECheckLibao,
         };
 
+        /// <summary>The answers to shop purchases come here; the window is made once.</summary>
+        public override void Init()
+        {
+            base.Init();
+            NetworkDispatcher.GetInstance().Register<PlayerBizPacket>(OnBuyAnswer);
+        }
+
+        /// <summary>
+        /// The server answered a purchase (Time the shop index, Kind the EErrorCode): a refusal is
+        /// told to the player; the new coins, items and day counts come with the player info.
+        /// </summary>
+        private void OnBuyAnswer(PlayerBizPacket packet)
+        {
+            bool bought = packet.Kind == (ushort)EErrorCode.E_ECode_Succeed;
+            if (!bought)
+            {
+                ServerMessageHandler.HandleMessage((EErrorCode)packet.Kind);
+            }
+            else
+            {
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_GetEquipSucced));
+            }
+            BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar().OnBuyAnswer(packet.Time, bought);
+        }
+
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
         public new ShopBhvr GetTaskProgressBar()
         {

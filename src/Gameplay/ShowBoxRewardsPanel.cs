@@ -81,6 +81,44 @@ namespace Gameplay
             GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
 
+        /// <summary>A draw's answer is shown here when it names a treasure box of the shop table.</summary>
+        public override void Init()
+        {
+            base.Init();
+            NetworkDispatcher.GetInstance().Register<PlayerEquipGroupPacket>(OnDrawAnswer);
+        }
+
+        private void OnDrawAnswer(PlayerEquipGroupPacket packet)
+        {
+            CSVData.ItemBizTemplate.ItemBizData box = CSVData.ItemBizTemplate.Instance.GetItemBizDataByBizId(packet.GroupId);
+            if (box != null && box.ItemBizType == EItemBizType.E_ItemBiz_TreasureBoxShop)
+            {
+                ShowRewards(packet, box.CostType);
+            }
+        }
+
+        /// <summary>
+        /// Opens the window on the items a box draw gave (GroupId the box's shop index, UlidList the
+        /// items), one at a time or as ten.
+        /// </summary>
+        public void ShowRewards(PlayerEquipGroupPacket back, ECoinFamily coinType)
+        {
+            mBack = back;
+            mCoinType = coinType;
+            currentIndex = 0;
+            isFinished = false;
+            mItemsSave.Clear();
+            pendingEquips.Clear();
+            for (int i = 0; i < back.UlidList.Length; i++)
+            {
+                EquipItem item = new EquipItem(back.UlidList[i].mUlid);
+                mItemsSave.Add(item);
+                pendingEquips[i] = item;
+            }
+            OpenWindow();
+            CoroutineUtil.StartCoroutine(ShowItems());
+        }
+
         /// <summary>The new equipment's window was closed: the buttons hidden while it showed come back.</summary>
         private void OnEquipShown()
         {

@@ -14,6 +14,13 @@ namespace Gameplay
         {
         }
 
+        /// <summary>Opens the panel; the helmet-and-cuirass tab is shown after a short delay.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            CoroutineUtil.StartCoroutine(AutoShow());
+        }
+
         private IEnumerator AutoShow()
         {
             // This delay decides how long the panel waits before the helmet and cuirass tween and
