@@ -293,6 +293,21 @@ namespace Gameplay
             checkTypeInstance = param;
             OpenWindow();
             CoroutineUtil.StartCoroutine(UpdateItems(param));
+            // The tab's goods: the enhance tab's weapon, armour or ammo lists, the gift bags of
+            // the kind param names, or the biz shop's sub-tab.
+            if (checkType == CheckType.ECheckEnhance)
+            {
+                CoroutineUtil.StartCoroutine(UpdateShowType(param));
+            }
+            else if (checkType == CheckType.ECheckLibao)
+            {
+                CoroutineUtil.StartCoroutine(UpdateGiftBagItems(param));
+                CoroutineUtil.StartCoroutine(UpdateDailyShopItems(param));
+            }
+            else if (checkType == CheckType.EDailyShop)
+            {
+                CoroutineUtil.StartCoroutine(UpdateGiftBagType(param));
+            }
         }
 
         /// <summary>
