@@ -383,6 +383,31 @@ namespace Gameplay
             Send(request);
         }
 
+        /// <summary>
+        /// Raises an equipment one star with its pieces (PlayerUseAckPacket: Time the item's ULid,
+        /// Kind 0); the server answers with PlayerUsePacket.
+        /// </summary>
+        public static void RequestEquipStarUp(EquipItem item)
+        {
+            PlayerUseAckPacket packet = new PlayerUseAckPacket();
+            packet.Time = item.Ulid;
+            packet.Kind = 0;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Raises one component hole of an equipment a level with its materials
+        /// (PlayerUlidListAckPacket: Count the hole, numbered from 1, UlidList the item); the server
+        /// answers with PlayerUlidListPacket.
+        /// </summary>
+        public static void RequestEquipCompUp(EquipItem item, uint hole)
+        {
+            PlayerUlidListAckPacket packet = new PlayerUlidListAckPacket();
+            packet.Count = (byte)hole;
+            packet.UlidList = new List<ulong> { item.Ulid };
+            Send(packet);
+        }
+
         // ---- hall: energy and profile ----
 
         /// <summary>

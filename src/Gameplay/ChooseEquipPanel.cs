@@ -31,6 +31,55 @@ namespace Gameplay
         EquipItem PreSelectedItem;
 
         /// <summary>
+        /// Opens the list on the items to choose from (isEquip: hero equipment, else mercenaries);
+        /// the item picked is passed to callBack.
+        /// </summary>
+        public void Show(List<EquipItem> items, bool isEquip, EquipChoiceCallBack callBack)
+        {
+            showData = items;
+            this.isEquip = isEquip;
+            choiceCallBack = callBack;
+            curIndex = 0;
+            SelectedItem = null;
+            PreSelectedItem = null;
+            OpenWindow();
+            Refresh();
+        }
+
+        /// <summary>Answers the tabs (a page of the list), close and a click on the n-th shown item.</summary>
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            ChooseEquipBhvr choose = GetBhvr();
+            choose.RegisterMessageOneMessage(ChooseEquipBhvr.GroupKey.OnTabClick, index => { curIndex = index; Refresh(); });
+            choose.RegisterMessage(ChooseEquipBhvr.GroupKey.OnHide, CloseWindow);
+            choose.RegisterMessageOneMessage(ChooseEquipBhvr.GroupKey.OnItemClick, OnItemClick);
+        }
+
+        private void OnItemClick(int index)
+        {
+            int shown = curIndex * _itemForwardNum + index;
+            if (showData != null && index >= 0 && shown < showData.Count)
+            {
+                SetCurToggled(showData[shown].TypeId);
+            }
+        }
+
+        /// <summary>Shows the hero or mercenary toggles and the page of the list from curIndex on.</summary>
+        private void Refresh()
+        {
+            ChooseEquipBhvr choose = GetBhvr();
+            if (choose == null || showData == null)
+            {
+                return;
+            }
+            UITools.SetActive(choose.HeroToggle, isEquip);
+            UITools.SetActive(choose.MercenaryToggle, !isEquip);
+            int first = System.Math.Min(curIndex * _itemForwardNum, showData.Count);
+            choose.EndlessItemList.SetData(new List<IEndlessDataProvider>(showData.GetRange(first, showData.Count - first)));
+        }
+
+        /// <summary>
         /// Selects the shown item of the given type; a new selection is passed to the choice
         /// callback.
         /// </summary>

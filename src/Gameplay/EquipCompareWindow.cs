@@ -44,6 +44,38 @@ namespace Gameplay
             Equal,
         }
 
+        private EquipItem leftItem;
+        private EquipItem rightItem;
+
+        /// <summary>Opens the compare of two equipments at their current level.</summary>
+        public void Compare(EquipItem left, EquipItem right)
+        {
+            leftItem = left;
+            rightItem = right;
+            OpenWindow();
+            GetTaskProgressBar().leftWin.SetEquipItem(left);
+            GetTaskProgressBar().rightWin.SetEquipItem(right);
+            GetTaskProgressBar().StartCoroutine(ShowLevelButtonRoutine());
+        }
+
+        /// <summary>Answers the current-level and full-level views and close.</summary>
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            EquipCompareBhvr compare = GetBhvr();
+            compare.RegisterMessage(EquipCompareBhvr.GroupKey.CurrentLevelCompareBtn, () =>
+            {
+                compare.leftWin.ShowCurrentWeaponInfoLebal();
+                compare.rightWin.ShowCurrentWeaponInfoLebal();
+            });
+            compare.RegisterMessage(EquipCompareBhvr.GroupKey.FullLevelCompareBtn, () =>
+            {
+                compare.leftWin.ShowFullWeaponInfoLabel();
+                compare.rightWin.ShowFullWeaponInfoLabel();
+            });
+            compare.RegisterMessage(EquipCompareBhvr.GroupKey.HideBtn, CloseWindow);
+        }
+
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
         public new EquipCompareBhvr GetTaskProgressBar()
         {

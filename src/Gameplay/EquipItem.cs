@@ -11,7 +11,7 @@ namespace Gameplay
     /// from it. The server keeps the count, the slot it is worn in, the experience, the extra stars,
     /// the component hole levels and the expiry time.
     /// </summary>
-    public class EquipItem
+    public class EquipItem : IEndlessDataProvider
     {
         /// <summary>
         /// One property line of a component hole: its name, its value as text and as a number.
@@ -204,6 +204,14 @@ namespace Gameplay
         public string GetTime()
         {
             return GameContext.GetResetTimer().GetItemCD(this);
+        }
+
+        /// <summary>
+        /// The item itself, as the lists that show items (EquipInfoBox, ChooseEquipItem) take it.
+        /// </summary>
+        public object GetData()
+        {
+            return this;
         }
 
         public bool IsNewItem()

@@ -17,6 +17,50 @@ namespace Gameplay
 
         private Dictionary<uint, EquipItem> mItems = new Dictionary<uint, EquipItem>();
 
+        public EquipStore()
+        {
+            RegisterReplies();
+        }
+
+        private static bool mRepliesRegistered;
+
+        /// <summary>
+        /// Registers, once, the replies of the equipment requests. The server sends the changed
+        /// items (PlayerFullInfoPacket) before each reply, so a reply shows the new state on the
+        /// open equipment windows: a wear or image change (PlayerUlidSetPacket), a level-up
+        /// (PlayerGradePacket: Value the item's ULid, Kind its new level), a star-up (PlayerUsePacket)
+        /// and a component upgrade (PlayerUlidListPacket).
+        /// </summary>
+        private static void RegisterReplies()
+        {
+            if (mRepliesRegistered)
+            {
+                return;
+            }
+            mRepliesRegistered = true;
+            NetworkDispatcher.GetInstance().Register<PlayerUlidSetPacket>(p => RefreshEquipWindows());
+            NetworkDispatcher.GetInstance().Register<PlayerGradePacket>(p =>
+            {
+                RefreshEquipWindows();
+                BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(p.Value, p.Kind);
+            });
+            NetworkDispatcher.GetInstance().Register<PlayerUsePacket>(p => RefreshEquipWindows());
+            NetworkDispatcher.GetInstance().Register<PlayerUlidListPacket>(p => RefreshEquipWindows());
+        }
+
+        /// <summary>
+        /// Shows the character's items again on each open equipment window.
+        /// </summary>
+        public static void RefreshEquipWindows()
+        {
+            BehaviourLocator<BagPanel, UISystem.BagBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetTaskProgressBar().Refresh();
+        }
+
         /// <summary>
         /// Asks the server for the enhance state of an equipment (PlayerEquipAckPacket: EquipId the
         /// item's ULid).
@@ -50,6 +94,18 @@ namespace Gameplay
                     item.newItem = isNew;
                     mItems[node.mULid] = item;
                 }
+            }
+            List<uint> unlisted = new List<uint>();
+            foreach (EquipItem item in mItems.Values)
+            {
+                if (item.ItemBase != null && (item.ItemBase.IsWeapon() || item.ItemBase.IsArmor()) && !info.mList.Exists(node => node.mULid == item.Ulid))
+                {
+                    unlisted.Add(item.Ulid);
+                }
+            }
+            foreach (uint ulid in unlisted)
+            {
+                mItems.Remove(ulid);
             }
             ReindexBag();
         }
@@ -198,6 +254,23 @@ namespace Gameplay
             {
                 ItemBaseData data = item.ItemBase;
                 if (data != null && data.order == (uint)order)
+                {
+                    list.Add(item);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Owned items of one item class (weapons, armours, materials).
+        /// </summary>
+        public List<EquipItem> GetItemsByClass(ClassId classId)
+        {
+            List<EquipItem> list = new List<EquipItem>();
+            foreach (EquipItem item in mItems.Values)
+            {
+                ItemBaseData data = item.ItemBase;
+                if (data != null && data.classId == (uint)classId)
                 {
                     list.Add(item);
                 }
