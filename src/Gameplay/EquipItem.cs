@@ -305,9 +305,10 @@ namespace Gameplay
         public uint ItemMoneyValue { get { return ItemLevelExp.Instance.GetUnitMaterialCostByLevel(mLevel); } }
 
         /// <summary>
-        /// An item that is worn or expires cannot be used up as material.
+        /// A time-limited item is locked: the enhance windows refuse to level it up (a worn one,
+        /// which the hall's level-up button opens, is not locked).
         /// </summary>
-        public bool IsMaskedForSale { get { return mEquipPos != 0 || mDeadTime != 0; } }
+        public bool IsMaskedForSale { get { return mDeadTime != 0; } }
 
         /// <summary>
         /// True while the item can still be levelled up.
