@@ -11,7 +11,7 @@ namespace Gameplay
     /// from it. The server keeps the count, the slot it is worn in, the experience, the extra stars,
     /// the component hole levels and the expiry time.
     /// </summary>
-    public class EquipItem
+    public class EquipItem : IEndlessDataProvider
     {
         /// <summary>
         /// One property line of a component hole: its name, its value as text and as a number.
@@ -206,6 +206,14 @@ namespace Gameplay
             return GameContext.GetResetTimer().GetItemCD(this);
         }
 
+        /// <summary>
+        /// The item itself, as the lists that show items (EquipInfoBox, ChooseEquipItem) take it.
+        /// </summary>
+        public object GetData()
+        {
+            return this;
+        }
+
         public bool IsNewItem()
         {
             return newItem;
@@ -297,9 +305,10 @@ namespace Gameplay
         public uint ItemMoneyValue { get { return ItemLevelExp.Instance.GetUnitMaterialCostByLevel(mLevel); } }
 
         /// <summary>
-        /// An item that is worn or expires cannot be used up as material.
+        /// A time-limited item is locked: the enhance windows refuse to level it up (a worn one,
+        /// which the hall's level-up button opens, is not locked).
         /// </summary>
-        public bool IsMaskedForSale { get { return mEquipPos != 0 || mDeadTime != 0; } }
+        public bool IsMaskedForSale { get { return mDeadTime != 0; } }
 
         /// <summary>
         /// True while the item can still be levelled up.
