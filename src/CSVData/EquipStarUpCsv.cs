@@ -12,6 +12,10 @@ namespace CSVData
         {
             public uint StarLevel;
             public uint EquipLevelLimit;
+            /// <summary>
+            /// Pieces a mercenary spends to reach this star (column "StarUpPieces").
+            /// </summary>
+            public uint StarUpPieces;
         }
 
         private Dictionary<uint, EquipStarUpData> mDic = new Dictionary<uint, EquipStarUpData>();
@@ -24,6 +28,7 @@ namespace CSVData
                 EquipStarUpData data = new EquipStarUpData();
                 data.StarLevel = CastUtil.ParseUint(row["StarLevel"], 0);
                 data.EquipLevelLimit = CastUtil.ParseUint(row["EquipLevelLimit"], 0);
+                data.StarUpPieces = CastUtil.ParseUint(row["StarUpPieces"], 0);
                 // A repeated StarLevel makes Add throw.
                 mDic.Add(data.StarLevel, data);
             }

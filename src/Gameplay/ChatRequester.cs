@@ -383,6 +383,32 @@ namespace Gameplay
             Send(request);
         }
 
+        // ---- mercenaries ----
+
+        /// <summary>
+        /// Raises a mercenary's star with its pieces (PlayerUseAckPacket: Time the mercenary's
+        /// ULid, Kind E_ReasonType_EquipStarUp); the answer names the new ULid.
+        /// </summary>
+        public static void MercenaryStarUp(uint ulid)
+        {
+            PlayerUseAckPacket packet = new PlayerUseAckPacket();
+            packet.Time = ulid;
+            packet.Kind = (byte)EReasonType.E_ReasonType_EquipStarUp;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Raises one component of a mercenary a level (PlayerUseStateAckPacket: Time the
+        /// mercenary's ULid, State the hole, from 1).
+        /// </summary>
+        public static void MercenaryCompUp(uint ulid, uint hole)
+        {
+            PlayerUseStateAckPacket packet = new PlayerUseStateAckPacket();
+            packet.Time = ulid;
+            packet.State = (byte)hole;
+            Send(packet);
+        }
+
         // ---- hall: energy and profile ----
 
         /// <summary>

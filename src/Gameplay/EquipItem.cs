@@ -11,8 +11,11 @@ namespace Gameplay
     /// from it. The server keeps the count, the slot it is worn in, the experience, the extra stars,
     /// the component hole levels and the expiry time.
     /// </summary>
-    public class EquipItem
+    public class EquipItem : IEndlessDataProvider
     {
+        /// <summary>The item itself, for the lists that show items.</summary>
+        public object GetData() { return this; }
+
         /// <summary>
         /// One property line of a component hole: its name, its value as text and as a number.
         /// </summary>

@@ -15,11 +15,12 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// True for the ULid of an item of the mercenary type.
+        /// True for the ULid of an item with a row in the mercenary table (the 10-bit item type
+        /// field can never hold ItemType.Pet).
         /// </summary>
         public static bool IsMercenary(uint ulid)
         {
-            return ItemTypeUtil.ParseItemType(ItemTypeUtil.ItemULidToTypeId(ulid)) == ItemType.Pet;
+            return MercenaryInfoCsv.Instance.GetMercenaryDataByTid(ItemTypeUtil.ItemULidToTypeId(ulid)) != null;
         }
 
         /// <summary>

@@ -22,5 +22,46 @@ namespace Gameplay
 		/// </summary>
 		private float moveOffset = 0;
 		private float moveTarget = 0;
+
+		public override void OpenWindow()
+		{
+			base.OpenWindow();
+			Refresh();
+		}
+
+		/// <summary>
+		/// Shows the team: each slot's mercenary icon, first skill and full blood, an empty slot
+		/// without them.
+		/// </summary>
+		public void Refresh()
+		{
+			UISystem.MercenaryBhvr ui = GetBhvr();
+			if (ui == null || !isActive)
+			{
+				return;
+			}
+			CharacterMacenaryData data = GameContext<CharacterMacenaryData>.instance;
+			EquipItem[] team = new EquipItem[CharacterMacenaryData.TeamPositions.Length];
+			for (int i = 0; i < team.Length; i++)
+			{
+				team[i] = data.GetMercenaryByPos(CharacterMacenaryData.TeamPositions[i]);
+				EquipmentItem mer = team[i] as EquipmentItem;
+				if (i < ui.MercenaryIcon.Length)
+				{
+					UISystem.UITools.FillSprite(ui.MercenaryIcon[i], mer != null ? mer.GetMer().MercenaryIcon : string.Empty);
+				}
+				if (i < ui.SkillIcon.Length)
+				{
+					UISystem.UITools.FillSprite(ui.SkillIcon[i], mer != null ? mer.GetFirstSkill().skillIcon : string.Empty);
+				}
+				if (i < ui.MercenaryBloods.Length)
+				{
+					ui.MercenaryBloods[i].value = mer != null ? 1f : 0f;
+				}
+			}
+			firstItem = team[0];
+			secondItem = team[1];
+			thirdItem = team[2];
+		}
 	}
 }
