@@ -550,14 +550,14 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Raises an equipment one star with its pieces (PlayerUseAckPacket: Time the item's ULid,
-        /// Kind 0); the server answers with PlayerUsePacket.
+        /// Raises an equipment or a mercenary one star with its pieces (PlayerUseAckPacket: Time the
+        /// item's ULid, Kind E_ReasonType_EquipStarUp); the server answers with PlayerUsePacket.
         /// </summary>
         public static void RequestEquipStarUp(EquipItem item)
         {
             PlayerUseAckPacket packet = new PlayerUseAckPacket();
             packet.Time = item.Ulid;
-            packet.Kind = 0;
+            packet.Kind = (byte)EReasonType.E_ReasonType_EquipStarUp;
             Send(packet);
         }
 
