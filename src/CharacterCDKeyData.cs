@@ -78,7 +78,7 @@ public class CharacterCDKeyData : ObNPMemberBase
     static bool sRepliesRegistered;
 
     /// <summary>
-    /// Registers, once for all characters, the answers to a key sent: PlayerMessagePacket when the
+    /// Registers, once for all characters, the answers to a key sent: PlayerRankInfoPacket when the
     /// key was taken (its gift comes as a mail), a CDKey error code when it was refused.
     /// </summary>
     static void RegisterReplies()
@@ -88,7 +88,7 @@ public class CharacterCDKeyData : ObNPMemberBase
             return;
         }
         sRepliesRegistered = true;
-        NetworkDispatcher.GetInstance().Register<Gameplay.PlayerMessagePacket>(p => Gameplay.BehaviourLocator<Gameplay.CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OnKeyTaken());
+        NetworkDispatcher.GetInstance().Register<Gameplay.PlayerRankInfoPacket>(p => Gameplay.BehaviourLocator<Gameplay.CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OnKeyTaken());
         NetworkDispatcher.GetInstance().Register<Gameplay.S2CMessage02>(OnError);
     }
 

@@ -54,7 +54,7 @@ public class CharacterMacenaryData
         }
         mRepliesRegistered = true;
         NetworkDispatcher.GetInstance().Register<PlayerGradePacket>(p => { if (Current != null) Current.OnLevelUp(p); });
-        NetworkDispatcher.GetInstance().Register<PlayerUsePacket>(p => { if (Current != null) Current.OnStarUp(p); });
+        NetworkDispatcher.GetInstance().Register<PlayerRankPacket>(p => { if (Current != null) Current.OnStarUp(p); });
         NetworkDispatcher.GetInstance().Register<PlayerUlidListPacket>(p => { if (Current != null) Current.OnCompUp(p); });
         NetworkDispatcher.GetInstance().Register<PlayerUlidSetPacket>(p => { if (Current != null) RefreshWindows(null); });
     }
@@ -215,9 +215,9 @@ public class CharacterMacenaryData
     }
 
     /// <summary>
-    /// A star-up is done (Time the new ULid): the item under the old ULid is gone.
+    /// A star-up is done (Value the new ULid): the item under the old ULid is gone.
     /// </summary>
-    private void OnStarUp(PlayerUsePacket reply)
+    private void OnStarUp(PlayerRankPacket reply)
     {
         if (mStarUpUlid == 0)
         {
@@ -225,12 +225,12 @@ public class CharacterMacenaryData
         }
         EquipStore store = GameContext.GetInstance().GetEquips();
         EquipItem old = store.GetItem(mStarUpUlid);
-        if (old != null && mStarUpUlid != reply.Time)
+        if (old != null && mStarUpUlid != reply.Value)
         {
             store.ChangeCount(mStarUpUlid, -(int)old.Count);
         }
         mStarUpUlid = 0;
-        RefreshWindows(store.GetItem(reply.Time));
+        RefreshWindows(store.GetItem(reply.Value));
     }
 
     /// <summary>

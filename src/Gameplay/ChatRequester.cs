@@ -287,13 +287,13 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Exchanges a CDKey for its gift, which comes as a mail (PlayerNoticePacket: Notice the
-        /// key).
+        /// Exchanges a CDKey for its gift, which comes as a mail (PlayerRankInfoAckPacket: Name the
+        /// key); the server answers with PlayerRankInfoPacket.
         /// </summary>
         public static void UseCDKey(string key)
         {
-            PlayerNoticePacket packet = new PlayerNoticePacket();
-            packet.Notice = key;
+            PlayerRankInfoAckPacket packet = new PlayerRankInfoAckPacket();
+            packet.Name = key;
             Send(packet);
         }
 
@@ -550,14 +550,15 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Raises an equipment or a mercenary one star with its pieces (PlayerUseAckPacket: Time the
-        /// item's ULid, Kind E_ReasonType_EquipStarUp); the server answers with PlayerUsePacket.
+        /// Raises an equipment or a mercenary one star with its pieces (PlayerUseStateAckPacket: Time
+        /// the item's ULid, State E_ReasonType_EquipStarUp); the server answers with PlayerRankPacket
+        /// (Value the item's new ULid).
         /// </summary>
         public static void RequestEquipStarUp(EquipItem item)
         {
-            PlayerUseAckPacket packet = new PlayerUseAckPacket();
+            PlayerUseStateAckPacket packet = new PlayerUseStateAckPacket();
             packet.Time = item.Ulid;
-            packet.Kind = (byte)EReasonType.E_ReasonType_EquipStarUp;
+            packet.State = (byte)EReasonType.E_ReasonType_EquipStarUp;
             Send(packet);
         }
 

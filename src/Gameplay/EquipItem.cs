@@ -13,9 +13,6 @@ namespace Gameplay
     /// </summary>
     public class EquipItem : IEndlessDataProvider
     {
-        /// <summary>The item itself, for the lists that show items.</summary>
-        public object GetData() { return this; }
-
         /// <summary>
         /// One property line of a component hole: its name, its value as text and as a number.
         /// </summary>

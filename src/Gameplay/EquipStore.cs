@@ -28,7 +28,7 @@ namespace Gameplay
         /// Registers, once, the replies of the equipment requests. The server sends the changed
         /// items (PlayerFullInfoPacket) before each reply, so a reply shows the new state on the
         /// open equipment windows: a wear or image change (PlayerUlidSetPacket), a level-up
-        /// (PlayerGradePacket: Value the item's ULid, Kind its new level), a star-up (PlayerUsePacket)
+        /// (PlayerGradePacket: Value the item's ULid, Kind its new level), a star-up (PlayerRankPacket)
         /// and a component upgrade (PlayerUlidListPacket).
         /// </summary>
         private static void RegisterReplies()
@@ -44,7 +44,7 @@ namespace Gameplay
                 RefreshEquipWindows();
                 BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(p.Value, p.Kind);
             });
-            NetworkDispatcher.GetInstance().Register<PlayerUsePacket>(p => RefreshEquipWindows());
+            NetworkDispatcher.GetInstance().Register<PlayerRankPacket>(p => RefreshEquipWindows());
             NetworkDispatcher.GetInstance().Register<PlayerUlidListPacket>(p => RefreshEquipWindows());
         }
 
