@@ -177,10 +177,11 @@ public static class Program
         Placeholders.Create("EventMonitor", typeof(GameBase.EventMonitor));
         Placeholders.Create("LevelLoader", typeof(GameBase.LevelLoader));
         GameBase.Loading loading = Placeholders.Create("Loading", typeof(GameBase.Loading)).GetComponent<GameBase.Loading>();
-        // A window is a BehaviourLocator<window, behaviour>; its behaviour is what the scene holds.
+        // A window is a BehaviourLocator<window, behaviour> (or a BhvrViewBase); its behaviour is what the scene holds.
         Type[] behaviours = typeof(UISystem.UIBehavior).Assembly.GetTypes()
             .Select(t => t.BaseType)
-            .Where(b => b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Gameplay.BehaviourLocator<,>))
+            .Where(b => b != null && b.IsGenericType && (b.GetGenericTypeDefinition() == typeof(Gameplay.BehaviourLocator<,>)
+                || b.GetGenericTypeDefinition() == typeof(Gameplay.BhvrViewBase<,>)))
             .Select(b => b.GetGenericArguments()[1]).Where(t => !t.IsGenericParameter).Distinct()
             .OrderBy(t => t.FullName, StringComparer.Ordinal).ToArray();
         foreach (Type behaviour in behaviours)
@@ -201,6 +202,40 @@ public static class Program
                 }
                 widget.gameObject.AddComponent<UIMessageTriger>().groupKey = Convert.ToInt32(Enum.Parse(groupKey, member));
             }
+        }
+        PrefabData(loading.GameUIRoot2D);
+    }
+
+    /// <summary>The endless lists' rows, by the list that holds them.</summary>
+    static readonly (Type list, Type row)[] s_Rows =
+    {
+        (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
+    };
+
+    /// <summary>
+    /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
+    /// account panels by the index its login actions use, the panels it opens hidden at first, and
+    /// each endless list in a clipped scroll view with its row prefab.
+    /// </summary>
+    static void PrefabData(GameObject root)
+    {
+        foreach (EndlessList list in root.GetComponentsInChildren<EndlessList>(true))
+        {
+            list.gameObject.AddComponent<UIPanel>();
+            list.gameObject.AddComponent<UIScrollView>();
+            Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null).row;
+            if (row != null)
+            {
+                list.ItemPrefab = Placeholders.Create(row.Name, row);
+                list.ItemPrefab.transform.SetParent(list.transform, false);
+                list.ItemPrefab.SetActive(false);
+            }
+        }
+        UISystem.LoginBhvr login = root.GetComponentInChildren<UISystem.LoginBhvr>();
+        login.AccountDetailObjs = new[] { login.LoginAndRegPanel.gameObject, login.AccountDetail1Channel1Guest.gameObject, login.LoginAndRegPanel.gameObject };
+        foreach (GameObject hidden in new[] { login.LoginAndRegPanel.gameObject, login.AccountDetail1Channel1Guest.gameObject, login.MessageboxObj, login.ZoneListObj, login.ChoosZonePanel.gameObject })
+        {
+            hidden.SetActive(false);
         }
     }
 }

@@ -1,158 +1,69 @@
-using System;
-using System.Diagnostics;
-using System.IO;
-using System.Threading;
-using Gameplay;
 using GameServer;
+using Gameplay;
 using UISystem;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The game booted once to its login screen, on the repository's data, for the tests of a class.
+    /// The account jobs as a player runs them on the login screen, against the game server stand-in.
     /// </summary>
-    public sealed class BootedGame : IDisposable
+    public class AccountServerTests : ServerTest
     {
-        readonly string mPersistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-
-        public BootedGame()
-        {
-            EngineLoop.DataRoot = DataTest.RepoData;
-            EngineLoop.PersistentRoot = mPersistent;
-            EngineLoop.Reset();
-            GameUpdate.ProxyDownloader.Clear();
-            // UIManager keeps its windows for the process and its Init runs once: after an earlier
-            // test's boot, Loading stops at Init, so the boot goes on from StartGame as Loading would.
-            bool bootedBefore = UIManager.FindWindow<LoginWindow>() != null;
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            if (bootedBefore)
-            {
-                Assert.True(AccountServerTests.Run(() => GameBase.Loading.Instance != null));
-                float start = Time.realtimeSinceStartup;
-                AccountServerTests.Run(() => Time.realtimeSinceStartup > start + 1f);
-                GameBase.Loading.Instance.StartGame();
-            }
-            Assert.True(AccountServerTests.Run(() => GameBase.LevelLoader.Instance != null
-                && GameBase.LevelLoader.Instance.LevelLoaded.Type == GameBase.LevelType.Login
-                && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive));
-        }
-
-        public void Dispose()
-        {
-            // UIManager's windows outlive the engine. Going back to login leaves the loading screen up
-            // (the login level waits for the hall's, which the stand-in's atlas types stop): closed.
-            BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().CloseWindow();
-            EngineLoop.Reset();
-            try { Directory.Delete(mPersistent, true); } catch (IOException) { }
-        }
-    }
-
-    /// <summary>
-    /// The login as the client joins it (SessionManager, SessionService, ChatRequester), from the
-    /// booted login screen, against the game server stand-in started in-process for each test.
-    /// </summary>
-    public class AccountServerTests : IClassFixture<BootedGame>, IDisposable
-    {
-        readonly Server mServer = new Server(DataTest.RepoData, Path.Combine(AppContext.BaseDirectory, "zones.csv"));
-
-        public void Dispose()
-        {
-            SessionManager.GetInstance().OnlyCleanData();
-            mServer.Dispose();
-        }
-
-        public static bool Run(Func<bool> done)
-        {
-            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                EngineLoop.Step();
-            }
-            return done();
-        }
-
-        static void Login(string name, string password)
-        {
-            SessionManager.GetInstance().OnlyCleanData();
-            UserAccount account = new UserAccount();
-            account.UserName = name;
-            account.Password = password;
-            ChatRequester.ReqLogin(account);
-        }
-
-        /// <summary>Logs a new account in and asks for its character in the first zone, under the name.</summary>
-        static void Create(string account, string character)
-        {
-            Login(account, "pw");
-            Assert.True(Run(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
-            Action<ushort> name = job => SessionService.GetInstance().SendEnter(character);
-            SessionService.GetInstance().CreateCharacter += name;
-            try
-            {
-                ChatRequester.ReqCheckName(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId);
-                Run(() => Playing(character) || Refused(EErrorCode.E_ECode_CreateChar_HaveSameOne));
-            }
-            finally
-            {
-                SessionService.GetInstance().CreateCharacter -= name;
-            }
-        }
-
-        static bool Playing(string character)
-        {
-            return GameContext.GetInstance() != null && GameContext.GetInstance().CharacterName == character;
-        }
-
-        /// <summary>Whether the client shows the error.</summary>
-        static bool Refused(EErrorCode code)
-        {
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
-            return box.isActive && box.GetBhvr().MessageText.text == ServerMessageHandler.GetMessageContent(code);
-        }
-
         [Fact]
-        public void ANewAccountGetsTheZonesMakesItsCharacterAndReceivesItsInfo()
+        public void ANewAccountPicksAZoneCreatesItsCharacterAndTheHallsLoadBegins()
         {
-            Create("ann", "Ann");
-            Assert.True(Playing("Ann"));
+            GameBase.LevelType loading = GameBase.LevelType.UnKnow;
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnMapLoadBegin>(level => loading = level.Type);
+            Assert.True(LogIn("ann", "pw"));
             Assert.Equal(3, CharacterZoneInfo.GetPublicZoneInfo().Count);
+            Assert.True(EnterZone(0, "Ann"));
             Assert.Equal(1u, GameContext.GetInstance().GetLevel());
+            Assert.Equal(GameBase.LevelType.Hall, loading);
         }
 
         [Fact]
-        public void AKnownAccountWithAnotherPasswordIsRefused()
+        public void ASecondRunLogsTheStoredAccountInToItsCharacterAndAnotherPasswordIsRefused()
         {
-            Login("ann", "pw");
-            Assert.True(Run(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
-            Login("ann", "wrong");
-            Assert.True(Run(() => Refused(EErrorCode.E_ECode_Login_Password)));
-            Assert.Empty(CharacterZoneInfo.GetPublicZoneInfo());
+            Assert.True(LogIn("ann", "pw"));
+            Assert.True(EnterZone(0, "Ann"));
+            Restart();
+            Input("click LoginBhvr/OnLoginBtnClick");
+            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
+            Assert.True(CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId));
+            Assert.True(EnterZone(0, "Ann"));
+            Assert.False(Open<CreateCharPanel>());
+            Restart();
+            Assert.False(LogIn("ann", "wrong"));
+            Assert.True(Refused(EErrorCode.E_ECode_Login_Password));
         }
 
         [Fact]
-        public void ANameInUseIsRefused()
+        public void ANameInUseIsRefusedAndAFullZoneLetsNoNewCharacterIn()
         {
-            Create("ann", "Ann");
-            Create("bob", "Ann");
+            Assert.True(LogIn("ann", "pw"));
+            Assert.True(EnterZone(0, "Ann"));
+            Restart();
+            Assert.True(LogIn("bob", "pw"));
+            Assert.False(EnterZone(0, "Ann"));
             Assert.True(Refused(EErrorCode.E_ECode_CreateChar_HaveSameOne));
-            Assert.Null(GameContext.GetInstance());
+            Assert.True(Open<CreateCharPanel>());
+            Restart();
+            Assert.True(LogIn("cid", "pw"));
+            Assert.False(EnterZone(2, "Cid"));
+            Assert.True(Refused(EErrorCode.E_ECode_Login_Full));
         }
 
         [Fact]
-        public void ALostSessionOffersToReconnectAndGoingToLoginOpensTheLoginScreen()
+        public void ALostSessionOffersToReconnectAndGoingToLoginLeavesTheSession()
         {
-            Create("ann", "Ann");
+            Assert.True(LogIn("ann", "pw"));
+            Assert.True(EnterZone(0, "Ann"));
             NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetTaskProgressBar();
+            Server.Dispose();
+            Assert.True(Until(() => reconnect.isActive));
+            Input("click NetReconnMessageBhvr/OnGotoLogin");
             Assert.False(reconnect.isActive);
-            mServer.Dispose();
-            Assert.True(Run(() => reconnect.isActive));
-            reconnect.GetBhvr().MessageRespond(new object[] { reconnect.GetBhvr().gameObject, (int)NetReconnMessageBhvr.GroupKey.OnGotoLogin, (int)UIMessageTriger.Trigger.Normal });
-            Assert.False(reconnect.isActive);
-            Assert.True(BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive);
             Assert.Null(GameContext.GetInstance());
         }
     }

@@ -42,10 +42,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The windows and the event hub's handlers live in statics made once a process; an earlier
-        /// boot's are dropped so each test's boot makes its own.
+        /// The windows, the event hub's handlers, the loads and the cache live in statics made once a
+        /// process; an earlier boot's are dropped so each test's boot starts as a new process does.
         /// </summary>
-        static void DropEarlierWindows()
+        protected static void DropEarlierWindows()
         {
             const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
             var windows = (IDictionary)typeof(UISystem.UIManager).GetField("mWindowDic", Static).GetValue(null);
@@ -58,6 +58,12 @@ namespace Game.Tests
             windows.Clear();
             ((IDictionary)typeof(UISystem.UIManager).GetField("mTypeDic", Static).GetValue(null)).Clear();
             ((IDictionary)typeof(GameBase.EventCenter).GetField("mEvents", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameBase.EventCenter.Instance)).Clear();
+            // The loads in flight and the cache: the atlases and bundles a boot loads again.
+            ((IList)typeof(GameBase.Ticker).GetField("mHandlers", Static).GetValue(null)).Clear();
+            ((IDictionary)typeof(ObjCache).GetField("mItemDic", Static).GetValue(null)).Clear();
+            ((IList)typeof(ObjCache).GetField("mTempCacheDicList", Static).GetValue(null)).Clear();
+            typeof(ObjCache).GetField("mTempCacheDic", Static).SetValue(null, null);
+            typeof(AtlasManager).GetField("instance", Static).SetValue(null, null);
         }
 
         /// <summary>Boots as the host does (its scenes) and runs frames in real time until done, at most 20 s.</summary>
@@ -88,7 +94,7 @@ namespace Game.Tests
             }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             EngineLoop.Reset();
             try { Directory.Delete(Persistent, true); } catch (IOException) { }

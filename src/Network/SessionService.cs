@@ -41,6 +41,8 @@ public class SessionService
         NetworkDispatcher dispatcher = NetworkDispatcher.GetInstance();
         dispatcher.RegisterState(OnConnectState);
         dispatcher.Register(C2S.LOGIN, OnLogin);
+        // The ping's answer only ends its wait.
+        dispatcher.Register(C2S.PING, () => { });
         dispatcher.Register<S2CMessage02>(p => ServerMessageHandler.HandleMessage((EErrorCode)p.Index));
         dispatcher.Register<ZonePubListPacket>(OnZonePubList);
         dispatcher.Register<ZonePriListPacket>(OnZonePriList);
