@@ -68,19 +68,34 @@ namespace GameServer
             connection.Send(ServerTimePacket.MessageId, reply);
         }
 
-        /// <summary>
-        /// The character's info in the sections the client reads, then its level and experience.
-        /// </summary>
+        /// <summary>What each area fills in the player info, in the order the areas registered.</summary>
+        private readonly List<Action<Character, PlayerFullInfoPacket>> mInfoSections = new List<Action<Character, PlayerFullInfoPacket>>();
+
+        /// <summary>Fills the area's sections of the player info from the character.</summary>
+        private void Info(Action<Character, PlayerFullInfoPacket> fill)
+        {
+            mInfoSections.Add(fill);
+        }
+
         private void OnPlayerInfo(Connection connection, PlayerItemPacket packet)
         {
-            Character character = connection.Character;
-            if (character == null)
+            if (connection.Character == null)
             {
                 Refuse(connection, EErrorCode.E_ECode_NullPlayer);
                 return;
             }
+            SendPlayerInfo(connection, packet.Count);
+        }
+
+        /// <summary>
+        /// The character's info in the sections the client reads, then its level and experience;
+        /// sent again after a request changes them.
+        /// </summary>
+        private void SendPlayerInfo(Connection connection, byte count = (byte)EPlayerInfoTag.E_PlayerInfoTag_Limit)
+        {
+            Character character = connection.Character;
             PlayerFullInfoPacket reply = new PlayerFullInfoPacket();
-            reply.Count = packet.Count;
+            reply.Count = count;
             reply.BaseInfo = new SPlayerInfoBase();
             reply.BaseInfo.mCname = character.Name;
             for (int i = 0; i < character.Coins.Length && i < reply.BaseInfo.mCoin.Length; i++)
@@ -90,6 +105,10 @@ namespace GameServer
             reply.CoinInfo = new SPlayerInfoCoin();
             reply.CoinInfo.mTag = (byte)ECoinFamily.E_CoinFamily_Exp;
             reply.CoinInfo.mValue = character.Coins[(int)ECoinFamily.E_CoinFamily_Exp];
+            foreach (Action<Character, PlayerFullInfoPacket> fill in mInfoSections)
+            {
+                fill(character, reply);
+            }
             connection.Send(PlayerFullInfoPacket.MessageId, reply);
             PlayerExpPacket level = new PlayerExpPacket();
             level.Level = character.Level;

@@ -2,7 +2,8 @@
 // (characters and player data), on 127.0.0.1. It speaks the client's own packets: the Game
 // assembly's packet classes, framed by Util.TypeConvert and encoded by Network.PacketCodec. Accounts,
 // characters and zones are kept in memory; each request is answered from what it carries and what
-// the server holds. Each area's requests are handled in its own file (Server.Auth.cs, Server.Game.cs).
+// the server holds. Each area's requests are handled in its own file (Server.Auth.cs, Server.Game.cs,
+// Server.Items.cs, ...), which registers them (On) and the player-info sections it fills (Info).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +47,7 @@ namespace GameServer
             mGamePort = gamePort;
             RegisterAuth();
             RegisterGame();
+            RegisterItems();
             Listen(authPort);
             Listen(gamePort);
         }

@@ -22,7 +22,8 @@ namespace GameServer
         public Dictionary<uint, Character> Characters = new Dictionary<uint, Character>();
     }
 
-    public sealed class Character
+    /// <summary>A character's state; each area's file adds what it keeps (Server.Items.cs the bag).</summary>
+    public sealed partial class Character
     {
         public uint Id;
         public string Name;
