@@ -66,5 +66,23 @@ namespace Game.Tests
             Assert.False(reconnect.isActive);
             Assert.Null(GameContext.GetInstance());
         }
+    
+        [Fact]
+        public void ATrialPlayerBindsTheGuestAccountFromTheMenuAndTheNextRunLogsItIn()
+        {
+            Input("click LoginBhvr/TrialPlay");
+            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
+            Assert.True(EnterZone(0, "Gus"));
+            UIManager.SwitchHall();
+            Input("click GameHallBhvr/ShowWinBtnMsg", "click MenuBhvr/ClickUsersCenter");
+            Assert.True(Open<TrialBindView>());
+            Input("type TrialBindBhvr/AccountInput gus", "type TrialBindBhvr/PasswordInput pw", "click TrialBindBhvr/OnBind");
+            Assert.True(Until(() => !Open<TrialBindView>()));
+            Assert.Equal("gus", LocalFileUtil.ReadAccountFromFile()[0].UserName);
+            Restart();
+            Input("click LoginBhvr/OnLoginBtnClick");
+            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
+            Assert.True(CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId));
+        }
     }
 }

@@ -80,6 +80,7 @@ namespace Gameplay
             if (!isInitialized)
             {
                 isInitialized = true;
+                CoroutineUtil.StartCoroutine(AdvConfigLoadRoutine());
                 loginActions = new List<LoginAction>();
                 if (LoginAction.LoginActionGroup == LoginActionGroup.DevTest)
                 {
@@ -130,7 +131,7 @@ namespace Gameplay
             ui.RegisterMessage(LoginBhvr.GroupKey.OnInfoClick, OnInfoClick);
             ui.RegisterMessage(LoginBhvr.GroupKey.HideNotify, HideNotify);
             ui.RegisterMessage(LoginBhvr.GroupKey.OnNotifyClickCloseBtn, OnNotifyClickCloseBtn);
-            ui.RegisterMessage(LoginBhvr.GroupKey.Quit, Application.Quit);
+            ui.RegisterMessage(LoginBhvr.GroupKey.Quit, () => BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetTaskProgressBar().OpenWindow());
         }
 
         /// <summary>The start button runs the login action of the current stage.</summary>

@@ -20,9 +20,17 @@ using UISystem;
                 GetBhvr().RegisterMessage(MenuBhvr.GroupKey.CloseMenuWin, CloseWindow);
             }
 
-            /// <summary>The user centre is the login channel's: its login action answers the event.</summary>
+            /// <summary>
+            /// The user centre is the login channel's: its login action answers the event. A guest
+            /// has no account there yet, and is asked to bind one.
+            /// </summary>
             private void OnClickUsersCenter()
             {
+                if (GameContext.GetAccountInfo().LoginMode == AccountInfo._LoginType.GuestRegister)
+                {
+                    GameFlow.GetInstance().Trigger<LocalGame.Event.OnBindRequest>();
+                    return;
+                }
                 GameFlow.GetInstance().Trigger<LocalGame.Event.OnShowUserCenter>();
             }
 

@@ -157,10 +157,15 @@ public class SessionService
     }
 
     /// <summary>
-    /// The account is logged in: ask for the zones.
+    /// The account is logged in: ask for the zones. In the game, the login answers a bind.
     /// </summary>
     private void OnLogin()
     {
+        if (NetworkDispatcher.GetInstance().State == ConnectState.Session)
+        {
+            GameFlow.GetInstance().Trigger<LocalGame.Event.OnBindSucceed>();
+            return;
+        }
         SessionManager.GetInstance().Send(new ZoneAckPacket());
         SessionManager.GetInstance().Send(new ZonePubAckPacket());
         SessionManager.GetInstance().ResumeZone();

@@ -17,12 +17,26 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A new name registers with its password; a known name must bring the same password.
+        /// A new name registers with its password; a known name must bring the same password; a
+        /// guest (no name) gets an account of its own. On the game server, the register mode binds
+        /// the playing guest's account to the name and password.
         /// </summary>
         private void OnLogin(Connection connection, LoginPacket packet)
         {
+            if (connection.Character != null)
+            {
+                Bind(connection, packet);
+                return;
+            }
             Account account;
-            if (!mWorld.Accounts.TryGetValue(packet.Account, out account))
+            if (packet.LoginMode == (byte)AccountInfo._LoginType.GuestRegister)
+            {
+                account = new Account();
+                account.Name = "guest" + mWorld.NewId();
+                account.Password = string.Empty;
+                mWorld.Accounts.Add(account.Name, account);
+            }
+            else if (!mWorld.Accounts.TryGetValue(packet.Account, out account))
             {
                 account = new Account();
                 account.Name = packet.Account;
@@ -35,6 +49,28 @@ namespace GameServer
                 return;
             }
             connection.Account = account;
+            connection.Send((ushort)C2S.LOGIN, null);
+        }
+
+        private void Bind(Connection connection, LoginPacket packet)
+        {
+            Account account = null;
+            foreach (Account held in mWorld.Accounts.Values)
+            {
+                if (held.Characters.ContainsValue(connection.Character))
+                {
+                    account = held;
+                }
+            }
+            if (packet.LoginMode != (byte)AccountInfo._LoginType.NormalRegister || mWorld.Accounts.ContainsKey(packet.Account))
+            {
+                Refuse(connection, EErrorCode.E_ECode_Login_Type);
+                return;
+            }
+            mWorld.Accounts.Remove(account.Name);
+            account.Name = packet.Account;
+            account.Password = packet.Password;
+            mWorld.Accounts.Add(account.Name, account);
             connection.Send((ushort)C2S.LOGIN, null);
         }
 
