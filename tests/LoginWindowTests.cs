@@ -17,16 +17,8 @@ namespace Game.Tests
     {
         static LoginBhvr BootToLogin()
         {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            LoginWindow window = null;
-            for (Stopwatch watch = Stopwatch.StartNew(); watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                window = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
-                if (window != null && window.isActive) break;
-                EngineLoop.Step();
-            }
-            return window.GetBhvr();
+            Assert.True(Boot(LoginOpen));
+            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().GetBhvr();
         }
 
         static void Click(UIBehavior bhvr, Enum key)
@@ -47,10 +39,6 @@ namespace Game.Tests
         {
             LoginBhvr login = BootToLogin();
             AccountDialogDevTest panel = login.LoginAndRegPanel;
-            // The prefab's account panels: the test login panel, the channel panel, the account panel.
-            login.AccountDetailObjs = new[] { panel.gameObject, login.AccountDetail1Channel1Guest.gameObject, panel.gameObject };
-            panel.gameObject.SetActive(false);
-            login.MessageboxObj.SetActive(false);
             panel.NameInput.value = "left over";
 
             Click(login, LoginBhvr.GroupKey.OnLoginBtnClick);
