@@ -518,6 +518,71 @@ public partial class CharacterArenaData
     //=============================================================================================T
     #region function
 
+    /// <summary>
+    /// The arena's answers: new opponents, a challenge accepted (its outland) and the day's
+    /// challenge and reset counts. Registered once for the process; they go to the arena data of
+    /// the character now playing.
+    /// </summary>
+    static CharacterArenaData()
+    {
+        NetworkDispatcher.GetInstance().Register<ArenaPlayerListPacket>(p => Current().HandleEnemyData(p));
+        NetworkDispatcher.GetInstance().Register<ArenaJoinPacket>(p => Current().OnChallengeAccepted(p));
+        NetworkDispatcher.GetInstance().Register<ArenaVotePacket>(p =>
+        {
+            Current().HandleDayArenaState((int)p.Target, Current().lastChallengeTime);
+            Current().HandleResetChanceData(p.VoteType);
+        });
+    }
+
+    private static CharacterArenaData Current()
+    {
+        return GameContext<CharacterArenaData>.instance;
+    }
+
+    /// <summary>
+    /// Asks the server for new opponents (ArenaStartPacket); it answers with ArenaPlayerListPacket.
+    /// </summary>
+    public void RequestChangeEnemy()
+    {
+        SessionManager.GetInstance().Send(new ArenaStartPacket());
+    }
+
+    /// <summary>
+    /// Challenges an opponent (ArenaCountPacket: Cid the opponent); a character with no chance
+    /// left, or still cooling down, is refused here. The server answers with ArenaJoinPacket.
+    /// </summary>
+    public bool RequestChallenge(ArenaEnemy enemy)
+    {
+        if (RestChallengeChance <= 0 || IsInColdDownTime())
+        {
+            return false;
+        }
+        ArenaCountPacket packet = new ArenaCountPacket();
+        packet.Cid = enemy.EnemyCid;
+        SessionManager.GetInstance().Send(packet);
+        return true;
+    }
+
+    /// <summary>
+    /// Buys the day's challenges back (ArenaBanPacket); the server answers with ArenaVotePacket
+    /// (Target the challenges used, VoteType the resets used).
+    /// </summary>
+    public void RequestResetChallengeChance()
+    {
+        SessionManager.GetInstance().Send(new ArenaBanPacket());
+    }
+
+    /// <summary>
+    /// The server took the challenge: one chance is used now, and the fight begins once the
+    /// opponent's info is known.
+    /// </summary>
+    private void OnChallengeAccepted(ArenaJoinPacket packet)
+    {
+        mRecentlyResult = packet;
+        HandleDayArenaState(challengeChance + 1, (int)DateTimeUtil.Time2ServerUnixTime_DefaultUTC(DateTime.UtcNow));
+        OnOtherFullInfoCallBack(packet.Cid);
+    }
+
     #endregion
 
 }

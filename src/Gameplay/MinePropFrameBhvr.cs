@@ -17,5 +17,12 @@ namespace Gameplay
         /// Defaults to showing fight ships.
         /// </summary>
         private EAirShipType airShipType = EAirShipType.AT_Fight;
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(MinePropBhvr.GroupKey.OnHideBtn, CloseWindow);
+            GetBhvr().RegisterMessageOneMessage(MinePropBhvr.GroupKey.OnPropTypeBtn, type => airShipType = (EAirShipType)type);
+        }
     }
 }
