@@ -1,66 +1,34 @@
-using System;
-using System.Diagnostics;
-using System.Threading;
 using Gameplay;
 using UISystem;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The hall as UIManager.SwitchHall opens it, on a character the client holds after login
-    /// (the hall level's own load stops at AtlasSwitcher's hidden atlas types).
+    /// The hall as UIManager.SwitchHall opens it, on a character logged in through the game server
+    /// stand-in (the hall level's own load stops at AtlasSwitcher's hidden atlas types).
     /// </summary>
-    public class HallTests : DataTest
+    public class HallTests : ServerTest
     {
-        static GameHallWindow OpenHall()
-        {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            for (Stopwatch watch = Stopwatch.StartNew(); (BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar() == null || BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().GetBhvr() == null) && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                EngineLoop.Step();
-            }
-            CharacterDataHub hub = GameContext.SetCurrentCharacter(7);
-            hub.PlayerData.Nickname = "Ann";
-            hub.UpdateCoin((byte)ECoinFamily.E_CoinFamily_Energy, 30);
-            UIManager.SwitchHall();
-            return BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar();
-        }
-
-        static void Click(UIBehavior owner, object groupKey)
-        {
-            GameObject widget = new GameObject(groupKey.ToString());
-            widget.transform.SetParent(owner.transform);
-            widget.AddComponent<UIMessageTriger>().groupKey = (int)groupKey;
-            widget.SendMessage("OnClick");
-        }
-
         [Fact]
-        public void TheHallShowsTheServersUpdatesAndALevelRiseOpensTheLevelUpWindow()
+        public void TheHallShowsTheCharacterItsMoodIsKeptAndALevelRiseOpensTheLevelUpWindow()
         {
-            GameHallWindow hall = OpenHall();
+            GameHallWindow hall = OpenHall("ann", "Ann");
             Assert.True(hall.isActive);
             Assert.Equal("Ann", hall.GetBhvr().RoleName.text);
-            Assert.Equal("30", hall.GetBhvr().EnergyText.text);
+            Assert.Equal("0", hall.GetBhvr().EnergyText.text);
+
+            Input("click GameHallBhvr/HeadBtnMsg", "type MySelfInfoBhvr/Mood Ready", "click MySelfInfoBhvr/ChangeMoodBtn");
+            Assert.True(Until(() => GameContext.GetInstance().MoodMsg == "Ready"));
+            Input("click GameHallBhvr/ClickBuyEnergy", "click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_EnergyBuy_LessCoin)));
+
             CharacterDataHub hub = GameContext.GetInstance();
-            hub.UpdateCoin((byte)ECoinFamily.E_CoinFamily_Energy, 12);
-            Assert.Equal("12", hall.GetBhvr().EnergyText.text);
-
-            Click(hall.GetBhvr(), GameHallBhvr.GroupKey.HeadBtnMsg);
-            MySelfInfo info = BehaviourLocator<MySelfInfo, MySelfInfoBhvr>.GetTaskProgressBar();
-            Assert.True(info.isActive && hall.isActive);
-            Assert.Equal("Ann", info.GetBhvr().RoleName.text);
-
-            hub.UpdateLevel(1, 0);
             hub.UpdateLevel(3, 0);
             LevelUpWindow levelUp = BehaviourLocator<LevelUpWindow, LevelUpBhvr>.GetTaskProgressBar();
             Assert.True(levelUp.isActive);
             Assert.Equal("3", levelUp.GetBhvr().CurLevelIndex.text);
-            Click(levelUp.GetBhvr(), LevelUpBhvr.GroupKey.OnHideBtn);
+            Input("click LevelUpBhvr/OnHideBtn");
             Assert.False(levelUp.isActive);
         }
     }

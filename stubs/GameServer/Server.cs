@@ -48,6 +48,7 @@ namespace GameServer
             RegisterAuth();
             RegisterGame();
             RegisterItems();
+            RegisterHall(dataRoot);
             Listen(authPort);
             Listen(gamePort);
         }
