@@ -206,16 +206,17 @@ public static class Program
         PrefabData(loading.GameUIRoot2D);
     }
 
-    /// <summary>The endless lists' rows, by the list that holds them.</summary>
+    /// <summary>The lists' rows, by the window or frame that holds the list.</summary>
     static readonly (Type list, Type row)[] s_Rows =
     {
         (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
+        (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
     };
 
     /// <summary>
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
-    /// account panels by the index its login actions use, the panels it opens hidden at first, and
-    /// each endless list in a clipped scroll view with its row prefab.
+    /// account panels by the index its login actions use, the panels it opens hidden at first, each
+    /// endless list in a clipped scroll view, and the lists' row prefabs.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -223,13 +224,11 @@ public static class Program
         {
             list.gameObject.AddComponent<UIPanel>();
             list.gameObject.AddComponent<UIScrollView>();
-            Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null).row;
-            if (row != null)
-            {
-                list.ItemPrefab = Placeholders.Create(row.Name, row);
-                list.ItemPrefab.transform.SetParent(list.transform, false);
-                list.ItemPrefab.SetActive(false);
-            }
+            list.ItemPrefab = RowPrefab(list) ?? list.ItemPrefab;
+        }
+        foreach (NormalList list in root.GetComponentsInChildren<NormalList>(true))
+        {
+            list.mItemPrefab = RowPrefab(list) ?? list.mItemPrefab;
         }
         UISystem.LoginBhvr login = root.GetComponentInChildren<UISystem.LoginBhvr>();
         login.AccountDetailObjs = new[] { login.LoginAndRegPanel.gameObject, login.AccountDetail1Channel1Guest.gameObject, login.LoginAndRegPanel.gameObject };
@@ -237,5 +236,16 @@ public static class Program
         {
             hidden.SetActive(false);
         }
+    }
+
+    /// <summary>The row prefab of a list (a hidden child holding the row's script), null where none is named.</summary>
+    static GameObject RowPrefab(Component list)
+    {
+        Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null).row;
+        if (row == null) return null;
+        GameObject prefab = Placeholders.Create(row.Name, row);
+        prefab.transform.SetParent(list.transform, false);
+        prefab.SetActive(false);
+        return prefab;
     }
 }

@@ -61,6 +61,9 @@ namespace Game.Tests
             Assert.True(Until(() => mails.GetMails().Count == 2));
             Input("click GameHallBhvr/ClickMailBtn");
             Assert.True(MailboxWindow.GetTaskProgressBar().isActive);
+            Assert.True(Until(() => mails.UnreadCount == 0));
+            Input("click Mailbhvr/OnGetAll");
+            Assert.True(Until(() => mails.GetMails().TrueForAll(mail => !mail.HasRewardToTake())));
         }
     }
 }
