@@ -5,4 +5,12 @@ using UISystem;
 /// </summary>
 public class NoEndTotalRewardBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnConfirm
+    }
+
+    /// <summary>One NoEndTotalRewardItem row per finished round.</summary>
+    public EndlessList RewardList;
+    public UILabel RewardCount;
 }

@@ -5,4 +5,5 @@ using UnityEngine;
 /// </summary>
 public class RobHelpItem : MonoBehaviour
 {
+    public UILabel NameLabel;
 }

@@ -5,5 +5,17 @@ using UISystem;
 /// </summary>
 public class WeeklyActFBBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnHide,
+        /// <summary>A difficulty tab, with its place (Easy, Hard, Elite).</summary>
+        OnDifficultyClick,
+        OnBegin
+    }
+
     public UIToggle[] DifficultyToggles;
+
+    public UILabel StageName;
+    public UILabel RemainCount;
+    public UILabel CostEnergy;
 }

@@ -853,6 +853,7 @@ namespace Gameplay{
                     mHelpRequests.AddRange(info.AirShipHelpInfo.mList);
                 }
             }
+            mAirShipMgr.UpdateData(info.AirShipInfo, info.AirShipKillInfo);
             if (info.BizStateInfo != null)
             {
                 mBizShopMgr.SetDayBuyInfo(info.BizStateInfo, false);

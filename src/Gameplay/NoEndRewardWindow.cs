@@ -13,5 +13,26 @@ namespace Gameplay
             public int ItemTypeId;
             public int ItemCnt;
         }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(NoEndRewardBhvr.GroupKey.OnConfirm, CloseWindow);
+        }
+
+        /// <summary>
+        /// Opens on the reward of an endless run: its coins and its items. The settlement opens it.
+        /// </summary>
+        public void ShowReward(RewardData data)
+        {
+            OpenWindow();
+            UITools.FillLabel(GetBhvr().GameCoin, data.GameCoin);
+            EquipItem item = EquipItem.biu(ItemTypeUtil.ItemTypeToULId((uint)data.ItemTypeId, 0, 0));
+            UITools.SetActive(GetBhvr().Item.gameObject, item != null);
+            if (item != null)
+            {
+                GetBhvr().Item.SetEquip(item, (uint)data.ItemCnt);
+            }
+        }
     }
 }

@@ -16,5 +16,37 @@ namespace Gameplay
         /// </summary>
         public List<TaskOverNode> TaskNodes = new List<TaskOverNode>();
         public int RewardCount = 0;
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(NoEndTotalRewardBhvr.GroupKey.OnConfirm, OnConfirm);
+        }
+
+        /// <summary>
+        /// Opens on the rewards of each finished round and the count of rewards. The settlement of
+        /// an endless run opens it.
+        /// </summary>
+        public void ShowTotalReward(List<TaskOverNode> nodes)
+        {
+            TaskNodes = nodes;
+            RewardCount = 0;
+            foreach (TaskOverNode node in nodes)
+            {
+                RewardCount += node.info.Count;
+            }
+            OpenWindow();
+            GetBhvr().RewardList.SetData(TaskNodes.ConvertAll(n => (IEndlessDataProvider)n));
+            UISystem.UITools.FillLabel(GetBhvr().RewardCount, RewardCount);
+        }
+
+        /// <summary>
+        /// The run is over: back to the hall.
+        /// </summary>
+        private void OnConfirm()
+        {
+            CloseWindow();
+            GameFlow.ReturnToHall();
+        }
     }
 }

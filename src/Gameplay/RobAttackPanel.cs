@@ -35,5 +35,74 @@ namespace Gameplay
     {
         OpenWindow();
     }
+
+    /// <summary>
+    /// The airship shown now; the window shows another once a new one is found.
+    /// </summary>
+    private SAirShipInfo shownShip;
+
+    public override void AddBehaviour(UISystem.UIBehavior bhvr)
+    {
+        base.AddBehaviour(bhvr);
+        GetBhvr().RegisterMessage(UISystem.RobAttackBhvr.GroupKey.OnHide, CloseWindow);
+        GetBhvr().RegisterMessage(UISystem.RobAttackBhvr.GroupKey.OnAttack, OnAttack);
+        GetBhvr().RegisterMessage(UISystem.RobAttackBhvr.GroupKey.OnChange, () => GameContext<AirShipManager>.instance.RequestFindRob(mRobFindRevangeSucceedEX));
+    }
+
+    public override void Tick()
+    {
+        base.Tick();
+        AirShipManager manager = GameContext<AirShipManager>.instance;
+        if (isActive && GetBhvr() != null && manager != null && manager.FoundShip != shownShip)
+        {
+            Refresh(manager.FoundShip);
+        }
+    }
+
+    /// <summary>
+    /// The airship found: its owner (a table name for a ship with no character), ship, power and
+    /// reward.
+    /// </summary>
+    private void Refresh(SAirShipInfo ship)
+    {
+        shownShip = ship;
+        UISystem.RobAttackBhvr bhvr = GetBhvr();
+        string name = null;
+        if (ship.mCid == 0)
+        {
+            name = CSVData.RoleNameCsv.Instance.GetNameById(ship.mNameIndex);
+        }
+        else if (GameContext.GetInstance().GetCharInfo(ship.mCid, null) != null)
+        {
+            name = GameContext.GetInstance().GetCharInfo(ship.mCid, null).mCName;
+        }
+        CSVData.AirShipData shipData = CSVData.AirShipTemplateCsv.Instance.GetShipDataByType((global::EAirShipType)ship.mAirType);
+        UISystem.UITools.FillLabel(bhvr.EnemyName, name);
+        UISystem.UITools.FillLabel(bhvr.ShipName, shipData != null ? shipData.AirShipName : string.Empty);
+        UISystem.UITools.FillLabel(bhvr.EnemyPower, ship.mPowerEx);
+        UISystem.UITools.FillLabel(bhvr.AwardCount, ship.mAwardCount);
+    }
+
+    /// <summary>
+    /// Attacks the airship found: begins the raid level of its ship type.
+    /// </summary>
+    private void OnAttack()
+    {
+        SAirShipInfo ship = GameContext<AirShipManager>.instance.FoundShip;
+        if (ship == null)
+        {
+            return;
+        }
+        CSVData.OutlandData data = CSVData.Outland.Instance.GetOutlandDataList(EOutlandType.Rob).Find(o => o.AirShipType == ship.mAirType);
+        if (data == null)
+        {
+            return;
+        }
+        GameBase.GamePlayInitParam param = new GameBase.GamePlayInitParam();
+        param.OutlandId = data.OutlandId;
+        param.MainCid = GameContext.GetInstance().Cid;
+        CloseWindow();
+        GameFlow.GoToNextBattle(param);
+    }
     }
 } // namespace Gameplay

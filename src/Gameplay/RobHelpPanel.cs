@@ -17,5 +17,38 @@ namespace Gameplay
     /// 列表长度缓存
     /// </summary>
     public List<RobHelpItem> helpItems = new List<RobHelpItem>();
+
+    public override void AddBehaviour(UISystem.UIBehavior bhvr)
+    {
+      base.AddBehaviour(bhvr);
+      GetBhvr().RegisterMessage(UISystem.RobHelpBhvr.GroupKey.OnHide, CloseWindow);
+      GetBhvr().RegisterMessage(UISystem.RobHelpBhvr.GroupKey.OnAskHelp, () => GameContext<AirShipManager>.instance.RequestHelp());
+    }
+
+    /// <summary>
+    /// Opens on the helps asked today and the characters who agreed to defend the airship.
+    /// </summary>
+    public override void OpenWindow()
+    {
+      base.OpenWindow();
+      AirShipManager manager = GameContext<AirShipManager>.instance;
+      UISystem.RobHelpBhvr bhvr = GetBhvr();
+      UISystem.UITools.FillLabel(bhvr.HelpCount, manager.helpCount);
+      helperIds = manager.GetHelperIds();
+      for (int i = 0; i < helperIds.Count; i++)
+      {
+        if (i == helpItems.Count)
+        {
+          helpItems.Add(NGUITools.AddChild(bhvr.HelperGrid.gameObject, bhvr.HelpItemPrefab.gameObject).GetComponent<RobHelpItem>());
+        }
+        BaseData.PlayerFullInfo info = GameContext.GetInstance().GetCharInfo(helperIds[i], null);
+        UISystem.UITools.FillLabel(helpItems[i].NameLabel, info != null ? info.mCName : string.Empty);
+      }
+      for (int i = 0; i < helpItems.Count; i++)
+      {
+        helpItems[i].gameObject.SetActive(i < helperIds.Count);
+      }
+      bhvr.HelperGrid.Reposition();
+    }
   }
 } // namespace Gameplay

@@ -16,5 +16,51 @@ namespace Gameplay
     /// 左边的秒， 右边的秒
     /// </summary>
     private int leftSeconds = 0;
+
+    public override void AddBehaviour(UISystem.UIBehavior bhvr)
+    {
+      base.AddBehaviour(bhvr);
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnHide, CloseWindow);
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnSendShip, OnSendShip);
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnCollect, () => GameContext<AirShipManager>.instance.RequestCollect());
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnSearch, () => GameContext<AirShipManager>.instance.RequestFindRob(BehaviourLocator<RobAttackPanel, UISystem.RobAttackBhvr>.GetTaskProgressBar().mRobFindRevangeSucceedEX));
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnRecords, () => BehaviourLocator<RobRecordPanel, UISystem.RobRecordBhvr>.GetTaskProgressBar().OpenWindow());
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnHelp, () => BehaviourLocator<RobHelpPanel, UISystem.RobHelpBhvr>.GetTaskProgressBar().OpenWindow());
+    }
+
+    public override void Tick()
+    {
+      base.Tick();
+      if (isActive && GetBhvr() != null)
+      {
+        Refresh();
+      }
+    }
+
+    /// <summary>
+    /// The airship out now with the seconds it still needs, and the helps asked today.
+    /// </summary>
+    private void Refresh()
+    {
+      AirShipManager manager = GameContext<AirShipManager>.instance;
+      System.Collections.Generic.List<BaseData.MyAirShipInfo> ships = manager.GetMyAirShips();
+      UISystem.RobBhvr bhvr = GetBhvr();
+      UISystem.UITools.FillLabel(bhvr.ShipName, ships.Count > 0 && ships[0].ShipData != null ? ships[0].ShipData.AirShipName : string.Empty);
+      UISystem.UITools.FillLabel(bhvr.RestTime, ships.Count > 0 ? ships[0].GetRestTime().ToString() : string.Empty);
+      UISystem.UITools.FillLabel(bhvr.HelpCount, manager.helpCount);
+    }
+
+    /// <summary>
+    /// Chooses how to send out an airship; while one is out the character is told so.
+    /// </summary>
+    private void OnSendShip()
+    {
+      if (GameContext<AirShipManager>.instance.GetMyAirShips().Count > 0)
+      {
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening));
+        return;
+      }
+      BehaviourLocator<MineTypeWindow, UISystem.MineTypeBhvr>.GetTaskProgressBar().OpenWindow();
+    }
   }
 } // namespace Gameplay

@@ -42,6 +42,33 @@ namespace Gameplay
       this.UpdateTabState();
     }
 
+    public override void AddBehaviour(UISystem.UIBehavior bhvr)
+    {
+      base.AddBehaviour(bhvr);
+      this.GetBhvr().RegisterMessage(UISystem.RobRecordBhvr.GroupKey.OnHide, CloseWindow);
+      this.GetBhvr().RegisterMessageOneMessage(UISystem.RobRecordBhvr.GroupKey.OnSelectTab, OnSelectTab);
+    }
+
+    /// <summary>
+    /// Opens on the tab whose checkbox is checked once the frame has settled.
+    /// </summary>
+    public override void OpenWindow()
+    {
+      base.OpenWindow();
+      CoroutineUtil.StartCoroutine(this.RecordCheckRoutine());
+    }
+
+    /// <summary>
+    /// Lists the attack or the defence records.
+    /// </summary>
+    private void ShowRecords(bool attack)
+    {
+      if (win != null)
+      {
+        this.GetBhvr().RecordList.SetData(GameContext<AirShipManager>.instance.GetRecords(attack).ConvertAll(r => (IEndlessDataProvider)r));
+      }
+    }
+
     /// <summary>
     /// Whether the panel is open.
     /// </summary>
@@ -81,6 +108,7 @@ namespace Gameplay
     {
       recordTab = (AirShipManager.MyClickTab)0;
       UpdateTabState();
+      ShowRecords(true);
     }
 
     /// <summary>
@@ -90,6 +118,7 @@ namespace Gameplay
     {
       recordTab = (AirShipManager.MyClickTab)1;
       UpdateTabState();
+      ShowRecords(false);
     }
 
     /// <summary>

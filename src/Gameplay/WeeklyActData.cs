@@ -76,6 +76,82 @@ namespace Gameplay
 			outlandData = data;
 			stageLevel = level;
 			currentDifficulty = selectedDifficulty;
+			if (data == null)
+			{
+				return;
+			}
+			remainCount = data.EnterLimit - GameContext.GetInstance().OutlandCompleteTimes(data.OutlandId);
+			UITools.FillLabel(GetBhvr().StageName, data.OutlandName);
+			UITools.FillLabel(GetBhvr().RemainCount, remainCount);
+			UITools.FillLabel(GetBhvr().CostEnergy, data.CostEnergy);
+		}
+
+		public override void AddBehaviour(UIBehavior bhvr)
+		{
+			base.AddBehaviour(bhvr);
+			GetBhvr().RegisterMessage(WeeklyActFBBhvr.GroupKey.OnHide, CloseWindow);
+			GetBhvr().RegisterMessageOneMessage(WeeklyActFBBhvr.GroupKey.OnDifficultyClick, OnDifficultyClick);
+			GetBhvr().RegisterMessage(WeeklyActFBBhvr.GroupKey.OnBegin, OnBegin);
+		}
+
+		/// <summary>
+		/// Opens back in the hall on the difficulty last chosen, once its toggle has settled.
+		/// </summary>
+		public override void OpenWindow()
+		{
+			base.OpenWindow();
+			IsPlayingCarnival = false;
+			outlandData = StageOf(selectedDifficulty);
+			stageLevel = outlandData != null ? outlandData.UnlockByLevel : 0;
+			CoroutineUtil.StartCoroutine(DifficultyToggleRoutine());
+		}
+
+		/// <summary>
+		/// The weekly stage of a difficulty: the weekly outland at its place (Easy first).
+		/// </summary>
+		private static OutlandData StageOf(DifficutyLevel difficulty)
+		{
+			return Outland.Instance.GetOutlandDataList(EOutlandType.WeeklyChallenge).Find(o => o.Index == (int)difficulty + 1);
+		}
+
+		private void OnDifficultyClick(int index)
+		{
+			OutlandData data = StageOf((DifficutyLevel)index);
+			if (data == null)
+			{
+				return;
+			}
+			selectedDifficulty = (DifficutyLevel)index;
+			Refresh(data, data.UnlockByLevel);
+		}
+
+		/// <summary>
+		/// Begins the shown stage's level; with its entries used up today, or short of energy, the
+		/// character is told so.
+		/// </summary>
+		private void OnBegin()
+		{
+			if (outlandData == null || currentDifficulty != selectedDifficulty)
+			{
+				return;
+			}
+			CharacterDataHub hub = GameContext.GetInstance();
+			if (remainCount <= 0)
+			{
+				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_OutlandEnterLimit_CountLimit));
+				return;
+			}
+			if (hub.GetCoin(ECoinFamily.E_CoinFamily_Energy) < outlandData.CostEnergy)
+			{
+				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+				return;
+			}
+			GameBase.GamePlayInitParam param = new GameBase.GamePlayInitParam();
+			param.OutlandId = outlandData.OutlandId;
+			param.MainCid = hub.Cid;
+			IsPlayingCarnival = true;
+			CloseWindow();
+			GameFlow.GoToNextBattle(param);
 		}
 	}
 }

@@ -5,5 +5,12 @@ namespace UISystem
     /// </summary>
     public class NoEndRewardBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnConfirm
+        }
+
+        public UILabel GameCoin;
+        public ResultItem Item;
     }
 }

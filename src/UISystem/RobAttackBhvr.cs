@@ -5,5 +5,18 @@ namespace UISystem
     /// </summary>
     public class RobAttackBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnHide,
+            OnAttack,
+            /// <summary>Looks for another airship.</summary>
+            OnChange
+        }
+
+        /// <summary>The airship found: its owner, ship, power and the reward it carries.</summary>
+        public UILabel EnemyName;
+        public UILabel ShipName;
+        public UILabel EnemyPower;
+        public UILabel AwardCount;
     }
 }

@@ -5,5 +5,12 @@ namespace UISystem
     /// </summary>
     public class RobMessageBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnHide
+        }
+
+        public UILabel MessageText;
+        public UnityEngine.GameObject NewFlag;
     }
 }
