@@ -210,6 +210,7 @@ public static class Program
     static readonly (Type list, Type row)[] s_Rows =
     {
         (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
+        (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
     };
 
     /// <summary>

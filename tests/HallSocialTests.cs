@@ -1,174 +1,121 @@
-using System;
-using System.Diagnostics;
-using System.Reflection;
-using System.Threading;
+using System.Linq;
 using Gameplay;
 using UISystem;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The hall's friends, chat and ranking screens, opened on a character in the hall after the boot
-    /// (the hall level's own load stops at AtlasSwitcher, see GUIDE.md, so the hall window is opened as
-    /// UIManager.SwitchHall opens it); the server's replies are handed to the data classes.
+    /// The hall's friends, chat and ranking jobs against the game server stand-in, each character in
+    /// its own run of the game (the hall as SwitchHall opens it, see ServerTest.OpenHall).
     /// </summary>
-    public class HallSocialTests : DataTest, IDisposable
+    public class HallSocialTests : ServerTest
     {
-        const uint Me = 42;
-
-        /// <summary>A character in the hall, after a boot to the login window.</summary>
-        static CharacterDataHub InHall()
+        /// <summary>Enters the character in the hall; its cid.</summary>
+        static uint Enter(string name)
         {
-            ForgetWindows();
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            for (Stopwatch watch = Stopwatch.StartNew(); watch.Elapsed.TotalSeconds < 20 && !(BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive); Thread.Sleep(1))
-            {
-                EngineLoop.Step();
-            }
-            CharacterDataHub hub = GameContext.SetCurrentCharacter(Me);
-            UIManager.SwitchHall();
-            return hub;
-        }
-
-        /// <summary>
-        /// UIManager makes its windows once a process, and each window type keeps the window it
-        /// found: both are forgotten before and after each test, so each boot makes them again.
-        /// </summary>
-        static void ForgetWindows()
-        {
-            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-            var types = (System.Collections.Generic.Dictionary<Type, Type>)typeof(UIManager).GetField("mTypeDic", statics).GetValue(null);
-            foreach (var pair in types)
-            {
-                typeof(BehaviourLocator<,>).MakeGenericType(pair.Value, pair.Key).GetField("_win", statics).SetValue(null, null);
-            }
-            types.Clear();
-            ((System.Collections.IDictionary)typeof(UIManager).GetField("mWindowDic", statics).GetValue(null)).Clear();
-        }
-
-        void IDisposable.Dispose()
-        {
-            ForgetWindows();
-            Dispose();
-        }
-
-        /// <summary>An endless list as its prefab holds it: in a clipped scroll view, with rows of a cell type.</summary>
-        static void Rows(EndlessList list, Type cell)
-        {
-            list.gameObject.AddComponent<UIPanel>();
-            list.gameObject.AddComponent<UIScrollView>();
-            list.ItemPrefab = Placeholders.Create(cell.Name, cell);
-        }
-
-        /// <summary>Raises a GroupKey event of a window as a widget's click does.</summary>
-        static void Click(UIBehavior owner, Enum key, int param = -1)
-        {
-            GameObject widget = new GameObject(key.ToString());
-            widget.transform.SetParent(owner.transform);
-            UIMessageTriger triger = widget.AddComponent<UIMessageTriger>();
-            triger.groupKey = Convert.ToInt32(key);
-            triger.paramType = param < 0 ? UIMessageTriger.ParamType.None : UIMessageTriger.ParamType.Int;
-            triger.param = param;
-            widget.SendMessage("OnClick");
+            OpenHall(name.ToLowerInvariant(), name);
+            return GameContext.GetInstance().Cid;
         }
 
         static string Notified()
         {
-            return BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text;
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            return box.isActive ? box.GetBhvr().MessageText.text : null;
         }
 
-        [Fact]
-        public void TheFriendsWindowFromTheJumpRouterShowsEachSectionOnItsTabAndClearsTheAskingPlayers()
+        /// <summary>A row of a friend list does what its button sends.</summary>
+        static void Row(EndlessList list, string action)
         {
-            InHall();
-            FriendData data = GameContext<FriendData>.instance;
-            data.UpdateData(new SPlayerInfoRFriend { mList = new[] { new SPlayerInfoRFriendNode { mCid = 7 }, new SPlayerInfoRFriendNode { mCid = 8, mIsEnergy = 1 } } });
-            data.UpdateData(new SPlayerInfoBFriend { mList = new[] { new SPlayerInfoBFriendNode { mCid = 9 } } });
-            Assert.True(JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Friend, 0));
-            FriendsWindow window = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar();
-            Rows(window.GetBhvr().friendEnd, typeof(FriendEndlessItem));
-            Rows(window.GetBhvr().requestList, typeof(FriendEndlessItem));
-            window.Tick();
-            Assert.Equal(new uint[] { 8, 7 }, window.friendList.ConvertAll(f => f.Cid));
-            Assert.Equal("2", window.GetBhvr().FriendCount.text);
-            Assert.True(window.GetBhvr().HasRequestObj.activeSelf);
-
-            window.GetBhvr().ChangeCheckbox[0].value = false;
-            window.GetBhvr().ChangeCheckbox[1].value = true;
-            Click(window.GetBhvr(), FriendsBhvr.GroupKey.OnClickBtnChange);
-            window.Tick();
-            Assert.Equal(ERFriendType.ERRequest, window.friendType);
-            Assert.Equal(new uint[] { 9 }, window.friendList.ConvertAll(f => f.Cid));
-
-            Click(window.GetBhvr(), FriendsBhvr.GroupKey.OnClickClearOfReceive);
-            Assert.Empty(data.Applicants);
-            Click(window.GetBhvr(), FriendsBhvr.GroupKey.OnClickClearOfReceive);
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_NoApplyFriends), Notified());
+            Until(() => list.GetComponentsInChildren<FriendEndlessItem>().Length > 0);
+            list.GetComponentsInChildren<FriendEndlessItem>()[0].gameObject.SendMessage(action);
         }
 
-        [Fact]
-        public void AnEmptyChatLineOrAPrivateLineToOneselfIsRefusedAndKeepsTheInput()
+        /// <summary>Writes a private line to the receiver, submitting until the chat's wait between lines is over.</summary>
+        static void Say(string receiver)
         {
-            InHall();
-            ChatPanel chat = BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar();
-            chat.ShowTab(ChatPanel.CheckType.EPrivat);
-            Assert.True(chat.isActive);
-            Click(chat.GetBhvr(), ChatBhvr.GroupKey.OnSubmitText);
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull), Notified());
-
-            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().CloseWindow();
-            chat.GetBhvr().TextInputer.value = "hi";
-            chat.GetBhvr().PrivateCidInput.value = Me.ToString();
-            Click(chat.GetBhvr(), ChatBhvr.GroupKey.OnSubmitText);
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_NoChatToSelf), Notified());
-            Assert.Equal("hi", chat.GetBhvr().TextInputer.value);
-        }
-
-        [Fact]
-        public void ASearchForANameNobodyHasSaysSoAndAFoundPlayerCanBeAsked()
-        {
-            InHall();
-            SearchFriendPanel search = BhvrViewBase<SearchFriendPanel, SearchFriendBhvr>.GetTaskProgressBar();
-            UIManager.InitBehaviorsByScene(Placeholders.Create("search", typeof(SearchFriendBhvr)), null);
-            search.OpenWindow();
-            search.GetBhvr().SearchInput.value = "Nobody";
-            Click(search.GetBhvr(), SearchFriendBhvr.GroupKey.OnSearch);
-            Assert.True(search.isSearching);
-            search.OnSearched(new PlayerMessagePacket { SenderId = 0, Content = "Nobody" });
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_PlayerNameNoExist), Notified());
-            Assert.False(search.GetBhvr().ResultObj.activeSelf);
-
-            search.OnSearched(new PlayerMessagePacket { SenderId = 9, Content = "Bob" });
-            Assert.Equal(9u, search.searchedPlayerId);
-            Assert.Equal("Bob", search.GetBhvr().ResultName.text);
-            Click(search.GetBhvr(), SearchFriendBhvr.GroupKey.OnAddFriend);
-            Assert.False(search.isActive);
-        }
-
-        [Fact]
-        public void TheWeekChallengeFriendRankingHoldsOnlyTheCharacterAndItsFriendsHighestFirst()
-        {
-            InHall();
-            GameContext<FriendData>.instance.UpdateData(new SPlayerInfoRFriend { mList = new[] { new SPlayerInfoRFriendNode { mCid = 7 } } });
-            WeekNoEndRankCache cache = GameContext<WeekNoEndRankCache>.instance;
-            cache.UpdateData(new SPlayerInfoRankWeek
+            Input("type ChatBhvr/PrivateCidInput " + receiver, "type ChatBhvr/TextInputer hi" + receiver);
+            Assert.True(Until(() =>
             {
-                mRankList = new System.Collections.Generic.List<SPlayerInfoRankWeekNode>
-                {
-                    new SPlayerInfoRankWeekNode { mCid = Me, mRankValue = 10 },
-                    new SPlayerInfoRankWeekNode { mCid = 5, mRankValue = 99 },
-                    new SPlayerInfoRankWeekNode { mCid = 7, mRankValue = 30 },
-                },
-            });
-            var friends = cache.GetTotalRankListForFriend();
-            Assert.Equal(new[] { 7, (int)Me }, friends.ConvertAll(r => r.mCid));
-            Assert.Equal(new sbyte[] { 0, 1 }, friends.ConvertAll(r => r.mRank));
-            Assert.Equal(3, cache.GetTotalRankListForWorld().Count);
+                Input("click ChatBhvr/OnSubmitText");
+                return BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().TextInputer.value.Length == 0;
+            }));
+        }
+
+        static void Tab(FriendsBhvr friends, ERFriendType type)
+        {
+            for (int i = 0; i < friends.ChangeCheckbox.Length; i++)
+            {
+                friends.ChangeCheckbox[i].value = i == (int)type;
+            }
+            Input("click FriendsBhvr/OnClickBtnChange");
+        }
+
+        [Fact]
+        public void AFriendRequestFoundBySearchReachesTheOtherCharacterWhoAcceptsAndGivesEnergyOnceADay()
+        {
+            uint bob = Enter("Bob");
+            Restart();
+            uint ann = Enter("Ann");
+            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickSearchBtn",
+                "type SearchFriendBhvr/SearchInput Nobody", "click SearchFriendBhvr/OnSearch");
+            Assert.True(Until(() => Notified() == StaticText.LoadString(StaticText.TextType.ST_PlayerNameNoExist)));
+            Input("type SearchFriendBhvr/SearchInput Bob", "click SearchFriendBhvr/OnSearch");
+            Assert.True(Until(() => BhvrViewBase<SearchFriendPanel, SearchFriendBhvr>.GetTaskProgressBar().searchedPlayerId == bob));
+            Input("click SearchFriendBhvr/OnAddFriend");
+            Assert.True(Until(() => GameContext<FriendData>.instance.Requested.Contains(bob)));
+
+            Restart();
+            Enter("Bob");
+            Input("click GameHallBhvr/FriendBtnMsg");
+            FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => GameContext<FriendData>.instance.Applicants.Contains(ann)));
+            Tab(friends, ERFriendType.ERRequest);
+            Row(friends.requestList, "OnClickAgreeBtn");
+            Assert.True(Until(() => GameContext<FriendData>.instance.Friends.ContainsKey(ann) && GameContext<FriendData>.instance.Applicants.Count == 0));
+
+            Tab(friends, ERFriendType.ERFriend);
+            Row(friends.friendEnd, "OnClickGiveBtn");
+            Assert.True(Until(() => !GameContext<FriendData>.instance.Friends[ann].mIsEnergy && GameContext<FriendData>.instance.SendEnergyToday == 1));
+            Row(friends.friendEnd, "OnClickGiveBtn");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_FriendGiveEnergy_Gave)));
+        }
+
+        [Fact]
+        public void APrivateLineReachesItsReceiverAtItsNextPollAndALineToANameNobodyHasIsRefused()
+        {
+            Enter("Bob");
+            Restart();
+            Enter("Ann");
+            Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnTabClick " + (int)ChatPanel.CheckType.EPrivat);
+            Say("Nobody");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_SearchChar_NotExist)));
+            Say("Bob");
+
+            Restart();
+            uint bob = Enter("Bob");
+            Input("click GameHallBhvr/OnChatClick");
+            Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiBob" && line.ToCid == bob)));
+            Assert.DoesNotContain(GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead), line => line.Text == "hiNobody");
+        }
+
+        [Fact]
+        public void TheRankingsHoldEveryCharacterAndTheMessageLeftOnTheRankRowIsTheMoodOthersSee()
+        {
+            uint bob = Enter("Bob");
+            LevelRankLeaveWindow leave = BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetTaskProgressBar();
+            leave.OpenWindow();
+            Input("type LevelRankLeaveMsgBhvr/MessageInput Topgun", "click LevelRankLeaveMsgBhvr/OnSubmitLeaveMsg");
+            Assert.True(Until(() => !leave.isActive));
+
+            Restart();
+            uint ann = Enter("Ann");
+            Input("click GameHallBhvr/PowerRankBtnMsg");
+            Assert.True(Until(() => GameContext<WeekNoEndRankCache>.instance.GetTotalRankListForWorld().Count == 2));
+            Assert.Equal(new[] { bob, ann }, GameContext<WeekNoEndRankCache>.instance.GetTotalRankListForWorld().Select(row => (uint)row.mCid));
+            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(bob);
+            Assert.True(Until(() => GameContext.GetInstance().GetOtherPlayerInfo(bob, null)?.mMoodMsg == "Topgun"));
         }
     }
 }

@@ -691,11 +691,12 @@ namespace Gameplay{
         public bool nly(uint cid) { return IsFriend(cid); }
 
         /// <summary>
-        /// Removes a friend: asks the server, and drops the friend from the list.
+        /// Drops the player from the friends and the players asking, on this side only (the caller
+        /// has sent its request).
         /// </summary>
         public void DeleteFriend(uint cid)
         {
-            ChatRequester.RequestDeleteFriend(cid);
+            mFriendMgr.Applicants.Remove(cid);
             mFriendMgr.Friends.Remove(cid);
         }
 

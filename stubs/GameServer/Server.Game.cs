@@ -154,7 +154,8 @@ namespace GameServer
             {
                 SPlayerInfoFullInfo node = new SPlayerInfoFullInfo();
                 node.Cid = character.Id;
-                node.mMoodMsg = string.Empty;
+                node.mMoodMsg = character.Mood;
+                node.mNoendScore = character.NoEndScore;
                 nodes.Add(node);
             }
             PlayerFullListPacket reply = new PlayerFullListPacket();

@@ -48,6 +48,7 @@ namespace GameServer
             RegisterAuth();
             RegisterGame();
             RegisterItems();
+            RegisterSocial();
             Listen(authPort);
             Listen(gamePort);
         }

@@ -1,0 +1,362 @@
+// Stand-in for the game server's social side: friends (requests, answers, deletes, energy gifts,
+// search), the chat channels, airship help agreed, the message on the character's rank row and the
+// rankings, answered from what the server keeps of each character.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Gameplay;
+
+namespace GameServer
+{
+    public sealed partial class Character
+    {
+        /// <summary>Friends, each with the day (days since 1970) the character last gave it energy, -1 never.</summary>
+        public Dictionary<uint, long> Friends = new Dictionary<uint, long>();
+
+        /// <summary>The players asking to be friends (RBeFriend) and the players the character asked (RApplyFriend).</summary>
+        public List<uint> Askers = new List<uint>();
+        public List<uint> Asked = new List<uint>();
+
+        /// <summary>Energy gifts given and received on EnergyDay.</summary>
+        public long EnergyDay;
+        public ushort EnergySent;
+        public ushort EnergyGot;
+
+        /// <summary>The message left on the character's rank row, shown as its mood to other players.</summary>
+        public string Mood = string.Empty;
+
+        /// <summary>
+        /// The values the rankings order by: the power, the week's endless score and the arena score,
+        /// set where the areas that reach them record them.
+        /// </summary>
+        public uint Power;
+        public uint NoEndScore;
+        public uint ArenaScore;
+
+        /// <summary>The value ranking (power or arena) the character asked for last, sent in each player info.</summary>
+        public byte RankTag;
+
+        /// <summary>The airship help requests the character may agree to, in the order the client lists them.</summary>
+        public List<SPlayerInfoAirShipHelpNode> HelpRequests = new List<SPlayerInfoAirShipHelpNode>();
+    }
+
+    public sealed partial class Server
+    {
+        /// <summary>The chat lines of each channel, their mTime the channel's growing index.</summary>
+        private readonly Dictionary<byte, List<SChatInfoNode>> mChannels = new Dictionary<byte, List<SChatInfoNode>>();
+
+        private void RegisterSocial()
+        {
+            Info(FillSocial);
+            On<PlayerCoinAckPacket>(OnAskFriend);
+            On<PlayerMessageAckPacket>(OnAnswerFriend);
+            On<PlayerStatAckPacket>(OnGiveEnergy);
+            On<PlayerNoticePacket>(OnSearch);
+            On<ChatInfoAckPacket>(OnChat);
+            On<PlayerLevelAckPacket>(OnChatPoll);
+            On<PlayerAirShipHelpAckPacket>(OnAgreeHelp);
+            On<PlayerRankNameAckPacket>(OnRankMessage);
+        }
+
+        private static long Today()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
+        }
+
+        /// <summary>Starts a new day's energy counts; the gifts given today.</summary>
+        private static int EnergyToday(Character character)
+        {
+            if (character.EnergyDay != Today())
+            {
+                character.EnergyDay = Today();
+                character.EnergySent = 0;
+                character.EnergyGot = 0;
+            }
+            return character.EnergySent;
+        }
+
+        /// <summary>The friend sections, the rankings and the mood of the character.</summary>
+        private void FillSocial(Character character, PlayerFullInfoPacket info)
+        {
+            EnergyToday(character);
+            List<SPlayerInfoRFriendNode> friends = new List<SPlayerInfoRFriendNode>();
+            foreach (KeyValuePair<uint, long> friend in character.Friends)
+            {
+                SPlayerInfoRFriendNode node = new SPlayerInfoRFriendNode();
+                node.mCid = friend.Key;
+                node.mIsGiveEnergy = 1;
+                node.mIsEnergy = (byte)(friend.Value == Today() ? 0 : 1);
+                node.mEnergyTick = friend.Value == Today() ? (uint)((Today() + 1) * 86400) : 0;
+                friends.Add(node);
+            }
+            info.RecallFriendInfo.mList = friends.ToArray();
+            info.RecallFriendInfo.mCount = (byte)friends.Count;
+            info.RecallFriendInfo.mSendEnergy = character.EnergySent;
+            info.RecallFriendInfo.mGetEnergy = character.EnergyGot;
+            info.BlockFriendInfo.mList = character.Askers.Select(cid => new SPlayerInfoBFriendNode { mCid = cid }).ToArray();
+            info.BlockFriendInfo.mCount = (byte)character.Askers.Count;
+            info.AcceptedFriendInfo.mList = character.Asked.Select(cid => new SPlayerInfoAFriendNode { mCid = cid }).ToArray();
+            info.AcceptedFriendInfo.mCount = (byte)character.Asked.Count;
+            info.PendingFriendInfo = new SPlayerInfoPFriend();
+            info.PendingFriendInfo.mList = mWorld.Characters.Values.Where(other => other != character && !character.Friends.ContainsKey(other.Id)
+                && !character.Askers.Contains(other.Id) && !character.Asked.Contains(other.Id)).Select(other => new SPlayerInfoPFriendNode { mCid = other.Id }).ToArray();
+            info.PendingFriendInfo.mCount = (byte)info.PendingFriendInfo.mList.Length;
+            info.BaseInfoEx.mMoodMsg = character.Mood;
+            if (info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankPowerEx || info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena)
+            {
+                character.RankTag = info.Count;
+            }
+            if (character.RankTag != 0)
+            {
+                info.RankValueInfo = new SPlayerInfoRankValue();
+                info.RankValueInfo.mRankList = Ranked(character, c => character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? c.ArenaScore : c.Power)
+                    .ConvertAll(pair => new SPlayerInfoRankValueNode { mCid = pair.Key.Id, mRankIndex = (sbyte)pair.Value, mRankValue = character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? pair.Key.ArenaScore : pair.Key.Power });
+                info.RankValueInfo.mRankCountWorld = (byte)info.RankValueInfo.mRankList.Count;
+                info.RankValueInfo.mRankCountFriend = (byte)info.RankValueInfo.mRankList.Count(node => node.mCid == character.Id || character.Friends.ContainsKey(node.mCid));
+            }
+            info.RankWeekInfo = new SPlayerInfoRankWeek();
+            info.RankWeekInfo.mRankList = Ranked(character, c => c.NoEndScore).ConvertAll(pair => new SPlayerInfoRankWeekNode { mCid = pair.Key.Id, mRankIndex = (sbyte)pair.Value, mRankValue = pair.Key.NoEndScore });
+            info.RankWeekInfo.mRankCountWorld = (byte)info.RankWeekInfo.mRankList.Count;
+            info.RankWeekInfo.mRankCountFriend = (byte)info.RankWeekInfo.mRankList.Count(node => node.mCid == character.Id || character.Friends.ContainsKey(node.mCid));
+        }
+
+        /// <summary>The characters the server holds, highest value first (the earlier made first among equals), with their rank from 0.</summary>
+        private List<KeyValuePair<Character, int>> Ranked(Character character, Func<Character, uint> value)
+        {
+            List<Character> ordered = mWorld.Characters.Values.OrderByDescending(value).ThenBy(c => c.Id).Take(sbyte.MaxValue + 1).ToList();
+            return ordered.Select((c, rank) => new KeyValuePair<Character, int>(c, rank)).ToList();
+        }
+
+        private Character FindCharacter(uint cid, string name)
+        {
+            Character character;
+            if (cid != 0)
+            {
+                mWorld.Characters.TryGetValue(cid, out character);
+                return character;
+            }
+            return mWorld.Characters.Values.FirstOrDefault(c => c.Name == name);
+        }
+
+        /// <summary>Sends the player info again to the client a character plays on, if any.</summary>
+        private void SendPlayerInfo(Character character, EPlayerInfoTag tag)
+        {
+            foreach (Connection connection in mConnections)
+            {
+                if (connection.Character == character)
+                {
+                    SendPlayerInfo(connection, (byte)tag);
+                }
+            }
+        }
+
+        private static void FeedBack(Connection connection, EErrorCode code)
+        {
+            PlayerFeedBackPacket reply = new PlayerFeedBackPacket();
+            reply.Kind = (ushort)code;
+            connection.Send(PlayerFeedBackPacket.MessageId, reply);
+        }
+
+        /// <summary>
+        /// A friend request by cid or, with cid 0, by name: the character joins the target's asking
+        /// players and the target the character's asked players.
+        /// </summary>
+        private void OnAskFriend(Connection connection, PlayerCoinAckPacket packet)
+        {
+            Character character = connection.Character;
+            Character target = FindCharacter(packet.Amount, packet.Reason);
+            EErrorCode code = EErrorCode.E_ECode_Succeed;
+            if (target == null)
+            {
+                code = EErrorCode.E_ECode_Friend_Null;
+            }
+            else if (target == character)
+            {
+                code = EErrorCode.E_ECode_Friend_AddIsSelf;
+            }
+            else if (character.Friends.ContainsKey(target.Id) || character.Asked.Contains(target.Id))
+            {
+                code = EErrorCode.E_ECode_Friend_AddIsSame;
+            }
+            else
+            {
+                target.Askers.Add(character.Id);
+                character.Asked.Add(target.Id);
+                SendPlayerInfo(target, EPlayerInfoTag.E_PlayerInfoTag_RBeFriend);
+            }
+            FeedBack(connection, code);
+        }
+
+        /// <summary>Kind 0 accepts an asking player as a friend, 1 refuses it, 2 ends a friendship or takes back a request.</summary>
+        private void OnAnswerFriend(Connection connection, PlayerMessageAckPacket packet)
+        {
+            Character character = connection.Character;
+            Character other = FindCharacter(packet.SenderId, null);
+            if (packet.Kind == 2)
+            {
+                if (other == null || !character.Friends.Remove(other.Id) && !character.Asked.Remove(other.Id))
+                {
+                    FeedBack(connection, EErrorCode.E_ECode_Friend_Null);
+                    return;
+                }
+                other.Friends.Remove(character.Id);
+                other.Askers.Remove(character.Id);
+            }
+            else
+            {
+                if (other == null || !character.Askers.Remove(other.Id))
+                {
+                    FeedBack(connection, EErrorCode.E_ECode_Friend_NotInBeAdd);
+                    return;
+                }
+                other.Asked.Remove(character.Id);
+                if (packet.Kind == 0)
+                {
+                    character.Friends[other.Id] = -1;
+                    other.Friends[character.Id] = -1;
+                }
+            }
+            SendPlayerInfo(other, EPlayerInfoTag.E_PlayerInfoTag_RFriend);
+            FeedBack(connection, EErrorCode.E_ECode_Succeed);
+        }
+
+        /// <summary>Gives a friend energy, once a day a friend, up to the client's daily limit (LocalConfig.FriendEnergyLimit).</summary>
+        private void OnGiveEnergy(Connection connection, PlayerStatAckPacket packet)
+        {
+            Character character = connection.Character;
+            PlayerStatPacket reply = new PlayerStatPacket();
+            reply.Value = packet.Value;
+            long day;
+            Character friend;
+            if (!character.Friends.TryGetValue(packet.Value, out day) || !mWorld.Characters.TryGetValue(packet.Value, out friend))
+            {
+                reply.Kind = (ushort)EErrorCode.E_ECode_FriendGiveEnergy_NotFriend;
+            }
+            else if (day == Today())
+            {
+                reply.Kind = (ushort)EErrorCode.E_ECode_FriendGiveEnergy_Gave;
+            }
+            else if (EnergyToday(character) >= LocalConfig.FriendEnergyLimit)
+            {
+                reply.Kind = (ushort)EErrorCode.E_ECode_FriendGiveEnergy_MaxNum;
+            }
+            else
+            {
+                character.Friends[friend.Id] = Today();
+                EnergyToday(friend);
+                character.EnergySent++;
+                friend.EnergyGot++;
+            }
+            connection.Send(PlayerStatPacket.MessageId, reply);
+        }
+
+        /// <summary>Looks a character up by name: its cid, 0 when nobody has the name.</summary>
+        private void OnSearch(Connection connection, PlayerNoticePacket packet)
+        {
+            Character found = FindCharacter(0, packet.Notice);
+            PlayerMessagePacket reply = new PlayerMessagePacket();
+            reply.SenderId = found != null ? found.Id : 0;
+            reply.Content = packet.Notice;
+            connection.Send(PlayerMessagePacket.MessageId, reply);
+        }
+
+        /// <summary>
+        /// A chat line joins its channel under the channel's next index; a line with a receiver (by cid
+        /// or name) is private to the two, a world line uses one loudspeaker from the bag.
+        /// </summary>
+        private void OnChat(Connection connection, ChatInfoAckPacket packet)
+        {
+            Character character = connection.Character;
+            ChatInfoPagePacket reply = new ChatInfoPagePacket();
+            Character receiver = null;
+            uint trumpet = character.Items.Keys.FirstOrDefault(ulid => ItemTypeUtil.ItemULidToTypeId(ulid) == (uint)ItemType.Prop_Material_Trumpet);
+            if (string.IsNullOrWhiteSpace(packet.Content))
+            {
+                reply.Page = (ushort)EErrorCode.E_ECode_PlayerUpdate_InfoNull;
+            }
+            else if ((packet.Cid != 0 || !string.IsNullOrEmpty(packet.Name)) && (receiver = FindCharacter(packet.Cid, packet.Name)) == null)
+            {
+                reply.Page = (ushort)EErrorCode.E_ECode_SearchChar_NotExist;
+            }
+            else if (packet.Kind == (byte)EChatType.EChatType_World && !TakeItem(character, trumpet, 1))
+            {
+                reply.Page = (ushort)EErrorCode.E_ECode_Equip_Null;
+            }
+            else
+            {
+                List<SChatInfoNode> lines;
+                if (!mChannels.TryGetValue(packet.Kind, out lines))
+                {
+                    lines = mChannels[packet.Kind] = new List<SChatInfoNode>();
+                }
+                SChatInfoNode line = new SChatInfoNode();
+                line.mTime = (ulong)lines.Count + 1;
+                line.Cid = character.Id;
+                line.ToCid = receiver != null ? receiver.Id : 0;
+                line.mCName = character.Name;
+                line.mInfo = packet.Content;
+                line.mInfoLen = (byte)System.Text.Encoding.UTF8.GetByteCount(packet.Content);
+                lines.Add(line);
+                if (packet.Kind == (byte)EChatType.EChatType_World)
+                {
+                    SendPlayerInfo(connection, (byte)EPlayerInfoTag.E_PlayerInfoTag_Item);
+                }
+            }
+            connection.Send(ChatInfoPagePacket.MessageId, reply);
+        }
+
+        /// <summary>
+        /// The lines of a channel above the last index the client has, those it may read (a private
+        /// line only its sender and receiver): oldest first, newest first while the panel is open
+        /// (Kind 1).
+        /// </summary>
+        private void OnChatPoll(Connection connection, PlayerLevelAckPacket packet)
+        {
+            uint cid = connection.Character.Id;
+            List<SChatInfoNode> lines;
+            mChannels.TryGetValue(packet.Kind, out lines);
+            List<SChatInfoNode> news = (lines ?? new List<SChatInfoNode>()).Where(line => line.mTime > packet.Exp && (line.ToCid == 0 || line.Cid == cid || line.ToCid == cid)).ToList();
+            news = news.Skip(Math.Max(0, news.Count - byte.MaxValue)).ToList();
+            if (packet.Level == 1)
+            {
+                news.Reverse();
+            }
+            ChatInfoListPacket reply = new ChatInfoListPacket();
+            reply.Count = packet.Kind;
+            reply.Kind = packet.Level;
+            reply.Flags = (byte)news.Count;
+            reply.ChatList = news.ToArray();
+            connection.Send(ChatInfoListPacket.MessageId, reply);
+        }
+
+        /// <summary>Agrees to the help request at Kind in the character's list: it leaves the list; Count the requests left.</summary>
+        private void OnAgreeHelp(Connection connection, PlayerAirShipHelpAckPacket packet)
+        {
+            Character character = connection.Character;
+            if (packet.Kind >= character.HelpRequests.Count)
+            {
+                Refuse(connection, EErrorCode.E_ECode_AirShipHelp_NoRequest);
+                return;
+            }
+            character.HelpRequests.RemoveAt(packet.Kind);
+            PlayerAirShipKillPacket reply = new PlayerAirShipKillPacket();
+            reply.Count = (ushort)character.HelpRequests.Count;
+            connection.Send(PlayerAirShipKillPacket.MessageId, reply);
+        }
+
+        /// <summary>Leaves a message on the character's rank row; an empty one is refused.</summary>
+        private void OnRankMessage(Connection connection, PlayerRankNameAckPacket packet)
+        {
+            PlayerRankPagePacket reply = new PlayerRankPagePacket();
+            if (string.IsNullOrWhiteSpace(packet.Name))
+            {
+                reply.Page = (ushort)EErrorCode.E_ECode_PlayerUpdate_InfoNull;
+            }
+            else
+            {
+                connection.Character.Mood = packet.Name;
+            }
+            connection.Send(PlayerRankPagePacket.MessageId, reply);
+        }
+    }
+}
