@@ -108,23 +108,25 @@ namespace GameServer
             }
             if (character.RankTag != 0)
             {
+                Func<Character, uint> value = c => character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? c.ArenaScore : c.Power;
                 info.RankValueInfo = new SPlayerInfoRankValue();
-                info.RankValueInfo.mRankList = Ranked(character, c => character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? c.ArenaScore : c.Power)
-                    .ConvertAll(pair => new SPlayerInfoRankValueNode { mCid = pair.Key.Id, mRankIndex = (sbyte)pair.Value, mRankValue = character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? pair.Key.ArenaScore : pair.Key.Power });
+                info.RankValueInfo.mRankList = Ranked(value).Select((c, rank) => new SPlayerInfoRankValueNode { mCid = c.Id, mRankIndex = (sbyte)rank, mRankValue = value(c) }).ToList();
                 info.RankValueInfo.mRankCountWorld = (byte)info.RankValueInfo.mRankList.Count;
                 info.RankValueInfo.mRankCountFriend = (byte)info.RankValueInfo.mRankList.Count(node => node.mCid == character.Id || character.Friends.ContainsKey(node.mCid));
             }
             info.RankWeekInfo = new SPlayerInfoRankWeek();
-            info.RankWeekInfo.mRankList = Ranked(character, c => c.NoEndScore).ConvertAll(pair => new SPlayerInfoRankWeekNode { mCid = pair.Key.Id, mRankIndex = (sbyte)pair.Value, mRankValue = pair.Key.NoEndScore });
+            info.RankWeekInfo.mRankList = Ranked(c => c.NoEndScore).Select((c, rank) => new SPlayerInfoRankWeekNode { mCid = c.Id, mRankIndex = (sbyte)rank, mRankValue = c.NoEndScore }).ToList();
             info.RankWeekInfo.mRankCountWorld = (byte)info.RankWeekInfo.mRankList.Count;
             info.RankWeekInfo.mRankCountFriend = (byte)info.RankWeekInfo.mRankList.Count(node => node.mCid == character.Id || character.Friends.ContainsKey(node.mCid));
         }
 
-        /// <summary>The characters the server holds, highest value first (the earlier made first among equals), with their rank from 0.</summary>
-        private List<KeyValuePair<Character, int>> Ranked(Character character, Func<Character, uint> value)
+        /// <summary>
+        /// The characters the server holds, highest value first (the earlier made first among equals),
+        /// as many as a rank index (sbyte, from 0) numbers.
+        /// </summary>
+        private List<Character> Ranked(Func<Character, uint> value)
         {
-            List<Character> ordered = mWorld.Characters.Values.OrderByDescending(value).ThenBy(c => c.Id).Take(sbyte.MaxValue + 1).ToList();
-            return ordered.Select((c, rank) => new KeyValuePair<Character, int>(c, rank)).ToList();
+            return mWorld.Characters.Values.OrderByDescending(value).ThenBy(c => c.Id).Take(sbyte.MaxValue + 1).ToList();
         }
 
         private Character FindCharacter(uint cid, string name)
