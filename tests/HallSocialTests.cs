@@ -1,7 +1,6 @@
 using System.Linq;
 using Gameplay;
 using UISystem;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
