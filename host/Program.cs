@@ -211,6 +211,7 @@ public static class Program
     {
         (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
         (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
+        (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
     };
 
     /// <summary>

@@ -49,6 +49,7 @@ namespace GameServer
             RegisterGame();
             RegisterItems();
             RegisterHall(dataRoot);
+            RegisterSocial();
             Listen(authPort);
             Listen(gamePort);
         }
