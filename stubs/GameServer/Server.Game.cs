@@ -154,7 +154,7 @@ namespace GameServer
             {
                 SPlayerInfoFullInfo node = new SPlayerInfoFullInfo();
                 node.Cid = character.Id;
-                node.mMoodMsg = character.Mood;
+                node.mMoodMsg = character.MoodMsg;
                 node.mNoendScore = character.NoEndScore;
                 nodes.Add(node);
             }

@@ -22,9 +22,6 @@ namespace GameServer
         public ushort EnergySent;
         public ushort EnergyGot;
 
-        /// <summary>The message left on the character's rank row, shown as its mood to other players.</summary>
-        public string Mood = string.Empty;
-
         /// <summary>
         /// The values the rankings order by: the power, the week's endless score and the arena score,
         /// set where the areas that reach them record them.
@@ -101,7 +98,6 @@ namespace GameServer
             info.PendingFriendInfo.mList = mWorld.Characters.Values.Where(other => other != character && !character.Friends.ContainsKey(other.Id)
                 && !character.Askers.Contains(other.Id) && !character.Asked.Contains(other.Id)).Select(other => new SPlayerInfoPFriendNode { mCid = other.Id }).ToArray();
             info.PendingFriendInfo.mCount = (byte)info.PendingFriendInfo.mList.Length;
-            info.BaseInfoEx.mMoodMsg = character.Mood;
             if (info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankPowerEx || info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena)
             {
                 character.RankTag = info.Count;
@@ -356,7 +352,8 @@ namespace GameServer
             }
             else
             {
-                connection.Character.Mood = packet.Name;
+                // The message left on the character's rank row is its mood, shown to other players.
+                connection.Character.MoodMsg = packet.Name;
             }
             connection.Send(PlayerRankPagePacket.MessageId, reply);
         }
