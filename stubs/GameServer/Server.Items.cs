@@ -1,7 +1,11 @@
 // Stand-in for the game server's bag: the items a character holds (stacks by item id, equipment
 // with its slot and growth), sent in the player info's item and equipment sections; the other areas
-// give and take items through it.
+// give and take items through it. Which item is a coin, equipment or a stack is read from the item
+// tables (ItemBase, mercenary_info), as the client reads them.
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
 using Gameplay;
 
 namespace GameServer
@@ -13,17 +17,112 @@ namespace GameServer
 
         /// <summary>Equipment, each with its slot (mEquipPos, 0 in the bag), experience, stars and holes.</summary>
         public List<SPlayerInfoEquipNode> Equips = new List<SPlayerInfoEquipNode>();
+
+        /// <summary>Set once the character was given its template's start.</summary>
+        public bool Started;
     }
 
     public sealed partial class Server
     {
+        /// <summary>The rows of each table read so far, by table name.</summary>
+        private readonly Dictionary<string, List<Dictionary<string, string>>> mTables = new Dictionary<string, List<Dictionary<string, string>>>();
+
         private void RegisterItems()
         {
             Info(FillItems);
         }
 
-        private static void FillItems(Character character, PlayerFullInfoPacket info)
+        /// <summary>
+        /// The rows of a table (a CSV file of the tables folder), each a cell by column header;
+        /// quoted cells may hold commas.
+        /// </summary>
+        private List<Dictionary<string, string>> Table(string name)
         {
+            List<Dictionary<string, string>> rows;
+            if (mTables.TryGetValue(name, out rows))
+            {
+                return rows;
+            }
+            string[] lines = File.ReadAllLines(Path.Combine(mWorld.TablesPath, name + ".csv")).Where(line => line.Length > 0).ToArray();
+            List<string> header = SplitCells(lines[0]);
+            rows = new List<Dictionary<string, string>>();
+            foreach (string line in lines.Skip(1))
+            {
+                List<string> cells = SplitCells(line);
+                Dictionary<string, string> row = new Dictionary<string, string>();
+                for (int i = 0; i < header.Count; i++)
+                {
+                    row[header[i]] = i < cells.Count ? cells[i] : string.Empty;
+                }
+                rows.Add(row);
+            }
+            mTables[name] = rows;
+            return rows;
+        }
+
+        private static List<string> SplitCells(string line)
+        {
+            List<string> cells = new List<string>();
+            StringBuilder cell = new StringBuilder();
+            bool quoted = false;
+            foreach (char c in line)
+            {
+                if (c == '"')
+                {
+                    quoted = !quoted;
+                }
+                else if (c == ',' && !quoted)
+                {
+                    cells.Add(cell.ToString());
+                    cell.Clear();
+                }
+                else
+                {
+                    cell.Append(c);
+                }
+            }
+            cells.Add(cell.ToString());
+            return cells;
+        }
+
+        /// <summary>The row of a table whose key column holds the value, or null.</summary>
+        private Dictionary<string, string> Row(string table, string keyColumn, uint key)
+        {
+            return Table(table).Find(row => Number(row, keyColumn) == key);
+        }
+
+        /// <summary>A cell read as a number, 0 when empty or not one (as CastUtil reads it).</summary>
+        private static uint Number(Dictionary<string, string> row, string column)
+        {
+            uint value;
+            string cell;
+            return row != null && row.TryGetValue(column, out cell) && uint.TryParse(cell, out value) ? value : 0;
+        }
+
+        /// <summary>The item table's row of an item id (ULid), or null.</summary>
+        private Dictionary<string, string> ItemRow(uint ulid)
+        {
+            return Row("ItemBase", "id", ItemTypeUtil.ItemULidToTypeId(ulid));
+        }
+
+        /// <summary>
+        /// Equipment is kept one node an item with its growth: weapons and armour (item table type)
+        /// and mercenaries (the mercenary table), as the client's EquipStore tells them.
+        /// </summary>
+        private bool IsEquipment(uint ulid)
+        {
+            uint classId = Number(ItemRow(ulid), "type");
+            return classId == (uint)CSVData.ClassId.Weapon || classId == (uint)CSVData.ClassId.Armor
+                || Row("mercenary_info", "Tid", ItemTypeUtil.ItemULidToTypeId(ulid)) != null;
+        }
+
+        private void FillItems(Character character, PlayerFullInfoPacket info)
+        {
+            if (!character.Started)
+            {
+                character.Started = true;
+                GiveList(character, Row("char_template", "Id", character.Job)["StartItems"], 1);
+            }
             info.ItemInfo = new SPlayerInfoItem();
             info.ItemInfo.mList = new List<SPlayerItemNode>();
             foreach (KeyValuePair<uint, ushort> item in character.Items)
@@ -39,9 +138,49 @@ namespace GameServer
             info.EquipInfo.mCount = (ushort)character.Equips.Count;
         }
 
-        /// <summary>Adds count of the item to the bag.</summary>
-        private static void GiveItem(Character character, uint ulid, ushort count)
+        /// <summary>
+        /// Gives each item of a list in the tables' form ("ulid;ulid:count;ulid_x:count"), times
+        /// the number bought.
+        /// </summary>
+        private void GiveList(Character character, string list, uint times)
         {
+            foreach (string entry in list.Split(';'))
+            {
+                string[] parts = entry.Split(':');
+                uint ulid;
+                if (uint.TryParse(parts[0].Split('_')[0], out ulid) && ulid != 0)
+                {
+                    GiveItem(character, ulid, (ushort)((parts.Length > 1 ? uint.Parse(parts[1]) : 1) * times));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds count of the item: a coin item (item table ItemType_Coin) to its coin family, the
+        /// first of a new piece of equipment as its node and the others to its pieces, a stack to
+        /// the bag.
+        /// </summary>
+        private void GiveItem(Character character, uint ulid, ushort count)
+        {
+            Dictionary<string, string> row = ItemRow(ulid);
+            if (row != null && row["ItemType"] == "ItemType_Coin")
+            {
+                character.Coins[Number(row, "family")] += count;
+                return;
+            }
+            if (IsEquipment(ulid))
+            {
+                SPlayerInfoEquipNode owned = character.Equips.Find(node => node.mULid / 10 == ulid / 10);
+                if (owned == null)
+                {
+                    owned = new SPlayerInfoEquipNode();
+                    owned.mULid = ulid;
+                    character.Equips.Add(owned);
+                    count--;
+                }
+                owned.mPieceLeft += count;
+                return;
+            }
             ushort held;
             character.Items.TryGetValue(ulid, out held);
             character.Items[ulid] = (ushort)(held + count);
@@ -55,14 +194,8 @@ namespace GameServer
             {
                 return false;
             }
-            if (held == count)
-            {
-                character.Items.Remove(ulid);
-            }
-            else
-            {
-                character.Items[ulid] = (ushort)(held - count);
-            }
+            // An item used up stays listed at 0 (the client drops an item when its count is 0).
+            character.Items[ulid] = (ushort)(held - count);
             return true;
         }
     }

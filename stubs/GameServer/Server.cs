@@ -48,6 +48,8 @@ namespace GameServer
             RegisterAuth();
             RegisterGame();
             RegisterItems();
+            RegisterShop();
+            RegisterEquip();
             Listen(authPort);
             Listen(gamePort);
         }

@@ -59,6 +59,9 @@ namespace GameServer
         /// <summary>The first character template (char_template), offered to a new character.</summary>
         public readonly ushort StartJob;
 
+        /// <summary>The folder of the game's tables, which the areas read.</summary>
+        public readonly string TablesPath;
+
         private uint mLastId;
 
         public World(string dataRoot, string zonesFile)
@@ -73,6 +76,7 @@ namespace GameServer
             }
             StartLevel = Rows(Path.Combine(dataRoot, TablesFolder, "char_level_up.csv")).Min(row => ushort.Parse(row[0]));
             StartJob = Rows(Path.Combine(dataRoot, TablesFolder, "char_template.csv")).Min(row => ushort.Parse(row[0]));
+            TablesPath = Path.Combine(dataRoot, TablesFolder);
         }
 
         /// <summary>The lines of a CSV file after its header, split at commas.</summary>
