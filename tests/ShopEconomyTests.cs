@@ -1,68 +1,45 @@
-using System;
-using System.Diagnostics;
-using System.Threading;
+using CSVData;
 using Gameplay;
 using UISystem;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The shop and economy windows, opened as the hall opens them on a character made current as
-    /// the server's enter-game makes it (the hall level itself stops at AtlasSwitcher's hidden atlas types).
+    /// The shop and economy windows opened from the hall as UIManager.SwitchHall opens it, on a new
+    /// character of the server stand-in whose template's start holds 1000 diamonds and three EXP
+    /// cards (31011).
     /// </summary>
-    public class ShopEconomyTests : DataTest
+    public class ShopEconomyTests : ServerTest
     {
-        static CharacterDataHub BootToCharacter()
-        {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            for (Stopwatch watch = Stopwatch.StartNew(); watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                LoginWindow login = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
-                if (login != null && login.isActive) break;
-                EngineLoop.Step();
-            }
-            // UIManager.Init runs once a process (a second one throws before Loading attaches the
-            // scene's behaviours), so a later boot's behaviours are attached here as Loading.StartGame does.
-            if (BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().GetBhvr() == null)
-            {
-                GameBase.Loading loading = UnityEngine.Object.FindObjectOfType<GameBase.Loading>();
-                UIManager.InitBehaviorsByScene(loading.GameUIRoot2D, loading.GameUIRoot3D);
-            }
-            GameContext.ClearCharacters();
-            return GameContext.SetCurrentCharacter(7);
-        }
-
-        static void Click(string path, int param)
-        {
-            UIMessageTriger triger = GameObject.Find(path).GetComponent<UIMessageTriger>();
-            triger.paramType = UIMessageTriger.ParamType.Int;
-            triger.param = param;
-            triger.gameObject.SendMessage("OnClick");
-        }
+        const uint CardUlid = 31011 * 10 + 3;
 
         [Fact]
-        public void MoneyShortOpensTheRechargeWhoseBuyEndsUnpaidAndDayShopAnswersSetTheRefreshCount()
+        public void ShopRowsTakeTheirPriceAndGiveTheirItemsUntilTheDiamondsRunShortAVipRowIsRefusedAndABoxDraws()
         {
-            CharacterDataHub hub = BootToCharacter();
-            Assert.True(hub.IsMonyShort(100));
-            Assert.True(BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive);
-            Assert.Equal(PurchaseController.BuyMoneyType.BuyMoney, hub.GetPurchase().MoneyType);
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 1000));
+            BuyGiftBagPanel bag = BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar();
+            for (uint bought = 1; bought <= 3; bought++)
+            {
+                bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(3));
+                Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+                Assert.True(Until(() => hub.GetEquips().GetItem(CardUlid).Count == 3 + 5 * bought && hub.GetBizShopManage().GetDayBuyNumByIndex(3) == bought));
+            }
+            Assert.Equal(100u, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
+            bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(3));
+            Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
-            Click("DefrayBhvr/OnClickBuyBtn", 0);
-            Assert.Equal(PurchaseController.BuyMoneyType.Null, hub.GetPurchase().MoneyType);
+            bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(4));
+            Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
-            // The windows keep their behaviours for the process, so the day shop's answers are
-            // checked on this boot too: a refresh sets the count, a refusal leaves it.
-            ChatRequester.OnDayShopRefresh(new PlayerUsePacket { Time = 2, Kind = (ushort)EErrorCode.E_ECode_Succeed });
-            Assert.Equal(2, ChatRequester.DayShopRefreshCount);
-
-            ChatRequester.OnDayShopRefresh(new PlayerUsePacket { Time = 3, Kind = (ushort)EErrorCode.E_ECode_State_Err });
-            Assert.Equal(2, ChatRequester.DayShopRefreshCount);
+            bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(7));
+            Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+            Assert.True(Until(() => BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetTaskProgressBar().isActive));
+            Assert.Equal(0u, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
         }
     }
 }

@@ -1,65 +1,40 @@
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using Gameplay;
 using UISystem;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The mercenary windows opened from the hall as UIManager.SwitchHall opens it, on a character
-    /// holding one mercenary in the first team slot (the hall level's own load stops at
-    /// AtlasSwitcher's hidden atlas types).
+    /// The mercenary windows opened from the hall as UIManager.SwitchHall opens it, on a new
+    /// character of the server stand-in whose template's start holds a mercenary (48001), two
+    /// mercenary EXP cards (36011) and 1000 coins.
     /// </summary>
-    public class ShopMercenaryTests : DataTest
+    public class ShopMercenaryTests : ServerTest
     {
-        static void Click(UIBehavior owner, object groupKey)
-        {
-            GameObject widget = new GameObject(groupKey.ToString());
-            widget.transform.SetParent(owner.transform);
-            widget.AddComponent<UIMessageTriger>().groupKey = (int)groupKey;
-            widget.SendMessage("OnClick");
-        }
+        const uint MercenaryUlid = 48001 * 10 + 3;
 
         [Fact]
-        public void TheHallOpensTheTeamAndTheStrengthWindowRefusesAStarUpShortOfPieces()
+        public void AMercenaryJoinsTheTeamLevelsUpWithACardRaisesAComponentAndIsRefusedAStarBelowItsLevel()
         {
-            Program.RegisterScenes();
-            SceneManager.LoadScene(Program.BootScene);
-            for (Stopwatch watch = Stopwatch.StartNew(); (BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar() == null || BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().GetBhvr() == null) && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
-            {
-                EngineLoop.Step();
-            }
-            CharacterDataHub hub = GameContext.SetCurrentCharacter(7);
-            hub.UpdateLevel(30, 0);
-            SPlayerInfoEquipNode node = new SPlayerInfoEquipNode();
-            node.mULid = 480013;
-            node.mEquipPos = (byte)EEquipPos.PetPos1;
-            node.mPieceLeft = 5;
-            SPlayerInfoEquip equips = new SPlayerInfoEquip();
-            equips.mList = new List<SPlayerInfoEquipNode> { node };
-            hub.GetEquips().UpdateData(equips, false);
-            UIManager.SwitchHall();
-            GameHallWindow hall = BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar();
-
-            Click(hall.GetBhvr(), GameHallBhvr.GroupKey.OnClickMercenary);
-            Mercenary team = BehaviourLocator<Mercenary, MercenaryBhvr>.GetTaskProgressBar();
-            Assert.True(team.isActive);
-
-            hall.jwn(0);
-            MercenaryStrength strength = BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar();
-            Assert.True(strength.isActive);
-            Assert.Equal("5/20", strength.GetBhvr().StarProgres.text);
-            Click(strength.GetBhvr(), MercenaryStrengthBhvr.GroupKey.OnStarUpClick);
-            MercenaryStarUp starUp = BehaviourLocator<MercenaryStarUp, MercenaryStarUpBhvr>.GetTaskProgressBar();
-            Assert.True(starUp.isActive);
+            GameHallWindow hall = OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Input("click GameHallBhvr/ChangeEquipBtnMsg", "click EquipChangeBhvr/OnClickPet1EquipRelace", "click ChooseEquipBhvr/OnItemClick 0");
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.PetPos1) != null));
             EquipItem mercenary = hub.GetOnEquipItemByPos(EEquipPos.PetPos1);
-            Assert.False(GameContext<CharacterMacenaryData>.instance.StarUp(mercenary));
-            Assert.False(GameContext<CharacterMacenaryData>.instance.LevelUp(mercenary));
+            Assert.Equal(MercenaryUlid, mercenary.Ulid);
+
+            Input("click GameHallBhvr/OnClickMercenary");
+            Assert.True(Open<Mercenary>());
+            hall.jwn(0);
+            Input("click MercenaryStrengthBhvr/OnLevelUpClick");
+            Assert.True(Until(() => mercenary.GetLv() == 1));
+            Input("click MercenaryStrengthBhvr/OnCompUpClick");
+            Assert.True(Until(() => mercenary.GetComponentLevel(1) == 1));
+            Assert.Equal(1000u - 120u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+
+            Input("click MercenaryStrengthBhvr/OnStarUpClick", "click MercenaryStarUpBhvr/OnStarUpClick");
+            Assert.True(Open<NotifyMessageBox>());
+            Assert.Equal(MercenaryUlid, mercenary.Ulid);
         }
     }
 }

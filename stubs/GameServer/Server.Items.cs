@@ -18,7 +18,7 @@ namespace GameServer
         /// <summary>Equipment, each with its slot (mEquipPos, 0 in the bag), experience, stars and holes.</summary>
         public List<SPlayerInfoEquipNode> Equips = new List<SPlayerInfoEquipNode>();
 
-        /// <summary>Set once the character was given its template's start.</summary>
+        /// <summary>Set once the character was given its template's start (with its first info).</summary>
         public bool Started;
     }
 
@@ -122,6 +122,14 @@ namespace GameServer
             {
                 character.Started = true;
                 GiveList(character, Row("char_template", "Id", character.Job)["StartItems"], 1);
+                // The start's first weapon is worn in the main slot.
+                SPlayerInfoEquipNode weapon = character.Equips.Find(node => Number(ItemRow(node.mULid), "type") == (uint)CSVData.ClassId.Weapon);
+                if (weapon != null)
+                {
+                    weapon.mEquipPos = (byte)EEquipPos.EEP_WEAPON;
+                }
+                // The info's coins were filled before the start gave its coins.
+                character.Coins.CopyTo(info.BaseInfo.mCoin, 0);
             }
             info.ItemInfo = new SPlayerInfoItem();
             info.ItemInfo.mList = new List<SPlayerItemNode>();

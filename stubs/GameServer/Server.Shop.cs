@@ -1,5 +1,6 @@
 // Stand-in for the game server's shop: buying a shop row (ItemBiz) for coins, with its day and VIP
-// limits and the treasure box's draw (ItemPack), and the day's purchase counts in the player info.
+// limits and the treasure box's draw (ItemPack), the day shops (their rows, the refresh), and the
+// day's purchase counts in the player info.
 using System;
 using System.Collections.Generic;
 using Gameplay;
@@ -13,6 +14,10 @@ namespace GameServer
 
         /// <summary>The VIP level; nothing raises it here (recharge, its source, never pays).</summary>
         public byte VipLevel;
+
+        /// <summary>The day shop's refreshes on the day DayShopRefreshDay (days since 1970).</summary>
+        public uint DayShopRefreshes;
+        public uint DayShopRefreshDay;
     }
 
     public sealed partial class Server
@@ -22,6 +27,8 @@ namespace GameServer
         private void RegisterShop()
         {
             On<PlayerBizAckPacket>(OnBuy);
+            On<PlayerGradeAckPacket>(OnBuyDaily);
+            On<PlayerUseAckPacket>(OnRefreshDayShop);
             Info(FillBizStates);
         }
 
@@ -45,62 +52,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Buys State times the shop row Time (ItemBiz): refused over the row's VIP level or its
-        /// day's count, or short of Cost × count in its CostType; else the coins go, the row's
-        /// items come (a treasure box's are drawn from its ItemPack), the counts rise and the player
-        /// info is sent again before the answer (PlayerBizPacket: Time the row, Kind the code).
+        /// Buys State times the shop row Time (ItemBiz); the player info is sent again before the
+        /// answer (PlayerBizPacket: Time the row, Kind the code), and a treasure box's draw after it
+        /// (PlayerEquipGroupPacket: GroupId the row, UlidList the items drawn).
         /// </summary>
         private void OnBuy(Connection connection, PlayerBizAckPacket packet)
         {
-            Character character = connection.Character;
-            Dictionary<string, string> row = Row("ItemBiz", "BizId", packet.Time);
-            SPlayerInfoBizStateNode state;
-            character.BizStates.TryGetValue(packet.Time, out state);
-            uint today = (uint)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
-            uint boughtToday = state.mBuyLast / 86400 == today ? state.mBuyNumToday : 0u;
-            ECoinFamily costType = (ECoinFamily)Number(row, "CostType");
-            uint price = Number(row, "Cost") * packet.State;
-            EErrorCode code = EErrorCode.E_ECode_Succeed;
-            if (row == null || packet.State == 0)
-            {
-                code = EErrorCode.E_ECode_ShopBuy_IndexNull;
-            }
-            else if (character.VipLevel < Number(row, "VipLimit"))
-            {
-                code = EErrorCode.E_ECode_ShopBuy_LimitVip;
-            }
-            else if (Number(row, "MaxBuyNumPerDay") > 0 && boughtToday + packet.State > Number(row, "MaxBuyNumPerDay"))
-            {
-                code = EErrorCode.E_ECode_ShopBuy_LimitDay;
-            }
-            else if (character.Coins[(int)costType] < price)
-            {
-                code = ShortOf(costType);
-            }
+            List<SPlayerUlidNode> drawn = new List<SPlayerUlidNode>();
             PlayerBizPacket reply = new PlayerBizPacket();
             reply.Time = packet.Time;
-            reply.Kind = (ushort)code;
-            if (code != EErrorCode.E_ECode_Succeed)
-            {
-                connection.Send(PlayerBizPacket.MessageId, reply);
-                return;
-            }
-            character.Coins[(int)costType] -= price;
-            List<SPlayerUlidNode> drawn = new List<SPlayerUlidNode>();
-            if (Number(row, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_TreasureBoxShop)
-            {
-                drawn = Draw(character, row["Item"], packet.State);
-            }
-            else
-            {
-                GiveShopItems(character, row["Item"], packet.State);
-            }
-            state.mBizId = packet.Time;
-            state.mBuyNumToday = (ushort)(boughtToday + packet.State);
-            state.mBuyAll += packet.State;
-            state.mBuyLast = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            character.BizStates[packet.Time] = state;
-            SendPlayerInfo(connection);
+            reply.Kind = (ushort)Buy(connection, Row("ItemBiz", "BizId", packet.Time), packet.State, drawn);
             connection.Send(PlayerBizPacket.MessageId, reply);
             if (drawn.Count > 0)
             {
@@ -110,6 +71,106 @@ namespace GameServer
                 draw.UlidList = drawn.ToArray();
                 connection.Send(PlayerEquipGroupPacket.MessageId, draw);
             }
+        }
+
+        /// <summary>
+        /// Buys an item of a day shop (PlayerGradeAckPacket: Value the item, Kind the EDayShopType):
+        /// the shop table's PVP-shop row of that item selling for the shop's coin, bought once.
+        /// Answers PlayerScorePacket (Value the item, Kind the code).
+        /// </summary>
+        private void OnBuyDaily(Connection connection, PlayerGradeAckPacket packet)
+        {
+            ECoinFamily coin = DayShopCoin((EDayShopType)packet.Kind);
+            Dictionary<string, string> row = Table("ItemBiz").Find(r => Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop
+                && (ECoinFamily)Number(r, "CostType") == coin && r["Item"].Split(';')[0].Split('_')[0] == packet.Value.ToString());
+            PlayerScorePacket reply = new PlayerScorePacket();
+            reply.Value = packet.Value;
+            reply.Kind = (ushort)Buy(connection, row, 1, new List<SPlayerUlidNode>());
+            connection.Send(PlayerScorePacket.MessageId, reply);
+        }
+
+        /// <summary>The coin a day shop sells for, as the day shop window shows it.</summary>
+        private static ECoinFamily DayShopCoin(EDayShopType shop)
+        {
+            switch (shop)
+            {
+                case EDayShopType.E_DayShopType_PCard: return ECoinFamily.E_CoinFamily_PCard;
+                case EDayShopType.E_DayShopType_Ticket: return ECoinFamily.E_CoinFamily_Ticket;
+                default: return ECoinFamily.E_CoinFamily_Real;
+            }
+        }
+
+        /// <summary>
+        /// Refreshes a day shop's goods (PlayerUseAckPacket: Kind the shop): the day's purchase
+        /// counts of its rows start over. No table prices a refresh and the client sets no price
+        /// (ChatRequester.DayShopRefreshPrice), so it costs nothing. Answers PlayerUsePacket (Time
+        /// the refreshes today, Kind the code).
+        /// </summary>
+        private void OnRefreshDayShop(Connection connection, PlayerUseAckPacket packet)
+        {
+            Character character = connection.Character;
+            uint today = (uint)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+            character.DayShopRefreshes = character.DayShopRefreshDay == today ? character.DayShopRefreshes + 1 : 1;
+            character.DayShopRefreshDay = today;
+            foreach (Dictionary<string, string> row in Table("ItemBiz").FindAll(r => Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop
+                && (ECoinFamily)Number(r, "CostType") == DayShopCoin((EDayShopType)packet.Kind)))
+            {
+                character.BizStates.Remove(Number(row, "BizId"));
+            }
+            SendPlayerInfo(connection);
+            PlayerUsePacket reply = new PlayerUsePacket();
+            reply.Time = character.DayShopRefreshes;
+            connection.Send(PlayerUsePacket.MessageId, reply);
+        }
+
+        /// <summary>
+        /// Buys count times a shop row: refused (the code) for no row, over the row's VIP level or
+        /// its day's count, or short of Cost × count in its CostType; else the coins go, the row's
+        /// items come (a treasure box's are drawn from its ItemPack, into drawn), the counts rise and
+        /// the player info is sent again.
+        /// </summary>
+        private EErrorCode Buy(Connection connection, Dictionary<string, string> row, uint count, List<SPlayerUlidNode> drawn)
+        {
+            Character character = connection.Character;
+            uint bizId = Number(row, "BizId");
+            SPlayerInfoBizStateNode state;
+            character.BizStates.TryGetValue(bizId, out state);
+            uint today = (uint)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400);
+            uint boughtToday = state.mBuyLast / 86400 == today ? state.mBuyNumToday : 0u;
+            ECoinFamily costType = (ECoinFamily)Number(row, "CostType");
+            uint price = Number(row, "Cost") * count;
+            if (row == null || count == 0)
+            {
+                return EErrorCode.E_ECode_ShopBuy_IndexNull;
+            }
+            if (character.VipLevel < Number(row, "VipLimit"))
+            {
+                return EErrorCode.E_ECode_ShopBuy_LimitVip;
+            }
+            if (Number(row, "MaxBuyNumPerDay") > 0 && boughtToday + count > Number(row, "MaxBuyNumPerDay"))
+            {
+                return EErrorCode.E_ECode_ShopBuy_LimitDay;
+            }
+            if (character.Coins[(int)costType] < price)
+            {
+                return ShortOf(costType);
+            }
+            character.Coins[(int)costType] -= price;
+            if (Number(row, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_TreasureBoxShop)
+            {
+                drawn.AddRange(Draw(character, row["Item"], count));
+            }
+            else
+            {
+                GiveShopItems(character, row["Item"], count);
+            }
+            state.mBizId = bizId;
+            state.mBuyNumToday = (ushort)(boughtToday + count);
+            state.mBuyAll += count;
+            state.mBuyLast = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            character.BizStates[bizId] = state;
+            SendPlayerInfo(connection);
+            return EErrorCode.E_ECode_Succeed;
         }
 
         /// <summary>
