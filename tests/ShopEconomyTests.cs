@@ -41,5 +41,17 @@ namespace Game.Tests
             Assert.True(Until(() => BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetTaskProgressBar().isActive));
             Assert.Equal(0u, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
         }
+
+        [Fact]
+        public void TheDayShopsRefreshCountsTheDaysRefreshes()
+        {
+            OpenHall("ann", "Ann");
+            BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
+            for (int refreshes = 1; refreshes <= 2; refreshes++)
+            {
+                Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");
+                Assert.True(Until(() => ChatRequester.DayShopRefreshCount == refreshes));
+            }
+        }
     }
 }

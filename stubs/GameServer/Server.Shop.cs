@@ -75,21 +75,23 @@ namespace GameServer
 
         /// <summary>
         /// Buys an item of a day shop (PlayerGradeAckPacket: Value the item, Kind the EDayShopType):
-        /// the shop table's PVP-shop row of that item selling for the shop's coin, bought once.
-        /// Answers PlayerScorePacket (Value the item, Kind the code).
+        /// the shop table's PVP-shop row of that item selling for the shop's coin (for the biz daily
+        /// shop, its row among the daily rows, ItemBizTemplate.GetDailyShopItems' default type),
+        /// bought once. Answers PlayerScorePacket (Value the item, Kind the code).
         /// </summary>
         private void OnBuyDaily(Connection connection, PlayerGradeAckPacket packet)
         {
-            ECoinFamily coin = DayShopCoin((EDayShopType)packet.Kind);
-            Dictionary<string, string> row = Table("ItemBiz").Find(r => Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop
-                && (ECoinFamily)Number(r, "CostType") == coin && r["Item"].Split(';')[0].Split('_')[0] == packet.Value.ToString());
+            EDayShopType shop = (EDayShopType)packet.Kind;
+            Dictionary<string, string> row = Table("ItemBiz").Find(r => r["Item"].Split(';')[0].Split('_')[0] == packet.Value.ToString()
+                && (shop == EDayShopType.EDS_BizDaily ? Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_ShopGreatValue
+                    : Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop && (ECoinFamily)Number(r, "CostType") == DayShopCoin(shop)));
             PlayerScorePacket reply = new PlayerScorePacket();
             reply.Value = packet.Value;
             reply.Kind = (ushort)Buy(connection, row, 1, new List<SPlayerUlidNode>());
             connection.Send(PlayerScorePacket.MessageId, reply);
         }
 
-        /// <summary>The coin a day shop sells for, as the day shop window shows it.</summary>
+        /// <summary>The coin a day shop sells for, as the day shop window shows it (the gem shop: diamonds).</summary>
         private static ECoinFamily DayShopCoin(EDayShopType shop)
         {
             switch (shop)
@@ -113,9 +115,11 @@ namespace GameServer
             character.DayShopRefreshes = character.DayShopRefreshDay == today ? character.DayShopRefreshes + 1 : 1;
             character.DayShopRefreshDay = today;
             foreach (Dictionary<string, string> row in Table("ItemBiz").FindAll(r => Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop
-                && (ECoinFamily)Number(r, "CostType") == DayShopCoin((EDayShopType)packet.Kind)))
+                && (ECoinFamily)Number(r, "CostType") == DayShopCoin((EDayShopType)packet.Kind) && character.BizStates.ContainsKey(Number(r, "BizId"))))
             {
-                character.BizStates.Remove(Number(row, "BizId"));
+                SPlayerInfoBizStateNode state = character.BizStates[Number(row, "BizId")];
+                state.mBuyNumToday = 0;
+                character.BizStates[state.mBizId] = state;
             }
             SendPlayerInfo(connection);
             PlayerUsePacket reply = new PlayerUsePacket();
