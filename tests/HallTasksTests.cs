@@ -20,11 +20,12 @@ namespace Game.Tests
         public void ASignInPaysCoinsThatFinishADailyQuestWhoseHandInPaysForEnergy()
         {
             OpenHall("ann", "Ann");
+            uint start = Coins();
             Input("click GameHallBhvr/OnClickSignIn");
             SignInPanel panel = BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar();
             panel.SignToday();
             CharacterSignInData signIn = GameContext.GetInstance().GetSignIn();
-            Assert.True(Until(() => signIn.IsTodaySigned() && Coins() == 500));
+            Assert.True(Until(() => signIn.IsTodaySigned() && Coins() == start + 500));
             Assert.Equal(1u, signIn.GetSiginedDays());
             panel.SignToday();
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday),
@@ -36,11 +37,11 @@ namespace Game.Tests
             ChatRequester.SubmitTask(1003);
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Task_State)));
             ChatRequester.SubmitTask(1004);
-            Assert.True(Until(() => quests.GetTaskById(1004).State == ETaskState.EDoned && Coins() == 800));
+            Assert.True(Until(() => quests.GetTaskById(1004).State == ETaskState.EDoned && Coins() == start + 800));
             Assert.Equal(20u, GameContext.GetInstance().HadTotalScore);
 
             Input("click GameHallBhvr/ClickBuyEnergy", "click MessageBoxBhvr/OnBtnClick 0");
-            Assert.True(Until(() => Coins() == 700 && GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > 0));
+            Assert.True(Until(() => Coins() == start + 700 && GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > 0));
         }
 
         [Fact]

@@ -20,8 +20,11 @@ namespace Game.Tests
 
             Input("click GameHallBhvr/HeadBtnMsg", "type MySelfInfoBhvr/Mood Ready", "click MySelfInfoBhvr/ChangeMoodBtn");
             Assert.True(Until(() => GameContext.GetInstance().MoodMsg == "Ready"));
-            Input("click GameHallBhvr/ClickBuyEnergy", "click MessageBoxBhvr/OnBtnClick 0");
-            Assert.True(Until(() => Refused(EErrorCode.E_ECode_EnergyBuy_LessCoin)));
+            for (int i = 0; i < 3; i++)
+            {
+                Input("click GameHallBhvr/ClickBuyEnergy", "click MessageBoxBhvr/OnBtnClick 0", "wait 20");
+            }
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_EnergyBuy_DayMax)));
 
             CharacterDataHub hub = GameContext.GetInstance();
             hub.UpdateLevel(3, 0);

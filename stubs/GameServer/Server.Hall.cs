@@ -38,12 +38,8 @@ namespace GameServer
         private const uint EnergyAmount = 20;
         private const uint EnergyBuysPerDay = 2;
 
-        private string mTablesFolder;
-        private readonly Dictionary<string, List<Dictionary<string, string>>> mTables = new Dictionary<string, List<Dictionary<string, string>>>();
-
-        private void RegisterHall(string dataRoot)
+        private void RegisterHall()
         {
-            mTablesFolder = Path.Combine(dataRoot, "StreamingAssets/AssetBundles/CSV/CSVTables.unity3d/tables");
             On<PlayerEquipGroupAckPacket>(OnBuyEnergy);
             On<PlayerAvatarAckPacket>(OnMood);
             On<PlayerNameAckPacket>(OnQuestion);
@@ -51,44 +47,6 @@ namespace GameServer
             Info(FillHall);
             RegisterMail();
             RegisterTasks();
-        }
-
-        /// <summary>
-        /// The rows of a table under its header names; a quoted cell may hold commas.
-        /// </summary>
-        private List<Dictionary<string, string>> Table(string name)
-        {
-            List<Dictionary<string, string>> rows;
-            if (mTables.TryGetValue(name, out rows))
-            {
-                return rows;
-            }
-            rows = new List<Dictionary<string, string>>();
-            string[] lines = File.ReadAllLines(Path.Combine(mTablesFolder, name + ".csv"));
-            string[] header = Cells(lines[0]);
-            foreach (string line in lines.Skip(1).Where(line => line.Length > 0))
-            {
-                string[] cells = Cells(line);
-                Dictionary<string, string> row = new Dictionary<string, string>();
-                for (int i = 0; i < header.Length; i++)
-                {
-                    row[header[i]] = i < cells.Length ? cells[i] : string.Empty;
-                }
-                rows.Add(row);
-            }
-            mTables[name] = rows;
-            return rows;
-        }
-
-        private static string[] Cells(string line)
-        {
-            return Regex.Matches(line, "(?<=^|,)(\"[^\"]*\"|[^,]*)").Select(match => match.Value.Trim('"')).ToArray();
-        }
-
-        /// <summary>The first row whose column holds the value, or null.</summary>
-        private Dictionary<string, string> Row(string table, string column, uint value)
-        {
-            return Table(table).FirstOrDefault(row => row[column] == value.ToString());
         }
 
         /// <summary>The items of an ItemAwardInfo row ("ulid,count,x;..."); none for a missing row.</summary>

@@ -48,8 +48,10 @@ namespace GameServer
             RegisterAuth();
             RegisterGame();
             RegisterItems();
-            RegisterHall(dataRoot);
+            RegisterHall();
             RegisterSocial();
+            RegisterShop();
+            RegisterEquip();
             Listen(authPort);
             Listen(gamePort);
         }
