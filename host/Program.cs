@@ -168,6 +168,42 @@ public static class Program
         // The login and hall levels: their art is engine assets; the UI stays on the kept roots.
         EngineLoop.RegisterScene(SceneConfig.LoginScene, () => { });
         EngineLoop.RegisterScene(SceneConfig.HallScene, () => { });
+        RegisterLevelScenes();
+    }
+
+    /// <summary>The map table that names the level scenes (MapCSV's MapName column).</summary>
+    const string MapTable = "StreamingAssets/Asset/CSV/CSVTables.unity3d/tables/map.csv";
+
+    /// <summary>
+    /// The level scenes the map table names. Each holds what the level's code looks for when its
+    /// map has loaded, one of a kind: the player's start point (PlayerStartPointManager), an enemy
+    /// start point (NpcSpawnPointHost, spawning npc 10201 as group 1, three at 1 s apart after a
+    /// 1 s delay) and a pickup point (ScenePickupStartPointHost); the art is engine assets.
+    /// </summary>
+    static void RegisterLevelScenes()
+    {
+        string table = System.IO.Path.Combine(EngineLoop.DataRoot, MapTable);
+        if (!System.IO.File.Exists(table)) return;
+        string[] header = System.IO.File.ReadLines(table).First().Split(',');
+        int column = Array.IndexOf(header, "MapName");
+        foreach (string row in System.IO.File.ReadLines(table).Skip(1).Where(r => r.Trim().Length > 0))
+        {
+            EngineLoop.RegisterScene(row.Split(',')[column], BuildLevelScene);
+        }
+    }
+
+    static void BuildLevelScene()
+    {
+        Placeholders.Create("StartPoint", typeof(StartPoint));
+        NpcStartPoint enemy = Placeholders.Create("NpcStartPoint", typeof(NpcStartPoint)).GetComponent<NpcStartPoint>();
+        enemy.transform.position = new Vector3(0f, 0f, 10f);
+        enemy.Id = 1;
+        enemy.StartGroupId = 1;
+        enemy.NpcId = 10201;
+        enemy.MaxSpawnCount = 3;
+        enemy.SpawnInterval = 1f;
+        enemy.DelayTime = 1f;
+        Placeholders.Create("PickupStartPoint", typeof(PickupStartPoint)).transform.position = new Vector3(2f, 0f, 2f);
     }
 
     static void BuildOpeningScene()

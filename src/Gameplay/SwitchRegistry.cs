@@ -38,13 +38,23 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Spawns an actor: a new game object (or a copy of template) at the given place with a
+		/// Spawns an actor: a new game object (or a copy of template, or of the prefab its class
+		/// names in a static prefabName) at the given place with a
 		/// component of the given type, kept across level loads, registered under a new ObjectID,
 		/// then initialized. A spawn never fails, so noCollisionFail changes nothing here.
 		/// </summary>
 		public GameBase.Actor AddActor(System.Type type, GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail, Object template = null)
 		{
 			GameObject go;
+			for (System.Type declaring = type; template == null && declaring != null; declaring = declaring.BaseType)
+			{
+				System.Reflection.FieldInfo field = declaring.GetField("prefabName", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+				if (field != null)
+				{
+					template = Resources.Load((string)field.GetValue(null));
+					break;
+				}
+			}
 			if (template != null)
 			{
 				go = Object.Instantiate(template, position, rotation) as GameObject;

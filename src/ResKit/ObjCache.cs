@@ -38,11 +38,11 @@ namespace ResKit
             ECacheFile = Forever,
             ASSET_BUNDLE = LoadScene,
             /// <summary>
-            /// More names the loaders use: NoneCleanOut is never freed, WORLD_CACHE lives with the
-            /// scene, the rest are freed with the game play.
+            /// More names the loaders use: NoneCleanOut is never freed, WORLD_CACHE (the level's
+            /// gameplay prefab, read back by GetObj) and the rest are freed with the game play.
             /// </summary>
             NoneCleanOut = Forever,
-            WORLD_CACHE = LoadScene,
+            WORLD_CACHE = GamePlay,
             ECT_On = GamePlay,
             Normal = GamePlay,
             Cache = GamePlay,

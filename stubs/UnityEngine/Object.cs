@@ -89,7 +89,14 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(EngineLoop.FindObjects(type, false)).ToArray(); }
+        /// <summary>As in Unity, the array's element type is the type asked for, so `as T[]` holds.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>(EngineLoop.FindObjects(type, false));
+            Object[] array = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(array);
+            return array;
+        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

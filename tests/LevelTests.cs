@@ -1,0 +1,55 @@
+using System.Reflection;
+using GameBase;
+using Gameplay;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A campaign level begun as a mode screen begins it (GameFlow.GoToNextBattle with the init
+    /// param), from the hall opened on a character logged in through the server stand-in. A level
+    /// switch stops in AtlasSwitcher (the hall's at LoadBaseAtlases, a level's at
+    /// LoadSecondaryAtlases, both index AtlasManager by hidden atlas types), so each switch goes on
+    /// from where its callback would: the scene loaded as LevelLoader loads it, which raises the
+    /// map-load event.
+    /// </summary>
+    public class LevelTests : ServerTest
+    {
+        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
+        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
+        static LevelInfo SwitchCalledBack()
+        {
+            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
+            s_Target.SetValue(LevelLoader.Instance, level);
+            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
+            return level;
+        }
+
+        [Fact]
+        public void ACampaignLevelBegunFromTheHallLoadsItsMapAndJoinsThePlayer()
+        {
+            OpenHall("level1", "Lev");
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = 1001;
+            param.MainCid = GameContext.GetInstance().Cid;
+            GameFlow.GoToNextBattle(param);
+            GamePlay play = GameFlow.GetInstance().GetGamePlay();
+            Assert.Equal("harbor", play.LevelMap);
+            Assert.Equal(new LevelInfo(LevelType.Formal, "harbor"), (LevelInfo)s_Pending.GetValue(LevelLoader.Instance));
+
+            SwitchCalledBack();
+            // LoadMapFinish: the gameplay prefab's config, then the ticket's player joins with a pawn.
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Assert.NotNull(Object.FindObjectOfType<OutlandLevelCfg>());
+            Assert.Equal(GameContext.GetInstance().Cid, ((PlayerController)Object.FindObjectOfType<Pawn>().Owner).Cid);
+        }
+    }
+}
