@@ -641,6 +641,42 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// Opens a star box of the map (PlayerMapStateAckPacket: State the box's Index in the star
+        /// box table); the server answers with PlayerMapStatePacket (State the taken box bits) and
+        /// the box's items as a PlayerEquipGroupPacket (GroupId the BoxId).
+        /// </summary>
+        public static void RequestOpenStarBox(int boxIndex)
+        {
+            PlayerMapStateAckPacket packet = new PlayerMapStateAckPacket();
+            packet.State = (byte)boxIndex;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Buys today's entries of an outland again (PlayerRecordCountAckPacket: Count the outland);
+        /// the server answers with PlayerRecordFlagPacket (Flags the outland, Count its entries today).
+        /// </summary>
+        public static void RequestResetOutland(int outlandId)
+        {
+            PlayerRecordCountAckPacket packet = new PlayerRecordCountAckPacket();
+            packet.Count = (ushort)outlandId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Sweeps an outland won with all its stars (PlayerRecordListAckPacket: Flags the outland,
+        /// Kind the times); the server answers with PlayerRecordPagePacket (Flags the outland, Count
+        /// the times swept, Score the experience, UlidList the items got).
+        /// </summary>
+        public static void RequestSweepOutland(int outlandId, int times)
+        {
+            PlayerRecordListAckPacket packet = new PlayerRecordListAckPacket();
+            packet.Flags = (ushort)outlandId;
+            packet.Kind = (byte)times;
+            Send(packet);
+        }
+
+        /// <summary>
         /// Asks for the result of a sweep of an outland (PlayerScoreAckPacket).
         /// </summary>
         public static void WillShowReportWindow(int outlandId)

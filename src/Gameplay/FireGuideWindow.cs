@@ -52,13 +52,30 @@ namespace Gameplay
         public override void AddBehaviour(UISystem.UIBehavior bhvr)
         {
             base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.FireGuidBhvr.GroupKey.OnPressCheck, OnPressCheck);
             GetBhvr().RegisterMessage(UISystem.FireGuidBhvr.GroupKey.OnReleaseCheck, OnReleaseCheck);
+        }
+
+        /// <summary>Pressing the guide's button fires the player's weapon, as the fire button does.</summary>
+        private void OnPressCheck()
+        {
+            SetInputFiring(true);
         }
 
         private void OnReleaseCheck()
         {
+            SetInputFiring(false);
             isGuideShown = false;
             CloseWindow();
+        }
+
+        private static void SetInputFiring(bool firing)
+        {
+            GameBase.Weapon weapon = GameFlow.GetMyPlayer().Weapon as GameBase.Weapon;
+            if (weapon != null)
+            {
+                weapon.IsInputFiring = firing;
+            }
         }
     }
 }

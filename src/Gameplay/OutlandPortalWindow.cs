@@ -133,5 +133,54 @@ namespace Gameplay
         /// click.
         /// </summary>
         private Dictionary<UISystem.OutlandPortalBhvr.OutlandItem, KeyValuePair<UnlockCondition, ClickAction>> portalActions = new Dictionary<UISystem.OutlandPortalBhvr.OutlandItem, KeyValuePair<UnlockCondition, ClickAction>>();
+
+        /// <summary>The tip a locked portal gives, by portal.</summary>
+        private Dictionary<UISystem.OutlandPortalBhvr.OutlandItem, StaticText.TextType> lockTips = new Dictionary<UISystem.OutlandPortalBhvr.OutlandItem, StaticText.TextType>();
+
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            UISystem.OutlandPortalBhvr portal = GetBhvr();
+            AddPortal(portal.MainMapItem, new MainMapUnlock(), new MainMapClick(), StaticText.TextType.WL_PELRITIA_JUMP_TIPS_MAP_LOCK);
+            AddPortal(portal.NoEndItem, new NoEndUnlock(), new NoEndClick(), StaticText.TextType.WL_PELRITIA_JUMP_TIPS_NOEND_LOCK);
+            AddPortal(portal.WeeklyActItem, new WeeklyActUnlock(), new WeeklyActClick(), StaticText.TextType.WL_PELRITIA_JUMP_TIPS_WEEKLYACT_LOCK);
+            AddPortal(portal.ArenaItem, new ArenaUnlock(), new ArenaClick(), StaticText.TextType.ST_ModeLocked);
+            AddPortal(portal.RobItem, new RobUnlock(), new RobClick(), StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK);
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.HideBtn, CloseWindow);
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.MainMap, () => OnPortalClick(GetBhvr().MainMapItem));
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.NoEnd, () => OnPortalClick(GetBhvr().NoEndItem));
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.WeeklyAct, () => OnPortalClick(GetBhvr().WeeklyActItem));
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.Arena, () => OnPortalClick(GetBhvr().ArenaItem));
+            portal.RegisterMessage(UISystem.OutlandPortalBhvr.GroupKey.Rob, () => OnPortalClick(GetBhvr().RobItem));
+        }
+
+        private void AddPortal(UISystem.OutlandPortalBhvr.OutlandItem item, UnlockCondition unlock, ClickAction click, StaticText.TextType lockTip)
+        {
+            portalActions[item] = new KeyValuePair<UnlockCondition, ClickAction>(unlock, click);
+            lockTips[item] = lockTip;
+        }
+
+        /// <summary>Shows each portal locked or open by its unlock rule.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            foreach (KeyValuePair<UISystem.OutlandPortalBhvr.OutlandItem, KeyValuePair<UnlockCondition, ClickAction>> portal in portalActions)
+            {
+                UISystem.UITools.SetActive(portal.Key.LockObj, !portal.Value.Key.IsConditionFill());
+            }
+        }
+
+        /// <summary>An open portal closes the portal window and opens its mode; a locked one tells why.</summary>
+        private void OnPortalClick(UISystem.OutlandPortalBhvr.OutlandItem item)
+        {
+            KeyValuePair<UnlockCondition, ClickAction> portal = portalActions[item];
+            if (!portal.Key.IsConditionFill())
+            {
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(lockTips[item]));
+                return;
+            }
+            CloseWindow();
+            portal.Value.Do();
+        }
     }
 }

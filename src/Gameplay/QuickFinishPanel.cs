@@ -176,5 +176,113 @@ namespace Gameplay
     {
       CoroutineUtil.StartCoroutine(this.RefreshSweepButtonsRoutine());
     }
+
+    public override void Init()
+    {
+      base.Init();
+      NetworkDispatcher.GetInstance().Register<PlayerRecordPagePacket>(this.OnSweepAnswer);
+    }
+
+    public override void AddBehaviour(UISystem.UIBehavior bhvr)
+    {
+      base.AddBehaviour(bhvr);
+      this.GetBhvr().RegisterMessage(UISystem.QuickFinishBhvr.GroupKey.HideBtn, this.CloseWindow);
+      this.GetBhvr().RegisterMessage(UISystem.QuickFinishBhvr.GroupKey.sweepOneTimeBtn, this.OnSweepOneTime);
+      this.GetBhvr().RegisterMessage(UISystem.QuickFinishBhvr.GroupKey.sweepManyTimesBtn, this.OnSweepManyTimes);
+      this.GetBhvr().RegisterMessage(UISystem.QuickFinishBhvr.GroupKey.RestBtn, this.OnReset);
+    }
+
+    /// <summary>
+    /// Opens on the outland to sweep, before any sweep.
+    /// </summary>
+    public void Open(CSVData.OutlandData outland)
+    {
+      this.outlandField = outland;
+      this.isHaveSweepEd = false;
+      this.isOneTimeSweeping = false;
+      this.consecutiveConfirm = 0;
+      this.OpenWindow();
+      this.GetBhvr().sweepSuccess.gameObject.SetActive(false);
+      this.GetBhvr().FinishObj.SetActive(false);
+      this.GetBhvr().BeginObj.SetActive(true);
+      this.GetBhvr().sweepOneTimeBtn.gameObject.SetActive(true);
+      this.GetBhvr().sweepManyTimesBtn.gameObject.SetActive(GameContext.Instance.ReachLimit);
+    }
+
+    /// <summary>
+    /// Sweeps the outland times times; refused while a sweep is answered, and when today's
+    /// entries or the energy are short.
+    /// </summary>
+    private void Sweep(int times)
+    {
+      if (this.isOneTimeSweeping)
+      {
+        return;
+      }
+      int restTimes = this.outlandField.EnterLimit - GameContext.Instance.OutlandCompleteTimes(this.outlandField.OutlandId);
+      if (times > restTimes)
+      {
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_DayCurMapEnterNumEnd));
+        return;
+      }
+      if (GameContext.Instance.GetCoin(ECoinFamily.E_CoinFamily_Energy) < this.outlandField.CostEnergy * times)
+      {
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+        return;
+      }
+      this.isOneTimeSweeping = true;
+      this.totalTimes = times;
+      ChatRequester.RequestSweepOutland(this.outlandField.OutlandId, times);
+    }
+
+    private void OnSweepOneTime()
+    {
+      this.Sweep(1);
+    }
+
+    /// <summary>
+    /// Sweeps all of today's remaining entries at once; only a VIP may.
+    /// </summary>
+    private void OnSweepManyTimes()
+    {
+      if (!GameContext.Instance.ReachLimit)
+      {
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_VipCanSweepManyTimes));
+        return;
+      }
+      this.Sweep(System.Math.Max(1, this.outlandField.EnterLimit - GameContext.Instance.OutlandCompleteTimes(this.outlandField.OutlandId)));
+    }
+
+    /// <summary>
+    /// Buys today's entries again, after the player confirms.
+    /// </summary>
+    private void OnReset()
+    {
+      int outlandId = this.outlandField.OutlandId;
+      MessageBox.Show(new MessageBox.Event(StaticText.LoadString(StaticText.TextType.ST_ResetOutland_ConfirmReset),
+        param => ChatRequester.RequestResetOutland(outlandId), null, null));
+    }
+
+    /// <summary>
+    /// The sweep's answer (Flags the outland, Count the times swept, Score the experience): the
+    /// result shows, and the outland's entries today are asked for again.
+    /// </summary>
+    private void OnSweepAnswer(PlayerRecordPagePacket packet)
+    {
+      if (this.outlandField == null || packet.Flags != this.outlandField.OutlandId)
+      {
+        return;
+      }
+      this.isOneTimeSweeping = false;
+      this.isHaveSweepEd = true;
+      this.sweepTimes = packet.Count;
+      this.finishTimes += packet.Count;
+      this.sceneEXP = (int)packet.Score;
+      this.GetBhvr().BeginObj.SetActive(false);
+      this.GetBhvr().FinishObj.SetActive(true);
+      this.GetBhvr().sweepSuccess.gameObject.SetActive(true);
+      ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.ePlayerInfo_EnterFuben, packet.Flags);
+      CoroutineUtil.StartCoroutine(this.ShowSweepResultRoutine());
+    }
   }
 } // namespace Gameplay

@@ -7,6 +7,15 @@ namespace UISystem
     /// </summary>
     public class QuickFinishBhvr : UIBehavior
     {
+        /// <summary>The buttons, named as their widget fields.</summary>
+        public enum GroupKey
+        {
+            HideBtn,
+            sweepOneTimeBtn,
+            sweepManyTimesBtn,
+            RestBtn,
+        }
+
         public UISprite sweepSuccess;
         public UIButton sweepOneTimeBtn;
         public UIButton sweepManyTimesBtn;
