@@ -12,12 +12,12 @@ namespace Game.Tests
     /// </summary>
     public class ModeMapTests : ServerTest
     {
-        /// <summary>The character's state of outland 1001 (the first main-map outland): its stars and entries today.</summary>
-        static void GiveMapState(byte stars, byte enteredToday)
+        /// <summary>The character's state of an outland (1001 the first main-map one, 10001 the first endless one): its stars and entries today.</summary>
+        static void GiveMapState(byte stars, byte enteredToday, ushort outlandId = 1001)
         {
             PlayerFullInfoPacket sent = new PlayerFullInfoPacket();
             sent.MapStateInfo = new SPlayerInfoMapState();
-            sent.MapStateInfo.mList = new[] { new SPlayerInfoOutStateNode { mOutlandId = 1001, mStar = stars, mDayEnterCount = enteredToday } };
+            sent.MapStateInfo.mList = new[] { new SPlayerInfoOutStateNode { mOutlandId = outlandId, mStar = stars, mDayEnterCount = enteredToday } };
             sent.MapStateInfo.mCount = 1;
             PlayerFullInfoPacket received = new PlayerFullInfoPacket();
             received.Write(Network.PacketCodec.Encode(sent));
@@ -58,11 +58,12 @@ namespace Game.Tests
             GamePlay gamePlay = GameFlow.GetInstance().GetGamePlay();
             Assert.NotNull(gamePlay);
             Assert.Equal(1001, (int)gamePlay.OutlandInfo.OutlandID);
+            Assert.Equal(CSVData.MapCSV.Instance.GetItem(gamePlay.GetMapId()).MapName, gamePlay.LevelMap);
             Assert.False(Open<MainMapWindow>());
         }
 
         [Fact]
-        public void TheMapRefusesASweepShortOfStarsABoxShortOfStarsALockedChapterAndUsedUpEntries()
+        public void TheMapRefusesASweepShortOfStarsABoxShortOfStarsALockedMapUsedUpEntriesAndALockedMode()
         {
             OpenHall("sweeper", "Sweeper");
             GiveMapState(1, 0);
@@ -78,6 +79,12 @@ namespace Game.Tests
             Input("click MainMapBhvr/HideBtn", "click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/MainMap", "click MainMapBhvr/QuickFinishBtn");
             Assert.True(Tipped(StaticText.TextType.ST_DayCurMapEnterNumEnd));
             Assert.False(Open<QuickFinishPanel>());
+
+            Input("click MainMapBhvr/HideBtn", "click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/NoEnd");
+            Assert.True(Tipped(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_NOEND_LOCK));
+            GiveMapState(0, 0, 10001);
+            Input("click OutlandPortalBhvr/NoEnd");
+            Assert.True(Open<NoEnd>());
         }
     }
 }
