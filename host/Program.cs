@@ -247,6 +247,7 @@ public static class Program
     {
         (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
         (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
+        (typeof(UISystem.MainMapBhvr), typeof(MapItem)),
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
     };
 
