@@ -172,7 +172,7 @@ public static class Program
     }
 
     /// <summary>The map table that names the level scenes (MapCSV's MapName column).</summary>
-    const string MapTable = "StreamingAssets/Asset/CSV/CSVTables.unity3d/tables/map.csv";
+    const string MapTable = "StreamingAssets/AssetBundles/CSV/CSVTables.unity3d/tables/map.csv";
 
     /// <summary>
     /// The level scenes the map table names. Each holds what the level's code looks for when its
