@@ -29,6 +29,17 @@ namespace Game.Tests
             Assert.True(EngineLoop.QuitRequested);
         }
 
+        [Fact]
+        public void TheLoginScreensQuitAsksOnTheConfirmPanelWhoseQuitQuits()
+        {
+            BootToLogin();
+            Program.Command("click LoginBhvr/Quit");
+            Assert.True(BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetTaskProgressBar().isActive);
+            Assert.False(EngineLoop.QuitRequested);
+            Program.Command("click ConfirmQuitBhvr/Quit");
+            Assert.True(EngineLoop.QuitRequested);
+        }
+
         /// <summary>
         /// Runs to the hand-over to the login level: its arrival (Login to Login here, the hall cannot
         /// load under the stand-in) stops at times on the login atlas bundle loaded a second time.
