@@ -549,11 +549,13 @@ public partial class CharacterArenaData
 
     /// <summary>
     /// Challenges an opponent (ArenaCountPacket: Cid the opponent); a character with no chance
-    /// left, or still cooling down, is refused here. The server answers with ArenaJoinPacket.
+    /// left is refused here, one still cooling down by the server (IsInColdDownTime compares the
+    /// time left with "0", which SecondToString never prints at Second precision, so it is true
+    /// even with no time left). The server answers with ArenaJoinPacket.
     /// </summary>
     public bool RequestChallenge(ArenaEnemy enemy)
     {
-        if (RestChallengeChance <= 0 || IsInColdDownTime())
+        if (RestChallengeChance <= 0)
         {
             return false;
         }

@@ -113,6 +113,8 @@ public class S2CClassManager
         { Gameplay.ArenaRankPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaRankPacket), true, false)},
         { Gameplay.ArenaUlidListPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaUlidListPacket), true, false)},
         { Gameplay.ArenaVotePacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaVotePacket), true, false)},
+        { Gameplay.ArenaPlayerListPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaPlayerListPacket), true, false)},
+        { Gameplay.ArenaJoinPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaJoinPacket), true, false)},
         { Gameplay.ArenaItemBuyPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaItemBuyPacket), true, false)},
         { Gameplay.ArenaSeatPacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaSeatPacket), true, false)},
         { Gameplay.ArenaQueuePacket.MessageId, new Tuple3<System.Type, bool, bool>(typeof(Gameplay.ArenaQueuePacket), true, false)},

@@ -16,7 +16,7 @@ namespace Game.Tests
             GameHallWindow hall = OpenHall("ann", "Ann");
             Assert.True(hall.isActive);
             Assert.Equal("Ann", hall.GetBhvr().RoleName.text);
-            Assert.Equal("0", hall.GetBhvr().EnergyText.text);
+            Assert.Equal(ConstData.MAX_COUNT_OF_ENERGY.ToString(), hall.GetBhvr().EnergyText.text);
 
             Input("click GameHallBhvr/HeadBtnMsg", "type MySelfInfoBhvr/Mood Ready", "click MySelfInfoBhvr/ChangeMoodBtn");
             Assert.True(Until(() => GameContext.GetInstance().MoodMsg == "Ready"));

@@ -5,29 +5,60 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The endless screen from the hall, as UIManager.SwitchHall opens it on a
-    /// character logged in through the server stand-in (the screens opened as JumpWindowUtil and the
-    /// mode portal open them).
+    /// The endless, arena and hunting screens from the hall, as UIManager.SwitchHall opens it on a
+    /// character logged in through the server stand-in (the screens opened as the mode portal and
+    /// HuntResultWindow open them).
     /// </summary>
     public class ModeNoEndArenaTests : ServerTest
     {
         [Fact]
-        public void TheEndlessScreenRefusesABeginShortOfEnergyAndWithEnoughBeginsItsRoomThroughGameFlow()
+        public void TheEndlessScreenBeginsItsRoomThroughGameFlowOnTheEnergyANewCharacterStartsWith()
         {
             OpenHall("nea", "Nea");
             BehaviourLocator<NoEnd, NoEndBhvr>.GetTaskProgressBar().nxq();
             Assert.True(Until(() => Open<NoEnd>()));
-            Assert.Equal("9", BehaviourLocator<NoEnd, NoEndBhvr>.GetTaskProgressBar().GetBhvr().CostEngry.text);
+            Assert.Equal(ConstData.MAX_COUNT_OF_ENERGY, GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy));
             Input("click NoEndBhvr/OnBeginBtn");
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_EnergyShort), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
-            Assert.Null(GameFlow.GetLevelData());
-
-            // The energy a PlayerCoinPacket would bring.
-            GameContext.GetInstance().UpdateCoin((byte)ECoinFamily.E_CoinFamily_Energy, 20);
-            Input("click NoEndBhvr/OnBeginBtn");
-            Assert.NotNull(GameFlow.GetLevelData());
             Assert.Equal(10001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
             Assert.False(Open<NoEnd>());
+        }
+
+        [Fact]
+        public void TheArenaOffersTheOtherCharacterAndItsChallengesRunOutUntilReset()
+        {
+            OpenHall("bob", "Bob");
+            Restart();
+            OpenHall("ann", "Ann");
+            ArenaPanel arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar();
+            arena.nxq();
+            CharacterArenaData data = GameContext<CharacterArenaData>.instance;
+            Assert.True(Until(() => data.GetArenaEnemis().Count == 1));
+            Assert.Equal("2", arena.GetBhvr().MyRank.text);
+            Assert.Equal(1u, data.GetArenaEnemis()[0].RankNumber);
+
+            for (int chance = 5; chance > 0; chance--)
+            {
+                Input("click ArenaBhvr/OnChallengeClick 0");
+                Assert.True(Until(() => data.RestChallengeChance == chance - 1 && GameFlow.GetInstance().GetGamePlay() != null));
+                Assert.Equal(6001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+            }
+            Input("click ArenaBhvr/OnChallengeClick 0");
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+
+            Input("click ArenaBhvr/OnResetChallengeTime");
+            MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar();
+            box.GetBhvr().MessageRespondOneParam(new object[] { box.GetBhvr().gameObject, (int)MessageBoxBhvr.GroupKey.OnBtnClick, 0, (int)MessageBox.ButtonType.OK });
+            Assert.True(Until(() => data.RestChallengeChance == 5 && data.ResetChallengeChance == 1));
+        }
+
+        [Fact]
+        public void AnEliteOutlandsEntriesResetThreeTimesADay()
+        {
+            OpenHall("hun", "Hun");
+            BehaviourLocator<HuntingWindow, HuntingBhvr>.GetTaskProgressBar().kag();
+            Assert.True(Until(() => Open<HuntingWindow>()));
+            Input("click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_OutlandRepa_DayMax)));
         }
     }
 }

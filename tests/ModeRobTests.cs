@@ -10,28 +10,56 @@ namespace Game.Tests
     /// </summary>
     public class ModeRobTests : ServerTest
     {
-        [Fact]
-        public void TheRobScreenShowsTheShipSentOutAndRefusesASecond()
+        private static RobPanel OpenRob(string account, string character)
         {
-            OpenHall("rob", "Rob");
-            BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar().nxq();
+            OpenHall(account, character);
+            RobPanel rob = BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar();
+            rob.nxq();
             Assert.True(Until(() => Open<RobPanel>()));
+            return rob;
+        }
 
-            // The answer PlayerLinkPacket brings to MineTypeWindow's send.
-            PlayerLinkPacket sent = new PlayerLinkPacket();
-            sent.Flags = (ushort)global::EAirShipType.E_AirShipType_Free01;
-            sent.Time = 600;
-            GameContext<AirShipManager>.instance.OnAirShipOpened(sent);
-            Assert.True(Until(() => BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar().GetBhvr().ShipName.text == CSVData.AirShipTemplateCsv.Instance.GetShipDataByType(global::EAirShipType.E_AirShipType_Free01).AirShipName));
+        private static void SendShip()
+        {
+            Input("click RobBhvr/OnSendShip", "click MineTypeBhvr/OnMineTypeBtn 0");
+            Assert.True(Until(() => GameContext<AirShipManager>.instance.GetMyAirShips().Count == 1));
+        }
 
+        [Fact]
+        public void TheRobScreenSendsOutAFreeShipThatCannotBeCollectedOnItsWayAndAsksHelpForIt()
+        {
+            RobPanel rob = OpenRob("rob", "Rob");
+            SendShip();
+            Assert.True(Until(() => rob.GetBhvr().ShipName.text == CSVData.AirShipTemplateCsv.Instance.GetShipDataByType(global::EAirShipType.E_AirShipType_Free01).AirShipName));
             Input("click RobBhvr/OnSendShip");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
-            Assert.False(Open<MineTypeWindow>());
+
+            Input("click RobBhvr/OnCollect");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_AirShipCoin_NoFinish)));
+            Input("click RobBhvr/OnHelp", "click RobHelpBhvr/OnAskHelp", "click RobHelpBhvr/OnAskHelp");
+            Assert.True(Until(() => GameContext<AirShipManager>.instance.helpCount == 2));
+        }
+
+        [Fact]
+        public void ASearchFindsTheOtherCharactersShipAndItsAttackBeginsTheRaidOfItsType()
+        {
+            OpenRob("bob", "Bob");
+            SendShip();
+            Restart();
+            OpenRob("ann", "Ann");
+            Input("click RobBhvr/OnSearch");
+            Assert.True(Until(() => Open<RobAttackPanel>()));
+            RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(5001).GetCoin.ToString()));
+            Input("click RobAttackBhvr/OnAttack");
+            Assert.Equal(5001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
         }
 
         [Fact]
         public void ARaidRecordIsAWinWhenTheAttackTookARewardOrTheDefenceLostNone()
         {
+            // No server job writes raid records yet (a raid's result comes with the level settlement):
+            // the full info's kill section as the server would send it.
             OpenHall("rec", "Rec");
             SPlayerInfoAirShipKillInfo kills = new SPlayerInfoAirShipKillInfo();
             kills.mAttackCount = 2;

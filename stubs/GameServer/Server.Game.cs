@@ -55,6 +55,8 @@ namespace GameServer
                     return;
                 }
                 character = mWorld.CreateCharacter(session.Account, session.Zone, packet.PlayerName);
+                // A new character starts with full energy: the cap ConstData.MAX_COUNT_OF_ENERGY (no table gives a start or a level's maximum).
+                character.Coins[(int)ECoinFamily.E_CoinFamily_Energy] = ConstData.MAX_COUNT_OF_ENERGY;
             }
             connection.Character = character;
             ServerLoginPacket reply = GameServerLogin(character.Id);

@@ -49,6 +49,7 @@ namespace GameServer
             RegisterGame();
             RegisterItems();
             RegisterHall(dataRoot);
+            RegisterModes();
             Listen(authPort);
             Listen(gamePort);
         }
