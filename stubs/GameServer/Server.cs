@@ -52,6 +52,7 @@ namespace GameServer
             RegisterSocial();
             RegisterShop();
             RegisterEquip();
+            RegisterModes();
             Listen(authPort);
             Listen(gamePort);
         }
