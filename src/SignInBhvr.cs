@@ -6,6 +6,12 @@ using UISystem;
 /// </summary>
 public class SignInBhvr : UIBehavior
 {
+    /// <summary>The sign button: signs today in.</summary>
+    public enum GroupKey
+    {
+        SignToday
+    }
+
     /// <summary>The tip shown over the day item; moved to that day's TipPosition.</summary>
     public GameObject Tip;
     public Transform[] TipPosition;

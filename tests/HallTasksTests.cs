@@ -21,13 +21,11 @@ namespace Game.Tests
         {
             OpenHall("ann", "Ann");
             uint start = Coins();
-            Input("click GameHallBhvr/OnClickSignIn");
-            SignInPanel panel = BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar();
-            panel.SignToday();
+            Input("click GameHallBhvr/OnClickSignIn", "click SignInBhvr/SignToday");
             CharacterSignInData signIn = GameContext.GetInstance().GetSignIn();
             Assert.True(Until(() => signIn.IsTodaySigned() && Coins() == start + 500));
             Assert.Equal(1u, signIn.GetSiginedDays());
-            panel.SignToday();
+            Input("click SignInBhvr/SignToday");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday),
                 BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
 
@@ -36,7 +34,7 @@ namespace Game.Tests
             Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1003).State);
             ChatRequester.SubmitTask(1003);
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Task_State)));
-            ChatRequester.SubmitTask(1004);
+            Input("click GameHallBhvr/ClickTaskBtn", "click TaskBhvr/OnTabClick 2", "click TaskBhvr/OnSubmitTask 1");
             Assert.True(Until(() => quests.GetTaskById(1004).State == ETaskState.EDoned && Coins() == start + 800));
             Assert.Equal(20u, GameContext.GetInstance().HadTotalScore);
 

@@ -610,6 +610,15 @@ namespace Gameplay
         {
         }
 
+        /// <summary>Close, the list tabs and a row's hand-in.</summary>
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TaskBhvr.GroupKey.OnHideBtn, CloseWindow);
+            GetBhvr().RegisterMessageOneMessage(TaskBhvr.GroupKey.OnTabClick, index => ShowTask((TaskView.CheckType)index));
+            GetBhvr().RegisterMessageOneMessage(TaskBhvr.GroupKey.OnSubmitTask, SubmitTask);
+        }
+
         /// <summary>
         /// Opens the window on a list (achievements, main-line, daily or activity quests).
         /// </summary>
@@ -645,6 +654,7 @@ namespace Gameplay
             {
                 isDirty = false;
                 endlessDataProviders = BuildList(primaryCheckType);
+                GetBhvr().TaskList.SetData(endlessDataProviders);
             }
         }
 

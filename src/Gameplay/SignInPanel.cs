@@ -14,6 +14,12 @@ namespace Gameplay
         {
         }
 
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(SignInBhvr.GroupKey.SignToday, SignToday);
+        }
+
         public override void OpenWindow()
         {
             base.OpenWindow();
