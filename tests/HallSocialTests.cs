@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APrivateLineReachesItsReceiverAtItsNextPollAndALineToANameNobodyHasIsRefused()
+        public void APrivateLineReachesItsReceiverAtItsNextPollAndALineToANameNobodyHasIsRefusedAndAWorldLineNeedsABoughtLoudspeaker()
         {
             Enter("Bob");
             Restart();
@@ -91,12 +91,26 @@ namespace Game.Tests
             Say("Nobody");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_SearchChar_NotExist)));
             Say("Bob");
+            Input("click GameHallBhvr/OnClickSignIn", "click SignInBhvr/SignToday");
+            Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin) > 0));
+            Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnTabClick " + (int)ChatPanel.CheckType.ECommon);
+            Input("type ChatBhvr/TextInputer hiAll");
+            Assert.True(Until(() =>
+            {
+                Input("click ChatBhvr/OnSubmitText");
+                return BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetTaskProgressBar().isActive;
+            }));
+            Input("click BuyTrumpeBhvr/confirm");
+            Assert.True(Until(() => ChatPanel.TrumpetCount() == 1));
+            Say("All");
+            Assert.True(Until(() => ChatPanel.TrumpetCount() == 0));
 
             Restart();
             uint bob = Enter("Bob");
             Input("click GameHallBhvr/OnChatClick");
             Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiBob" && line.ToCid == bob)));
             Assert.DoesNotContain(GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead), line => line.Text == "hiNobody");
+            Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_World).Any(line => line.Text == "hiAll")));
         }
 
         [Fact]
