@@ -22,6 +22,14 @@ namespace Gameplay
             Social.Social.Instance.RegisterShareDelegete(OnShareSucceed, OnShareFailed, OnShareEnable);
         }
 
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.SocialShareBhvr.GroupKey.ShareImg, ShareImg);
+            GetBhvr().RegisterMessage(UISystem.SocialShareBhvr.GroupKey.ShareToFriend, ShareToFriend);
+            GetBhvr().RegisterMessage(UISystem.SocialShareBhvr.GroupKey.Close, CloseWindow);
+        }
+
         /// <summary>
         /// Opens the share window on a screenshot of the screen now shown; the share buttons wait
         /// until the picture is encoded (and written to the package's picture path, if it names

@@ -5,6 +5,14 @@ namespace UISystem
     /// </summary>
     public class SocialShareBhvr : UIBehavior
     {
+        /// <summary>The share buttons (message board, a friend) and close.</summary>
+        public enum GroupKey
+        {
+            ShareImg,
+            ShareToFriend,
+            Close
+        }
+
         public UIButton ShareImgBtn;
         public UIButton ShareToFriendImgBtn;
     }
