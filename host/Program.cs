@@ -249,12 +249,14 @@ public static class Program
         (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
         (typeof(UISystem.MainMapBhvr), typeof(MapItem)),
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
+        (typeof(ShopBhvr), typeof(ShopItem)),
     };
 
     /// <summary>
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
-    /// endless list in a clipped scroll view, and the lists' row prefabs.
+    /// endless list in a clipped scroll view, the lists' row prefabs, and the shop's tab toggles by the
+    /// enums that index them (its day shop tab reads the first only).
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -274,12 +276,30 @@ public static class Program
         {
             hidden.SetActive(false);
         }
+        ShopBhvr shop = root.GetComponentsInChildren<ShopBhvr>(true)[0];
+        shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
+        shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
+        shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+    }
+
+    /// <summary>A tab row: count toggles of the group, children of the window named after the field.</summary>
+    static UIToggle[] Toggles(Component window, string name, int count, int group)
+    {
+        UIToggle[] toggles = new UIToggle[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject toggle = new GameObject(name + i);
+            toggle.transform.SetParent(window.transform, false);
+            toggles[i] = toggle.AddComponent<UIToggle>();
+            toggles[i].group = group;
+        }
+        return toggles;
     }
 
     /// <summary>The row prefab of a list (a hidden child holding the row's script), null where none is named.</summary>
     static GameObject RowPrefab(Component list)
     {
-        Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null).row;
+        Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null && list is EndlessList == typeof(EndlessItem).IsAssignableFrom(r.row)).row;
         if (row == null) return null;
         GameObject prefab = Placeholders.Create(row.Name, row);
         prefab.transform.SetParent(list.transform, false);

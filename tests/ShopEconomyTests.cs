@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The shop and economy windows opened from the hall as UIManager.SwitchHall opens it, on a new
-    /// character of the server stand-in whose template's start holds 1000 diamonds and three EXP
+    /// character of the server stand-in whose template's start holds 1000 diamonds, 1000 coins and three EXP
     /// cards (31011).
     /// </summary>
     public class ShopEconomyTests : ServerTest
@@ -40,6 +40,24 @@ namespace Game.Tests
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetTaskProgressBar().isActive));
             Assert.Equal(0u, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
+        }
+
+        [Fact]
+        public void TheShopTabsWeaponRowSellsForCoinsAndACoinShortfallOffersTheChange()
+        {
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 1000));
+            Input("click GameHallBhvr/ClickShopBtn");
+            ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
+            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
+
+            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
         }
 
         [Fact]
