@@ -60,11 +60,15 @@ namespace Game.Tests
             Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
         }
 
+        /// <summary>No table gives tickets (no coin item of their family), so today's row stops at their shortfall.</summary>
         [Fact]
-        public void TheDayShopsRefreshCountsTheDaysRefreshes()
+        public void TheDayShopsRowWantsTicketsTheCharacterLacksAndItsRefreshCountsTheDaysRefreshes()
         {
             OpenHall("ann", "Ann");
             BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
+            Input("click DayShopBhvr/OnBuyItem 0");
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
             for (int refreshes = 1; refreshes <= 2; refreshes++)
             {
                 Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");
