@@ -250,13 +250,14 @@ public static class Program
         (typeof(UISystem.MainMapBhvr), typeof(MapItem)),
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
         (typeof(ShopBhvr), typeof(ShopItem)),
+        (typeof(ShopBhvr), typeof(EndlessPairItem)),
     };
 
     /// <summary>
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
-    /// endless list in a clipped scroll view, the lists' row prefabs, and the shop's tab toggles by the
-    /// enums that index them (its day shop tab reads the first only).
+    /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
+    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only).
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -280,6 +281,10 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // The gift bag list's row is a pair of bags.
+        EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
+        bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();
+        bags.Items.ForEach(bag => bag.transform.SetParent(bags.transform, false));
     }
 
     /// <summary>A tab row: count toggles of the group, children of the window named after the field.</summary>

@@ -5,6 +5,12 @@ using UISystem;
 /// </summary>
 public class SpecialArmorBuyBhvr : UIBehavior
 {
+	/// <summary>The buy buttons, one for each coin the piece is rented for (SpecialArmorBuyPanel.Buy).</summary>
+	public enum GroupKey
+	{
+		OnBuyByGold,
+		OnBuyByTicket,
+	}
 
 	/// <summary>The special armour buy window's Bhvr.</summary>
 	public static SpecialArmorBuyBhvr Instance

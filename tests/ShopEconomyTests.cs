@@ -32,7 +32,10 @@ namespace Game.Tests
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
-            bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(4));
+            JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_ShopEGiftBag, (uint)EItemGiftBagTpye.E_ItemBiz_AllType);
+            EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
+            Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
+            bags.GetComponentsInChildren<GiftBagShopItem>()[0].gameObject.SendMessage("OnClick");
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
@@ -43,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopTabsWeaponRowSellsForCoinsAndACoinShortfallOffersTheChange()
+        public void TheShopTabsWeaponRowSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -58,6 +61,8 @@ namespace Game.Tests
             shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
             Input("click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
+            Input("click MoneyChangeCoinBhvr/OnChangeBtn", "click CoinShortBhvr/OnClickBtn");
+            Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));
         }
 
         /// <summary>No table gives tickets (no coin item of their family), so today's row stops at their shortfall.</summary>

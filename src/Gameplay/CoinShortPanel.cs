@@ -22,6 +22,14 @@ namespace Gameplay
             GetBhvr().RegisterMessage(UISystem.CoinShortBhvr.GroupKey.OnClickBtn, OnClickBtn);
         }
 
+        /// <summary>Opens the prompt on the coin that ran short and the amount lacking.</summary>
+        public void Show(ECoinFamily coinType, uint need)
+        {
+            mCoinType = (uint)coinType;
+            OpenWindow();
+            UISystem.UITools.FillLabel(GetBhvr().NeedMoneyCountText, need);
+        }
+
         /// <summary>
         /// Covers the shortfall with money: the callback given, or the money-to-coin exchange when
         /// game coins ran short, or the recharge screen.

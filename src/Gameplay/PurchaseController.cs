@@ -42,14 +42,15 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Keeps the amount to buy and what to call when it is bought, and opens the recharge window.
+        /// Keeps the amount to buy and what to call when it is bought, and tells the player the money
+        /// lacking (the coin-short prompt, whose button opens the recharge window).
         /// </summary>
         public void BeginBuyMoney(OnBuyMoneyFinish onFinish, BuyMoneyType type, uint amount)
         {
             Num = amount;
             MoneyType = type;
             mOnBuyMoneyFinish = onFinish;
-            BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<CoinShortPanel, UISystem.CoinShortBhvr>.GetTaskProgressBar().Show(ECoinFamily.CashMoney, amount);
         }
 
         /// <summary>

@@ -15,6 +15,13 @@ namespace Gameplay
         {
         }
 
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(SpecialArmorBuyBhvr.GroupKey.OnBuyByGold, () => Buy(ECoinFamily.ECF_Gold));
+            GetBhvr().RegisterMessage(SpecialArmorBuyBhvr.GroupKey.OnBuyByTicket, () => Buy(ECoinFamily.ECF_Ticket));
+        }
+
         /// <summary>Opens the window on the armour piece to buy.</summary>
         public void BuyArmor(EquipItem equip)
         {
