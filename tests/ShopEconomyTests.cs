@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The shop and economy windows opened from the hall as UIManager.SwitchHall opens it, on a new
-    /// character of the server stand-in whose template's start holds 1000 diamonds and three EXP
+    /// character of the server stand-in whose template's start holds 1000 diamonds, 1000 coins and three EXP
     /// cards (31011).
     /// </summary>
     public class ShopEconomyTests : ServerTest
@@ -32,7 +32,10 @@ namespace Game.Tests
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
-            bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(4));
+            JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_ShopEGiftBag, (uint)EItemGiftBagTpye.E_ItemBiz_AllType);
+            EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
+            Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
+            bags.GetComponentsInChildren<GiftBagShopItem>()[0].gameObject.SendMessage("OnClick");
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
@@ -43,10 +46,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDayShopsRefreshCountsTheDaysRefreshes()
+        public void TheShopTabsWeaponRowSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
+        {
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 1000));
+            Input("click GameHallBhvr/ClickShopBtn");
+            ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
+            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
+
+            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
+            Input("click MoneyChangeCoinBhvr/OnChangeBtn", "click CoinShortBhvr/OnClickBtn");
+            Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));
+        }
+
+        /// <summary>No table gives tickets (no coin item of their family), so today's row stops at their shortfall.</summary>
+        [Fact]
+        public void TheDayShopsRowWantsTicketsTheCharacterLacksAndItsRefreshCountsTheDaysRefreshes()
         {
             OpenHall("ann", "Ann");
             BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
+            Input("click DayShopBhvr/OnBuyItem 0");
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
             for (int refreshes = 1; refreshes <= 2; refreshes++)
             {
                 Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");
