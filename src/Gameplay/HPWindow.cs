@@ -18,6 +18,18 @@ namespace Gameplay
         private float targetHp = 0;
         private float hpTimer = 0;
 
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(UISystem.HPBhvr.GroupKey.ShowPause, ShowPause);
+        }
+
+        /// <summary>The pause button opens the pause menu, as Escape does in a level.</summary>
+        private void ShowPause()
+        {
+            BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenWindow();
+        }
+
         /// <summary>Opens or closes the health display.</summary>
         public void SetVisible(bool visible)
         {
