@@ -208,8 +208,14 @@ public static class Program
 
     static void BuildOpeningScene()
     {
-        GameObject camera = Placeholders.Create("Main Camera", typeof(Camera));
+        // The cameras the game keeps across scene loads (CameraRoot, with the children Cameras.Load finds).
+        GameObject cameras = new GameObject("CameraRoot");
+        GameObject camera = Placeholders.Create("Main Camera", typeof(Camera), typeof(Animation));
         camera.tag = "MainCamera";
+        camera.transform.SetParent(cameras.transform, false);
+        Placeholders.Create("WeaponCameraRoot", typeof(Animation)).transform.SetParent(cameras.transform, false);
+        Placeholders.Create("DisplayCamera", typeof(Camera)).transform.SetParent(cameras.transform, false);
+        cameras.AddComponent<GameBase.CameraRoot>();
         Placeholders.Create("EventMonitor", typeof(GameBase.EventMonitor));
         Placeholders.Create("LevelLoader", typeof(GameBase.LevelLoader));
         GameBase.Loading loading = Placeholders.Create("Loading", typeof(GameBase.Loading)).GetComponent<GameBase.Loading>();

@@ -13,7 +13,10 @@ namespace Game.Tests
     /// switch stops in AtlasSwitcher (the hall's at LoadBaseAtlases, a level's at
     /// LoadSecondaryAtlases, both index AtlasManager by hidden atlas types), so each switch goes on
     /// from where its callback would: the scene loaded as LevelLoader loads it, which raises the
-    /// map-load event.
+    /// map-load event. The level stops in the player's join: Pawn.LoadPawnWeaponsFromDB builds the
+    /// worn start weapon (ItemGenerator.GenerateOneWeapon), whose ItemWeapon.LoadStaticData reads the
+    /// equip row's AccuracyPropertyDelta at the hidden index ConstantTable.GetInt(82688) in
+    /// GetAccuracyPropertyIncludeHoles; the test goes to the pawn's data loaded before its weapons.
     /// </summary>
     public class LevelTests : ServerTest
     {
@@ -49,7 +52,10 @@ namespace Game.Tests
             // LoadMapFinish: the gameplay prefab's config, then the ticket's player joins with a pawn.
             Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
             Assert.NotNull(Object.FindObjectOfType<OutlandLevelCfg>());
-            Assert.Equal(GameContext.GetInstance().Cid, ((PlayerController)Object.FindObjectOfType<Pawn>().Owner).Cid);
+            Pawn pawn = Object.FindObjectOfType<Pawn>();
+            Assert.Equal(GameContext.GetInstance().Cid, ((PlayerController)pawn.Owner).Cid);
+            // LoadPawnDataFromDB: the character's data, read up to its weapons.
+            Assert.Equal("Lev", pawn.NickNameValue);
         }
     }
 }
