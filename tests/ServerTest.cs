@@ -98,7 +98,9 @@ namespace Game.Tests
             {
                 Input("type CreateCharBhvr/CharName " + character, "click CreateCharBhvr/CreateChar");
             }
-            return Until(() => GameContext.GetInstance() != null && GameContext.GetInstance().CharacterName == character || Open<NotifyMessageBox>())
+            // The info ends with the level (PlayerExpPacket after the full info).
+            return Until(() => GameContext.GetInstance() != null && GameContext.GetInstance().CharacterName == character
+                    && GameContext.GetInstance().GetLevel() > 0 || Open<NotifyMessageBox>())
                 && GameContext.GetInstance() != null;
         }
 
