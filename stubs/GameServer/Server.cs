@@ -53,6 +53,7 @@ namespace GameServer
             RegisterShop();
             RegisterEquip();
             RegisterModes();
+            RegisterMap();
             Listen(authPort);
             Listen(gamePort);
         }
