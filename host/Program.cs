@@ -254,6 +254,7 @@ public static class Program
         (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
         (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
         (typeof(UISystem.MainMapBhvr), typeof(MapItem)),
+        (typeof(UISystem.VipFeatBhvr), typeof(VipFeatureDescItem)),
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
         (typeof(ShopBhvr), typeof(ShopItem)),
         (typeof(ShopBhvr), typeof(EndlessPairItem)),

@@ -26,6 +26,10 @@ namespace Game.Tests
             }
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_EnergyBuy_DayMax)));
 
+            Input("click GameHallBhvr/OnCheckVipPrivilege");
+            Assert.True(Open<VipFeatView>());
+            Assert.NotEmpty(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar().GetBhvr().EndlessList.GetChidren());
+
             CharacterDataHub hub = GameContext.GetInstance();
             hub.UpdateLevel(3, 0);
             LevelUpWindow levelUp = BehaviourLocator<LevelUpWindow, LevelUpBhvr>.GetTaskProgressBar();

@@ -1258,10 +1258,10 @@ namespace Gameplay
         /// <summary>
         /// Opens the list of what every VIP level gives, on the player's level.
         /// </summary>
-        public void ShowVipFeat()
+        public override void OpenWindow()
         {
             vipLevel = GameContext.GetInstance().GetVipLevel();
-            OpenWindow();
+            base.OpenWindow();
             List<IEndlessDataProvider> list = new List<IEndlessDataProvider>();
             int index = 0;
             for (int level = 0; CSVData.CharVip.Instance.GetVIPInfoByVipLevel(level) != null; level++)
