@@ -65,15 +65,23 @@ namespace Game.Tests
             Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));
         }
 
-        /// <summary>No table gives tickets (no coin item of their family), so today's row stops at their shortfall.</summary>
+        /// <summary>
+        /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
+        /// diamonds); today's row takes them.
+        /// </summary>
         [Fact]
-        public void TheDayShopsRowWantsTicketsTheCharacterLacksAndItsRefreshCountsTheDaysRefreshes()
+        public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsAndItsRefreshCountsTheDaysRefreshes()
         {
             OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
             BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
             Input("click DayShopBhvr/OnBuyItem 0");
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
+            Input("click DayShopBhvr/OnBuyDailyItem 0");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 100 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 900));
+            Input("click DayShopBhvr/OnBuyItem 0", "click MessageBoxBhvr/OnBtnClick 0");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 0));
             for (int refreshes = 1; refreshes <= 2; refreshes++)
             {
                 Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");

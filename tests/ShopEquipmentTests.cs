@@ -40,7 +40,9 @@ namespace Game.Tests
             Assert.True(Until(() => hub.GetLevel() == 1));
             Input("click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnLevelUpButton", "click EquipLevelUpBhvr/LevelUp");
             Assert.True(Open<NotifyMessageBox>());
-            Input("click EquipLevelUpBhvr/AddExpCardClick2", "click EquipLevelUpBhvr/LevelUp");
+            Input("click EquipLevelUpBhvr/AddExpCardClick2");
+            Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().GetBhvr().AddExpCount.text);
+            Input("click EquipLevelUpBhvr/LevelUp");
             Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1));
             Assert.Equal(1000u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
             Assert.Equal(2u, store.GetItem(CardUlid).Count);

@@ -14,18 +14,19 @@ namespace Game.Tests
         const uint MercenaryUlid = 48001 * 10 + 3;
 
         [Fact]
-        public void AMercenaryJoinsTheTeamLevelsUpWithACardRaisesAComponentAndIsRefusedAStarBelowItsLevel()
+        public void AMercenaryJoinsTheTeamWhoseSlotOpensItsInfoItsChoiceAndItsLevelUpWithACardAComponentAndAStarRefusedBelowItsLevel()
         {
-            GameHallWindow hall = OpenHall("ann", "Ann");
+            OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
             Input("click GameHallBhvr/ChangeEquipBtnMsg", "click EquipChangeBhvr/OnClickPet1EquipRelace", "click ChooseEquipBhvr/OnItemClick 0");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.PetPos1) != null));
             EquipItem mercenary = hub.GetOnEquipItemByPos(EEquipPos.PetPos1);
             Assert.Equal(MercenaryUlid, mercenary.Ulid);
 
-            Input("click GameHallBhvr/OnClickMercenary");
-            Assert.True(Open<Mercenary>());
-            hall.jwn(0);
+            Input("click GameHallBhvr/OnClickMercenary", "click MercenaryBhvr/OnMercenaryPosClick 0", "click MercenaryInfoBhvr/OnChangeMercenaryClick");
+            Assert.True(Open<MercenaryInfo2>() && Open<MercenaryChoose>());
+            Assert.Equal(EEquipPos.PetPos1, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos);
+            Input("click MercenaryChooseBhvr/OnHide", "click MercenaryInfoBhvr/OnEnhanceMercenaryClick");
             Input("click MercenaryStrengthBhvr/OnLevelUpClick");
             Assert.True(Until(() => mercenary.GetLv() == 1));
             Input("click MercenaryStrengthBhvr/OnCompUpClick");

@@ -234,7 +234,11 @@ namespace Gameplay
 
         public SecureUInt StarAddLvl { get { return SecureUInt.FromValue(mStarAdd); } }
 
-        public uint Exp { get { return mExp; } }
+        /// <summary>
+        /// The experience: an equipment's own; a stack of EXP cards (a material) has none of its own, and
+        /// each card gives its table row's Param1, as the server feeds it.
+        /// </summary>
+        public uint Exp { get { return ItemBase != null && ItemBase.classId == (uint)ClassId.Metarial ? (uint)ItemBase.Param1 : mExp; } }
 
         /// <summary>
         /// Item level from the experience; a copy made for display may carry another level.

@@ -23,6 +23,13 @@ namespace Gameplay
 		private float moveOffset = 0;
 		private float moveTarget = 0;
 
+		/// <summary>A click on a team slot opens the info window on that slot's mercenary.</summary>
+		public override void AddBehaviour(UISystem.UIBehavior bhvr)
+		{
+			base.AddBehaviour(bhvr);
+			GetBhvr().RegisterMessageOneMessage(UISystem.MercenaryBhvr.GroupKey.OnMercenaryPosClick, pos => BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().Show((MercenaryInfo2.MercenaryTypeForPos)pos));
+		}
+
 		public override void OpenWindow()
 		{
 			base.OpenWindow();

@@ -7,6 +7,12 @@ namespace UISystem
     /// </summary>
     public class MercenaryBhvr : UIBehavior
     {
+        /// <summary>A click on a team slot (MercenaryPos), its index the param.</summary>
+        public enum GroupKey
+        {
+            OnMercenaryPosClick
+        }
+
         public UISlider[] MercenaryBloods;  //血条
         public GameObject [] MercenaryPos;  //英雄位置
         public UISprite[] MercenaryIcon;   //雇佣兵头像

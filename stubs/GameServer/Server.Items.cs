@@ -194,6 +194,26 @@ namespace GameServer
             character.Items[ulid] = (ushort)(held + count);
         }
 
+        /// <summary>
+        /// Adds experience (the Exp coin family) and raises the character's level, never lowering it,
+        /// to the highest level of the character level table (char_level_up) whose need it reaches: the
+        /// NeedExp of that level in ItemLevelExp, the client's one level-by-experience table, on the
+        /// scale it holds item levels to the player's (LEVEL_MULTIPLE_SWITCH). The player info sent
+        /// next carries both (PlayerExpPacket).
+        /// </summary>
+        private void GiveExp(Character character, uint amount)
+        {
+            uint exp = character.Coins[(int)ECoinFamily.E_CoinFamily_Exp] += amount;
+            foreach (Dictionary<string, string> row in Table("char_level_up"))
+            {
+                Dictionary<string, string> need = Row("ItemLevelExp", "Level", Number(row, "Level"));
+                if (need != null && Number(need, "NeedExp") <= exp && Number(row, "Level") > character.Level)
+                {
+                    character.Level = (ushort)Number(row, "Level");
+                }
+            }
+        }
+
         /// <summary>Takes count of the item from the bag; false, taking nothing, when it holds fewer.</summary>
         private static bool TakeItem(Character character, uint ulid, ushort count)
         {

@@ -214,7 +214,7 @@ namespace GameServer
             else
             {
                 character.Coins[(int)ECoinFamily.E_CoinFamily_Energy] -= Number(outland, "CostEnergy") * times;
-                character.Coins[(int)ECoinFamily.E_CoinFamily_Exp] += Number(outland, "GetExp") * times;
+                GiveExp(character, Number(outland, "GetExp") * times);
                 character.Coins[(int)ECoinFamily.E_CoinFamily_Coin] += Number(outland, "GetCoin") * times;
                 DayCount enters;
                 if (!character.OutlandEnters.TryGetValue(packet.Flags, out enters))
