@@ -133,6 +133,8 @@ namespace GameBase
             // The report path depends on the outland type. Types not listed here report nothing.
             GamePlay gamePlay;
             gamePlay = GamePlay.Instance;
+            // How the level ended goes first, so the record that follows is settled by it.
+            ChatRequester.ReportOutlandExit(gamePlay.OutlandInfo.OutlandID, succeed ? OutlandExitType.OET_Success : OutlandExitType.OET_Falied);
             if ((int)gamePlay.OutlandInfo.GetOutlandType() == (int)EOutlandType.EOutlandType_Normal ||
                 (int)gamePlay.OutlandInfo.GetOutlandType() == (int)EOutlandType.EOutlandType_Elite)
             {
@@ -163,6 +165,8 @@ namespace GameBase
                 // The total endless score is read from statistics before the exit is sent.
                 score = GameStatistic.Instance.GetStatData_Int(StatType.EndlessScore, StatGainType.Total);
                 CounterTrigger.Instance.EndlessFbScore((uint)score);
+                // The rounds and the score of the run are reported for its reward, then the exit.
+                GameStatistic.Instance.SendToServer_EndlessOutlandReward();
                 GameStatistic.Instance.SendToServer_EndlessOutlandExit();
             }
             else if ((int)gamePlay.OutlandInfo.GetOutlandType() == (int)EOutlandType.EOutlandType_Hunting)

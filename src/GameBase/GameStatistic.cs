@@ -253,9 +253,8 @@ namespace GameBase
                     if ( gameInstance.AchieveCenter.IsAchieved( i ) )
                     {
                         starsCount += 1;
-                        // Bit flags are built from i masked with POS_FIRST. For example, if
-                        // POS_FIRST is 1, achieved positions alternate between bit 0 and bit 1.
-                        achievFlags |= ( 1 << (int)( i & AchievePos.POS_FIRST ) );
+                        // Bit flags are built from i counted from POS_FIRST: star i is bit i.
+                        achievFlags |= ( 1 << (int)( i - AchievePos.POS_FIRST ) );
                     }
                 }
             }

@@ -630,6 +630,32 @@ namespace Gameplay
         }
 
         /// <summary>
+        /// Reports the start of a level (PlayerPointAckPacket: Value the outland); the server takes
+        /// its energy, counts an entry and answers with PlayerTokenPacket (Value the outland, Kind
+        /// its entries today).
+        /// </summary>
+        public static void ReportOutlandStart(int outlandId)
+        {
+            PlayerPointAckPacket packet = new PlayerPointAckPacket();
+            packet.Value = (ulong)outlandId;
+            Send(packet);
+        }
+
+        /// <summary>
+        /// Reports how a level ended (PlayerFeedBackAckPacket: Time the outland, Result the
+        /// OutlandExitType); the server answers with PlayerActivityPacket (Time the outland,
+        /// ActivityId the exit). The outlands whose statistics follow (main, elite, endless) are
+        /// settled on their record; the others are settled on this report.
+        /// </summary>
+        public static void ReportOutlandExit(int outlandId, GameBase.OutlandExitType exitType)
+        {
+            PlayerFeedBackAckPacket packet = new PlayerFeedBackAckPacket();
+            packet.Time = (uint)outlandId;
+            packet.Result = (ushort)exitType;
+            Send(packet);
+        }
+
+        /// <summary>
         /// Asks for the airship of the robber of a loot record (PlayerDiamondAckPacket: Amount the
         /// record's index); the server answers with PlayerAirShipPacket.
         /// </summary>

@@ -183,12 +183,14 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Starts the battle described by param (the last one is kept).
+		/// Starts the battle described by param (the last one is kept) and reports its start to
+		/// the server.
 		/// </summary>
 		public static void GoToNextBattle(GamePlayInitParam param)
 		{
 			lastInitParam = initParam;
 			initParam = param;
+			ChatRequester.ReportOutlandStart(param.OutlandId);
 			StartGamePlay();
 		}
 

@@ -242,6 +242,33 @@ namespace Gameplay
         public TaskOverArenaView()
         {
         }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TaskOverArenaBhvr.GroupKey.OnConfirm, CloseWindow);
+        }
+
+        /// <summary>
+        /// Opened in the hall after an arena fight (GameHallPostShowManager): the fight's record,
+        /// won or lost, and the rank the character holds now.
+        /// </summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            CharacterArenaData arena = GameContext<CharacterArenaData>.instance;
+            UITools.FillLabel(GetBhvr().Rank, arena.SelfRank);
+            CharacterArenaData.BattleRecord last = null;
+            foreach (CharacterArenaData.BattleRecord record in arena.GetBattleRecords())
+            {
+                if (last == null || record.battleTimeStamp > last.battleTimeStamp)
+                {
+                    last = record;
+                }
+            }
+            UITools.SetActive(GetBhvr().Win, last != null && last.IWin);
+            UITools.SetActive(GetBhvr().Lose, last == null || !last.IWin);
+        }
     }
     public sealed class TaskOverFailView : BhvrViewBase<TaskOverFailView, TaskOverFailBhvr>
     {
@@ -249,6 +276,48 @@ namespace Gameplay
 
         public TaskOverFailView()
         {
+        }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TaskOverFailBhvr.GroupKey.OnConfirm, OnConfirm);
+            GetBhvr().RegisterMessage(TaskOverFailBhvr.GroupKey.GotoWeapon, OnGotoWeapon);
+            GetBhvr().RegisterMessage(TaskOverFailBhvr.GroupKey.GotoMercenary, OnGotoMercenary);
+        }
+
+        /// <summary>
+        /// Opens on a lost level: it offers to strengthen the weapons, and the mercenaries too
+        /// when the character has any.
+        /// </summary>
+        public void Show()
+        {
+            gotoType = GameContext<CharacterMacenaryData>.instance.GetMercenaries().Count > 0 ? GotoType.GogoWeaponAndMercenary : GotoType.GogoWeaponOnly;
+            OpenWindow();
+            UITools.SetActive(GetBhvr().MercenaryBtn, gotoType == GotoType.GogoWeaponAndMercenary);
+        }
+
+        private void OnConfirm()
+        {
+            CloseWindow();
+            GameFlow.ReturnToHall();
+        }
+
+        /// <summary>Back to the hall, where the weapon enhancement opens.</summary>
+        private void OnGotoWeapon()
+        {
+            GameHallPostShowManager.Instance.SetPostShow(GameHallPostShowManager.WinType.WinEnhanceWeapon, true);
+            OnConfirm();
+        }
+
+        /// <summary>Back to the hall, where the mercenary info opens.</summary>
+        private void OnGotoMercenary()
+        {
+            if (gotoType == GotoType.GogoWeaponAndMercenary)
+            {
+                GameHallPostShowManager.Instance.SetPostShow(GameHallPostShowManager.WinType.WinEnhanceMercenary, true);
+                OnConfirm();
+            }
         }
 
         /// <summary>
@@ -266,14 +335,124 @@ namespace Gameplay
         public TaskOverMainMapView()
         {
         }
+
+        public override void Init()
+        {
+            base.Init();
+            NetworkDispatcher.GetInstance().Register<PlayerRecordListPacket>(OnResult);
+        }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TaskOverMainMapBhvr.GroupKey.OnConfirm, OnConfirm);
+        }
+
+        /// <summary>
+        /// The server's settlement of a level's record (Flags the outland, Kind its
+        /// OutlandExitType, Time the outland's star bits now, Score the experience, Value the coins
+        /// given): a won main or elite level opens this window, a lost one the fail window. An
+        /// endless run shows its end on its reward (TaskOverNoEndView).
+        /// </summary>
+        private void OnResult(PlayerRecordListPacket packet)
+        {
+            CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById(packet.Flags);
+            if (outland == null || outland.MapType == EOutlandType.EOutlandType_Endless)
+            {
+                return;
+            }
+            if (packet.Kind != (byte)GameBase.OutlandExitType.OET_Success)
+            {
+                BehaviourLocator<TaskOverFailView, TaskOverFailBhvr>.GetTaskProgressBar().Show();
+                return;
+            }
+            OpenWindow();
+            int stars = 0;
+            for (uint bits = packet.Time; bits != 0; bits >>= 1)
+            {
+                stars += (int)(bits & 1);
+            }
+            UITools.FillLabel(GetBhvr().Stars, stars);
+            UITools.FillLabel(GetBhvr().Exp, packet.Score);
+            UITools.FillLabel(GetBhvr().Coin, packet.Value);
+        }
+
+        private void OnConfirm()
+        {
+            CloseWindow();
+            GameFlow.ReturnToHall();
+        }
     }
 
     public sealed class TaskOverNoEndView : BhvrViewBase<TaskOverNoEndView, TaskOverNoEndBhvr>
     {
         public int stepIndex;
 
+        /// <summary>The rewards of the run, listed by NoEndTotalReward when the view is confirmed.</summary>
+        private List<SPlayerUlidNode> rewards = new List<SPlayerUlidNode>();
+
         public TaskOverNoEndView()
         {
+        }
+
+        public override void Init()
+        {
+            base.Init();
+            NetworkDispatcher.GetInstance().Register<PlayerQuestListPacket>(OnEndlessResult);
+        }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(TaskOverNoEndBhvr.GroupKey.OnConfirm, OnConfirm);
+        }
+
+        /// <summary>
+        /// The server's answer to an endless run's result (Count the rounds, Progress the score,
+        /// Time the best score, UlidList the items given); the coins are the outland's GetCoin.
+        /// </summary>
+        private void OnEndlessResult(PlayerQuestListPacket packet)
+        {
+            GameBase.GamePlay play = GameFlow.GetInstance().GetGamePlay();
+            CSVData.OutlandData outland = play == null ? null : CSVData.Outland.Instance.GetOutlandDataById(play.OutlandInfo.OutlandID);
+            ParamData data = new ParamData();
+            data.Score = (int)packet.Progress;
+            data.Step = packet.Count;
+            data.HighestScore = (int)packet.Time;
+            data.GameCoin = outland == null ? 0 : outland.GetCoin;
+            rewards = packet.UlidList ?? new List<SPlayerUlidNode>();
+            if (rewards.Count > 0)
+            {
+                data.ItemTypeId = (int)ItemTypeUtil.ItemULidToTypeId(rewards[0].mUlid);
+                data.ItemCount = rewards[0].mCount;
+            }
+            Show(data);
+        }
+
+        /// <summary>Opens on the end of an endless run: its score and rounds, the best score, its reward.</summary>
+        public void Show(ParamData data)
+        {
+            stepIndex = data.Step;
+            OpenWindow();
+            UITools.FillLabel(GetBhvr().Score, data.Score);
+            UITools.FillLabel(GetBhvr().Step, data.Step);
+            UITools.FillLabel(GetBhvr().GameCoin, data.GameCoin);
+            UITools.FillLabel(GetBhvr().HighestScore, data.HighestScore);
+            NoEndRewardWindow.RewardData reward = new NoEndRewardWindow.RewardData();
+            reward.GameCoin = data.GameCoin;
+            reward.ItemTypeId = data.ItemTypeId;
+            reward.ItemCnt = data.ItemCount;
+            BehaviourLocator<NoEndRewardWindow, NoEndRewardBhvr>.GetTaskProgressBar().ShowReward(reward);
+        }
+
+        /// <summary>The run's rewards by round, then back to the hall (NoEndTotalReward).</summary>
+        private void OnConfirm()
+        {
+            CloseWindow();
+            TaskOverNode node = new TaskOverNode();
+            node.Step = stepIndex;
+            node.info = rewards;
+            BehaviourLocator<NoEndTotalReward, NoEndTotalRewardBhvr>.GetTaskProgressBar().ShowTotalReward(new List<TaskOverNode> { node });
         }
 
         /// <summary>

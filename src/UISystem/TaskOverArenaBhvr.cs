@@ -5,5 +5,14 @@ namespace UISystem
     /// </summary>
     public class TaskOverArenaBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnConfirm
+        }
+
+        /// <summary>The rank held after the fight, and the won or lost sign of its record.</summary>
+        public UILabel Rank;
+        public UnityEngine.GameObject Win;
+        public UnityEngine.GameObject Lose;
     }
 }

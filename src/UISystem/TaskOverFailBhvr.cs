@@ -5,5 +5,14 @@ namespace UISystem
     /// </summary>
     public class TaskOverFailBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnConfirm,
+            GotoWeapon,
+            GotoMercenary
+        }
+
+        /// <summary>The GotoMercenary button, shown for GotoType.GogoWeaponAndMercenary.</summary>
+        public UnityEngine.GameObject MercenaryBtn;
     }
 }

@@ -5,5 +5,14 @@ namespace UISystem
     /// </summary>
     public class TaskOverMainMapBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnConfirm
+        }
+
+        /// <summary>The stars the outland holds now, the experience and the coins the level gave.</summary>
+        public UILabel Stars;
+        public UILabel Exp;
+        public UILabel Coin;
     }
 }

@@ -5,5 +5,14 @@ namespace UISystem
     /// </summary>
     public class TaskOverNoEndBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnConfirm
+        }
+
+        public UILabel Score;
+        public UILabel Step;
+        public UILabel GameCoin;
+        public UILabel HighestScore;
     }
 }
