@@ -483,8 +483,8 @@ public class CharacterPvpData
     {
         states.Add(PlayerState.EStateHold, new PvpStateHold(this));
         states.Add(PlayerState.EStateInRoom, new PvpStateInRoom(this));
-        // Quick room and both game states use the plain base state.
-        states.Add(PlayerState.EStateInQuickRoom, new PvpStateBase(this));
+        // Both game states use the plain base state.
+        states.Add(PlayerState.EStateInQuickRoom, new PvpStateInQuickRoom(this));
         states.Add(PlayerState.EStateInWaitingRoom, new PvpStateWaitingForRoom(this));
         states.Add(PlayerState.EStateInGame, new PvpStateBase(this));
         states.Add(PlayerState.EStateInQuickGame, new PvpStateBase(this));
@@ -602,6 +602,7 @@ public class CharacterPvpData
         {
             roomId = 0;
             BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Close();
+            OnPlayerStateChange(PlayerState.EStateHold);
         }
     }
 
@@ -621,6 +622,10 @@ public class CharacterPvpData
             PvpPlayerInfo member = new PvpPlayerInfo(param.IdList[i]);
 
             inviteList.Add(member);
+        }
+        if (inviteList.Count > 0)
+        {
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Show();
         }
     }
 
@@ -642,6 +647,114 @@ public class CharacterPvpData
         else
         {
             ChatRequester.SendArenaRoomReadyRequest(!IsPlayerBeReady(GameContext.GetCharacterData().LastUpdateTick));
+        }
+    }
+
+    /// <summary>
+    /// The room's news and the quick match's queue come to the data of the character now playing;
+    /// registered once for the whole process.
+    /// </summary>
+    static CharacterPvpData()
+    {
+        NetworkDispatcher.GetInstance().Register<ArenaRoomDetailPacket>(p => { if (GameContext.GetInstance() != null) GameContext.GetInstance().GetPvp().RoomInfoProceser(p); });
+        NetworkDispatcher.GetInstance().Register<ArenaMapPacket>(p => { if (GameContext.GetInstance() != null) GameContext.GetInstance().GetPvp().QuickMatchProceser(p); });
+    }
+
+    /// <summary>
+    /// Makes a room of the chosen modes (ArenaLoadoutPacket, Item1-6: RoomMode, teamMode, PvpMode,
+    /// PlayMode, PlayMenu, FireMode); the answer is ArenaSpawnPacket (RoomCreateProceser).
+    /// </summary>
+    public void CreateRoom()
+    {
+        ArenaLoadoutPacket packet = new ArenaLoadoutPacket();
+        packet.Item1 = (byte)RoomMode;
+        packet.Item2 = (byte)teamMode;
+        packet.Item3 = (byte)PvpMode;
+        packet.Item4 = (byte)PlayMode;
+        packet.Item5 = (byte)PlayMenu;
+        packet.Item6 = (byte)FireMode;
+        SessionManager.GetInstance().Send(packet);
+    }
+
+    /// <summary>
+    /// Asks for a quick match of the chosen modes (ArenaSettingsPacket, Flag1-5: teamMode, PvpMode,
+    /// PlayMode, PlayMenu, FireMode); the answer is ArenaMapPacket (QuickMatchProceser).
+    /// </summary>
+    public void QuickMatch()
+    {
+        RoomMode = EPvpRoomMode.E_PvpRoomMode_QuickMatch;
+        ArenaSettingsPacket packet = new ArenaSettingsPacket();
+        packet.Flag1 = (byte)teamMode;
+        packet.Flag2 = (byte)PvpMode;
+        packet.Flag3 = (byte)PlayMode;
+        packet.Flag4 = (byte)PlayMenu;
+        packet.Flag5 = (byte)FireMode;
+        SessionManager.GetInstance().Send(packet);
+    }
+
+    /// <summary>
+    /// Waits for an open room of the chosen PvpMode (ArenaDamagePacket); the answer is ArenaKillPacket
+    /// (SearchRoomProceser).
+    /// </summary>
+    public void SearchRoom()
+    {
+        OnPlayerStateChange(PlayerState.EStateInWaitingRoom);
+        ArenaDamagePacket packet = new ArenaDamagePacket();
+        packet.Damage = (uint)PvpMode;
+        SessionManager.GetInstance().Send(packet);
+    }
+
+    /// <summary>Invites a friend to the room (ArenaInvitePacket); the room comes back.</summary>
+    public void InviteFriend(uint cid)
+    {
+        ArenaInvitePacket packet = new ArenaInvitePacket();
+        packet.Cid = cid;
+        SessionManager.GetInstance().Send(packet);
+    }
+
+    /// <summary>
+    /// The quick match is queued for the outland MapIndex: the player waits in the quick room.
+    /// </summary>
+    public void QuickMatchProceser(ArenaMapPacket info)
+    {
+        OutlandId = info.MapIndex;
+        OnPlayerStateChange(PlayerState.EStateInQuickRoom);
+    }
+
+    /// <summary>
+    /// The room as it is now: RoomTime its id, Seed its owner, MapId its outland, Option1-6 its
+    /// modes, Members and Spectators its two sides.
+    /// </summary>
+    public void RoomInfoProceser(ArenaRoomDetailPacket info)
+    {
+        roomId = info.RoomTime;
+        roomOwnerCid = info.Seed;
+        OutlandId = info.MapId;
+        RoomMode = (EPvpRoomMode)info.Option1;
+        teamMode = (EPvpTeamMode)info.Option2;
+        PvpMode = (EPvpMode)info.Option3;
+        PlayMode = (EPvpTeamReviveMode)info.Option4;
+        PlayMenu = (EPvpTeamReviveMenu)info.Option5;
+        FireMode = (EPvpFireMode)info.Option6;
+        PlayModeData = CSVData.CSVBase<PvpPlayModeInfoCsv>.Instance.GetPlayMode(PvpMode, PlayMode, PlayMenu, FireMode);
+        RoomStatus = (EPvpRoomStatus)info.RoomStatus;
+        for (uint i = 0; i < leftMember.Count; ++i)
+        {
+            SetSlot(leftMember[i], info.Members, i);
+            SetSlot(rightMember[i], info.Spectators, i);
+        }
+        UpdateRoomState();
+    }
+
+    private static void SetSlot(PvpPlayerInfo slot, SArenaRoomMember[] members, uint i)
+    {
+        if (members != null && i < members.Length)
+        {
+            slot.SetInfo(members[i]);
+        }
+        else
+        {
+            slot.Clear();
         }
     }
 }

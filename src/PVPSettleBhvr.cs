@@ -5,4 +5,8 @@ using UISystem;
 /// </summary>
 public class PVPSettleBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnClose
+    }
 }

@@ -5,4 +5,12 @@ using UISystem;
 /// </summary>
 public class PvpBeInvitedBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnAccept,
+        OnRefuse
+    }
+
+    /// <summary>Who invites.</summary>
+    public UILabel InviterName;
 }

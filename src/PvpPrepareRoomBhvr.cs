@@ -5,4 +5,17 @@ using UISystem;
 /// </summary>
 public class PvpPrepareRoomBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnClose,
+        OnBegin,
+        OnInvite
+    }
+
+    /// <summary>The room's play mode.</summary>
+    public UILabel PlayModeName;
+
+    /// <summary>The names of each side's members, one a line, a ready one marked.</summary>
+    public UILabel LeftMembers;
+    public UILabel RightMembers;
 }

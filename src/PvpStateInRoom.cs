@@ -14,4 +14,16 @@ public class PvpStateInRoom : PvpStateBase
         SessionManager.GetInstance().Send(new ArenaLeaveRoomPacket());
         mPvpData.OnPlayerStateChange(CharacterPvpData.PlayerState.EStateHold);
     }
+
+    /// <summary>Out of the room (left, or in the match): the prepare-room window closes.</summary>
+    public override void Deactivate()
+    {
+        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().CloseWindow();
+    }
+
+    /// <summary>The room's members or readiness changed: the prepare-room window shows them.</summary>
+    public override void TickNow()
+    {
+        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().Refresh();
+    }
 }

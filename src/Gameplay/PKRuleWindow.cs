@@ -15,6 +15,26 @@ using UISystem;
 		        UITools.SendMessage(jgz().Toggle[0].gameObject, "OnClick", SendMessageOptions.DontRequireReceiver);
 		    }
 
+			public override void AddBehaviour(UIBehavior bhvr)
+			{
+			    base.AddBehaviour(bhvr);
+			    GetBhvr().RegisterMessage(PKRuleBhvr.GroupKey.OnClose, CloseWindow);
+			    GetBhvr().RegisterMessageOneMessage(PKRuleBhvr.GroupKey.OnToggle, ShowRule);
+			}
+
+			/// <summary>Opens the rules on the first.</summary>
+			public void Show()
+			{
+			    OpenWindow();
+			    ShowRule(0);
+			}
+
+			/// <summary>Shows the rule of the toggle at index (the rule table's rows in order).</summary>
+			private void ShowRule(int index)
+			{
+			    UITools.FillLabel(jgz().RuleText, new List<CSVData.PKRuleData>(CSVData.PKRuleCsv.Instance.Dic.Values)[index].Instruction);
+			}
+
 			/// <summary>The window's Bhvr (the static jgz of the base gives the window).</summary>
 			public new PKRuleBhvr jgz()
 			{

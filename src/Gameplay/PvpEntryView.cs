@@ -233,6 +233,51 @@ namespace Gameplay
             }
         }
 
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnClose, CloseWindow);
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnRule, () => BhvrViewBase<PKRuleWindow, PKRuleBhvr>.jgz().Show());
+            GetBhvr().RegisterMessageOneMessage(PvpEntryBhvr.GroupKey.OnPlayMode, OnPlayMode);
+            GetBhvr().RegisterMessageOneMessage(PvpEntryBhvr.GroupKey.OnTeamMode, index => GameContext.GetInstance().GetPvp().teamMode = (EPvpTeamMode)index);
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnCreateRoom, OnCreateRoom);
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnQuickMatch, () => GameContext.GetInstance().GetPvp().QuickMatch());
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnSearchRoom, () => GameContext.GetInstance().GetPvp().SearchRoom());
+        }
+
+        /// <summary>Opens the entry on the play mode chosen last, the first of the tab at first.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            OnPlayMode(playModeIndex);
+        }
+
+        /// <summary>
+        /// Chooses the play mode of the tab (reviveMode) at index: the room's modes and fire mode are
+        /// its own.
+        /// </summary>
+        private void OnPlayMode(int index)
+        {
+            playModeIndex = index;
+            playModeData = CSVData.CSVBase<PvpPlayModeInfoCsv>.Instance.GetPlayModeByTabMode(reviveMode)[index];
+            fireMode = playModeData.FireMode;
+            CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
+            pvp.PlayModeData = playModeData;
+            pvp.PvpMode = playModeData.PvpMode;
+            pvp.PlayMode = playModeData.PlayMode;
+            pvp.PlayMenu = playModeData.PlayMenu;
+            pvp.FireMode = fireMode;
+            UITools.FillLabel(jgz().PlayModeName, playModeData.MenuName);
+        }
+
+        /// <summary>Makes a room for friends of the chosen modes.</summary>
+        private void OnCreateRoom()
+        {
+            CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
+            pvp.RoomMode = EPvpRoomMode.E_PvpRoomMode_FriendMatch;
+            pvp.CreateRoom();
+        }
+
         /// <summary>The window's Bhvr.</summary>
         public PvpEntryBhvr jgz()
         {

@@ -9,5 +9,12 @@ namespace Gameplay
         /// Text taken from StringTable when the view is constructed.
         /// </summary>
         private string searchText = StringTable.ays(94037);
+
+        /// <summary>Opens the search with its text.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            UITools.FillLabel(GetBhvr().SearchText, searchText);
+        }
     }
 }

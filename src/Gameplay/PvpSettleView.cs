@@ -31,6 +31,20 @@ namespace Gameplay
             }
         }
 
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(PVPSettleBhvr.GroupKey.OnClose, OnClose);
+        }
+
+        /// <summary>Closing the settlement ends the match: the player is out of the room, back in the hall.</summary>
+        private void OnClose()
+        {
+            CloseWindow();
+            GameContext.GetInstance().GetPvp().OnPlayerStateChange(CharacterPvpData.PlayerState.EStateHold);
+            GameFlow.ReturnToHall();
+        }
+
         /// <summary>Opens the settlement.</summary>
         public void Show()
         {

@@ -5,5 +5,6 @@ namespace UISystem
     /// </summary>
     public class PVPSearchBhvr : UIBehavior
     {
+        public UILabel SearchText;
     }
 }

@@ -54,6 +54,7 @@ namespace GameServer
             RegisterEquip();
             RegisterModes();
             RegisterMap();
+            RegisterPvp();
             Listen(authPort);
             Listen(gamePort);
         }
