@@ -74,6 +74,29 @@ namespace Gameplay
             }
         }
 
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(PVPPauseBhvr.GroupKey.OnResume, OnResume);
+            GetBhvr().RegisterMessage(PVPPauseBhvr.GroupKey.OnQuit, OnQuit);
+        }
+
+        /// <summary>Goes back to the match: the menu closes after this frame.</summary>
+        private void OnResume()
+        {
+            PvpPauseCoroutine routine = new PvpPauseCoroutine();
+            routine.Owner = this;
+            CoroutineUtil.StartCoroutine(routine);
+        }
+
+        /// <summary>Leaves the match for the hall: the player is out of the room.</summary>
+        private void OnQuit()
+        {
+            ClosePauseMenu();
+            GameContext.GetInstance().GetPvp().OnPlayerStateChange(CharacterPvpData.PlayerState.EStateHold);
+            GameFlow.ReturnToHall();
+        }
+
         /// <summary>Closes the pause menu.</summary>
         public void ClosePauseMenu()
         {

@@ -5,5 +5,10 @@ namespace UISystem
     /// </summary>
     public class PVPPauseBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnResume,
+            OnQuit
+        }
     }
 }

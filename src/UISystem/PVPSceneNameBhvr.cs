@@ -5,5 +5,7 @@ namespace UISystem
     /// </summary>
     public class PVPSceneNameBhvr : UIBehavior
     {
+        /// <summary>The match map's name, faded in.</summary>
+        public UILabel SceneName;
     }
 }

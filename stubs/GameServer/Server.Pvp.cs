@@ -45,6 +45,7 @@ namespace GameServer
             public List<uint>[] Sides = { new List<uint>(), new List<uint>() };
             public HashSet<uint> Ready = new HashSet<uint>();
             public System.Threading.Timer QuickTimeOut;
+            public DateTime QuickSince;
 
             public EPvpRoomMode Mode { get { return (EPvpRoomMode)Choices[0]; } }
 
@@ -227,6 +228,7 @@ namespace GameServer
             else
             {
                 room.Status = EPvpRoomStatus.E_PvpRoomStatus_Match;
+                room.QuickSince = DateTime.UtcNow;
                 PvpRoom waiting = room;
                 room.QuickTimeOut = new System.Threading.Timer(state => { lock (mLock) { QuickMatchTimedOut(waiting); } }, null, TimeSpan.FromSeconds(QuickMatchSeconds), Timeout.InfiniteTimeSpan);
             }
@@ -274,7 +276,7 @@ namespace GameServer
             if (room != null && room.Status == EPvpRoomStatus.E_PvpRoomStatus_Match)
             {
                 reply.Index = (ushort)room.Members.Count();
-                reply.Hp = (uint)Math.Ceiling(QuickMatchSeconds);
+                reply.Hp = (uint)Math.Max(1, Math.Ceiling(QuickMatchSeconds - (DateTime.UtcNow - room.QuickSince).TotalSeconds));
             }
             connection.Send(ArenaHealthPacket.MessageId, reply);
         }
