@@ -24,6 +24,7 @@ namespace Game.Tests
             public ArenaNamePacket Arena;
             public ArenaIdListPacket Invitations;
             public uint RoomId;
+            public EErrorCode Error;
 
             public OtherClient()
             {
@@ -34,6 +35,7 @@ namespace Game.Tests
                 Net.Register<ArenaIdListPacket>(p => Invitations = p);
                 Net.Register<ArenaSpawnPacket>(p => RoomId = p.Cid);
                 Net.Register<ArenaQueuePacket>(p => RoomId = p.WaitSeconds);
+                Net.Register<S2CMessage02>(p => Error = (EErrorCode)p.Index);
                 Net.Connect(Server.Address, Server.DefaultAuthPort, ConnectState.Auth);
                 Assert.True(Pump(() => Net.IsConnected));
                 Send(new LoginPacket { Account = "bob", Password = "pw" });
@@ -86,6 +88,8 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             Input("click GameHallBhvr/ClickPK");
             Assert.True(Until(() => Open<NotifyMessageBox>()));
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK),
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
             Assert.False(Open<PvpEntryView>());
             BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
             Assert.Equal(EPvpTeamReviveMode.E_PvpTeamReviveMode_Arena, Pvp.PlayModeData.PlayMode);
@@ -133,7 +137,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFriendOfflineIsRefusedOneOnlineIsInvitedJoinsAndWhenReadyTheOwnersBeginNamesTheArena()
+        public void AnInviteToAFriendOfflineIsRefusedAndAnInvitationAcceptedJoinsTheRoomWhoseOwnerBeginsOnceAllAreReady()
         {
             OpenEntry();
             uint ann = GameContext.GetInstance().Cid;
@@ -160,22 +164,24 @@ namespace Game.Tests
 
             using (OtherClient bob = new OtherClient())
             {
-                Input("click PvpInviteBhvr/OnInvite 0");
-                Assert.True(bob.Pump(() => bob.Invitations != null));
-                Assert.Equal(new[] { ann }, bob.Invitations.IdList);
-                bob.Send(new ArenaRecordPacket { Cid = ann, Rank = 1 });
-                Assert.True(bob.Pump(() => Pvp.CountRightPlayer() == 1));
-                Assert.Equal(Pvp.roomId, bob.RoomId);
+                bob.Send(new ArenaLoadoutPacket { Item1 = (byte)EPvpRoomMode.E_PvpRoomMode_FriendMatch, Item2 = (byte)Pvp.teamMode,
+                    Item3 = (byte)Pvp.PvpMode, Item4 = (byte)Pvp.PlayMode, Item5 = (byte)Pvp.PlayMenu, Item6 = (byte)Pvp.FireMode });
+                Assert.True(bob.Pump(() => bob.RoomId != 0));
+                bob.Send(new ArenaInvitePacket { Cid = ann });
+                Assert.True(bob.Pump(() => Open<PvpBeInvitedView>()));
+                Assert.Equal("Bob", BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().GetBhvr().InviterName.text);
+                Input("click PvpBeInvitedBhvr/OnAccept");
+                Assert.True(bob.Pump(() => Open<PvpPrepareRoomView>() && Pvp.roomId == bob.RoomId && Pvp.CountRightPlayer() == 1));
+                Assert.False(Open<PvpBeInvitedView>());
+                bob.Send(new ArenaRoomPacket { RoomId = bob.RoomId });
+                Assert.True(bob.Pump(() => bob.Error == EErrorCode.E_ECode_Arena_PvpMemberNotReady));
                 Input("click PvpPrepareRoomBhvr/OnBegin");
-                Assert.True(bob.Pump(() => Refused(EErrorCode.E_ECode_Arena_PvpMemberNotReady)));
-                bob.Send(new ArenaMoodPacket { Mood = 1 });
-                Assert.True(bob.Pump(() => Pvp.GetRightMembers()[0].IsReady));
-                Input("click PvpPrepareRoomBhvr/OnBegin");
-                Assert.True(bob.Pump(() => bob.Arena != null && Pvp.RoomHash != 0));
-                Assert.Equal(Pvp.RoomHash, bob.Arena.Color);
+                Assert.True(bob.Pump(() => Pvp.IsPlayerBeReady()));
+                bob.Send(new ArenaRoomPacket { RoomId = bob.RoomId });
+                Assert.True(bob.Pump(() => bob.Arena != null && Pvp.RoomHash == bob.Arena.Color));
                 Assert.Equal(Server.Address, bob.Arena.Nick);
                 Assert.Equal(9103, bob.Arena.Index);
-                Assert.Equal(Pvp.roomId, Pvp.GetArenaLoginParam().roomId);
+                Assert.False(Open<PvpPrepareRoomView>());
             }
         }
 

@@ -184,11 +184,7 @@ namespace GameServer
         /// </summary>
         private void OnCreateRoom(Connection connection, ArenaLoadoutPacket packet)
         {
-            if (connection.Character.Room != null)
-            {
-                Refuse(connection, EErrorCode.E_ECode_Arena_RoomStatusErr);
-                return;
-            }
+            Leave(connection.Character);
             PvpRoom room = NewRoom(connection.Character, new[] { packet.Item1, packet.Item2, packet.Item3, packet.Item4, packet.Item5, packet.Item6 });
             if (room == null)
             {
@@ -208,11 +204,7 @@ namespace GameServer
         /// </summary>
         private void OnQuickMatch(Connection connection, ArenaSettingsPacket packet)
         {
-            if (connection.Character.Room != null)
-            {
-                Refuse(connection, EErrorCode.E_ECode_Arena_RoomStatusErr);
-                return;
-            }
+            Leave(connection.Character);
             byte[] choices = { (byte)EPvpRoomMode.E_PvpRoomMode_QuickMatch, packet.Flag1, packet.Flag2, packet.Flag3, packet.Flag4, packet.Flag5 };
             PvpRoom room = mRooms.Values.FirstOrDefault(r => r.Mode == EPvpRoomMode.E_PvpRoomMode_QuickMatch
                 && r.Status == EPvpRoomStatus.E_PvpRoomStatus_Match && r.Choices.SequenceEqual(choices));
@@ -252,14 +244,14 @@ namespace GameServer
             {
                 return;
             }
-            foreach (uint cid in room.Members.ToList())
+            foreach (uint cid in room.Members)
             {
+                mWorld.Characters[cid].Room = null;
                 Connection member = Online(cid);
                 if (member != null)
                 {
                     member.Send(ArenaHealthPacket.MessageId, new ArenaHealthPacket());
                     Refuse(member, EErrorCode.E_ECode_Arena_TimeOut);
-                    member.Character.Room = null;
                 }
             }
             mRooms.Remove(room.Id);
@@ -287,7 +279,8 @@ namespace GameServer
         /// </summary>
         private void OnSearchRoom(Connection connection, ArenaDamagePacket packet)
         {
-            PvpRoom room = connection.Character.Room != null ? null : mRooms.Values.FirstOrDefault(r => r.Mode != EPvpRoomMode.E_PvpRoomMode_QuickMatch
+            Leave(connection.Character);
+            PvpRoom room = mRooms.Values.FirstOrDefault(r => r.Mode != EPvpRoomMode.E_PvpRoomMode_QuickMatch
                 && r.Status == EPvpRoomStatus.E_PvpRoomStatus_Room && r.Choices[2] == packet.Damage && !r.Full);
             if (room != null)
             {
@@ -349,10 +342,11 @@ namespace GameServer
             Character inviter;
             mWorld.Characters.TryGetValue(packet.Cid, out inviter);
             PvpRoom room = inviter == null ? null : inviter.Room;
-            bool joins = invited && packet.Rank == 1 && character.Room == null && room != null
+            bool joins = invited && packet.Rank == 1 && room != null && room != character.Room
                 && room.Status == EPvpRoomStatus.E_PvpRoomStatus_Room && !room.Full;
             if (joins)
             {
+                Leave(character);
                 Join(room, character);
             }
             ArenaQueuePacket reply = new ArenaQueuePacket();
@@ -441,14 +435,23 @@ namespace GameServer
         /// <summary>
         /// The player leaves the room (or the quick match's wait): ArenaKickPacket names who left; the
         /// owner's place passes to the next member, an empty room is gone, the others get the room.
+        /// A room whose match began is left the same way.
         /// </summary>
         private void OnLeaveRoom(Connection connection, ArenaLeaveRoomPacket packet)
         {
-            Character character = connection.Character;
-            PvpRoom room = character.Room;
             ArenaKickPacket reply = new ArenaKickPacket();
-            reply.Cid = character.Id;
+            reply.Cid = connection.Character.Id;
             connection.Send(ArenaKickPacket.MessageId, reply);
+            Leave(connection.Character);
+        }
+
+        /// <summary>
+        /// The character is out of its room, if any (a player is in one room at a time: one back in
+        /// the hall after a match, or after its client was lost, leaves the old one for a new one).
+        /// </summary>
+        private void Leave(Character character)
+        {
+            PvpRoom room = character.Room;
             if (room == null)
             {
                 return;
