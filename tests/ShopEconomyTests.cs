@@ -66,6 +66,21 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The first charge's receive leads to the recharge, whose purchase goes to the store; the
+        /// store stand-in never pays, so the purchase's unpaid path tells the player.
+        /// </summary>
+        [Fact]
+        public void TheFirstChargeLeadsToTheRechargeWhosePurchaseEndsUnpaid()
+        {
+            OpenHall("ann", "Ann");
+            BehaviourLocator<FirstChargeWindow, FirstChargeNewBhvr>.GetTaskProgressBar().OpenWindow();
+            Input("click FirstChargeNewBhvr/ClickReceive", "click DefrayBhvr/OnClickBuyBtn 0");
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable)));
+            Assert.Equal(1000u, GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Real));
+        }
+
+        /// <summary>
         /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
         /// diamonds); today's row takes them.
         /// </summary>
@@ -78,6 +93,8 @@ namespace Game.Tests
             Input("click DayShopBhvr/OnBuyItem 0");
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
+            Input("click DayShopBhvr/ShowTip 0");
+            Assert.True(Open<NpcShopTips>());
             Input("click DayShopBhvr/OnBuyDailyItem 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 100 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 900));
             Input("click DayShopBhvr/OnBuyItem 0", "click MessageBoxBhvr/OnBtnClick 0");

@@ -29,6 +29,36 @@ namespace Game.Tests
             Assert.True(Until(() => store.GetItem(SniperUlid).EquipPos == 0));
             Assert.Equal(RifleUlid, store.GetItemByPos(EEquipPos.EEP_DEPUTY_WEAPON).Ulid);
             Assert.Null(store.GetItemByPos(EEquipPos.EEP_WEAPON));
+
+            Input("click EquipChangeBhvr/OnClickShow");
+            Assert.True(Open<ImageShowWindow>());
+            Input("click ImageShowBhvr/JumpShop");
+            Assert.True(Open<ShopPanel>());
+        }
+
+        /// <summary>
+        /// The hall's bag button lists the equipment by kind and the materials; the enhance hub
+        /// compares the worn weapon with the chosen one, and its info opens the item tips, whose show
+        /// opens the new-item popup and whose jump opens the shop.
+        /// </summary>
+        [Fact]
+        public void TheBagListsTheItemsByKindAndTheEnhanceHubComparesAndItsTipsShowTheItemAndJumpToTheShop()
+        {
+            OpenHall("ann", "Ann");
+            BagPanel bag = BehaviourLocator<BagPanel, BagBhvr>.GetTaskProgressBar();
+            Input("click GameHallBhvr/BagBtnMsg");
+            Assert.True(Until(() => bag.isActive && bag.ItemCount == 2));
+            Input("click BagBhvr/OnClickEquipType 2");
+            Assert.Equal(0, bag.ItemCount);
+            Input("click BagBhvr/OnItemTypeBtn 3");
+            Assert.Equal(2, bag.ItemCount);
+
+            Input("click BagBhvr/Hide", "click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnCompareWeapon");
+            Assert.True(Open<EquipCompareWindow>());
+            Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnShowWindow");
+            Assert.True(Open<NewWeapon>());
+            Input("click NewWeaponBhvr/Hide", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnJumpShop");
+            Assert.True(Open<ShopPanel>());
         }
 
         [Fact]
@@ -43,7 +73,7 @@ namespace Game.Tests
             Input("click EquipLevelUpBhvr/AddExpCardClick2");
             Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().GetBhvr().AddExpCount.text);
             Input("click EquipLevelUpBhvr/LevelUp");
-            Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1));
+            Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1 && Open<WeaponLevelUpWindow>()));
             Assert.Equal(1000u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
             Assert.Equal(2u, store.GetItem(CardUlid).Count);
 

@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.Equal(EEquipPos.PetPos1, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos);
             Input("click MercenaryChooseBhvr/OnHide", "click MercenaryInfoBhvr/OnEnhanceMercenaryClick");
             Input("click MercenaryStrengthBhvr/OnLevelUpClick");
-            Assert.True(Until(() => mercenary.GetLv() == 1));
+            Assert.True(Until(() => mercenary.GetLv() == 1 && Open<MercenaryLevelUp>()));
             Input("click MercenaryStrengthBhvr/OnCompUpClick");
             Assert.True(Until(() => mercenary.GetComponentLevel(1) == 1));
             Assert.Equal(1000u - 120u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
