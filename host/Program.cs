@@ -258,6 +258,7 @@ public static class Program
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
         (typeof(ShopBhvr), typeof(ShopItem)),
         (typeof(ShopBhvr), typeof(EndlessPairItem)),
+        (typeof(MercenaryChooseBhvr), typeof(MercenaryChooseItem)),
     };
 
     /// <summary>
