@@ -169,6 +169,7 @@ public static class Program
         EngineLoop.RegisterScene(SceneConfig.LoginScene, () => { });
         EngineLoop.RegisterScene(SceneConfig.HallScene, () => { });
         RegisterLevelScenes();
+        RegisterPvpScenes();
     }
 
     /// <summary>The map table that names the level scenes (MapCSV's MapName column).</summary>
@@ -189,6 +190,41 @@ public static class Program
         foreach (string row in System.IO.File.ReadLines(table).Skip(1).Where(r => r.Trim().Length > 0))
         {
             EngineLoop.RegisterScene(row.Split(',')[column], BuildLevelScene);
+        }
+    }
+
+    /// <summary>The PvP outland table: each outland's map (MapId) and its spawn points (PosPointCount).</summary>
+    const string PvpOutlandTable = "StreamingAssets/AssetBundles/CSV/CSVTables.unity3d/tables/PVPOutland.csv";
+
+    /// <summary>
+    /// The PvP level scenes (the maps PVPOutland names, loaded as VostokBigMap): each holds the
+    /// spawn points NetPosPointManager.Load looks for, PosPointCount of them, the first half camp 0
+    /// and the rest camp 1, numbered from 1 in each camp and 2 m apart; NetGameLevel makes the
+    /// match's actors itself. The art is engine assets.
+    /// </summary>
+    static void RegisterPvpScenes()
+    {
+        string outlands = System.IO.Path.Combine(EngineLoop.DataRoot, PvpOutlandTable);
+        string maps = System.IO.Path.Combine(EngineLoop.DataRoot, MapTable);
+        if (!System.IO.File.Exists(outlands) || !System.IO.File.Exists(maps)) return;
+        string[] outlandHeader = System.IO.File.ReadLines(outlands).First().Split(',');
+        string[] mapHeader = System.IO.File.ReadLines(maps).First().Split(',');
+        foreach (string[] outland in System.IO.File.ReadLines(outlands).Skip(1).Where(r => r.Trim().Length > 0).Select(r => r.Split(',')))
+        {
+            string mapId = outland[Array.IndexOf(outlandHeader, "MapId")];
+            int count = int.Parse(outland[Array.IndexOf(outlandHeader, "PosPointCount")]);
+            string[] map = System.IO.File.ReadLines(maps).Skip(1).Select(r => r.Split(',')).FirstOrDefault(r => r[Array.IndexOf(mapHeader, "Id")] == mapId);
+            if (map == null) continue;
+            EngineLoop.RegisterScene(map[Array.IndexOf(mapHeader, "MapName")], () =>
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    NetPosPoint point = Placeholders.Create("NetPosPoint", typeof(NetPosPoint)).GetComponent<NetPosPoint>();
+                    point.Camp = i < count / 2 ? NetPosPoint.PosPointCamp.Camp00 : NetPosPoint.PosPointCamp.Camp01;
+                    point.Id = i % (count / 2) + 1;
+                    point.transform.position = new Vector3(2f * (i % (count / 2)), 0f, i < count / 2 ? 0f : 20f);
+                }
+            });
         }
     }
 

@@ -15,7 +15,7 @@ namespace NetGame.Player
         }
 
         //玩家对象名字
-        public static string prefabName = "com.mec.game.NetGame/Prefabs/MainPlayer.prefab";
+        public static string sPrefabName = "com.mec.game.NetGame/Prefabs/MainPlayer.prefab";
 
         //骨骼创建成功
         void InitBpdySharp(AnimEventHandler inEventHdlr)

@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using GameBase;
+using Gameplay;
+using NetGame;
+using NetGame.GamePlay;
+using NetGame.Player;
+using ShareCode.AC;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Util;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A PvP match over the arena server stand-in, started in-process with the game server. The
+    /// game's client joins it as the program does: from the hall opened on a character logged in
+    /// through the game server, the game server's naming of the arena (the ArenaNamePacket the
+    /// player's PvP state handles) loads the outland's map as VostokBigMap, and the map's scene,
+    /// loaded as LevelLoader loads it from the atlas switch's callback (the switch itself stops at
+    /// hidden atlas types), connects the arena level. The other player is a test client made of
+    /// the game's own classes (its messages written and read with Util.RPCStreamMaker/Parser and
+    /// the Gameplay message classes, RPCs in NetMessageManager's layout).
+    /// </summary>
+    public class PvpMatchTests : ServerTest
+    {
+        const uint RoomId = 7;
+        const uint RoomHash = 99;
+        const uint OtherCid = 4242;
+
+        readonly ArenaServer.Server Arena = new ArenaServer.Server(RepoData, ArenaServer.Server.DefaultPort, 5001);
+
+        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
+        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        public override void Dispose()
+        {
+            if (NetMessageManager.Instance != null)
+            {
+                NetMessageManager.Instance.Close();
+            }
+            Arena.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
+        static LevelInfo SwitchCalledBack()
+        {
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
+            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
+            s_Target.SetValue(LevelLoader.Instance, level);
+            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
+            return level;
+        }
+
+        /// <summary>
+        /// The hall on a logged-in character, then the match the game server names for the room
+        /// (outland 5001): the arena map loads and the client joins the arena.
+        /// </summary>
+        static NetGameLevel EnterMatch()
+        {
+            OpenHall("pvp1", "Pvp");
+            SwitchCalledBack();
+            CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
+            pvp.OutlandId = 5001;
+            pvp.roomId = RoomId;
+            ArenaNamePacket arena = new ArenaNamePacket();
+            arena.Nick = ArenaServer.Server.Address;
+            arena.Index = ArenaServer.Server.DefaultPort;
+            arena.Color = RoomHash;
+            pvp.EnterPvpRoomProceser(arena);
+            Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
+            return GameFlow.GetNetGameLevel();
+        }
+
+        /// <summary>
+        /// Both players' actors reach both clients; the battle begins; the game client's pawn moves
+        /// and its weapon reports hits (its own Tick stops at NetPlayerPawnBase.UpdateMovement:639,
+        /// where the impulse time ConstantTable.nif(94140) starts above zero and an unset curve is
+        /// read, and a weapon's fire modes stop at their hidden indexes, so the test makes the
+        /// calls their ticks make: SendSimulateMove, and NetWeaponBase.SendFireDamage as
+        /// NetWeapFireInstant makes it on a hit). Each hit kills (the arena knows no armour); the
+        /// other player revives each time, until camp A reaches the outland's kill target (50) and
+        /// both get the settlement; the return to the hall leaves the arena.
+        /// </summary>
+        [Fact]
+        public void TwoClientsOfARoomPlayAMatchToItsSettlement()
+        {
+            NetGameLevel level = EnterMatch();
+            // Alone in the room: the game play replicated whole (New), still preparing.
+            Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1 && NetGamePlay.Instance != null && NetGamePlay.Instance.IsNetDataReady));
+            Assert.Equal(GamePlayModeState.Prepairing, NetGamePlay.Instance.ModeState);
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                // The room full, the battle begins (the changed blocks only: Increment).
+                Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count(p => p.IsNetDataReady) == 2 && NetGamePlay.Instance.ModeState == GamePlayModeState.Battling));
+                NetPlayerPawn mine = level.GetNetActors<NetPlayerPawn>().Single(p => p.IsMainChar);
+                NetPlayerPawn theirs = level.GetNetActors<NetPlayerPawn>().Single(p => !p.IsMainChar);
+                Assert.Equal(OtherCid, theirs.Cid);
+
+                mine.SendSimulateMove(new Vector3(1f, 0f, 0f), false);
+                Assert.True(Until(() => other.Has(mine.ActorId, PRCFuncProtocol.RPC_AC_Move_Start)));
+                other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Move_ChangeState, (byte)CharMoveState.Crouch, (byte)PhysicsState.Land);
+                Assert.True(Until(() => theirs.MoveParam.moveState == CharMoveState.Crouch));
+
+                NetGame.Weapon.NetWeapon weapon = level.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == mine);
+                for (int kill = 1; kill <= 50; kill++)
+                {
+                    NetGame.Damage.DamageInfo hit = NetGame.Damage.DamageInfo.Pop();
+                    hit.Attacker = mine;
+                    hit.Weapon = weapon;
+                    hit.Damage = 30f;
+                    hit.HitboxPos = HitBoxPos.Head;
+                    weapon.SendFireDamage(theirs, hit);
+                    Assert.True(Until(() => theirs.IsDead()));
+                    if (kill < 50)
+                    {
+                        other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Respawn);
+                        Assert.True(Until(() => !theirs.IsDead()));
+                    }
+                }
+                Assert.True(Until(() => other.Settlement != null && NetGamePlay.Instance.ModeState == GamePlayModeState.Finishing));
+                // The other's settlement: camp A (0) won; mine 50 kills, theirs 50 deaths and 49
+                // respawns; its rewards by PVPArena's section 1 (no score): no kills, a loss.
+                RPCStreamParser settle = new RPCStreamParser(other.Settlement);
+                int winner, count, kills, deaths, respawns, feats, rankExp, danPoints;
+                uint cid;
+                settle.Out(out winner).Out(out count).Out(out cid).Out(out kills).Out(out deaths).Out(out respawns);
+                Assert.Equal((0, 2, GameContext.GetCharacterData().LastUpdateTick, 50, 0, 0), (winner, count, cid, kills, deaths, respawns));
+                settle.Out(out cid).Out(out kills).Out(out deaths).Out(out respawns).Out(out feats).Out(out rankExp).Out(out danPoints);
+                Assert.Equal((OtherCid, 0, 50, 49, 0, -20, -20), (cid, kills, deaths, respawns, feats, rankExp, danPoints));
+                Assert.Equal(0, ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex);
+
+                GameFlow.ReturnToHall();
+                Assert.True(Until(() => NetMessageManager.Instance == null && Arena.RoomCount == 1));
+            }
+            Assert.True(Until(() => Arena.RoomCount == 0));
+        }
+
+        /// <summary>The battle begun between the game client and the test client; their pawns.</summary>
+        static (NetPlayerPawn mine, NetPlayerPawn theirs) Battle(NetGameLevel level)
+        {
+            Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count(p => p.IsNetDataReady) == 2 && NetGamePlay.Instance.ModeState == GamePlayModeState.Battling));
+            return (level.GetNetActors<NetPlayerPawn>().Single(p => p.IsMainChar), level.GetNetActors<NetPlayerPawn>().Single(p => !p.IsMainChar));
+        }
+
+        static void Hit(NetPlayerPawn attacker, NetPlayerPawn suffer)
+        {
+            NetGame.Weapon.NetWeapon weapon = attacker.GameLevel.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == attacker);
+            NetGame.Damage.DamageInfo hit = NetGame.Damage.DamageInfo.Pop();
+            hit.Attacker = attacker;
+            hit.Weapon = weapon;
+            hit.Damage = 30f;
+            weapon.SendFireDamage(suffer, hit);
+        }
+
+        /// <summary>
+        /// Team revive: a dead player comes back only when it asks while dead, on the next spawn
+        /// point of its camp (camp B's half of the outland's 16 points), told to every client; a
+        /// hit on the dead counts nothing.
+        /// </summary>
+        [Fact]
+        public void TheDeadReviveOnTheirCampsNextPointAndTakeNoHits()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                (NetPlayerPawn mine, NetPlayerPawn theirs) = Battle(level);
+                Assert.True(Until(() => theirs.PosPointId == 9));
+                other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Respawn);
+                other.Sync();
+                Hit(mine, theirs);
+                Assert.True(Until(() => theirs.IsDead()));
+                Hit(mine, theirs);
+                // The second hit is handled once a later call of the game client's reaches the other.
+                mine.SendSimulateMove(Vector3.forward, false);
+                Assert.True(Until(() => other.Has(mine.ActorId, PRCFuncProtocol.RPC_AC_Move_Start)));
+                other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Respawn);
+                Assert.True(Until(() => !theirs.IsDead()));
+                Assert.Equal(10, theirs.PosPointId);
+                Assert.Equal(1, other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerDead));
+                Assert.Equal(2, other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerAlive));
+            }
+        }
+
+        /// <summary>
+        /// A player whose connection drops mid-battle leaves: the other client loses its actors and
+        /// wins the match; a login with a hash that is not the room's is refused.
+        /// </summary>
+        [Fact]
+        public void APlayerWhoDropsOutLosesTheMatchAndAStrangerIsRefused()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                Battle(level);
+                Assert.Throws<Xunit.Sdk.EqualException>(() => new TestClient(RoomHash + 1, RoomId, OtherCid + 1));
+            }
+            Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1 && NetGamePlay.Instance.ModeState == GamePlayModeState.Finishing));
+            Assert.True(Until(() => ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex == 0));
+        }
+
+        /// <summary>
+        /// The second player: a client of the arena written with the game's classes.
+        /// </summary>
+        sealed class TestClient : IDisposable
+        {
+            readonly TcpClient mClient = new TcpClient();
+            readonly NetworkStream mStream;
+
+            public readonly List<SpawnActorMessage> Spawned = new List<SpawnActorMessage>();
+            public readonly List<(uint actor, PRCFuncProtocol func, byte[] args)> Calls = new List<(uint, PRCFuncProtocol, byte[])>();
+            public readonly Dictionary<uint, byte[]> Data = new Dictionary<uint, byte[]>();
+            public byte[] Settlement;
+
+            int mPongs;
+
+            /// <summary>Waits until the server has handled what this client sent (its pong to a ping).</summary>
+            public void Sync()
+            {
+                int pongs = mPongs;
+                Send(C2AProtocol.P_CA_Ping, m => { });
+                Assert.True(Until(() => mPongs > pongs));
+            }
+
+            public bool Has(uint actor, PRCFuncProtocol func)
+            {
+                return Count(actor, func) > 0;
+            }
+
+            public int Count(uint actor, PRCFuncProtocol func)
+            {
+                lock (this) return Calls.Count(c => c.actor == actor && c.func == func);
+            }
+
+            public TestClient(uint hash, uint roomId, uint cid)
+            {
+                mClient.Connect(ArenaServer.Server.Address, ArenaServer.Server.DefaultPort);
+                mStream = mClient.GetStream();
+                Send(C2AProtocol.P_CA_Login, m => m.In(hash).In(roomId).In(cid));
+                Expect(A2CProtocol.P_AC_Welcome);
+                Send(C2AProtocol.P_CA_JoinGame, m => { });
+                new System.Threading.Thread(ReadAll) { IsBackground = true }.Start();
+            }
+
+            public void Send(C2AProtocol code, Action<RPCStreamMaker> write)
+            {
+                byte[] buffer = new byte[1024];
+                RPCStreamMaker maker = new RPCStreamMaker(buffer);
+                write(maker.InZero(4));
+                new RPCStreamMaker(buffer, 0, 4).In((ushort)code).In((ushort)maker.GetCurLength());
+                mStream.Write(buffer, 0, maker.GetCurLength());
+            }
+
+            /// <summary>Calls function func on actor with args, as NetMessageManager.SendRPC writes it.</summary>
+            public void Call(uint actor, PRCFuncProtocol func, params object[] args)
+            {
+                Send(C2AProtocol.P_CA_RPC, m =>
+                {
+                    m.In((ushort)RPCType.C2A).InZero(14).In(actor).In((byte)args.Length).In((ushort)func);
+                    foreach (object arg in args) m.In(arg.GetType(), arg);
+                });
+            }
+
+            (A2CProtocol, byte[]) ReadOne()
+            {
+                byte[] head = Read(4);
+                ushort code, length;
+                new RPCStreamParser(head).Out(out code).Out(out length);
+                return ((A2CProtocol)code, Read(length - 4));
+            }
+
+            void Expect(A2CProtocol code)
+            {
+                Assert.Equal(code, ReadOne().Item1);
+            }
+
+            byte[] Read(int count)
+            {
+                byte[] buffer = new byte[count];
+                for (int read = 0; read < count;)
+                {
+                    int n = mStream.Read(buffer, read, count - read);
+                    if (n == 0) throw new System.IO.IOException("closed");
+                    read += n;
+                }
+                return buffer;
+            }
+
+            void ReadAll()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        (A2CProtocol code, byte[] body) = ReadOne();
+                        lock (this)
+                        {
+                            if (code == A2CProtocol.P_AC_CreateNetActor)
+                            {
+                                SpawnActorMessage spawn = new SpawnActorMessage();
+                                spawn.Write(body);
+                                Spawned.Add(spawn);
+                            }
+                            else if (code == A2CProtocol.P_AC_RPC)
+                            {
+                                RPCStreamParser parser = new RPCStreamParser(body);
+                                ushort sender, func;
+                                uint actor;
+                                byte count;
+                                parser.Out(out sender).Pop(14).Out(out actor).Out(out count).Out(out func);
+                                Calls.Add((actor, (PRCFuncProtocol)func, body.Skip(23).ToArray()));
+                            }
+                            else if (code == A2CProtocol.P_AC_Pong)
+                            {
+                                mPongs++;
+                            }
+                            else if (code == A2CProtocol.P_AC_RespondSettleNotify)
+                            {
+                                Settlement = body;
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            public void Dispose()
+            {
+                mClient.Close();
+            }
+        }
+    }
+}
