@@ -137,30 +137,41 @@ namespace NetGame
                 return;
             }
             int start = 0;
-            while (mSocket != null && mRecvLength - start >= HeadSize)
+            // A message counts as read before it is dispatched, so one whose handler throws is
+            // not dispatched again on the next frame.
+            try
             {
-                ushort code;
-                ushort length;
-                new RPCStreamParser(mRecvBuffer, start, HeadSize).Out(out code).Out(out length);
-                if (length < HeadSize)
+                while (mSocket != null && mRecvLength - start >= HeadSize)
                 {
-                    Debug.LogError("arena message with a bad length " + length);
-                    Close();
-                    return;
+                    ushort code;
+                    ushort length;
+                    new RPCStreamParser(mRecvBuffer, start, HeadSize).Out(out code).Out(out length);
+                    if (length < HeadSize)
+                    {
+                        Debug.LogError("arena message with a bad length " + length);
+                        Close();
+                        return;
+                    }
+                    if (mRecvLength - start < length)
+                    {
+                        break;
+                    }
+                    start += length;
+                    Dispatch((A2CProtocol)code, start - length + HeadSize, length - HeadSize);
                 }
-                if (mRecvLength - start < length)
+            }
+            finally
+            {
+                if (mSocket != null)
                 {
-                    break;
+                    Buffer.BlockCopy(mRecvBuffer, start, mRecvBuffer, 0, mRecvLength - start);
+                    mRecvLength -= start;
                 }
-                Dispatch((A2CProtocol)code, start + HeadSize, length - HeadSize);
-                start += length;
             }
             if (mSocket == null)
             {
                 return;
             }
-            Buffer.BlockCopy(mRecvBuffer, start, mRecvBuffer, 0, mRecvLength - start);
-            mRecvLength -= start;
 
             if (mLevel != null)
             {

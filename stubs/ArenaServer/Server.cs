@@ -85,7 +85,7 @@ namespace ArenaServer
                     }
                 }
             }
-            catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is OverflowException)
+            catch (Exception)
             {
                 connection.Close();
                 lock (mLock)
