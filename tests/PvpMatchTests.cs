@@ -80,13 +80,15 @@ namespace Game.Tests
 
         /// <summary>
         /// Both players' actors reach both clients; the battle begins; the game client's pawn moves
-        /// and its weapon reports hits (its own Tick stops at NetPlayerPawnBase.UpdateMovement:639,
-        /// where the impulse time ConstantTable.nif(94140) starts above zero and an unset curve is
-        /// read, and a weapon's fire modes stop at their hidden indexes, so the test makes the
-        /// calls their ticks make: SendSimulateMove, and NetWeaponBase.SendFireDamage as
-        /// NetWeapFireInstant makes it on a hit). Each hit kills (the arena knows no armour); the
-        /// other player revives each time, until camp A reaches the outland's kill target (50) and
-        /// both get the settlement; the return to the hall leaves the arena.
+        /// and its weapon reports hits. The pawn's own Tick stops at NetPlayerPawnBase.UpdateMovement
+        /// (line 639: the impulse time ConstantTable.nif(94140) starts above zero and a curve never
+        /// set is read), and the weapon has no fire mode (WeaponPropertyStaticLoader finds no row:
+        /// the arena is told no loadout, and the equip/item.csv and equip/item_gun.csv tables it
+        /// reads are not in the data), so the test makes the calls their ticks make:
+        /// SendSimulateMove, and NetWeaponBase.SendFireDamage as NetWeapFireInstant makes it on a
+        /// hit. Each hit kills (no armour, no health); the other player revives each time, until
+        /// camp A reaches the outland's kill target (50) and both get the settlement; the return to
+        /// the hall leaves the arena.
         /// </summary>
         [Fact]
         public void TwoClientsOfARoomPlayAMatchToItsSettlement()
@@ -134,6 +136,9 @@ namespace Game.Tests
                 Assert.Equal((0, 2, GameContext.GetCharacterData().LastUpdateTick, 50, 0, 0), (winner, count, cid, kills, deaths, respawns));
                 settle.Out(out cid).Out(out kills).Out(out deaths).Out(out respawns).Out(out feats).Out(out rankExp).Out(out danPoints);
                 Assert.Equal((OtherCid, 0, 50, 49, 0, -20, -20), (cid, kills, deaths, respawns, feats, rankExp, danPoints));
+                // The game client reads the winning camp; its loop over the player records starts
+                // at ConstantTable.GetInt(92140) (NetGamePlayTeam.cs:71), so it reads no record and
+                // its rewards come from the records' bytes.
                 Assert.Equal(0, ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex);
 
                 GameFlow.ReturnToHall();
