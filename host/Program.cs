@@ -81,7 +81,10 @@ public static class Program
     /// <summary>Runs one line of input, as a player's touch or key would come between frames:
     /// <c>click PATH [INT]</c> (OnClick; the int goes with the UIMessageTriger's ParamType.Int),
     /// <c>press PATH</c> / <c>release PATH</c> (OnPress true/false), <c>type PATH TEXT</c> (the UIInput's
-    /// value), <c>key NAME</c> (a KeyCode held for one frame), <c>wait N</c> (frames) and <c>screens</c>
+    /// value), <c>key NAME</c> (a KeyCode held for one frame; <c>key NAME down</c> / <c>up</c> holds or lets go
+    /// of it: Mouse0 is the fire button the weapons read), <c>axis NAME VALUE</c> (an axis the game reads
+    /// with Input.GetAxis, kept until set again: Horizontal/Vertical move, Mouse X/Mouse Y turn the view),
+    /// <c>wait N</c> (frames) and <c>screens</c>
     /// (each open window behaviour with the text of its shown labels). A path names the first active
     /// object found by it from any object (<c>LoginBhvr/OnLoginBtnClick</c>); # starts a comment.</summary>
     public static void Command(string line)
@@ -100,9 +103,18 @@ public static class Program
             if (words[0] == "key")
             {
                 KeyCode key = Enum.Parse<KeyCode>(words[1]);
-                Input.SetKey(key, true);
+                Input.SetKey(key, words.Length < 3 || words[2] == "down");
+                if (words.Length > 2) return;
                 Frame();
                 Input.SetKey(key, false);
+                return;
+            }
+            if (words[0] == "axis")
+            {
+                // The axis name may hold a space (Mouse X): the value is the last word.
+                string rest = line.Trim().Substring(words[0].Length).Trim();
+                int cut = rest.LastIndexOf(' ');
+                Input.SetAxis(rest.Substring(0, cut), float.Parse(rest.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
                 return;
             }
             if (words[0] == "screens")
@@ -264,7 +276,8 @@ public static class Program
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
-    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only).
+    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), and
+    /// the in-level target message's label.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -288,6 +301,11 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // The target messages' label (the message table's messages all use font index 0).
+        UISystem.TargetShowBhvr targets = root.GetComponentsInChildren<UISystem.TargetShowBhvr>(true)[0];
+        GameObject message = Placeholders.Create("Label0", typeof(UILabel));
+        message.transform.SetParent(targets.transform, false);
+        targets.Labels = new[] { message.GetComponent<UILabel>() };
         // The gift bag list's row is a pair of bags.
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();

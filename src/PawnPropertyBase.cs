@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plain data holder for a character's base stats and modifiers. The constructor zeroes every
-/// field, so a new instance has all stats and factors at 0.
+/// field but MaxHpFactor, the whole multiplier of MaxHp, which starts at 1.
 /// </summary>
 public class PawnPropertyBase
 {
@@ -38,7 +38,7 @@ public class PawnPropertyBase
     }
 
     /// <summary>
-    /// Resets every field to zero so an instance can be reused. Any field added to this class needs
+    /// Resets every field to its start value so an instance can be reused. Any field added to this class needs
     /// a line here, or it keeps its old value after a reset.
     /// </summary>
     public void Initialize()
@@ -68,7 +68,7 @@ public class PawnPropertyBase
         CoinFactor = 0;
         ScoreFactor = 0;
         ArmorFactor = 0;
-        MaxHpFactor = 0;
+        MaxHpFactor = 1;
     }
 
 

@@ -1447,6 +1447,9 @@ namespace GameBase
         //测试代码
         public void Update()
         {
+            // The level's own tick (switch center, target, guide, achievements), each frame.
+            Tick();
+
             // [End]检查-通关(满分)
             if (Input.GetKeyUp(KeyCode.End))
             {

@@ -1,4 +1,5 @@
 using CSVData;
+using GameBase;
 using GameUpdate;
 using UISystem;
 using UnityEngine;
@@ -22,6 +23,34 @@ namespace Gameplay
         {
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(UISystem.HPBhvr.GroupKey.ShowPause, ShowPause);
+        }
+
+        /// <summary>
+        /// While open in a level: the bars follow the player's HP. The red bar and the text jump to
+        /// it; the white bar (and currentHp) moves towards it by hpStep of the maximum a step, so a
+        /// loss shows as a white stretch that shrinks.
+        /// </summary>
+        public override void Tick()
+        {
+            base.Tick();
+            UISystem.HPBhvr bhvr = GetBhvr();
+            PawnBase pawn = GameFlow.GetMyPlayer();
+            if (bhvr == null || !isActive || pawn == null || pawn.MaxHealth <= 0f)
+            {
+                return;
+            }
+            targetHp = pawn.Health;
+            bhvr.HPText.text = (int)targetHp + "/" + (int)pawn.MaxHealth;
+            bhvr.HPProgressBar.value = targetHp / pawn.MaxHealth;
+            bhvr.HPProgressBarRed.value = bhvr.HPProgressBar.value;
+            hpTimer += Time.deltaTime;
+            if (currentHp != (int)targetHp && hpTimer >= hpStep)
+            {
+                hpTimer = 0;
+                float step = hpStep * pawn.MaxHealth;
+                currentHp = (int)(currentHp < targetHp ? Mathf.Min(targetHp, currentHp + step) : Mathf.Max(targetHp, currentHp - step));
+            }
+            bhvr.HPWhiteProgressBar.value = currentHp / pawn.MaxHealth;
         }
 
         /// <summary>The pause button opens the pause menu, as Escape does in a level.</summary>

@@ -13,6 +13,16 @@ namespace Gameplay
         {
         }
         
+        /// <summary>Opens with the stars of the level's achievements, read once the frame's settling is done.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            if (GetBhvr() != null && GameFlow.GetInstance().GetCurrentPlay() != null)
+            {
+                GetBhvr().StartCoroutine(_TryShowStars());
+            }
+        }
+
         private IEnumerator _TryShowStars()
         {
             yield return new UnityEngine.WaitForEndOfFrame();

@@ -64,6 +64,12 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return s_Held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(KeyCode.Mouse0 + button); }
 
+        /// <summary>Sets an axis (a stick or the mouse's move) to the value it keeps until set again.</summary>
+        public static void SetAxis(string axisName, float value)
+        {
+            s_Axes[axisName] = value;
+        }
+
         public static float GetAxis(string axisName)
         {
             return s_Axes.TryGetValue(axisName, out float v) ? v : 0f;

@@ -1,0 +1,156 @@
+using System.Reflection;
+using GameAI;
+using GameBase;
+using Gameplay;
+using GamePlayAchieve;
+using GamePlayTarget;
+using UISystem;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The in-level rules, on the campaign level begun from the hall as LevelTests begins it (the
+    /// atlas switches go on from their callbacks). The player's join stops at the worn weapon's hidden
+    /// index (ItemWeapon.GetAccuracyPropertyIncludeHoles, ConstantTable.GetInt(82688)), before the map
+    /// is marked ready, so nothing ticks the level: each test ticks the switch center or the target as
+    /// GamePlay.Tick does, and sets targets and achievements as SetGamePalyTargetAction and
+    /// AchieveCenter make them.
+    /// </summary>
+    public class LevelRuleTests : ServerTest
+    {
+        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
+        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        static void SwitchCalledBack()
+        {
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
+            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
+            s_Target.SetValue(LevelLoader.Instance, level);
+            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
+        }
+
+        /// <summary>Campaign level 1001 from the hall, up to the player's pawn.</summary>
+        static GamePlay EnterLevel(string name)
+        {
+            OpenHall(name, name);
+            SwitchCalledBack();
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = 1001;
+            param.MainCid = GameContext.GetInstance().Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            return GameFlow.GetInstance().GetGamePlay();
+        }
+
+        /// <summary>Ticks the level's switch center (timers, spawn points) each frame until done.</summary>
+        static bool Ticking(GamePlay play, System.Func<bool> done)
+        {
+            return Until(() => { play.GameLevel.hrl().Tick(); return done(); });
+        }
+
+        static AIPawn[] Alive()
+        {
+            return System.Array.FindAll(Object.FindObjectsOfType<AIPawn>(), ai => !ai.Dead);
+        }
+
+        /// <summary>The level's enemy start point (group 1) switched on, until its first monster.</summary>
+        static AIPawn FirstMonster(GamePlay play)
+        {
+            play.GameLevel.NpcSpawnPointHost.ActiveByGroupId(1, 0);
+            Assert.True(Ticking(play, () => Alive().Length > 0));
+            return Alive()[0];
+        }
+
+        static void Hit(PawnBase target, PawnBase attacker, float damage, float criticalRate)
+        {
+            DamageParam param = DamageParam.Pop();
+            param.SetParam(target.Position, Vector3.forward, damage, AttackerType.LocalPlayer, attacker, 0, HitBoxPos.Body, 0, 0, criticalRate);
+            target.TakeDamage(param);
+        }
+
+        [Fact]
+        public void AHitLosesTheTargetsArmourShareAndACriticalHitDoublesIt()
+        {
+            GamePlay play = EnterLevel("rules1");
+            AIPawn monster = FirstMonster(play);
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            // npc 10201: 2500 HP, armour 50 keeps 100/150 of a hit.
+            Assert.Equal(2500f, monster.Health);
+            Hit(monster, player, 150f, 0f);
+            Assert.Equal(2400f, monster.Health, 2);
+            Hit(monster, player, 150f, 1f);
+            Assert.Equal(2200f, monster.Health, 2);
+            Hit(monster, player, 1e6f, 0f);
+            Assert.True(monster.Dead);
+        }
+
+        [Fact]
+        public void ASpawnPointWaitsItsDelayAndSpawnsOneMonsterAtATimeUpToItsCount()
+        {
+            GamePlay play = EnterLevel("rules2");
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            float start = Time.realtimeSinceStartup;
+            FirstMonster(play);
+            // The host's start point: 1 s delay (real time), 1 s apart, three in all.
+            Assert.InRange(Time.realtimeSinceStartup - start, 0.99f, 1.5f);
+            start = Time.time;
+            for (int spawned = 1; spawned < 3; spawned++)
+            {
+                // None more while one lives.
+                Ticking(play, () => Time.time - start > spawned * 3f);
+                Assert.Single(Alive());
+                Hit(Alive()[0], player, 1e6f, 0f);
+                Assert.True(Ticking(play, () => Alive().Length == 1));
+            }
+            Hit(Alive()[0], player, 1e6f, 0f);
+            float last = Time.time;
+            Ticking(play, () => Time.time - last > 5f);
+            Assert.Empty(Alive());
+        }
+
+        [Fact]
+        public void ABossTargetSucceedsOnItsBossKillAndATimedKillTargetFailsWhenTimeIsUp()
+        {
+            GamePlay play = EnterLevel("rules3");
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            TaskFinishBhvr banner = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr();
+            // Kill boss 10301 within 300 s.
+            play.SetTarget(BaseTarget.Generate(184549377));
+            NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
+            data.NpcId = 10301;
+            AIPawn boss = AIPawn.CreateBot(data, play.GameLevel);
+            Hit(boss, player, 1e7f, 0f);
+            play.Killing(AttackerType.LocalPlayer, player, boss, 1, true, Vector3.forward, HitBoxPos.Body, 0, 0, 0);
+            Assert.IsType<NullTarget>(play.CurTarget);
+            Assert.True(banner.SuccessObj.activeSelf);
+
+            // 20 kills within 1 s (a row of this test's own), failing at time-up.
+            play.SetTarget(BaseTarget.Generate(167772162));
+            BaseTarget timed = play.CurTarget;
+            Assert.True(Until(() => { timed.Tick(); return play.CurTarget != timed; }));
+            Assert.True(banner.FailObj.activeSelf);
+        }
+
+        [Fact]
+        public void AnInTimeStarIsWonAtASucceedingSettleAndAnUnhurtOneLostByAHitOnThePlayer()
+        {
+            GamePlay play = EnterLevel("rules4");
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            AIPawn monster = FirstMonster(play);
+            // As AchieveCenter makes a level's three stars from its outland row.
+            BaseAchieve inTime = BaseAchieve.Generate(play, 4097, AchievePos.First);
+            BaseAchieve unhurt = BaseAchieve.Generate(play, 20481, AchievePos.Second);
+            inTime.Start();
+            unhurt.Start();
+            GameFlow.gpm().Trigger<LocalGame.Event.OnKilling>(AttackerType.melee, monster, player, 1, false, Vector3.forward, HitBoxPos.Body, 0, 0, 0L);
+            Assert.True(unhurt.Failed);
+            Assert.False(inTime.Achieved);
+            inTime.Finish(BaseAchieve.AchieveFinishType.GamePlaySettle);
+            Assert.True(inTime.Achieved);
+        }
+    }
+}
