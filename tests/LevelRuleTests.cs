@@ -86,6 +86,10 @@ namespace Game.Tests
             Assert.Equal(2200f, monster.Health, 2);
             Hit(monster, player, 1e6f, 0f);
             Assert.True(monster.Dead);
+            // The level's HUD (UIManager.SwitchPVEDesktop) shows the player's HP: no armour worn, 50.
+            HPBhvr hud = BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => hud.HPText.text == "50/50"));
+            Assert.Equal(1f, hud.HPProgressBar.value);
         }
 
         [Fact]

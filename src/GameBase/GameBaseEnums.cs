@@ -170,8 +170,9 @@ namespace GameBase
         Hall,
         Formal,
         NetOutland,
-        BigMap,
-        VostokBigMap
+        /// <summary>The standalone outland (a campaign level) under the name the level loader uses.</summary>
+        BigMap = Formal,
+        VostokBigMap = NetOutland
     }
 
     public enum LoadingProgressType
