@@ -28,7 +28,14 @@ namespace Game.Tests
             Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
             LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
             s_Target.SetValue(LevelLoader.Instance, level);
-            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            if (level.IsSyncLevel())
+            {
+                Application.LoadLevel(level.Name);
+            }
+            else
+            {
+                ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            }
             Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
         }
 
@@ -155,6 +162,23 @@ namespace Game.Tests
             Assert.False(inTime.Achieved);
             inTime.Finish(BaseAchieve.AchieveFinishType.GamePlaySettle);
             Assert.True(inTime.Achieved);
+        }
+
+        [Fact]
+        public void ADeadPlayerIsOfferedAReviveWithTimeStoppedAndARevivePlaysOn()
+        {
+            GamePlay play = EnterLevel("rules5");
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            float died = Time.time;
+            play.OnPawnDead(player);
+            bool offered = Until(() => Open<RevivePanel>());
+            float offeredAfter = Time.time - died, scaleWhileOffered = Time.timeScale;
+            Input("click ReviveBhvr/OnRevive");
+            Assert.True(offered);
+            Assert.True(offeredAfter >= 3f);
+            Assert.Equal(0f, scaleWhileOffered);
+            Assert.False(Open<RevivePanel>());
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }
