@@ -14,7 +14,7 @@ namespace Game.Tests
         const uint MercenaryUlid = 48001 * 10 + 3;
 
         [Fact]
-        public void AMercenaryJoinsTheTeamWhoseSlotOpensItsInfoItsChoiceAndItsLevelUpWithACardAComponentAndAStarRefusedBelowItsLevel()
+        public void AMercenaryJoinsTheTeamAndItsChoiceMovesItToTheSlotWhoseInfoShowsItAndItsLevelUpWithACardAComponentAndAStarRefusedBelowItsLevel()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -23,10 +23,14 @@ namespace Game.Tests
             EquipItem mercenary = hub.GetOnEquipItemByPos(EEquipPos.PetPos1);
             Assert.Equal(MercenaryUlid, mercenary.Ulid);
 
-            Input("click GameHallBhvr/OnClickMercenary", "click MercenaryBhvr/OnMercenaryPosClick 0", "click MercenaryInfoBhvr/OnChangeMercenaryClick");
-            Assert.True(Open<MercenaryInfo2>() && Open<MercenaryChoose>());
-            Assert.Equal(EEquipPos.PetPos1, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos);
-            Input("click MercenaryChooseBhvr/OnHide", "click MercenaryInfoBhvr/OnEnhanceMercenaryClick");
+            Input("click GameHallBhvr/OnClickMercenary", "click MercenaryBhvr/OnMercenaryPosClick 1", "click MercenaryInfoBhvr/OnChangeMercenaryClick");
+            MercenaryInfoBhvr info = BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Open<MercenaryChoose>() && !info.MercenaryInfo.gameObject.activeSelf);
+            Assert.Equal(EEquipPos.PetPos2, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos);
+            Input("click MercenaryChooseItem(Clone)0/CheckBox", "click MercenaryChooseBhvr/OnItemClick");
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.PetPos2) == mercenary && info.MercenaryInfo.gameObject.activeSelf));
+            Assert.Null(hub.GetOnEquipItemByPos(EEquipPos.PetPos1));
+            Input("click MercenaryInfoBhvr/OnEnhanceMercenaryClick");
             Input("click MercenaryStrengthBhvr/OnLevelUpClick");
             Assert.True(Until(() => mercenary.GetLv() == 1 && Open<MercenaryLevelUp>()));
             Input("click MercenaryStrengthBhvr/OnCompUpClick");
