@@ -37,6 +37,23 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The start wears the first of its two images (25011, 25021); the mercenary info's change-image
+        /// button lists them, and choosing the second wears it and puts the first back in the bag.
+        /// </summary>
+        [Fact]
+        public void TheImageChangeWindowWearsTheChosenImageAndTheOldOneGoesBackToTheBag()
+        {
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Assert.True(Until(() => hub.CurrentImageTid == 25011));
+            Input("click GameHallBhvr/OnClickMercenary", "click MercenaryBhvr/OnMercenaryPosClick 0", "click MercenaryInfoBhvr/ChangeImageShow");
+            Assert.True(Open<ImageChangeWindow>());
+            Input("click ImageChangeBhvr/ChangeImage 1");
+            Assert.True(Until(() => hub.CurrentImageTid == 25021));
+            Assert.Equal(0u, hub.GetEquips().GetItem(25011 * 10 + 3).EquipPos);
+        }
+
+        /// <summary>
         /// The hall's bag button lists the equipment by kind and the materials; the enhance hub
         /// compares the worn weapon with the chosen one, and its info opens the item tips, whose show
         /// opens the new-item popup and whose jump opens the shop.

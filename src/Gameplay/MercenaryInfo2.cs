@@ -90,7 +90,7 @@ namespace Gameplay
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnEnhanceWeaponClick, () => BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().jue(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON)));
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnHintVip, () => BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar().OpenWindow());
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeEquipGroup, () => { mercenaryPos = (MercenaryTypeForPos)(((int)mercenaryPos + 1) % CharacterMacenaryData.TeamPositions.Length); Refresh(); });
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.ChangeImageShow, () => BehaviourLocator<ImageShowWindow, ImageShowBhvr>.GetTaskProgressBar().OpenWindow());
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.ChangeImageShow, () => BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetTaskProgressBar().OpenWindow());
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnHide, CloseWindow);
 		}
 

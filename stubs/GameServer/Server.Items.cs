@@ -128,6 +128,13 @@ namespace GameServer
                 {
                     weapon.mEquipPos = (byte)EEquipPos.EEP_WEAPON;
                 }
+                // The start's first image (skin) is worn in the image slot, where the client's
+                // character image reads it.
+                SPlayerInfoEquipNode image = character.Equips.Find(node => Number(ItemRow(node.mULid), "typefamily") == (uint)EEquipOrder.E_EquipOrder_Image);
+                if (image != null)
+                {
+                    image.mEquipPos = (byte)EEquipPos.EEP_IMAGE;
+                }
                 // The info's coins were filled before the start gave its coins.
                 character.Coins.CopyTo(info.BaseInfo.mCoin, 0);
             }
