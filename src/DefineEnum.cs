@@ -491,6 +491,7 @@ public enum EEquipOrder : int
     E_EquipOrder_Pet,
     E_EquipOrder_ENPC,
     E_EquipOrder_Image,
+    EQUIP_ORDER_XIANGQING = E_EquipOrder_Image,
 
     E_EquipOrder_HelmetAttack,      //进攻头盔
     E_EquipOrder_HelmetDef,         //防守头盔
@@ -501,8 +502,7 @@ public enum EEquipOrder : int
     E_EquipOrder_WeaponGrenade, //火箭筒类道具
 
     EquipOrderSecondaryWeapon,
-    EQUIP_ORDER_XIANGQING,
-    EEquip_Weapon,
+    EEquip_Weapon = EquipOrderSecondaryWeapon + 2,
     EEquip_Belt,
     EEquip_Boastplate,
     EEquip_Shoe,

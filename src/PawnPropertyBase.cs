@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plain data holder for a character's base stats and modifiers. The constructor zeroes every
-/// field but MaxHpFactor, the whole multiplier of MaxHp, which starts at 1.
+/// field but MaxHpFactor and ArmorFactor, the whole multipliers of MaxHp and Armor, which start at 1.
 /// </summary>
 public class PawnPropertyBase
 {
@@ -67,7 +67,7 @@ public class PawnPropertyBase
         ExpFactor = 0;
         CoinFactor = 0;
         ScoreFactor = 0;
-        ArmorFactor = 0;
+        ArmorFactor = 1;
         MaxHpFactor = 1;
     }
 

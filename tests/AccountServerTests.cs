@@ -29,8 +29,8 @@ namespace Game.Tests
             Assert.True(EnterZone(0, "Ann"));
             Restart();
             Input("click LoginBhvr/OnLoginBtnClick");
-            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
-            Assert.True(CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId));
+            // The public and the account's zone lists come in two replies.
+            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0 && CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId)));
             Assert.True(EnterZone(0, "Ann"));
             Assert.False(Open<CreateCharPanel>());
             Restart();
@@ -81,8 +81,8 @@ namespace Game.Tests
             Assert.Equal("gus", LocalFileUtil.ReadAccountFromFile()[0].UserName);
             Restart();
             Input("click LoginBhvr/OnLoginBtnClick");
-            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0));
-            Assert.True(CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId));
+            // The public and the account's zone lists come in two replies.
+            Assert.True(Until(() => CharacterZoneInfo.GetPublicZoneInfo().Count > 0 && CharacterZoneInfo.HasRoleInZone(CharacterZoneInfo.GetPublicZoneInfo()[0].ZoneId)));
         }
     }
 }

@@ -68,9 +68,11 @@ namespace Gameplay
       /// </summary>
       Counter,
 
-      SELF_REVIVE,
+      /// <summary>The player's own death: the player revives (Normal).</summary>
+      SELF_REVIVE = Normal,
 
-      TEAM_REVIVE
+      /// <summary>A target's time-up: the target goes on (Counter).</summary>
+      TEAM_REVIVE = Counter
     }
 
     /// <summary>
