@@ -493,6 +493,7 @@ public partial class CharacterQuestData : ObNPMemberBase
         quests.UpdateData(packet.ActivityId, (ETaskState)packet.Step);
         TaskView.GetTaskProgressBar().Refresh();
         ActivateTaskWindow.GetTaskProgressBar().Refresh();
+        GameHallWindow.GetTaskProgressBar().RefreshLivenessTip();
     }
 
     /// <summary>
@@ -507,6 +508,7 @@ public partial class CharacterQuestData : ObNPMemberBase
         }
         quests.SetRewardBitFlag(packet.Count);
         ActivateTaskWindow.GetTaskProgressBar().Refresh();
+        GameHallWindow.GetTaskProgressBar().RefreshLivenessTip();
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Gameplay;
 using UISystem;
@@ -114,7 +115,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRankingsHoldEveryCharacterAndTheMessageLeftOnTheRankRowIsTheMoodOthersSee()
+        public void ThePowerRankingOrdersTheCharactersByTheirWornEquipmentAndTheMessageLeftOnTheRankRowIsTheMoodOthersSee()
         {
             uint bob = Enter("Bob");
             LevelRankLeaveWindow leave = BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetTaskProgressBar();
@@ -124,11 +125,17 @@ namespace Game.Tests
 
             Restart();
             uint ann = Enter("Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Input("click GameHallBhvr/ChangeEquipBtnMsg", "click EquipChangeBhvr/OnClickDeputyEquipRelace", "click ChooseEquipBhvr/OnItemClick 1");
+            Assert.True(Until(() => hub.GetEquips().GetItemByPos(EEquipPos.EEP_DEPUTY_WEAPON) != null));
+            List<SPlayerInfoRankValueNode> ranks = null;
+            NetworkDispatcher.GetInstance().Register<PlayerFullInfoPacket>(p => ranks = p.RankValueInfo != null ? p.RankValueInfo.mRankList : ranks);
             Input("click GameHallBhvr/PowerRankBtnMsg");
-            Assert.True(Until(() => GameContext<WeekNoEndRankCache>.instance.GetTotalRankListForWorld().Count == 2));
-            Assert.Equal(new[] { bob, ann }, GameContext<WeekNoEndRankCache>.instance.GetTotalRankListForWorld().Select(row => (uint)row.mCid));
+            Assert.True(Until(() => ranks != null));
+            Assert.Equal(new[] { ann, bob }, ranks.Select(row => row.mCid));
+            Assert.Equal(hub.GetAttack() + hub.GetDefense(), ranks[0].mRankValue);
             BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(bob);
-            Assert.True(Until(() => GameContext.GetInstance().GetOtherPlayerInfo(bob, null)?.mMoodMsg == "Topgun"));
+            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().GetBhvr().Mood.text == "Topgun"));
         }
     }
 }

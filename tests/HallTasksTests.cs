@@ -19,11 +19,13 @@ namespace Game.Tests
         [Fact]
         public void ASignInPaysCoinsThatFinishADailyQuestWhoseHandInPaysForEnergy()
         {
-            OpenHall("ann", "Ann");
+            GameHallBhvr hall = OpenHall("ann", "Ann").GetBhvr();
             uint start = Coins();
+            Assert.True(hall.SignInRedTip.activeSelf);
             Input("click GameHallBhvr/OnClickSignIn", "click SignInBhvr/SignToday");
             CharacterSignInData signIn = GameContext.GetInstance().GetSignIn();
             Assert.True(Until(() => signIn.IsTodaySigned() && Coins() == start + 500));
+            Assert.False(hall.SignInRedTip.activeSelf);
             Assert.Equal(1u, signIn.GetSiginedDays());
             Input("click SignInBhvr/SignToday");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday),
@@ -31,6 +33,7 @@ namespace Game.Tests
 
             CharacterQuestData quests = GameContext.Quest;
             Assert.True(Until(() => quests.GetTaskById(1004) != null && quests.GetTaskById(1004).State == ETaskState.EFinish));
+            Assert.True(hall.AwardTip.activeSelf);
             Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1003).State);
             ChatRequester.SubmitTask(1003);
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Task_State)));
@@ -45,7 +48,7 @@ namespace Game.Tests
         [Fact]
         public void ACDKeyUnknownToItsTableIsRefusedAndAKnownOneSendsItsGiftAsAMail()
         {
-            OpenHall("ann", "Ann");
+            GameHallBhvr hall = OpenHall("ann", "Ann").GetBhvr();
             Input("click GameHallBhvr/ShowWinBtnMsg", "click MenuBhvr/ClickExchange", "click CDKeyBhvr/OnClickSubmit");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_PleaseInputCdk),
                 BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
@@ -58,9 +61,11 @@ namespace Game.Tests
             Assert.True(Until(() => mails.GetMails().Count == 1));
             Input("click MenuBhvr/ClickExchange", "type CDKeyBhvr/KeyInput HALL-ARMORY", "click CDKeyBhvr/OnClickSubmit");
             Assert.True(Until(() => mails.GetMails().Count == 2));
+            Assert.True(hall.MailDataTip.activeSelf);
             Input("click GameHallBhvr/ClickMailBtn");
             Assert.True(MailboxWindow.GetTaskProgressBar().isActive);
             Assert.True(Until(() => mails.UnreadCount == 0));
+            Assert.False(hall.MailDataTip.activeSelf);
             Input("click Mailbhvr/OnGetAll");
             Assert.True(Until(() => mails.GetMails().TrueForAll(mail => !mail.HasRewardToTake())));
         }

@@ -38,5 +38,20 @@ namespace Game.Tests
             Input("click LevelUpBhvr/OnHideBtn");
             Assert.False(levelUp.isActive);
         }
+
+        [Fact]
+        public void AGuideStepPostedWhileTheNewbieGuideTagIsUnsetShowsTheGuideMaskAndNoneOnceTheNewbieOutlandSetIt()
+        {
+            // The posters (a won outland's settle in GamePlaySettler, EquipEnhanceLvlUpCtrl's card add)
+            // are not reached from the hall today: the step is posted as they post it.
+            OpenHall("ann", "Ann");
+            GuideMaskWindow mask = BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetTaskProgressBar();
+            NewbieGuide.Instance.PostNextStep(NewbieGuide.GuideEvent.TRIGGER_EQUIP_ENHANCE_APPLY_CARD);
+            Assert.True(mask.isActive);
+            NewbieGuide.Instance.DisableGuide();
+            GameContext.GetInstance().ResetNewbieState();
+            NewbieGuide.Instance.PostNextStep(NewbieGuide.GuideEvent.TRIGGER_EQUIP_ENHANCE_APPLY_CARD);
+            Assert.False(mask.isActive);
+        }
     }
 }

@@ -861,6 +861,7 @@ namespace Gameplay{
             }
             mArenaMgr.HandleArenaRankInfo(info.ArenaPlayerInfo);
             mArenaMgr.HandleBattleRecords(info.ArenaRecordSet);
+            RefreshHall();
         }
 
         /// <summary>

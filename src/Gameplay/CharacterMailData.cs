@@ -93,6 +93,7 @@ namespace Gameplay
                 action(mails);
                 MailboxWindow.GetTaskProgressBar().Refresh();
                 MessageWindow.GetTaskProgressBar().Refresh();
+                GameHallWindow.GetTaskProgressBar().Refresh();
             }
         }
 

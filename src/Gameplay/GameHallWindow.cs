@@ -157,8 +157,9 @@ namespace Gameplay
 
         /// <summary>
         /// Fills the open hall from the character's data: name, level, head and frame, money,
-        /// energy, attack, defence, VIP and the red tips (the data classes call it when the
-        /// server's updates change them, as CharacterChatData calls jwn).
+        /// energy, attack, defence, VIP and the red tips (friend requests, unread mail, today's
+        /// sign-in, a quest to hand in, the main weapon's level-up); the data classes call it when
+        /// the server's updates change them, as CharacterChatData calls jwn.
         /// </summary>
         public void Refresh()
         {
@@ -186,6 +187,28 @@ namespace Gameplay
                 UITools.FillSprite(bhvr.VipIcon, vip.Icon);
             }
             UITools.SetActive(bhvr.FriendsRequest, hub.FriendApplicantCount > 0);
+            bool newMail = GameContext<CharacterMailData>.instance.UnreadCount > 0;
+            UITools.SetActive(bhvr.MailDataTip, newMail);
+            foreach (GameObject tip in bhvr.NewMailTipIcon)
+            {
+                UITools.SetActive(tip, newMail);
+            }
+            UITools.SetActive(bhvr.SignInRedTip, !hub.GetSignIn().IsTodaySigned());
+            UITools.SetActive(bhvr.AwardTip, hub.GetQuest().HasQuestFinished());
+            EquipItem weapon = hub.GetOnEquipItemByPos(EEquipPos.EEP_WEAPON);
+            UITools.SetActive(bhvr.EquipLevelUpTip, weapon != null && weapon.IsEnhanceTip());
+        }
+
+        /// <summary>
+        /// Shows the liveness tip (a liveness box whose score is reached and not yet taken); the
+        /// liveness replies call it.
+        /// </summary>
+        public void RefreshLivenessTip()
+        {
+            if (isActive)
+            {
+                UITools.SetActive(GetBhvr().LivenessTip, GameContext.Quest.IsRewardTip());
+            }
         }
     }
 }

@@ -86,7 +86,7 @@ namespace Gameplay
             info.mFrame = CSVData.ItemBaseCsv.Instance.GetHeadByGenus(EEquipOrder.E_EquipOrder_Frame, node.mFrameGenus);
             info.mMainWeapon = node.mWMainUlid;
             info.mainWeapon = node.mWMainUlid != 0 ? new EquipItem(node.mWMainUlid) : null;
-            Received(info);
+            Received(info, false);
         }
 
         /// <summary>
@@ -105,16 +105,20 @@ namespace Gameplay
             info.mOutUnlockElite = node.mOutUnlockElite;
             info.mOutStarAll = node.mOutStarAll;
             info.mNoEndScore = node.mNoendScore;
-            Received(info);
+            Received(info, true);
         }
 
-        private void Received(global::BaseData.PlayerFullInfo info)
+        /// <summary>
+        /// A part of a player's info came; the callbacks waiting for the player run once its detailed
+        /// part came, which the server answers after the short one (RequestPlayerFullInfo asks for both).
+        /// </summary>
+        private void Received(global::BaseData.PlayerFullInfo info, bool detailed)
         {
             uint cid = info.mCid;
             info.FullCid = cid;
             pendingCids.Remove(cid);
             IsCacheReady = pendingCids.Count == 0;
-            for (int i = 0; i < waitingCallbacks.Count; i++)
+            for (int i = 0; detailed && i < waitingCallbacks.Count; i++)
             {
                 if (waitingCallbacks[i].cid == cid)
                 {

@@ -23,10 +23,9 @@ namespace GameServer
         public ushort EnergyGot;
 
         /// <summary>
-        /// The values the rankings order by: the power, the week's endless score and the arena score,
-        /// set where the areas that reach them record them.
+        /// The values the rankings order by besides the power (computed from the worn equipment): the
+        /// week's endless score and the arena score, set where the areas that reach them record them.
         /// </summary>
-        public uint Power;
         public uint NoEndScore;
         public uint ArenaScore;
 
@@ -104,7 +103,7 @@ namespace GameServer
             }
             if (character.RankTag != 0)
             {
-                Func<Character, uint> value = c => character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? c.ArenaScore : c.Power;
+                Func<Character, uint> value = c => character.RankTag == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena ? c.ArenaScore : Power(c);
                 info.RankValueInfo = new SPlayerInfoRankValue();
                 info.RankValueInfo.mRankList = Ranked(value).Select((c, rank) => new SPlayerInfoRankValueNode { mCid = c.Id, mRankIndex = (sbyte)rank, mRankValue = value(c) }).ToList();
                 info.RankValueInfo.mRankCountWorld = (byte)info.RankValueInfo.mRankList.Count;
@@ -123,6 +122,42 @@ namespace GameServer
         private List<Character> Ranked(Func<Character, uint> value)
         {
             return mWorld.Characters.Values.OrderByDescending(value).ThenBy(c => c.Id).Take(sbyte.MaxValue + 1).ToList();
+        }
+
+        /// <summary>
+        /// The power of a character as the client computes it (CharacterDataHub.GetAttack plus
+        /// GetDefense): the combat power of the worn main and deputy weapons, helmet and armour.
+        /// </summary>
+        private uint Power(Character character)
+        {
+            EEquipPos[] worn = { EEquipPos.EEP_WEAPON, EEquipPos.EEP_DEPUTY_WEAPON, EEquipPos.EEquipPos_Cap, EEquipPos.EEquipPos_Shape };
+            return (uint)character.Equips.Where(node => worn.Contains((EEquipPos)node.mEquipPos)).Sum(node => (long)CombatPower(node));
+        }
+
+        /// <summary>
+        /// An equipment's combat power as EquipItem.GetCombatPower computes it from the ItemEquip row
+        /// of its item id, star and hole (level times PowerDelta plus BasePower): hole 0 at the item's
+        /// level, and each hole with a level at that level.
+        /// </summary>
+        private uint CombatPower(SPlayerInfoEquipNode node)
+        {
+            uint type = ItemTypeUtil.ItemULidToTypeId(node.mULid);
+            uint star = ItemTypeUtil.GetStarByItemULid(node.mULid);
+            float power = EquipPower(type, star, LevelOf(node.mExp), 0);
+            for (uint hole = 1; hole <= (uint)EEquipHole.E_EquipHole_Limit && hole <= node.mHole.Length; hole++)
+            {
+                if (node.mHole[hole - 1] > 0)
+                {
+                    power += EquipPower(type, star, node.mHole[hole - 1], hole);
+                }
+            }
+            return (uint)power;
+        }
+
+        private float EquipPower(uint type, uint star, uint level, uint hole)
+        {
+            Dictionary<string, string> row = Table("ItemEquip").Find(r => Number(r, "ItemTypeId") == type && Number(r, "Star") == star && Number(r, "Hole") == hole);
+            return row == null ? 0f : level * CastUtil.ParseFloat(row["PowerDelta"], 0) + CastUtil.ParseFloat(row["BasePower"], 0);
         }
 
         private Character FindCharacter(uint cid, string name)
