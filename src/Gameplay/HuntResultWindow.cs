@@ -9,20 +9,51 @@ namespace Gameplay
     /// </summary>
     public sealed class HuntResultWindow : BehaviourLocator<HuntResultWindow, UISystem.HuntResultBhvr>
     {
+        public override void Init()
+        {
+            base.Init();
+            NetworkDispatcher.GetInstance().Register<PlayerActivityPacket>(OnExitAnswer);
+        }
+
         public override void AddBehaviour(UIBehavior bhvr)
         {
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(HuntResultBhvr.GroupKey.ShowHunt, ShowHunt);
-            GetBhvr().RegisterMessage(HuntResultBhvr.GroupKey.hide, CloseWindow);
+            GetBhvr().RegisterMessage(HuntResultBhvr.GroupKey.hide, OnHide);
         }
 
         /// <summary>
-        /// Back to the hunting window, for the next hunt.
+        /// The server's answer to a level's exit report (Time the outland, ActivityId the
+        /// OutlandExitType): a hunt's result shows the coins and experience its outland gives for
+        /// a win.
+        /// </summary>
+        private void OnExitAnswer(PlayerActivityPacket packet)
+        {
+            OutlandData outland = Outland.Instance.GetOutlandDataById((int)packet.Time);
+            if (outland == null || outland.MapType != EOutlandType.EOutlandType_Hunting)
+            {
+                return;
+            }
+            bool won = packet.ActivityId == (ushort)GameBase.OutlandExitType.OET_Success;
+            OpenWindow();
+            UITools.FillLabel(GetBhvr().mCoin, won ? outland.GetCoin : 0);
+            UITools.FillLabel(GetBhvr().mExp, won ? outland.GetExp : 0);
+        }
+
+        /// <summary>
+        /// Back to the hall and its hunting window, for the next hunt.
         /// </summary>
         private void ShowHunt()
         {
-            CloseWindow();
+            OnHide();
             BehaviourLocator<HuntingWindow, HuntingBhvr>.GetTaskProgressBar().kag();
+        }
+
+        /// <summary>The hunt is over: back to the hall.</summary>
+        private void OnHide()
+        {
+            CloseWindow();
+            GameFlow.ReturnToHall();
         }
     }
 }

@@ -59,9 +59,14 @@ namespace Gameplay
             get { return mOutlandId; }
         }
 
+        /// <summary>
+        /// Sets the level and its mode, the outland table's MapType of its row.
+        /// </summary>
         public void SetOutlandID(int outlandId)
         {
             mOutlandId = outlandId;
+            CSVData.OutlandData data = CSVData.Outland.Instance.GetOutlandDataById(outlandId);
+            mOutlandType = data == null ? default(EOutlandType) : data.MapType;
         }
 
         public int GetOutlandID() { return OutlandID; }

@@ -172,6 +172,7 @@ namespace GameServer
             {
                 character.ArenaChallenges.Add();
                 character.ArenaLastChallenge = DateTime.UtcNow;
+                character.ArenaOpponent = packet.Cid;
                 ArenaJoinPacket reply = new ArenaJoinPacket();
                 reply.Cid = packet.Cid;
                 reply.outlandId = (int)Cell(outland, "OutlandId");
@@ -356,6 +357,7 @@ namespace GameServer
                     return;
                 }
             }
+            character.RaidTarget = owner.Id;
             Dictionary<string, string> raid = OutlandOf(EOutlandType.EOutlandType_Rob, (int)owner.AirShip.Type);
             PlayerAirShipPacket reply = new PlayerAirShipPacket();
             reply.AirShipInfo = new SAirShipInfo();

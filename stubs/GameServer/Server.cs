@@ -54,6 +54,7 @@ namespace GameServer
             RegisterEquip();
             RegisterModes();
             RegisterMap();
+            RegisterLevel();
             Listen(authPort);
             Listen(gamePort);
         }
