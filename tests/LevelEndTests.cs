@@ -71,5 +71,118 @@ namespace Game.Tests
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
             Assert.Null(GameFlow.GetInstance().GetGamePlay());
         }
+
+        [Fact]
+        public void ALostLevelSpendsItsEnergyAndEntryGivesNothingAndGoesBackToTheHall()
+        {
+            GamePlay play = Begin("lose", 1001);
+            uint energy = Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+
+            // The start point: the target's failure as OutlandFailedAction calls it.
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverFailView>() && Hub.OutlandCompleteTimes(1001) == 1));
+            Assert.Equal(energy - CSVData.Outland.Instance.GetOutlandDataById(1001).CostEnergy, Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy));
+            Assert.Equal(coins, Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            Assert.Equal(0, Hub.GetOutlandType3NodeStars(1001));
+
+            Input("click TaskOverFailBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void AnEndlessRunReportsItsScoreKeepsTheBestAndListsItsRewardsBeforeTheHall()
+        {
+            GamePlay play = Begin("endless", 10001);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            // The run's score as the kill statistics add it.
+            GameStatistic.Instance.AddStatGain(StatGainType.EScore, 120);
+
+            // The start point: the refused revive's failure (OutlandFailed), an endless run's only end.
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverNoEndView>()));
+            UISystem.TaskOverNoEndBhvr view = BehaviourLocator<TaskOverNoEndView, UISystem.TaskOverNoEndBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.Equal("120", view.Score.text);
+            Assert.Equal("120", view.HighestScore.text);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(10001).GetCoin));
+
+            Input("click TaskOverNoEndBhvr/OnConfirm");
+            Assert.True(Open<NoEndTotalReward>());
+            Input("click NoEndTotalRewardBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void AnArenaWinOverABetterRankedCharacterTakesItsRankShownBackInTheHall()
+        {
+            OpenHall("bob", "Bob");
+            Restart();
+            OpenHall("ann", "Ann");
+            SwitchCalledBack();
+            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+            CharacterArenaData arena = GameContext<CharacterArenaData>.instance;
+            Assert.True(Until(() => arena.GetArenaEnemis().Count == 1));
+            Input("click ArenaBhvr/OnChallengeClick 0");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+
+            // The start point: the fight's target success (OutlandSucceed); the settler goes back to the hall.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            // The server's answer comes while the hall loads (LevelLoader waits before the switch).
+            Assert.True(Until(() => arena.SelfRank == 1));
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => Open<TaskOverArenaView>()));
+            Assert.True(BehaviourLocator<TaskOverArenaView, UISystem.TaskOverArenaBhvr>.GetTaskProgressBar().GetBhvr().Win.activeSelf);
+        }
+
+        [Fact]
+        public void AWonLevelKeepsTheStarsItsAchievementsReportAndALostOneAddsNone()
+        {
+            // The level's star achievements (2001: in time, kills, a custom prop) started as
+            // GamePlay.OnResourcesLoaded starts them.
+            GamePlay play = Begin("star", 2001);
+            play.AchieveCenter.Start();
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverFailView>()));
+            Assert.Equal(0, Hub.nje(2001));
+            Input("click TaskOverFailBhvr/OnConfirm");
+            SwitchCalledBack();
+
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = 2001;
+            param.MainCid = Hub.Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            play = GameFlow.GetInstance().GetGamePlay();
+            play.AchieveCenter.Start();
+            play.OutlandSucceed();
+            int bits = 0;
+            for (int i = 0; i < (int)GamePlayAchieve.AchievePos.Count; i++)
+            {
+                bits |= play.AchieveCenter.IsAchieved((GamePlayAchieve.AchievePos)i) ? 1 << i : 0;
+            }
+            Assert.True(Until(() => Open<TaskOverMainMapView>()));
+            Assert.True(Until(() => Hub.nje(2001) == bits));
+            Assert.Equal(1, bits);
+            Input("click TaskOverMainMapBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void RunningOutOfTimeAndGivingUpTheReviveLosesTheLevel()
+        {
+            GamePlay play = Begin("time", 1001);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+
+            // The start point: the time-up revive offer as GetRestTime makes it once the time is out.
+            play.WaitRevive(RevivePanel.ReviveType.TEAM_REVIVE, DieType.TIMEUP);
+            Assert.True(Open<RevivePanel>());
+            Input("click ReviveBhvr/OnGiveUp");
+            Assert.True(Until(() => Open<TaskOverFailView>() && Hub.OutlandCompleteTimes(1001) == 1));
+            Assert.Equal(coins, Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            Input("click TaskOverFailBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
     }
 }

@@ -27,7 +27,8 @@ namespace Gameplay
         {
             OpenWindow();
             UITools.FillLabel(GetBhvr().GameCoin, data.GameCoin);
-            EquipItem item = EquipItem.biu(ItemTypeUtil.ItemTypeToULId((uint)data.ItemTypeId, 0, 0));
+            // A reward of coins alone shows no item.
+            EquipItem item = data.ItemCnt > 0 ? EquipItem.biu(ItemTypeUtil.ItemTypeToULId((uint)data.ItemTypeId, 0, 0)) : null;
             UITools.SetActive(GetBhvr().Item.gameObject, item != null);
             if (item != null)
             {
