@@ -184,5 +184,24 @@ namespace Game.Tests
             Input("click TaskOverFailBhvr/OnConfirm");
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
         }
+
+        [Fact]
+        public void TheKillsALevelReportsCountOnTheServerUntilTheirTaskIsFinished()
+        {
+            GamePlay play = Begin("kills", 1001);
+            CharacterQuestData quests = GameContext.Quest;
+            Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1001).State);
+
+            // The level's kill events are batched by CounterTrigger and sent by the settlement
+            // (SendEventToServer), whose TaskCounterCsv.IsFillCondition stops at the packet's
+            // MapFlags sized by the hidden ConstantTable 20736. The start point: the batch's packet
+            // as SendAllEventToServer sends it (ten kills, the kill task's counter), then the
+            // target's success.
+            NetworkDispatcher.Send(new PlayerMapAckPacket((uint)EEventId.KILLMONSTER, new int[6], 10));
+            play.OutlandSucceed();
+            Assert.True(Until(() => quests.GetTaskById(1001).State == ETaskState.EFinish));
+            Input("click TaskOverMainMapBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
     }
 }

@@ -130,7 +130,8 @@ namespace GameBase
         /// <param name="succeed">is succeed</param>
         private void ReportResult(bool succeed)
         {
-            // The report path depends on the outland type. Types not listed here report nothing.
+            // The exit is reported for every type; the other reports depend on the outland type.
+            // Types not listed here report nothing more.
             GamePlay gamePlay;
             gamePlay = GamePlay.Instance;
             // How the level ended goes first, so the record that follows is settled by it.
