@@ -81,7 +81,10 @@ public static class Program
     /// <summary>Runs one line of input, as a player's touch or key would come between frames:
     /// <c>click PATH [INT]</c> (OnClick; the int goes with the UIMessageTriger's ParamType.Int),
     /// <c>press PATH</c> / <c>release PATH</c> (OnPress true/false), <c>type PATH TEXT</c> (the UIInput's
-    /// value), <c>key NAME</c> (a KeyCode held for one frame), <c>wait N</c> (frames) and <c>screens</c>
+    /// value), <c>key NAME</c> (a KeyCode held for one frame; <c>key NAME down</c> / <c>up</c> holds or lets go
+    /// of it: Mouse0 is the fire button the weapons read), <c>axis NAME VALUE</c> (an axis the game reads
+    /// with Input.GetAxis, kept until set again: Horizontal/Vertical move, Mouse X/Mouse Y turn the view),
+    /// <c>wait N</c> (frames) and <c>screens</c>
     /// (each open window behaviour with the text of its shown labels). A path names the first active
     /// object found by it from any object (<c>LoginBhvr/OnLoginBtnClick</c>); # starts a comment.</summary>
     public static void Command(string line)
@@ -100,9 +103,18 @@ public static class Program
             if (words[0] == "key")
             {
                 KeyCode key = Enum.Parse<KeyCode>(words[1]);
-                Input.SetKey(key, true);
+                Input.SetKey(key, words.Length < 3 || words[2] == "down");
+                if (words.Length > 2) return;
                 Frame();
                 Input.SetKey(key, false);
+                return;
+            }
+            if (words[0] == "axis")
+            {
+                // The axis name may hold a space (Mouse X): the value is the last word.
+                string rest = line.Trim().Substring(words[0].Length).Trim();
+                int cut = rest.LastIndexOf(' ');
+                Input.SetAxis(rest.Substring(0, cut), float.Parse(rest.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
                 return;
             }
             if (words[0] == "screens")
@@ -169,6 +181,7 @@ public static class Program
         EngineLoop.RegisterScene(SceneConfig.LoginScene, () => { });
         EngineLoop.RegisterScene(SceneConfig.HallScene, () => { });
         RegisterLevelScenes();
+        RegisterPvpScenes();
     }
 
     /// <summary>The map table that names the level scenes (MapCSV's MapName column).</summary>
@@ -189,6 +202,41 @@ public static class Program
         foreach (string row in System.IO.File.ReadLines(table).Skip(1).Where(r => r.Trim().Length > 0))
         {
             EngineLoop.RegisterScene(row.Split(',')[column], BuildLevelScene);
+        }
+    }
+
+    /// <summary>The PvP outland table: each outland's map (MapId) and its spawn points (PosPointCount).</summary>
+    const string PvpOutlandTable = "StreamingAssets/AssetBundles/CSV/CSVTables.unity3d/tables/PVPOutland.csv";
+
+    /// <summary>
+    /// The PvP level scenes (the maps PVPOutland names, loaded as VostokBigMap): each holds the
+    /// spawn points NetPosPointManager.Load looks for, PosPointCount of them, the first half camp 0
+    /// and the rest camp 1, numbered from 1 in each camp and 2 m apart; NetGameLevel makes the
+    /// match's actors itself. The art is engine assets.
+    /// </summary>
+    static void RegisterPvpScenes()
+    {
+        string outlands = System.IO.Path.Combine(EngineLoop.DataRoot, PvpOutlandTable);
+        string maps = System.IO.Path.Combine(EngineLoop.DataRoot, MapTable);
+        if (!System.IO.File.Exists(outlands) || !System.IO.File.Exists(maps)) return;
+        string[] outlandHeader = System.IO.File.ReadLines(outlands).First().Split(',');
+        string[] mapHeader = System.IO.File.ReadLines(maps).First().Split(',');
+        foreach (string[] outland in System.IO.File.ReadLines(outlands).Skip(1).Where(r => r.Trim().Length > 0).Select(r => r.Split(',')))
+        {
+            string mapId = outland[Array.IndexOf(outlandHeader, "MapId")];
+            int count = int.Parse(outland[Array.IndexOf(outlandHeader, "PosPointCount")]);
+            string[] map = System.IO.File.ReadLines(maps).Skip(1).Select(r => r.Split(',')).FirstOrDefault(r => r[Array.IndexOf(mapHeader, "Id")] == mapId);
+            if (map == null) continue;
+            EngineLoop.RegisterScene(map[Array.IndexOf(mapHeader, "MapName")], () =>
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    NetPosPoint point = Placeholders.Create("NetPosPoint", typeof(NetPosPoint)).GetComponent<NetPosPoint>();
+                    point.Camp = i < count / 2 ? NetPosPoint.PosPointCamp.Camp00 : NetPosPoint.PosPointCamp.Camp01;
+                    point.Id = i % (count / 2) + 1;
+                    point.transform.position = new Vector3(2f * (i % (count / 2)), 0f, i < count / 2 ? 0f : 20f);
+                }
+            });
         }
     }
 
@@ -258,13 +306,15 @@ public static class Program
         (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
         (typeof(ShopBhvr), typeof(ShopItem)),
         (typeof(ShopBhvr), typeof(EndlessPairItem)),
+        (typeof(MercenaryChooseBhvr), typeof(MercenaryChooseItem)),
     };
 
     /// <summary>
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
-    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only).
+    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), and
+    /// the in-level target message's label.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -288,6 +338,11 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // The target messages' label (the message table's messages all use font index 0).
+        UISystem.TargetShowBhvr targets = root.GetComponentsInChildren<UISystem.TargetShowBhvr>(true)[0];
+        GameObject message = Placeholders.Create("Label0", typeof(UILabel));
+        message.transform.SetParent(targets.transform, false);
+        targets.Labels = new[] { message.GetComponent<UILabel>() };
         // The gift bag list's row is a pair of bags.
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();

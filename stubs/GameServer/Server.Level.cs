@@ -119,12 +119,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Experience and coins of a won level: its outland's GetExp and GetCoin (no GiveExp in
-        /// Server.Items.cs yet: added as the sweep adds it).
+        /// Experience and coins of a won level: its outland's GetExp (GiveExp) and GetCoin.
         /// </summary>
-        private static void GiveLevelRewards(Character character, Dictionary<string, string> outland)
+        private void GiveLevelRewards(Character character, Dictionary<string, string> outland)
         {
-            character.Coins[(int)ECoinFamily.E_CoinFamily_Exp] += Number(outland, "GetExp");
+            GiveExp(character, Number(outland, "GetExp"));
             character.Coins[(int)ECoinFamily.E_CoinFamily_Coin] += Number(outland, "GetCoin");
         }
 

@@ -54,6 +54,7 @@ namespace GameServer
             RegisterEquip();
             RegisterModes();
             RegisterMap();
+            RegisterPvp();
             RegisterLevel();
             Listen(authPort);
             Listen(gamePort);
