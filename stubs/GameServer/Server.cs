@@ -55,6 +55,7 @@ namespace GameServer
             RegisterModes();
             RegisterMap();
             RegisterPvp();
+            RegisterLevel();
             Listen(authPort);
             Listen(gamePort);
         }

@@ -1,0 +1,207 @@
+using System.Reflection;
+using GameBase;
+using Gameplay;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A level's end, from the hall opened on a character logged in through the server stand-in: the
+    /// level begun as its mode screen begins it (GameFlow.GoToNextBattle) and loaded as LevelTests
+    /// loads it, up to the player's join, which stops at the worn weapon (ItemWeapon's hidden index
+    /// 82688), so no target can be reached by play. Each test goes on from the nearest point after it:
+    /// the end the targets' actions call (GamePlay.OutlandSucceed / OutlandFailed), then the
+    /// settler's reports, the server's answer, the TaskOver view and the way back to the hall.
+    /// </summary>
+    public class LevelEndTests : ServerTest
+    {
+        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
+        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
+        static LevelInfo SwitchCalledBack()
+        {
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
+            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
+            s_Target.SetValue(LevelLoader.Instance, level);
+            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
+            return level;
+        }
+
+        /// <summary>The outland begun from the hall as its screen begins it, loaded up to the player's join.</summary>
+        static GamePlay Begin(string account, int outlandId)
+        {
+            OpenHall(account, account);
+            SwitchCalledBack();
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = outlandId;
+            param.MainCid = GameContext.GetInstance().Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            return GameFlow.GetInstance().GetGamePlay();
+        }
+
+        static CharacterDataHub Hub
+        {
+            get { return GameContext.GetInstance(); }
+        }
+
+        [Fact]
+        public void ACampaignLevelWonGivesItsRewardsShowsThemAndGoesBackToTheHall()
+        {
+            GamePlay play = Begin("win", 1001);
+            // The hall's data as the level began (the server's answer to the start changes none).
+            uint energy = Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+
+            // The start point: the target's success as PVESettleAction calls it.
+            play.OutlandSucceed();
+            Assert.True(Until(() => Open<TaskOverMainMapView>()));
+            UISystem.TaskOverMainMapBhvr view = BehaviourLocator<TaskOverMainMapView, UISystem.TaskOverMainMapBhvr>.GetTaskProgressBar().GetBhvr();
+            CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById(1001);
+            Assert.Equal(outland.GetExp.ToString(), view.Exp.text);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + outland.GetCoin));
+            Assert.Equal(energy - outland.CostEnergy, Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy));
+            Assert.Equal(1, Hub.OutlandCompleteTimes(1001));
+
+            Input("click TaskOverMainMapBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.Null(GameFlow.GetInstance().GetGamePlay());
+        }
+
+        [Fact]
+        public void ALostLevelSpendsItsEnergyAndEntryGivesNothingAndGoesBackToTheHall()
+        {
+            GamePlay play = Begin("lose", 1001);
+            uint energy = Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+
+            // The start point: the target's failure as OutlandFailedAction calls it.
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverFailView>() && Hub.OutlandCompleteTimes(1001) == 1));
+            Assert.Equal(energy - CSVData.Outland.Instance.GetOutlandDataById(1001).CostEnergy, Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy));
+            Assert.Equal(coins, Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            Assert.Equal(0, Hub.GetOutlandType3NodeStars(1001));
+
+            Input("click TaskOverFailBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void AnEndlessRunReportsItsScoreKeepsTheBestAndListsItsRewardsBeforeTheHall()
+        {
+            GamePlay play = Begin("endless", 10001);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            // The run's score as the kill statistics add it.
+            GameStatistic.Instance.AddStatGain(StatGainType.EScore, 120);
+
+            // The start point: the refused revive's failure (OutlandFailed), an endless run's only end.
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverNoEndView>()));
+            UISystem.TaskOverNoEndBhvr view = BehaviourLocator<TaskOverNoEndView, UISystem.TaskOverNoEndBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.Equal("120", view.Score.text);
+            Assert.Equal("120", view.HighestScore.text);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(10001).GetCoin));
+
+            Input("click TaskOverNoEndBhvr/OnConfirm");
+            Assert.True(Open<NoEndTotalReward>());
+            Input("click NoEndTotalRewardBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void AnArenaWinOverABetterRankedCharacterTakesItsRankShownBackInTheHall()
+        {
+            OpenHall("bob", "Bob");
+            Restart();
+            OpenHall("ann", "Ann");
+            SwitchCalledBack();
+            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+            CharacterArenaData arena = GameContext<CharacterArenaData>.instance;
+            Assert.True(Until(() => arena.GetArenaEnemis().Count == 1));
+            Input("click ArenaBhvr/OnChallengeClick 0");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+
+            // The start point: the fight's target success (OutlandSucceed); the settler goes back to the hall.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            // The server's answer comes while the hall loads (LevelLoader waits before the switch).
+            Assert.True(Until(() => arena.SelfRank == 1));
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => Open<TaskOverArenaView>()));
+            Assert.True(BehaviourLocator<TaskOverArenaView, UISystem.TaskOverArenaBhvr>.GetTaskProgressBar().GetBhvr().Win.activeSelf);
+        }
+
+        [Fact]
+        public void AWonLevelKeepsTheStarsItsAchievementsReportAndALostOneAddsNone()
+        {
+            // The level's star achievements (2001: in time, kills, a custom prop) started as
+            // GamePlay.OnResourcesLoaded starts them.
+            GamePlay play = Begin("star", 2001);
+            play.AchieveCenter.Start();
+            play.OutlandFailed();
+            Assert.True(Until(() => Open<TaskOverFailView>()));
+            Assert.Equal(0, Hub.nje(2001));
+            Input("click TaskOverFailBhvr/OnConfirm");
+            SwitchCalledBack();
+
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = 2001;
+            param.MainCid = Hub.Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            play = GameFlow.GetInstance().GetGamePlay();
+            play.AchieveCenter.Start();
+            play.OutlandSucceed();
+            int bits = 0;
+            for (int i = 0; i < (int)GamePlayAchieve.AchievePos.Count; i++)
+            {
+                bits |= play.AchieveCenter.IsAchieved((GamePlayAchieve.AchievePos)i) ? 1 << i : 0;
+            }
+            Assert.True(Until(() => Open<TaskOverMainMapView>()));
+            Assert.True(Until(() => Hub.nje(2001) == bits));
+            Assert.Equal(1, bits);
+            Input("click TaskOverMainMapBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void RunningOutOfTimeAndGivingUpTheReviveLosesTheLevel()
+        {
+            GamePlay play = Begin("time", 1001);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+
+            // The start point: the time-up revive offer as GetRestTime makes it once the time is out.
+            play.WaitRevive(RevivePanel.ReviveType.TEAM_REVIVE, DieType.TIMEUP);
+            Assert.True(Open<RevivePanel>());
+            Input("click ReviveBhvr/OnGiveUp");
+            Assert.True(Until(() => Open<TaskOverFailView>() && Hub.OutlandCompleteTimes(1001) == 1));
+            Assert.Equal(coins, Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            Input("click TaskOverFailBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void TheKillsALevelReportsCountOnTheServerUntilTheirTaskIsFinished()
+        {
+            GamePlay play = Begin("kills", 1001);
+            CharacterQuestData quests = GameContext.Quest;
+            Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1001).State);
+
+            // The level's kill events are batched by CounterTrigger and sent by the settlement
+            // (SendEventToServer), whose TaskCounterCsv.IsFillCondition stops at the packet's
+            // MapFlags sized by the hidden ConstantTable 20736. The start point: the batch's packet
+            // as SendAllEventToServer sends it (ten kills, the kill task's counter), then the
+            // target's success.
+            NetworkDispatcher.Send(new PlayerMapAckPacket((uint)EEventId.KILLMONSTER, new int[6], 10));
+            play.OutlandSucceed();
+            Assert.True(Until(() => quests.GetTaskById(1001).State == ETaskState.EFinish));
+            Input("click TaskOverMainMapBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+    }
+}
