@@ -64,6 +64,9 @@ namespace Game.Tests
             ((IList)typeof(ObjCache).GetField("mTempCacheDicList", Static).GetValue(null)).Clear();
             typeof(ObjCache).GetField("mTempCacheDic", Static).SetValue(null, null);
             typeof(AtlasManager).GetField("instance", Static).SetValue(null, null);
+            // The game's clock: a level left paused (its end, the revive offer) would keep the
+            // engine's time scale at 0, and the boot's timed waits would never end.
+            TimeSource.ResetAll();
         }
 
         /// <summary>Boots as the host does (its scenes) and runs frames in real time until done, at most 20 s.</summary>
