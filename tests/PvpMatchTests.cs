@@ -10,6 +10,7 @@ using NetGame.GamePlay;
 using NetGame.Player;
 using ShareCode.AC;
 using UnityEngine;
+using UISystem;
 using UnityEngine.StandIn;
 using Util;
 using Xunit;
@@ -32,7 +33,8 @@ namespace Game.Tests
         const uint RoomHash = 99;
         const uint OtherCid = 4242;
 
-        readonly ArenaServer.Server Arena = new ArenaServer.Server(RepoData, ArenaServer.Server.DefaultPort, 5001);
+        /// <summary>The arena server, started for the room's outland (no message tells it the outland).</summary>
+        ArenaServer.Server Arena;
 
         static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
         static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -43,7 +45,10 @@ namespace Game.Tests
             {
                 NetMessageManager.Instance.Close();
             }
-            Arena.Dispose();
+            if (Arena != null)
+            {
+                Arena.Dispose();
+            }
             base.Dispose();
         }
 
@@ -62,12 +67,13 @@ namespace Game.Tests
         /// The hall on a logged-in character, then the match the game server names for the room
         /// (outland 5001): the arena map loads and the client joins the arena.
         /// </summary>
-        static NetGameLevel EnterMatch()
+        NetGameLevel EnterMatch()
         {
             OpenHall("pvp1", "Pvp");
             SwitchCalledBack();
             CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
             pvp.OutlandId = 5001;
+            Arena = new ArenaServer.Server(RepoData, ArenaServer.Server.DefaultPort, (int)pvp.OutlandId);
             pvp.roomId = RoomId;
             ArenaNamePacket arena = new ArenaNamePacket();
             arena.Nick = ArenaServer.Server.Address;
@@ -145,6 +151,36 @@ namespace Game.Tests
                 Assert.True(Until(() => NetMessageManager.Instance == null && Arena.RoomCount == 1));
             }
             Assert.True(Until(() => Arena.RoomCount == 0));
+        }
+
+        /// <summary>
+        /// The program's own join: Ann's quick match fills Bob's (PvpRoomTests' second client) and the
+        /// game server begins it; its ArenaNamePacket takes Ann's client through EnterArena to the
+        /// room outland's map and, from the switch's callback, to the arena and into the battle with
+        /// Bob's arena client. The arena's login and join carry no outland (ArenaLoginParam: hash,
+        /// room and cid), so the arena is started for the outland the room's detail names.
+        /// </summary>
+        [Fact]
+        public void TheRoomsBeginOnTheGameServerTakesItsPlayersIntoTheArenasMatch()
+        {
+            OpenHall("ann", "Ann");
+            SwitchCalledBack();
+            CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
+            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+            using (PvpRoomTests.OtherClient bob = new PvpRoomTests.OtherClient())
+            {
+                bob.Send(new ArenaSettingsPacket { Flag1 = (byte)pvp.teamMode, Flag2 = (byte)pvp.PvpMode, Flag3 = (byte)pvp.PlayMode,
+                    Flag4 = (byte)pvp.PlayMenu, Flag5 = (byte)pvp.FireMode });
+                Input("click PvpEntryBhvr/OnQuickMatch");
+                Assert.True(bob.Pump(() => bob.Arena != null && pvp.RoomHash == bob.Arena.Color));
+                Arena = new ArenaServer.Server(RepoData, bob.Arena.Index, (int)pvp.OutlandId);
+                Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
+                uint bobCid = pvp.GetLeftMembers().Values.Concat(pvp.GetRightMembers().Values).Single(p => p.IsUsing && p.cid != GameContext.GetCharacterData().LastUpdateTick).cid;
+                using (TestClient other = new TestClient(bob.Arena.Color, pvp.roomId, bobCid))
+                {
+                    Assert.Equal(bobCid, Battle(GameFlow.GetNetGameLevel()).theirs.Cid);
+                }
+            }
         }
 
         /// <summary>The battle begun between the game client and the test client; their pawns.</summary>

@@ -17,7 +17,7 @@ namespace Game.Tests
     public class PvpRoomTests : ServerTest
     {
         /// <summary>Bob's client: logs the account in, makes or enters Bob in zone 1, then plays Bob.</summary>
-        sealed class OtherClient : IDisposable
+        internal sealed class OtherClient : IDisposable
         {
             public readonly NetworkDispatcher Net = new NetworkDispatcher();
             public ServerLoginPacket Login;
