@@ -136,6 +136,8 @@ namespace Game.Tests
             Assert.Equal(hub.GetAttack() + hub.GetDefense(), ranks[0].mRankValue);
             BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(bob);
             Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().GetBhvr().Mood.text == "Topgun"));
+            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(ann);
+            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().GetBhvr().Power.text == ranks[0].mRankValue.ToString()));
         }
     }
 }

@@ -134,6 +134,8 @@ namespace Game.Tests
                 Assert.Equal(bob.RoomId, Pvp.roomId);
                 Assert.False(Pvp.IsRoomOwner());
             }
+            // Bob's client lost, he is out of the room, whose owner Ann becomes.
+            Assert.True(Until(() => Pvp.IsRoomOwner() && Pvp.CountLeftPlayer() == 0));
         }
 
         [Fact]

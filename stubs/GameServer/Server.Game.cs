@@ -2,6 +2,7 @@
 // account), the server time, the player info, the ping and the other players' lists.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Gameplay;
 
 namespace GameServer
@@ -141,6 +142,10 @@ namespace GameServer
                 node.Cid = character.Id;
                 node.mCName = character.Name;
                 node.mCLevel = (byte)character.Level;
+                // Attack and defence as the client computes them (CharacterDataHub.GetAttack, GetDefense):
+                // the worn weapons' and the worn helmet's and armour's combat power, as the rankings count it.
+                node.mAttack = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEP_WEAPON || e.mEquipPos == (byte)EEquipPos.EEP_DEPUTY_WEAPON).Sum(e => (long)CombatPower(e));
+                node.mDefen = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEquipPos_Cap || e.mEquipPos == (byte)EEquipPos.EEquipPos_Shape).Sum(e => (long)CombatPower(e));
                 nodes.Add(node);
             }
             PlayerSimpleListPacket reply = new PlayerSimpleListPacket();

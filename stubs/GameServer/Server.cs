@@ -132,6 +132,10 @@ namespace GameServer
                 connection.Close();
                 lock (mLock)
                 {
+                    if (connection.Character != null)
+                    {
+                        Leave(connection.Character);
+                    }
                     mConnections.Remove(connection);
                 }
             }
