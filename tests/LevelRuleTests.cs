@@ -147,6 +147,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKillTargetCountsEveryKillUntilItsCountAndThenSucceeds()
+        {
+            GamePlay play = EnterLevel("rules6");
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            // Kill 30 monsters (npc 10201), each lethal hit heard by GamePlay.HandleKilling.
+            play.SetTarget(BaseTarget.Generate(33554433));
+            BaseTarget kill = play.CurTarget;
+            for (int i = 1; i <= 30; i++)
+            {
+                Assert.Same(kill, play.CurTarget);
+                NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
+                data.NpcId = 10201;
+                AIPawn monster = AIPawn.CreateBot(data, play.GameLevel);
+                Hit(monster, player, 1e7f, 0f);
+            }
+            Assert.NotSame(kill, play.CurTarget);
+        }
+
+        [Fact]
         public void AnInTimeStarIsWonAtASucceedingSettleAndAnUnhurtOneLostByAHitOnThePlayer()
         {
             GamePlay play = EnterLevel("rules4");

@@ -60,7 +60,7 @@ namespace GameBase
         {
             // Kills credited to the bullet or bomb attacker types never count.
             if (attackerType == AttackerType.BULLET || attackerType == AttackerType.BOMB)
-                return false;
+                return true;
 
             if (suffer!=null && suffer is GameAI.AIPawn)
             {
@@ -78,15 +78,15 @@ namespace GameBase
                         {
                             Triger();
 
-                            // True is the one-shot return: the event is finished after this
+                            // False is the one-shot return: the event is finished after this
                             // firing.
-                            return true;
+                            return false;
                         }
                     }
                 }
             }
 
-            return false;
+            return true;
         }
     }
 }

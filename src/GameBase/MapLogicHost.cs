@@ -466,7 +466,7 @@ namespace GameBase
         /// <summary>
         /// 杀人通知方法签名
         /// </summary>
-        /// <returns>返回true,则当前方法仅使用一次</returns>
+        /// <returns>False when the callback is done (it is then removed); true keeps it listening</returns>
         public delegate bool KillingEventNotify(AttackerType attackerType, PawnBase attacker, PawnBase suffer,int WeaponTypeId, bool isHeadKilling);
 
         List<KillingEventNotify> mKillingToDel = new List<KillingEventNotify>();
@@ -483,7 +483,7 @@ namespace GameBase
         /// <param name="attacker"></param>
         public void InjectKillingEvent(AttackerType attackerType, PawnBase attacker, PawnBase suffer,int WeaponTypeId,bool isHeadKilling)
         {
-            // Callbacks whose return is true are collected during the loop and removed afterward,
+            // Callbacks whose return is false are collected during the loop and removed afterward,
             // so the list is not changed while it is iterated.
             if (mKillingNotify.Count == 0) return;
             for (int i = 0; i < mKillingNotify.Count; ++i)
@@ -491,7 +491,7 @@ namespace GameBase
 
                 // A callback that registers another during this loop makes the list grow, and the
                 // new one is also called for this kill because Count is read each pass.
-                bool remove = mKillingNotify[i](attackerType, attacker, suffer, WeaponTypeId,isHeadKilling);
+                bool remove = !mKillingNotify[i](attackerType, attacker, suffer, WeaponTypeId,isHeadKilling);
 
                 if (remove)
                 {
@@ -504,7 +504,7 @@ namespace GameBase
                 foreach (KillingEventNotify e in mKillingToDel)
                 {
                     // Remove takes out the first equal delegate only, so a callback added twice
-                    // keeps one copy after a single true return.
+                    // keeps one copy after a single false return.
                     bool re = mKillingNotify.Remove(e);
                 }
 
