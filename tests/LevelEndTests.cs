@@ -136,6 +136,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHuntBegunFromTheHuntingScreenShowsItsResultAndGoesBackToTheHall()
+        {
+            OpenHall("hunt", "hunt");
+            SwitchCalledBack();
+            BehaviourLocator<HuntingWindow, UISystem.HuntingBhvr>.GetTaskProgressBar().kag();
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            Input("click HuntingBhvr/OnBegin");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+
+            // The start point: the target's success as PVESettleAction calls it.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            Assert.True(Until(() => Open<HuntResultWindow>()));
+            CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById(9001);
+            Assert.Equal(outland.GetCoin.ToString(), BehaviourLocator<HuntResultWindow, UISystem.HuntResultBhvr>.GetTaskProgressBar().GetBhvr().mCoin.text);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + outland.GetCoin));
+            Input("click HuntResultBhvr/hide");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
+        public void ATrainingLevelBegunFromTheExperienceScreenGoesBackToTheHallOnItsEnd()
+        {
+            OpenHall("train", "train");
+            SwitchCalledBack();
+            BehaviourLocator<FpsExperienceWindow, FpsExperienceBhvr>.GetTaskProgressBar().OpenWindow();
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            Input("click FpsExperienceBhvr/EOnLevelClicked 0");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Assert.Equal(7001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+
+            // The start point: the target's success; the settler's training branch goes back to the hall.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(7001).GetCoin));
+        }
+
+        [Fact]
         public void AWonLevelKeepsTheStarsItsAchievementsReportAndALostOneAddsNone()
         {
             // The level's star achievements (2001: in time, kills, a custom prop) started as

@@ -58,12 +58,12 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Opens on the elite outlands (at most five) with the one last chosen.
+        /// Opens on the hunting outlands (at most five) with the one last chosen.
         /// </summary>
         public override void OpenWindow()
         {
             base.OpenWindow();
-            System.Collections.Generic.List<OutlandData> list = Outland.Instance.GetOutlandDataList(EOutlandType.EliteCopy);
+            System.Collections.Generic.List<OutlandData> list = Outland.Instance.GetOutlandDataList(EOutlandType.EOutlandType_Hunting);
             for (int i = 0; i < outlandDataList.Length; i++)
             {
                 outlandDataList[i] = i < list.Count ? list[i] : null;
