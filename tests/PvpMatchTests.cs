@@ -75,7 +75,11 @@ namespace Game.Tests
             arena.Color = RoomHash;
             pvp.EnterPvpRoomProceser(arena);
             Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
-            return GameFlow.GetNetGameLevel();
+            // The map's load connects the arena on its own time: the game client is the room's
+            // first player (camp A) once its pawn came, before the other logs in.
+            NetGameLevel level = GameFlow.GetNetGameLevel();
+            Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1));
+            return level;
         }
 
         /// <summary>
