@@ -40,6 +40,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStartsHeadAndFrameAreWornFromTheProfileAndAHeadIsListedOwnedOrNot()
+        {
+            // The lists' row prefab is not among the host's (Program.s_Rows), so the windows' lists
+            // stay empty: a row's click goes in as the list's grid passes it on (NormalList.ClickNotify).
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Input("click GameHallBhvr/HeadBtnMsg", "click MySelfInfoBhvr/ChangeHeadMsg", "click HeadIconBhvr/ShowNoHaveHead");
+            NormalList heads = BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().GetBhvr().NormalList;
+            heads.ClickNotify(hub.GetMePKHeadDataList()[0].Ulid);
+            Input("click HeadIconBhvr/ShowHaveHead");
+            heads.ClickNotify(hub.GetMePKHeadDataList()[0].Ulid);
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head) != null));
+            Assert.Equal(24011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head).ItemTypeId);
+
+            Input("click HeadIconBhvr/HideBtnMsg", "click MySelfInfoBhvr/ChangeHeadbackMsg");
+            BehaviourLocator<HeadBackWindow, HeadBackBhvr>.GetTaskProgressBar().GetBhvr().NormalList.ClickNotify(hub.GetMePKBorderDataList()[0].Ulid);
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame) != null));
+            Assert.Equal(23011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame).ItemTypeId);
+        }
+
+        [Fact]
+        public void TheAttributesWearTheStartsHelmetAndArmourWhoseComponentsNeedAMaterialNotOwned()
+        {
+            GameHallBhvr hall = OpenHall("ann", "Ann").GetBhvr();
+            CharacterDataHub hub = GameContext.GetInstance();
+            Assert.Equal("0", hall.Defense.text);
+            Input("click GameHallBhvr/ClickCharacterAttribute", "click CharacterAttributesBhvr/OnClickWear");
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.EEquipPos_Cap) != null && hub.GetOnEquipItemByPos(EEquipPos.EEquipPos_Shape) != null));
+            Assert.Equal(hub.GetDefense().ToString(), hall.Defense.text);
+            Assert.NotEqual(0u, hub.GetDefense());
+
+            // On the armour (the main weapon's second hole has its material in the start).
+            Input("click CharacterAttributesBhvr/OnClickLvUp", "click EquipCompUpBhvr/OnAutoLevelUpClick");
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT),
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+        }
+
+        [Fact]
         public void AGuideStepPostedWhileTheNewbieGuideTagIsUnsetShowsTheGuideMaskAndNoneOnceTheNewbieOutlandSetIt()
         {
             // The posters (a won outland's settle in GamePlaySettler, EquipEnhanceLvlUpCtrl's card add)

@@ -64,9 +64,9 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             BagPanel bag = BehaviourLocator<BagPanel, BagBhvr>.GetTaskProgressBar();
             Input("click GameHallBhvr/BagBtnMsg");
-            Assert.True(Until(() => bag.isActive && bag.ItemCount == 2));
+            Assert.True(Until(() => bag.isActive && bag.ItemCount == 6));
             Input("click BagBhvr/OnClickEquipType 2");
-            Assert.Equal(0, bag.ItemCount);
+            Assert.Equal(4, bag.ItemCount);
             Input("click BagBhvr/OnItemTypeBtn 3");
             Assert.Equal(2, bag.ItemCount);
 
