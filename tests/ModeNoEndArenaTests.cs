@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEliteOutlandsEntriesResetThreeTimesADay()
+        public void AHuntingOutlandsEntriesResetThreeTimesADay()
         {
             OpenHall("hun", "Hun");
             BehaviourLocator<HuntingWindow, HuntingBhvr>.GetTaskProgressBar().kag();
