@@ -67,6 +67,9 @@ namespace Game.Tests
             // The game's clock: a level left paused (its end, the revive offer) would keep the
             // engine's time scale at 0, and the boot's timed waits would never end.
             TimeSource.ResetAll();
+            // The newbie guide's steps: a step posted by an earlier test (a training level's end)
+            // would show the guide mask over the next character's windows.
+            typeof(NewbieGuide).GetField("mInstance", Static).SetValue(null, null);
         }
 
         /// <summary>Boots as the host does (its scenes) and runs frames in real time until done, at most 20 s.</summary>
