@@ -229,7 +229,8 @@ namespace Game.Tests
                 Assert.True(Until(() => !theirs.IsDead()));
                 Assert.Equal(10, theirs.PosPointId);
                 Assert.Equal(1, other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerDead));
-                Assert.Equal(2, other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerAlive));
+                // The test client hears the revive on its own connection, after the game client may.
+                Assert.True(Until(() => other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerAlive) == 2));
             }
         }
 
