@@ -9,6 +9,7 @@
 //   dotnet run --project host [-- --frames N] [--data DIR] [--update-mode MODE] [--config-host URL] [< input]
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -313,8 +314,8 @@ public static class Program
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
-    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), and
-    /// the in-level target message's label.
+    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), the
+    /// customer service window's question line, and the in-level target message's label.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -338,6 +339,11 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // The customer service window's question line (its list's size comes from the prefab).
+        UISystem.CustomerServiceBhvr service = root.GetComponentsInChildren<UISystem.CustomerServiceBhvr>(true)[0];
+        GameObject line = Placeholders.Create("SendInput0", typeof(UIInput));
+        line.transform.SetParent(service.transform, false);
+        service.SendInputList = new List<UIInput> { line.GetComponent<UIInput>() };
         // The target messages' label (the message table's messages all use font index 0).
         UISystem.TargetShowBhvr targets = root.GetComponentsInChildren<UISystem.TargetShowBhvr>(true)[0];
         GameObject message = Placeholders.Create("Label0", typeof(UILabel));

@@ -69,5 +69,17 @@ namespace Game.Tests
             Input("click Mailbhvr/OnGetAll");
             Assert.True(Until(() => mails.GetMails().TrueForAll(mail => !mail.HasRewardToTake())));
         }
+
+        [Fact]
+        public void AQuestionToCustomerServiceIsSentOnceTypedAndASecondIsRefusedWhileTheFirstWaits()
+        {
+            OpenHall("ann", "Ann");
+            Input("click GameHallBhvr/ShowWinBtnMsg", "click MenuBhvr/ClickHelp", "click HelpBhvr/ShowCustomerServiceWin", "click CustomerServiceBhvr/SureBtn");
+            Assert.True(Open<CustomerServiceWindow>());
+            Input("type CustomerServiceBhvr/SendInput0 Where is my mail?", "click CustomerServiceBhvr/SureBtn");
+            Assert.Equal(string.Empty, CustomerServiceWindow.GetTaskProgressBar().GetBhvr().SendInputList[0].value);
+            Input("type CustomerServiceBhvr/SendInput0 And my energy?", "click CustomerServiceBhvr/SureBtn");
+            Assert.True(Until(() => Refused(EErrorCode.E_ECode_FeedBack_HaveUnAns)));
+        }
     }
 }
