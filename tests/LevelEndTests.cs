@@ -156,6 +156,23 @@ namespace Game.Tests
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
         }
 
+        [Fact]
+        public void ATrainingLevelBegunFromTheExperienceScreenGoesBackToTheHallOnItsEnd()
+        {
+            OpenHall("train", "train");
+            SwitchCalledBack();
+            BehaviourLocator<FpsExperienceWindow, FpsExperienceBhvr>.GetTaskProgressBar().OpenWindow();
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            Input("click FpsExperienceBhvr/EOnLevelClicked 0");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Assert.Equal(7001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+
+            // The start point: the target's success; the settler's training branch goes back to the hall.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(7001).GetCoin));
+        }
 
         [Fact]
         public void AWonLevelKeepsTheStarsItsAchievementsReportAndALostOneAddsNone()
