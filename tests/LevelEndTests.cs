@@ -16,19 +16,7 @@ namespace Game.Tests
     /// </summary>
     public class LevelEndTests : ServerTest
     {
-        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
-        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
 
-        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
-        static LevelInfo SwitchCalledBack()
-        {
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
-            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
-            s_Target.SetValue(LevelLoader.Instance, level);
-            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
-            return level;
-        }
 
         /// <summary>The outland begun from the hall as its screen begins it, loaded up to the player's join.</summary>
         static GamePlay Begin(string account, int outlandId)

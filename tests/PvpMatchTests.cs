@@ -36,8 +36,6 @@ namespace Game.Tests
         /// <summary>The arena server, started for the room's outland (no message tells it the outland).</summary>
         ArenaServer.Server Arena;
 
-        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
-        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
 
         public override void Dispose()
         {
@@ -52,16 +50,6 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
-        static LevelInfo SwitchCalledBack()
-        {
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
-            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
-            s_Target.SetValue(LevelLoader.Instance, level);
-            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
-            return level;
-        }
 
         /// <summary>
         /// The hall on a logged-in character, then the match the game server names for the room

@@ -34,6 +34,20 @@ namespace Game.Tests
             base.Dispose();
         }
 
+        static readonly System.Reflection.FieldInfo s_Pending = typeof(GameBase.LevelLoader).GetField("mLevelToSwitch", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        static readonly System.Reflection.FieldInfo s_Target = typeof(GameBase.LevelLoader).GetField("mTargetLevel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
+        protected static GameBase.LevelInfo SwitchCalledBack()
+        {
+            Until(() => (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance) != GameBase.LevelInfo.InvalidLevel);
+            GameBase.LevelInfo level = (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance);
+            s_Target.SetValue(GameBase.LevelLoader.Instance, level);
+            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            Until(() => (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance) == GameBase.LevelInfo.InvalidLevel);
+            return level;
+        }
+
         /// <summary>Runs the host's commands, one a line.</summary>
         protected static void Input(params string[] lines)
         {
