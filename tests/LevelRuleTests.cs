@@ -1,4 +1,3 @@
-using System.Reflection;
 using GameAI;
 using GameBase;
 using Gameplay;
@@ -20,25 +19,6 @@ namespace Game.Tests
     /// </summary>
     public class LevelRuleTests : ServerTest
     {
-        static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
-        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        static void SwitchCalledBack()
-        {
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
-            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
-            s_Target.SetValue(LevelLoader.Instance, level);
-            if (level.IsSyncLevel())
-            {
-                Application.LoadLevel(level.Name);
-            }
-            else
-            {
-                ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
-            }
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
-        }
-
         /// <summary>Campaign level 1001 from the hall, up to the player's pawn.</summary>
         static GamePlay EnterLevel(string name)
         {

@@ -43,7 +43,14 @@ namespace Game.Tests
             Until(() => (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance) != GameBase.LevelInfo.InvalidLevel);
             GameBase.LevelInfo level = (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance);
             s_Target.SetValue(GameBase.LevelLoader.Instance, level);
-            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            if (level.IsSyncLevel())
+            {
+                UnityEngine.Application.LoadLevel(level.Name);
+            }
+            else
+            {
+                ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
+            }
             Until(() => (GameBase.LevelInfo)s_Pending.GetValue(GameBase.LevelLoader.Instance) == GameBase.LevelInfo.InvalidLevel);
             return level;
         }
