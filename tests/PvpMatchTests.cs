@@ -69,10 +69,12 @@ namespace Game.Tests
             arena.Color = RoomHash;
             pvp.EnterPvpRoomProceser(arena);
             Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
-            // The map's load connects the arena on its own time: the game client is the room's
-            // first player (camp A) once its pawn came, before the other logs in.
+            // The map's load loads the outland's gameplay prefab (GameFlow's GamePlayLoader), then
+            // connects the arena on its own time: the game client is the room's first player
+            // (camp A) once its pawn came, before the other logs in.
             NetGameLevel level = GameFlow.GetNetGameLevel();
             Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1));
+            Assert.NotNull(GameObject.Find("pvp_5001(Clone)"));
             return level;
         }
 

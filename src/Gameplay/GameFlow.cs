@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CSVData;
 using GameBase;
 using NetGame;
 using NetGame.GamePlay;
@@ -169,17 +170,19 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// On arriving at the arena map: the player joins the arena server with the arena level, and
-		/// the players' position points are read from this flow's manager.
+		/// On arriving at the arena map: the players' position points are read from a new manager
+		/// for the PvP outland, and its gameplay prefab loads; GamePlayLoader then loads the points
+		/// and StartGamePlay joins the arena.
 		/// </summary>
 		public static void InitVostokPlayer()
 		{
-			GameContext.GetInstance().GetPvp().ConnectArena(GetNetGameLevel());
-			if (posPointManager == null)
-			{
-				posPointManager = new NetPosPointManager();
-			}
+			PVPOutlandCSV.PVPOutlandItem outland = PVPOutlandCSV.Instance.GetItem((int)GameContext.GetInstance().GetPvp().OutlandId);
+			posPointManager = new NetPosPointManager();
+			posPointManager.Init(outland.Mode, outland.GameLogicId, outland.MapId, outland.GamePlayRes);
 			NetGame.Main.MapRef = posPointManager;
+			GamePlayLoader loader = new GamePlayLoader();
+			loader.gamePlayResURL = posPointManager.GamePlayRes;
+			ObjCache.StartDownload(new string[] { loader.gamePlayResURL }, loader.LoadGamePlayObject, null, ObjCache.CacheType.WORLD_CACHE, ABContainer.GetABPathType(ResGroup.SCENE), false);
 		}
 
 		/// <summary>
@@ -195,11 +198,17 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Builds the level and its gameplay for the current init param; the gameplay then loads
-		/// its map.
+		/// On the arena map (its gameplay loaded), the player joins the arena server with the arena
+		/// level. Otherwise builds the level and its gameplay for the current init param; the
+		/// gameplay then loads its map.
 		/// </summary>
 		public static void StartGamePlay()
 		{
+			if (LevelLoader.Instance.LevelLoaded.Type == LevelType.VostokBigMap)
+			{
+				GameContext.GetInstance().GetPvp().ConnectArena(GetNetGameLevel());
+				return;
+			}
 			EndGamePlay();
 			switchRegistry = new SwitchRegistry();
 			if (!GamePlayCreater.CreateGamePlay(switchRegistry, initParam))
