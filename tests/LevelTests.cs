@@ -57,5 +57,37 @@ namespace Game.Tests
             // LoadPawnDataFromDB: the character's data, read up to its weapons.
             Assert.Equal("Lev", pawn.NickNameValue);
         }
+
+        /// <summary>
+        /// The same level's player, past the join's stop: its body model, loading since before the
+        /// weapons, makes its entity (PawnBodyShape calls AnimFinish) with the PlayerModule that
+        /// reads the input and is GameGlobals.Player. The pawn starts dead (LoadPawnDataFromDB's
+        /// isDead from the hidden ConstantTable.GetInt(69319)), so PlayerModule.viewProcess writes
+        /// no move into the entity's state that PlayerController.UpdateMovement reads.
+        /// </summary>
+        [Fact]
+        public void TheHostsAxesAndFireKeyReachTheMainPlayersModuleAndStopAtItsDeadEntity()
+        {
+            OpenHall("level2", "Inp");
+            SwitchCalledBack();
+            GamePlayInitParam param = new GamePlayInitParam();
+            param.OutlandId = 1001;
+            param.MainCid = GameContext.GetInstance().Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Pawn pawn = Object.FindObjectOfType<Pawn>();
+            Assert.True(Until(() => pawn.PlayerEntity != null));
+            Assert.Same(pawn.PlayerEntity.PlyMdl, GameGlobals.Player);
+
+            Input("axis Horizontal 1", "axis Mouse X 2", "key Mouse0 down", "wait 2");
+            InputResponder.InputHandler handler = GameGlobals.Player.InputResponser.GetInputHandler();
+            Assert.Equal(pawn.transform.right, handler.Move.GetDirection());
+            Assert.Equal(1f, handler.Move.GetSpeed());
+            Assert.Equal(2f, handler.View.DeltaX);
+            Assert.True(handler.FireDown);
+            Assert.True(pawn.Dead);
+            Assert.Equal(Vector3.zero, pawn.PlayerEntity.drg.edq.egx);
+        }
     }
 }

@@ -19,7 +19,8 @@ namespace Gameplay
 
         /// <summary>
         /// Binds the entity to its pawn and animation and builds its modules. An AI pawn's brain
-        /// starts at once; every entity joins the tracker so others can find it as a target.
+        /// starts at once, the main player's module starts its brain and takes its input; every
+        /// entity joins the tracker so others can find it as a target.
         /// </summary>
         public void dsq(PawnBase pawn, Animation anim, ItemKind kind)
         {
@@ -42,6 +43,13 @@ namespace Gameplay
                 animationSet = AnimationSetBase.Create(this, kind);
                 SeqMdl = new AnimController(this, anim);
                 EntityBrain.StartUp();
+            }
+            else if (pawn == Shortcut.GetMainChar())
+            {
+                // The local player's module reads its input and is published as GameGlobals.Player.
+                PlyMdl = new PlayerModule();
+                PlyMdl.Awake(this);
+                PlyMdl.OnEntityInit();
             }
             AgentTracker.Add(this);
         }
@@ -251,8 +259,8 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Per-frame update from the pawn: the velocity others lead their shots with, then the
-        /// brain, the turning and the animation.
+        /// Per-frame update from the pawn: the velocity others lead their shots with, the player's
+        /// input, then the brain, the turning and the animation.
         /// </summary>
         public void UpdateViewPos()
         {
@@ -267,6 +275,10 @@ namespace Gameplay
                 Behavior.eer = (position - lastPosition) / delta;
             }
             lastPosition = position;
+            if (PlyMdl != null)
+            {
+                PlyMdl.Update();
+            }
             if (EntityBrain != null && !Pawn.Dead)
             {
                 EntityBrain.Tick(delta);
@@ -318,11 +330,17 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// The pawn is being destroyed: the entity leaves the tracker and drops its modules.
+        /// The pawn is being destroyed: the entity leaves the tracker and drops its modules (the
+        /// player's module gives up its input and GameGlobals.Player).
         /// </summary>
         public void Release()
         {
             AgentTracker.Remove(this);
+            if (PlyMdl != null)
+            {
+                PlyMdl.OnEntityDestroy();
+                PlyMdl = null;
+            }
             if (EntityBrain != null)
             {
                 EntityBrain.StopMachine();
