@@ -21,23 +21,11 @@ namespace Game.Tests
     public class LevelTests : ServerTest
     {
         static readonly FieldInfo s_Pending = typeof(LevelLoader).GetField("mLevelToSwitch", BindingFlags.NonPublic | BindingFlags.Instance);
-        static readonly FieldInfo s_Target = typeof(LevelLoader).GetField("mTargetLevel", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        /// <summary>What the atlas switch's callback in LevelLoader.DelayLoadLevel does for the pending level.</summary>
-        static LevelInfo SwitchCalledBack()
-        {
-            LevelInfo level = (LevelInfo)s_Pending.GetValue(LevelLoader.Instance);
-            s_Target.SetValue(LevelLoader.Instance, level);
-            ResKit.DynamicSceneLoader.LoadScene(ResKit.SceneType.World, level.Name);
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) == LevelInfo.InvalidLevel);
-            return level;
-        }
 
         [Fact]
         public void ACampaignLevelBegunFromTheHallLoadsItsMapAndJoinsThePlayer()
         {
             OpenHall("level1", "Lev");
-            Until(() => (LevelInfo)s_Pending.GetValue(LevelLoader.Instance) != LevelInfo.InvalidLevel);
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
 
             GamePlayInitParam param = new GamePlayInitParam();
