@@ -146,6 +146,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLevelsLogicRowSetsItsKillTargetAndSwitchesOnItsEnemyStartPoint()
+        {
+            GamePlay play = EnterLevel("rules7");
+            // The start point: StartLevelLogic's first line, after the join's stop (pve_cfg row 1001).
+            play.GameLevel.hrl().PVELoadLogic(1001, 1001);
+            Assert.IsType<KillTarget>(play.CurTarget);
+            Assert.Equal(33554433, play.CurTarget.TargetId);
+            Assert.True(Ticking(play, () => Alive().Length > 0));
+        }
+
+        [Fact]
         public void AnInTimeStarIsWonAtASucceedingSettleAndAnUnhurtOneLostByAHitOnThePlayer()
         {
             GamePlay play = EnterLevel("rules4");
