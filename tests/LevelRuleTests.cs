@@ -63,8 +63,13 @@ namespace Game.Tests
         public void AHitLosesTheTargetsArmourShareAndACriticalHitDoublesIt()
         {
             GamePlay play = EnterLevel("rules1");
+            AIPawn spawned = null;
+            GameFlow.gpm().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
             AIPawn monster = FirstMonster(play);
             Pawn player = Object.FindObjectOfType<Pawn>();
+            // Its load (AIPawn.OnAssetsLoaded) ends on the NPC placeholders: the model built on the skeleton.
+            Assert.True(Until(() => spawned == monster));
+            Assert.NotNull(monster.GetAnimEventHandler().GetComponent<Animation>());
             // npc 10201: 2500 HP, armour 50 keeps 100/150 of a hit.
             Assert.Equal(2500f, monster.Health);
             Hit(monster, player, 150f, 0f);
