@@ -175,6 +175,48 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// The match's HUD: the map's arrival opens its desktop (UIManager.SwitchPVPDesktop: HP, prompt,
+        /// kill news, map name) and the game play its mode's (the kill count with the outland's target,
+        /// the radar the outland shows). The game client's player is hit by the other: its HP display
+        /// follows the HP the arena replicates for it (the stand-in's start, 30 down), and is back at
+        /// the start once it revives. Its kill of the other is the news in the self and enemy colours
+        /// and opens the kill streak. The player is NetShortcut's main
+        /// char only from its death on: the player command's data waits for the pawn, which became
+        /// ready as its weapon's dependent, and NetGameLevel re-reads only a replicated actor's own
+        /// dependents, so the command is read again only when the pawn's data next changes.
+        /// </summary>
+        [Fact]
+        public void TheMatchsHudShowsTheMapTheTargetTheMainPlayersHpAndItsKills()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                (NetPlayerPawn mine, NetPlayerPawn theirs) = Battle(level);
+                Assert.True(Open<PvpHpView>() && Open<PvpPromptView>() && Open<PvpScrollView>() && Open<PvpSceneNameView>() && Open<PvpCountView>() && Open<PvpRadarView>());
+                Assert.Equal("Rail Depot", BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetTaskProgressBar().GetBhvr().SceneName.text);
+                Assert.Equal("50", BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().GetBhvr().TargetText.text);
+
+                int start = SecureInt.GetValue(mine.PropertyDyn.Target);
+                NetGame.Weapon.NetWeapon gun = level.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == theirs);
+                other.Call(gun.ActorId, PRCFuncProtocol.RPC_CA_FireDamage_WeaponBase, mine.ActorId, Vector3.zero, Vector3.forward, 30f, (sbyte)0,
+                    theirs.ActorId, gun.ActorId, 0, (byte)HitBoxPos.Body, 0, 0L, 0f);
+                PVPHPBhvr hp = BehaviourLocator<PvpHpView, PVPHPBhvr>.GetTaskProgressBar().GetBhvr();
+                Assert.True(Until(() => mine.IsDead() && hp.HPText.text.StartsWith((start - 30) + "/")));
+                Assert.Same(mine, NetShortcut.GetMainChar());
+                mine.CallServer(PRCFuncProtocol.RPC_CA_Respawn);
+                Assert.True(Until(() => !mine.IsDead() && hp.HPText.text.StartsWith(start + "/")));
+
+                Hit(mine, theirs);
+                PvpScrollView news = BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetTaskProgressBar();
+                Assert.True(Until(() => theirs.IsDead() && news.Entries.Count == 2));
+                NameTag kill = news.Entries[1];
+                Assert.Equal((PvpScrollView.NameColor.self, PvpScrollView.NameColor.enemy), (kill.PrimaryColor, kill.SecondaryColor));
+                Assert.True(Open<PvpComboKillView>());
+                Assert.Equal(1, BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().ComboKillCount);
+            }
+        }
+
         /// <summary>The battle begun between the game client and the test client; their pawns.</summary>
         static (NetPlayerPawn mine, NetPlayerPawn theirs) Battle(NetGameLevel level)
         {

@@ -184,6 +184,9 @@ namespace NetGame.GamePlay
                 BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().Hide();
 
             BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().ShowOnMode(ModeInfo.FireMode);
+            // The outland's IsShowRadar decides whether the match shows the radar.
+            if (ModeInfo.IsShowRadar)
+                BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetTaskProgressBar().OpenWindow();
         }
 
         public override void Tick()
