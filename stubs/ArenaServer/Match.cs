@@ -138,9 +138,11 @@ namespace ArenaServer
             {
                 room.GamePlay = NewActor(room, mTables.Mode == (byte)GameMode.TeamRevive ? typeof(NetGamePlayTeamRevive) : typeof(NetGamePlay), null, null);
             }
-            player.Cmd = NewActor(room, typeof(NetPlayerCmd), player, null);
+            // The pawn and its weapon come before the command, whose data names the pawn: the
+            // client readies an actor once what it names is ready.
             player.Pawn = NewActor(room, typeof(NetPlayerPawn), player, null);
             player.Weapon = NewActor(room, typeof(NetWeapon), player, player.Pawn);
+            player.Cmd = NewActor(room, typeof(NetPlayerCmd), player, null);
             player.Health = player.MaxHealth;
             foreach (Actor actor in room.Actors)
             {
