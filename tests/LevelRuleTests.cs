@@ -154,6 +154,13 @@ namespace Game.Tests
             Assert.IsType<KillTarget>(play.CurTarget);
             Assert.Equal(33554433, play.CurTarget.TargetId);
             Assert.True(Ticking(play, () => Alive().Length > 0));
+            // The endless outland's row (10001), its mode set as SetupOutland sets it:
+            // SetEndlessTargetAction sets the round's kill target (Pramater2).
+            BaseTarget campaign = play.CurTarget;
+            play.OutlandInfo.SetOutlandID(10001);
+            play.GameLevel.hrl().PVELoadLogic(10001, 10001);
+            Assert.NotSame(campaign, play.CurTarget);
+            Assert.Equal(33554433, play.CurTarget.TargetId);
         }
 
         [Fact]
