@@ -183,10 +183,7 @@ namespace Game.Tests
         /// the radar the outland shows). The game client's player is hit by the other: its HP display
         /// follows the HP the arena replicates for it (the stand-in's start, 30 down), and is back at
         /// the start once it revives. Its kill of the other is the news in the self and enemy colours
-        /// and opens the kill streak. The player is NetShortcut's main
-        /// char only from its death on: the player command's data waits for the pawn, which became
-        /// ready as its weapon's dependent, and NetGameLevel re-reads only a replicated actor's own
-        /// dependents, so the command is read again only when the pawn's data next changes.
+        /// and opens the kill streak.
         /// </summary>
         [Fact]
         public void TheMatchsHudShowsTheMapTheTargetTheMainPlayersHpAndItsKills()
@@ -195,6 +192,7 @@ namespace Game.Tests
             using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
             {
                 (NetPlayerPawn mine, NetPlayerPawn theirs) = Battle(level);
+                Assert.True(Until(() => NetShortcut.GetMainChar() == mine));
                 Assert.True(Open<PvpHpView>() && Open<PvpPromptView>() && Open<PvpScrollView>() && Open<PvpSceneNameView>() && Open<PvpCountView>() && Open<PvpRadarView>());
                 Assert.Equal("Rail Depot", BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetTaskProgressBar().GetBhvr().SceneName.text);
                 Assert.Equal("50", BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().GetBhvr().TargetText.text);
@@ -205,7 +203,6 @@ namespace Game.Tests
                     theirs.ActorId, gun.ActorId, 0, (byte)HitBoxPos.Body, 0, 0L, 0f);
                 PVPHPBhvr hp = BehaviourLocator<PvpHpView, PVPHPBhvr>.GetTaskProgressBar().GetBhvr();
                 Assert.True(Until(() => mine.IsDead() && hp.HPText.text.StartsWith((start - 30) + "/")));
-                Assert.Same(mine, NetShortcut.GetMainChar());
                 mine.CallServer(PRCFuncProtocol.RPC_CA_Respawn);
                 Assert.True(Until(() => !mine.IsDead() && hp.HPText.text.StartsWith(start + "/")));
 
