@@ -213,6 +213,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePauseResumesTheLevelAndItsLeaveLosesItAndGoesBackToTheHall()
+        {
+            Begin("pause", 1001);
+            PauseView pause = BehaviourLocator<PauseView, UISystem.PauseBhvr>.GetTaskProgressBar();
+            Input("key Escape");
+            Assert.True(pause.isActive);
+            Input("click PauseBhvr/OnResume");
+            Assert.False(pause.isActive);
+
+            // Put in the background (the engine's OnApplicationPause), the menu opens; its wait for
+            // the frame's end stops at PauseWaitCoroutine's hidden state (ConstantTable 238491). The
+            // start point: the step it runs then (ApplyPauseSettings). Resume runs the game again.
+            Object.FindObjectOfType<EventMonitor>().OnApplicationPause(true);
+            Assert.True(pause.isActive);
+            typeof(PauseView).GetMethod("ApplyPauseSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pause, null);
+            Assert.Equal(0f, Time.timeScale);
+            Input("click PauseBhvr/OnResume");
+            Assert.False(pause.isActive);
+            Assert.Equal(1f, Time.timeScale);
+
+            // The key let go for a frame first, as between two presses.
+            Input("wait 1", "key Escape", "click PauseBhvr/OnQuit");
+            Assert.True(GamePlaySettler.Instance.IsOver);
+            Assert.True(Until(() => Open<TaskOverFailView>() && Hub.OutlandCompleteTimes(1001) == 1));
+            Input("click TaskOverFailBhvr/OnConfirm");
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        [Fact]
         public void TheKillsALevelReportsCountOnTheServerUntilTheirTaskIsFinished()
         {
             GamePlay play = Begin("kills", 1001);

@@ -102,11 +102,12 @@ namespace Gameplay
 		public static bool IsGaming() { return IsPlaying(); }
 
 		/// <summary>
-		/// True while the hall is the level loaded.
+		/// True once past the login: the hall or a level is loaded (UIManager's Escape opens the
+		/// pause there, the quit prompt before).
 		/// </summary>
 		public static bool IsLobby()
 		{
-			return LevelLoader.Instance != null && LevelLoader.Instance.LevelLoaded.Type == LevelType.Hall;
+			return LevelLoader.Instance != null && LevelLoader.Instance.LevelLoaded.Type != LevelType.UnKnow && LevelLoader.Instance.LevelLoaded.Type != LevelType.Login;
 		}
 
 		/// <summary>

@@ -94,6 +94,43 @@ namespace Gameplay
         private void ApplyPauseSettings()
         {
             TimeSource.Pause();
+            mPaused = true;
+        }
+
+        /// <summary>Whether ApplyPauseSettings stopped the game since the menu opened.</summary>
+        private bool mPaused;
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(PauseBhvr.GroupKey.OnResume, OnResume);
+            GetBhvr().RegisterMessage(PauseBhvr.GroupKey.OnQuit, OnQuit);
+        }
+
+        /// <summary>Back to the level: the menu closes, and the game runs again if the menu stopped it.</summary>
+        private void OnResume()
+        {
+            CloseWindow();
+            if (mPaused)
+            {
+                mPaused = false;
+                TimeSource.Resume();
+            }
+        }
+
+        /// <summary>
+        /// Gives the level up: it fails as a refused revive fails it, and the settler reports the
+        /// failure and leads back to the hall.
+        /// </summary>
+        private void OnQuit()
+        {
+            CloseWindow();
+            mPaused = false;
+            GamePlay play = GameFlow.GetInstance().GetGamePlay();
+            if (play != null)
+            {
+                play.OutlandFailed();
+            }
         }
     }
 }

@@ -5,5 +5,10 @@ namespace UISystem
     /// </summary>
     public class PauseBhvr : UIBehavior
     {
+        public enum GroupKey
+        {
+            OnResume,
+            OnQuit
+        }
     }
 }
