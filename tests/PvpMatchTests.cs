@@ -87,7 +87,7 @@ namespace Game.Tests
         /// reads are not in the data), so the test makes the calls their ticks make:
         /// SendSimulateMove, and NetWeaponBase.SendFireDamage as NetWeapFireInstant makes it on a
         /// hit. Each hit kills (no armour, no health); the other player revives each time, until
-        /// camp A reaches the outland's kill target (50) and both get the settlement; the return to
+        /// camp A reaches the outland's kill target (50) and both get the settlement; the settle view's close returns to
         /// the hall leaves the arena.
         /// </summary>
         [Fact]
@@ -141,7 +141,8 @@ namespace Game.Tests
                 // its rewards come from the records' bytes.
                 Assert.Equal(0, ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex);
 
-                GameFlow.ReturnToHall();
+                Assert.True(Until(() => Open<PvpSettleView>()));
+                Input("click PVPSettleBhvr/OnClose");
                 Assert.True(Until(() => NetMessageManager.Instance == null && Arena.RoomCount == 1));
             }
             Assert.True(Until(() => Arena.RoomCount == 0));
