@@ -87,8 +87,8 @@ namespace Game.Tests
         /// reads are not in the data), so the test makes the calls their ticks make:
         /// SendSimulateMove, and NetWeaponBase.SendFireDamage as NetWeapFireInstant makes it on a
         /// hit. Each hit kills (no armour, no health); the other player revives each time, until
-        /// camp A reaches the outland's kill target (50) and both get the settlement; the settle view's close returns to
-        /// the hall leaves the arena.
+        /// camp A reaches the outland's kill target (50) and both get the settlement; the settle view
+        /// opens and its close goes back to the hall, which leaves the arena.
         /// </summary>
         [Fact]
         public void TwoClientsOfARoomPlayAMatchToItsSettlement()
