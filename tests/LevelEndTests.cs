@@ -16,22 +16,6 @@ namespace Game.Tests
     /// </summary>
     public class LevelEndTests : ServerTest
     {
-
-
-        /// <summary>The outland begun from the hall as its screen begins it, loaded up to the player's join.</summary>
-        static GamePlay Begin(string account, int outlandId)
-        {
-            OpenHall(account, account);
-            SwitchCalledBack();
-            GamePlayInitParam param = new GamePlayInitParam();
-            param.OutlandId = outlandId;
-            param.MainCid = GameContext.GetInstance().Cid;
-            GameFlow.GoToNextBattle(param);
-            SwitchCalledBack();
-            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
-            return GameFlow.GetInstance().GetGamePlay();
-        }
-
         static CharacterDataHub Hub
         {
             get { return GameContext.GetInstance(); }

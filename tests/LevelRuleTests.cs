@@ -19,20 +19,6 @@ namespace Game.Tests
     /// </summary>
     public class LevelRuleTests : ServerTest
     {
-        /// <summary>Campaign level 1001 from the hall, up to the player's pawn.</summary>
-        static GamePlay EnterLevel(string name)
-        {
-            OpenHall(name, name);
-            SwitchCalledBack();
-            GamePlayInitParam param = new GamePlayInitParam();
-            param.OutlandId = 1001;
-            param.MainCid = GameContext.GetInstance().Cid;
-            GameFlow.GoToNextBattle(param);
-            SwitchCalledBack();
-            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
-            return GameFlow.GetInstance().GetGamePlay();
-        }
-
         /// <summary>Ticks the level's switch center (timers, spawn points) each frame until done.</summary>
         static bool Ticking(GamePlay play, System.Func<bool> done)
         {
@@ -62,7 +48,7 @@ namespace Game.Tests
         [Fact]
         public void AHitLosesTheTargetsArmourShareAndACriticalHitDoublesIt()
         {
-            GamePlay play = EnterLevel("rules1");
+            GamePlay play = Begin("rules1", 1001);
             AIPawn spawned = null;
             GameFlow.gpm().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
             AIPawn monster = FirstMonster(play);
@@ -87,7 +73,7 @@ namespace Game.Tests
         [Fact]
         public void ASpawnPointWaitsItsDelayAndSpawnsOneMonsterAtATimeUpToItsCount()
         {
-            GamePlay play = EnterLevel("rules2");
+            GamePlay play = Begin("rules2", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
             float start = Time.realtimeSinceStartup;
             FirstMonster(play);
@@ -111,7 +97,7 @@ namespace Game.Tests
         [Fact]
         public void ABossTargetSucceedsOnItsBossKillAndATimedKillTargetFailsWhenTimeIsUp()
         {
-            GamePlay play = EnterLevel("rules3");
+            GamePlay play = Begin("rules3", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
             TaskFinishBhvr banner = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr();
             // Kill boss 10301 within 300 s.
@@ -134,7 +120,7 @@ namespace Game.Tests
         [Fact]
         public void AKillTargetCountsEveryKillUntilItsCountAndThenSucceeds()
         {
-            GamePlay play = EnterLevel("rules6");
+            GamePlay play = Begin("rules6", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
             // Kill 30 monsters (npc 10201), each lethal hit heard by GamePlay.HandleKilling.
             play.SetTarget(BaseTarget.Generate(33554433));
@@ -153,7 +139,7 @@ namespace Game.Tests
         [Fact]
         public void TheLevelsLogicRowSetsItsKillTargetAndSwitchesOnItsEnemyStartPoint()
         {
-            GamePlay play = EnterLevel("rules7");
+            GamePlay play = Begin("rules7", 1001);
             // The start point: StartLevelLogic's first line, after the join's stop (pve_cfg row 1001).
             play.GameLevel.hrl().PVELoadLogic(1001, 1001);
             Assert.IsType<KillTarget>(play.CurTarget);
@@ -171,7 +157,7 @@ namespace Game.Tests
         [Fact]
         public void AnInTimeStarIsWonAtASucceedingSettleAndAnUnhurtOneLostByAHitOnThePlayer()
         {
-            GamePlay play = EnterLevel("rules4");
+            GamePlay play = Begin("rules4", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
             AIPawn monster = FirstMonster(play);
             // As AchieveCenter makes a level's three stars from its outland row.
@@ -189,7 +175,7 @@ namespace Game.Tests
         [Fact]
         public void ADeadPlayerIsOfferedAReviveWithTimeStoppedAndARevivePlaysOn()
         {
-            GamePlay play = EnterLevel("rules5");
+            GamePlay play = Begin("rules5", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
             float died = Time.time;
             play.OnPawnDead(player);

@@ -56,14 +56,7 @@ namespace Game.Tests
         [Fact]
         public void TheHostsAxesAndFireKeyReachTheMainPlayersModuleAndStopAtItsDeadEntity()
         {
-            OpenHall("level2", "Inp");
-            SwitchCalledBack();
-            GamePlayInitParam param = new GamePlayInitParam();
-            param.OutlandId = 1001;
-            param.MainCid = GameContext.GetInstance().Cid;
-            GameFlow.GoToNextBattle(param);
-            SwitchCalledBack();
-            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Begin("level2", 1001);
             Pawn pawn = Object.FindObjectOfType<Pawn>();
             Assert.True(Until(() => pawn.PlayerEntity != null));
             Assert.Same(pawn.PlayerEntity.PlyMdl, GameGlobals.Player);

@@ -55,6 +55,20 @@ namespace Game.Tests
             return level;
         }
 
+        /// <summary>The outland begun from the hall as its screen begins it, loaded up to the player's join.</summary>
+        protected static GameBase.GamePlay Begin(string account, int outlandId)
+        {
+            OpenHall(account, account);
+            SwitchCalledBack();
+            GameBase.GamePlayInitParam param = new GameBase.GamePlayInitParam();
+            param.OutlandId = outlandId;
+            param.MainCid = GameContext.GetInstance().Cid;
+            GameFlow.GoToNextBattle(param);
+            SwitchCalledBack();
+            Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<GameBase.Pawn>() != null));
+            return GameFlow.GetInstance().GetGamePlay();
+        }
+
         /// <summary>Runs the host's commands, one a line.</summary>
         protected static void Input(params string[] lines)
         {
