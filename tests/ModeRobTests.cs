@@ -13,6 +13,7 @@ namespace Game.Tests
         private static RobPanel OpenRob(string account, string character)
         {
             OpenHall(account, character);
+            SwitchCalledBack();
             RobPanel rob = BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar();
             rob.nxq();
             Assert.True(Until(() => Open<RobPanel>()));
@@ -41,18 +42,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASearchFindsTheOtherCharactersShipAndItsAttackBeginsTheRaidOfItsType()
+        public void ASearchFindsTheOtherCharactersShipAndItsRaidWonTakesItsRewardAndGoesBackToTheHall()
         {
             OpenRob("bob", "Bob");
             SendShip();
             Restart();
             OpenRob("ann", "Ann");
+            uint coins = GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin);
             Input("click RobBhvr/OnSearch");
             Assert.True(Until(() => Open<RobAttackPanel>()));
             RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(5001).GetCoin.ToString()));
             Input("click RobAttackBhvr/OnAttack");
             Assert.Equal(5001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+
+            // The level loaded up to the player's join (see LevelEndTests), then the boss target's success.
+            SwitchCalledBack();
+            Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<GameBase.Pawn>() != null));
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            Assert.Equal(GameBase.LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(5001).GetCoin));
+            Assert.True(Until(() => GameContext<AirShipManager>.instance.GetRecords(true).Count == 1));
+            Assert.True(GameContext<AirShipManager>.instance.GetRecords(true)[0].IsWin);
         }
 
         [Fact]

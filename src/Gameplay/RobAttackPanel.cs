@@ -41,6 +41,25 @@ namespace Gameplay
     /// </summary>
     private SAirShipInfo shownShip;
 
+    public override void Init()
+    {
+        base.Init();
+        NetworkDispatcher.GetInstance().Register<PlayerActivityPacket>(OnExitAnswer);
+    }
+
+    /// <summary>
+    /// The server's answer to a level's exit report (Time the outland): a raid's end has been
+    /// settled (its reward given, its records written), so back to the hall.
+    /// </summary>
+    private void OnExitAnswer(PlayerActivityPacket packet)
+    {
+        CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById((int)packet.Time);
+        if (outland != null && outland.MapType == EOutlandType.EOutlandType_Rob)
+        {
+            GameFlow.ReturnToHall();
+        }
+    }
+
     public override void AddBehaviour(UISystem.UIBehavior bhvr)
     {
         base.AddBehaviour(bhvr);
