@@ -192,7 +192,8 @@ public static class Program
     /// The level scenes the map table names. Each holds what the level's code looks for when its
     /// map has loaded, one of a kind: the player's start point (PlayerStartPointManager), an enemy
     /// start point (NpcSpawnPointHost, spawning npc 10201 as group 1, three at 1 s apart after a
-    /// 1 s delay) and a pickup point (ScenePickupStartPointHost); the art is engine assets.
+    /// 1 s delay), a pickup point (ScenePickupStartPointHost) and a friend point (FriendAiPos, where
+    /// the HUD's friend button calls a friend); the art is engine assets.
     /// </summary>
     static void RegisterLevelScenes()
     {
@@ -253,6 +254,7 @@ public static class Program
         enemy.SpawnInterval = 1f;
         enemy.DelayTime = 1f;
         Placeholders.Create("PickupStartPoint", typeof(PickupStartPoint)).transform.position = new Vector3(2f, 0f, 2f);
+        Placeholders.Create("FriendAiPos", typeof(FriendAiPos)).GetComponent<FriendAiPos>().PointId = 1;
     }
 
     static void BuildOpeningScene()

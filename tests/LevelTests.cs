@@ -70,5 +70,39 @@ namespace Game.Tests
             Assert.True(pawn.Dead);
             Assert.Equal(Vector3.zero, pawn.PlayerEntity.drg.edq.egx);
         }
+
+        /// <summary>
+        /// The HUD's friend button, in the same level: a friend (asked and accepted as the friend
+        /// screens' rows ask it) comes at the level's friend point with its worn start weapon. Its
+        /// load stops at AIassistantPlayer.InitializeAnimation, which indexes its weapon bones by
+        /// the hidden ConstantTable.GetInt(39090).
+        /// </summary>
+        [Fact]
+        public void TheHudsFriendButtonCallsAFriendOnceToTheLevelsFriendPointWithItsWeapon()
+        {
+            OpenHall("helper", "helper");
+            uint helper = GameContext.GetInstance().Cid;
+            Restart();
+            OpenHall("caller", "caller");
+            uint caller = GameContext.GetInstance().Cid;
+            ChatRequester.RequestRequestFriend(null, helper);
+            Assert.True(Until(() => GameContext<FriendData>.instance.Requested.Contains(helper)));
+            Restart();
+            OpenHall("helper", "helper");
+            ChatRequester.RequestOperatFriend(caller, 0);
+            Assert.True(Until(() => GameContext<FriendData>.instance.Friends.ContainsKey(caller)));
+            Restart();
+
+            Begin("caller", 1001);
+            Input("click HPBhvr/OnFriendBtnClick");
+            Assert.True(Until(() => Object.FindObjectOfType<GameAI.AIassistantPlayer>() != null));
+            GameAI.AIassistantPlayer friend = Object.FindObjectOfType<GameAI.AIassistantPlayer>();
+            Assert.Equal(helper, friend.CID);
+            // The start's first weapon, ulid 120113.
+            Assert.Equal(12011u, friend.WeaponUniqueID);
+            Assert.Equal(Object.FindObjectOfType<FriendAiPos>().transform.position, friend.transform.position);
+            Input("click HPBhvr/OnFriendBtnClick", "wait 5");
+            Assert.Single(Object.FindObjectsOfType<GameAI.AIassistantPlayer>());
+        }
     }
 }

@@ -1241,6 +1241,21 @@ namespace GameAI
             enemy.InitializeAI(data);
             return enemy;
         }
+        /// <summary>
+        /// A friend called to help (npc 10401): the friend's character body (the character
+        /// template's, as a player's own) and its main weapon.
+        /// </summary>
+        public static AIassistantPlayer CreateAssistantPlayer(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot, uint cid, uint weaponTypeId)
+        {
+            AIassistantPlayer assistant = gameLevel.hrl<AIassistantPlayer>(null, pos, rot, false);
+            assistant.CID = cid;
+            assistant.WeaponUniqueID = weaponTypeId;
+            assistant.BodyShape = CharacterTemplate.Instance.BodyShapeId;
+            assistant.MeshRes = CSVTableBundle.Load("BodyShape")[assistant.BodyShape]["BodyShape"];
+            NpcSpawnData data = new NpcSpawnData(10401, assistant.Position, assistant.Rotation);
+            assistant.InitializeAI(data);
+            return assistant;
+        }
         public static AIMercenary CreateMercenary(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot, AIMercenary.MercenarySpawnData spawnData)
         {
             AIMercenary mercenary = gameLevel.hrl<AIMercenary>(null, pos, rot, false);

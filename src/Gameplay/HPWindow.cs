@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CSVData;
 using GameBase;
 using GameUpdate;
@@ -23,6 +24,45 @@ namespace Gameplay
         {
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(UISystem.HPBhvr.GroupKey.ShowPause, ShowPause);
+            GetBhvr().RegisterMessage(UISystem.HPBhvr.GroupKey.OnFriendBtnClick, OnFriendBtnClick);
+        }
+
+        /// <summary>
+        /// The friend button calls the player's friends to help, once a level: at each of the
+        /// level's friend points (FriendAiPos) one friend, in the friend list's order, comes as an
+        /// AIassistantPlayer with its main weapon once its info is known.
+        /// </summary>
+        private void OnFriendBtnClick()
+        {
+            GameBase.GamePlay play = GameFlow.GetInstance().GetGamePlay();
+            if (play == null || play.GameLevel.GetActors<GameAI.AIassistantPlayer>().Count > 0)
+            {
+                return;
+            }
+            List<uint> friends = new List<uint>(GameContext.GetInstance().GetFriends().Keys);
+            int index = 0;
+            foreach (FriendAiPos point in FriendAiPos.SpawnPointHost.Values)
+            {
+                if (index >= friends.Count)
+                {
+                    break;
+                }
+                FriendAiPos at = point;
+                BaseData.PlayerFullInfo friend = GameContext.GetInstance().GetFriendProperty(friends[index++], cid => CallFriend(play, at, GameContext.GetInstance().GetFriendProperty(cid, null)));
+                if (friend != null)
+                {
+                    CallFriend(play, at, friend);
+                }
+            }
+        }
+
+        /// <summary>The friend comes at the point, while the level it was called to still runs.</summary>
+        private static void CallFriend(GameBase.GamePlay play, FriendAiPos point, BaseData.PlayerFullInfo friend)
+        {
+            if (friend != null && point != null && play == GameFlow.GetInstance().GetGamePlay())
+            {
+                GameAI.AIPawn.CreateAssistantPlayer(play.GameLevel, point.transform.position, point.transform.rotation, friend.mCid, ItemTypeUtil.ItemULidToTypeId(friend.mMainWeapon));
+            }
         }
 
         /// <summary>

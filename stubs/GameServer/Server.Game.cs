@@ -163,6 +163,7 @@ namespace GameServer
                 node.Cid = character.Id;
                 node.mMoodMsg = character.MoodMsg;
                 node.mNoendScore = character.NoEndScore;
+                node.mWMainUlid = character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEP_WEAPON).Select(e => e.mULid).FirstOrDefault();
                 nodes.Add(node);
             }
             PlayerFullListPacket reply = new PlayerFullListPacket();
