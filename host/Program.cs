@@ -192,8 +192,9 @@ public static class Program
     /// The level scenes the map table names. Each holds what the level's code looks for when its
     /// map has loaded, one of a kind: the player's start point (PlayerStartPointManager), an enemy
     /// start point (NpcSpawnPointHost, spawning npc 10201 as group 1, three at 1 s apart after a
-    /// 1 s delay), a pickup point (ScenePickupStartPointHost) and a friend point (FriendAiPos, where
-    /// the HUD's friend button calls a friend); the art is engine assets.
+    /// 1 s delay), a pickup point (ScenePickupStartPointHost), a friend point (FriendAiPos, where
+    /// the HUD's friend button calls a friend) and a default zone with one point where the waves of
+    /// NpcStepList spawn (AIPosZone, AIPosPoint); the art is engine assets.
     /// </summary>
     static void RegisterLevelScenes()
     {
@@ -255,6 +256,11 @@ public static class Program
         enemy.DelayTime = 1f;
         Placeholders.Create("PickupStartPoint", typeof(PickupStartPoint)).transform.position = new Vector3(2f, 0f, 2f);
         Placeholders.Create("FriendAiPos", typeof(FriendAiPos)).GetComponent<FriendAiPos>().PointId = 1;
+        AIPosZone zone = Placeholders.Create("AIPosZone", typeof(BoxCollider), typeof(AIPosZone)).GetComponent<AIPosZone>();
+        zone.DefaultZone = true;
+        AIPosPoint wave = Placeholders.Create("AIPosPoint", typeof(AIPosPoint)).GetComponent<AIPosPoint>();
+        wave.transform.parent = zone.transform;
+        wave.transform.position = new Vector3(0f, 0f, 12f);
     }
 
     static void BuildOpeningScene()

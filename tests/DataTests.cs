@@ -70,8 +70,10 @@ namespace Game.Tests
             // The newbie guide's steps: a step posted by an earlier test (a training level's end)
             // would show the guide mask over the next character's windows.
             typeof(NewbieGuide).GetField("mInstance", Static).SetValue(null, null);
-            // The level counters' events not yet sent (an earlier test's kills would go with the next result).
+            // The level counters' events not yet sent (an earlier test's kills would go with the next result),
+            // and a send that an earlier test's settlement left unfinished.
             ((IDictionary)typeof(CounterTrigger).GetField("tempEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CounterTrigger.Instance)).Clear();
+            typeof(CounterTrigger).GetField("isSending", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(CounterTrigger.Instance, false);
         }
 
         /// <summary>Boots as the host does (its scenes) and runs frames in real time until done, at most 20 s.</summary>

@@ -137,6 +137,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void KillingTheLevelsWaveToItsLastMeetsItsKillTargetAndSettlesTheLevelWon()
+        {
+            GamePlay play = Begin("rules8", 1002);
+            // The start point as in the next test: pve_cfg row 1002 sets the kill target (30), switches
+            // on the enemy start point and begins the first wave (NpcStepList: 32 at the host's
+            // zone), whose event settles the level once that wave is all dead. The settlement's
+            // report then stops at the batched kills (see LevelEndTests' kill test, key 20736).
+            play.GameLevel.hrl().PVELoadLogic(1002, 1002);
+            BaseTarget kill = play.CurTarget;
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            Assert.True(Ticking(play, () =>
+            {
+                foreach (AIPawn monster in Alive())
+                {
+                    Assert.False(GamePlaySettler.Instance.IsOver);
+                    Hit(monster, player, 1e7f, 0f);
+                }
+                return GamePlaySettler.Instance.IsOver;
+            }));
+            Assert.True(GamePlaySettler.Instance.IsSucceed);
+            Assert.NotSame(kill, play.CurTarget);
+            Assert.True(BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr().SuccessObj.activeSelf);
+        }
+
+        [Fact]
         public void TheLevelsLogicRowSetsItsKillTargetAndSwitchesOnItsEnemyStartPoint()
         {
             GamePlay play = Begin("rules7", 1001);
