@@ -147,6 +147,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeeklyStageBegunFromThePortalGivesItsRewardsAndGoesBackToTheHall()
+        {
+            OpenHall("weekly", "weekly");
+            SwitchCalledBack();
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/WeeklyAct");
+            Assert.True(Open<WeeklyActData>());
+            Input("click WeeklyActFBBhvr/OnDifficultyClick 0", "click WeeklyActFBBhvr/OnBegin");
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Assert.Equal(14001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+
+            // The start point: the target's success; the settler's activity branch goes back to the hall.
+            GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
+            Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(14001).GetCoin));
+            Assert.Equal(1, Hub.OutlandCompleteTimes(14001));
+        }
+
+        [Fact]
         public void AWonLevelKeepsTheStarsItsAchievementsReportAndALostOneAddsNone()
         {
             // The level's star achievements (2001: in time, kills, a custom prop) started as
