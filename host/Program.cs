@@ -261,6 +261,10 @@ public static class Program
         AIPosPoint wave = Placeholders.Create("AIPosPoint", typeof(AIPosPoint)).GetComponent<AIPosPoint>();
         wave.transform.parent = zone.transform;
         wave.transform.position = new Vector3(0f, 0f, 12f);
+        // The level's turret (GotoTurretAction finds its TurretController): its usable part, whose control it is.
+        GameObject turret = new GameObject("Turret");
+        turret.transform.position = new Vector3(-2f, 0f, 2f);
+        turret.AddComponent<InteractiveTurret>().WeaponController = turret.AddComponent<TurretController>();
     }
 
     static void BuildOpeningScene()
@@ -323,7 +327,7 @@ public static class Program
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
     /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), the
-    /// customer service window's question line, and the in-level target message's label.
+    /// customer service window's question line, the in-level target message's label, and the talk window's talkers.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -357,6 +361,15 @@ public static class Program
         GameObject message = Placeholders.Create("Label0", typeof(UILabel));
         message.transform.SetParent(targets.transform, false);
         targets.Labels = new[] { message.GetComponent<UILabel>() };
+        // The talk window's talkers, one per NPCTalkScript.EPos, each typing on its own label.
+        UISystem.TalkBhvr talk = root.GetComponentsInChildren<UISystem.TalkBhvr>(true)[0];
+        talk.Talkers = Enumerable.Range(0, (int)NPCTalkScript.EPos.ELimit).Select(i => Placeholders.Create("Talker" + i, typeof(NPCTalkScript)).GetComponent<NPCTalkScript>()).ToArray();
+        foreach (NPCTalkScript talker in talk.Talkers)
+        {
+            talker.Pos = (NPCTalkScript.EPos)Array.IndexOf(talk.Talkers, talker);
+            talker.WriterEffector.gameObject.AddComponent<UILabel>();
+            talker.transform.SetParent(talk.transform, false);
+        }
         // The gift bag list's row is a pair of bags.
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();

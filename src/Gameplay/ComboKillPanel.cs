@@ -44,6 +44,7 @@ namespace Gameplay
             perKillTime = now;
             IsPlaying = true;
             OpenWindow();
+            GetBhvr().NumberCtrl.SetNumber(mNum);
         }
 
         /// <summary>Ends the combo and hides the panel once killTimeSpan passes without a kill.</summary>

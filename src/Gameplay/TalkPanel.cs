@@ -8,6 +8,7 @@ namespace Gameplay
         private FinishCallBack mFinishCall;
         private int mOpenPanelType;
         private int mStoryId;
+        private int mGroupId;
 
         public TalkPanel()
         {
@@ -32,6 +33,7 @@ namespace Gameplay
         public void ShowTalkPopUI(int groupId, FinishCallBack finishCall)
         {
             mData = CSVData.Story.Instance.GetStoryByGroupId(groupId);
+            mGroupId = groupId;
             mFinishCall = finishCall;
             mStoryId = 0;
             OpenWindow();
@@ -50,6 +52,11 @@ namespace Gameplay
             if (mData == null || mStoryId >= mData.Count)
             {
                 CloseWindow();
+                // In a level the talk's end is the level's StoryFinishEvent (as ShowStoryAction sends it when it skips the talk).
+                if (GameBase.GamePlay.Instance != null)
+                {
+                    GameBase.GamePlay.Instance.GameLevel.GetCurLevel().SimpleEventHost.InjectSimpleEvent<GameBase.StoryFinishEvent>(new object[] { mGroupId });
+                }
                 FinishCallBack callback = mFinishCall;
                 mFinishCall = null;
                 if (callback != null)

@@ -1,0 +1,73 @@
+using GameAI;
+using GameBase;
+using Gameplay;
+using UISystem;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What a campaign level begun from the hall (ServerTest.Begin) offers beside its fight. The
+    /// player's join stops at the worn weapon's hidden index (ItemWeapon.GetAccuracyPropertyIncludeHoles,
+    /// ConstantTable.GetInt(82688)) before the level's logic starts, so each test starts from the
+    /// level script's action as MapLogicSwitchCenter builds it (Action.Generate on a row of its own)
+    /// or from a kill as the player's hit makes it.
+    /// </summary>
+    public class LevelSceneTests : ServerTest
+    {
+        [Fact]
+        public void TheLevelsTurretActionMountsThePlayerOnTheScenesTurret()
+        {
+            GamePlay play = Begin("turret1", 1001);
+            Pawn pawn = Object.FindObjectOfType<Pawn>();
+            Assert.True(Until(() => pawn.PlayerEntity != null));
+            TurretController turret = Object.FindObjectOfType<TurretController>();
+            GameBase.Action.Generate(play.GameLevel, MapLogicType.PVE, 10019002).Do();
+            // The mount comes at the fade's middle (ScreenAlphaPanel.StartFade).
+            Assert.True(Until(() => GameGlobals.Player.PlyOpState == PhaseKind.InTurret));
+            Assert.True(turret.IsActive);
+            Assert.Same(turret.transform, pawn.PlayerEntity.CachedTransform.parent);
+        }
+
+        [Fact]
+        public void TheLevelsStoryActionTalksItsGroupLineByLineAndEndsInTheStoryFinishEvent()
+        {
+            GamePlay play = Begin("story1", 1001);
+            int finished = 0;
+            play.GameLevel.GetCurLevel().SimpleEventHost.RegistSimpleEvent(typeof(StoryFinishEvent), p => { finished = (int)p[0]; return true; });
+            // Story group 1: the commander (left), then the soldier (right).
+            GameBase.Action.Generate(play.GameLevel, MapLogicType.PVE, 10019001).Do();
+            TalkBhvr talk = BehaviourLocator<TalkPanel, TalkBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Open<TalkPanel>());
+            Assert.Equal(Localization.Get("Story_1_Content"), talk.Talkers[0].WriterEffector.GetComponent<UILabel>().text);
+            Assert.False(talk.Talkers[1].gameObject.activeSelf);
+            Assert.True(Until(() => talk.Talkers[1].gameObject.activeSelf));
+            Assert.Equal(Localization.Get("Story_2_Name"), talk.Talkers[1].Name.text);
+            Assert.Equal(0, finished);
+            Assert.True(Until(() => !Open<TalkPanel>()));
+            Assert.Equal(1, finished);
+        }
+
+        [Fact]
+        public void ThePlayersKillsInARowCountOnTheComboKillPanel()
+        {
+            GamePlay play = Begin("combo1", 1001);
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            ComboKillBhvr combo = BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetTaskProgressBar().GetBhvr();
+            for (int i = 0; i < 10; i++)
+            {
+                NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
+                data.NpcId = 10201;
+                AIPawn monster = AIPawn.CreateBot(data, play.GameLevel);
+                DamageParam param = DamageParam.Pop();
+                param.SetParam(monster.Position, Vector3.forward, 1e7f, AttackerType.LocalPlayer, player, 0, HitBoxPos.Body, 0, 0, 0f);
+                monster.TakeDamage(param);
+                Assert.True(Open<ComboKillPanel>());
+                // One digit up to 9 kills, two from 10.
+                Assert.Equal(i >= 9, combo.NumberCtrl.Center.gameObject.activeSelf);
+            }
+            Assert.True(Until(() => !Open<ComboKillPanel>()));
+        }
+    }
+}
