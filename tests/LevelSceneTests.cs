@@ -28,6 +28,9 @@ namespace Game.Tests
             Assert.True(Until(() => GameGlobals.Player.PlyOpState == PhaseKind.InTurret));
             Assert.True(turret.IsActive);
             Assert.Same(turret.transform, pawn.PlayerEntity.CachedTransform.parent);
+            // Mounted, the host's view input turns the turret.
+            Input("axis Mouse X 2", "wait 1");
+            Assert.NotEqual(Quaternion.identity, turret.transform.localRotation);
         }
 
         [Fact]
