@@ -261,7 +261,7 @@ public static class Program
         AIPosPoint wave = Placeholders.Create("AIPosPoint", typeof(AIPosPoint)).GetComponent<AIPosPoint>();
         wave.transform.parent = zone.transform;
         wave.transform.position = new Vector3(0f, 0f, 12f);
-        // The level's turret (GotoTurretAction finds its TurretController): its usable part, whose control it is.
+        // The level's turret, found by GotoTurretAction through its TurretController, the control its usable part hands the input to.
         GameObject turret = new GameObject("Turret");
         turret.transform.position = new Vector3(-2f, 0f, 2f);
         turret.AddComponent<InteractiveTurret>().WeaponController = turret.AddComponent<TurretController>();

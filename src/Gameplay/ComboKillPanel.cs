@@ -27,7 +27,7 @@ namespace Gameplay
 
         /// <summary>
         /// The player killed a monster: a kill within killTimeSpan of the last one adds to the
-        /// combo, otherwise a new combo starts.
+        /// combo, otherwise a new combo starts; the panel shows the count.
         /// </summary>
         public void AddComboKill(uint weaponUniqueId, HitBoxPos hitPos)
         {
