@@ -254,7 +254,11 @@ public static class Program
         enemy.MaxSpawnCount = 3;
         enemy.SpawnInterval = 1f;
         enemy.DelayTime = 1f;
-        Placeholders.Create("PickupStartPoint", typeof(PickupStartPoint)).transform.position = new Vector3(2f, 0f, 2f);
+        PickupStartPoint pickup = Placeholders.Create("PickupStartPoint", typeof(PickupStartPoint)).GetComponent<PickupStartPoint>();
+        pickup.transform.position = new Vector3(2f, 0f, 2f);
+        pickup.Id = 1;
+        pickup.StartGroupId = 1;
+        pickup.PickupDropGroupId = 1;
         Placeholders.Create("FriendAiPos", typeof(FriendAiPos)).GetComponent<FriendAiPos>().PointId = 1;
         AIPosZone zone = Placeholders.Create("AIPosZone", typeof(BoxCollider), typeof(AIPosZone)).GetComponent<AIPosZone>();
         zone.DefaultZone = true;

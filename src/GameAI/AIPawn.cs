@@ -843,6 +843,15 @@ namespace GameAI
             // Coroutines are stopped so the birth routine cannot turn the nav agent back on after
             // death.
             StopAllCoroutines();
+            // The npc's pickups: drop_rate percent of its deaths drop its pickup group's entries,
+            // as a pickup start point drops its group's.
+            if (Random.Range(0, 100) < PickupDropRate)
+            {
+                foreach (DropEntry item in DropMonitor.Instance.GetDropItems(PickupDropGroupId, DropType.CRI_PICK_DROP))
+                {
+                    PickupDropper.Instance.PickUp(Position, item.pickupType, item.dropItemId, (int)item.count);
+                }
+            }
             if (DeathEffectObject != null)
             {
                 Vector3 bp = Position;

@@ -1,0 +1,42 @@
+using GameAI;
+using GameBase;
+using Gameplay;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Parts of the campaign level begun from the hall as LevelTests begins it, each run from the
+    /// nearest point after the join's stop (the worn weapon, ItemWeapon.cs:842, key 82688).
+    /// </summary>
+    public class LevelPartsTests : ServerTest
+    {
+        [Fact]
+        public void AMonstersDeathDropsItsPickupGroupAndThePlayerAtThePickupsCollectsThem()
+        {
+            GamePlay play = Begin("drop1", 1001);
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            // The pickups DropMonitor loaded for the level (the placeholder Pickup_Ammo01).
+            Assert.True(Until(() => ResKit.ObjCache.GetObj(PickupObj.PickupObjURLs[(int)PickupObj.PickupType.Ammo01]) != null));
+            // Boss 10301 (drop_rate 100, pickup group 3: five ammo pickups), made and killed as
+            // LevelRuleTests makes and kills it.
+            NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
+            data.NpcId = 10301;
+            AIPawn boss = AIPawn.CreateBot(data, play.GameLevel);
+            DamageParam param = DamageParam.Pop();
+            param.SetParam(boss.Position, Vector3.forward, 1e7f, AttackerType.LocalPlayer, player, 0, HitBoxPos.Body, 0, 0, 0f);
+            boss.TakeDamage(param);
+            System.Func<PickupObj[]> pickups = () => System.Array.FindAll(Object.FindObjectsOfType<PickupObj>(), p => p.gameObject.activeSelf);
+            Assert.True(Until(() => pickups().Length == 5 && System.Array.TrueForAll(pickups(), p => p.CanPickedUp())));
+            Assert.Equal(boss.Position + Vector3.up, pickups()[0].Position);
+            // The start point: the scan Pawn.SlowUpdate makes, with the player where its walk
+            // would take it (it falls through the level: its capsule's centre is the hidden
+            // ConstantTable.nif(71327) heights up, PlayerPawnBase.cs:403).
+            player.transform.position = boss.Position;
+            PickupDropper.Instance.CheckCacheNeedPickUp(player, 0f);
+            Assert.True(System.Array.TrueForAll(pickups(), p => !p.CanPickedUp()));
+            Assert.True(Until(() => pickups().Length == 0));
+        }
+    }
+}
