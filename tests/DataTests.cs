@@ -70,6 +70,11 @@ namespace Game.Tests
             // The newbie guide's steps: a step posted by an earlier test (a training level's end)
             // would show the guide mask over the next character's windows.
             typeof(NewbieGuide).GetField("mInstance", Static).SetValue(null, null);
+            // An earlier level, whose objects went with the engine's reset: its pickups' pools, and its
+            // actors, which the login level's load would destroy again (a load stopped half-way, as a
+            // mercenary's at its weapon's item, leaves a weapon whose Destroy throws).
+            typeof(Gameplay.PickupDropper).GetField("mInstance", Static).SetValue(null, null);
+            typeof(Gameplay.GameFlow).GetField("switchRegistry", Static).SetValue(null, null);
             // The level counters' events not yet sent (an earlier test's kills would go with the next result),
             // and a send that an earlier test's settlement left unfinished.
             ((IDictionary)typeof(CounterTrigger).GetField("tempEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CounterTrigger.Instance)).Clear();

@@ -1,3 +1,4 @@
+using System.Reflection;
 using GameAI;
 using GameBase;
 using Gameplay;
@@ -37,6 +38,37 @@ namespace Game.Tests
             PickupDropper.Instance.CheckCacheNeedPickUp(player, 0f);
             Assert.True(System.Array.TrueForAll(pickups(), p => !p.CanPickedUp()));
             Assert.True(Until(() => pickups().Length == 0));
+        }
+
+        static readonly MethodInfo s_CreateMercenaries = typeof(GamePlay).GetMethod("CreateMercenariesForOutland", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        [Fact]
+        public void TheCharactersMercenaryJoinsBesideThePlayerOnHisSide()
+        {
+            // The start's mercenary worn as ShopMercenaryTests wears it, with a weapon (the start's
+            // sniper rifle) and an armour in its slots, which no window fills.
+            OpenHall("merc1", "merc1");
+            CharacterDataHub hub = GameContext.GetInstance();
+            Input("click GameHallBhvr/ChangeEquipBtnMsg", "click EquipChangeBhvr/OnClickPet1EquipRelace", "click ChooseEquipBhvr/OnItemClick 0");
+            ChatRequester.WearEquip(hub.GetEquips().GetItem(130113).BagPos, EEquipPos.E_EquipPos_Pet01WMain);
+            ChatRequester.WearEquip(hub.GetEquips().GetItem(220113).BagPos, EEquipPos.E_EquipPos_Pet01Armor);
+            Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.PetPos1) != null && hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Pet01Armor) != null));
+            Restart();
+            GamePlay play = Begin("merc1", 1001);
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            // The start point: StartLevelLogic's second line, after the join's stop, in one of the
+            // five outlands where it adds mercenaries (no campaign outland is one of them).
+            play.OutlandInfo.SetOutlandID(Table.EnumOutland.IceFortress);
+            Vector3 beside = player.Position + Vector3.left;
+            s_CreateMercenaries.Invoke(play, null);
+            AIMercenary mercenary = Object.FindObjectOfType<AIMercenary>();
+            Assert.Same(mercenary, Shortcut.GetPlayerMercenary01());
+            // The scene has no mercenary point, so it comes one unit left of the player.
+            Assert.Equal(beside, mercenary.Position);
+            Assert.Equal(ECampIndex.ECI_Team1, mercenary.Team);
+            Assert.Equal("Warrior", mercenary.NickNameValue);
+            // Its load binds its bones and layer, then stops at its weapon as the player's does.
+            Assert.True(Until(() => mercenary.gameObject.layer == (int)EngineUtil.Layer.SelfTeammate));
         }
     }
 }

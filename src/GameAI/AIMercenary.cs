@@ -32,9 +32,13 @@ public class AIMercenary : AIPawn, IShowPawnName
         /// 敌方佣兵2号
         /// </summary>
         EnemyMercenary02,
-        Boss = EnemyMercenary01,
-        Guard = EnemyMercenary02,
-        Hostage,
+        /// <summary>
+        /// The names GamePlay gives the player's three: it spawns them from the player's slots and
+        /// their saved blood (MercenaryAlive1-3) and moves them with the player.
+        /// </summary>
+        Boss = PlayerMercenary01,
+        Guard = PlayerMercenary02,
+        Hostage = PlayerMercenary03,
     }
     
     public class MercenaryBaseData
