@@ -105,7 +105,13 @@ namespace Game.Tests
             NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
             data.NpcId = 10301;
             AIPawn boss = AIPawn.CreateBot(data, play.GameLevel);
+            // The HUD's boss bar, opened by the target's start, follows the boss it marked.
+            BossHpBhvr bar = BehaviourLocator<BossHpPanel, BossHpBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => bar.NameLabel.text == boss.NickName));
+            Hit(boss, player, boss.MaxHealth / 4f, 0f);
+            Assert.True(Until(() => bar.ProgressBar1.value < 1f));
             Hit(boss, player, 1e7f, 0f);
+            Assert.True(Until(() => !Open<BossHpPanel>()));
             play.Killing(AttackerType.LocalPlayer, player, boss, 1, true, Vector3.forward, HitBoxPos.Body, 0, 0, 0);
             Assert.IsType<NullTarget>(play.CurTarget);
             Assert.True(banner.SuccessObj.activeSelf);
