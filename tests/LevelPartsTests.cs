@@ -20,14 +20,10 @@ namespace Game.Tests
             Pawn player = Object.FindObjectOfType<Pawn>();
             // The pickups DropMonitor loaded for the level (the placeholder Pickup_Ammo01).
             Assert.True(Until(() => ResKit.ObjCache.GetObj(PickupObj.PickupObjURLs[(int)PickupObj.PickupType.Ammo01]) != null));
-            // Boss 10301 (drop_rate 100, pickup group 3: five ammo pickups), made and killed as
-            // LevelRuleTests makes and kills it.
-            NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
-            data.NpcId = 10301;
-            AIPawn boss = AIPawn.CreateBot(data, play.GameLevel);
-            DamageParam param = DamageParam.Pop();
-            param.SetParam(boss.Position, Vector3.forward, 1e7f, AttackerType.LocalPlayer, player, 0, HitBoxPos.Body, 0, 0, 0f);
-            boss.TakeDamage(param);
+            // Boss 10301 (drop_rate 100, pickup group 3: five ammo pickups), made and killed by the
+            // player's hit.
+            AIPawn boss = Bot(play, 10301);
+            Hit(boss, player, 1e7f, 0f);
             System.Func<PickupObj[]> pickups = () => System.Array.FindAll(Object.FindObjectsOfType<PickupObj>(), p => p.gameObject.activeSelf);
             Assert.True(Until(() => pickups().Length == 5 && System.Array.TrueForAll(pickups(), p => p.CanPickedUp())));
             Assert.Equal(boss.Position + Vector3.up, pickups()[0].Position);

@@ -38,13 +38,6 @@ namespace Game.Tests
             return Alive()[0];
         }
 
-        static void Hit(PawnBase target, PawnBase attacker, float damage, float criticalRate)
-        {
-            DamageParam param = DamageParam.Pop();
-            param.SetParam(target.Position, Vector3.forward, damage, AttackerType.LocalPlayer, attacker, 0, HitBoxPos.Body, 0, 0, criticalRate);
-            target.TakeDamage(param);
-        }
-
         [Fact]
         public void AHitLosesTheTargetsArmourShareAndACriticalHitDoublesIt()
         {
@@ -102,9 +95,7 @@ namespace Game.Tests
             TaskFinishBhvr banner = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr();
             // Kill boss 10301 within 300 s.
             play.SetTarget(BaseTarget.Generate(184549377));
-            NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
-            data.NpcId = 10301;
-            AIPawn boss = AIPawn.CreateBot(data, play.GameLevel);
+            AIPawn boss = Bot(play, 10301);
             // The HUD's boss bar, opened by the target's start, follows the boss it marked.
             BossHpBhvr bar = BehaviourLocator<BossHpPanel, BossHpBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => bar.NameLabel.text == boss.NickName));
@@ -134,10 +125,7 @@ namespace Game.Tests
             for (int i = 1; i <= 30; i++)
             {
                 Assert.Same(kill, play.CurTarget);
-                NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
-                data.NpcId = 10201;
-                AIPawn monster = AIPawn.CreateBot(data, play.GameLevel);
-                Hit(monster, player, 1e7f, 0f);
+                Hit(Bot(play, 10201), player, 1e7f, 0f);
             }
             Assert.NotSame(kill, play.CurTarget);
         }

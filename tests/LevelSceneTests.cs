@@ -60,12 +60,7 @@ namespace Game.Tests
             ComboKillBhvr combo = BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetTaskProgressBar().GetBhvr();
             for (int i = 0; i < 10; i++)
             {
-                NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
-                data.NpcId = 10201;
-                AIPawn monster = AIPawn.CreateBot(data, play.GameLevel);
-                DamageParam param = DamageParam.Pop();
-                param.SetParam(monster.Position, Vector3.forward, 1e7f, AttackerType.LocalPlayer, player, 0, HitBoxPos.Body, 0, 0, 0f);
-                monster.TakeDamage(param);
+                Hit(Bot(play, 10201), player, 1e7f, 0f);
                 Assert.True(Open<ComboKillPanel>());
                 // One digit up to 9 kills, two from 10.
                 Assert.Equal(i >= 9, combo.NumberCtrl.Center.gameObject.activeSelf);

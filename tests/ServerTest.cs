@@ -69,6 +69,22 @@ namespace Game.Tests
             return GameFlow.GetInstance().GetGamePlay();
         }
 
+        /// <summary>An npc of the level, made as a spawn point makes it.</summary>
+        protected static GameAI.AIPawn Bot(GameBase.GamePlay play, int npcId)
+        {
+            NpcSpawnData data = new NpcSpawnData(new NpcSpawnPoint());
+            data.NpcId = npcId;
+            return GameAI.AIPawn.CreateBot(data, play.GameLevel);
+        }
+
+        /// <summary>The attacker's hit on the target's body, as the local player's shot makes it.</summary>
+        protected static void Hit(GameBase.PawnBase target, GameBase.PawnBase attacker, float damage, float criticalRate)
+        {
+            DamageParam param = DamageParam.Pop();
+            param.SetParam(target.Position, UnityEngine.Vector3.forward, damage, AttackerType.LocalPlayer, attacker, 0, HitBoxPos.Body, 0, 0, criticalRate);
+            target.TakeDamage(param);
+        }
+
         /// <summary>Runs the host's commands, one a line.</summary>
         protected static void Input(params string[] lines)
         {
