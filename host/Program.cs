@@ -355,6 +355,13 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // The message box keeps each message up a while (NotifyMessageBox.Tick closes it after ShowTime seconds).
+        root.GetComponentsInChildren<UISystem.NotifyMessageBoxBhvr>(true)[0].ShowTime = 3f;
+        // The exchange's two money labels (0 the count, 1 the cost) and the weekly screen's difficulty tabs (one per DifficutyLevel).
+        UISystem.MoneyChangeCoinBhvr exchange = root.GetComponentsInChildren<UISystem.MoneyChangeCoinBhvr>(true)[0];
+        exchange.MoneyText = Enumerable.Range(0, 2).Select(i => Child(exchange, "MoneyText" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
+        WeeklyActFBBhvr weekly = root.GetComponentsInChildren<WeeklyActFBBhvr>(true)[0];
+        weekly.DifficultyToggles = Toggles(weekly, "DifficultyToggles", Enum.GetNames(typeof(Gameplay.WeeklyActData.DifficutyLevel)).Length, 4);
         // The customer service window's question line (its list's size comes from the prefab).
         UISystem.CustomerServiceBhvr service = root.GetComponentsInChildren<UISystem.CustomerServiceBhvr>(true)[0];
         GameObject line = Placeholders.Create("SendInput0", typeof(UIInput));
@@ -378,6 +385,14 @@ public static class Program
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();
         bags.Items.ForEach(bag => bag.transform.SetParent(bags.transform, false));
+    }
+
+    /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>
+    static GameObject Child(Component window, string name, params Type[] scripts)
+    {
+        GameObject child = Placeholders.Create(name, scripts);
+        child.transform.SetParent(window.transform, false);
+        return child;
     }
 
     /// <summary>A tab row: count toggles of the group, children of the window named after the field.</summary>

@@ -32,15 +32,20 @@ namespace Game.Tests
             list.GetComponentsInChildren<FriendEndlessItem>()[0].gameObject.SendMessage(action);
         }
 
-        /// <summary>Writes a private line to the receiver, submitting until the chat's wait between lines is over.</summary>
+        /// <summary>Writes a private line to the receiver, submitting once the chat's wait between lines is over.</summary>
         static void Say(string receiver)
         {
             Input("type ChatBhvr/PrivateCidInput " + receiver, "type ChatBhvr/TextInputer hi" + receiver);
-            Assert.True(Until(() =>
-            {
-                Input("click ChatBhvr/OnSubmitText");
-                return BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().TextInputer.value.Length == 0;
-            }));
+            Submit();
+            Assert.Equal(0, BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().TextInputer.value.Length);
+        }
+
+        /// <summary>Clicks the send button once its count down is over (it is disabled till then).</summary>
+        static void Submit()
+        {
+            Input("wait 1");
+            Assert.True(Until(() => BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().SendMsgBtn.isEnabled));
+            Input("click ChatBhvr/OnSubmitText");
         }
 
         static void Tab(FriendsBhvr friends, ERFriendType type)
@@ -96,11 +101,8 @@ namespace Game.Tests
             Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin) > 0));
             Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnTabClick " + (int)ChatPanel.CheckType.ECommon);
             Input("type ChatBhvr/TextInputer hiAll");
-            Assert.True(Until(() =>
-            {
-                Input("click ChatBhvr/OnSubmitText");
-                return BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetTaskProgressBar().isActive;
-            }));
+            Submit();
+            Assert.True(BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetTaskProgressBar().isActive);
             Input("click BuyTrumpeBhvr/confirm");
             Assert.True(Until(() => ChatPanel.TrumpetCount() == 1));
             Say("All");

@@ -94,10 +94,10 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Runs frames in real time until done, at most 20 s.</summary>
+        /// <summary>Runs frames in real time until done, at most 60 s (a queued message shows for its ShowTime each).</summary>
         protected static bool Until(Func<bool> done)
         {
-            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 20; Thread.Sleep(1))
+            for (Stopwatch watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 60; Thread.Sleep(1))
             {
                 EngineLoop.Step();
             }
