@@ -58,7 +58,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFriendRequestFoundBySearchReachesTheOtherCharacterWhoAcceptsAndGivesEnergyOnceADay()
+        public void AFriendRequestFoundBySearchReachesTheOtherCharacterWhoAcceptsAndGivesEnergyOnceADayThatTheFriendTakesFromItsMessages()
         {
             uint bob = Enter("Bob");
             Restart();
@@ -85,6 +85,15 @@ namespace Game.Tests
             Assert.True(Until(() => !GameContext<FriendData>.instance.Friends[ann].mIsEnergy && GameContext<FriendData>.instance.SendEnergyToday == 1));
             Row(friends.friendEnd, "OnClickGiveBtn");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_FriendGiveEnergy_Gave)));
+
+            Restart();
+            Enter("Ann");
+            uint energy = GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            CharacterMailData messages = GameContext<CharacterMailData>.instance;
+            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickMessage");
+            Assert.True(Open<MessageWindow>() && messages.GetMessages(false).Single().Cid == bob);
+            Input("click MessageBhvr/GetAllBtn");
+            Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > energy && messages.GetMessages(false).Count == 0));
         }
 
         [Fact]

@@ -146,10 +146,10 @@ namespace Gameplay
             BhvrViewBase<SearchFriendPanel, UISystem.SearchFriendBhvr>.GetTaskProgressBar().OpenWindow();
         }
 
-        /// <summary>Opens the chat window on its private tab, where friends are written to.</summary>
+        /// <summary>Opens the friends' messages: their energy gifts and help coins to take.</summary>
         private void OnClickMessage()
         {
-            BehaviourLocator<ChatPanel, UISystem.ChatBhvr>.GetTaskProgressBar().ShowTab(ChatPanel.CheckType.EPrivat);
+            BehaviourLocator<MessageWindow, UISystem.MessageBhvr>.GetTaskProgressBar().OpenWindow();
         }
 
         /// <summary>Refuses every player asking to be friends.</summary>

@@ -198,7 +198,7 @@ namespace GameServer
                 return;
             }
             List<SUidCountNode> gift = Award(uint.Parse(row["RewardInfoId"]));
-            SendMail(character, EMailMode.E_MailMode_CDKey, "CDKey_" + packet.Name, gift);
+            SendMail(character, EMailType.E_MailType_Person, (byte)EMailMode.E_MailMode_CDKey, "CDKey_" + packet.Name, gift);
             SendPlayerInfo(connection);
             PlayerRankInfoPacket reply = new PlayerRankInfoPacket();
             reply.Count = (ushort)gift.Count;

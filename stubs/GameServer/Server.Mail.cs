@@ -28,13 +28,13 @@ namespace GameServer
             });
         }
 
-        /// <summary>Puts a new unread personal mail in the character's mailbox.</summary>
-        private void SendMail(Character character, EMailMode mode, string text, List<SUidCountNode> items)
+        /// <summary>Puts a new unread mail in the character's mailbox: a personal mail of an EMailMode, or a friend message of its kind.</summary>
+        private void SendMail(Character character, EMailType type, byte mode, string text, List<SUidCountNode> items)
         {
             SPlayerInfoMailNode mail = new SPlayerInfoMailNode();
             mail.mMailId = ++mLastMailId;
-            mail.mMailType = (byte)EMailType.E_MailType_Person;
-            mail.mModeId = (byte)mode;
+            mail.mMailType = (byte)type;
+            mail.mModeId = mode;
             mail.mState = (byte)EMailState.E_MailState_UnRead;
             mail.mBeginTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             mail.mMailinfo = text;
@@ -54,6 +54,12 @@ namespace GameServer
             }
             foreach (SUidCountNode item in mail.items)
             {
+                if (IsEnergyGift(mail))
+                {
+                    character.Coins[(int)ECoinFamily.E_CoinFamily_Energy] += item.mCount;
+                    character.EnergyGot++;
+                    continue;
+                }
                 GiveReward(character, item);
             }
             mail.mState = (byte)EMailState.E_MailState_Gain;
@@ -63,7 +69,7 @@ namespace GameServer
 
         /// <summary>
         /// Flags 0 takes the attachments, 1 deletes the mail (not a system mail), 2 and 3 take a
-        /// friend message's coins, which ends the message.
+        /// friend message's coins, or a gift's energy up to the day's MAX_COUNT_OF_GET_ENERGY, which ends the message.
         /// </summary>
         private void OnMail(Connection connection, PlayerMailAckPacket packet)
         {
@@ -78,6 +84,11 @@ namespace GameServer
             if (packet.Flags == 1 && mail.mMailType == (byte)EMailType.E_MailType_System)
             {
                 Refuse(connection, EErrorCode.E_ECode_Mail_SysLimit);
+                return;
+            }
+            if (packet.Flags != 1 && IsEnergyGift(mail) && EnergyGotToday(character) >= ConstData.MAX_COUNT_OF_GET_ENERGY)
+            {
+                Refuse(connection, EErrorCode.E_ECode_FriendGetEnergy_MaxNum);
                 return;
             }
             if (packet.Flags != 1 && !TakeMail(character, index))

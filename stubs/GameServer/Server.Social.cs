@@ -17,7 +17,7 @@ namespace GameServer
         public List<uint> Askers = new List<uint>();
         public List<uint> Asked = new List<uint>();
 
-        /// <summary>Energy gifts given and received on EnergyDay.</summary>
+        /// <summary>Energy gifts given and taken on EnergyDay.</summary>
         public long EnergyDay;
         public ushort EnergySent;
         public ushort EnergyGot;
@@ -54,6 +54,12 @@ namespace GameServer
             On<PlayerRankNameAckPacket>(OnRankMessage);
         }
 
+        /// <summary>
+        /// The energy a friend's gift carries. No table the client reads gives it, so the stand-in
+        /// keeps its own here.
+        /// </summary>
+        private const ushort GiftEnergy = 5;
+
         private static long Today()
         {
             return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
@@ -69,6 +75,22 @@ namespace GameServer
                 character.EnergyGot = 0;
             }
             return character.EnergySent;
+        }
+
+        /// <summary>The energy gifts taken today.</summary>
+        private static int EnergyGotToday(Character character)
+        {
+            EnergyToday(character);
+            return character.EnergyGot;
+        }
+
+        /// <summary>
+        /// A friend's energy gift: a friend message (E_MailType_Friend) of EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY,
+        /// the giver's cid its text and its item's count the energy, as the client's messages read it.
+        /// </summary>
+        private static bool IsEnergyGift(SPlayerInfoMailNode mail)
+        {
+            return mail.mMailType == (byte)EMailType.E_MailType_Friend && mail.mModeId == (byte)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY;
         }
 
         /// <summary>The friend sections, the rankings and the mood of the character.</summary>
@@ -253,7 +275,10 @@ namespace GameServer
             FeedBack(connection, EErrorCode.E_ECode_Succeed);
         }
 
-        /// <summary>Gives a friend energy, once a day a friend, up to the client's daily limit (LocalConfig.FriendEnergyLimit).</summary>
+        /// <summary>
+        /// Gives a friend energy, once a day a friend, up to the client's daily limit
+        /// (LocalConfig.FriendEnergyLimit): the gift waits in the friend's messages until taken.
+        /// </summary>
         private void OnGiveEnergy(Connection connection, PlayerStatAckPacket packet)
         {
             Character character = connection.Character;
@@ -276,9 +301,9 @@ namespace GameServer
             else
             {
                 character.Friends[friend.Id] = Today();
-                EnergyToday(friend);
                 character.EnergySent++;
-                friend.EnergyGot++;
+                SendMail(friend, EMailType.E_MailType_Friend, (byte)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY, character.Id.ToString(),
+                    new List<SUidCountNode> { new SUidCountNode { mCount = GiftEnergy } });
             }
             connection.Send(PlayerStatPacket.MessageId, reply);
         }
