@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEndlessRunReportsItsScoreKeepsTheBestAndListsItsRewardsBeforeTheHall()
+        public void AnEndlessRunShowsTheRankRiseThenReportsItsScoreKeepsTheBestAndListsItsRewardsBeforeTheHall()
         {
             GamePlay play = Begin("endless", 10001);
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
@@ -72,7 +72,9 @@ namespace Game.Tests
 
             // The start point: the refused revive's failure (OutlandFailed), an endless run's only end.
             play.OutlandFailed();
-            Assert.True(Until(() => Open<TaskOverNoEndView>()));
+            Assert.True(Until(() => Open<ChallengeRankPanel>()));
+            Input("click ChallengeRankBhvr/Next");
+            Assert.True(Open<TaskOverNoEndView>());
             UISystem.TaskOverNoEndBhvr view = BehaviourLocator<TaskOverNoEndView, UISystem.TaskOverNoEndBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.Equal("120", view.Score.text);
             Assert.Equal("120", view.HighestScore.text);

@@ -68,8 +68,22 @@ namespace Gameplay
         public override void AddBehaviour(UIBehavior bhvr)
         {
             base.AddBehaviour(bhvr);
-            GetBhvr().RegisterMessage(ChallengeRankBhvr.GroupKey.Next, CloseWindow);
+            GetBhvr().RegisterMessage(ChallengeRankBhvr.GroupKey.Next, OnNext);
             GetBhvr().RegisterMessage(ChallengeRankBhvr.GroupKey.JumpOver, OnJumpOver);
+        }
+
+        /// <summary>Opens on an endless run's result, which it hands on to the result screen (Next).</summary>
+        public void Show(TaskOverNoEndView.ParamData data)
+        {
+            agencyInfo = data;
+            OpenWindow();
+        }
+
+        /// <summary>The run's result screen.</summary>
+        private void OnNext()
+        {
+            CloseWindow();
+            TaskOverNoEndView.GetTaskProgressBar().Show(agencyInfo);
         }
 
         /// <summary>

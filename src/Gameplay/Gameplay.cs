@@ -409,7 +409,8 @@ namespace Gameplay
 
         /// <summary>
         /// The server's answer to an endless run's result (Count the rounds, Progress the score,
-        /// Time the best score, UlidList the items given); the coins are the outland's GetCoin.
+        /// Time the best score, UlidList the items given); the coins are the outland's GetCoin. The
+        /// challenge rank panel shows it first and hands it on to Show.
         /// </summary>
         private void OnEndlessResult(PlayerQuestListPacket packet)
         {
@@ -426,7 +427,7 @@ namespace Gameplay
                 data.ItemTypeId = (int)ItemTypeUtil.ItemULidToTypeId(rewards[0].mUlid);
                 data.ItemCount = rewards[0].mCount;
             }
-            Show(data);
+            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetTaskProgressBar().Show(data);
         }
 
         /// <summary>Opens on the end of an endless run: its score and rounds, the best score, its reward.</summary>
