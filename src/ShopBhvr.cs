@@ -5,16 +5,16 @@ using UISystem;
 /// </summary>
 public class ShopBhvr : UIBehavior
 {
-    /// <summary>The shop tab an item comes from (ShopPanel.SelectedIndex).</summary>
+    /// <summary>The shop tab an item comes from (ShopPanel.SelectedIndex): the one selling mercenary cards.</summary>
     public enum Source
     {
-        Fragment,
+        Fragment = (int)Define.EquipMercenaryCardType,
     }
 
-    /// <summary>The gift bag kind (ShopPanel.CurrentGiftBagType).</summary>
+    /// <summary>The enhance tab's sub-tab (ShopPanel.CurrentGiftBagType, EJumpShop): the mercenaries'.</summary>
     public enum Category
     {
-        ItemMercenary,
+        ItemMercenary = (int)EJumpShop.EJump_ShopMercenary,
     }
 
     public UIToggle[] ChoosePanleToggle;

@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopTabsWeaponRowSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
+        public void TheShopTabsWeaponRowShowsItsPriceAndPowerAndSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -54,7 +54,10 @@ namespace Game.Tests
             Input("click GameHallBhvr/ClickShopBtn");
             ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
+            Assert.Equal("600", row.PriceText1.text);
+            Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
+            row.gameObject.SendMessage("OnClickBuyBtn");
             Input("click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
