@@ -324,6 +324,7 @@ public static class Program
         (typeof(ShopBhvr), typeof(ShopItem)),
         (typeof(ShopBhvr), typeof(EndlessPairItem)),
         (typeof(MercenaryChooseBhvr), typeof(MercenaryChooseItem)),
+        (typeof(UISystem.DayShopBhvr), typeof(DailyBizShopItem)),
     };
 
     /// <summary>

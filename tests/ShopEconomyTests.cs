@@ -85,14 +85,17 @@ namespace Game.Tests
 
         /// <summary>
         /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
-        /// diamonds); today's row takes them.
+        /// diamonds); today's row takes them. The arena's shop lists its own row, for hunter cards,
+        /// which nothing gives.
         /// </summary>
         [Fact]
-        public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsAndItsRefreshCountsTheDaysRefreshes()
+        public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsItsRefreshCountsTheDaysRefreshesAndTheArenaShopsRowWantsHunterCards()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
-            BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
+            DayShopPanel dayShop = BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar();
+            dayShop.ShowShop(DayShopPanel.ShowType.NoEndShop);
+            Assert.True(Until(() => dayShop.GetBhvr().WeaponBizShopList.GetComponentsInChildren<DailyBizShopItem>().Length == 1));
             Input("click DayShopBhvr/OnBuyItem 0");
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
@@ -107,6 +110,10 @@ namespace Game.Tests
                 Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");
                 Assert.True(Until(() => ChatRequester.DayShopRefreshCount == refreshes));
             }
+
+            dayShop.ShowShop(DayShopPanel.ShowType.PVPShop);
+            Input("click DayShopBhvr/OnBuyItem 0");
+            Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackPcardComfirm)));
         }
     }
 }
