@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopTabsWeaponRowShowsItsPriceAndPowerAndSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
+        public void TheShopTabsWeaponRowShowsItsPriceAndPowerAndSellsForCoinsACoinShortfallOffersTheExchangeOfDiamonds()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -61,11 +61,13 @@ namespace Game.Tests
             Input("click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            row.gameObject.SendMessage("OnClickBuyBtn");
             Input("click MessageBoxBhvr/OnBtnClick 0");
-            Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
-            Input("click MoneyChangeCoinBhvr/OnChangeBtn", "click CoinShortBhvr/OnClickBtn");
-            Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));
+            MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar();
+            Assert.True(Until(() => exchange.isActive));
+            Assert.Equal("200", exchange.GetBhvr().MoneyText[1].text);
+            Input("click MoneyChangeCoinBhvr/OnChangeBtn");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 600 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 800));
         }
 
         /// <summary>

@@ -162,8 +162,8 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Changes the chosen units: money the player lacks goes to the money purchase, otherwise
-        /// the shop buys that many units of the exchange row.
+        /// Changes the chosen units: the shop buys that many units of the exchange row for its
+        /// cost (the diamonds the window shows), unless the shop's check of that cost stops it.
         /// </summary>
         private void OnChangeBtn()
         {
@@ -172,13 +172,11 @@ namespace Gameplay
             {
                 return;
             }
-            if (GameContext.GetInstance().IsMonyShort((int)(changeCount * exchange.Cost)))
-            {
-                return;
-            }
             GameContext.GetInstance().BuyType = EBuyType.EBT_Single;
-            ChatRequester.RequestBuyItem(exchange.BizIndex, (uint)changeCount);
-            CloseWindow();
+            if (GameContext.GetInstance().RequestBuyGoods(new BaseData.ShopBuyParam(exchange.BizIndex, (uint)changeCount, exchange.CostType, exchange.Cost), true))
+            {
+                CloseWindow();
+            }
         }
     }
 }
