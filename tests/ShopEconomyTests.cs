@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopTabsWeaponRowSellsForCoinsACoinShortfallOffersTheChangeAndAMoneyShortfallTheRecharge()
+        public void TheShopTabsWeaponRowShowsItsPriceAndPowerAndSellsForCoinsACoinShortfallOffersTheExchangeOfDiamonds()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -54,15 +54,20 @@ namespace Game.Tests
             Input("click GameHallBhvr/ClickShopBtn");
             ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
+            Assert.Equal("600", row.PriceText1.text);
+            Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
+            row.gameObject.SendMessage("OnClickBuyBtn");
             Input("click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
+            row.gameObject.SendMessage("OnClickBuyBtn");
             Input("click MessageBoxBhvr/OnBtnClick 0");
-            Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
-            Input("click MoneyChangeCoinBhvr/OnChangeBtn", "click CoinShortBhvr/OnClickBtn");
-            Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));
+            MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar();
+            Assert.True(Until(() => exchange.isActive));
+            Assert.Equal("200", exchange.GetBhvr().MoneyText[1].text);
+            Input("click MoneyChangeCoinBhvr/OnChangeBtn");
+            Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 600 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 800));
         }
 
         /// <summary>
@@ -82,14 +87,17 @@ namespace Game.Tests
 
         /// <summary>
         /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
-        /// diamonds); today's row takes them.
+        /// diamonds); today's row takes them. The arena's shop lists its own row, for hunter cards,
+        /// which nothing gives.
         /// </summary>
         [Fact]
-        public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsAndItsRefreshCountsTheDaysRefreshes()
+        public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsItsRefreshCountsTheDaysRefreshesAndTheArenaShopsRowWantsHunterCards()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
-            BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop);
+            DayShopPanel dayShop = BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar();
+            dayShop.ShowShop(DayShopPanel.ShowType.NoEndShop);
+            Assert.True(Until(() => dayShop.GetBhvr().WeaponBizShopList.GetComponentsInChildren<DailyBizShopItem>().Length == 1));
             Input("click DayShopBhvr/OnBuyItem 0");
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
@@ -104,6 +112,10 @@ namespace Game.Tests
                 Input("click DayShopBhvr/OnRefreashGoods", "click MessageBoxBhvr/OnBtnClick 0");
                 Assert.True(Until(() => ChatRequester.DayShopRefreshCount == refreshes));
             }
+
+            dayShop.ShowShop(DayShopPanel.ShowType.PVPShop);
+            Input("click DayShopBhvr/OnBuyItem 0");
+            Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackPcardComfirm)));
         }
     }
 }
