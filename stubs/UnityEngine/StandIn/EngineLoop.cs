@@ -267,9 +267,10 @@ namespace UnityEngine.StandIn
             {
                 if (!(c is Transform)) DestroyComponent(c);
             }
+            // Detached while alive: a destroyed object equals no other, so the list could not find it after.
+            if (detach && go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
             go.m_Destroyed = true;
             go.transform.m_Destroyed = true;
-            if (detach && go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
             s_Objects.Remove(go);
         }
 
