@@ -313,24 +313,36 @@ public static class Program
         PrefabData(loading.GameUIRoot2D);
     }
 
-    /// <summary>The lists' rows, by the window or frame that holds the list.</summary>
-    static readonly (Type list, Type row)[] s_Rows =
+    /// <summary>The lists' rows, by the window or frame that holds the list (and the list's field, where
+    /// the window's lists show different rows).</summary>
+    static readonly (Type list, Type row, string field)[] s_Rows =
     {
-        (typeof(ChooseZoneFrame), typeof(ChooseZoneItem)),
-        (typeof(UISystem.Mailbhvr), typeof(MailWinItem)),
-        (typeof(UISystem.MainMapBhvr), typeof(MapItem)),
-        (typeof(UISystem.VipFeatBhvr), typeof(VipFeatureDescItem)),
-        (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem)),
-        (typeof(ShopBhvr), typeof(ShopItem)),
-        (typeof(ShopBhvr), typeof(EndlessPairItem)),
-        (typeof(MercenaryChooseBhvr), typeof(MercenaryChooseItem)),
+        (typeof(ChooseZoneFrame), typeof(ChooseZoneItem), null),
+        (typeof(UISystem.Mailbhvr), typeof(MailWinItem), null),
+        (typeof(UISystem.MainMapBhvr), typeof(MapItem), null),
+        (typeof(UISystem.VipFeatBhvr), typeof(VipFeatureDescItem), null),
+        (typeof(UISystem.FriendsBhvr), typeof(FriendEndlessItem), null),
+        (typeof(ShopBhvr), typeof(ShopItem), null),
+        (typeof(ShopBhvr), typeof(EndlessPairItem), null),
+        (typeof(MercenaryChooseBhvr), typeof(MercenaryChooseItem), null),
+        (typeof(UISystem.BagBhvr), typeof(EquipInfoBoxs), null),
+        (typeof(ChooseEquipBhvr), typeof(ChooseEquipItem), null),
+        (typeof(ImageChangeBhvr), typeof(EquipInfoBox), null),
+        (typeof(UISystem.HeadIconBhvr), typeof(UIGridChildItem), null),
+        (typeof(UISystem.HeadBackBhvr), typeof(UIGridChildItem), null),
+        (typeof(PKRankBhvr), typeof(PKRankItem), nameof(PKRankBhvr.RankList)),
+        (typeof(PKRankBhvr), typeof(NoEndRankItem), nameof(PKRankBhvr.ChallengeList)),
+        (typeof(UISystem.RobRecordBhvr), typeof(PVPLootRecordItem), null),
+        (typeof(UISystem.MessageBhvr), typeof(MessageItem), null),
+        (typeof(NoEndTotalRewardBhvr), typeof(NoEndTotalRewardItem), null),
     };
 
     /// <summary>
     /// What the window prefabs set beyond blank widgets, where the code reads it: the login screen's
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
-    /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs), and
-    /// the shop's tab toggles by the enums that index them (its day shop tab reads the first only), the
+    /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs, the head
+    /// and frame rows' icon, the rank rows' rank icons), the shop's tab toggles by the enums that index them
+    /// (its day shop tab reads the first only), the component rows of the component-up windows, the
     /// customer service window's question line, the in-level target message's label, and the talk window's talkers.
     /// </summary>
     static void PrefabData(GameObject root)
@@ -362,6 +374,20 @@ public static class Program
         exchange.MoneyText = Enumerable.Range(0, 2).Select(i => Child(exchange, "MoneyText" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
         WeeklyActFBBhvr weekly = root.GetComponentsInChildren<WeeklyActFBBhvr>(true)[0];
         weekly.DifficultyToggles = Toggles(weekly, "DifficultyToggles", Enum.GetNames(typeof(Gameplay.WeeklyActData.DifficutyLevel)).Length, 4);
+        // The head and frame rows show their icon (the windows fill the row's sprite).
+        root.GetComponentsInChildren<UISystem.HeadIconBhvr>(true)[0].NormalList.mItemPrefab.AddComponent<UISprite>();
+        root.GetComponentsInChildren<UISystem.HeadBackBhvr>(true)[0].NormalList.mItemPrefab.AddComponent<UISprite>();
+        // The rank rows' rank icons, one per rank they mark (the power and PK ranks the first four, the challenge ranks the first three).
+        PKRankBhvr ranks = root.GetComponentsInChildren<PKRankBhvr>(true)[0];
+        PKRankItem rank = ranks.RankList.ItemPrefab.GetComponent<PKRankItem>();
+        rank.rankIcon = Enumerable.Range(0, 4).Select(i => Child(rank, "rankIcon" + i)).ToArray();
+        NoEndRankItem challenge = ranks.ChallengeList.ItemPrefab.GetComponent<NoEndRankItem>();
+        challenge.rankIcon = Enumerable.Range(0, 3).Select(i => Child(challenge, "rankIcon" + i)).ToArray();
+        // The component rows of an equipment's and a mercenary's component-up, one per hole (EEquipHole).
+        EquipCompUpBhvr compUp = root.GetComponentsInChildren<EquipCompUpBhvr>(true)[0];
+        compUp.Components = Enumerable.Range(0, (int)EEquipHole.E_EquipHole_Limit).Select(i => Child(compUp, "Components" + i, typeof(EquipCompUpItem)).GetComponent<EquipCompUpItem>()).ToArray();
+        MercenaryStrengthBhvr strength = root.GetComponentsInChildren<MercenaryStrengthBhvr>(true)[0];
+        strength.EquipComponents = Enumerable.Range(0, (int)EEquipHole.E_EquipHole_Limit).Select(i => Child(strength, "EquipComponents" + i, typeof(MercenaryContainerItem)).GetComponent<MercenaryContainerItem>()).ToArray();
         // The customer service window's question line (its list's size comes from the prefab).
         UISystem.CustomerServiceBhvr service = root.GetComponentsInChildren<UISystem.CustomerServiceBhvr>(true)[0];
         GameObject line = Placeholders.Create("SendInput0", typeof(UIInput));
@@ -412,10 +438,22 @@ public static class Program
     /// <summary>The row prefab of a list (a hidden child holding the row's script), null where none is named.</summary>
     static GameObject RowPrefab(Component list)
     {
-        Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null && list is EndlessList == typeof(EndlessItem).IsAssignableFrom(r.row)).row;
+        Type row = s_Rows.FirstOrDefault(r => list.gameObject.GetComponentInParent(r.list) != null && list is EndlessList == typeof(EndlessItem).IsAssignableFrom(r.row)
+            && (r.field == null || r.field == list.name)).row;
         if (row == null) return null;
         GameObject prefab = Placeholders.Create(row.Name, row);
         prefab.transform.SetParent(list.transform, false);
+        // The row's buttons: a child per handler the row declares (public, no parameters, named On...,
+        // but the row's own OnClick), whose UIButtonMessage sends it to the row.
+        foreach (System.Reflection.MethodInfo handler in row.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)
+            .Where(m => m.Name.StartsWith("On") && m.Name != "OnClick" && !m.IsVirtual && m.ReturnType == typeof(void) && m.GetParameters().Length == 0))
+        {
+            GameObject button = new GameObject(handler.Name);
+            button.transform.SetParent(prefab.transform, false);
+            UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+            message.target = prefab;
+            message.functionName = handler.Name;
+        }
         prefab.SetActive(false);
         return prefab;
     }

@@ -25,11 +25,11 @@ namespace Game.Tests
             return box.isActive ? box.GetBhvr().MessageText.text : null;
         }
 
-        /// <summary>A row of a friend list does what its button sends.</summary>
+        /// <summary>Clicks the button of a friend list's first row.</summary>
         static void Row(EndlessList list, string action)
         {
             Until(() => list.GetComponentsInChildren<FriendEndlessItem>().Length > 0);
-            list.GetComponentsInChildren<FriendEndlessItem>()[0].gameObject.SendMessage(action);
+            Input("click FriendsBhvr/" + list.name + "/UIGrid/FriendEndlessItem(Clone)0/" + action);
         }
 
         /// <summary>Writes a private line to the receiver, submitting once the chat's wait between lines is over.</summary>

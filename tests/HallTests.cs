@@ -42,20 +42,16 @@ namespace Game.Tests
         [Fact]
         public void TheStartsHeadAndFrameAreWornFromTheProfileAndAHeadIsListedOwnedOrNot()
         {
-            // The lists' row prefab is not among the host's (Program.s_Rows), so the windows' lists
-            // stay empty: a row's click goes in as the list's grid passes it on (NormalList.ClickNotify).
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
             Input("click GameHallBhvr/HeadBtnMsg", "click MySelfInfoBhvr/ChangeHeadMsg", "click HeadIconBhvr/ShowNoHaveHead");
-            NormalList heads = BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().GetBhvr().NormalList;
-            heads.ClickNotify(hub.GetMePKHeadDataList()[0].Ulid);
-            Input("click HeadIconBhvr/ShowHaveHead");
-            heads.ClickNotify(hub.GetMePKHeadDataList()[0].Ulid);
+            // The start owns the item table's one head.
+            Assert.Equal(0, BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().GetBhvr().NormalList.Count);
+            Input("click HeadIconBhvr/ShowHaveHead", "click HeadIconBhvr/NormalList/Grid/UIGridChildItem(Clone)");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head) != null));
             Assert.Equal(24011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head).ItemTypeId);
 
-            Input("click HeadIconBhvr/HideBtnMsg", "click MySelfInfoBhvr/ChangeHeadbackMsg");
-            BehaviourLocator<HeadBackWindow, HeadBackBhvr>.GetTaskProgressBar().GetBhvr().NormalList.ClickNotify(hub.GetMePKBorderDataList()[0].Ulid);
+            Input("click HeadIconBhvr/HideBtnMsg", "click MySelfInfoBhvr/ChangeHeadbackMsg", "click HeadBackBhvr/NormalList/Grid/UIGridChildItem(Clone)");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame) != null));
             Assert.Equal(23011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame).ItemTypeId);
         }

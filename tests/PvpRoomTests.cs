@@ -155,7 +155,7 @@ namespace Game.Tests
                 }
                 Input("click FriendsBhvr/OnClickBtnChange");
                 Assert.True(Until(() => friends.requestList.GetComponentsInChildren<FriendEndlessItem>().Length > 0));
-                friends.requestList.GetComponentsInChildren<FriendEndlessItem>()[0].gameObject.SendMessage("OnClickAgreeBtn");
+                Input("click FriendsBhvr/requestList/UIGrid/FriendEndlessItem(Clone)0/OnClickAgreeBtn");
                 Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Friends.Count == 1));
             }
             BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();

@@ -35,8 +35,7 @@ namespace Game.Tests
             JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_ShopEGiftBag, (uint)EItemGiftBagTpye.E_ItemBiz_AllType);
             EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
             Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
-            bags.GetComponentsInChildren<GiftBagShopItem>()[0].gameObject.SendMessage("OnClick");
-            Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+            Input("click EndlessPairItem(Clone)0/GiftBagShopItem", "click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
             bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(7));
@@ -54,12 +53,10 @@ namespace Game.Tests
             Input("click GameHallBhvr/ClickShopBtn");
             ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
-            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
-            shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0].gameObject.SendMessage("OnClickBuyBtn");
-            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().isActive));
             Input("click MoneyChangeCoinBhvr/OnChangeBtn", "click CoinShortBhvr/OnClickBtn");
             Assert.True(Until(() => BehaviourLocator<DefrayPanel, DefrayBhvr>.GetTaskProgressBar().isActive));

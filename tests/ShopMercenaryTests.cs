@@ -14,7 +14,7 @@ namespace Game.Tests
         const uint MercenaryUlid = 48001 * 10 + 3;
 
         [Fact]
-        public void AMercenaryJoinsTheTeamAndItsChoiceMovesItToTheSlotWhoseInfoShowsItAndItsLevelUpWithACardAComponentAndAStarRefusedBelowItsLevel()
+        public void AMercenaryJoinsTheTeamAndItsChoiceMovesItToTheSlotWhoseInfoShowsItAndItsLevelUpWithACardItsLowestComponentsAndAStarRefusedBelowItsLevel()
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
@@ -35,7 +35,9 @@ namespace Game.Tests
             Assert.True(Until(() => mercenary.GetLv() == 1 && Open<MercenaryLevelUp>()));
             Input("click MercenaryStrengthBhvr/OnCompUpClick");
             Assert.True(Until(() => mercenary.GetComponentLevel(1) == 1));
-            Assert.Equal(1000u - 120u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
+            Input("click MercenaryStrengthBhvr/OnCompUpClick");
+            Assert.True(Until(() => mercenary.GetComponentLevel(2) == 1));
+            Assert.Equal(1000u - 120u - 120u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
 
             Input("click MercenaryStrengthBhvr/OnStarUpClick", "click MercenaryStarUpBhvr/OnStarUpClick");
             Assert.True(Open<NotifyMessageBox>());
