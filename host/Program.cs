@@ -342,8 +342,8 @@ public static class Program
     /// account panels by the index its login actions use, the panels it opens hidden at first, each
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs, the head
     /// and frame rows' icon, the rank rows' rank icons), the shop's tab toggles by the enums that index them
-    /// (its day shop tab reads the first only), the component rows of the component-up windows, the
-    /// customer service window's question line, the in-level target message's label, and the talk window's talkers.
+    /// (its day shop tab reads the first only), each opening its tab, the component rows of the
+    /// component-up windows, the customer service window's question line, the in-level target message's label, and the talk window's talkers.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -367,6 +367,14 @@ public static class Program
         shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
+        // Each tab's toggle carries the trigger of the tab it opens (the int a ShopPanel.CheckType).
+        for (int i = 0; i < shop.ChoosePanleToggle.Length; i++)
+        {
+            UIMessageTriger tab = shop.ChoosePanleToggle[i].gameObject.AddComponent<UIMessageTriger>();
+            tab.groupKey = (int)ShopBhvr.GroupKey.OnTabClick;
+            tab.paramType = UIMessageTriger.ParamType.Int;
+            tab.param = i;
+        }
         // The message box keeps each message up a while (NotifyMessageBox.Tick closes it after ShowTime seconds).
         root.GetComponentsInChildren<UISystem.NotifyMessageBoxBhvr>(true)[0].ShowTime = 3f;
         // The exchange's two money labels (0 the count, 1 the cost) and the weekly screen's difficulty tabs (one per DifficutyLevel).

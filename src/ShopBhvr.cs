@@ -5,6 +5,12 @@ using UISystem;
 /// </summary>
 public class ShopBhvr : UIBehavior
 {
+    /// <summary>The window's buttons: a tab's toggle (the int is its ShopPanel.CheckType).</summary>
+    public enum GroupKey
+    {
+        OnTabClick,
+    }
+
     /// <summary>The shop tab an item comes from (ShopPanel.SelectedIndex).</summary>
     public enum Source
     {

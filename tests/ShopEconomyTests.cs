@@ -32,7 +32,7 @@ namespace Game.Tests
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
-            JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_ShopEGiftBag, (uint)EItemGiftBagTpye.E_ItemBiz_AllType);
+            Input("click GameHallBhvr/ClickShopBtn", "click ShopBhvr/ChoosePanleToggle" + (int)ShopPanel.CheckType.ECheckLibao);
             EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
             Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
             Input("click EndlessPairItem(Clone)0/GiftBagShopItem", "click BuyGiftBagBhvr/OnBuyGiftBag");

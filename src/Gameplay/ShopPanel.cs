@@ -277,6 +277,16 @@ namespace Gameplay
             BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar().OnBuyAnswer(packet.Time, bought);
         }
 
+        /// <summary>
+        /// A tab's toggle opens its tab; the click that opening sends to the shown tab's toggle opens
+        /// nothing more.
+        /// </summary>
+        public override void AddBehaviour(UISystem.UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessageOneMessage(ShopBhvr.GroupKey.OnTabClick, index => { if ((CheckType)index != CurrentCheckType) lai((CheckType)index); });
+        }
+
         /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
         public new ShopBhvr GetTaskProgressBar()
         {
