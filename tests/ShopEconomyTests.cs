@@ -32,11 +32,10 @@ namespace Game.Tests
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
-            JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_ShopEGiftBag, (uint)EItemGiftBagTpye.E_ItemBiz_AllType);
+            Input("click GameHallBhvr/ClickShopBtn", "click ShopBhvr/ChoosePanleToggle" + (int)ShopPanel.CheckType.ECheckLibao);
             EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
             Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
-            bags.GetComponentsInChildren<GiftBagShopItem>()[0].gameObject.SendMessage("OnClick");
-            Input("click BuyGiftBagBhvr/OnBuyGiftBag");
+            Input("click EndlessPairItem(Clone)0/GiftBagShopItem", "click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
             bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(7));
@@ -57,12 +56,10 @@ namespace Game.Tests
             ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
             Assert.Equal("600", row.PriceText1.text);
             Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
-            row.gameObject.SendMessage("OnClickBuyBtn");
-            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
-            row.gameObject.SendMessage("OnClickBuyBtn");
-            Input("click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => exchange.isActive));
             Assert.Equal("200", exchange.GetBhvr().MoneyText[1].text);
