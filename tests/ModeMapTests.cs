@@ -22,9 +22,7 @@ namespace Game.Tests
         public void ThePortalOpensTheMapOnTheOutlandANewCharacterHasOpenWhoseBeginStartsTheLevelThroughGameFlow()
         {
             OpenHall("mapper", "Mapper");
-            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
-            Assert.True(Tipped(StaticText.TextType.ST_ModeLocked));
-            Input("click OutlandPortalBhvr/MainMap");
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/MainMap");
             Assert.True(Open<MainMapWindow>());
             MainMapWindow map = BehaviourLocator<MainMapWindow, MainMapBhvr>.GetTaskProgressBar();
             Assert.Equal(1001, map.currentOutland.OutlandId);

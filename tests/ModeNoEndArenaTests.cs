@@ -1,46 +1,62 @@
+using System.Linq;
+using System.Reflection;
+using GameBase;
+using GameServer;
 using Gameplay;
 using UISystem;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
     /// The endless, arena and hunting screens from the hall, as UIManager.SwitchHall opens it on a
-    /// character logged in through the server stand-in (the screens opened as the mode portal and
-    /// HuntResultWindow open them).
+    /// character logged in through the server stand-in (the endless and arena screens opened from
+    /// the mode portal, the hunting screen as HuntResultWindow opens it).
     /// </summary>
     public class ModeNoEndArenaTests : ServerTest
     {
         [Fact]
-        public void TheEndlessScreenBeginsItsRoomThroughGameFlowOnTheEnergyANewCharacterStartsWith()
+        public void ACharacterAtTheEndlessUnlockLevelOpensItFromThePortalAndItsRoomLoadsTheLevelWithItsGameplayPrefab()
         {
+            // The character at the endless outland's UnlockByLevel, as the levels it won would leave it.
             OpenHall("nea", "Nea");
-            BehaviourLocator<NoEnd, NoEndBhvr>.GetTaskProgressBar().nxq();
+            World world = (World)typeof(Server).GetField("mWorld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
+            world.Characters.Values.Single(c => c.Name == "Nea").Level = (ushort)CSVData.Outland.Instance.GetOutlandDataById(10001).UnlockByLevel;
+            Restart();
+            OpenHall("nea", "Nea");
+            SwitchCalledBack();
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/NoEnd");
             Assert.True(Until(() => Open<NoEnd>()));
             Assert.Equal(ConstData.MAX_COUNT_OF_ENERGY, GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy));
             Input("click NoEndBhvr/OnBeginBtn");
             Assert.Equal(10001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
             Assert.False(Open<NoEnd>());
+
+            // The level loads up to the player's join (see LevelTests), its gameplay prefab's config with it.
+            SwitchCalledBack();
+            Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
+            Assert.NotNull(Object.FindObjectOfType<OutlandLevelCfg>());
         }
 
         [Fact]
-        public void TheArenaOffersTheOtherCharacterAndItsChallengesRunOutUntilReset()
+        public void TheArenaFromThePortalOffersTheOtherCharacterAndItsChallengesRunOutUntilReset()
         {
             OpenHall("bob", "Bob");
             Restart();
             OpenHall("ann", "Ann");
-            ArenaPanel arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar();
-            arena.nxq();
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
+            Assert.True(Open<ArenaPanel>());
+            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().GetBhvr();
             CharacterArenaData data = GameContext<CharacterArenaData>.instance;
             Assert.True(Until(() => data.GetArenaEnemis().Count == 1));
-            Assert.Equal("2", arena.GetBhvr().MyRank.text);
-            Assert.Equal(1u, data.GetArenaEnemis()[0].RankNumber);
+            Assert.Equal("2", arena.MyRank.text);
 
             for (int chance = 5; chance > 0; chance--)
             {
                 Input("click ArenaBhvr/OnChallengeClick 0");
                 Assert.True(Until(() => data.RestChallengeChance == chance - 1 && GameFlow.GetInstance().GetGamePlay() != null));
-                Assert.Equal(6001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+                Assert.Equal(16001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
             }
             Input("click ArenaBhvr/OnChallengeClick 0");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);

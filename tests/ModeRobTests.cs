@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The rob screens from the hall, as UIManager.SwitchHall opens it on a character logged in
-    /// through the server stand-in (the rob screen opened as the mode portal opens it).
+    /// through the server stand-in (the rob screen opened from the mode portal).
     /// </summary>
     public class ModeRobTests : ServerTest
     {
@@ -14,10 +14,9 @@ namespace Game.Tests
         {
             OpenHall(account, character);
             SwitchCalledBack();
-            RobPanel rob = BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar();
-            rob.nxq();
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Rob");
             Assert.True(Until(() => Open<RobPanel>()));
-            return rob;
+            return BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar();
         }
 
         private static void SendShip()
@@ -52,16 +51,16 @@ namespace Game.Tests
             Input("click RobBhvr/OnSearch");
             Assert.True(Until(() => Open<RobAttackPanel>()));
             RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().GetBhvr();
-            Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(5001).GetCoin.ToString()));
+            Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(18001).GetCoin.ToString()));
             Input("click RobAttackBhvr/OnAttack");
-            Assert.Equal(5001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
+            Assert.Equal(18001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
 
             // The level loaded up to the player's join (see LevelEndTests), then the boss target's success.
             SwitchCalledBack();
             Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<GameBase.Pawn>() != null));
             GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
             Assert.Equal(GameBase.LevelType.Hall, SwitchCalledBack().Type);
-            Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(5001).GetCoin));
+            Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(18001).GetCoin));
             Assert.True(Until(() => GameContext<AirShipManager>.instance.GetRecords(true).Count == 1));
             Assert.True(GameContext<AirShipManager>.instance.GetRecords(true)[0].IsWin);
         }

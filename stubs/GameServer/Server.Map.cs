@@ -1,4 +1,4 @@
-// Stand-in for the game server's campaign map: the main and elite map (and weekly) outlands' states in the player
+// Stand-in for the game server's campaign map: the main and elite map (and endless, weekly, raid and arena) outlands' states in the player
 // info (unlocked by the outland table's Unlock columns), the chapters' star boxes (OutlandStarBox,
 // their items from ItemPack), the reset of an outland's entries of the day and the sweep of an
 // outland won with all its stars (its CostEnergy, EnterLimit, GetExp and GetCoin). The entries of the
@@ -53,7 +53,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A main or elite map or weekly outland is open at its UnlockByLevel, once the outland UnlockByBeforeId
+        /// A main or elite map, endless, weekly, raid or arena outland is open at its UnlockByLevel, once the outland UnlockByBeforeId
         /// names has a star (none named for a map's first) and its map type's stars reach UnlockByStar;
         /// one bought open (UnlockByMoney) is not open by itself. Won or entered outlands stay open.
         /// </summary>
@@ -67,7 +67,7 @@ namespace GameServer
             uint mapType = Number(row, "MapType");
             int typeStars = Table("outland").Where(other => Number(other, "MapType") == mapType)
                 .Sum(other => StarCount(StarsOf(character, Number(other, "OutlandId"))));
-            return (mapType == (uint)EOutlandType.MainMap || mapType == (uint)EOutlandType.EOutlandType_Elite || mapType == (uint)EOutlandType.EOutlandType_Activity)
+            return mapType >= (uint)EOutlandType.MainMap && mapType <= (uint)EOutlandType.EOutlandType_Arena
                 && Number(row, "UnlockByLevel") <= character.Level
                 && (Number(row, "UnlockByBeforeId") == 0 || StarsOf(character, Number(row, "UnlockByBeforeId")) != 0)
                 && typeStars >= Number(row, "UnlockByStar") && Number(row, "UnlockByMoney") == 0;
