@@ -362,6 +362,9 @@ public static class Program
         exchange.MoneyText = Enumerable.Range(0, 2).Select(i => Child(exchange, "MoneyText" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
         WeeklyActFBBhvr weekly = root.GetComponentsInChildren<WeeklyActFBBhvr>(true)[0];
         weekly.DifficultyToggles = Toggles(weekly, "DifficultyToggles", Enum.GetNames(typeof(Gameplay.WeeklyActData.DifficutyLevel)).Length, 4);
+        // The arena's challengers, one per opponent the arena list holds (ConstData.DEFAULT_ARENA_OF_FIGHT_SHOWCOUNT).
+        ArenaBhvr arena = root.GetComponentsInChildren<ArenaBhvr>(true)[0];
+        arena.Challengers = Enumerable.Range(0, (int)ConstData.DEFAULT_ARENA_OF_FIGHT_SHOWCOUNT).Select(i => Child(arena, "Challengers" + i, typeof(ArenaPlayerInfoItem)).GetComponent<ArenaPlayerInfoItem>()).ToArray();
         // The customer service window's question line (its list's size comes from the prefab).
         UISystem.CustomerServiceBhvr service = root.GetComponentsInChildren<UISystem.CustomerServiceBhvr>(true)[0];
         GameObject line = Placeholders.Create("SendInput0", typeof(UIInput));

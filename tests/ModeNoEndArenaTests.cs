@@ -40,7 +40,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheArenaFromThePortalOffersTheOtherCharacterAndItsChallengesRunOutUntilReset()
+        public void TheArenaFromThePortalListsTheOtherCharacterWhoseChallengesRunOutUntilReset()
         {
             OpenHall("bob", "Bob");
             Restart();
@@ -49,8 +49,10 @@ namespace Game.Tests
             Assert.True(Open<ArenaPanel>());
             ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().GetBhvr();
             CharacterArenaData data = GameContext<CharacterArenaData>.instance;
-            Assert.True(Until(() => data.GetArenaEnemis().Count == 1));
+            Assert.True(Until(() => arena.Challengers[0].PlayerName.text == "Bob"));
             Assert.Equal("2", arena.MyRank.text);
+            Assert.Equal("1", arena.Challengers[0].RankNumber.text);
+            Assert.False(arena.Challengers[1].gameObject.activeSelf);
 
             for (int chance = 5; chance > 0; chance--)
             {

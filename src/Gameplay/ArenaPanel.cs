@@ -44,7 +44,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Rank, power, chances left, the cooldown and whether unread records wait.
+        /// Rank, power, chances left, the cooldown, whether unread records wait and the challengers.
         /// </summary>
         private void Refresh()
         {
@@ -56,6 +56,10 @@ namespace Gameplay
             UITools.FillLabel(bhvr.NextChallengeTime, arena.NextChallengeTimeStr());
             UITools.SetActive(bhvr.NextChallengeTimeObj, arena.IsInColdDownTime());
             UITools.SetActive(bhvr.NewArenaRecorFlag, arena.HasNewBattleRecord());
+            for (int i = 0; i < bhvr.Challengers.Length; i++)
+            {
+                bhvr.Challengers[i].SetData(EnemyAt(i));
+            }
         }
 
         /// <summary>
