@@ -397,6 +397,9 @@ public static class Program
         compUp.Components = Enumerable.Range(0, (int)EEquipHole.E_EquipHole_Limit).Select(i => Child(compUp, "Components" + i, typeof(EquipCompUpItem)).GetComponent<EquipCompUpItem>()).ToArray();
         MercenaryStrengthBhvr strength = root.GetComponentsInChildren<MercenaryStrengthBhvr>(true)[0];
         strength.EquipComponents = Enumerable.Range(0, (int)EEquipHole.E_EquipHole_Limit).Select(i => Child(strength, "EquipComponents" + i, typeof(MercenaryContainerItem)).GetComponent<MercenaryContainerItem>()).ToArray();
+        // The arena's challengers, one per opponent the arena list holds (ConstData.DEFAULT_ARENA_OF_FIGHT_SHOWCOUNT).
+        ArenaBhvr arena = root.GetComponentsInChildren<ArenaBhvr>(true)[0];
+        arena.Challengers = Enumerable.Range(0, (int)ConstData.DEFAULT_ARENA_OF_FIGHT_SHOWCOUNT).Select(i => Child(arena, "Challengers" + i, typeof(ArenaPlayerInfoItem)).GetComponent<ArenaPlayerInfoItem>()).ToArray();
         // The customer service window's question line (its list's size comes from the prefab).
         UISystem.CustomerServiceBhvr service = root.GetComponentsInChildren<UISystem.CustomerServiceBhvr>(true)[0];
         GameObject line = Placeholders.Create("SendInput0", typeof(UIInput));
