@@ -170,7 +170,7 @@ public enum EOutlandType
     Arena = EOutlandType_Arena,
     EOutlandType_Newbie = 7, // 训练
     Pvp   = 8, // 联机
-    Multiplayer = Pvp,
+    Multiplayer = EOutlandType_Normal,
     /// <summary>
     /// All (9) stands for every opened stage id rather than one map mode, so code that switches on
     /// a single mode must treat it apart.

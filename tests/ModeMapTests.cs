@@ -19,7 +19,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePortalOpensTheMapOnTheOutlandANewCharacterHasOpenWhoseBeginStartsTheLevelThroughGameFlow()
+        public void ThePortalOpensTheMapOnTheOutlandANewCharacterHasOpenWhosePropSelectListsTheOwnedPropAndBeginStartsTheLevelThroughGameFlow()
         {
             OpenHall("mapper", "Mapper");
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
@@ -33,6 +33,8 @@ namespace Game.Tests
 
             Input("click MainMapBhvr/BeginGameBtn");
             Assert.True(Open<SelectPropsPanel>());
+            Input("click SelectPropsBhvr/OnPropClick 0");
+            Assert.Equal(CSVData.ItemBaseCsv.Instance.GetItemData(31011).Name(), BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetTaskProgressBar().GetBhvr().SlotNames[0].text);
             Input("click SelectPropsBhvr/BeginBtn");
             GamePlay gamePlay = GameFlow.GetInstance().GetGamePlay();
             Assert.NotNull(gamePlay);
