@@ -25,8 +25,8 @@ namespace Game.Tests
         public void ACampaignLevelWonGivesItsRewardsShowsThemAndGoesBackToTheHall()
         {
             GamePlay play = Begin("win", 1001);
-            // The hall's data as the level began (the server's answer to the start changes none).
-            uint energy = Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            // A new character's full energy, before the start took the level's.
+            uint energy = ConstData.MAX_COUNT_OF_ENERGY;
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
 
             // The start point: the target's success as PVESettleAction calls it.
@@ -48,7 +48,7 @@ namespace Game.Tests
         public void ALostLevelSpendsItsEnergyAndEntryGivesNothingAndGoesBackToTheHall()
         {
             GamePlay play = Begin("lose", 1001);
-            uint energy = Hub.GetCoin(ECoinFamily.E_CoinFamily_Energy);
+            uint energy = ConstData.MAX_COUNT_OF_ENERGY;
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
 
             // The start point: the target's failure as OutlandFailedAction calls it.

@@ -19,7 +19,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePortalOpensTheMapOnTheOutlandANewCharacterHasOpenWhosePropSelectListsTheOwnedPropAndBeginStartsTheLevelThroughGameFlow()
+        public void ThePortalOpensTheMapOnTheOutlandANewCharacterHasOpenWhosePropSelectListsTheOwnedPropAndBeginStartsTheLevelTakingItsEnergyAndEntry()
         {
             OpenHall("mapper", "Mapper");
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
@@ -41,6 +41,15 @@ namespace Game.Tests
             Assert.Equal(1001, (int)gamePlay.OutlandInfo.OutlandID);
             Assert.Equal(CSVData.MapCSV.Instance.GetItem(gamePlay.GetMapId()).MapName, gamePlay.LevelMap);
             Assert.False(Open<MainMapWindow>());
+
+            // The server's answer to the start, while the level runs (before its settler's timer fails it and the
+            // info comes again): the hall (as SwitchHall opens it) and the map show the energy and entry it took.
+            Assert.True(Until(() => GameContext.GetInstance().OutlandCompleteTimes(1001) == 1 || Open<TaskOverFailView>()));
+            Assert.False(Open<TaskOverFailView>());
+            UIManager.SwitchHall();
+            Assert.Equal((ConstData.MAX_COUNT_OF_ENERGY - 5).ToString(), BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().GetBhvr().EnergyText.text);
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/MainMap");
+            Assert.Equal("9/10", map.GetBhvr().EnterLimit.text);
         }
 
         [Fact]

@@ -54,6 +54,8 @@ public class SessionService
         dispatcher.Register<PlayerFullListPacket>(OnFullList);
         dispatcher.Register<PlayerExpPacket>(p => Hub(h => h.UpdateLevel(p.Level, p.Exp)));
         dispatcher.Register<PlayerVipPacket>(p => Hub(h => h.VLevel = p.Level));
+        // A level's start is answered with its outland (Value): its entries and the energy it took are asked for again.
+        dispatcher.Register<PlayerTokenPacket>(p => ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.ePlayerInfo_EnterFuben, (uint)p.Value));
         dispatcher.Register<ChatInfoListPacket>(p => Hub(h => h.GetChat().HandleNewMsg(p)));
         dispatcher.Register<ArenaNamePacket>(p => Hub(h => h.GetPvp().EnterPvpRoomProceser(p)));
         dispatcher.Register<ArenaHealthPacket>(p => Hub(h => h.GetPvp().WaitInfoProceser(p)));
