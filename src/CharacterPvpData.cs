@@ -42,6 +42,11 @@ public class PvpPlayerInfo : IEndlessDataProvider
     {
         cid = info.mCid;
         cache = GameContext.GetCharacterData().GetPlayerFullInfo(cid);
+        // A member not known yet is asked for; the room shows it once it has come.
+        if (cache.FullCid == 0)
+        {
+            GameContext.GetCharacterData().RequestOtherPlayerFullInfo(cid, c => GameContext.GetCharacterData().GetPvp().UpdateRoomState());
+        }
         PlayerStatus = (EPvpRoomStatus)info.mStatus;
         // The server sends zero for ready, so any nonzero mIsReady means not ready.
         IsReady = info.mIsReady == 0 ? true : false;

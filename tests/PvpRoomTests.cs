@@ -117,7 +117,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASearchFindsAnOpenRoomOfTheModeAndJoinsItElseItEndsWithNone()
+        public void ASearchFindsAnOpenRoomOfTheModeAndJoinsItShowingItsOwnerElseItEndsWithNone()
         {
             OpenEntry();
             Input("click PvpEntryBhvr/OnSearchRoom");
@@ -133,6 +133,9 @@ namespace Game.Tests
                 Assert.True(bob.Pump(() => Open<PvpPrepareRoomView>() && Pvp.CountRightPlayer() == 1));
                 Assert.Equal(bob.RoomId, Pvp.roomId);
                 Assert.False(Pvp.IsRoomOwner());
+                PvpPrepareRoomBhvr room = BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().GetBhvr();
+                Assert.True(bob.Pump(() => (room.LeftMembers.text + room.RightMembers.text).Contains("Bob")));
+                Assert.Contains("Ann", room.LeftMembers.text + room.RightMembers.text);
             }
             // Bob's client lost, he is out of the room, whose owner Ann becomes.
             Assert.True(Until(() => Pvp.IsRoomOwner() && Pvp.CountLeftPlayer() == 0));
