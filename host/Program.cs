@@ -335,6 +335,8 @@ public static class Program
         (typeof(UISystem.RobRecordBhvr), typeof(PVPLootRecordItem), null),
         (typeof(UISystem.MessageBhvr), typeof(MessageItem), null),
         (typeof(NoEndTotalRewardBhvr), typeof(NoEndTotalRewardItem), null),
+        (typeof(UISystem.TaskBhvr), typeof(TaskItem), null),
+        (typeof(ArenaRecordsBhvr), typeof(ArenaRecordItem), null),
         (typeof(UISystem.DayShopBhvr), typeof(DailyBizShopItem), null),
     };
 

@@ -37,7 +37,10 @@ namespace Game.Tests
             Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1003).State);
             ChatRequester.SubmitTask(1003);
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Task_State)));
-            Input("click GameHallBhvr/ClickTaskBtn", "click TaskBhvr/OnTabClick 2", "click TaskBhvr/OnSubmitTask 1");
+            Input("click GameHallBhvr/ClickTaskBtn", "click TaskBhvr/OnTabClick 2");
+            Assert.True(Until(() => UnityEngine.GameObject.Find("TaskItem(Clone)1") != null));
+            Assert.Equal(quests.GetTaskById(1004).QuestName, UnityEngine.GameObject.Find("TaskItem(Clone)1").GetComponent<TaskItem>().NameText.text);
+            Input("click TaskItem(Clone)1/OnClickSubmit");
             Assert.True(Until(() => quests.GetTaskById(1004).State == ETaskState.EDoned && Coins() == start + 800));
             Assert.Equal(20u, GameContext.GetInstance().HadTotalScore);
 

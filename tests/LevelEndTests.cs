@@ -107,6 +107,13 @@ namespace Game.Tests
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
             Assert.True(Until(() => Open<TaskOverArenaView>()));
             Assert.True(BehaviourLocator<TaskOverArenaView, UISystem.TaskOverArenaBhvr>.GetTaskProgressBar().GetBhvr().Win.activeSelf);
+
+            // The arena's records list the win over Bob.
+            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+            Input("click ArenaBhvr/OnBattleRecordsClick");
+            Assert.True(Until(() => UnityEngine.GameObject.Find("ArenaRecordItem(Clone)0") != null
+                && UnityEngine.GameObject.Find("ArenaRecordItem(Clone)0").GetComponent<ArenaRecordItem>().PlayerName.text == "Bob"));
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AttackSuccess), UnityEngine.GameObject.Find("ArenaRecordItem(Clone)0").GetComponent<ArenaRecordItem>().ResultText.text);
         }
 
         [Fact]
