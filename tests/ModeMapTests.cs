@@ -33,6 +33,7 @@ namespace Game.Tests
             Assert.True(Open<SelectPropsPanel>());
             Input("click SelectPropsBhvr/OnPropClick 0");
             Assert.Equal(CSVData.ItemBaseCsv.Instance.GetItemData(31011).Name(), BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetTaskProgressBar().GetBhvr().SlotNames[0].text);
+            Assert.True(Until(() => GameContext.GetInstance().GetEquips().GetItemByPos(EEquipPos.ItemInfo1Id) != null));
             Input("click SelectPropsBhvr/BeginBtn");
             GamePlay gamePlay = GameFlow.GetInstance().GetGamePlay();
             Assert.NotNull(gamePlay);

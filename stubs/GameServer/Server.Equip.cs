@@ -3,6 +3,7 @@
 // (equip_star_up) and component upgrades (materials of the item table, or coins for a mercenary).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Gameplay;
 
 namespace GameServer
@@ -44,14 +45,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Puts an equipment in a slot (Count; 0 takes it off); the slot's old item goes back to the
-        /// bag. Answers PlayerUlidSetPacket with the slot and the item.
+        /// Puts an equipment, or a stackable item such as a prop, in a slot (Count; 0 takes it off);
+        /// the slot's old item goes back to the bag. Answers PlayerUlidSetPacket with the slot and the item.
         /// </summary>
         private void OnWear(Connection connection, PlayerUlidSetAckPacket packet)
         {
             Character character = connection.Character;
             SPlayerInfoEquipNode item = packet.UlidList == null || packet.UlidList.Length == 0 ? null : FindEquip(character, packet.UlidList[0]);
-            if (item == null)
+            bool stack = item == null && packet.UlidList != null && packet.UlidList.Length > 0 && character.Items.ContainsKey((uint)packet.UlidList[0]);
+            if (item == null && !stack)
             {
                 Refuse(connection, EErrorCode.E_ECode_Equip_Null);
                 return;
@@ -65,7 +67,18 @@ namespace GameServer
             {
                 worn.mEquipPos = 0;
             }
-            item.mEquipPos = packet.Count;
+            foreach (uint worn in character.ItemSlots.Where(slot => slot.Value == packet.Count).Select(slot => slot.Key).ToList())
+            {
+                character.ItemSlots.Remove(worn);
+            }
+            if (stack)
+            {
+                character.ItemSlots[(uint)packet.UlidList[0]] = packet.Count;
+            }
+            else
+            {
+                item.mEquipPos = packet.Count;
+            }
             SendPlayerInfo(connection);
             PlayerUlidSetPacket reply = new PlayerUlidSetPacket();
             reply.Count = packet.Count;

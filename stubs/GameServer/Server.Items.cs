@@ -15,6 +15,9 @@ namespace GameServer
         /// <summary>Stackable items: count by item id (ULid).</summary>
         public Dictionary<uint, ushort> Items = new Dictionary<uint, ushort>();
 
+        /// <summary>The slot a stackable item is worn in (a prop's ItemInfo slot), by item id; none while in the bag.</summary>
+        public Dictionary<uint, byte> ItemSlots = new Dictionary<uint, byte>();
+
         /// <summary>Equipment, each with its slot (mEquipPos, 0 in the bag), experience, stars and holes.</summary>
         public List<SPlayerInfoEquipNode> Equips = new List<SPlayerInfoEquipNode>();
 
@@ -145,6 +148,7 @@ namespace GameServer
                 SPlayerItemNode node = new SPlayerItemNode();
                 node.mULid = item.Key;
                 node.mCount = item.Value;
+                character.ItemSlots.TryGetValue(item.Key, out node.mEquipPos);
                 info.ItemInfo.mList.Add(node);
             }
             info.ItemInfo.mCount = (ushort)info.ItemInfo.mList.Count;
