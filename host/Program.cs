@@ -367,24 +367,19 @@ public static class Program
             hidden.SetActive(false);
         }
         ShopBhvr shop = root.GetComponentsInChildren<ShopBhvr>(true)[0];
-        shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1);
+        // Each tab's toggle carries the trigger of the tab it opens (the int a ShopPanel.CheckType).
+        shop.ChoosePanleToggle = Toggles(shop, "ChoosePanleToggle", Enum.GetNames(typeof(Gameplay.ShopPanel.CheckType)).Length, 1, (int)ShopBhvr.GroupKey.OnTabClick);
         shop.toggleGiftBag = Toggles(shop, "toggleGiftBag", Enum.GetNames(typeof(EItemGiftBagTpye)).Length, 2);
         shop.BizShopToggle = Toggles(shop, "BizShopToggle", 1, 3);
-        // Each tab's toggle carries the trigger of the tab it opens (the int a ShopPanel.CheckType).
-        for (int i = 0; i < shop.ChoosePanleToggle.Length; i++)
-        {
-            UIMessageTriger tab = shop.ChoosePanleToggle[i].gameObject.AddComponent<UIMessageTriger>();
-            tab.groupKey = (int)ShopBhvr.GroupKey.OnTabClick;
-            tab.paramType = UIMessageTriger.ParamType.Int;
-            tab.param = i;
-        }
         // The message box keeps each message up a while (NotifyMessageBox.Tick closes it after ShowTime seconds).
         root.GetComponentsInChildren<UISystem.NotifyMessageBoxBhvr>(true)[0].ShowTime = 3f;
         // The exchange's two money labels (0 the count, 1 the cost) and the weekly screen's difficulty tabs (one per DifficutyLevel).
         UISystem.MoneyChangeCoinBhvr exchange = root.GetComponentsInChildren<UISystem.MoneyChangeCoinBhvr>(true)[0];
         exchange.MoneyText = Enumerable.Range(0, 2).Select(i => Child(exchange, "MoneyText" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
         WeeklyActFBBhvr weekly = root.GetComponentsInChildren<WeeklyActFBBhvr>(true)[0];
-        weekly.DifficultyToggles = Toggles(weekly, "DifficultyToggles", Enum.GetNames(typeof(Gameplay.WeeklyActData.DifficutyLevel)).Length, 4);
+        // Each difficulty tab carries its trigger (the int a DifficutyLevel), the first on as the window opens.
+        weekly.DifficultyToggles = Toggles(weekly, "DifficultyToggles", Enum.GetNames(typeof(Gameplay.WeeklyActData.DifficutyLevel)).Length, 4, (int)WeeklyActFBBhvr.GroupKey.OnDifficultyClick);
+        weekly.DifficultyToggles[0].value = true;
         // The head and frame rows show their icon (the windows fill the row's sprite).
         root.GetComponentsInChildren<UISystem.HeadIconBhvr>(true)[0].NormalList.mItemPrefab.AddComponent<UISprite>();
         root.GetComponentsInChildren<UISystem.HeadBackBhvr>(true)[0].NormalList.mItemPrefab.AddComponent<UISprite>();
@@ -435,8 +430,9 @@ public static class Program
         return child;
     }
 
-    /// <summary>A tab row: count toggles of the group, children of the window named after the field.</summary>
-    static UIToggle[] Toggles(Component window, string name, int count, int group)
+    /// <summary>A tab row: count toggles of the group, children of the window named after the field;
+    /// with a trigger, each carries the window's GroupKey member and its place as the int.</summary>
+    static UIToggle[] Toggles(Component window, string name, int count, int group, int trigger = -1)
     {
         UIToggle[] toggles = new UIToggle[count];
         for (int i = 0; i < count; i++)
@@ -445,6 +441,11 @@ public static class Program
             toggle.transform.SetParent(window.transform, false);
             toggles[i] = toggle.AddComponent<UIToggle>();
             toggles[i].group = group;
+            if (trigger < 0) continue;
+            UIMessageTriger tab = toggle.AddComponent<UIMessageTriger>();
+            tab.groupKey = trigger;
+            tab.paramType = UIMessageTriger.ParamType.Int;
+            tab.param = i;
         }
         return toggles;
     }

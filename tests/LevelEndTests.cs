@@ -163,7 +163,9 @@ namespace Game.Tests
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/WeeklyAct");
             Assert.True(Open<WeeklyActData>());
-            Input("click WeeklyActFBBhvr/OnDifficultyClick 0", "click WeeklyActFBBhvr/OnBegin");
+            // It opens on its first tab's stage (the Easy tab on), which the begin plays.
+            Assert.True(Until(() => BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetTaskProgressBar().GetBhvr().StageName.text.Length > 0));
+            Input("click WeeklyActFBBhvr/OnBegin");
             SwitchCalledBack();
             Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
             Assert.Equal(14001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
