@@ -52,6 +52,7 @@ namespace Game.Tests
             Assert.True(Until(() => Open<RobAttackPanel>()));
             RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(18001).GetCoin.ToString()));
+            Assert.True(Until(() => attack.EnemyName.text == "Bob"));
             Input("click RobAttackBhvr/OnAttack");
             Assert.Equal(18001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
 

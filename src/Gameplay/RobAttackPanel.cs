@@ -79,8 +79,8 @@ namespace Gameplay
     }
 
     /// <summary>
-    /// The airship found: its owner (a table name for a ship with no character), ship, power and
-    /// reward.
+    /// The airship found: its owner (a table name for a ship with no character; a character not
+    /// known yet is asked for and shown once its info has come), ship, power and reward.
     /// </summary>
     private void Refresh(SAirShipInfo ship)
     {
@@ -91,7 +91,7 @@ namespace Gameplay
         {
             name = CSVData.RoleNameCsv.Instance.GetNameById(ship.mNameIndex);
         }
-        else if (GameContext.GetInstance().GetCharInfo(ship.mCid, null) != null)
+        else if (GameContext.GetInstance().GetCharInfo(ship.mCid, cid => Refresh(shownShip)) != null)
         {
             name = GameContext.GetInstance().GetCharInfo(ship.mCid, null).mCName;
         }
