@@ -37,7 +37,7 @@ namespace Game.Tests
             Input("click RobBhvr/OnCollect");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_AirShipCoin_NoFinish)));
             Input("click RobBhvr/OnHelp", "click RobHelpBhvr/OnAskHelp", "click RobHelpBhvr/OnAskHelp");
-            Assert.True(Until(() => GameContext<AirShipManager>.instance.helpCount == 2));
+            Assert.True(Until(() => BehaviourLocator<RobHelpPanel, RobHelpBhvr>.GetTaskProgressBar().GetBhvr().HelpCount.text == "2"));
         }
 
         [Fact]

@@ -50,5 +50,17 @@ namespace Gameplay
       }
       bhvr.HelperGrid.Reposition();
     }
+
+    /// <summary>
+    /// While open, shows the helps asked today, which a help asked's answer raises.
+    /// </summary>
+    public override void Tick()
+    {
+      base.Tick();
+      if (isActive && GetBhvr() != null)
+      {
+        UISystem.UITools.FillLabel(GetBhvr().HelpCount, GameContext<AirShipManager>.instance.helpCount);
+      }
+    }
   }
 } // namespace Gameplay
