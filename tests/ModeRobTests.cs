@@ -41,6 +41,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHelpAskedReachesTheAskersFriendWhoAgreesToItFromTheChat()
+        {
+            OpenHall("ann", "Ann");
+            using (PvpRoomTests.OtherClient bob = new PvpRoomTests.OtherClient())
+            {
+                // Bob (a second client) becomes Ann's friend, sends out a ship and asks help for it.
+                bob.Send(new PlayerCoinAckPacket { Amount = GameContext.GetInstance().Cid });
+                Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Applicants.Count == 1));
+                ChatRequester.RequestOperatFriend(GameContext<FriendData>.instance.Applicants[0], 0);
+                Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Friends.Count == 1));
+                bob.Send(new PlayerAirShipStateAckPacket());
+                bob.Send(new PlayerAirShipAckPacket());
+                Assert.True(bob.Pump(() => GameContext.GetInstance().nnf().Count == 1));
+            }
+            Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnHelpDefence");
+            Assert.True(Until(() => GameContext.GetInstance().nnf().Count == 0));
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+        }
+
+        [Fact]
         public void ASearchFindsTheOtherCharactersShipAndItsRaidWonTakesItsRewardAndGoesBackToTheHall()
         {
             OpenRob("bob", "Bob");

@@ -1,8 +1,8 @@
 // Stand-in for the game server's mode screens: the arena (opponents near the character's rank, a
 // challenge with the day's chances, the day's reset), the hunting outlands' day resets and the airships
-// (sent out, collected when back, searched for a raid, help asked); the outland states, arena rank and
-// records and airships of the player info. Rules from the outland and airship tables and the client's
-// protocol constants (ConstData, AppConst, char_vip).
+// (sent out, collected when back, searched for a raid, help asked of the friends); the outland
+// states, arena rank and records and airships of the player info. Rules from the outland and airship
+// tables and the client's protocol constants (ConstData, AppConst, char_vip).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -370,7 +370,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Asks help for the ship out, MAX_COUNT_OF_AIRSHIPHELP times a day.
+        /// Asks help for the ship out, MAX_COUNT_OF_AIRSHIPHELP times a day: the ask joins each
+        /// friend's help requests (once while the friend has not agreed to it), sent to the friend
+        /// playing now.
         /// </summary>
         private void OnAirShipHelp(Connection connection, PlayerAirShipAckPacket packet)
         {
@@ -386,6 +388,14 @@ namespace GameServer
                 return;
             }
             character.AirShipHelps.Add();
+            foreach (Character friend in Find(character.Friends.Keys.ToList()))
+            {
+                if (!friend.HelpRequests.Any(request => request.mCid == character.Id))
+                {
+                    friend.HelpRequests.Add(new SPlayerInfoAirShipHelpNode { mAirType = (byte)character.AirShip.Type, mCid = character.Id });
+                    SendPlayerInfo(friend, EPlayerInfoTag.E_PlayerInfoTag_Limit);
+                }
+            }
             PlayerAirShipHelpPacket reply = new PlayerAirShipHelpPacket();
             reply.Count = (ushort)character.AirShipHelps.Value;
             connection.Send(PlayerAirShipHelpPacket.MessageId, reply);

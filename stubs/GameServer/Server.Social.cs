@@ -1,6 +1,7 @@
 // Stand-in for the game server's social side: friends (requests, answers, deletes, energy gifts,
-// search), the chat channels, airship help agreed, the message on the character's rank row and the
-// rankings, answered from what the server keeps of each character.
+// search), the chat channels, the airship help requests asked of the character and agreed, the
+// message on the character's rank row and the rankings, answered from what the server keeps of each
+// character.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,7 +94,7 @@ namespace GameServer
             return mail.mMailType == (byte)EMailType.E_MailType_Friend && mail.mModeId == (byte)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY;
         }
 
-        /// <summary>The friend sections, the rankings and the mood of the character.</summary>
+        /// <summary>The friend sections, the airship help requests, the rankings and the mood of the character.</summary>
         private void FillSocial(Character character, PlayerFullInfoPacket info)
         {
             EnergyToday(character);
@@ -119,6 +120,8 @@ namespace GameServer
             info.PendingFriendInfo.mList = mWorld.Characters.Values.Where(other => other != character && !character.Friends.ContainsKey(other.Id)
                 && !character.Askers.Contains(other.Id) && !character.Asked.Contains(other.Id)).Select(other => new SPlayerInfoPFriendNode { mCid = other.Id }).ToArray();
             info.PendingFriendInfo.mCount = (byte)info.PendingFriendInfo.mList.Length;
+            info.AirShipHelpInfo = new SPlayerInfoAirShipHelp();
+            info.AirShipHelpInfo.mList = character.HelpRequests.ToArray();
             if (info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankPowerEx || info.Count == (byte)EPlayerInfoTag.E_PlayerInfoTag_RankArena)
             {
                 character.RankTag = info.Count;
