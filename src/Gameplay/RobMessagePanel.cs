@@ -23,17 +23,5 @@ namespace Gameplay
       base.AddBehaviour(bhvr);
       GetBhvr().RegisterMessage(UISystem.RobMessageBhvr.GroupKey.OnHide, CloseWindow);
     }
-
-    /// <summary>
-    /// Opens on a message a raid left, marked when it is new.
-    /// </summary>
-    public void ShowMessage(uint id, string text, bool newMessage)
-    {
-      messageId = id;
-      isNew = newMessage;
-      OpenWindow();
-      UISystem.UITools.FillLabel(GetBhvr().MessageText, text);
-      UISystem.UITools.SetActive(GetBhvr().NewFlag, isNew);
-    }
   }
 } // namespace Gameplay

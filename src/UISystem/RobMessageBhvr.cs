@@ -9,8 +9,5 @@ namespace UISystem
         {
             OnHide
         }
-
-        public UILabel MessageText;
-        public UnityEngine.GameObject NewFlag;
     }
 }
