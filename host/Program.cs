@@ -420,6 +420,14 @@ public static class Program
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();
         bags.Items.ForEach(bag => bag.transform.SetParent(bags.transform, false));
+        // The new-item window's layout: the item's icon, grade and name, and a star per equipment star (ClientConstData.Max_Equip_Star).
+        NewWeaponBhvr newItem = root.GetComponentsInChildren<NewWeaponBhvr>(true)[0];
+        NewWeaponBhvr.NewItemDetail detail = new NewWeaponBhvr.NewItemDetail();
+        detail.WeapoinIcon = Child(newItem, "WeapoinIcon", typeof(UISprite)).GetComponent<UISprite>();
+        detail.Grade = Child(newItem, "Grade", typeof(UISprite)).GetComponent<UISprite>();
+        detail.Name = Child(newItem, "Name", typeof(UILabel)).GetComponent<UILabel>();
+        detail.Stars = Enumerable.Range(0, (int)ClientConstData.Max_Equip_Star).Select(i => Child(newItem, "Stars" + i)).ToArray();
+        newItem.newItemDetail = new[] { detail };
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>

@@ -1,8 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// The attribute block of an item tip for an equipment without a model.
+/// The attribute block of an item tip: filled from the item as EquipAttrWithModel fills its panel,
+/// without the weapon's model.
 /// </summary>
-public class EquipAttrNoModel : MonoBehaviour
+public class EquipAttrNoModel : EquipAttrWithModel
 {
+    protected override bool LoadsModel()
+    {
+        return false;
+    }
 }

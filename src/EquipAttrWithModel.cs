@@ -175,7 +175,7 @@ public class EquipAttrWithModel : MonoBehaviour {
 				Bullet.value = csv.BulletUI;
 			}
 			//不同类型的武器
-			if (lastEquipTypeId == 0 || lastEquipTypeId != equip.TypeId){
+			if (LoadsModel() && (lastEquipTypeId == 0 || lastEquipTypeId != equip.TypeId)){
 				GameContext.GetResourceManager().GetJunQiModel(equip,new ModelEvents.OnModelDownLoadFinish(CallBack));
 			}
 			//锁定上次武器id
@@ -195,6 +195,12 @@ public class EquipAttrWithModel : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>Whether SetData loads a weapon's model into ModelPoint; a panel without one (EquipAttrNoModel) does not.</summary>
+	protected virtual bool LoadsModel()
+	{
+		return true;
+	}
+
 	/// <summary>
 	/// 加载设置武器模型
 	/// </summary>

@@ -55,8 +55,9 @@ namespace Game.Tests
 
         /// <summary>
         /// The hall's bag button lists the equipment by kind and the materials; the enhance hub
-        /// compares the worn weapon with the chosen one, and its info opens the item tips, whose show
-        /// opens the new-item popup and whose jump opens the shop.
+        /// compares the worn weapon with the chosen one, and its info opens the item tips, showing
+        /// the weapon's power, whose show opens the new-item popup on the item and whose jump opens
+        /// the shop.
         /// </summary>
         [Fact]
         public void TheBagListsTheItemsByKindAndTheEnhanceHubComparesAndItsTipsShowTheItemAndJumpToTheShop()
@@ -72,8 +73,11 @@ namespace Game.Tests
 
             Input("click BagBhvr/Hide", "click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnCompareWeapon");
             Assert.True(Open<EquipCompareWindow>());
-            Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnShowWindow");
-            Assert.True(Open<NewWeapon>());
+            Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo");
+            EquipItem rifle = GameContext.GetInstance().GetEquips().GetItem(RifleUlid);
+            Assert.Equal(rifle.GetCombatPower().ToString(), BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().GetBhvr().EquipCtrl.PowerLabel.text);
+            Input("click ItemInfoTipsBhvr/OnShowWindow");
+            Assert.Equal(rifle.ItemBase.Name(), BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().GetBhvr().newItemDetail[0].Name.text);
             Input("click NewWeaponBhvr/Hide", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnJumpShop");
             Assert.True(Open<ShopPanel>());
         }

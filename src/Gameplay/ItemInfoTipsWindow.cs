@@ -49,7 +49,7 @@ namespace Gameplay
             tips.RegisterMessage(ItemInfoTipsBhvr.GroupKey.OnJumpShop, OnJumpShop);
         }
 
-        /// <summary>Shows the block of the item's class: weapon, armour or material.</summary>
+        /// <summary>Shows the block of the item's class (weapon, armour or material); a weapon's or an armour's is filled from the item.</summary>
         public override void OpenWindow()
         {
             base.OpenWindow();
@@ -61,6 +61,14 @@ namespace Gameplay
             UITools.SetActive(tips.EquipCtrl.gameObject, equipItem.ItemBase.IsWeapon());
             UITools.SetActive(tips.ArmorCtrl.gameObject, equipItem.ItemBase.IsArmor());
             UITools.SetActive(tips.PropCtrl.gameObject, !equipItem.ItemBase.IsWeapon() && !equipItem.ItemBase.IsArmor());
+            if (equipItem.ItemBase.IsWeapon())
+            {
+                tips.EquipCtrl.SetData(equipItem);
+            }
+            else if (equipItem.ItemBase.IsArmor())
+            {
+                tips.ArmorCtrl.SetData(equipItem);
+            }
         }
 
         private void OnGotoClick()
