@@ -95,6 +95,10 @@ namespace Game.Tests
             Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().GetBhvr().AddExpCount.text);
             Input("click EquipLevelUpBhvr/LevelUp");
             Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1 && Open<WeaponLevelUpWindow>()));
+            WeaponLevelUpBhvr popup = BehaviourLocator<WeaponLevelUpWindow, WeaponLevelUpBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.Equal("0 1", popup.SourceItem.Level.text + " " + popup.TargetItem.Level.text);
+            Input("click WeaponLevelUpBhvr/OnHide");
+            Assert.False(Open<WeaponLevelUpWindow>());
             Assert.Equal(1000u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
             Assert.Equal(2u, store.GetItem(CardUlid).Count);
 

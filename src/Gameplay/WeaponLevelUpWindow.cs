@@ -18,7 +18,8 @@ namespace Gameplay
 
 		/// <summary>
 		/// On the level-up reply (the item's ULid and its new level) opens over the enhance windows
-		/// when the prepared item went up; the item after comes from the character's items.
+		/// when the prepared item went up, showing the item before and after; the item after comes
+		/// from the character's items.
 		/// </summary>
 		public void ShowLevelUp(uint ulid, uint level)
 		{
@@ -30,7 +31,15 @@ namespace Gameplay
 			if (targetItem != null)
 			{
 				OpenWindow();
+				GetBhvr().SourceItem.SetData(sourceItem);
+				GetBhvr().TargetItem.SetData(targetItem);
 			}
+		}
+
+		public override void AddBehaviour(UIBehavior bhvr)
+		{
+			base.AddBehaviour(bhvr);
+			GetBhvr().RegisterMessage(WeaponLevelUpBhvr.GroupKey.OnHide, CloseWindow);
 		}
 
 	}
