@@ -5,4 +5,17 @@ using UISystem;
 /// </summary>
 public class NpcShopTipsBhvr : UIBehavior
 {
+    /// <summary>The window's buttons: confirm the purchase, close.</summary>
+    public enum GroupKey
+    {
+        OnBuy,
+        OnHide,
+    }
+
+    public UISprite ItemIcon;
+    public UILabel ItemName;
+    public UILabel BuyCount;
+    public UILabel Price;
+    public UISprite CoinIcon;
+    public UILabel CoinName;
 }

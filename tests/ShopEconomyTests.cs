@@ -56,7 +56,10 @@ namespace Game.Tests
             ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
             Assert.Equal("600", row.PriceText1.text);
             Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
-            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)/OnClickDetails");
+            NpcShopTipsBhvr tips = BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.Equal(row.ItemName.text + " 600", tips.ItemName.text + " " + tips.Price.text);
+            Input("click NpcShopTipsBhvr/OnBuy");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
             Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
@@ -84,8 +87,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
-        /// diamonds); today's row takes them. The arena's shop lists its own row, for hunter cards,
-        /// which nothing gives.
+        /// diamonds); today's row, whose tip shows its price, takes them. The arena's shop lists its
+        /// own row, for hunter cards, which nothing gives.
         /// </summary>
         [Fact]
         public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsItsRefreshCountsTheDaysRefreshesAndTheArenaShopsRowWantsHunterCards()
@@ -99,8 +102,8 @@ namespace Game.Tests
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
             Input("click DayShopBhvr/ShowTip 0");
-            Assert.True(Open<NpcShopTips>());
-            Input("click DayShopBhvr/OnBuyDailyItem 0");
+            Assert.Equal("100", BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().GetBhvr().Price.text);
+            Input("click NpcShopTipsBhvr/OnHide", "click DayShopBhvr/OnBuyDailyItem 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 100 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 900));
             Input("click DayShopBhvr/OnBuyItem 0", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 0));

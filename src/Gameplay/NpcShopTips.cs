@@ -1,5 +1,6 @@
 using UnityEngine;
 using CSVData;
+using UISystem;
 
 namespace Gameplay
 {
@@ -49,6 +50,7 @@ namespace Gameplay
         {
             shopItem = item;
             winType = WinType.BizShop;
+            buyCount = 1;
             OpenWindow();
         }
 
@@ -59,6 +61,7 @@ namespace Gameplay
             winData = data;
             itemId = data.ItemTypeId;
             winType = WinType.DayShop;
+            buyCount = 1;
             OpenWindow();
         }
 
@@ -82,6 +85,53 @@ namespace Gameplay
             item.ItemData = goods.ItemData;
             item.ItemGrede = goods.ItemGrede;
             Show(item);
+        }
+
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(NpcShopTipsBhvr.GroupKey.OnBuy, OnBuy);
+            GetBhvr().RegisterMessage(NpcShopTipsBhvr.GroupKey.OnHide, CloseWindow);
+        }
+
+        /// <summary>Shows the item, the count to buy and its price in the shop's coin.</summary>
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            NpcShopTipsBhvr tips = GetBhvr();
+            ItemBaseData item = ItemBaseCsv.Instance.GetItemData(winType == WinType.BizShop ? shopItem.ItemTypeId : itemId);
+            ECoinFamily coin = winType == WinType.BizShop ? shopItem.CostType : winData.CoinType;
+            uint price = winType == WinType.BizShop ? shopItem.Cost : (uint)winData.CoinCount;
+            UITools.FillSprite(tips.ItemIcon, item.Icon);
+            UITools.FillLabel(tips.ItemName, item.Name());
+            UITools.FillLabel(tips.BuyCount, buyCount);
+            UITools.FillLabel(tips.Price, price * buyCount);
+            UITools.FillSprite(tips.CoinIcon, ItemBaseCsv.Instance.GetMoneyIconName(coin));
+            UITools.FillLabel(tips.CoinName, ItemBaseCsv.Instance.GetMoneyName(coin));
+        }
+
+        /// <summary>
+        /// Buys through the shop's own request: the armoury's purchase of its row (a coin the player
+        /// lacks stops there), or the day shop's purchase of its item; then closes.
+        /// </summary>
+        private void OnBuy()
+        {
+            if (winType == WinType.BizShop)
+            {
+                GameContext.GetInstance().BuyType = EBuyType.EBT_Single;
+                GameContext.GetInstance().RequestBuyGoods(new BaseData.ShopBuyParam((uint)shopItem.Index, buyCount, shopItem.CostType, shopItem.Cost), true);
+            }
+            else
+            {
+                ChatRequester._DayShopBuyItem sendData = new ChatRequester._DayShopBuyItem();
+                sendData.ShopType = dayShopType;
+                sendData.ItemULId = (int)ItemTypeUtil.ItemTypeToULId(itemId);
+                sendData.ItemCount = (int)buyCount;
+                sendData.CurrencyType = winData.CoinType;
+                sendData.TotalPrice = winData.CoinCount * (int)buyCount;
+                ChatRequester.RequestPlayerBizBuyDaily(sendData);
+            }
+            CloseWindow();
         }
     }
 }
