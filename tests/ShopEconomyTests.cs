@@ -87,8 +87,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Tickets come from the day shop's daily item (the shop table's challenge-ticket row, for
-        /// diamonds); today's row, whose tip shows its price, takes them. The arena's shop lists its
-        /// own row, for hunter cards, which nothing gives.
+        /// diamonds); today's row, whose tip shows its price, takes them by its own buy button. The
+        /// arena's shop lists its own row, for hunter cards, which nothing gives.
         /// </summary>
         [Fact]
         public void TheDayShopsRowWantsTheTicketsItsDailyItemSellsItsRefreshCountsTheDaysRefreshesAndTheArenaShopsRowWantsHunterCards()
@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Equal("100", BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().GetBhvr().Price.text);
             Input("click NpcShopTipsBhvr/OnHide", "click DayShopBhvr/OnBuyDailyItem 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 100 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 900));
-            Input("click DayShopBhvr/OnBuyItem 0", "click MessageBoxBhvr/OnBtnClick 0");
+            Input("click DailyBizShopItem(Clone)0/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 0));
             for (int refreshes = 1; refreshes <= 2; refreshes++)
             {

@@ -76,15 +76,14 @@ namespace GameServer
         /// <summary>
         /// Buys an item of a day shop (PlayerGradeAckPacket: Value the item, Kind the EDayShopType):
         /// the shop table's PVP-shop row of that item selling for the shop's coin (for the biz daily
-        /// shop, its row among the daily rows, ItemBizTemplate.GetDailyShopItems' default type),
-        /// bought once. Answers PlayerScorePacket (Value the item, Kind the code).
+        /// shop, which a day shop's row names with its own buy button, DailyBizShopItem, the row
+        /// whatever its coin), bought once. Answers PlayerScorePacket (Value the item, Kind the code).
         /// </summary>
         private void OnBuyDaily(Connection connection, PlayerGradeAckPacket packet)
         {
             EDayShopType shop = (EDayShopType)packet.Kind;
             Dictionary<string, string> row = Table("ItemBiz").Find(r => r["Item"].Split(';')[0].Split('_')[0] == packet.Value.ToString()
-                && (shop == EDayShopType.EDS_BizDaily ? Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_ShopGreatValue
-                    : Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop && (ECoinFamily)Number(r, "CostType") == DayShopCoin(shop)));
+                && Number(r, "ItemBizType") == (uint)EItemBizType.E_ItemBiz_PVPShop && (shop == EDayShopType.EDS_BizDaily || (ECoinFamily)Number(r, "CostType") == DayShopCoin(shop)));
             PlayerScorePacket reply = new PlayerScorePacket();
             reply.Value = packet.Value;
             reply.Kind = (ushort)Buy(connection, row, 1, new List<SPlayerUlidNode>());
