@@ -55,8 +55,9 @@ namespace Game.Tests
 
         /// <summary>
         /// The hall's bag button lists the equipment by kind and the materials; the enhance hub
-        /// compares the worn weapon with the chosen one, and its info opens the item tips, whose show
-        /// opens the new-item popup and whose jump opens the shop.
+        /// compares the worn weapon with the chosen one, and its info opens the item tips, showing
+        /// the weapon's power, whose show opens the new-item popup on the item and whose jump opens
+        /// the shop.
         /// </summary>
         [Fact]
         public void TheBagListsTheItemsByKindAndTheEnhanceHubComparesAndItsTipsShowTheItemAndJumpToTheShop()
@@ -72,8 +73,11 @@ namespace Game.Tests
 
             Input("click BagBhvr/Hide", "click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnCompareWeapon");
             Assert.True(Open<EquipCompareWindow>());
-            Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnShowWindow");
-            Assert.True(Open<NewWeapon>());
+            Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo");
+            EquipItem rifle = GameContext.GetInstance().GetEquips().GetItem(RifleUlid);
+            Assert.Equal(rifle.GetCombatPower().ToString(), BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().GetBhvr().EquipCtrl.PowerLabel.text);
+            Input("click ItemInfoTipsBhvr/OnShowWindow");
+            Assert.Equal(rifle.ItemBase.Name(), BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().GetBhvr().newItemDetail[0].Name.text);
             Input("click NewWeaponBhvr/Hide", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnJumpShop");
             Assert.True(Open<ShopPanel>());
         }
@@ -91,6 +95,10 @@ namespace Game.Tests
             Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().GetBhvr().AddExpCount.text);
             Input("click EquipLevelUpBhvr/LevelUp");
             Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1 && Open<WeaponLevelUpWindow>()));
+            WeaponLevelUpBhvr popup = BehaviourLocator<WeaponLevelUpWindow, WeaponLevelUpBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.Equal("0 1", popup.SourceItem.Level.text + " " + popup.TargetItem.Level.text);
+            Input("click WeaponLevelUpBhvr/OnHide");
+            Assert.False(Open<WeaponLevelUpWindow>());
             Assert.Equal(1000u - 120u, hub.GetCoin(ECoinFamily.E_CoinFamily_Coin));
             Assert.Equal(2u, store.GetItem(CardUlid).Count);
 
