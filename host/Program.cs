@@ -420,6 +420,21 @@ public static class Program
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();
         bags.Items.ForEach(bag => bag.transform.SetParent(bags.transform, false));
+        // The recharge window's entries, one per product of the recharge table: its money and price
+        // labels and its buy button, whose trigger sends the entry's place.
+        UISystem.DefrayBhvr defray = root.GetComponentsInChildren<UISystem.DefrayBhvr>(true)[0];
+        for (int i = 0; i < CSVData.InAppDefray.Instance.Products.Count; i++)
+        {
+            UISystem.DefrayBhvr.ItemInfo product = new UISystem.DefrayBhvr.ItemInfo();
+            product.BuyCountText = Child(defray, "BuyCountText" + i, typeof(UILabel)).GetComponent<UILabel>();
+            product.NeedMoneyCountText = Child(defray, "NeedMoneyCountText" + i, typeof(UILabel)).GetComponent<UILabel>();
+            product.BuyBtn = Child(defray, "BuyBtn" + i, typeof(UIButton), typeof(UIMessageTriger)).GetComponent<UIButton>();
+            UIMessageTriger buy = product.BuyBtn.GetComponent<UIMessageTriger>();
+            buy.groupKey = (int)UISystem.DefrayBhvr.GroupKey.OnClickBuyBtn;
+            buy.paramType = UIMessageTriger.ParamType.Int;
+            buy.param = i;
+            defray.ItemInfoList.Add(product);
+        }
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>

@@ -76,7 +76,7 @@ namespace Game.Tests
         {
             OpenHall("ann", "Ann");
             BehaviourLocator<FirstChargeWindow, FirstChargeNewBhvr>.GetTaskProgressBar().OpenWindow();
-            Input("click FirstChargeNewBhvr/ClickReceive", "click DefrayBhvr/OnClickBuyBtn 0");
+            Input("click FirstChargeNewBhvr/ClickReceive", "click DefrayBhvr/BuyBtn0");
             NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable)));
             Assert.Equal(1000u, GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Real));

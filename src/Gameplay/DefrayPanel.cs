@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 
 namespace Gameplay
 {
@@ -14,7 +15,7 @@ namespace Gameplay
             GetBhvr().RegisterMessageOneMessage(UISystem.DefrayBhvr.GroupKey.OnClickBuyBtn, OnClickBuyBtn);
         }
 
-        /// <summary>Opens the screen on the player's VIP level and the next one.</summary>
+        /// <summary>Opens the screen on the player's VIP level and the next one, with each recharge product's money and price in its entry.</summary>
         public override void OpenWindow()
         {
             base.OpenWindow();
@@ -36,6 +37,12 @@ namespace Gameplay
             {
                 UISystem.UITools.FillSprite(bhvr.NextVipIcon, nextVip.Icon);
             }
+            List<CSVData.InAppDefray.Product> products = CSVData.InAppDefray.Instance.Products;
+            for (int i = 0; i < products.Count; i++)
+            {
+                UISystem.UITools.FillLabel(bhvr.ItemInfoList[i].BuyCountText, products[i].Count);
+                UISystem.UITools.FillLabel(bhvr.ItemInfoList[i].NeedMoneyCountText, products[i].Price_CNY);
+            }
         }
 
         /// <summary>Shows what each VIP level grants.</summary>
@@ -47,7 +54,7 @@ namespace Gameplay
         /// <summary>Pays for the recharge product of the button's place in the list.</summary>
         private void OnClickBuyBtn(int productIndex)
         {
-            GameContext.GetInstance().GetPurchase().BuyProduct((uint)productIndex);
+            GameContext.GetInstance().GetPurchase().BuyProduct(CSVData.InAppDefray.Instance.Products[productIndex].ProductId);
         }
     }
 }
