@@ -435,6 +435,19 @@ public static class Program
             buy.param = i;
             defray.ItemInfoList.Add(product);
         }
+        // The chat window's line (ChatItem): the name label, portrait and VIP icon of the others' side (0)
+        // and the player's own (1), the pop beside the name, and the label and face its text is laid out with.
+        UISystem.ChatBhvr chat = root.GetComponentsInChildren<UISystem.ChatBhvr>(true)[0];
+        ChatItem chatItem = Child(chat, nameof(ChatItem), typeof(ChatItem)).GetComponent<ChatItem>();
+        Transform[] sides = { chatItem.OtherInfo.transform, chatItem.SelfInfo.transform };
+        chatItem.NameLabel = Enumerable.Range(0, 2).Select(i => Child(sides[i], "NameLabel" + i, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+        chatItem.Portraits = Enumerable.Range(0, 2).Select(i => Child(sides[i], "Portraits" + i, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        chatItem.VipIcon = Enumerable.Range(0, 2).Select(i => Child(sides[i], "VipIcon" + i, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        Child(chatItem.Pop.transform, "Bubble");
+        chatItem.LabelPrefab.AddComponent<UILabel>();
+        chatItem.SpritePrefab.AddComponent<UISprite>();
+        chatItem.gameObject.SetActive(false);
+        chat.ChatItemPrefab = chatItem.gameObject;
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>

@@ -123,6 +123,8 @@ namespace Game.Tests
             Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiBob" && line.ToCid == bob)));
             Assert.DoesNotContain(GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead), line => line.Text == "hiNobody");
             Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_World).Any(line => line.Text == "hiAll")));
+            ChatBhvr chat = BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.True(Until(() => chat.grid.GetComponentsInChildren<UILabel>().Any(label => label.text.EndsWith("hiAll"))));
         }
 
         [Fact]
