@@ -448,6 +448,16 @@ public static class Program
         chatItem.SpritePrefab.AddComponent<UISprite>();
         chatItem.gameObject.SetActive(false);
         chat.ChatItemPrefab = chatItem.gameObject;
+        // The head combination's heads, which no table or reply names: the item table's heads (armour
+        // of the head order, as the head window lists them), each with its owned, not owned and worn marks.
+        UISystem.HeadIconZuHeBhvr combo = root.GetComponentsInChildren<UISystem.HeadIconZuHeBhvr>(true)[0];
+        combo.ItemTyIdList = CSVData.ItemBaseCsv.Instance.Dic.Values.Where(item => item.classId == (uint)CSVData.ClassId.Armor && item.order == (uint)EEquipOrder.E_EquipOrder_Head).Select(item => (int)item.id).ToList();
+        combo.GetHeadIconList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "GetHeadIconList" + i)).ToList();
+        combo.NoGetHeadIconList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "NoGetHeadIconList" + i)).ToList();
+        combo.TickList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "TickList" + i)).ToList();
+        // The head property window's labels, one per HeadPropertyWindow.HeadProperty.
+        UISystem.HeadPropertyBhvr properties = root.GetComponentsInChildren<UISystem.HeadPropertyBhvr>(true)[0];
+        properties.HeadIconProperty = Enumerable.Range(0, Enum.GetNames(typeof(Gameplay.HeadPropertyWindow.HeadProperty)).Length).Select(i => Child(properties, "HeadIconProperty" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>
