@@ -428,6 +428,44 @@ public static class Program
         detail.Name = Child(newItem, "Name", typeof(UILabel)).GetComponent<UILabel>();
         detail.Stars = Enumerable.Range(0, (int)ClientConstData.Max_Equip_Star).Select(i => Child(newItem, "Stars" + i)).ToArray();
         newItem.newItemDetail = new[] { detail };
+        // The recharge window's entries, one per product of the recharge table: its money and price
+        // labels and its buy button, whose trigger sends the entry's place.
+        UISystem.DefrayBhvr defray = root.GetComponentsInChildren<UISystem.DefrayBhvr>(true)[0];
+        for (int i = 0; i < CSVData.InAppDefray.Instance.Products.Count; i++)
+        {
+            UISystem.DefrayBhvr.ItemInfo product = new UISystem.DefrayBhvr.ItemInfo();
+            product.BuyCountText = Child(defray, "BuyCountText" + i, typeof(UILabel)).GetComponent<UILabel>();
+            product.NeedMoneyCountText = Child(defray, "NeedMoneyCountText" + i, typeof(UILabel)).GetComponent<UILabel>();
+            product.BuyBtn = Child(defray, "BuyBtn" + i, typeof(UIButton), typeof(UIMessageTriger)).GetComponent<UIButton>();
+            UIMessageTriger buy = product.BuyBtn.GetComponent<UIMessageTriger>();
+            buy.groupKey = (int)UISystem.DefrayBhvr.GroupKey.OnClickBuyBtn;
+            buy.paramType = UIMessageTriger.ParamType.Int;
+            buy.param = i;
+            defray.ItemInfoList.Add(product);
+        }
+        // The chat window's line (ChatItem): the name label, portrait and VIP icon of the others' side (0)
+        // and the player's own (1), the pop beside the name, and the label and face its text is laid out with.
+        UISystem.ChatBhvr chat = root.GetComponentsInChildren<UISystem.ChatBhvr>(true)[0];
+        ChatItem chatItem = Child(chat, nameof(ChatItem), typeof(ChatItem)).GetComponent<ChatItem>();
+        Transform[] sides = { chatItem.OtherInfo.transform, chatItem.SelfInfo.transform };
+        chatItem.NameLabel = Enumerable.Range(0, 2).Select(i => Child(sides[i], "NameLabel" + i, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+        chatItem.Portraits = Enumerable.Range(0, 2).Select(i => Child(sides[i], "Portraits" + i, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        chatItem.VipIcon = Enumerable.Range(0, 2).Select(i => Child(sides[i], "VipIcon" + i, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        Child(chatItem.Pop.transform, "Bubble");
+        chatItem.LabelPrefab.AddComponent<UILabel>();
+        chatItem.SpritePrefab.AddComponent<UISprite>();
+        chatItem.gameObject.SetActive(false);
+        chat.ChatItemPrefab = chatItem.gameObject;
+        // The head combination's heads, which no table or reply names: the item table's heads (armour
+        // of the head order, as the head window lists them), each with its owned, not owned and worn marks.
+        UISystem.HeadIconZuHeBhvr combo = root.GetComponentsInChildren<UISystem.HeadIconZuHeBhvr>(true)[0];
+        combo.ItemTyIdList = CSVData.ItemBaseCsv.Instance.Dic.Values.Where(item => item.classId == (uint)CSVData.ClassId.Armor && item.order == (uint)EEquipOrder.E_EquipOrder_Head).Select(item => (int)item.id).ToList();
+        combo.GetHeadIconList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "GetHeadIconList" + i)).ToList();
+        combo.NoGetHeadIconList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "NoGetHeadIconList" + i)).ToList();
+        combo.TickList = Enumerable.Range(0, combo.ItemTyIdList.Count).Select(i => Child(combo, "TickList" + i)).ToList();
+        // The head property window's labels, one per HeadPropertyWindow.HeadProperty.
+        UISystem.HeadPropertyBhvr properties = root.GetComponentsInChildren<UISystem.HeadPropertyBhvr>(true)[0];
+        properties.HeadIconProperty = Enumerable.Range(0, Enum.GetNames(typeof(Gameplay.HeadPropertyWindow.HeadProperty)).Length).Select(i => Child(properties, "HeadIconProperty" + i, typeof(UILabel)).GetComponent<UILabel>()).ToList();
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>
