@@ -135,6 +135,10 @@ public static class Program
                 Console.WriteLine("Unknown command: " + line);
                 return;
             }
+            foreach (RowPlace row in UnityEngine.Object.FindObjectsOfType<RowPlace>())
+            {
+                row.LateUpdate();
+            }
             GameObject target = GameObject.Find(words[1]);
             if (target == null)
             {
@@ -346,7 +350,8 @@ public static class Program
     /// endless list in a clipped scroll view, the lists' row prefabs (the shop's gift bags in pairs, the head
     /// and frame rows' icon, the rank rows' rank icons), the shop's tab toggles by the enums that index them
     /// (its day shop tab reads the first only), each opening its tab, the component rows of the
-    /// component-up windows, the customer service window's question line, the in-level target message's label, and the talk window's talkers.
+    /// component-up windows, the customer service window's question line, the in-level target message's label, the talk window's talkers,
+    /// and each window's tab toggles as one group.
     /// </summary>
     static void PrefabData(GameObject root)
     {
@@ -420,6 +425,20 @@ public static class Program
         EndlessPairItem bags = shop.gitfBagList.ItemPrefab.GetComponent<EndlessPairItem>();
         bags.Items = Enumerable.Range(0, 2).Select(i => (EndlessItem)Placeholders.Create(nameof(GiftBagShopItem), typeof(GiftBagShopItem)).GetComponent<GiftBagShopItem>()).ToList();
         bags.Items.ForEach(bag => bag.transform.SetParent(bags.transform, false));
+        // A window's tab toggles (a toggle array or list of its behaviour) are one group, as a prefab's are;
+        // those no line above grouped get a group of their own.
+        int group = root.GetComponentsInChildren<UIToggle>(true).Max(toggle => toggle.group);
+        foreach (UISystem.UIBehavior window in root.GetComponentsInChildren<UISystem.UIBehavior>(true))
+        {
+            foreach (IEnumerable<UIToggle> tabs in window.GetType().GetFields().Select(field => field.GetValue(window)).OfType<IEnumerable<UIToggle>>())
+            {
+                group++;
+                foreach (UIToggle toggle in tabs.Where(toggle => toggle.group == 0))
+                {
+                    toggle.group = group;
+                }
+            }
+        }
     }
 
     /// <summary>A placeholder widget holding the given scripts, a child of the window.</summary>
@@ -450,6 +469,24 @@ public static class Program
         return toggles;
     }
 
+    /// <summary>Names a shown row of a list by its place among the list's shown rows (ROW(Clone)0, 1...), each
+    /// frame and before a command's path is looked up, whatever rows the list made, dropped or reused before.</summary>
+    sealed class RowPlace : MonoBehaviour
+    {
+        public string Row;
+
+        public void LateUpdate()
+        {
+            int place = 0;
+            foreach (Transform row in transform.parent)
+            {
+                if (row == transform) break;
+                if (row.gameObject.activeSelf) place++;
+            }
+            name = Row + place;
+        }
+    }
+
     /// <summary>The row prefab of a list (a hidden child holding the row's script), null where none is named.</summary>
     static GameObject RowPrefab(Component list)
     {
@@ -458,6 +495,7 @@ public static class Program
         if (row == null) return null;
         GameObject prefab = Placeholders.Create(row.Name, row);
         prefab.transform.SetParent(list.transform, false);
+        prefab.AddComponent<RowPlace>().Row = row.Name + "(Clone)";
         // The row's buttons: a child per handler the row declares (public, no parameters, named On...,
         // but the row's own OnClick), whose UIButtonMessage sends it to the row.
         foreach (System.Reflection.MethodInfo handler in row.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)

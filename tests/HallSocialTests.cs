@@ -48,13 +48,9 @@ namespace Game.Tests
             Input("click ChatBhvr/OnSubmitText");
         }
 
-        static void Tab(FriendsBhvr friends, ERFriendType type)
+        static void Tab(ERFriendType type)
         {
-            for (int i = 0; i < friends.ChangeCheckbox.Length; i++)
-            {
-                friends.ChangeCheckbox[i].value = i == (int)type;
-            }
-            Input("click FriendsBhvr/OnClickBtnChange");
+            Input("click FriendsBhvr/ChangeCheckbox" + (int)type, "click FriendsBhvr/OnClickBtnChange");
         }
 
         [Fact]
@@ -76,11 +72,11 @@ namespace Game.Tests
             Input("click GameHallBhvr/FriendBtnMsg");
             FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => GameContext<FriendData>.instance.Applicants.Contains(ann)));
-            Tab(friends, ERFriendType.ERRequest);
+            Tab(ERFriendType.ERRequest);
             Row(friends.requestList, "OnClickAgreeBtn");
             Assert.True(Until(() => GameContext<FriendData>.instance.Friends.ContainsKey(ann) && GameContext<FriendData>.instance.Applicants.Count == 0));
 
-            Tab(friends, ERFriendType.ERFriend);
+            Tab(ERFriendType.ERFriend);
             Row(friends.friendEnd, "OnClickGiveBtn");
             Assert.True(Until(() => !GameContext<FriendData>.instance.Friends[ann].mIsEnergy && GameContext<FriendData>.instance.SendEnergyToday == 1));
             Row(friends.friendEnd, "OnClickGiveBtn");

@@ -47,11 +47,11 @@ namespace Game.Tests
             Input("click GameHallBhvr/HeadBtnMsg", "click MySelfInfoBhvr/ChangeHeadMsg", "click HeadIconBhvr/ShowNoHaveHead");
             // The start owns the item table's one head.
             Assert.Equal(0, BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().GetBhvr().NormalList.Count);
-            Input("click HeadIconBhvr/ShowHaveHead", "click HeadIconBhvr/NormalList/Grid/UIGridChildItem(Clone)");
+            Input("click HeadIconBhvr/ShowHaveHead", "click HeadIconBhvr/NormalList/Grid/UIGridChildItem(Clone)0");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head) != null));
             Assert.Equal(24011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head).ItemTypeId);
 
-            Input("click HeadIconBhvr/HideBtnMsg", "click MySelfInfoBhvr/ChangeHeadbackMsg", "click HeadBackBhvr/NormalList/Grid/UIGridChildItem(Clone)");
+            Input("click HeadIconBhvr/HideBtnMsg", "click MySelfInfoBhvr/ChangeHeadbackMsg", "click HeadBackBhvr/NormalList/Grid/UIGridChildItem(Clone)0");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame) != null));
             Assert.Equal(23011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Frame).ItemTypeId);
         }

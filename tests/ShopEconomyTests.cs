@@ -56,10 +56,10 @@ namespace Game.Tests
             ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
             Assert.Equal("600", row.PriceText1.text);
             Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
-            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)0/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
-            Input("click ShopItem(Clone)/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
+            Input("click ShopItem(Clone)0/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
             MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar();
             Assert.True(Until(() => exchange.isActive));
             Assert.Equal("200", exchange.GetBhvr().MoneyText[1].text);
