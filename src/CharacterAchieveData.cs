@@ -36,14 +36,13 @@ public class CharacterAchieveData : ObNPMemberBase
         {
             get
             {
-                // This logs when no counter id was stored, but the getter always returns
-                // AchieveId. Counter lookups below therefore use the achievement id.
+                // This logs when no counter id was stored.
                 if (mCounterId <= 0)
                 {
                     Debug.LogError("成就ID:"+mCounterId);
                 }
                 
-                return AchieveId;
+                return mCounterId;
             }
             set
             {

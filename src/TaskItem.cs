@@ -42,7 +42,8 @@ public class TaskItem : EndlessItem
             CharacterAchieveData.Achieve achieve = GameContext.GetInstance().GetAchieveData(data.AchieveId);
             return achieve == null || achieve.State != ETaskState.FINISHED;
         }) ?? group.Achieves[group.Achieves.Count - 1];
-        CharacterCounterData.Counter counter = GameContext.GetInstance().GetCounterData(shown.CounterId);
+        CharacterAchieveData.Achieve shownAchieve = GameContext.GetInstance().GetAchieveData(shown.AchieveId);
+        CharacterCounterData.Counter counter = shownAchieve != null ? shownAchieve.CounterData : null;
         UITools.FillLabel(NameText, shown.AchieveName);
         UITools.FillLabel(DescText, shown.AchieveDesc);
         UITools.FillLabel(ProgressText, counter != null ? counter.CountToMaxPercentString() : string.Empty);

@@ -16,6 +16,13 @@ namespace Game.Tests
             return GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin);
         }
 
+        /// <summary>The task window's row at a place in its list, or null.</summary>
+        static TaskItem Row(int place)
+        {
+            UnityEngine.GameObject row = UnityEngine.GameObject.Find("TaskItem(Clone)" + place);
+            return row != null ? row.GetComponent<TaskItem>() : null;
+        }
+
         [Fact]
         public void ASignInPaysCoinsThatFinishADailyQuestWhoseHandInPaysForEnergy()
         {
@@ -34,12 +41,16 @@ namespace Game.Tests
             CharacterQuestData quests = GameContext.Quest;
             Assert.True(Until(() => quests.GetTaskById(1004) != null && quests.GetTaskById(1004).State == ETaskState.EFinish));
             Assert.True(hall.AwardTip.activeSelf);
+            Assert.True(Open<AchieveTipWindow>());
             Assert.Equal(ETaskState.EGoing, quests.GetTaskById(1003).State);
             ChatRequester.SubmitTask(1003);
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Task_State)));
-            Input("click GameHallBhvr/ClickTaskBtn", "click TaskBhvr/OnTabClick 2");
-            Assert.True(Until(() => UnityEngine.GameObject.Find("TaskItem(Clone)1") != null));
-            Assert.Equal(quests.GetTaskById(1004).QuestName, UnityEngine.GameObject.Find("TaskItem(Clone)1").GetComponent<TaskItem>().NameText.text);
+            Input("click GameHallBhvr/ClickTaskBtn", "click TaskBhvr/OnTabClick 0");
+            Assert.True(Until(() => Row(0) != null));
+            CharacterAchieveData.Achieve achieve = GameContext.GetInstance().GetAchieveData(AchieveCsv.Instance.GetAchieveGroups()[0].Achieves[0].AchieveId);
+            Assert.Equal(achieve.CounterData.CountToMaxPercentString(), Row(0).ProgressText.text);
+            Input("click TaskBhvr/OnTabClick 2");
+            Assert.True(Until(() => Row(1) != null && Row(1).NameText.text == quests.GetTaskById(1004).QuestName));
             Input("click TaskItem(Clone)1/OnClickSubmit");
             Assert.True(Until(() => quests.GetTaskById(1004).State == ETaskState.EDoned && Coins() == start + 800));
             Assert.Equal(20u, GameContext.GetInstance().HadTotalScore);

@@ -798,13 +798,6 @@ namespace Gameplay{
                     mOutStates[node.mOutlandId] = node;
                 }
             }
-            if (info.CounterInfo.mList != null)
-            {
-                foreach (SPlayerInfoCounterNode node in info.CounterInfo.mList)
-                {
-                    mCounterMgr.UpdateData(node);
-                }
-            }
             if (info.QuestInfo.mList != null)
             {
                 foreach (SPlayerInfoQuestNode node in info.QuestInfo.mList)
@@ -831,6 +824,18 @@ namespace Gameplay{
                 foreach (SPlayerInfoAchieveNode node in info.AchieveInfo.mList)
                 {
                     mAchieveMgr.UpdateData(node);
+                }
+            }
+            // The counters after the quests and achievements, so a full counter's own finish (CharacterCounterData) comes after theirs and their tips see the change.
+            if (info.CounterInfo.mList != null)
+            {
+                foreach (SPlayerInfoCounterNode node in info.CounterInfo.mList)
+                {
+                    mCounterMgr.UpdateData(node);
+                    if (node.mCounterType == (byte)ETaskType.ETT_AchieveTask)
+                    {
+                        mAchieveMgr.UpdateData(node);
+                    }
                 }
             }
             if (info.SignInData != null)
