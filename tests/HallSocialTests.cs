@@ -53,6 +53,13 @@ namespace Game.Tests
             Input("click FriendsBhvr/ChangeCheckbox" + (int)type, "click FriendsBhvr/OnClickBtnChange");
         }
 
+        /// <summary>The text of a label of a list's row at a place in its list, or null.</summary>
+        static string RowText<TRow>(int place, System.Func<TRow, UILabel> label) where TRow : UnityEngine.Component
+        {
+            UnityEngine.GameObject row = UnityEngine.GameObject.Find(typeof(TRow).Name + "(Clone)" + place);
+            return row != null ? label(row.GetComponent<TRow>()).text : null;
+        }
+
         [Fact]
         public void AFriendRequestFoundBySearchReachesTheOtherCharacterWhoAcceptsAndGivesEnergyOnceADayThatTheFriendTakesFromItsMessages()
         {
@@ -90,6 +97,9 @@ namespace Game.Tests
             Assert.True(Open<MessageWindow>() && messages.GetMessages(false).Single().Cid == bob);
             Input("click MessageBhvr/GetAllBtn");
             Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > energy && messages.GetMessages(false).Count == 0));
+            Input("click MessageBhvr/HideBtn", "click FriendsBhvr/Hide", "click GameHallBhvr/PowerRankBtnMsg", "click PKRankBhvr/OnBtnTab " + (int)PKRankKey.BtnType.FriendBtn);
+            Assert.True(Until(() => RowText<PKRankItem>(1, row => row.rankIndex) != null));
+            Assert.Equal(new[] { "1", "2" }, new[] { RowText<PKRankItem>(0, row => row.rankIndex), RowText<PKRankItem>(1, row => row.rankIndex) });
         }
 
         [Fact]

@@ -81,7 +81,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Ranks the character and its friends among themselves by value, from 1.
+        /// Ranks the character and its friends among themselves by value, from 0 as the world ranks are (the row shows the rank + 1).
         /// </summary>
         private System.Collections.Generic.List<PKRankData> BuildFriendRankList()
         {
@@ -92,7 +92,7 @@ namespace Gameplay
             System.Collections.Generic.List<PKRankData> list = new System.Collections.Generic.List<PKRankData>();
             for (int i = 0; i < nodes.Count; i++)
             {
-                PKRankData data = new PKRankData(nodes[i], i + 1);
+                PKRankData data = new PKRankData(nodes[i], i);
                 friendRanks[data.mCid] = data;
                 list.Add(data);
             }
