@@ -93,11 +93,12 @@ namespace Game.Tests
             Enter("Ann");
             uint energy = GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy);
             CharacterMailData messages = GameContext<CharacterMailData>.instance;
-            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickMessage");
+            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickMessage", "click FriendsBhvr/Hide");
             Assert.True(Open<MessageWindow>() && messages.GetMessages(false).Single().Cid == bob);
+            Assert.True(Until(() => RowText<MessageItem>(0, row => row.FriendName) == string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), "Bob")));
             Input("click MessageBhvr/GetAllBtn");
             Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > energy && messages.GetMessages(false).Count == 0));
-            Input("click MessageBhvr/HideBtn", "click FriendsBhvr/Hide", "click GameHallBhvr/PowerRankBtnMsg", "click PKRankBhvr/OnBtnTab " + (int)PKRankKey.BtnType.FriendBtn);
+            Input("click MessageBhvr/HideBtn", "click GameHallBhvr/PowerRankBtnMsg", "click PKRankBhvr/OnBtnTab " + (int)PKRankKey.BtnType.FriendBtn);
             Assert.True(Until(() => RowText<PKRankItem>(1, row => row.rankIndex) != null));
             Assert.Equal(new[] { "1", "2" }, new[] { RowText<PKRankItem>(0, row => row.rankIndex), RowText<PKRankItem>(1, row => row.rankIndex) });
         }

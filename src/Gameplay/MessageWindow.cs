@@ -1,6 +1,7 @@
 using UnityEngine;
 using UISystem;
 using System.Collections.Generic;
+using System.Linq;
 namespace Gameplay
 {
     /// <summary>
@@ -42,6 +43,11 @@ namespace Gameplay
                 {
                     energyCount++;
                 }
+            }
+            // A sender not known yet is asked for; the rows show its name once it has come.
+            foreach (BaseData.MessageHelpOrEnergy message in messages.Concat(coinBacks))
+            {
+                GameContext.GetInstance().GetOtherPlayerInfo(message.Cid, cid => Refresh());
             }
             bhvr.EndlessList.SetData(new List<IEndlessDataProvider>(messages.ToArray()));
             bhvr.CoinBackEndlessList.SetData(new List<IEndlessDataProvider>(coinBacks.ToArray()));
