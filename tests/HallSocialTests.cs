@@ -48,13 +48,16 @@ namespace Game.Tests
             Input("click ChatBhvr/OnSubmitText");
         }
 
-        static void Tab(FriendsBhvr friends, ERFriendType type)
+        static void Tab(ERFriendType type)
         {
-            for (int i = 0; i < friends.ChangeCheckbox.Length; i++)
-            {
-                friends.ChangeCheckbox[i].value = i == (int)type;
-            }
-            Input("click FriendsBhvr/OnClickBtnChange");
+            Input("click FriendsBhvr/ChangeCheckbox" + (int)type, "click FriendsBhvr/OnClickBtnChange");
+        }
+
+        /// <summary>The text of a label of a list's row at a place in its list, or null.</summary>
+        static string RowText<TRow>(int place, System.Func<TRow, UILabel> label) where TRow : UnityEngine.Component
+        {
+            UnityEngine.GameObject row = UnityEngine.GameObject.Find(typeof(TRow).Name + "(Clone)" + place);
+            return row != null ? label(row.GetComponent<TRow>()).text : null;
         }
 
         [Fact]
@@ -76,11 +79,11 @@ namespace Game.Tests
             Input("click GameHallBhvr/FriendBtnMsg");
             FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().GetBhvr();
             Assert.True(Until(() => GameContext<FriendData>.instance.Applicants.Contains(ann)));
-            Tab(friends, ERFriendType.ERRequest);
+            Tab(ERFriendType.ERRequest);
             Row(friends.requestList, "OnClickAgreeBtn");
             Assert.True(Until(() => GameContext<FriendData>.instance.Friends.ContainsKey(ann) && GameContext<FriendData>.instance.Applicants.Count == 0));
 
-            Tab(friends, ERFriendType.ERFriend);
+            Tab(ERFriendType.ERFriend);
             Row(friends.friendEnd, "OnClickGiveBtn");
             Assert.True(Until(() => !GameContext<FriendData>.instance.Friends[ann].mIsEnergy && GameContext<FriendData>.instance.SendEnergyToday == 1));
             Row(friends.friendEnd, "OnClickGiveBtn");
@@ -90,10 +93,14 @@ namespace Game.Tests
             Enter("Ann");
             uint energy = GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy);
             CharacterMailData messages = GameContext<CharacterMailData>.instance;
-            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickMessage");
+            Input("click GameHallBhvr/FriendBtnMsg", "click FriendsBhvr/OnClickMessage", "click FriendsBhvr/Hide");
             Assert.True(Open<MessageWindow>() && messages.GetMessages(false).Single().Cid == bob);
+            Assert.True(Until(() => RowText<MessageItem>(0, row => row.FriendName) == string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), "Bob")));
             Input("click MessageBhvr/GetAllBtn");
             Assert.True(Until(() => GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > energy && messages.GetMessages(false).Count == 0));
+            Input("click MessageBhvr/HideBtn", "click GameHallBhvr/PowerRankBtnMsg", "click PKRankBhvr/OnBtnTab " + (int)PKRankKey.BtnType.FriendBtn);
+            Assert.True(Until(() => RowText<PKRankItem>(1, row => row.rankIndex) != null));
+            Assert.Equal(new[] { "1", "2" }, new[] { RowText<PKRankItem>(0, row => row.rankIndex), RowText<PKRankItem>(1, row => row.rankIndex) });
         }
 
         [Fact]
