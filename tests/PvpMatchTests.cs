@@ -86,7 +86,7 @@ namespace Game.Tests
         /// the arena is told no loadout, and the equip/item.csv and equip/item_gun.csv tables it
         /// reads are not in the data), so the test makes the calls their ticks make:
         /// SendSimulateMove, and NetWeaponBase.SendFireDamage as NetWeapFireInstant makes it on a
-        /// hit. Each hit kills (no armour, no health); the other player revives each time, until
+        /// hit. Each hit takes the other's whole health; the other player revives each time, until
         /// camp A reaches the outland's kill target (50) and both get the settlement; the settle view
         /// opens and its close goes back to the hall, which leaves the arena.
         /// </summary>
@@ -116,14 +116,14 @@ namespace Game.Tests
                     NetGame.Damage.DamageInfo hit = NetGame.Damage.DamageInfo.Pop();
                     hit.Attacker = mine;
                     hit.Weapon = weapon;
-                    hit.Damage = 30f;
+                    hit.Damage = SecureInt.GetValue(theirs.PropertyDyn.Target);
                     hit.HitboxPos = HitBoxPos.Head;
                     weapon.SendFireDamage(theirs, hit);
                     Assert.True(Until(() => theirs.IsDead()));
                     if (kill < 50)
                     {
                         other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Respawn);
-                        Assert.True(Until(() => !theirs.IsDead()));
+                        Assert.True(Until(() => !theirs.IsDead() && SecureInt.GetValue(theirs.PropertyDyn.Target) > 0));
                     }
                 }
                 Assert.True(Until(() => other.Settlement != null && NetGamePlay.Instance.ModeState == GamePlayModeState.Finishing));
@@ -181,10 +181,10 @@ namespace Game.Tests
         /// <summary>
         /// The match's HUD: the map's arrival opens its desktop (UIManager.SwitchPVPDesktop: HP, prompt,
         /// kill news, map name) and the game play its mode's (the kill count with the outland's target,
-        /// the radar the outland shows). The game client's player is hit by the other: its HP display
-        /// follows the HP the arena replicates for it (the stand-in's start, 30 down), and is back at
-        /// the start once it revives. Its kill of the other is the news in the self and enemy colours
-        /// and opens the kill streak.
+        /// the radar the outland shows). The game client's player has health and is hit by the other:
+        /// its HP display follows the HP the arena replicates for it (the stand-in's start, 30 down,
+        /// then none), and is back at the start once it revives. Its kill of the other is the news in
+        /// the self and enemy colours and opens the kill streak.
         /// </summary>
         [Fact]
         public void TheMatchsHudShowsTheMapTheTargetTheMainPlayersHpAndItsKills()
@@ -199,15 +199,21 @@ namespace Game.Tests
                 Assert.Equal("50", BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().GetBhvr().TargetText.text);
 
                 int start = SecureInt.GetValue(mine.PropertyDyn.Target);
+                Assert.True(start > 30);
                 NetGame.Weapon.NetWeapon gun = level.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == theirs);
-                other.Call(gun.ActorId, PRCFuncProtocol.RPC_CA_FireDamage_WeaponBase, mine.ActorId, Vector3.zero, Vector3.forward, 30f, (sbyte)0,
-                    theirs.ActorId, gun.ActorId, 0, (byte)HitBoxPos.Body, 0, 0L, 0f);
                 PVPHPBhvr hp = BehaviourLocator<PvpHpView, PVPHPBhvr>.GetTaskProgressBar().GetBhvr();
-                Assert.True(Until(() => mine.IsDead() && hp.HPText.text.StartsWith((start - 30) + "/")));
+                int left = start;
+                foreach (int damage in new[] { 30, start - 30 })
+                {
+                    other.Call(gun.ActorId, PRCFuncProtocol.RPC_CA_FireDamage_WeaponBase, mine.ActorId, Vector3.zero, Vector3.forward, (float)damage, (sbyte)0,
+                        theirs.ActorId, gun.ActorId, 0, (byte)HitBoxPos.Body, 0, 0L, 0f);
+                    left -= damage;
+                    Assert.True(Until(() => hp.HPText.text.StartsWith(left + "/") && mine.IsDead() == (left == 0)));
+                }
                 mine.CallServer(PRCFuncProtocol.RPC_CA_Respawn);
                 Assert.True(Until(() => !mine.IsDead() && hp.HPText.text.StartsWith(start + "/")));
 
-                Hit(mine, theirs);
+                Hit(mine, theirs, start);
                 PvpScrollView news = BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetTaskProgressBar();
                 Assert.True(Until(() => theirs.IsDead() && news.Entries.Count == 2));
                 NameTag kill = news.Entries[1];
@@ -224,13 +230,13 @@ namespace Game.Tests
             return (level.GetNetActors<NetPlayerPawn>().Single(p => p.IsMainChar), level.GetNetActors<NetPlayerPawn>().Single(p => !p.IsMainChar));
         }
 
-        static void Hit(NetPlayerPawn attacker, NetPlayerPawn suffer)
+        static void Hit(NetPlayerPawn attacker, NetPlayerPawn suffer, int damage)
         {
             NetGame.Weapon.NetWeapon weapon = attacker.GameLevel.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == attacker);
             NetGame.Damage.DamageInfo hit = NetGame.Damage.DamageInfo.Pop();
             hit.Attacker = attacker;
             hit.Weapon = weapon;
-            hit.Damage = 30f;
+            hit.Damage = damage;
             weapon.SendFireDamage(suffer, hit);
         }
 
@@ -249,9 +255,10 @@ namespace Game.Tests
                 Assert.True(Until(() => theirs.PosPointId == 9));
                 other.Call(theirs.ActorId, PRCFuncProtocol.RPC_CA_Respawn);
                 other.Sync();
-                Hit(mine, theirs);
+                int health = SecureInt.GetValue(theirs.PropertyDyn.Target);
+                Hit(mine, theirs, health);
                 Assert.True(Until(() => theirs.IsDead()));
-                Hit(mine, theirs);
+                Hit(mine, theirs, health);
                 // The second hit is handled once a later call of the game client's reaches the other.
                 mine.SendSimulateMove(Vector3.forward, false);
                 Assert.True(Until(() => other.Has(mine.ActorId, PRCFuncProtocol.RPC_AC_Move_Start)));

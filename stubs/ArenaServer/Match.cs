@@ -113,7 +113,7 @@ namespace ArenaServer
                 connection.Send(A2CProtocol.P_AC_Error, maker => maker.In((ushort)ErrorCode.ErrorCode_Reject));
                 return;
             }
-            Player player = new Player { Connection = connection, Room = room, Cid = cid, TeamIndex = room.Players.Count };
+            Player player = new Player { Connection = connection, Room = room, Cid = cid, TeamIndex = room.Players.Count, MaxHealth = mTables.StartHealth };
             player.Camp = player.TeamIndex == 0 ? Camp.CAMP_A : Camp.Camp2;
             room.Players.Add(player);
             connection.Player = player;
@@ -248,7 +248,9 @@ namespace ArenaServer
         /// player what its login and room give (cid, team, camp); the game server tells it no
         /// character, so it plays each as the character the tables start one as (level and
         /// appearance), with no armour, helmet, cuirass, head, frame or props (zero), and the nick
-        /// with the zero width the client reads it with.
+        /// with the zero width the client reads it with. Its health is its start armour's (Tables.StartHealth),
+        /// kept here: the client's load of a named armour reads its holes at hidden indexes
+        /// (CharPropertyStaticLoader, key 91424) and stops.
         /// </summary>
         private void WritePawnStatic(RPCStreamMaker maker, Player player, bool isOwner)
         {

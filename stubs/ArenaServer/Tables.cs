@@ -1,5 +1,5 @@
 // Stand-in for the real-time arena (PvP) server: the PvP tables it plays by, read from the same CSV files
-// the client reads (char_template and char_level_up: the character a player starts as; PVPOutland: the mode and game logic of the outland; PVPGameLogic: the battle length
+// the client reads (char_template and char_level_up: the character a player starts as, ItemBase and ItemEquip: its armour's health; PVPOutland: the mode and game logic of the outland; PVPGameLogic: the battle length
 // and the kill target; PVPArena: the rank sections and their win/lose values).
 using System;
 using System.Collections.Generic;
@@ -34,6 +34,15 @@ namespace ArenaServer
 
         public readonly int StartLevel;
 
+        /// <summary>
+        /// The start character's health, as the client computes a pawn's maximum (CharPropertyStaticLoader:
+        /// the PvpBaseValue of its armour's ItemEquip row, by the armour's type and star): the armour is the
+        /// first of its StartItems the item table types ItemType_Armor that has such a row (the first,
+        /// an image, has none). The armour's level bonus, read by a hidden property id (key 91392), is
+        /// not added.
+        /// </summary>
+        public readonly int StartHealth;
+
         /// <summary>PVPArena's rows by RankSec.</summary>
         private readonly SortedDictionary<int, Dictionary<string, string>> mSections = new SortedDictionary<int, Dictionary<string, string>>();
 
@@ -48,8 +57,15 @@ namespace ArenaServer
             Dictionary<string, string> logic = Rows(Path.Combine(folder, "PVPGameLogic.csv")).First(row => row["Id"] == outland["GameLogicId"]);
             BattleTimeLength = int.Parse(logic["BattleTimeLength"]);
             TargetCount = int.Parse(logic["TargetCount"]);
-            StartJob = Rows(Path.Combine(folder, "char_template.csv")).Min(row => int.Parse(row["Id"]));
+            List<Dictionary<string, string>> templates = Rows(Path.Combine(folder, "char_template.csv"));
+            StartJob = templates.Min(row => int.Parse(row["Id"]));
             StartLevel = Rows(Path.Combine(folder, "char_level_up.csv")).Min(row => int.Parse(row["Level"]));
+            HashSet<string> armours = new HashSet<string>(Rows(Path.Combine(folder, "ItemBase.csv")).Where(row => row["ItemType"] == "ItemType_Armor").Select(row => row["id"]));
+            List<Dictionary<string, string>> equips = Rows(Path.Combine(folder, "ItemEquip.csv"));
+            StartHealth = int.Parse(templates.First(row => int.Parse(row["Id"]) == StartJob)["StartItems"].Split(';').Select(entry => uint.Parse(entry.Split(':')[0]))
+                .Where(ulid => armours.Contains(ItemTypeUtil.ItemULidToTypeId(ulid).ToString()))
+                .Select(ulid => equips.FirstOrDefault(row => row["ItemTypeId"] == ItemTypeUtil.ItemULidToTypeId(ulid).ToString() && row["Star"] == ItemTypeUtil.GetStarByItemULid(ulid).ToString()))
+                .First(row => row != null)["PvpBaseValue"]);
             foreach (Dictionary<string, string> row in Rows(Path.Combine(folder, "PVPArena.csv")))
             {
                 mSections.Add(int.Parse(row["RankSec"]), row);
