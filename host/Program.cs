@@ -338,6 +338,8 @@ public static class Program
         (typeof(UISystem.TaskBhvr), typeof(TaskItem), null),
         (typeof(ArenaRecordsBhvr), typeof(ArenaRecordItem), null),
         (typeof(UISystem.DayShopBhvr), typeof(DailyBizShopItem), null),
+        (typeof(PVPSettleBhvr), typeof(PVPSettleVictoryItem), nameof(PVPSettleBhvr.LeftList)),
+        (typeof(PVPSettleBhvr), typeof(PVPSettleFailItem), nameof(PVPSettleBhvr.RightList)),
     };
 
     /// <summary>

@@ -5,4 +5,11 @@ using UISystem;
 /// </summary>
 public class PVPResultNotifyBhvr : UIBehavior
 {
+    public enum GroupKey
+    {
+        OnClose
+    }
+
+    /// <summary>The round's result for the main player: success, fail or draw.</summary>
+    public UILabel ResultText;
 }

@@ -87,8 +87,9 @@ namespace Game.Tests
         /// reads are not in the data), so the test makes the calls their ticks make:
         /// SendSimulateMove, and NetWeaponBase.SendFireDamage as NetWeapFireInstant makes it on a
         /// hit. Each hit takes the other's whole health; the other player revives each time, until
-        /// camp A reaches the outland's kill target (50) and both get the settlement; the settle view
-        /// opens and its close goes back to the hall, which leaves the arena.
+        /// camp A reaches the outland's kill target (50) and both get the settlement; the round's
+        /// result notice and the settle view say the game client's camp won, and the settle view's
+        /// close goes back to the hall, which leaves the arena.
         /// </summary>
         [Fact]
         public void TwoClientsOfARoomPlayAMatchToItsSettlement()
@@ -138,10 +139,15 @@ namespace Game.Tests
                 Assert.Equal((OtherCid, 0, 50, 49, 0, -20, -20), (cid, kills, deaths, respawns, feats, rankExp, danPoints));
                 // The game client reads the winning camp; its loop over the player records starts
                 // at ConstantTable.GetInt(92140) (NetGamePlayTeam.cs:71), so it reads no record and
-                // its rewards come from the records' bytes.
+                // its rewards come from the records' bytes. So the settle view's rows (made from the
+                // records, NetGameStatisticTeam.GetLeftCampDataList/GetRightCampDataList) list no player.
                 Assert.Equal(0, ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex);
 
                 Assert.True(Until(() => Open<PvpSettleView>()));
+                Assert.Equal("Success", BehaviourLocator<PvpResultNotifyView, PVPResultNotifyBhvr>.GetTaskProgressBar().GetBhvr().ResultText.text);
+                Assert.Equal("Success", BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().GetBhvr().ResultText.text);
+                Input("click PVPResultNotifyBhvr/OnClose");
+                Assert.False(Open<PvpResultNotifyView>());
                 Input("click PVPSettleBhvr/OnClose");
                 Assert.True(Until(() => NetMessageManager.Instance == null && Arena.RoomCount == 1));
             }

@@ -16,14 +16,24 @@ namespace Gameplay
             Draw
         }
 
+        public override void AddBehaviour(UIBehavior bhvr)
+        {
+            base.AddBehaviour(bhvr);
+            GetBhvr().RegisterMessage(PVPResultNotifyBhvr.GroupKey.OnClose, CloseWindow);
+        }
+
         /// <summary>
-        /// Shows the round result for the main player's camp: Success when its camp index won,
-        /// otherwise Fail.
+        /// Shows the round result for the main player's camp: Draw when no camp won (a negative
+        /// index), Success when its camp index won, otherwise Fail.
         /// </summary>
         public void Show(int succeedCampIndex)
         {
             NetGame.Player.NetPlayerPawnBase main = NetGame.NetShortcut.GetMainChar();
-            if (main != null && (int)main.Camp == succeedCampIndex)
+            if (succeedCampIndex < 0)
+            {
+                Result = NotifyResult.Draw;
+            }
+            else if (main != null && (int)main.Camp == succeedCampIndex)
             {
                 Result = NotifyResult.Success;
             }
@@ -32,6 +42,7 @@ namespace Gameplay
                 Result = NotifyResult.Fail;
             }
             OpenWindow();
+            UITools.FillLabel(GetBhvr().ResultText, Result);
         }
     }
 }

@@ -45,10 +45,27 @@ namespace Gameplay
             GameFlow.ReturnToHall();
         }
 
-        /// <summary>Opens the settlement.</summary>
+        /// <summary>
+        /// Opens the settlement of the match the team statistic holds: the main player's camp and
+        /// the other camp, a row a player with its kills and deaths, whether the main player's camp
+        /// won (no camp won, a negative index, is a draw) and the rank experience it gave.
+        /// </summary>
         public void Show()
         {
             OpenWindow();
+            NetGame.GamePlay.NetGameStatisticTeam statistic = (NetGame.GamePlay.NetGameStatisticTeam)NetGame.GamePlay.NetGameStatistic.Instance;
+            NetGame.Player.NetPlayerPawnBase main = NetGame.NetShortcut.GetMainChar();
+            IsDraw = statistic.VictoryCampIndex < 0;
+            IsWinner = !IsDraw && main != null && statistic.IsCampSucceed(main.Camp);
+            ExpReward = statistic.RankExp;
+            // The rows add themselves as they are filled.
+            VictoryItems.Clear();
+            FailItems.Clear();
+            PVPSettleBhvr bhvr = GetBhvr();
+            bhvr.LeftList.SetData(new List<IEndlessDataProvider>(statistic.GetLeftCampDataList().ToArray()));
+            bhvr.RightList.SetData(new List<IEndlessDataProvider>(statistic.GetRightCampDataList().ToArray()));
+            UITools.FillLabel(bhvr.ResultText, IsDraw ? PvpResultNotifyView.NotifyResult.Draw : IsWinner ? PvpResultNotifyView.NotifyResult.Success : PvpResultNotifyView.NotifyResult.Fail);
+            UITools.FillLabel(bhvr.ExpText, ExpReward);
         }
     }
 }
