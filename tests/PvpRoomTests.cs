@@ -164,7 +164,9 @@ namespace Game.Tests
             BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
             Input("click PvpEntryBhvr/OnCreateRoom");
             Assert.True(Until(() => Open<PvpPrepareRoomView>() && Pvp.CountLeftPlayer() == 1));
-            Input("click PvpPrepareRoomBhvr/OnInvite", "click PvpInviteBhvr/OnInvite 0");
+            Input("click PvpPrepareRoomBhvr/OnInvite");
+            Assert.Equal("Bob", BehaviourLocator<PvpInviteView, PvpInviteBhvr>.GetTaskProgressBar().GetBhvr().FriendNames.text);
+            Input("click PvpInviteBhvr/OnInvite 0");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Arena_PvpPlayerNotExist)));
 
             using (OtherClient bob = new OtherClient())

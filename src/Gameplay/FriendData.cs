@@ -101,6 +101,9 @@ namespace Gameplay
             {
                 global::BaseData.FriendInfo friend = new global::BaseData.FriendInfo();
                 friend.Cid = node.mCid;
+                // A friend not known yet is asked for, and named once its info has come.
+                friend.Name = GameContext.GetInstance().getNameByCid(node.mCid);
+                GameContext.GetInstance().GetOtherPlayerInfo(node.mCid, cid => friend.Name = GameContext.GetInstance().getNameByCid(cid));
                 friend.mIsEnergy = node.mIsEnergy != 0;
                 friend.mIsGiveEnergy = node.mIsGiveEnergy != 0;
                 friend.energyRemainTime = node.mEnergyTick;
