@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Gameplay;
 using GameServer;
 using Network;
@@ -116,10 +117,17 @@ namespace Game.Tests
             Assert.Equal(0u, Pvp.roomId);
         }
 
+        /// <summary>
+        /// The search; and a room line reaches the room's members only: Ann, in no room, does not get
+        /// the line Bob says in his room at the poll whose later channel brings Bob's private line to
+        /// her, and gets it once she is in the room.
+        /// </summary>
         [Fact]
         public void ASearchFindsAnOpenRoomOfTheModeAndJoinsItShowingItsOwnerElseItEndsWithNone()
         {
             OpenEntry();
+            uint ann = GameContext.GetInstance().Cid;
+            CharacterChatData chat = GameContext.GetInstance().GetChat();
             Input("click PvpEntryBhvr/OnSearchRoom");
             Assert.True(Open<PvpSearchView>());
             Assert.True(Until(() => !Open<PvpSearchView>()));
@@ -129,6 +137,13 @@ namespace Game.Tests
                 bob.Send(new ArenaLoadoutPacket { Item1 = (byte)EPvpRoomMode.E_PvpRoomMode_FriendMatch, Item2 = (byte)Pvp.teamMode,
                     Item3 = (byte)Pvp.PvpMode, Item4 = (byte)Pvp.PlayMode, Item5 = (byte)Pvp.PlayMenu, Item6 = (byte)Pvp.FireMode });
                 Assert.True(bob.Pump(() => bob.RoomId != 0));
+                bob.Send(new ChatInfoAckPacket { Kind = (byte)EChatType.EChatType_Group, Content = "hiRoom" });
+                bob.Send(new ChatInfoAckPacket { Kind = (byte)EChatType.EChatType_Lead, Cid = ann, Content = "hiAnn" });
+                Input("click GameHallBhvr/OnChatClick");
+                Assert.True(bob.Pump(() => chat.GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiAnn")));
+                Assert.Empty(chat.GetNewMessageList(EChatType.EChatType_Group));
+                Input("click ChatBhvr/OnHide");
+                BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
                 Input("click PvpEntryBhvr/OnSearchRoom");
                 Assert.True(bob.Pump(() => Open<PvpPrepareRoomView>() && Pvp.CountRightPlayer() == 1));
                 Assert.Equal(bob.RoomId, Pvp.roomId);
@@ -136,6 +151,8 @@ namespace Game.Tests
                 PvpPrepareRoomBhvr room = BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().GetBhvr();
                 Assert.True(bob.Pump(() => (room.LeftMembers.text + room.RightMembers.text).Contains("Bob")));
                 Assert.Contains("Ann", room.LeftMembers.text + room.RightMembers.text);
+                Input("click GameHallBhvr/OnChatClick");
+                Assert.True(bob.Pump(() => chat.GetNewMessageList(EChatType.EChatType_Group).Any(line => line.Text == "hiRoom")));
             }
             // Bob's client lost, he is out of the room, whose owner Ann becomes.
             Assert.True(Until(() => Pvp.IsRoomOwner() && Pvp.CountLeftPlayer() == 0));

@@ -41,6 +41,9 @@ namespace GameServer
         /// <summary>The chat lines of each channel, their mTime the channel's growing index.</summary>
         private readonly Dictionary<byte, List<SChatInfoNode>> mChannels = new Dictionary<byte, List<SChatInfoNode>>();
 
+        /// <summary>The room each room line (EChatType_Group) was said in, by its index.</summary>
+        private readonly Dictionary<ulong, PvpRoom> mRoomLines = new Dictionary<ulong, PvpRoom>();
+
         private void RegisterSocial()
         {
             Info(FillSocial);
@@ -320,7 +323,8 @@ namespace GameServer
 
         /// <summary>
         /// A chat line joins its channel under the channel's next index; a line with a receiver (by cid
-        /// or name) is private to the two, a world line uses one loudspeaker from the bag.
+        /// or name) is private to the two, a room line to the members of the sender's PvP room, a
+        /// world line uses one loudspeaker from the bag.
         /// </summary>
         private void OnChat(Connection connection, ChatInfoAckPacket packet)
         {
@@ -355,6 +359,10 @@ namespace GameServer
                 line.mInfo = packet.Content;
                 line.mInfoLen = (byte)System.Text.Encoding.UTF8.GetByteCount(packet.Content);
                 lines.Add(line);
+                if (packet.Kind == (byte)EChatType.EChatType_Group)
+                {
+                    mRoomLines[line.mTime] = character.Room;
+                }
                 if (packet.Kind == (byte)EChatType.EChatType_World)
                 {
                     SendPlayerInfo(connection, (byte)EPlayerInfoTag.E_PlayerInfoTag_Item);
@@ -365,15 +373,17 @@ namespace GameServer
 
         /// <summary>
         /// The lines of a channel above the last index the client has, those it may read (a private
-        /// line only its sender and receiver): oldest first, newest first while the panel is open
-        /// (Kind 1).
+        /// line only its sender and receiver, a room line only the members of its room): oldest first,
+        /// newest first while the panel is open (Kind 1).
         /// </summary>
         private void OnChatPoll(Connection connection, PlayerLevelAckPacket packet)
         {
             uint cid = connection.Character.Id;
+            PvpRoom room = connection.Character.Room;
             List<SChatInfoNode> lines;
             mChannels.TryGetValue(packet.Kind, out lines);
-            List<SChatInfoNode> news = (lines ?? new List<SChatInfoNode>()).Where(line => line.mTime > packet.Exp && (line.ToCid == 0 || line.Cid == cid || line.ToCid == cid)).ToList();
+            List<SChatInfoNode> news = (lines ?? new List<SChatInfoNode>()).Where(line => line.mTime > packet.Exp && (line.ToCid == 0 || line.Cid == cid || line.ToCid == cid)
+                && (packet.Kind != (byte)EChatType.EChatType_Group || (room != null && mRoomLines[line.mTime] == room))).ToList();
             news = news.Skip(Math.Max(0, news.Count - byte.MaxValue)).ToList();
             if (packet.Level == 1)
             {
