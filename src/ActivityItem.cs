@@ -197,8 +197,8 @@ public class ActivityItem : EndlessItem, ObNPMemberBase
                 // Only energy stone rewards are checked against the energy cap before claiming.
                 if (csv != null && csv.bItemType == 0 && csv.bItemSubType == (uint)eItemSubType.ITEM_ENERGYSTONE)
                 {
-                    // The amount is read from the first reward entry, not entry i.
-                    uint coun = rewardData.RewardNumbers[0];
+                    // The amount is read from reward entry i.
+                    uint coun = rewardData.RewardNumbers[i];
 
                     CSVData.CharLevelUpData playerData = CSVData.CharLevelUp.Instance.GetLevelData(Global.mSingleton.GetPlayerLevel());
                     int maxEnergy;
