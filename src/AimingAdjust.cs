@@ -70,6 +70,10 @@ public class AimingAdjust : MonoBehaviour, ObNPMemberBase
 
     public AimingAdjust()
     {
+    }
+
+    private void Awake()
+    {
         mStandardScreen = new Vector3(Screen.width / 2, Screen.height / 2, 0.5f);
     }
 
@@ -279,8 +283,10 @@ public class AimingAdjust : MonoBehaviour, ObNPMemberBase
                     }
 
                     // ! 原有判断方法
+                    RaycastHit lineHit;
                     if (!isVisable ||
-                        Physics.Linecast(_playerController.MyPawn.GetEyePosition(), r.CenterPosition) ||
+                        (Physics.Linecast(_playerController.MyPawn.GetEyePosition(), r.CenterPosition, out lineHit) &&
+                         EngineUtil.GetComponentInParent<GameBase.PawnBase>(lineHit.collider.transform) != r) ||
                         Vector3.Angle(myLookForward, view_dir) > MaxAngle)
                     {
                         mAimingTarget = null;

@@ -19,7 +19,12 @@ public class AutoAiming : MonoBehaviour, ObNPMemberBase
 	private AIPawn currentAimTarget;
 	private AIPawn target;
 
-    private Vector3 crossHairPos = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+    private Vector3 crossHairPos;
+
+    private void Awake()
+    {
+        crossHairPos = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+    }
 
 	#region Property
 	public bool IsAimingTarget

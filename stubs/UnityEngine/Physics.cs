@@ -460,6 +460,12 @@ namespace UnityEngine
             return CastFirst(new Ray(start, d), 0f, d.magnitude, layerMask, null, true, out _);
         }
 
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
+        {
+            Vector3 d = end - start;
+            return CastFirst(new Ray(start, d), 0f, d.magnitude, DefaultRaycastLayers, null, true, out hitInfo);
+        }
+
         // One physics step: bodies move, then trigger contacts are updated.
         internal static void Simulate(float dt)
         {

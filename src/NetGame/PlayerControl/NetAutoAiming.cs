@@ -17,12 +17,17 @@ namespace NetGame.PlayerControl
 
 
         NetPawnBase autoAimingFriend = null;
-        Vector3 middlePoint = new Vector3(Screen.width / 2, Screen.height / 2, 0.0f);
+        Vector3 middlePoint;
         public float AffectRadius = 50;
         public float Speed = 1;
         private const float TICK = 0.1f;
         private float mLastTime = 0.0f;
         Transform mCameraTranform = null;
+
+        void Awake()
+        {
+            middlePoint = new Vector3(Screen.width / 2, Screen.height / 2, 0.0f);
+        }
 
         public bool IsAimingTarget
         {
