@@ -97,6 +97,7 @@ public class AimingAssist : MonoBehaviour, ObNPMemberBase
     /// </summary>
     public void Update()
     {
+        usingAimingAssist = false;
         //瞄准辅助灵敏度的设置
         if (IsAutoSightOff())
         {
@@ -246,7 +247,7 @@ public class AimingAssist : MonoBehaviour, ObNPMemberBase
                         maxMoveInterval = Gameplay.TimeSource.Time;
                         float angle = Quaternion.Angle(CameraTranform.rotation, targetQuat);
                         // The assist switches on only when the view is more than 5 degrees off.
-                        // Nothing in this class switches it back off.
+                        // It is switched back off at the start of each Update.
                         if (angle > 5.0f)
                         {
                             if(CameraTranform.rotation != targetQuat)
