@@ -45,10 +45,10 @@ public class AnimEventHandler : MonoBehaviour, ObNPMemberBase {
     public AudioSource GetAudio(SoundType type) {
         SoundGroup group = SoundConfig.Instance.GetSoundConfig(type).Group;
         if (!_audioMap.ContainsKey(group)) {
-            // Every group maps to the same first AudioSource on this object. InitAudioSource runs
-            // on it once for each newly seen group.
+            // Each group gets its own AudioSource on this object. The first AudioSource is reused
+            // only while no group holds it. InitAudioSource runs once for each newly seen group.
             AudioSource audio = gameObject.GetComponent<AudioSource>();
-            if (audio == null) {
+            if (audio == null || _audioMap.ContainsValue(audio)) {
                 audio = gameObject.AddComponent<AudioSource>();
             }
             _audioMap.Add(group, audio);
