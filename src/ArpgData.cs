@@ -18,6 +18,7 @@ public class ConfigData
 	/// </summary>
 	private string[] languages				= new string[] { "GameUI.Language.Chinese", "GameUI.Language.English" };
 	private Shader lowShader, highShader;
+	private HashSet<Material> lowMaterials	= new HashSet<Material>();
 
 	public enum ELanguages
 	{
@@ -393,9 +394,9 @@ public class ConfigData
 
 		foreach (var material in allMaterials)
 		{
-			// Matched by shader name, so materials already switched to the low shader are not
-			// found again by a later call.
-			if (material.shader.name.Contains("DALVANOR/CharacterSpec"))
+			// Matched by shader name, or by having been switched to the low shader by an earlier
+			// call.
+			if (material.shader.name.Contains("DALVANOR/CharacterSpec") || lowMaterials.Contains(material))
 				mats.Add(material);
 		}
 
@@ -420,9 +421,15 @@ public class ConfigData
 			foreach (var material in mats)
 			{
 				if (GetValue(ConfigEnum.EGraphicQuality) == 0)
+				{
 					material.shader				= lowShader;
+					lowMaterials.Add(material);
+				}
 				else
+				{
 					material.shader				= highShader;
+					lowMaterials.Remove(material);
+				}
 			}
 		}
 	}
