@@ -19,10 +19,14 @@ namespace BaseData
         {
             get
             {
-                // Creates the component with new when no instance exists, so this path never
-                // attaches it to a GameObject.
+                // Looks for an existing component first, and otherwise attaches a new one to a
+                // fresh GameObject.
                 if (mInstance == null)
-                    mInstance = new TouchAction();
+                {
+                    mInstance = FindObjectOfType<TouchAction>();
+                    if (mInstance == null)
+                        mInstance = new GameObject("TouchAction").AddComponent<TouchAction>();
+                }
                 return mInstance;
             }
         }
