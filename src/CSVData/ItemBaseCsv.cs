@@ -515,9 +515,9 @@ namespace CSVData
                 {
                     if (GameContext.GetGameCenter().GetWearData().GetMeWearItemData(newb.itemTypeId) != null)
                     {
-                        // When both are worn, an item flagged new comes first. If a is new, it
-                        // wins even when b is new too.
-                        return newa.IsNewItem() ? -1 : newb.IsNewItem() ? 1 : 0;
+                        // When both are worn, an item flagged new comes first. If both or neither
+                        // are new, they rank equal.
+                        return newa.IsNewItem() == newb.IsNewItem() ? 0 : newa.IsNewItem() ? -1 : 1;
                     }
                 }
 
