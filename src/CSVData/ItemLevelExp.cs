@@ -125,14 +125,24 @@ namespace CSVData
             if (exp > mDic[(uint)middle].NeedExp)
             {
                 if (exp < mDic[(uint)r].NeedExp)
-                    return (uint)middle;
+                {
+                    int lv = middle;
+                    while (lv + 1 < r && exp >= mDic[(uint)(lv + 1)].NeedExp)
+                        ++lv;
+                    return (uint)lv;
+                }
 
                 return GetItemLevelByExp(exp, middle, (end - middle) / 2 + middle, end);
             }
             else
             {
                 if (exp > mDic[(uint)l].NeedExp)
-                    return (uint)l;
+                {
+                    int lv = l;
+                    while (lv + 1 < middle && exp >= mDic[(uint)(lv + 1)].NeedExp)
+                        ++lv;
+                    return (uint)lv;
+                }
 
                 return GetItemLevelByExp(exp, begin, middle / 2, middle);
             }
