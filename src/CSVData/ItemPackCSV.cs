@@ -32,7 +32,7 @@ namespace CSVData
 
                 data.GiftId = CastUtil.ParseUint(row["id"]);
 
-                for (int i = 0; i < 12; i += 4)
+                for (int i = 0; i < 12; i++)
                 {
                     uint id = CastUtil.ParseUint(row["ItemULid" + (i + 1)]);
                     uint count = CastUtil.ParseUint(row["Count" + (i + 1)]);

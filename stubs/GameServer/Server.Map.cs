@@ -121,7 +121,7 @@ namespace GameServer
             character.StarBoxesTaken |= bit;
             Dictionary<string, string> pack = Row("ItemPack", "id", Number(box, "BoxId"));
             List<SPlayerUlidNode> items = new List<SPlayerUlidNode>();
-            foreach (string slot in new[] { "1", "5", "9" })
+            for (int slot = 1; slot <= 12; slot++)
             {
                 if (Number(pack, "ItemULid" + slot) != 0)
                 {

@@ -204,7 +204,7 @@ namespace GameServer
             List<SPlayerUlidNode> prizes = new List<SPlayerUlidNode>();
             foreach (Dictionary<string, string> pack in Table("ItemPack").FindAll(row => row == box || box != null && row["GiftGroupId"] == box["GiftGroupId"]))
             {
-                foreach (string slot in new[] { "1", "5", "9" })
+                for (int slot = 1; slot <= 12; slot++)
                 {
                     if (Number(pack, "ItemULid" + slot) != 0)
                     {
