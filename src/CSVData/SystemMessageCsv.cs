@@ -64,24 +64,26 @@ namespace CSVData
                 _info.Times = CastUtil.ParseInt(rr["times"],0);
                 _info.Weights = CastUtil.ParseInt(rr["weight"], 0);
 
-                // The field is first parsed whole as a positivity check; anything not parsing to a
-                // positive number, such as empty, leaves the time at 00:00.
-                if (CastUtil.ParseInt(rr["timesrange"], 0) > 0)
+                // The hour and minute digits are first parsed together as a positivity check; anything
+                // not parsing to a positive number, such as empty, leaves the time at 00:00.
+                string begin = rr["timesrange"];
+                int beginMinAt = begin != null && begin.Length >= 5 ? 3 : 2;
+                if (begin != null && begin.Length >= 4 && CastUtil.ParseInt(begin.Substring(0, 2) + begin.Substring(beginMinAt, 2), 0) > 0)
                 {
-                    // Expects an "HH?MM" layout: hour at offset 0 and minute at offset 3, e.g.
-                    // "0930" gives hour 09 and minute 0 from "0", since Substring(3, 2) needs five
-                    // characters and throws on shorter text.
-                    _info.BeginHour = CastUtil.ParseInt(rr["timesrange"].Substring(0, 2), 0);
-                    _info.BeginMin = CastUtil.ParseInt(rr["timesrange"].Substring(3, 2), 0);
+                    // Accepts "HHMM" (minute at offset 2) or "HH?MM" (minute at offset 3).
+                    _info.BeginHour = CastUtil.ParseInt(begin.Substring(0, 2), 0);
+                    _info.BeginMin = CastUtil.ParseInt(begin.Substring(beginMinAt, 2), 0);
                 }else{
                  _info.BeginHour = 0;
                     _info.BeginMin = 0;   
                 }
 
-                if (CastUtil.ParseInt(rr["timesrangeend"], 0) > 0)
+                string end = rr["timesrangeend"];
+                int endMinAt = end != null && end.Length >= 5 ? 3 : 2;
+                if (end != null && end.Length >= 4 && CastUtil.ParseInt(end.Substring(0, 2) + end.Substring(endMinAt, 2), 0) > 0)
                 {
-                    _info.EndHour = CastUtil.ParseInt(rr["timesrangeend"].Substring(0, 2), 0);
-                    _info.EndMin = CastUtil.ParseInt(rr["timesrangeend"].Substring(3, 2), 0);
+                    _info.EndHour = CastUtil.ParseInt(end.Substring(0, 2), 0);
+                    _info.EndMin = CastUtil.ParseInt(end.Substring(endMinAt, 2), 0);
                 }else{
                     _info.EndHour = 0;
                     _info.EndMin = 0; 
