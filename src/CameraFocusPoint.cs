@@ -54,8 +54,8 @@ public class CameraFocusPoint : MonoBehaviour, ObNPMemberBase
                 if(player != null)
                     player.PlayerEntity.Behavior.MyData.Rot = GameBase.PlayerController.TheController.transform.rotation ;
 
-                GameBase.PlayerController.EnableMove = false;
-                GameBase.PlayerController.EnableView = false;
+                GameBase.PlayerController.EnableMove = true;
+                GameBase.PlayerController.EnableView = true;
             }
 
             // The counter is clamped first, so the final frame uses rate 1 exactly.
