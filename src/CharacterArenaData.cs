@@ -437,9 +437,9 @@ public partial class CharacterArenaData
     /// <returns><c>true</c>, if in cold down time was ised, <c>false</c> otherwise.</returns>
     public bool IsInColdDownTime()
     {
-        // Cooldown is judged by the formatted string equalling "0". This ties the check to what
-        // SecondToString prints when no time is left.
-        return NextChallengeTimeStr() != "0";
+        // Cooldown is judged by the formatted string differing from what SecondToString prints
+        // when no time is left.
+        return NextChallengeTimeStr() != DateTimeUtil.SecondToString(0, DateTimeUtil.TimeLanguage.Class, DateTimeUtil.TimePrecision.Second);
     }
 
     /// <summary>
@@ -452,7 +452,7 @@ public partial class CharacterArenaData
         // with a 600 s cooldown and the server 450 s past the last challenge, 150 s remain.
         double secs = (DateTimeUtil.UnixTime2LocalTime((uint)(lastChallengeTime + AppConst.ArenaChallengeColdDownTime)) -DateTimeUtil.GetServerLocalTimeNow()).TotalSeconds;
         
-        return DateTimeUtil.SecondToString((uint) secs, DateTimeUtil.TimeLanguage.Class, DateTimeUtil.TimePrecision.Second);
+        return DateTimeUtil.SecondToString((uint) Math.Max(0, secs), DateTimeUtil.TimeLanguage.Class, DateTimeUtil.TimePrecision.Second);
     }
 
     /// <summary>
@@ -549,9 +549,8 @@ public partial class CharacterArenaData
 
     /// <summary>
     /// Challenges an opponent (ArenaCountPacket: Cid the opponent); a character with no chance
-    /// left is refused here, one still cooling down by the server (IsInColdDownTime compares the
-    /// time left with "0", which SecondToString never prints at Second precision, so it is true
-    /// even with no time left). The server answers with ArenaJoinPacket.
+    /// left is refused here, one still cooling down by the server. The server answers with
+    /// ArenaJoinPacket.
     /// </summary>
     public bool RequestChallenge(ArenaEnemy enemy)
     {
