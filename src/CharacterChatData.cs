@@ -249,8 +249,8 @@ public class CharacterChatData : ObNPMemberBase
             list.Add(msg);
         }
         // The last index only moves forward, so the next request fetches what follows the newest
-        // message.
-        if (msg.Index > mLastMsgIndex[msg.ChatType])
+        // server message.
+        if (msg.Index > mLastMsgIndex[msg.ChatType] && !msg.isNeedHelp)
         {
             mLastMsgIndex[msg.ChatType] = msg.Index;
         }
