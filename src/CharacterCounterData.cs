@@ -26,7 +26,8 @@ public class CharacterCounterData : ObNPMemberBase {
             counterDict[node.mCounterId].IsAchieve = node.mCounterType == (int)ETaskType.ETT_AchieveTask;
             // UpdateCount takes the server total, so only the difference is added for summed
             // counters.
-            counterDict[node.mCounterId].UpdateCount(node.mCurCount);
+            if (counterDict[node.mCounterId].Data != null)
+                counterDict[node.mCounterId].UpdateCount(node.mCurCount);
         }//找到counterId
 		else{
 			Counter c = new Counter( node.mCounterId );
@@ -34,7 +35,8 @@ public class CharacterCounterData : ObNPMemberBase {
             c.TaskId = node.mCounterTypeId;
             c.TaskType = (ETaskType)node.mCounterType;
             c.IsAchieve = node.mCounterType == (int)ETaskType.ETT_AchieveTask;
-			c.UpdateCount( node.mCurCount );
+			if( c.Data!=null )
+				c.UpdateCount( node.mCurCount );
             counterDict.Add(c.CounterId, c );//放入自己的计数字典里
 			if( c.Data!=null ){
 
