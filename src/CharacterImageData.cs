@@ -163,6 +163,7 @@ public class CharacterImageData : ObNPMemberBase
         // from it, so the first LoadCharMeshData always runs the body and skin lookups.
         mCurrentImageId = ConstInt.MaxID;
         CurrentImageTid = ConstInt.MaxID;
+        CurrentWeaponTid = ConstInt.MaxID;
         mScale = Vector3.one;
         mAnimNamePath = new string[3] { string.Empty, string.Empty, string.Empty };
         mCharPath = string.Empty;
@@ -266,6 +267,11 @@ public class CharacterImageData : ObNPMemberBase
             if (CurrentImageTid != id)
             {
                 int ImageID = (int)CSVData.CharImageCsv.Instance.GetCharImageData(id).shapeTid;
+                // The animation row depends on the body shape, so a new shape reloads the weapon data.
+                if (BodyShapeID != ImageID)
+                {
+                    CurrentWeaponTid = ConstInt.MaxID;
+                }
                 BodyShapeID = ImageID;
                 CSVTable charShapeCsv = CSVTableBundle.Load("charImage");
                 // A missing or unparsable scale cell falls back to 1, which keeps the body at
