@@ -258,8 +258,8 @@ public partial class CharacterQuestData : ObNPMemberBase
     }
 
     /// <summary>
-    /// A child quest counts only when it is finished and its parent is EDoned. The parent lookup
-    /// throws KeyNotFoundException if the parent is not in the dictionary.
+    /// A child quest counts only when it is finished and its parent is EDoned. A child whose
+    /// parent is not in the dictionary does not count.
     /// </summary>
     public int CountCanGetRewardQuestNumber(EQuestType questType)
     {
@@ -279,7 +279,8 @@ public partial class CharacterQuestData : ObNPMemberBase
                     }
                     else
                     {
-                        if (mTaskDic[task.QuestData.ParentId].State == ETaskState.EDoned
+                        if (mTaskDic.ContainsKey(task.QuestData.ParentId)
+                            && mTaskDic[task.QuestData.ParentId].State == ETaskState.EDoned
                             && task.State == ETaskState.EFinish)
                         {
                             num += 1;
@@ -314,7 +315,8 @@ public partial class CharacterQuestData : ObNPMemberBase
             }
             else
             {
-                if (mTaskDic[task.QuestData.ParentId].State == ETaskState.EDoned
+                if (mTaskDic.ContainsKey(task.QuestData.ParentId)
+                    && mTaskDic[task.QuestData.ParentId].State == ETaskState.EDoned
                     && task.State == ETaskState.EFinish)
                 {
                     num += 1;
@@ -351,8 +353,8 @@ public partial class CharacterQuestData : ObNPMemberBase
     }
 
     /// <summary>
-    /// Shares the activity queue. Submits finished main-line quests, then clears everything,
-    /// including queued activity quests.
+    /// Shares the activity queue. Submits finished main-line quests, then removes only the
+    /// main-line entries from the queue.
     /// </summary>
     public void SendAllMainQuestSubmit()
     {
@@ -367,7 +369,7 @@ public partial class CharacterQuestData : ObNPMemberBase
             }
         }
 
-        activityQuestSubmitQueue.Clear();
+        activityQuestSubmitQueue.RemoveAll(q => q.GetQuestType() == EQuestType.EMainLine);
     }
 
     public bool HasQuestFinished()
