@@ -110,7 +110,7 @@ public class CharacterSignInData
 
     public bool IsMonthSignGotten(int day)
     {
-        return (mSignDays < (uint) day) ? true : false;
+        return (mSignDays >= (uint) day) ? true : false;
     }
 
 
