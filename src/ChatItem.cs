@@ -258,6 +258,10 @@ public partial class ChatItem : MonoBehaviour
         {
             label.color = Color.red;
         }
+        else
+        {
+            label.color = LabelPrefab.GetComponent<UILabel>().color;
+        }
 
         label.gameObject.transform.localPosition = new UnityEngine.Vector3(positionX, positionY - 3, 0f);
         label.transform.localScale = UnityEngine.Vector3.one;
@@ -274,7 +278,7 @@ public partial class ChatItem : MonoBehaviour
             count = count + 1;
             // Continuation lines start left of StartPosInPixel_X by the width of the name label,
             // so wrapped text lines up under the name instead of after it.
-            positionX = StartPosInPixel_X - (int)GetLabelWidth(NameLabel[mMsg.IsMyTalk() ? 0 : 1]);
+            positionX = StartPosInPixel_X - (int)GetLabelWidth(NameLabel[mMsg.IsMyTalk() ? 1 : 0]);
             positionY = positionY - cellHeight;
 
             VipBackGround.height = VipBackGround.height + cellHeight;
@@ -426,7 +430,7 @@ public partial class ChatItem : MonoBehaviour
         }
 
         // Index 1 picks the self-side widgets and 0 the other-side ones. NameLabel is indexed the
-        // opposite way in Reset and CreateTextLabel.
+        // opposite way in Reset.
         index = mMsg.IsMyTalk() ? 1 : 0;
 
         SelfInfo.SetActive(mMsg.IsMyTalk());
