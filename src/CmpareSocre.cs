@@ -19,16 +19,17 @@ internal sealed class CmpareSocre : System.Collections.Generic.IComparer<SPlayer
         }
         else//根据抓取到的cid确定排名顺序
         {
-            // Equal cids fall to the else branch, so an item compared with itself does not return
+            // Equal cids return zero, so an item compared with itself returns
             // zero.
             if (a.mCid > b.mCid)
             {
                 return Gameplay.ConstantTable.GetInt(11192);
             }
-            else
+            else if (a.mCid < b.mCid)
             {
                 return Gameplay.ConstantTable.GetInt(11196);
             }
+            return 0;
         }
 
     }

@@ -165,10 +165,11 @@ namespace Gameplay
                     {
                         return ConstantTable.GetInt(11432);
                     }
-                    else
+                    else if (a.mCid < b.mCid)
                     {
                         return ConstantTable.GetInt(11436);
                     }
+                    return 0;
                 }
 
             }
