@@ -54,6 +54,7 @@ public class CountDownMessage
 
     public void Init(SecTimer timer)
     {
+        mRuning = true;
         timer.Regist(NotifyTimer);
         if (mStopWhenLoadMap)
         {
