@@ -310,7 +310,7 @@ public class CounterTrigger
     {
         ResetParamArr();
         param[0] = (int) bossId;
-        param[1] = (int) fbId;
+        param[3] = (int) fbId;
         AddEventCount(EEventId.KILLMONSTER, param, count);
     }
 
