@@ -79,8 +79,8 @@ public class EffectDatabase : ObNPMemberBase
 
     public static EffectBox GetWeaponEffect(int itemUniqueId, EffectType type, TextureType texType)
     {
-        // Texture type is scaled by 100 here, unlike the muzzle and player keys, which scale by
-        // 10. Example: item 7, texture type 2, effect type 5 gives 7*3000 + 2*100 + 5 = 21205.
+        // Texture type is scaled by 100 here, unlike the muzzle key, which scales it by 10.
+        // Example: item 7, texture type 2, effect type 5 gives 7*3000 + 2*100 + 5 = 21205.
         // Keys stay distinct only while the effect type is below 100 and the texture type is below
         // 30.
         long key = (long)itemUniqueId * 3000 + (int)texType * 100 + (byte)type;
@@ -386,7 +386,7 @@ public class EffectDatabase : ObNPMemberBase
     public static EffectBox GetPlayerEffect(int effectGroupId, EffectType type, TextureType texType)
     {
         // 以effectGroupId， effect type，和 texture type的组合作为一个key
-        long key = (long)effectGroupId * 100 + (int)texType * 10 + (byte)type;
+        long key = ((long)effectGroupId * 1000 + (int)texType) * 1000 + (byte)type;
 
         // 如果数据库没有这个效果， 尝试创建一个
         if (!playerEffectCache.ContainsKey(key))
