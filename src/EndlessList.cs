@@ -101,8 +101,8 @@ public class EndlessList : MonoBehaviour {
 			else 
 			{
 				// A vertical grid counts indices downward from zero, so the bounded range runs
-				// from minus the count up to zero rather than from zero up to count minus one.
-				this.UIGrid.minIndex = -totalCount + 0;
+				// from one minus the count up to zero rather than from zero up to count minus one.
+				this.UIGrid.minIndex = -totalCount + 1;
 				this.UIGrid.maxIndex = 0;
 			}
 		} else 
