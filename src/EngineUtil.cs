@@ -573,7 +573,7 @@ public class EngineUtil
             pos = ((GameObject)meshAsset).transform.position;
             rot = ((GameObject)meshAsset).transform.rotation;
         }
-        GameObject go = (GameObject)GameObject.Instantiate(meshAsset, obj.position, obj.rotation);
+        GameObject go = (GameObject)(obj != null ? GameObject.Instantiate(meshAsset, obj.position, obj.rotation) : GameObject.Instantiate(meshAsset));
         if (obj != null)
         {
             go.transform.parent = obj;
