@@ -138,8 +138,8 @@ public class EquipAttrWithModel : MonoBehaviour {
 			ModelPoint.SetActive(false);
 			AttackAttr.SetActive(false);
 			LifeAttr.SetActive(false);
-			// The max-life text written here is replaced further down when AbilityLabel is set
-			// from GetDamage, for armour as well.
+			// The max-life text written here is kept; AbilityLabel is set from GetDamage further
+			// down only for weapons.
 			AbilityLabel.text=((uint)(equip.GetJunQiMaxLife())).ToString();
 			CSVData.ArmorEffectData armoreffectdata = equip.GetArmorEffectData();
 			if(armoreffectdata!=null){
@@ -190,7 +190,7 @@ public class EquipAttrWithModel : MonoBehaviour {
 			PowerLabel.text=equip.GetCombatPower().ToString();
 		}
 
-		if(null!=AbilityLabel){
+		if(null!=AbilityLabel && !equip.ItemBase.IsArmor()){
 			AbilityLabel.text=((int)(equip.GetDamage())).ToString();
 		}
 	}
