@@ -72,7 +72,7 @@ public class EquipEnhanceAttrCtrl : MonoBehaviour {
             //下一等级
             if (item.GetHoleLevel(hole) >= (uint)ConstantTable.GetInt(119576))
             {
-                NewLevel.gameObject.SetActive(true);
+                NewLevel.gameObject.SetActive(false);
             }
             else
             {
