@@ -117,10 +117,8 @@ public class EquipEnhanceLvlUpCtrl
 					&& CalcuTotalUsingCardExp() < upToMaxLevelExp
 					&& itemLvl < GameContext<InventoryData>.instance.Level*FARMING_STRING.LEVEL_MULTIPLE_SWITCH) // 玩家等级的倍数
 				{
-					// A held add steps by LEVEL_MULTIPLE_SWITCH, while a held remove steps by one.
-					// Adding can therefore go past availableExpCard by up to one step less than
-					// LEVEL_MULTIPLE_SWITCH.
-					expCardToUse[(int)curExpType] += FARMING_STRING.LEVEL_MULTIPLE_SWITCH;
+					// A held add steps by one, as a held remove does.
+					expCardToUse[(int)curExpType] += FARMING_STRING.NUMBER_ONE;
 				}
 			}
 			else
@@ -464,6 +462,11 @@ public class EquipEnhanceLvlUpCtrl
 		// them.
 		expCardToUse[(int)EEquipExpFamily.ExpCard01] = (uint)card1Number;
 		expCardToUse[(int)EEquipExpFamily.ExpCard02] = (uint)card2Number;
+		if (GameContext<InventoryData>.instance.IsCoinShort((int)CalCuLevelUpTotalCost()))
+		{
+			ResetVariables();
+			return;
+		}
 
 		PlayerUlidAckPacket2 reqEquipLevelUp = new PlayerUlidAckPacket2();
 		reqEquipLevelUp.Count = selectedItem.Ulid;
@@ -514,9 +517,8 @@ public class EquipEnhanceLvlUpCtrl
 				break;
 			}
 			uint futrueLv = ItemLevelExp.Instance.GetItemLevelByExp(curExp + card.Exp * (uint)i);
-			// The cap only stops the loop when the starting level is already at or past it;
-			// otherwise levels above it can still be picked.
-			if (futrueLv > levelLimit && weaponLevel >= levelLimit)
+			// The loop stops once a count would raise the item past the cap.
+			if (futrueLv > levelLimit)
 			{
 				break;
 			}
