@@ -165,12 +165,12 @@ public class EquipInfoBox : EndlessItem
 
         if (IsInEquipLibObj != null)
         {
-            // During the carnival the marker follows only the mbackup01 slot. That node is used
-            // without a null check.
+            // During the carnival the marker follows only the mbackup01 slot. An empty slot hides
+            // the marker.
             if (BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetTaskProgressBar().IsPlayingCarnival)
             {
                 EquipItem backupequipnode = GameContext<InventoryData>.instance.GetEquipNode(EEquipPos.mbackup01);
-                IsInEquipLibObj.SetActive(backupequipnode.ItemBagIndex == item.ItemBagIndex);
+                IsInEquipLibObj.SetActive(backupequipnode != null && backupequipnode.ItemBagIndex == item.ItemBagIndex);
             }
             else
             {
