@@ -276,9 +276,8 @@ public class EquipNewBoxItem : EndlessItem
         
         Count.text = GetCount(stars);
 
-        // Only even-indexed entries are toggled; odd ones keep their prefab state. A bound of 3,
-        // for example, lights indices 0 and 2.
-        for(int i =0;i<Stars.Length;i+=2)
+        // Every entry is toggled; a bound of 3, for example, lights indices 0, 1 and 2.
+        for(int i =0;i<Stars.Length;++i)
         {
             if (i < GetStar(stars))
             {
