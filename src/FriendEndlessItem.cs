@@ -125,9 +125,9 @@ public class FriendEndlessItem : EndlessItem
         // The cooldown only ticks for friends who can receive energy.
         if (Info.mIsGiveEnergy)
         {
-            // Once server time reaches energyRemainTime the send button comes back every frame, so
+            // Once three seconds have passed since energyRemainTime the send button comes back every frame, so
             // the timer label is not refreshed after that.
-            if (DateTimeUtil.GetServerUnixTimeNow() - Info.energyRemainTime >= 0)
+            if (DateTimeUtil.GetServerUnixTimeNow() - Info.energyRemainTime >= 3)
             {
                 isCanSentEnergy.SetActive(true);
                 hasSentEnergy.SetActive(false);
