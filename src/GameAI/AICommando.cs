@@ -384,7 +384,7 @@ namespace GameAI
                     // Shots go straight at the target's eye only while the body yaw is within 30
                     // degrees of the model root. Otherwise the direction falls back to where the
                     // weapon mesh points.
-                    float mOY = Transform.eulerAngles.y - playerEntity.Brain.ModelObject.AnimRoot.eulerAngles.y;
+                    float mOY = Mathf.DeltaAngle(playerEntity.Brain.ModelObject.AnimRoot.eulerAngles.y, Transform.eulerAngles.y);
                     if(Mathf.Abs(mOY) < 30.0f && playerEntity.Brain.CurrentFireMode != null)
                     {
                         if(playerEntity.Brain.CurrentFireMode.GetAttackTarget() != null)

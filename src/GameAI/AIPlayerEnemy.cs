@@ -486,7 +486,7 @@ namespace GameAI
                     // The pawn aims straight at the target's eye only when its body yaw is within
                     // 10 degrees of the synced aim yaw. Otherwise it fires along the weapon
                     // model's forward direction.
-                    float deltaAngle = Transform.eulerAngles.y - playerEntity.mPawnNetwork.NetData.AimRotation.eulerAngles.y;
+                    float deltaAngle = Mathf.DeltaAngle(playerEntity.mPawnNetwork.NetData.AimRotation.eulerAngles.y, Transform.eulerAngles.y);
                     if (Mathf.Abs(deltaAngle) < 10 && playerEntity.mPawnNetwork.mFightMgr != null)
                     {
                         if (playerEntity.mPawnNetwork.mFightMgr.mFightData.TargetPawn != null)
