@@ -265,7 +265,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             ItemType type = ItemTypeUtil.ParseItemType(advStarItem.type);
             if (type == ItemType.lifeFactor)
             {
-                UseProperty.DamageFactorWeapon += advStarItem.param1.value;
+                UseProperty.MaxHpFactor += advStarItem.param1.value;
             }
             else if (type == ItemType.armorFactor)
             {
@@ -287,7 +287,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             EquipSlotData cpdi0 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[0];
             if(cpdi0 != null)
             {
-                if(cpdi0.HasWeapon())
+                if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary01)
                 {
                     m_skillItemList[0] = cpdi0.Equipment.GetSkill0();
                     arr_star[0] = (uint)cpdi0.Equipment.GetStar();
@@ -298,7 +298,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             EquipSlotData cpdi1 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[1];
             if (cpdi1 != null)
             {
-                if (cpdi1.HasWeapon())
+                if (cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary02)
                 {
                     m_skillItemList[0] = cpdi1.Equipment.GetSkill0();
                     arr_star[0] = (uint)cpdi1.Equipment.GetStar();
@@ -309,7 +309,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             EquipSlotData cpdi2 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[2];
             if (cpdi2 != null)
             {
-                if (cpdi2.HasWeapon())
+                if (cpdi2.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary03)
                 {
                     m_skillItemList[0] = cpdi2.Equipment.GetSkill0();
                     arr_star[0] = (uint)cpdi2.Equipment.GetStar();
@@ -323,7 +323,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             EquipSlotData cpdi0 = GameLevel.GetInstance().GamePlayDBCache.m_enemyMercenaryPlayDataList[0];
             if (cpdi0 != null)
             {
-                if(cpdi0.HasWeapon())
+                if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary01)
                 {
                     m_skillItemList[0] = cpdi0.Equipment.GetSkill0();
                     arr_star[0] = (uint)cpdi0.Equipment.GetStar();
@@ -335,7 +335,7 @@ public class AIMercenary : AIPawn, IShowPawnName
             EquipSlotData cpdi1 = GameLevel.GetInstance().GamePlayDBCache.m_enemyMercenaryPlayDataList[1];
             if (cpdi1 != null)
             {
-                if(cpdi1.HasWeapon())
+                if(cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary02)
                 {
                     m_skillItemList[0] = cpdi1.Equipment.GetSkill0();
                     arr_star[0] = (uint)cpdi1.Equipment.GetStar();
