@@ -1010,11 +1010,11 @@ namespace GameAI
         {
             // The slow-motion final shot runs for an allowed headshot from a scoped non-gadget
             // weapon, when a caller has queued a callback, or for npc 8 in outland 5. PlayLastShot
-            // reads LastDamage.AttackWeapon.Owner, so the last two routes need an earlier hit to
-            // have stored a weapon.
-            if((AttackerType.Shoot == LastDamage.AttackerType && LastDamage.AttackWeapon != null && LastShotAllowed
+            // reads LastDamage.AttackWeapon.Owner, so every route needs a stored weapon; without
+            // one the death finishes normally.
+            if(LastDamage.AttackWeapon != null && ((AttackerType.Shoot == LastDamage.AttackerType && LastDamage.AttackWeapon != null && LastShotAllowed
                 && HitBoxPos.Head == LastDamage.DamageHitBoxPos && IsWeaponInScope(LastDamage.AttackWeapon))
-                || mLastShotCallback != null || (NpcData.NpcId == 8 && GamePlay.Instance.OutlandInfo.gud() == 5))
+                || mLastShotCallback != null || (NpcData.NpcId == 8 && GamePlay.Instance.OutlandInfo.gud() == 5)))
             {
                 PlayLastShot(mLastShotCallback);
                 // The callback is cleared after use so a later death presentation does not fire it
