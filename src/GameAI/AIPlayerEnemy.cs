@@ -616,6 +616,12 @@ namespace GameAI
                             }
                         }
 
+                        if (!IsDepleted(m_assoWeapon))
+                        {
+                            ChangeWeapon(m_assoWeapon, false, false);
+                            return;
+                        }
+
                         // This is reached only when no gun has ammo left.
                         ChangeWeapon(m_melllWeapon, false, false);
                     }
