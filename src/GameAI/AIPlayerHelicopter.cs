@@ -148,9 +148,9 @@ namespace GameAI
                     playerEntity.Status.SetStatus(StatId.Stat24, false);
                     if (playerEntity.mPawnNetwork.mFightMgr != null)
                     {
-                        if (playerEntity.mPawnNetwork.mFightMgr.mFightData.TargetPawn != null)
+                        if (Muzzle != null && playerEntity.mPawnNetwork.mFightMgr.mFightData.TargetPawn != null)
                         {
-                            // Muzzle must be non-null here. It is set only if the bone was found.
+                            // Muzzle is set only if the bone was found; without it the aim is left alone.
                             Vector3 dir = playerEntity.mPawnNetwork.mFightMgr.mFightData.TargetPawn.CenterPosition - Muzzle.position;
                             Muzzle.forward = dir.normalized;
                         }
