@@ -267,9 +267,9 @@ namespace GameAI
         {
             base.LateUpdate();
 
-            // Frames shorter than or equal to 0.05 s skip the whole aim update, so the state
-            // machine only advances on longer frames.
-            if (UnityEngine.Time.deltaTime <= 0.05f)
+            // Frames longer than 0.05 s skip the whole aim update, so the state
+            // machine only advances on shorter frames.
+            if (UnityEngine.Time.deltaTime > 0.05f)
                 return;
 
             // 判断是否朝着idle目标
@@ -338,11 +338,11 @@ namespace GameAI
         void IdleState()
         {
             isAim = false;
-            // With no noticed target the turret stays idle. The sweep direction only flips while a
-            // target is noticed, and nothing here changes state to Aim.
-            if (noticedAITarget() == false)
+            // A noticed target switches the state to Aim. Otherwise the turret stays idle and
+            // sweeps between its limits.
+            if (noticedAITarget())
             {
-                state = State.Idle;
+                state = State.Aim;
             }
             else
             {
