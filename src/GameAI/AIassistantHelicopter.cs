@@ -72,7 +72,6 @@ namespace GameAI
             namePosition = Transform;
             base.InitializeAnimation(animation);
             BaitArea baitArea = this.gameObject.AddComponent<BaitArea>();
-            Coroutine forLater53 = StartCoroutine(FireLoop());
             if (NavAgent != null)
             {
                 NavAgent.enabled = false;
@@ -94,6 +93,7 @@ namespace GameAI
                     break;
                 }
             }
+            Coroutine forLater53 = StartCoroutine(FireLoop());
             // After this registration, every spawn adds a SpeedupAI, until Destroy unregisters the
             // handler.
             PlayDeathAnimFlag = true;
@@ -124,6 +124,7 @@ namespace GameAI
                     damageParam.PushBack();
                     return;
                 }
+                GameFlow.gpm().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
             }
             else
             {
