@@ -109,7 +109,7 @@ namespace GameAI
 				yield return new WaitForSeconds(ConstantTable.nif(232790));
 				this.playerEntity.Status.gbw(StatId.Stat11, ConstantTable.ayn(232798) != 0);
 			}
-			if (this.spitCountLow > ConstantTable.ayn(232802))
+			if (!this.Dead && this.spitCountLow > ConstantTable.ayn(232802))
 			{
 				this.BossMoveToDataInit2();
 				anim.Play(StringTable.ays(126115));
@@ -118,13 +118,13 @@ namespace GameAI
 				yield return new WaitForSeconds(ConstantTable.nif(232814));
 				this.BossMoveToDataInit3();
 			}
-			// Runs even if the queen is dead, since the spawn blocks below check only the id, not
-			// Dead.
+			// Ends early if the queen dies; the spawn blocks below check Dead as well as the
+			// spit count.
 			while (!this.Dead && this.Health >= this.MaxHealth * ConstantTable.nif(232822))
 			{
 				yield return new WaitForSeconds(ConstantTable.nif(232826));
 			}
-			if (this.spitCountHigh > ConstantTable.ayn(232834))
+			if (!this.Dead && this.spitCountHigh > ConstantTable.ayn(232834))
 			{
 				this.BossMoveToDataInit2();
 				anim.Play(StringTable.ays(126115));
