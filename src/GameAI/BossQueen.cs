@@ -188,12 +188,14 @@ namespace GameAI
                 {
                     info.groupTarget[phase] = new List<BossMissileTarget>();
                     // The n-th MissileInfo takes the n-th target of every group in this phase,
-                    // skipping groups with too few entries. This throws if a phase has no targets
-                    // at all.
+                    // holding null for groups that are missing or have too few entries. This throws
+                    // if a phase has no targets at all.
                     foreach (var group in phases[phase].targets)
                     {
-                        if (missileInfo.Count < group.Count)
+                        if (group != null && missileInfo.Count < group.Count)
                             info.groupTarget[phase].Add(group[missileInfo.Count]);
+                        else
+                            info.groupTarget[phase].Add(null);
                     }
                 }
                 missileInfo.Add(info);
@@ -453,9 +455,8 @@ namespace GameAI
                     {
                         if (x.groupTarget[phase] != null)
                         {
-                            // The index throws when this launcher has fewer group entries than the
-                            // drawn index.
-                            if (x.groupTarget[phase][group] != null)
+                            // Launchers with fewer group entries than the drawn index are skipped.
+                            if (group < x.groupTarget[phase].Count && x.groupTarget[phase][group] != null)
                             {
                                 if (x.groupTarget[phase][group].gameObject.activeSelf)
                                 {
@@ -469,6 +470,8 @@ namespace GameAI
 
                 if (isHaveValidTarget)
                     break;
+
+                yield return null;
             }
 
             // Starts an attack every 0.5 s without end; it stops only when the coroutine is
