@@ -44,6 +44,8 @@ namespace GameAI
             var time1y2k = yc.AddKey(time, b.y);
             var time1z2k = zc.AddKey(time, b.z);
             targetPosition = b;
+            dir = (targetPosition - p).normalized;
+            lastTime = time;
             Transform.forward = (targetPosition - p).normalized;
         }
 
