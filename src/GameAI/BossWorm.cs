@@ -224,10 +224,11 @@ namespace GameAI
         protected IEnumerator RunRemoveActionRoutine()
         {
             // This runs 3.5 s after the first mood starts. Remove takes only the first match and
-            // is a no-op if a mood change already cleared the queue. actionIndex is not adjusted,
-            // so the later entries shift down under the cursor.
+            // is a no-op if a mood change already cleared the queue. actionIndex wraps to 0 only if
+            // it falls past the end, so the later entries shift down under the cursor.
             yield return new WaitForSeconds(3.5f);
             actionQueue.Remove(System.Text.Encoding.ASCII.GetString(new byte[] { 65, 116, 116, 97, 99, 107, 48 }));
+            if (actionIndex >= actionQueue.Count) actionIndex = 0;
         }
 
         public void CreateProjectile(int index)
@@ -334,6 +335,7 @@ namespace GameAI
                 // advance lands on index 2, not 0.
                 actionIndex = 1;
                 actionQueue.Clear();
+                isCrushed = false;
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 65, 116, 116, 97, 99, 107, 50 }));
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 65, 116, 116, 97, 99, 107, 49 }));
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 69, 70, 97, 108, 108 }));
@@ -343,6 +345,7 @@ namespace GameAI
                 PlayAnim(System.Text.Encoding.ASCII.GetString(new byte[] { 82, 111, 97, 114 }));
                 actionIndex = 1;
                 actionQueue.Clear();
+                isCrushed = false;
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 65, 116, 116, 97, 99, 107, 50 }));
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 65, 116, 116, 97, 99, 107, 49 }));
                 actionQueue.Add(System.Text.Encoding.ASCII.GetString(new byte[] { 69, 70, 97, 108, 108 }));
@@ -393,8 +396,8 @@ namespace GameAI
             PlayerController controller = PlayerController.TheController;
             PawnBase player = controller.MyPawn;
 
-            // Only one insertion is made until RemoveCrushAction clears this flag, so the queue
-            // never holds more than one added entry.
+            // Only one insertion is made until RemoveCrushAction or a mood change clears this flag,
+            // so the queue never holds more than one added entry.
             if (isCrushed) return;
 
             if (player != null)
