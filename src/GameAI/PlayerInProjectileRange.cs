@@ -11,9 +11,9 @@ namespace GameAI
 	{
 		public void Start()
 		{
-			// Each Start resets the shared count to zero, including the counts of instances that
-			// already exist.
-			PlayerInProjectileRange.inRangeCount = 0;
+			// Each Start clears only this instance's range state; the shared count of instances that
+			// already exist is kept.
+			this.isInRange = false;
 			this.cachedTransform = base.transform;
 			// Requires an AIWizProjectile on the same object; the radius is read only once, here.
 			this.rangeRadius = base.GetComponent<AIWizProjectile>().areaRadius;
