@@ -7,6 +7,8 @@ namespace GameBase
 {
 	public class AimTrainState : TrainState
 	{
+		private bool mWaitingAim;
+
 		public AimTrainState()
 		{
 		}
@@ -22,11 +24,17 @@ namespace GameBase
 			mMachine.RemoveTranWin(types);
 			TimeSource.Pause();
 			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(true);
+			mWaitingAim = true;
 			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().AddAimActionStartListener(TriggerAim);
 		}
 
 		public void TriggerAim()
 		{
+			if (!mWaitingAim)
+			{
+				return;
+			}
+			mWaitingAim = false;
 			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(false);
 			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.Aim);
 			TimeSource.Resume();
@@ -43,6 +51,7 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
+			mWaitingAim = false;
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
 			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
 			InjeceFinishEvent();
