@@ -28,7 +28,7 @@ namespace GameBase
         /// <summary>
         /// The countdown before the settlement is reported
         /// </summary>
-        private float mSettleTimer = 400f;
+        private float mSettleTimer = -1f;
         /// <summary>
         /// Determinet wheather is over
         /// </summary>
@@ -206,7 +206,6 @@ namespace GameBase
                     // outcome.
                     ChatRequester.SetPlayerInfoTag(EPlayerInfoTag.NewbieGuide, 1UL);
                     ChatRequester.SetPlayerInfoTag(EPlayerInfoTag.NewbieOutland, 1UL);
-                    GameFlow.ReturnToHall();
                 }
                 if (!NewbieGuide.Instance.IsFinish)
                 {
