@@ -171,7 +171,9 @@ namespace GameBase
             // Only index 0 gets a bone, so setting the parent for slots 1 and 2 leaves them
             // unparented.
             Transform[] allTrans = new Transform[3];
-            allTrans[0] = owner.Instigator.WeaponBones[mBoneIndex];
+            allTrans[0] = owner.Instigator.WeaponBones == null
+                        ? null
+                        : owner.Instigator.WeaponBones[mBoneIndex];
             mTrans0 = allTrans[0];
             if (mMeshObjs[0] != null)
             {
