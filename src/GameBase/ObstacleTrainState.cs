@@ -85,9 +85,10 @@ namespace GameBase
 				}
 				// The guide is closed only while its type equals the enum's default value, so
 				// other guide windows stay open.
-				if (BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().GetGuideType() == default(TrainingGuideView.GuideType))
+				TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+				if (trainingGuideView != null && trainingGuideView.GetGuideType() == default(TrainingGuideView.GuideType))
 				{
-					BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+					trainingGuideView.CloseGuide();
 				}
 				GotoState(ETrainState.WaitDestroScopeStarFinish);
 			}
