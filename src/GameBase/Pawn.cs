@@ -465,12 +465,13 @@ namespace GameBase
 		{
             yield return new WaitForSeconds(ConstantTable.GetFloat(236267));
             
-            // inputJump is cleared only once physics is back to Normal. Otherwise it stays set,
+            // inputJump is cleared only once physics is back to Normal. Until then it stays set,
             // and DoJump will refuse new jumps.
-            if (moveParam.phyState == PhysicsState.Normal)
+            while (moveParam.phyState != PhysicsState.Normal)
             {
-                Motor.inputJump = false;
+                yield return null;
             }
+            Motor.inputJump = false;
 		}
 		
 	
