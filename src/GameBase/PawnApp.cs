@@ -150,6 +150,19 @@ namespace GameBase
             if (pty.AppId != AppId)
             {
                 GetBundelUrl(pty.AppId, out mUrls[(int)prwCfg.pawnres.a_beibao], out mUrlsLow[(int)prwCfg.pawnres.a_beibao]);
+                int slot = (int)prwCfg.pawnres.a_beibao;
+                if (mUrls[slot] == null && meshObjs[slot] != null)
+                {
+                    GameObject.DestroyImmediate(meshObjs[slot]);
+                    meshObjs[slot] = null;
+                    meshTObjs[slot] = null;
+                }
+                if (mUrlsLow[slot] == null && meshObjsLow[slot] != null)
+                {
+                    GameObject.DestroyImmediate(meshObjsLow[slot]);
+                    meshObjsLow[slot] = null;
+                }
+                ResetLOD();
                 AppId = pty.AppId;
                 bLoadNothing = true;
             }
