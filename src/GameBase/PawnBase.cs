@@ -100,7 +100,7 @@ namespace GameBase
 		//是否当前武器可开镜
 		public bool IsCurWeaponInScope()
 		{
-			return IsWeaponInScope(weapon);
+			return weapon != null && IsWeaponInScope(weapon);
 		}
 
 		public virtual float GetHitBoxDamageRate(HitBoxPos hitBox)
