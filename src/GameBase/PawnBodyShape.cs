@@ -123,6 +123,7 @@ namespace GameBase
         public void Uinit()
         {
             mBodyShapeAsset = null;
+            mNotify = null;
             mAppObj?.Uinit();
             if (mBodyShape != null)
             {
@@ -205,6 +206,11 @@ namespace GameBase
         {
             // Zero means no download is pending.
             mDownKey = 0;
+            // Uinit clears the notify callback, so a download finishing after teardown is dropped.
+            if (mNotify == null)
+            {
+                return;
+            }
             mBodyShapeAsset = ObjCache.GetObj(mUrl);
             // On failure nothing further runs: no bones, hit boxes or handler, and the pawn is
             // never notified.
