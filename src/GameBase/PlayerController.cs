@@ -20,12 +20,12 @@ namespace GameBase
         private float mDamageFactor = ConstantTable.nif(71147);
 
         /// <summary>
-        /// The first state is ERage, not ELimit. Until something leaves it, only the rage rules in
-        /// EnterState apply, and the first EnterState also runs LeaveState(ERage) on the owner.
+        /// The first state is ELimit, so the first EnterState accepts any state and leaves
+        /// nothing on the owner.
         /// </summary>
         private PawnState()
         {
-            this.CurState = EPawnState.ERage;
+            this.CurState = EPawnState.ELimit;
         }
 
         /// <summary>
