@@ -41,7 +41,11 @@ namespace GameBase
 		{
 			base.Exit();
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			if (trainingGuideView != null)
+			{
+				trainingGuideView.CloseGuide();
+			}
 			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetTaskProgressBar();
 			if (trainingRotateView != null)
 			{
@@ -60,7 +64,11 @@ namespace GameBase
 			// Only the first shot counts: the listener removes itself and closes the hint, and
 			// Exit still runs later.
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			if (trainingGuideView != null)
+			{
+				trainingGuideView.CloseGuide();
+			}
 		}
 	}
 }
