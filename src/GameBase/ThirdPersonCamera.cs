@@ -85,6 +85,10 @@ namespace GameBase
 
 		float maxForwardVectorMagnitude_tresholdOnly;
 
+		object[] attackerViewData;
+
+		Coroutine attackerViewRoutine;
+
 		
 		////// Default constructor, get default values from the constant table //////
 		public ThirdPersonCamera() {
@@ -127,6 +131,12 @@ namespace GameBase
                 {
 					if(value != target)
                     {
+						object[] previousData = null;
+						if(attacker != null && attackerViewRoutine != null)
+                        {
+							StopCoroutine(attackerViewRoutine);
+							previousData = attackerViewData;
+						}
 						attacker = value;
 
 						// determine this screen's camera
@@ -147,7 +157,10 @@ namespace GameBase
                         oldData[ConstantTable.GetInt(72023)] = zoomingDistance;         // zooming distance
                         oldData[ConstantTable.GetInt(72027)] = maxDistance;             // max zooming distance
 
-                        StartCoroutine(AttackerViewFinish(oldData));
+                        if(previousData != null)
+                            oldData = previousData;
+                        attackerViewData = oldData;
+                        attackerViewRoutine = StartCoroutine(AttackerViewFinish(oldData));
 
 						// Both maxDistance and zoomingDistance take the attacker distance so the
 						// clamp in FixedUpdate keeps it. The camera then backs off to the
@@ -190,6 +203,8 @@ namespace GameBase
 				if(target != value)
                 {
 					target = value;
+					if(target == null)
+						return;
 
 					Transform colliderContainer = target.transform;
 					// This walks up to the nearest transform carrying a Collider and stops at the
