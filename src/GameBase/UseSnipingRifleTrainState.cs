@@ -15,13 +15,13 @@ namespace GameBase
 		}
 
 		/// <summary>
-		/// mTimeStamp starts at 2, which keeps Tick polling until a shot replaces it with the real
+		/// mTimeStamp starts at float.MaxValue, which keeps Tick polling until a shot replaces it with the real
 		/// time.
 		/// </summary>
 		public override void Into()
 		{
 			base.Into();
-			mTimeStamp = 2f;
+			mTimeStamp = float.MaxValue;
 			ConfigData.Instance.ForceSetSnipingRifleAutoFire();
 			BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().ForceManual();
 			Type[] types = new Type[] { typeof(SnipingRiflePanel) };
