@@ -701,6 +701,10 @@ namespace GameBase
                 });
             }
 
+            StopCoroutine("WaitDropAim");
+
+            RefreshVisibility();
+
             for (int i = 0; i < ConstantTable.GetInt(87012); i++)
             {
                 if (FireModeList[i] != null)
@@ -711,8 +715,6 @@ namespace GameBase
 
             BringUpTime = ClockSource.Now();
             ReloadRequested = ConstantTable.GetInt(87016) != 0;
-
-            RefreshVisibility();
         }
 
         /// <summary>
@@ -849,7 +851,7 @@ namespace GameBase
                                     if (!FirstViewAttachment.AnimComponent.IsPlaying(FirstViewAttachment.IdleAnim) &&
                                         !FirstViewAttachment.AnimComponent.IsPlaying(FirstViewAttachment.ReloadAnim))
                                     {
-                                        StartCoroutine(WaitDropAim());
+                                        StartCoroutine("WaitDropAim");
 
                                         putDownNow = true;
                                     }
