@@ -265,10 +265,9 @@ namespace GameBase
 
             mEffectNode = weaponMeshAttachBone[0];
 
-            // Only slots with a resource path are instantiated, and those instances replace what
-            // was stored earlier, including slot 0. After this loop slot 0 holds the instantiated
-            // weapon mesh, not the pawn.
-            for (int i = 0; i < MeshOBJCount; i++)
+            // Only slots with a resource path are instantiated. Slot 0 is skipped, so after this
+            // loop it still holds the pawn.
+            for (int i = 1; i < MeshOBJCount; i++)
             {
                 if (mMaterialsPath[i] != null)
                 {
@@ -352,7 +351,7 @@ namespace GameBase
             //middle
             mMeshObjs[1].transform.position = cameraRoot.position;
             mMeshObjs[1].transform.parent = cameraRoot;
-            mMeshObjs[1].transform.LookAt(mMeshObjs[2].transform.position + cameraRoot.forward);
+            mMeshObjs[1].transform.LookAt(mMeshObjs[1].transform.position + cameraRoot.forward);
 
             // Shifts the whole weapon so the camera marker sits at the camera root. For example,
             // if the root is at (0,1,0) and the marker at (0,1.2,0.3), the weapon moves by
