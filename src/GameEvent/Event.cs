@@ -58,6 +58,7 @@ namespace GameBase
         {
             // Listeners queued for deletion during this dispatch still receive the rest of the
             // current one; queued additions do not receive it.
+            bool wasInDispatch = this.mCriticalSection;
             this.mCriticalSection = true;
 
             foreach (T t in this.mList)
@@ -65,6 +66,10 @@ namespace GameBase
                 if( t != null )
                     FieldsOpUtil.CallFun(t, "Invoke", param);
             }
+
+            // A nested Inject leaves queued changes for the outermost dispatch to apply.
+            if( wasInDispatch )
+                return;
 
             // Deletions are applied before additions, so an entry removed and added again within
             // one dispatch is kept.
@@ -82,8 +87,8 @@ namespace GameBase
                 this.mToAdd = null;
             }
 
-            // A nested Inject on the same handler from inside a listener clears this flag early,
-            // and the outer foreach would then see direct list changes.
+            // Only the outermost Inject clears this flag, so the outer foreach never sees direct
+            // list changes.
             this.mCriticalSection = false;
         }
         #endregion
