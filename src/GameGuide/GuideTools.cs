@@ -28,7 +28,7 @@ namespace GameGuide
         //============================================================================
         public static void Reset()
         {
-            // Clearing the flag lets the next Pause or Resume run again.
+            // Clearing the flag lets the next Pause run again.
             mIsInit = false;
             foreach(var guider in mGuiders)
             {
@@ -38,8 +38,8 @@ namespace GameGuide
 
         public static void Pause()
         {
-            // Pause and Resume share one flag, so after either has run, neither runs again until
-            // Reset.
+            // Pause and Resume share one flag: Pause runs only when not paused, and Resume only
+            // after a Pause.
             if(!mIsInit)
             {
                 mIsInit = true;
@@ -52,9 +52,9 @@ namespace GameGuide
 
         public static void Resume()
         {
-            if(!mIsInit)
+            if(mIsInit)
             {
-                mIsInit = true;
+                mIsInit = false;
                 foreach(var guider in mGuiders)
                 {
                     guider.Resume();
