@@ -7,7 +7,7 @@ namespace GameGuide.Character
     }
 
     /// <summary>
-    /// Advances when the Tutorial2 object is clicked, and the step is saved by itself.
+    /// Advances when the Tutorial2 object is clicked; it saves the finish, not its own step.
     /// </summary>
     public class IntroCharacter : GuideStateBase<IntroCharacter>
     {
@@ -15,7 +15,7 @@ namespace GameGuide.Character
         {
             mCondition = GuideCondition.HasClickObj;
             mSubCondition = typeof(Tutorial2);
-            mIsAutoSaveStep = true;
+            mIsAutoSaveStep = false;
         }
         public override void IntoState(bool isRestore)
         {

@@ -13,7 +13,7 @@ namespace GameGuide.Mercenary
         public OpenMercenaryWin()
         {
             mCondition = GuideCondition.OpenWin;
-            mIsAutoSaveStep = true;
+            mIsAutoSaveStep = false;
         }
 
         public override void IntoState(bool isRestore)

@@ -14,7 +14,7 @@ namespace GameGuide.SelectProp
         {
             mCondition = GuideCondition.OpenWin;
             mSubCondition = typeof(SelectPropsWin);
-            mIsAutoSaveStep = true;
+            mIsAutoSaveStep = false;
         }
 
         public override void IntoState(bool isRestore)
