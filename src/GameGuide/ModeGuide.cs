@@ -10,8 +10,8 @@ namespace GameGuide
         private static ModeGuide mInstance;
 
         /// <summary>
-        /// ELimit is also looped over and has a slot in the condition-id array, so it acts as a
-        /// mode of its own here.
+        /// ELimit has a slot in the condition-id array but is not looped over; it only marks
+        /// the end of the real modes.
         /// </summary>
         public enum EModeUnlockGuide
         {
@@ -60,9 +60,9 @@ namespace GameGuide
         /// </summary>
         public void CheckModeUnlocked()
         {
-            // The bound is inclusive, so ELimit is checked too, and one mode at most is announced
+            // The bound is exclusive, so ELimit is not checked, and one mode at most is announced
             // per call because of the break.
-            for(int index = (int)EModeUnlockGuide.EChallenge_Easy; index <= (int)ModeGuide.EModeUnlockGuide.ELimit; ++index)
+            for(int index = (int)EModeUnlockGuide.EChallenge_Easy; index < (int)ModeGuide.EModeUnlockGuide.ELimit; ++index)
             {
                 if(!IsModeAlreadyGuided((EModeUnlockGuide)index))
                 {
