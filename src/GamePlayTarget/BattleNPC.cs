@@ -113,8 +113,8 @@ namespace GamePlayTarget
                 return;
             }
             enterZone = false;
-            // Needs the progress bar found in Start.
-            m_taskProgressbar.CloseView(TaskProgressbarView.EffectType.NORMAL);
+            // Closes the progress bar found in Start, if there is one.
+            if( m_taskProgressbar != null ) m_taskProgressbar.CloseView(TaskProgressbarView.EffectType.NORMAL);
             if( ExitZoneCallBack!=null )
             {
                 ExitZoneCallBack(this);
@@ -141,7 +141,7 @@ namespace GamePlayTarget
                 if(FinishCallBack!=null)
                 {
                     FinishCallBack(this);
-                    m_taskProgressbar.CloseView();
+                    if( m_taskProgressbar != null ) m_taskProgressbar.CloseView();
                 }
                 isEnable = false;
                 enterZone = false;
@@ -171,8 +171,8 @@ namespace GamePlayTarget
             {
                 return;
             }
-            // Checks only for three entries, while npcState can reach 4.
-            if( NpcStateAnim==null || NpcStateAnim.Length<maxAnimState )
+            // Needs at least three entries, and skips states beyond the last entry.
+            if( NpcStateAnim==null || NpcStateAnim.Length<maxAnimState || npcState>=NpcStateAnim.Length )
             {
                 return;
             }
