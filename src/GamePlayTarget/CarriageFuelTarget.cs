@@ -128,7 +128,11 @@ namespace GamePlayTarget
 
             GuideHelper.Instance().ClearCurrentGuide();
 
-            BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar().CloseView();
+            TaskProgressbarView taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+            if (taskProgressbar != null)
+            {
+                taskProgressbar.CloseView();
+            }
 
             GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnCarriageFuelCountChange>(m_CarryFinishedCount, false);
             Succeed();
