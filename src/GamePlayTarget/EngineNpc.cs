@@ -99,7 +99,10 @@ namespace GamePlayTarget
 			if (this.m_CurCapacity >= this.m_MaxCapcacity && this.SuccessCallBack != null)
 			{
 				this.m_PowerTaskFinished = true;
-				this.m_ProgressbarView.FinishProgress();
+				if (this.m_ProgressbarView != null)
+				{
+					this.m_ProgressbarView.FinishProgress();
+				}
 				this.SuccessCallBack(this);
 				return;
 			}
