@@ -281,7 +281,7 @@ namespace GamePlayTarget
             }
             this.OnSucceed();
             bool flag;
-            flag = (this is NullTarget);
+            flag = !(this is NullTarget);
             bool flag2;
             // Passing the record turns off the delayed finish report. Otherwise the record tag is
             // reset to 0.
