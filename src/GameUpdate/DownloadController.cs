@@ -13,6 +13,7 @@ namespace GameUpdate
         string logFile = Application.persistentDataPath + "/unzip.log";
 
         private WWW mWWW;
+        private WWW mSavedWWW;
         private DownloadFinish mCallback;
         private DownloadFinish mUnzipCallback;
 
@@ -44,8 +45,13 @@ namespace GameUpdate
                 mCurConnectCnt++;
                 if (mCurConnectCnt > ReconnectCnt)   //连接出错
                 {
-                    if (mCallback != null)
-                        mCallback(mCurUrl, false);
+                    DownloadFinish cb = mCallback;
+                    mCallback = null;
+                    mWWW = null;
+                    mCurConnectCnt = 0;
+                    if (cb != null)
+                        cb(mCurUrl, false);
+                    return 0.0f;
                 }
                 mWWW = new WWW(mWWW.url);
             }
@@ -79,8 +85,9 @@ namespace GameUpdate
             {
                 string fn = mWWW.url.Substring(mWWW.url.LastIndexOf('/') + 1);
                 string fullFileName = UpdateFileUtil.CalcLocalAssetFileFullPath(fn);
-                if (PlayerPrefs.GetInt(fn) != 1)
+                if (mSavedWWW != mWWW)
                 {
+                    mSavedWWW = mWWW;
                     UpdateFileUtil.SaveLocalAssetFile(mWWW.bytes, fn);
                     PlayerPrefs.SetInt(fn, 1);
 
@@ -186,9 +193,9 @@ namespace GameUpdate
                 {
                     TargetDir = Directory.GetCurrentDirectory();
                 }
-                if (!TargetDir.EndsWith("\\"))
+                if (!TargetDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
-                    TargetDir += "\\";
+                    TargetDir += Path.DirectorySeparatorChar;
                 }
 
                 FileStream fs = File.OpenRead(ZipFile);
@@ -209,14 +216,14 @@ namespace GameUpdate
                         pathToZip = theEntry.Name;
                         if (pathToZip != string.Empty)
                         {
-                            directoryName = Path.GetDirectoryName(pathToZip) + "\\";
+                            directoryName = Path.GetDirectoryName(pathToZip) + Path.DirectorySeparatorChar;
                         }
 
                         string fileName = Path.GetFileName(pathToZip);
 
                         mCurSize += theEntry.CompressedSize;
                         writeLog("==total==" + mCurSize);
-                        directoryName = directoryName.Replace("/", "\\");
+                        directoryName = directoryName.Replace('/', Path.DirectorySeparatorChar);
 
                         if (!IsInsideTargetDir(TargetDir + directoryName + fileName))
                         {
