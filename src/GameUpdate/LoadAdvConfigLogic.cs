@@ -127,6 +127,7 @@ namespace GameUpdate {
             string cotent = UpdateFileUtil.GetLocalConfigFileUTF8Content(EDownloadType.E_DownloadType_AndroidAdvConfig);
 #endif
             AdvConfig.Instance.LoadFromString(cotent);
+            CallbackFinish(true);
         }
 
         static void DownloadFile(EDownloadType downloadType, string fileName) {
