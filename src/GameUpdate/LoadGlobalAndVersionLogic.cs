@@ -67,6 +67,7 @@ namespace GameUpdate
                 case EProcessType.ECopy:
 			{
 				UpdateFileUtil.SaveLocalConfigFile (param.WWW.bytes, UpdateConstant.GlobalHashFileName);
+				ProxyDownloader.AddDownloadRequest (UpdateConstant.GlobalConfigURL, UpdateConstant.GlobalHashChecksumFileName, EDownloadType.EGlobalList, param.ProcType, OnDownloadFinish);
 				break;
 			}
                 case EProcessType.EDownload:
@@ -109,6 +110,7 @@ namespace GameUpdate
                 case EProcessType.ECopy:
 			{
 				UpdateFileUtil.SaveLocalConfigFile (param.WWW.bytes, UpdateConstant.GlobalHashChecksumFileName);
+				UpdateLogic_LoadGlobalConfig (param.ProcType);
 				break;
 			}
                 case EProcessType.EDownload:
