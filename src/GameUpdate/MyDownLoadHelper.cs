@@ -74,7 +74,8 @@ namespace GameUpdate
                     my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_Res ||
                      my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_InfantRes ||
                     my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_ImgUrl ||
-                    my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_Img) &&
+                    my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_OSSImg ||
+                    my_DownloadLst[i].DownloadType == EDownloadType.EDownloadType_OSSImgUrl) &&
                     (my_DownloadLst[i].downloader.State == DownloaderState.Ended ||
                      my_DownloadLst[i].downloader.State == DownloaderState.EndedWithError))
                 {
@@ -106,7 +107,7 @@ namespace GameUpdate
                         {
                             my_DownloadLst[i].DownloadNum += 1;
                             my_DownloadLst[i].DownloadedSize = 0;
-                            string fullPath = UpdateFileUtil.CalcLocalAssetFileFullPath(my_DownloadLst[i].Key);
+                            string fullPath = CalcItemFullPath(my_DownloadLst[i]);
                             MyDownloaderComponent.Download(my_DownloadLst[i].Url, fullPath, my_DownloadLst[i]);
                             my_DownloadLst[i].StartTime = DateTime.Now;
                         }
@@ -139,7 +140,7 @@ namespace GameUpdate
             {
                 if (my_DownloadLst.Count < MaxMyDownloadCnt)
                 {
-                    string fullPath = UpdateFileUtil.CalcLocalAssetFileFullPath(my_WaitLst[i].Key);
+                    string fullPath = CalcItemFullPath(my_WaitLst[i]);
                     MyDownloaderComponent.Download(my_WaitLst[i].Url, fullPath, my_WaitLst[i]);
                     my_WaitLst[i].StartTime = DateTime.Now;
                     my_DownloadLst.Add(my_WaitLst[i]);
@@ -149,6 +150,24 @@ namespace GameUpdate
                     i++;
             }
         }
+        private static string CalcItemFullPath(DownloadItem item)
+        {
+            if (item.DownloadType == EDownloadType.EDownloadType_Img ||
+                item.DownloadType == EDownloadType.EDownloadType_OSSImg ||
+                item.DownloadType == EDownloadType.EDownloadType_ImgUrl ||
+                item.DownloadType == EDownloadType.EDownloadType_OSSImgUrl)
+            {
+                string fullPath = UpdateFileUtil.CalcLocalAdvFullPath(item.Key);
+                string dirName = fullPath.Substring(0, fullPath.LastIndexOf('/'));
+                if (!System.IO.Directory.Exists(dirName))
+                {
+                    System.IO.Directory.CreateDirectory(dirName);
+                }
+                return fullPath;
+            }
+            return UpdateFileUtil.CalcLocalAssetFileFullPath(item.Key);
+        }
+
         public static void MyDownloadClear()
         {
             my_DownloadLst.Clear();
