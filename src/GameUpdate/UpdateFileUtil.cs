@@ -267,7 +267,7 @@ namespace GameUpdate
             {
                 if (!pathHost.Contains("file:///"))
                 {
-                    pathHost = "file:///" + pathHost;					
+                    pathHost = pathHost.Replace("file://", "file:///");
                 }
             }
 
