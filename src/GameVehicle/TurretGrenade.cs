@@ -60,9 +60,9 @@ namespace GameVehicle
 		}
 		
         float life = 30; // 生存时间
-        float startTime = Time.time;
+        float startTime = -1;
         /// <summary>
-        /// Returning true ends the sweep for this step. Every path shown returns true.
+        /// Returning true ends the sweep for this step. A character controller collider returns false.
         /// </summary>
         protected bool HandleBulletHit(RaycastHit rhit, float flySpeed, float deltaTime, long vpBSeqID)
         {
@@ -70,7 +70,7 @@ namespace GameVehicle
 			if (rhit.collider is CharacterController )
 			{
 				// 只有碰到挂载了hitboxflag 的角色才算命中
-				return true;
+				return false;
 			}
 			
 			HitBoxFlag flag = rhit.collider.GetComponent<HitBoxFlag>();
@@ -163,6 +163,8 @@ namespace GameVehicle
         /// </summary>
         public void Update()
         {
+            if (startTime < 0)
+                startTime = Time.time;
             // A negative start time means the clock has not begun yet, so the first Update starts
             // it.
             if (spiralStartTime < 0)
