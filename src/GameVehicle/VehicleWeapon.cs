@@ -70,9 +70,8 @@ namespace GameVehicle
 
         public override void OnAnimEnd(string anim)
         {
-            // AttachmentView is read without a null check here, so this relies on it having been
-            // created before any animation ends in first-person view.
-            if (this.IsFirstPersonView() && this.AttachmentView.IsVisible)
+            // AttachmentView may not exist yet, so a missing attachment skips the animation update.
+            if (this.IsFirstPersonView() && (this.AttachmentView != null) && this.AttachmentView.IsVisible)
             {
                 if (((this.FireModeList[ConstantTable.ayn(0x12fcf)] != null) && (this.FireModeList[ConstantTable.ayn(0x12fd3)].LoopFiringAni > ConstantTable.ayn(0x12fd7))) && (this.FireModeList[ConstantTable.ayn(0x12fdb)].idg() && this.FireModeList[ConstantTable.ayn(0x12fdf)].ida()))
                 {
