@@ -681,20 +681,19 @@ namespace Gameplay {
             }
             /// <summary>
             /// The three Match methods test the same thing: whether the info's entity is the same
-            /// reference as inEnemy. Note that this compares an Entity2 with an ActorInfo
-            /// reference.
+            /// reference as inEnemy's entity.
             /// </summary>
             internal bool MatchFirst(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy;
+                return (object)info.entity == (object)inEnemy.entity;
             }
             internal bool MatchSecond(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy;
+                return (object)info.entity == (object)inEnemy.entity;
             }
             internal bool MatchThird(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy;
+                return (object)info.entity == (object)inEnemy.entity;
             }
         }
         sealed class EnemyFilter
@@ -993,7 +992,7 @@ namespace Gameplay {
     }
 }
 namespace Gameplay {
-    public sealed partial class Service26 : Singleton<Service25>
+    public sealed partial class Service26 : Singleton<Service26>
     {
         public Service26()
         {
