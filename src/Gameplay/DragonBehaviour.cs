@@ -188,7 +188,7 @@ namespace Gameplay
 
                         var grenade = owner.dsj().GameLevel.hrl<DragonGrenade>(owner.dsj(), spawnPosition, Quaternion.identity, false, null);
                         grenade.transform.forward = throwDir;
-                        grenade.Transform.Rotate(grenade.transform.right, 30.0f);
+                        grenade.Transform.Rotate(grenade.transform.right, 30.0f, Space.World);
                         grenade.Velocity = grenade.transform.forward * 15.0f;
                         grenade.Damage = owner.GetAtk();
                         // Throws one grenade every 0.04 seconds, so the six take about 0.24
