@@ -228,9 +228,9 @@ namespace Gameplay
                     else if (btnType == ButtonType.Ignore)
                     {
                         //如果存在忽略事件,则调用忽略事件方法
-                        if (CallBackFuncs[(int)ButtonType.Ignore] != null)
+                        if (CallBackFuncs.Length > (int)ButtonType.Ignore && CallBackFuncs[(int)ButtonType.Ignore] != null)
                         {
-                            CallBackFuncs[(int)ButtonType.Ignore](CallBackParams[(int)ButtonType.Ignore]);
+                            CallBackFuncs[(int)ButtonType.Ignore](CallBackParams.Length > (int)ButtonType.Ignore ? CallBackParams[(int)ButtonType.Ignore] : null);
                         }
                     }
                     //如果按钮类型为取消
