@@ -10,7 +10,8 @@ namespace Gameplay
     {
             /// <summary>
             /// Blends the background from its current colour to the target colour in 0.03 s steps.
-            /// t goes 0.03, 0.06 up to 0.21, so the last step slightly overshoots the target.
+            /// t goes 0.03, 0.06 up to 0.21; the blend factor t / 0.2 is clamped, so the last step
+            /// lands on the target.
             /// </summary>
             IEnumerator ColorFadeLoop(Color color)
             {
@@ -20,7 +21,8 @@ namespace Gameplay
                 {
                     yield return new WaitForSeconds(0.03f);
                     t += 0.03f;
-                    GetTaskProgressBar().Background.color = (startColor * (1 - t) + color * t);
+                    float k = Mathf.Clamp01(t / 0.2f);
+                    GetTaskProgressBar().Background.color = (startColor * (1 - k) + color * k);
                 }
             }
         /// <summary>
