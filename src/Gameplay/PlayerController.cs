@@ -97,7 +97,7 @@ namespace NetGame.PlayerControl
         public GetPlayerFunc GetPlayerFunc { get { return playerGetter; } }
 
         /// <summary>
-        /// Returns firstPersonMode when FirstView is false. When there is no player, the
+        /// Returns firstPersonMode when FirstView is true. When there is no player, the
         /// third-person mode is returned.
         /// </summary>
         protected Gameplay.CameraModeBase GetCameraMode()
@@ -105,7 +105,7 @@ namespace NetGame.PlayerControl
             var o = GetPlayerFunc();
             if (o != null)
             {
-                if (o.FirstView == false)
+                if (o.FirstView)
                     return firstPersonMode;
             }
 
