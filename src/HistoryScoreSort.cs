@@ -17,6 +17,10 @@ internal sealed class HistoryScoreSort : System.Collections.Generic.IComparer<We
             {
                 return -1;
             }
+            if (a.mCid < b.mCid)
+            {
+                return 1;
+            }
             return 0;
         }
 
