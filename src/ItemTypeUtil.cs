@@ -36,8 +36,8 @@ public class ItemTypeUtil
 
     public static EItemClass ParseItemClass(ItemType itemType)
     {
-        // Shifts an ItemType value right by 6 to get its class.
-        return (EItemClass)(int)((uint)itemType >> 6);
+        // Shifts an ItemType value right by 4 to get its class.
+        return (EItemClass)(int)((uint)itemType >> 4);
     }
 
     public static uint ParseItemOrder(uint itemTypeId)
