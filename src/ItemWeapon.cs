@@ -878,7 +878,19 @@ public class ItemWeapon
 
 	public int GetMaxBulletCount(int keyIndex)
 	{
-		return MaxBulletCount1;
+		switch (keyIndex)
+		{
+			case 1:
+				return MaxBulletCount2;
+			case 2:
+				return MaxBulletCount3;
+			case 3:
+				return MaxBulletCount4;
+			case 4:
+				return MaxBulletCount5;
+			default:
+				return MaxBulletCount1;
+		}
 	}
 
 	/// <summary>
