@@ -138,10 +138,18 @@ public class JumpWindowUtil
             case EJumpWindow.EJump_NOWhere:
                 break;
             case EJumpWindow.EJump_PK:
-                UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-                //竞技场
-                BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
-                jumpResult = true;
+                if (ArenaUnlock.IsConditionFill())
+                {
+                    UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
+                    //竞技场
+                    BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+                    jumpResult = true;
+                }
+                else
+                {
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_ModeLocked));
+                    jumpResult = false;
+                }
                 break;
             case EJumpWindow.EJump_Charge:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
