@@ -39,7 +39,13 @@ public class ListOfTableAndGrid : MonoBehaviour, ObNPMemberBase
     {
         for(int i = 0; i < CacheSize; i+= 1)
         {
-            mControlCache.Add(CreateItem());
+            GameObject item = CreateItem();
+            if (item != null)
+            {
+                item.SetActive(false);
+                item.transform.parent = null;
+            }
+            mControlCache.Add(item);
         }
     }
 
@@ -121,6 +127,7 @@ public class ListOfTableAndGrid : MonoBehaviour, ObNPMemberBase
             item.transform.localPosition = localPosition;
             item.transform.localRotation = localRot;
             item.transform.localScale = localScale;
+            item.SetActive(true);
         }
         else
         {
