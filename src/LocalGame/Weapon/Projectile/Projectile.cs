@@ -18,7 +18,7 @@ namespace LocalGame.Weapon.Projectile
         /// Any value below 1e-5 makes the first Update seed this with Time.time, so the first step
         /// waits a full updateInterval.
         /// </summary>
-        protected float lastUpdateTime = 0.01f;
+        protected float lastUpdateTime = 0f;
         public Projectile()
         {
         }
@@ -88,6 +88,11 @@ namespace LocalGame.Weapon.Projectile
         private void CapturedColliderHit(ControllerColliderHit hit)
         {
             this.lastHit = hit;
+        }
+
+        private void OnControllerColliderHit(ControllerColliderHit hit)
+        {
+            CapturedColliderHit(hit);
         }
 
         public void Update()
