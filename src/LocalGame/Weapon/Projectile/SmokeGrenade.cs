@@ -10,9 +10,9 @@ namespace LocalGame.Weapon.Projectile
         public SmokeGrenade()
         {
             bImpactEarthquake = false;
-            // Any positive value arms the timeout in Update; SpawnEffect replaces it with an
+            // Zero leaves the timeout in Update unarmed; SpawnEffect replaces it with an
             // absolute time.
-            time = 10;
+            time = 0;
         }
         protected override void SpawnEffect(Vector3 hitPoint)
         {
