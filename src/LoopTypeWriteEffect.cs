@@ -24,6 +24,10 @@ public class LoopTypeWriteEffect : MonoBehaviour, ObNPMemberBase
     /// </summary>
     public void Stop()
     {
+        if (_label != null)
+        {
+            _label.text = _finalText;
+        }
         _label = null;
 
         _Playing = false;
