@@ -218,8 +218,11 @@ public class MapItem : EndlessItem
         {
             item.UpdateUI();
         }
-        NGUITools.SetActive(Nodes[param].SelectedlObj, true);
-        NGUITools.SetActive(Nodes[param].NormalObj, false);
+        if (Nodes != null && param < Nodes.Length && Nodes[param] != null)
+        {
+            NGUITools.SetActive(Nodes[param].SelectedlObj, true);
+            NGUITools.SetActive(Nodes[param].NormalObj, false);
+        }
         BehaviourLocator<MainMapWindow, MainMapBhvr>.GetTaskProgressBar().SwitchOutland(mOutlandIdList[param]);
 
     }
