@@ -73,10 +73,10 @@ public class NPCStrengthCoefCsv
     public float GetStrengthParam(int strength, EBattleType type, int delta)
     {
         float result = 0;
-        // Ascending order puts the lowest strength at or below the target first.
-        var min_param_query = from p in mDic.Values where p.BattleStrength <= strength && p.BattleType == type orderby p.BattleStrength select p;
-        // Descending order puts the highest strength above the target first.
-        var max_param_query = from p in mDic.Values where p.BattleStrength > strength && p.BattleType == type orderby p.BattleStrength descending select p;
+        // Descending order puts the highest strength at or below the target first.
+        var min_param_query = from p in mDic.Values where p.BattleStrength <= strength && p.BattleType == type orderby p.BattleStrength descending select p;
+        // Ascending order puts the lowest strength above the target first.
+        var max_param_query = from p in mDic.Values where p.BattleStrength > strength && p.BattleType == type orderby p.BattleStrength select p;
         List<NPCStrengthCoefData> min_param_lst = min_param_query.ToList();
         List<NPCStrengthCoefData> may_param_lst = max_param_query.ToList();
 
@@ -95,7 +95,7 @@ public class NPCStrengthCoefCsv
         NPCStrengthCoefData max_data = may_param_lst[0];
 
         // Weight toward min_data: with min 100, max 200 and strength 150, theta is 0.5.
-        float theta = (float)(strength - max_data.BattleStrength) / (float)(min_data.BattleStrength - max_data.BattleStrength);
+        float theta = min_data.BattleStrength == max_data.BattleStrength ? 1f : (float)(strength - max_data.BattleStrength) / (float)(min_data.BattleStrength - max_data.BattleStrength);
         NPCStrengthIntervalData low_data = NPCStrengthIntervalCsv.Instance.GetLowBound(strength);
         NPCStrengthIntervalData up_data = NPCStrengthIntervalCsv.Instance.GetUpBound(strength);
 
