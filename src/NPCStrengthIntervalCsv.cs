@@ -60,8 +60,8 @@ public class NPCStrengthIntervalCsv
 
     public NPCStrengthIntervalData GetLowBound(int strength)
     {
-        // Ascending order returns the lowest strength at or below the target.
-        var result = from p in mDic.Values where p.BattleStrength <= strength orderby p.BattleStrength select p;
+        // Descending order returns the highest strength at or below the target.
+        var result = from p in mDic.Values where p.BattleStrength <= strength orderby p.BattleStrength descending select p;
         List<NPCStrengthIntervalData> lst = result.ToList();
         // Null when no row is at or below the strength; callers index Params without checking.
         if (lst.Count > 0)
