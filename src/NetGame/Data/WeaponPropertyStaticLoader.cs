@@ -30,8 +30,8 @@ namespace NetGame.Data
                 Debug.LogError("物品中的配件id不存在:" + mBaseId.ItemTypeId + "  对应的等级配件不存在:" + mBaseId.StarLevel);
                 return;
             }
-            // The item category is held in the bits above bit 24 of the type id.
-            ItemType mBaseType = (ItemType)(mBaseId.ItemTypeId >> 24);
+            // The item category is derived from the type id.
+            ItemType mBaseType = ItemTypeUtil.ParseItemType(mBaseId.ItemTypeId);
             string appearanceStr = mTable1[mBaseId.ItemTypeId]["Appearance"];
             // Appearance is either "id" or "id1/id2", e.g. "12/34" gives 12 and 34; with no slash
             // the second id stays 0.
