@@ -127,7 +127,8 @@ namespace NetGame.GamePlay
             sInstance = null;
             // GameStatistic is created only in RespondStaticData for certain modes, so it can
             // still be null here.
-            GameStatistic.Destroy();
+            if (GameStatistic != null)
+                GameStatistic.Destroy();
             GameStatistic = null;
 
             base.Destroy();
