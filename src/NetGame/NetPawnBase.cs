@@ -44,6 +44,10 @@ namespace NetGame
 
 		private bool mIsDisabledAttack;
 
+		private NetWeaponBase mAppPendingWeapon;
+
+		private System.Action mAppReadyHandler;
+
 		protected Transform[] weaponBoneArray = new Transform[ConstantTable.GetInt(92968)];
 
 		protected float bodyRadiusValue = ConstantTable.GetFloat(92972);
@@ -197,6 +201,9 @@ namespace NetGame
 
 		public override void Destroy()
 		{
+			if (this.mAppPendingWeapon != null)
+				this.mAppPendingWeapon.WeaponAppReadyEvent -= this.mAppReadyHandler;
+			this.mAppPendingWeapon = null;
 			base.Destroy();
 		}
 
@@ -521,6 +528,9 @@ namespace NetGame
 		private void OnWeaponActorChanged(NetActor owner)
 		{
 			NetWeaponBase newWeapon = owner as NetWeaponBase;
+			if (this.mAppPendingWeapon != null)
+				this.mAppPendingWeapon.WeaponAppReadyEvent -= this.mAppReadyHandler;
+			this.mAppPendingWeapon = null;
 			if (newWeapon != this.Weapon)
 			{
 				if (newWeapon != null)
@@ -532,9 +542,15 @@ namespace NetGame
 					else
 					{
 						// The weapon's visuals are not ready yet, so the switch waits until they
-						// are. The lambda holds newWeapon and this pawn, and nothing here
-						// unsubscribes it.
-						newWeapon.WeaponAppReadyEvent += () => this.ChangeWeapon(newWeapon);
+						// are. The handler is removed when the weapon actor changes again or the
+						// pawn is destroyed first.
+						this.mAppPendingWeapon = newWeapon;
+						this.mAppReadyHandler = () =>
+						{
+							this.mAppPendingWeapon = null;
+							this.ChangeWeapon(newWeapon);
+						};
+						newWeapon.WeaponAppReadyEvent += this.mAppReadyHandler;
 					}
 				}
 			}
