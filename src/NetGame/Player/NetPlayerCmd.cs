@@ -212,8 +212,8 @@ namespace NetGame.Player
 		public override void Tick()
 		{
 			base.Tick();
-			// The toggle does not check for an observed target, unlike the block below it.
-			if (UnityEngine.Input.GetKeyUp((KeyCode)ConstantTable.GetInt(93056)))
+			// The toggle checks for an observed target, like the block below it.
+			if (this.ObservedTarget != null && UnityEngine.Input.GetKeyUp((KeyCode)ConstantTable.GetInt(93056)))
 			{
 				this.ToggleBehindView();
 			}
