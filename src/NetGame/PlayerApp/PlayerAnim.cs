@@ -486,6 +486,8 @@ namespace NetGame.PlayerApp
             mWoundAnim = mAnimation.GetClip(animTable[animKey]["PlayerWound"]);
             // Up to three death and three headshot variants are taken. Missing columns yield null
             // clips, which are not added, so the lists may be empty.
+            mDieAnims.Clear();
+            mHeadshotAnims.Clear();
             for (int i = 1; i <= 3; ++i)
             {
                 AnimationClip clip = mAnimation.GetClip(animTable[animKey][string.Format("Die{0}", i)]);
@@ -917,9 +919,9 @@ namespace NetGame.PlayerApp
                     if (mIdleWeight >= 0.2f)
                     {
                         // Chooses the turn clip from the signed gap between the current and the
-                        // target lower-body heading. Index 0 is used only when the gap exceeds 180
-                        // degrees.
-                        int index = (HorizontalAngle(mLowerBodyForward) - HorizontalAngle(mLowerBodyForwardTarget) > 180.0f) ? 0 : 1;
+                        // target lower-body heading. Index 0 is used when the target lies to the
+                        // left.
+                        int index = (Mathf.DeltaAngle(HorizontalAngle(mLowerBodyForward), HorizontalAngle(mLowerBodyForwardTarget)) < 0.0f) ? 0 : 1;
                         if (mTurnAnims[index] != null)
                         {
                             // A turn is not started over a landing until the land clip is past
