@@ -41,7 +41,7 @@ namespace LocalGame.Weapon
             Quaternion existRot = transform.rotation;
             transform.rotation = Quaternion.identity;
             transform.forward = direction;
-            transform.Rotate(transform.right, 60f, Space.Self);
+            transform.Rotate(transform.right, 60f, Space.World);
             direction = transform.forward;
             transform.rotation = existRot;
 

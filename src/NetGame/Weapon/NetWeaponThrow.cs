@@ -90,7 +90,7 @@ namespace NetGame.Weapon
             var existRot = transform.rotation;
             transform.rotation = Quaternion.identity;
             transform.forward = direction;
-            transform.Rotate(transform.right, 60f, Space.Self);
+            transform.Rotate(transform.right, 60f, Space.World);
             direction = transform.forward;
             transform.rotation = existRot;
             var power = 40f;
