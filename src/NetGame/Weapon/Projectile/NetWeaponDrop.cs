@@ -196,8 +196,8 @@ namespace NetGame.Weapon.Projectile
                 }
             }
             Vector3 oldPos = this.transform.position;
-            // Velocity is passed as the displacement itself, not scaled by dt.
-            CollisionFlags flags = MoveController.Move(Velocity);
+            // The displacement is the velocity scaled by dt.
+            CollisionFlags flags = MoveController.Move(Velocity * dt);
             // No position change means the drop has come to rest; from here it turns from a moving
             // body into a pickup.
             if (this.transform.position == oldPos)
