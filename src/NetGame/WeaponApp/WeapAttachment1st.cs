@@ -545,12 +545,12 @@ namespace NetGame.WeaponApp
         }
 
         /// <summary>
-        /// Per-frame work runs only while the weapon state is Zoom or TacticalSprint. In every
-        /// other state the camera, reload speed and slow-animation correction are left as they are.
+        /// Per-frame work is skipped while the weapon state is Zoom or TacticalSprint. In those
+        /// states the camera, reload speed and slow-animation correction are left as they are.
         /// </summary>
         public void Update()
         {
-            if (this.Weapon.State != WeaponState.Zoom && this.Weapon.State != WeaponState.TacticalSprint)
+            if (this.Weapon.State == WeaponState.Zoom || this.Weapon.State == WeaponState.TacticalSprint)
                 return;
 
             UpdateWeaponCamera();
