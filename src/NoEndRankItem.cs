@@ -136,8 +136,7 @@ public class NoEndRankItem : EndlessItem
                 goSendEnergy.SetActive(true);
             }
         }
-        // SetDataInfo treats mRank as one-based for TopObj, so rank 0 lights no top marker while
-        // rank 1 lights TopObj[0].
+        // SetDataInfo treats mRank as zero-based for TopObj, so rank 0 lights TopObj[0].
         SetDataInfo(item);        
     }
 
@@ -192,11 +191,11 @@ public class NoEndRankItem : EndlessItem
                     TopObj[i].SetActive(false);
                 }
             }
-            if (item.mRank <= TopObj.Count && item.mRank > 0)
+            if (item.mRank < TopObj.Count && item.mRank >= 0)
             {
-                if (TopObj[item.mRank - 1] != null)
+                if (TopObj[item.mRank] != null)
                 {
-                    TopObj[item.mRank - 1].SetActive(true);
+                    TopObj[item.mRank].SetActive(true);
                 }
             }
             if (item.mTimeOut == 1)
@@ -276,8 +275,8 @@ public class NoEndRankItem : EndlessItem
 
         if (Gameplay.GameContext.awo().bdr() != null)
         {
-            // The gift state is changed only for other players found in this dictionary; for rows
-            // not in it the buttons keep their previous state.
+            // The gift state is set for other players found in this dictionary; for rows not in it
+            // the countdown and send buttons are cleared.
             if(Gameplay.GameContext.awo().bdr().bly().ContainsKey((uint)Cid))
             {
 
@@ -308,6 +307,16 @@ public class NoEndRankItem : EndlessItem
                         isCanSend.SetActive(false);
                         HasSend.SetActive(false);
                     }
+                }
+            }
+            else
+            {
+                isReceive = false;
+                remainTimeLabel.gameObject.SetActive(false);
+                if (Cid != Gameplay.GameContext.awo().bck)
+                {
+                    isCanSend.SetActive(false);
+                    HasSend.SetActive(false);
                 }
             }
         }        
