@@ -162,6 +162,10 @@ public class NormalList : MonoBehaviour
                 }
             }
 
+            if (mLastSelectGridItem == mListItemDic[key])
+            {
+                mLastSelectGridItem = null;
+            }
             PutBackItem(mListItemDic[key]);
             mListItemDic.Remove(key);
 
