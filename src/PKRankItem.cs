@@ -142,10 +142,13 @@ public class PKRankItem : EndlessItem {
 			GameContext.GetInstance().GetOtherPlayerInfo(_cid, new BaseData.OtherInfoCallbakCmd.Handler(SetPlayerDataByCid));
 		}
 		//是否可以接受赠送
+		isReceive = false;
+		startTime = 0;
+		remainTimeLabel.gameObject.SetActive(false);
 		if (GameContext.GetInstance().GetSeverDataContainer () != null) {
 
 			// Receive state only comes from the server rank dictionary; for the local player
-			// isReceive is never set here, so it keeps whatever value an earlier row left.
+			// isReceive stays false.
 			if( GameContext.GetInstance().GetSeverDataContainer().GetRankDict().ContainsKey(_cid)){
                 if (_cid != GameContext.GetInstance().Cid)
                 {
