@@ -131,7 +131,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
                     }
                     else
                     {
-                        RevengeObj.SetActive(false);
+                        RevengeObj.SetActive(true);
                         DecText.text = string.Format(StaticText.LoadString(StaticText.TextType.DEBEATTACKTIP),
                                                         enemyName,
                                                         mShipData.AirShipName,
