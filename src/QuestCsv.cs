@@ -338,8 +338,8 @@ public class QuestCsv
 
 	public Dictionary<uint, DayTask> GetDayTasks()
 	{
-		// Daytasks is cached and never cleared, so each call appends the player's day quests again
-		// and groups grow duplicates on repeated calls.
+		// Daytasks is cleared and rebuilt from the player's day quests on each call.
+		daytasks.Clear ();
 		var tasks = GameContext.Quest.GetTaskByQuestType (EQuestType.DAY);
 		for (int i = 0; i < tasks.Count; i++) {
 			if (tasks[i].QuestData.GroupId == 0) { continue; }//0组代表不在任务栏显示
