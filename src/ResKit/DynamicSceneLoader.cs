@@ -280,7 +280,7 @@ namespace ResKit
                     }
                     else
                     {
-                        SceneManager.LoadScene(mCurSceneName, LoadSceneMode.Single);
+                        SceneManager.LoadScene(mCurSceneName, mSceneType == SceneType.UI ? LoadSceneMode.Additive : LoadSceneMode.Single);
                     }
                 },
                 (progress) =>
