@@ -115,8 +115,9 @@ namespace ResKit
 
             CacheItem item = null;
             mItemDic.TryGetValue(uri, out item);
-            // The permanent and game-play cache is searched first. The single NoCache dictionary
-            // is only a fallback, and it holds whatever was pushed most recently.
+            // The permanent and game-play cache is searched first. The single NoCache dictionary,
+            // which holds whatever was pushed most recently, and then the LoadScene dictionaries
+            // are only fallbacks.
             if (item != null) return item.Obj;
             else
             {
@@ -124,6 +125,11 @@ namespace ResKit
                 {
                     if (mTempCacheDic.ContainsKey(uri))
                         return mTempCacheDic[uri].GetObject();
+                }
+                foreach (Dictionary<string, LoadItem> dic in mTempCacheDicList)
+                {
+                    if (dic.ContainsKey(uri))
+                        return dic[uri].GetObject();
                 }
             }
             return null;
