@@ -155,11 +155,11 @@ namespace ResKit
             }
             else if (loadAsync)
             {
-                // mRequestBegin is never set here, so this runs on every tick while not loaded and
-                // issues a fresh request each time.
+                // The request is issued once; later ticks only poll it.
                 if(!mRequestBegin)
                 {
                     AsyncLoadAssets();
+                    mRequestBegin = true;
                 }
 
                 if (null != mLoadRequest)
@@ -310,8 +310,9 @@ namespace ResKit
                         LoadItem item = new LoadItem();
                         if (item.Start(uri, mABPathType))
                         {
-                            // Duplicate URIs in the list make Dictionary.Add throw.
-                            mLoadItemDic.Add(uri, item);
+                            // A duplicate URI keeps the first item and releases the extra one.
+                            if (mLoadItemDic.ContainsKey(uri)) item.Free();
+                            else mLoadItemDic.Add(uri, item);
                         }
                         else
                         {
