@@ -563,7 +563,8 @@ namespace ResManage
             else
             {
                 // Only atlases of type EIcon are reference counted. When a sprite moves to a
-                // different atlas, the count of its old atlas is released first.
+                // different atlas, the count of its old atlas is released first; a sprite set
+                // again on its own atlas is not counted twice.
                 UIResCsv.UIResCsvData data = UIResCsv.Instance.GetResDataByName(splitStr[0]);
                 if (data != null &&
                     data.Type == (int)AtlasType.EIcon)
@@ -578,6 +579,7 @@ namespace ResManage
                         sprite.mDisableCallback = OnUISpriteDisEnable;
                     }
 
+                    bool sameAtlas = false;
                     if (sprite.atlas != null)
                     {
                         if (!string.IsNullOrEmpty(sprite.atlas.name))
@@ -586,13 +588,20 @@ namespace ResManage
                             {
                                 UnSetIcon(sprite.atlas.name);
                             }
+                            else
+                            {
+                                sameAtlas = true;
+                            }
                         }
                     }
 
                     string callBackKey = splitStr[0];
                     if (mDicAtlasLoaded.ContainsKey(callBackKey))
                     {
-                        mDicAtlasLoaded[callBackKey] = mDicAtlasLoaded[callBackKey] + 1;
+                        if (!sameAtlas)
+                        {
+                            mDicAtlasLoaded[callBackKey] = mDicAtlasLoaded[callBackKey] + 1;
+                        }
                     }
                     else
                     {
@@ -628,15 +637,28 @@ namespace ResManage
         }
 
         /// <summary>
-        /// Starts a reload when a counted sprite becomes enabled but its atlas has been unloaded in
-        /// the meantime.
+        /// A counted sprite that becomes enabled counts again while its atlas is loaded. When the
+        /// atlas has been unloaded in the meantime, the sprite is queued for the reload this starts.
         /// </summary>
         public void OnUISpriteEnable(UISprite sprite)
         {
             if (!mDicAtlas.ContainsKey(sprite.AtlasName))
             {
-                LoadAtlasByName(sprite, sprite.AtlasName + "+" + sprite.spriteName);
-                GameBase.gGameMgr.EventCenter.Trigger<OnLoadingAtlas>(sprite, sprite.AtlasName + "+" + sprite.spriteName);
+                string iconFullName = sprite.AtlasName + "+" + sprite.spriteName;
+                if (!mDicDynamicIconSprite.ContainsKey(iconFullName))
+                {
+                    mDicDynamicIconSprite.Add(iconFullName, new List<UISprite>() { sprite });
+                    LoadAtlasByName(sprite, iconFullName);
+                }
+                else if (!mDicDynamicIconSprite[iconFullName].Contains(sprite))
+                {
+                    mDicDynamicIconSprite[iconFullName].Add(sprite);
+                }
+                GameBase.gGameMgr.EventCenter.Trigger<OnLoadingAtlas>(sprite, iconFullName);
+            }
+            else if (mDicAtlasLoaded.ContainsKey(sprite.AtlasName))
+            {
+                mDicAtlasLoaded[sprite.AtlasName] = mDicAtlasLoaded[sprite.AtlasName] + 1;
             }
         }
 
