@@ -5,8 +5,8 @@ using Gameplay;
 namespace ResManage
 {
     /// <summary>
-    /// Loads the audio list bundle once and serves clips by name. Later calls to LoadAudioClip call
-    /// back immediately.
+    /// Loads the audio list bundle once and serves clips by name. Calls to LoadAudioClip made after
+    /// loading completes call back immediately.
     /// </summary>
     public class AudioClipManager : ObNPMemberBase
     {
@@ -30,6 +30,8 @@ namespace ResManage
         private Dictionary<string, AudioClip> mDicAudio;
         private string mAudioListUrl;
         private bool mLoadFlag;
+        private bool mLoaded;
+        private DownloadCallback mPendingCallback;
 
         void Init()
         {
@@ -40,7 +42,7 @@ namespace ResManage
 
         public void LoadAudioClip(DownloadCallback callback)
         {
-            if (mLoadFlag)
+            if (mLoaded)
             {
                 if (callback != null)
                 {
@@ -50,14 +52,27 @@ namespace ResManage
                 return;
             }
 
-            // The flag is set before the download finishes. If the container is missing, this
-            // call's callback never runs and the list is never retried.
+            // Callbacks wait until the download finishes. If the container is missing, the flag is
+            // cleared so the list can be retried.
+            mPendingCallback += callback;
+            if (mLoadFlag)
+            {
+                return;
+            }
+
             mLoadFlag = true;
             ResKit.ObjCache.StartDownload(new string[] { mAudioListUrl }, () =>
             {
                 AudioList container = ResKit.ObjCache.GetObj(mAudioListUrl) as AudioList;
+                DownloadCallback pending = mPendingCallback;
+                mPendingCallback = null;
                 if (container == null)
                 {
+                    mLoadFlag = false;
+                    if (pending != null)
+                    {
+                        pending();
+                    }
                     return;
                 }
 
@@ -74,9 +89,10 @@ namespace ResManage
                     }
                 }
 
-                if (callback != null)
+                mLoaded = true;
+                if (pending != null)
                 {
-                    callback();
+                    pending();
                 }
             }, null, ResKit.ObjCache.CacheType.ECacheFile, ResKit.ABContainer.GetABPathType(ResKit.ResGroup.GameUI));
         }
