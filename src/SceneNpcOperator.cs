@@ -24,7 +24,7 @@ public class SceneNpcOperator
     protected SceneNpc mOperatingSceneNpc;
 
     /// <summary>
-    /// Setting a target whose display data comes back visible starts operating at once.
+    /// Setting a target whose display data comes back visible starts operating at once while the operate key is held.
     /// </summary>
     protected SceneNpc TargetSceneNpc
     {
@@ -38,7 +38,7 @@ public class SceneNpcOperator
             if(null != mTargetSceneNpc)
             {
                 bool bVisible = mTargetSceneNpc.RefreshShowData(mPawn);
-                if(bVisible)
+                if(bVisible && Input.GetKey(KeyCode.F))
                 {
                     BeginOperate();
                 }
