@@ -125,7 +125,10 @@ public class ShopItem : UIGridChildItem, ObNPMemberBase
             }
             if (item.ItemData.ItemType == ItemBase.ES_ItemType.E_ItemType_StarFragment)
             {
-                this.locatize.key = item.ItemData.GetDescKey();
+                if (this.locatize != null)
+                {
+                    this.locatize.key = item.ItemData.GetDescKey();
+                }
             }
             else
             {
