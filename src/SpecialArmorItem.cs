@@ -61,19 +61,26 @@ public class SpecialArmorItem : EndlessItem
             Times.gameObject.SetActive(Equip.TimeType != 0);
 
             IsHave[0].SetActive(Equip.ItemInsp.IsSuit == 0);
+            IsHave[5].SetActive(false);
             if (Equip.GetIsEquip != 0)
             {
                 IsHave[1].SetActive(Equip.Suit);
                 IsHave[2].SetActive(Equip.Suit == false);
+                IsHave[3].SetActive(false);
+                IsHave[4].SetActive(false);
             }
             else
             {
                 IsHave[3].SetActive(Equip.Suit);
                 IsHave[4].SetActive(Equip.Suit == false);
+                IsHave[1].SetActive(false);
+                IsHave[2].SetActive(false);
             }
         }
         else
         {
+            for (int i = 0; i < 5; i++)
+                IsHave[i].SetActive(false);
             IsHave[5].SetActive(Equip.Suit == true);
             IsHave[6].SetActive(false);
             IsHave[7].SetActive(false);
