@@ -74,16 +74,16 @@ public class TaskCounterCsv
         }
 
         /// <summary>
-        /// Concatenates digits with no separator, so event 1 with param 23 and event 12 with param
-        /// 3 both give "123". Counting ParamCount from the front also ignores slot positions when
-        /// zeros sit between values.
+        /// Joins the event id and every param slot with a separator, so distinct values give
+        /// distinct keys and slot positions are kept even when zeros sit between values.
         /// </summary>
         public string GetKey()
         {
             StringBuilder s = new StringBuilder();
             s.Append(EventId);
-            for (int i = 0; i < ParamCount; i++)
+            for (int i = 0; i < Param.Length; i++)
             {
+                s.Append('_');
                 s.Append(Param[i]);
             }
             return s.ToString();
