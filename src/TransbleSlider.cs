@@ -75,6 +75,9 @@ public class TransbleSlider : MonoBehaviour
             }
             else
             {
+                Slider.foregroundWidget.width = sliderSizeInPixel;
+                Slider.value = sliderValue;
+                Label.text = string.Format("{0}/{1}", value, MaxValue);
                 isTick = false;
             }
         }
