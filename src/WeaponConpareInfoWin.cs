@@ -183,7 +183,7 @@ public class WeaponConpareInfoWin : MonoBehaviour
 			// is not snapped.
 			SliderAccruateValue = 1f - ItemInfo.GetVertical();
 			SliderCirticalStrikeValue = ItemInfo.GetCriticalRate() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156096)).GetCriticalRate();
-			SliderPenetrateValue = RoundAttributeValue(ItemInfo.GetPenetration() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156100)).GetPenetrationRange());
+			SliderPenetrateValue = RoundAttributeValue(ItemInfo.GetPenetration() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156100)).GetPenetration());
 			SliderClipValue = RoundAttributeValue(ItemInfo.GetClipCount() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156104)).GetClipCount());
 			SliderNumberOfBulletsValue = RoundAttributeValue(ItemInfo.GetMinShockDistance() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156108)).GetMinShockDistance());
 			SliderRegainValue = RoundAttributeValue(ItemInfo.GetReloadBulle() / EquipItem.GetUpgradeMax(ItemInfo, (uint)ConstantTable.GetInt(156112)).GetReloadBulle());
@@ -230,15 +230,15 @@ public class WeaponConpareInfoWin : MonoBehaviour
 				rightWin.SliderCirticalStrikeValue = 1f;
 				leftWin.SliderCirticalStrikeValue = leftWin.CirticalStrike / rightWin.CirticalStrike;
 			}
-			if (leftWin.Clip > rightWin.Clip)
+			if (leftWin.Penetrate > rightWin.Penetrate)
 			{
 				leftWin.SliderPenetrateValue = 1f;
-				rightWin.SliderPenetrateValue = rightWin.Clip / leftWin.Clip;
+				rightWin.SliderPenetrateValue = rightWin.Penetrate / leftWin.Penetrate;
 			}
 			else
 			{
 				rightWin.SliderPenetrateValue = 1f;
-				leftWin.SliderPenetrateValue = leftWin.Clip / rightWin.Clip;
+				leftWin.SliderPenetrateValue = leftWin.Penetrate / rightWin.Penetrate;
 			}
 			if (leftWin.Reloading > rightWin.Reloading)
 			{
