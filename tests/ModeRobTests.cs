@@ -107,5 +107,24 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false }, manager.GetRecords(true).ConvertAll(r => r.IsWin).ToArray());
             Assert.Equal(new[] { true, false }, manager.GetRecords(false).ConvertAll(r => r.IsWin).ToArray());
         }
+
+        [Fact]
+        public void ALostDefencesRecordOffersRevenge()
+        {
+            // A defence that lost its ship's reward, as the full info's kill section sends it; the
+            // records' tab is selected as its checkbox does (the opening routine stops at its hidden index).
+            OpenRob("rev", "Rev");
+            SPlayerInfoAirShipKillInfo kills = new SPlayerInfoAirShipKillInfo();
+            kills.mInfo = new SPlayerInfoAirShipKillInfoNode[1];
+            kills.mInfo[0].mIndex = 1;
+            kills.mInfo[0].mAirType = (byte)global::EAirShipType.E_AirShipType_Free01;
+            kills.mInfo[0].mAwardCount = 30;
+            GameContext<AirShipManager>.instance.UpdateData(null, kills);
+            Input("click RobBhvr/OnRecords", "click RobRecordBhvr/OnSelectTab 1");
+            Assert.True(Until(() => UnityEngine.GameObject.Find("PVPLootRecordItem(Clone)0") != null));
+            PVPLootRecordItem row = UnityEngine.GameObject.Find("PVPLootRecordItem(Clone)0").GetComponent<PVPLootRecordItem>();
+            Assert.True(row.FailText.gameObject.activeSelf);
+            Assert.True(row.RevengeObj.activeSelf && row.RevengeBtnObj.activeSelf);
+        }
     }
 }
