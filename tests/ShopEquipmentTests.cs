@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Reflection;
+using GameServer;
 using Gameplay;
 using UISystem;
 using Xunit;
@@ -108,6 +111,25 @@ namespace Game.Tests
             Input("click EquipEnhanceBhvr/OnCompUpClick", "click EquipCompUpBhvr/OnClickCompLevelUpClick 1");
             Assert.True(Until(() => store.GetItem(RifleUlid).GetHoleLevel(2) == 1));
             Assert.Equal(1u, store.GetItem(CardUlid).Count);
+        }
+
+        /// <summary>
+        /// A character at level 3, as the levels it won would leave it, feeds two cards to the
+        /// rifle: their 300 experience reach level 2 of ItemLevelExp (NeedExp 200).
+        /// </summary>
+        [Fact]
+        public void TwoCardsRaiseTheMainWeaponToTheLevelItsExperienceReaches()
+        {
+            OpenHall("ann", "Ann");
+            World world = (World)typeof(Server).GetField("mWorld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
+            world.Characters.Values.Single(c => c.Name == "Ann").Level = 3;
+            Restart();
+            OpenHall("ann", "Ann");
+            EquipStore store = GameContext.GetInstance().GetEquips();
+            Input("click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnLevelUpButton",
+                "click EquipLevelUpBhvr/AddExpCardClick2", "click EquipLevelUpBhvr/AddExpCardClick2", "click EquipLevelUpBhvr/LevelUp");
+            Assert.True(Until(() => store.GetItem(RifleUlid).Exp == 300));
+            Assert.Equal(2u, store.GetItem(RifleUlid).GetLv());
         }
     }
 }
