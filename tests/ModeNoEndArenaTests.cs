@@ -69,6 +69,19 @@ namespace Game.Tests
             Assert.True(Until(() => data.RestChallengeChance == 5 && data.ResetChallengeChance == 1));
         }
 
+        /// <summary>
+        /// A character who has not challenged yet has no cooldown left, and the arena shows none.
+        /// </summary>
+        [Fact]
+        public void TheArenaShowsNoCooldownWhenNoTimeIsLeft()
+        {
+            OpenHall("ann", "Ann");
+            Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
+            Assert.True(Open<ArenaPanel>());
+            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().GetBhvr();
+            Assert.False(arena.NextChallengeTimeObj.activeSelf);
+        }
+
         [Fact]
         public void AHuntingOutlandsEntriesResetThreeTimesADay()
         {
