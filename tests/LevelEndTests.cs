@@ -45,6 +45,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALevelWonAfterMinutesOfPlayStillGivesItsRewards()
+        {
+            GamePlay play = Begin("slow", 1001);
+            uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
+            // Seven minutes of play with no end (real time; the engine caps a frame's game time).
+            UnityEngine.StandIn.EngineLoop.Step(420f);
+
+            // The start point: the target's success as PVESettleAction calls it.
+            play.OutlandSucceed();
+            Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(1001).GetCoin));
+            Assert.True(Open<TaskOverMainMapView>());
+        }
+
+        [Fact]
         public void ALostLevelSpendsItsEnergyAndEntryGivesNothingAndGoesBackToTheHall()
         {
             GamePlay play = Begin("lose", 1001);
