@@ -53,6 +53,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLevelsCameraFocusActionHoldsMoveAndViewUntilTheFocusEnds()
+        {
+            GamePlay play = Begin("focus1", 1001);
+            Pawn pawn = Object.FindObjectOfType<Pawn>();
+            Assert.True(Until(() => pawn.PlayerEntity != null));
+            // The scene's focus point 1, ahead of the player on the right.
+            CameraFocusPoint point = new GameObject("CameraFocusPoint").AddComponent<CameraFocusPoint>();
+            point.Id = 1;
+            point.transform.position = pawn.Position + new Vector3(10f, 0f, 10f);
+            Assert.True(GameBase.PlayerController.EnableMove && GameBase.PlayerController.EnableView);
+            GameBase.Action.Generate(play.GameLevel, MapLogicType.PVE, 10019003).Do();
+            Assert.False(GameBase.PlayerController.EnableMove);
+            Assert.False(GameBase.PlayerController.EnableView);
+            // Once its FocusTime is over, the player moves and looks again.
+            Assert.True(Until(() => GameBase.PlayerController.EnableMove && GameBase.PlayerController.EnableView));
+        }
+
+        [Fact]
         public void ThePlayersKillsInARowCountOnTheComboKillPanel()
         {
             GamePlay play = Begin("combo1", 1001);
