@@ -53,14 +53,15 @@ namespace Game.Tests
 
         /// <summary>
         /// The hall on a logged-in character, then the match the game server names for the room
-        /// (outland 5001): the arena map loads and the client joins the arena.
+        /// (outland 5001 on the depot map, unless told another): the arena map loads and the client
+        /// joins the arena.
         /// </summary>
-        NetGameLevel EnterMatch()
+        NetGameLevel EnterMatch(uint outland = 5001, string map = "depot")
         {
             OpenHall("pvp1", "Pvp");
             SwitchCalledBack();
             CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
-            pvp.OutlandId = 5001;
+            pvp.OutlandId = outland;
             Arena = new ArenaServer.Server(RepoData, ArenaServer.Server.DefaultPort, (int)pvp.OutlandId);
             pvp.roomId = RoomId;
             ArenaNamePacket arena = new ArenaNamePacket();
@@ -68,13 +69,13 @@ namespace Game.Tests
             arena.Index = ArenaServer.Server.DefaultPort;
             arena.Color = RoomHash;
             pvp.EnterPvpRoomProceser(arena);
-            Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
+            Assert.Equal(new LevelInfo(LevelType.VostokBigMap, map), SwitchCalledBack());
             // The map's load loads the outland's gameplay prefab (GameFlow's GamePlayLoader), then
             // connects the arena on its own time: the game client is the room's first player
             // (camp A) once its pawn came, before the other logs in.
             NetGameLevel level = GameFlow.GetNetGameLevel();
             Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1));
-            Assert.NotNull(GameObject.Find("pvp_5001(Clone)"));
+            Assert.NotNull(GameObject.Find("pvp_" + outland + "(Clone)"));
             return level;
         }
 
@@ -274,6 +275,26 @@ namespace Game.Tests
                 Assert.Equal(1, other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerDead));
                 // The test client hears the revive on its own connection, after the game client may.
                 Assert.True(Until(() => other.Count(theirs.ActorId, PRCFuncProtocol.RPC_AC_PlayerAlive) == 2));
+            }
+        }
+
+        /// <summary>
+        /// A match of a mode with no team statistic (outland 5002, PersonRevive, on the rooftop
+        /// map): the pause menu's quit takes the player back to the hall, and the arena's
+        /// confirmation closes the connection and drops every actor of the match, its game play too.
+        /// </summary>
+        [Fact]
+        public void QuittingAMatchWithoutATeamStatisticClosesTheArena()
+        {
+            NetGameLevel level = EnterMatch(5002, "rooftop");
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                Battle(level);
+                Assert.Null(NetGamePlay.Instance.GameStatistic);
+                Input("key Escape");
+                Assert.True(Until(() => Open<PvpPauseView>()));
+                Input("click PVPPauseBhvr/OnQuit");
+                Assert.True(Until(() => NetMessageManager.Instance == null && level.NetActors.Count == 0));
             }
         }
 
