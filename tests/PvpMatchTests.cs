@@ -299,6 +299,24 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The game client's camera follows its player's view: the main player is out of
+        /// first-person view (NetPlayerPawnBase.RefreshView with behind view off), so the camera
+        /// root sits 3 m behind its eyes along the view, as ThirdPersonCameraMode puts it.
+        /// </summary>
+        [Fact]
+        public void TheCameraSitsBehindTheMainPlayerOutOfFirstPersonView()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                NetPlayerPawn mine = Battle(level).mine;
+                Assert.False(mine.FirstView);
+                Assert.True(Until(() => Mathf.Abs(Vector3.Dot(mine.GetEyePosition() - Cameras.CachedCameraRootTransform.position,
+                    NetPlayerCmd.Instance.Controller.InputData.viewRotation * Vector3.forward) - 3f) < 0.01f));
+            }
+        }
+
+        /// <summary>
         /// A player whose connection drops mid-battle leaves: the other client loses its actors and
         /// wins the match; a login with a hash that is not the room's is refused.
         /// </summary>
