@@ -60,6 +60,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AListenerThatTriggersItsEventAgainStillHasItsLaterChangesQueued()
+        {
+            EventCenter hub = new EventCenter();
+            List<int> joiningHeard = new List<int>();
+            OnScore joining = value => joiningHeard.Add(value);
+            OnScore echoing = value => { if (value == 1) { hub.Trigger<OnScore>(2); hub.Register(joining); } };
+            hub.Register(echoing);
+
+            hub.Trigger<OnScore>(1);
+            Assert.Empty(joiningHeard);
+
+            hub.Trigger<OnScore>(3);
+            Assert.Equal(new[] { 3 }, joiningHeard);
+        }
+
+        [Fact]
         public void AnEventReachesOnlyTheListenersOfItsOwnType()
         {
             EventCenter hub = new EventCenter();
