@@ -115,6 +115,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABattleNpcFinishesOnceThePlayerHasStayedInItsZoneForItsStayTime()
+        {
+            GamePlay play = Begin("rules9", 1001);
+            Pawn player = Object.FindObjectOfType<Pawn>();
+            // A scene's battle NPC with its three state objects and its zone, joined as BattleTarget
+            // joins the NPCs it picks.
+            BattleNPC npc = new GameObject("BattleNPC").AddComponent<BattleNPC>();
+            npc.NpcStateAnim = new[] { new GameObject("State0"), new GameObject("State1"), new GameObject("State2") };
+            npc.Zone = new GameObject("Zone").AddComponent<ZoneTriger>();
+            npc.StayTime = 1f;
+            BattleNPC finished = null;
+            npc.FinishCallBack = param => finished = param;
+            npc.SetEnable(true);
+            // Its Start shows the first state only.
+            Assert.True(Until(() => !npc.NpcStateAnim[1].activeSelf));
+            // The player walks into the zone, as the physics reports it.
+            npc.Zone.OnTriggerEnter(player.GetComponent<CharacterController>());
+            Assert.True(Until(() => finished == npc));
+            Assert.False(npc.IsEnabled);
+            Assert.True(npc.NpcStateAnim[2].activeSelf);
+        }
+
+        [Fact]
         public void AKillTargetCountsEveryKillUntilItsCountAndThenSucceeds()
         {
             GamePlay play = Begin("rules6", 1001);
