@@ -220,7 +220,7 @@ public class ConfigData
 		if (configBytes.Length <= index)
 			return -1;
 
-		return (int)configBytes[index];
+		return configBytes[index];
 	}
 
 	/// <summary>

@@ -423,7 +423,7 @@ public partial class CharacterArenaData
             // This is the VIP table limit for the current VIP level. When it is 0, the AppConst
             // daily limit is used instead. The result is not clamped, so it is negative if more
             // challenges were used than allowed.
-            var maxTimes = (int) CSVData.CharVip.Instance.GetEnterLimit((int) WelfareTab.WelfareTabType.ArenaChange,
+            var maxTimes = CSVData.CharVip.Instance.GetEnterLimit((int)WelfareTab.WelfareTabType.ArenaChange,
                 GameContext.GetInstance().VLevel);
             if (maxTimes == 0)
                 return AppConst.ArenaMaxDailyChllengeTimes - challengeChance;

@@ -47,7 +47,7 @@ public class CharacterBizShopData
             for (int i = 0; i < node.mItemListCount; i++)
             {
                 this.ExtraItemUid.Add(node.mItemList[i].mUlid);
-                this.ExtraItemCount.Add((uint)(node.mItemList[i].mCount));
+                this.ExtraItemCount.Add(node.mItemList[i].mCount);
             }
         }
     }

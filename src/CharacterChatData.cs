@@ -440,7 +440,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             if (serverPushMsg.Flags > 0)
             {
-                SetNewMessageStartIndex(type, false, (int)serverPushMsg.Flags);
+                SetNewMessageStartIndex(type, false, serverPushMsg.Flags);
                 // Entries for this kind arrive newest first, so they are added in reverse to keep
                 // the oldest-first order.
                 for (int i = serverPushMsg.Flags - 1; i >= 0; i--)
@@ -503,7 +503,7 @@ public class CharacterChatData : ObNPMemberBase
             }
             if (type == EChatType.EChatType_Game)
             {
-                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwp((int)serverPushMsg.Flags);
+                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwp(serverPushMsg.Flags);
             }
         }
     }

@@ -201,7 +201,7 @@ public class CharacterCounterData : ObNPMemberBase {
 
         public float CountTaskProgressFloat(){
             // A MaxCount of zero gives NaN or infinity here.
-            return (float)Count/(float)MaxCount;
+            return Count / (float)MaxCount;
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ public class CharacterSignInData
 
     public uint GetRestFixSignInTimes()
     {
-        return (uint) (7u) - mFixSignInTimes;
+        return 7u - mFixSignInTimes;
     }
 
     public uint GetFixSignInTimes()
@@ -158,7 +158,7 @@ public class CharacterSignInData
 
     public void SignToday()
     {
-        mSigninBit |= (uint) (1);
+        mSigninBit |= 1;
     }
 
 

@@ -203,7 +203,7 @@ public partial class ChatItem : MonoBehaviour
         }
         else
         {
-            GameObject obj = GameObject.Instantiate(LabelPrefab) as GameObject;
+            GameObject obj = GameObject.Instantiate(LabelPrefab);
             label = obj.GetComponent<UILabel>();
             label.transform.parent = SymbolParent.transform;
         }
@@ -303,7 +303,7 @@ public partial class ChatItem : MonoBehaviour
         }
         else
         {
-            GameObject obj = GameObject.Instantiate(SpritePrefab) as GameObject;
+            GameObject obj = GameObject.Instantiate(SpritePrefab);
             obj.SetActive(true);
             face = obj.GetComponent<UISprite>();
             obj.transform.parent = SymbolParent.transform;

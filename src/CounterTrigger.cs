@@ -264,14 +264,14 @@ public class CounterTrigger
         for (int i = 0; i < groupListByEventType.Count; i++)
         {
             // Asks for every counter of the event group to be refreshed by id.
-            ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, (ulong) groupListByEventType[i].CounterId);
+            ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, groupListByEventType[i].CounterId);
         }
     }
 
     public static void SynServerHandleCounter()
     {
-        ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, (ulong) 1L);
-        ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, (ulong) 2L);
+        ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, 1L);
+        ChatRequester.UpdatePlayerInfo(EPlayerInfoTag.CounterAV, 2L);
     }
 
     public void LuckyDrawEvent(uint drawType, uint count = 1)

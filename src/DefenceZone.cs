@@ -18,7 +18,7 @@ public class DefenceZone : MonoBehaviour , ObNPMemberBase
             if (MaxHp <= 0)
                 return 1;
           
-            return (float)curHp / (float)MaxHp;
+            return curHp / (float)MaxHp;
         }
     }
 

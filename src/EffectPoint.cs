@@ -18,7 +18,7 @@ public class EffectPoint : MonoBehaviour
             return;
         }
         DestroyEffect();
-        mEffect = Object.Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+        mEffect = Object.Instantiate(prefab, transform.position, transform.rotation);
         mEffect.transform.parent = transform;
         mEffect.SetActive(true);
         foreach (ParticleSystem particle in mEffect.GetComponentsInChildren<ParticleSystem>())

@@ -166,7 +166,7 @@ public class EndlessList : MonoBehaviour {
 			int recordCount = size - this.cacheList.Count;
 			for (int i = 0; i < recordCount; i++) 
 			{
-				GameObject go = Object.Instantiate (this.ItemPrefab) as GameObject;
+				GameObject go = Object.Instantiate (this.ItemPrefab);
 				go.name = go.name + i.ToString();
 				go.transform.parent = this.UIGrid.transform;
 				go.transform.localPosition = Vector3.one;

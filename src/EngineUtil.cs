@@ -88,8 +88,8 @@ public class EngineUtil
         Vector3 terrainSize = collider.terrainData.size;
 
         Vector2 resolution;
-        resolution.x = (float)collider.terrainData.alphamapWidth;
-        resolution.y = (float)collider.terrainData.alphamapHeight;
+        resolution.x = collider.terrainData.alphamapWidth;
+        resolution.y = collider.terrainData.alphamapHeight;
 
         int mapX = (int)((position.x / terrainSize.x) * resolution.x + 0.5f);
         int mapZ = (int)((position.z / terrainSize.z) * resolution.y + 0.5f);
@@ -835,7 +835,7 @@ public class EngineUtil
     /// <summary>
     /// The layers a thrown projectile hits in a PVP match.
     /// </summary>
-    public const uint LAYER_WEAPON_PROJECTILE_HIT = (uint)ELayerMask.PVPShootLayers;
+    public const uint LAYER_WEAPON_PROJECTILE_HIT = ELayerMask.PVPShootLayers;
 
     /// <summary>
     /// Real seconds since startup.

@@ -84,9 +84,9 @@ public class EquipEnhanceLvlUpCtrl
 	private uint CalCuLevelUpTotalCost()
 	{
 		EquipItem cardItem = GameContext<EquipStore>.instance.GetFamilyFrontItem(EEquipExpFamily.ExpCard01);
-		uint card1MoneyCost = cardItem == null ? ItemLevelExp.Instance.DefaultCardCoinValue : (uint)cardItem.ItemMoneyValue;
+		uint card1MoneyCost = cardItem == null ? ItemLevelExp.Instance.DefaultCardCoinValue : cardItem.ItemMoneyValue;
 		cardItem = GameContext<EquipStore>.instance.GetFamilyFrontItem(EEquipExpFamily.ExpCard02);
-		uint card2MoneyCost = cardItem == null ? ItemLevelExp.Instance.DefaultCardCoinValue : (uint)cardItem.ItemMoneyValue;
+		uint card2MoneyCost = cardItem == null ? ItemLevelExp.Instance.DefaultCardCoinValue : cardItem.ItemMoneyValue;
 		return card1MoneyCost * expCardToUse[(int)EEquipExpFamily.ExpCard01]
 			+ card2MoneyCost * expCardToUse[(int)EEquipExpFamily.ExpCard02];
 	}
@@ -173,7 +173,7 @@ public class EquipEnhanceLvlUpCtrl
 	private void SetExpCardNumberLabel()
 	{
 		EquipItem card1 = GameContext<EquipStore>.instance.GetFamilyFrontItem(EEquipExpFamily.ExpCard01);
-		uint card1Count = card1 == null ? FARMING_STRING.NUMBER_ZERO : (uint)card1.StackCount;
+		uint card1Count = card1 == null ? FARMING_STRING.NUMBER_ZERO : card1.StackCount;
 		// Shows "picked / owned" once any card is picked, otherwise just the owned count.
 		if (expCardToUse[(int)EEquipExpFamily.ExpCard01] > FARMING_STRING.NUMBER_ZERO)
 			ui.CardLeftNumber1.text = string.Format("{0} / {1}", expCardToUse[(int)EEquipExpFamily.ExpCard01], card1Count);
@@ -181,7 +181,7 @@ public class EquipEnhanceLvlUpCtrl
 			ui.CardLeftNumber1.text = card1Count.ToString();
 
 		EquipItem card2 = GameContext<EquipStore>.instance.GetFamilyFrontItem(EEquipExpFamily.ExpCard02);
-		uint card2Count = card2 == null ? FARMING_STRING.NUMBER_ZERO : (uint)card2.StackCount;
+		uint card2Count = card2 == null ? FARMING_STRING.NUMBER_ZERO : card2.StackCount;
 		if (expCardToUse[(int)EEquipExpFamily.ExpCard02] > FARMING_STRING.NUMBER_ZERO)
 			ui.CardLeftNumber2.text = string.Format("{0} / {1}", expCardToUse[(int)EEquipExpFamily.ExpCard02], card2Count);
 		else
@@ -216,7 +216,7 @@ public class EquipEnhanceLvlUpCtrl
 			return;
 		}
 		EquipItem card = GameContext<EquipStore>.instance.GetFamilyFrontItem(expCardType);
-		availableExpCard = card == null ? FARMING_STRING.NUMBER_ZERO : (uint)card.StackCount;
+		availableExpCard = card == null ? FARMING_STRING.NUMBER_ZERO : card.StackCount;
 		if (availableExpCard <= FARMING_STRING.NUMBER_ZERO)
 		{
 			return;
@@ -282,7 +282,7 @@ public class EquipEnhanceLvlUpCtrl
 		}
 
 		EquipItem card = GameContext<EquipStore>.instance.GetFamilyFrontItem(family);
-		uint availableCardNumber = card == null ? FARMING_STRING.NUMBER_ZERO : (uint)card.StackCount;
+		uint availableCardNumber = card == null ? FARMING_STRING.NUMBER_ZERO : card.StackCount;
 		if (availableCardNumber <= FARMING_STRING.NUMBER_ZERO)
 		{
 			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
@@ -504,10 +504,10 @@ public class EquipEnhanceLvlUpCtrl
 		int ret = FARMING_STRING.NUMBER_ZERO; // 方法默认返回值
 		int cardMoneyValue = (int)card.ItemMoneyValue;
 		int gold = (int)GameContext<InventoryData>.instance.Coin;
-		for (int i = FARMING_STRING.NUMBER_ZERO; i <= (uint)card.StackCount; ++i) 
+		for (int i = FARMING_STRING.NUMBER_ZERO; i <= card.StackCount; ++i) 
 		{
 			
-			if ((uint)card.StackCount <= FARMING_STRING.NUMBER_ZERO)
+			if (card.StackCount <= FARMING_STRING.NUMBER_ZERO)
 			{
 				break;
 			}

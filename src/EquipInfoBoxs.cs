@@ -237,7 +237,7 @@ public class EquipInfoBoxs : EndlessItem
     public void OnEnhanceLevelUpClick()
     {
         // The look-up request is sent before the enhance view opens on the same item.
-        EquipStore.SendLookUpEnhance((ulong)data.equipId);
+        EquipStore.SendLookUpEnhance(data.equipId);
         BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().BeginEnhanceWithEquip(data);   //返还的装备强化
     }
 

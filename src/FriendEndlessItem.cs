@@ -140,7 +140,7 @@ public class FriendEndlessItem : EndlessItem
             // Unsigned countdown: with energyRemainTime 100 and now 98, this shows 3 - (98 - 100)
             // wraps 98 - 100 to a huge value first; the result is 3 + 2 = 5 only through unsigned
             // wraparound.
-            ShowTime((uint)3 - ((uint)DateTimeUtil.GetServerUnixTimeNow() - Info.energyRemainTime));
+            ShowTime(3 - ((uint)DateTimeUtil.GetServerUnixTimeNow() - Info.energyRemainTime));
         }
     }
 
@@ -219,14 +219,14 @@ public class FriendEndlessItem : EndlessItem
     {
         // 0 accepts and 1 rejects; the entry is removed locally right away without waiting for the
         // server reply.
-        ChatRequester.RequestOperatFriend(Info.Cid, (byte)0);
+        ChatRequester.RequestOperatFriend(Info.Cid, 0);
         GameContext.GetInstance().DeleteFriend(Info.Cid);
         BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().UpdateEffect();
     }
     
     public void OnClickNoAgreeBtn()
     {
-        ChatRequester.RequestOperatFriend(Info.Cid, (byte)1);
+        ChatRequester.RequestOperatFriend(Info.Cid, 1);
         GameContext.GetInstance().DeleteFriend(Info.Cid);
         BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().UpdateEffect();
     }

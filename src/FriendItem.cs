@@ -152,12 +152,12 @@ public class FriendItem : UIGridChildItem
     public void OnClickAgreeBtn()
     {
         // 0 accepts and 1 rejects; unlike the endless list, the entry is not removed locally.
-        ChatRequester.RequestOperatFriend(Info.Cid, (byte)0);
+        ChatRequester.RequestOperatFriend(Info.Cid, 0);
     }
 
     public void OnClickNoAgreeBtn()
     {
-        ChatRequester.RequestOperatFriend(Info.Cid, (byte)1);
+        ChatRequester.RequestOperatFriend(Info.Cid, 1);
     }
 
     public void OnClickRequestBtn()

@@ -17,7 +17,7 @@ public class ItemTypeUtil
     public static ItemType ParseItemType(int itemTypeId)
     {
         // The uint cast keeps the bit pattern, so negative ints decode through their high bits.
-        return (ItemType)ParseItemType((uint)itemTypeId);
+        return ParseItemType((uint)itemTypeId);
     }
 
     /// <summary>

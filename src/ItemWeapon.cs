@@ -602,7 +602,7 @@ public class ItemWeapon
 					// Pet damage is scaled by SpawnDelay, then a level bonus is added. The level
 					// is divided as an unsigned integer before the float conversion, so the
 					// remainder is dropped.
-					Damage = petItem.GetDamage() * petCache.SpawnDelay + (float)(GameContext.GetPlayerData().GetLevel() / (uint)ConstantTable.GetInt(83284));
+					Damage = petItem.GetDamage() * petCache.SpawnDelay + GameContext.GetPlayerData().GetLevel() / (uint)ConstantTable.GetInt(83284);
 					ShootInterval = petItem.GetShootInterval();
 					WeapCriticalHitRate = petItem.GetCriticalHitRate();
 					CartridgeCapacity = (int)petItem.GetCartridgeCapacity();

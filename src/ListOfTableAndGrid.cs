@@ -139,7 +139,7 @@ public class ListOfTableAndGrid : MonoBehaviour, ObNPMemberBase
     }
     private GameObject CreateItem()
     {
-        GameObject item = GameObject.Instantiate(ItemPrefab) as GameObject;
+        GameObject item = GameObject.Instantiate(ItemPrefab);
 
         if (item == null)
         {

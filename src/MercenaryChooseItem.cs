@@ -79,15 +79,15 @@ public partial class MercenaryChooseItem : EndlessItem
 
             if (mChosenPetPos == EEquipPos.PetPos1 && equip1 != null)
             {
-                ChatRequester.WearEquip(equip1.BagPos, (EEquipPos)(uint)(mEquip.EquipPos));
+                ChatRequester.WearEquip(equip1.BagPos, (EEquipPos)mEquip.EquipPos);
             }
             if (mChosenPetPos == EEquipPos.PetPos2 && equip2 != null)
             {
-                ChatRequester.WearEquip(equip2.BagPos, (EEquipPos)(uint)(mEquip.EquipPos));
+                ChatRequester.WearEquip(equip2.BagPos, (EEquipPos)mEquip.EquipPos);
             }
             if (mChosenPetPos == EEquipPos.PetPos3 && equip3 != null)
             {
-                ChatRequester.WearEquip(equip3.BagPos, (EEquipPos)(uint)(mEquip.EquipPos));
+                ChatRequester.WearEquip(equip3.BagPos, (EEquipPos)mEquip.EquipPos);
             }
 
             ChatRequester.WearEquip(mEquip.BagPos, mChosenPetPos);

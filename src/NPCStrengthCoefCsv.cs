@@ -95,7 +95,7 @@ public class NPCStrengthCoefCsv
         NPCStrengthCoefData max_data = may_param_lst[0];
 
         // Weight toward min_data: with min 100, max 200 and strength 150, theta is 0.5.
-        float theta = min_data.BattleStrength == max_data.BattleStrength ? 1f : (float)(strength - max_data.BattleStrength) / (float)(min_data.BattleStrength - max_data.BattleStrength);
+        float theta = min_data.BattleStrength == max_data.BattleStrength ? 1f : (strength - max_data.BattleStrength) / (float)(min_data.BattleStrength - max_data.BattleStrength);
         NPCStrengthIntervalData low_data = NPCStrengthIntervalCsv.Instance.GetLowBound(strength);
         NPCStrengthIntervalData up_data = NPCStrengthIntervalCsv.Instance.GetUpBound(strength);
 

@@ -108,7 +108,7 @@ public class NoEndRankItem : EndlessItem
                 lastWeekScore.SetActive(true);
                 changeColor.color = new Color32(255, 65, 65, 255);
                 newScore.SetActive(true);
-                tempIndex = (int)Mathf.Abs(tempIndex);
+                tempIndex = Mathf.Abs(tempIndex);
                 historyScore.text = item.mRankValue.ToString();
                 lastWeekNumber.text = item.mRankValue.ToString();
                 RankIndex.text = (tempIndex).ToString();

@@ -305,7 +305,7 @@ public class NormalList : MonoBehaviour
 
     private UIGridChildItem CreateItem()
     {
-        GameObject item = GameObject.Instantiate(mItemPrefab) as GameObject;
+        GameObject item = GameObject.Instantiate(mItemPrefab);
 
         if (item == null)
         {

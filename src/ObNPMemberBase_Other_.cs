@@ -112,15 +112,15 @@ public class WeekNoEndRankData : IEndlessDataProvider
     /// </summary>
     public WeekNoEndRankData(SPlayerInfoRankWeekNode node)
     {
-        mRank = (sbyte)node.mRankIndex;
-        mRankValue = (uint)node.mRankValue;
+        mRank = node.mRankIndex;
+        mRankValue = node.mRankValue;
         mCid = (int)node.mCid;
     }
 
     public WeekNoEndRankData(SPlayerInfoRankWeekNode node, int value)
     {
         mRank = (sbyte)value;
-        mRankValue = (uint)node.mRankValue;
+        mRankValue = node.mRankValue;
         mCid = (int)node.mCid;
     }
 

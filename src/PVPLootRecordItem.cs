@@ -184,7 +184,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
         if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().IsForeground())
         {
             // Tab 0 lists attack records and tab 1 lists defence records.
-            if ((int)BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().recordTab == 0)
+            if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().recordTab == 0)
             {
                 BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().mRobAttackRecordInfoEX();
                 return;

@@ -463,7 +463,7 @@ public class PlayerModule : ObNPMemberBase, IInputProcessor
 
         InputResponser.SetProcessor(projectile);
 
-        CameraController.Instance.SetTargetBehaviour((EntityPlan)projectile.CameraBehaviour);
+        CameraController.Instance.SetTargetBehaviour(projectile.CameraBehaviour);
         CameraController.Instance.SetAimingFOV(ConstantTable.GetFloat(43042), ConstantTable.GetFloat(43046), ConstantTable.GetFloat(43050));
     }
 

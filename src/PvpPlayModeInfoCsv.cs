@@ -40,7 +40,7 @@ public class PvpPlayModeInfoCsv : CSVData.CSVBase<PvpPlayModeInfoCsv> {
 
 			// Dictionary.Add throws on a repeated Index, so duplicate indices in the table abort
 			// loading.
-			modes.Add ((uint)data.Index, data);
+			modes.Add (data.Index, data);
 		}
 	}
 

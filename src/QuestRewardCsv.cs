@@ -47,7 +47,7 @@ public class QuestRewardCsv
                     if (nodes[i].mUid == 0 || nodes[i].mCount == 0) continue;
                     RewardTypeIds.Add(ItemTypeUtil.ItemULidToTypeId(nodes[i].mUid));
                     RewardUlIds.Add(nodes[i].mUid);
-                    RewardNumbers.Add((uint)nodes[i].mCount);
+                    RewardNumbers.Add(nodes[i].mCount);
                 }
             }
         }

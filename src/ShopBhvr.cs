@@ -14,13 +14,13 @@ public class ShopBhvr : UIBehavior
     /// <summary>The shop tab an item comes from (ShopPanel.SelectedIndex): the one selling mercenary cards.</summary>
     public enum Source
     {
-        Fragment = (int)Define.EquipMercenaryCardType,
+        Fragment = Define.EquipMercenaryCardType,
     }
 
     /// <summary>The enhance tab's sub-tab (ShopPanel.CurrentGiftBagType, EJumpShop): the mercenaries'.</summary>
     public enum Category
     {
-        ItemMercenary = (int)EJumpShop.EJump_ShopMercenary,
+        ItemMercenary = EJumpShop.EJump_ShopMercenary,
     }
 
     public UIToggle[] ChoosePanleToggle;

@@ -67,7 +67,7 @@ public class TransbleSlider : MonoBehaviour
                 float percent = timePassed / duration;
                 // E.g. 400 px at half the duration gives a 200 px foreground while Slider.value
                 // reaches half of sliderValue.
-                int fw = (int)((float)sliderSizeInPixel * percent);
+                int fw = (int)(sliderSizeInPixel * percent);
                 Slider.foregroundWidget.width = fw;
                 Slider.value = percent * sliderValue;
 

@@ -12,7 +12,7 @@ public struct SZoneListPubNode
 	{
 		this.mZonePubState = (byte)(this.mZonePubStateAndPush & (byte)Gameplay.ConstantTable.GetInt(19188u));
 		// The shift runs before the mask because >> binds tighter than &.
-		this.mZonePushState = (byte)(this.mZonePubStateAndPush >> (int)Gameplay.ConstantTable.GetInt(19192u) & (byte)Gameplay.ConstantTable.GetInt(19196u));
+		this.mZonePushState = (byte)(this.mZonePubStateAndPush >> Gameplay.ConstantTable.GetInt(19192u) & (byte)Gameplay.ConstantTable.GetInt(19196u));
 	}
 
 	public uint mZoneId;
@@ -36,7 +36,7 @@ public struct SZoneListPriNode
 	public void EnterStateAndHasRoleState()
 	{
 		// The shift happens first, then the mask keeps the field bits.
-		this.mEnterState = (byte)(this.mZonePriState >> (int)Gameplay.ConstantTable.GetInt(19224u) & (byte)Gameplay.ConstantTable.GetInt(19228u));
+		this.mEnterState = (byte)(this.mZonePriState >> Gameplay.ConstantTable.GetInt(19224u) & (byte)Gameplay.ConstantTable.GetInt(19228u));
 		this.mHasRoleState = (byte)(this.mZonePriState & (byte)Gameplay.ConstantTable.GetInt(19232u));
 	}
 

@@ -165,7 +165,7 @@ public class WeaponConpareInfoWin : MonoBehaviour
 		Accurate = ItemInfo.GetSkill3();
 		CirticalStrike = ItemInfo.GetSkill4();
 		Penetrate = ItemInfo.GetSkill5();
-		Clip = (float)ItemInfo.GetStrenLevel();
+		Clip = ItemInfo.GetStrenLevel();
 		Reloading = ItemInfo.GetSkill6();
 		NumberOfBullets = ItemInfo.GetSkill7();
 		Regain = ItemInfo.GetSkill8();

@@ -37,7 +37,7 @@ namespace Game.Tests
             Input("click SelectPropsBhvr/BeginBtn");
             GamePlay gamePlay = GameFlow.GetInstance().GetGamePlay();
             Assert.NotNull(gamePlay);
-            Assert.Equal(1001, (int)gamePlay.OutlandInfo.OutlandID);
+            Assert.Equal(1001, gamePlay.OutlandInfo.OutlandID);
             Assert.Equal(CSVData.MapCSV.Instance.GetItem(gamePlay.GetMapId()).MapName, gamePlay.LevelMap);
             Assert.False(Open<MainMapWindow>());
 

@@ -152,7 +152,7 @@ namespace BaseData
         {
             if (this.IsInDiscount() && (this.DisCountPrice < this.OriginalPrice))
             {
-                return UILogicUtil.GetDiscountString((float) this.DisCountPrice, (float) this.OriginalPrice);
+                return UILogicUtil.GetDiscountString(this.DisCountPrice, this.OriginalPrice);
             }
             return null;
         }
@@ -227,16 +227,16 @@ namespace BaseData
             // These fields are written before the table checks. On a false return the entry is
             // partly filled and should not be displayed.
             this.Index = (int) node.mShopItemId;
-            this.DisCountPrice = (uint) node.mDiscountPrice;
-            this.DiscountBeginTime = (uint) node.mDiscountBeginTime;
-            this.DiscountDeadline = (uint) node.mDiscountDeadline;
+            this.DisCountPrice = node.mDiscountPrice;
+            this.DiscountBeginTime = node.mDiscountBeginTime;
+            this.DiscountDeadline = node.mDiscountDeadline;
             this.AdvFlag = node.mAdvFlag;
             ShopItemCSV.ShopItemData item = ShopItemCSV.Instance.GetItem(this.Index);
             if (item == null)
             {
                 return false;
             }
-            this.ItemULid = (uint) item.ULId;
+            this.ItemULid = item.ULId;
             // The type id comes from the ULid and must be set before the ItemData lookup.
             this.ItemTypeId = ItemTypeUtil.ItemULidToTypeId(this.ItemULid);
             this.ItemData = ItemBaseCsv.Instance.GetItemData(this.ItemTypeId);
@@ -271,7 +271,7 @@ namespace BaseData
             this.AdvFlag = 0;
             this.ItemULid = itemULId;
             this.ItemTypeId = ItemTypeUtil.ItemULidToTypeId(this.ItemULid);
-            this.ItemData = (Gameplay.ItemBaseData)ItemBaseCsv.Instance.GetItemData(this.ItemTypeId);
+            this.ItemData = ItemBaseCsv.Instance.GetItemData(this.ItemTypeId);
             if (this.ItemData == null)
             {
                 return false;

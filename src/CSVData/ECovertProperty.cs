@@ -9,6 +9,6 @@ namespace CSVData
     {
         ECovertProperty_EVPBase = EPropertyType.EPT_Max - 1,
         ECovertProperty_Error13 = EEquipAccuracy.Jump4_6,
-        ECovertProperty_Recoil4 = (int)NetGame.Data.RecoilProperty.B_Crouch_ChangeDirProb
+        ECovertProperty_Recoil4 = NetGame.Data.RecoilProperty.B_Crouch_ChangeDirProb
     }
 }

@@ -461,8 +461,8 @@ namespace CSVData
         public uint GetTreasureBoxUniqueId()
         {
             // The id is built from fixed parts, so every call gives the same value.
-            return (uint) ItemTypeUtil.MakeItemUniqueId((uint) ClassId.Metarial, (uint) MATERIAL_TYPE.EXPEND,
-                (uint) MATERIAL_FAMILY.GOZZ_EXP, 0, EEquipStar.EES1, (uint) MATERIAL_ITEM.XYZP_LING);
+            return ItemTypeUtil.MakeItemUniqueId((uint)ClassId.Metarial, (uint)MATERIAL_TYPE.EXPEND,
+                (uint)MATERIAL_FAMILY.GOZZ_EXP, 0, EEquipStar.EES1, (uint)MATERIAL_ITEM.XYZP_LING);
         }
 
         /// <summary>

@@ -109,9 +109,9 @@ namespace CSVData
                 var itemInfo = items[0].Split('_');
                 var itemId = CastUtil.ParseUint(itemInfo[0]);
                 data.ItemULid = itemId;
-                data.ItemTypeId = (uint)(ItemTypeUtil.ItemULidToTypeId(data.ItemULid));
-                data.ItemStar = (uint)(ItemTypeUtil.GetStarByItemULid(data.ItemULid));
-                data.ItemLevel = (uint)(ItemTypeUtil.GetLevelByItemULid(data.ItemULid));
+                data.ItemTypeId = ItemTypeUtil.ItemULidToTypeId(data.ItemULid);
+                data.ItemStar = ItemTypeUtil.GetStarByItemULid(data.ItemULid);
+                data.ItemLevel = ItemTypeUtil.GetLevelByItemULid(data.ItemULid);
 
                 data.TimeLimit = CastUtil.ParseInt(row["TimeLimit"]);
 

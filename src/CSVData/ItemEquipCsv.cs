@@ -49,18 +49,18 @@ namespace CSVData
             {
                 ItemEquipData objData = new ItemEquipData();
 
-                objData.ItemEquipId = CastUtil.ParseUint(csvRow["ItemEquipId"], (uint)0);
+                objData.ItemEquipId = CastUtil.ParseUint(csvRow["ItemEquipId"], 0);
 
-                objData.ItemTypeId = CastUtil.ParseUint(csvRow["ItemTypeId"], (uint)0);
+                objData.ItemTypeId = CastUtil.ParseUint(csvRow["ItemTypeId"], 0);
 
                 // Star is given 1 as its default while the other numeric fields here get 0.
-                objData.Star = CastUtil.ParseByte(csvRow["Star"], (byte)1);
+                objData.Star = CastUtil.ParseByte(csvRow["Star"], 1);
 
-                objData.Hole = CastUtil.ParseByte(csvRow["Hole"], (byte)0);
+                objData.Hole = CastUtil.ParseByte(csvRow["Hole"], 0);
 
-                objData.ComponentType = CastUtil.ParseUint(csvRow["ComponentType"], (uint)0);
+                objData.ComponentType = CastUtil.ParseUint(csvRow["ComponentType"], 0);
 
-                objData.HoleEffect = (EEquipHoleEffect)CastUtil.ParseUint(csvRow["HoleEffect"], (uint)0);
+                objData.HoleEffect = (EEquipHoleEffect)CastUtil.ParseUint(csvRow["HoleEffect"], 0);
 
                 objData.RangeUI = CastUtil.ParseFloat(csvRow["RangeUI"], 0);
 
@@ -87,9 +87,9 @@ namespace CSVData
 
                 objData.Info = csvRow["Info"];
 
-                objData.MaxBulletCoef1 = CastUtil.ParseUint(csvRow["MaxBulletCoef1"], (uint)0);
+                objData.MaxBulletCoef1 = CastUtil.ParseUint(csvRow["MaxBulletCoef1"], 0);
 
-                objData.MaxBulletCoef2 = CastUtil.ParseUint(csvRow["MaxBulletCoef2"], (uint)0);
+                objData.MaxBulletCoef2 = CastUtil.ParseUint(csvRow["MaxBulletCoef2"], 0);
 
                 // The first six accuracy slots are always fixed at 0 and never read from the CSV.
                 // Only the slots below come from data.
@@ -431,14 +431,14 @@ namespace CSVData
         /// </summary>
         public float GetFullPowerByHole(uint itemTypeId, int hole)
         {
-            return this.GetPower(itemTypeId, (uint)CommonEquipData.maxStarCount, (uint)CommonEquipData.maxLevelCount, (uint)hole);
+            return this.GetPower(itemTypeId, CommonEquipData.maxStarCount, CommonEquipData.maxLevelCount, (uint)hole);
         }
 
         public float GetPerHoleFullPower(ShopItemData item, int i)
         {
             // The shop item's ULid is converted to an item type id. The star and level are always
             // the configured maxima, never the item's own values.
-            return this.GetPower(ItemTypeUtil.ItemULidToTypeId(item.ItemULid), (uint)CommonEquipData.maxStarCount, (uint)CommonEquipData.maxLevelCount, (uint)i);
+            return this.GetPower(ItemTypeUtil.ItemULidToTypeId(item.ItemULid), CommonEquipData.maxStarCount, CommonEquipData.maxLevelCount, (uint)i);
         }
     }
 }

@@ -46,9 +46,9 @@ namespace CSVData
             {
                 ItemLevelExpData exp_data = new ItemLevelExpData()
                 {
-                    Level = CastUtil.ParseUint(csvRow["Level"], (uint)0),
-                    NeedExp = CastUtil.ParseUint(csvRow["NeedExp"], (uint)0),
-                    CostCoin = CastUtil.ParseUint(csvRow["CostCoin"], (uint)0)
+                    Level = CastUtil.ParseUint(csvRow["Level"], 0),
+                    NeedExp = CastUtil.ParseUint(csvRow["NeedExp"], 0),
+                    CostCoin = CastUtil.ParseUint(csvRow["CostCoin"], 0)
                 };
                 ++count;
                 // A repeated Level value makes Dictionary.Add throw.

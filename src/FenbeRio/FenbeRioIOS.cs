@@ -126,7 +126,7 @@ namespace FenbeRio
         /// </summary>
         public override long GetAvailableDiskSpace()
         {
-            return (long)0;
+            return 0;
         }
 
         public override bool SetSkipBackup(string path)

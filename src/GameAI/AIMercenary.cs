@@ -162,7 +162,7 @@ public class AIMercenary : AIPawn, IShowPawnName
     public override void PlayFire(bool isLoop)
     {
         base.PlayFire(isLoop);
-        playerEntity.UseComponent.DispatchBehaviour((EntityBehaviour)BehaviorEventFactory.CreateFireEvent(Transform.forward, null));
+        playerEntity.UseComponent.DispatchBehaviour(BehaviorEventFactory.CreateFireEvent(Transform.forward, null));
     }
 
     public override Vector3 GetViewDirection(Vector3 punchAngle)
@@ -290,9 +290,9 @@ public class AIMercenary : AIPawn, IShowPawnName
                 if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary01)
                 {
                     m_skillItemList[0] = cpdi0.Equipment.GetSkill0();
-                    arr_star[0] = (uint)cpdi0.Equipment.GetStar();
+                    arr_star[0] = cpdi0.Equipment.GetStar();
                     m_skillItemList[1] = cpdi0.Equipment.GetSkill1();
-                    arr_star[1] = (uint)cpdi0.Equipment.GetStar();
+                    arr_star[1] = cpdi0.Equipment.GetStar();
                 }
             }
             EquipSlotData cpdi1 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[1];
@@ -301,9 +301,9 @@ public class AIMercenary : AIPawn, IShowPawnName
                 if (cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary02)
                 {
                     m_skillItemList[0] = cpdi1.Equipment.GetSkill0();
-                    arr_star[0] = (uint)cpdi1.Equipment.GetStar();
+                    arr_star[0] = cpdi1.Equipment.GetStar();
                     m_skillItemList[1] = cpdi1.Equipment.GetSkill1();
-                    arr_star[1] = (uint)cpdi1.Equipment.GetStar();
+                    arr_star[1] = cpdi1.Equipment.GetStar();
                 }
             }
             EquipSlotData cpdi2 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[2];
@@ -312,9 +312,9 @@ public class AIMercenary : AIPawn, IShowPawnName
                 if (cpdi2.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary03)
                 {
                     m_skillItemList[0] = cpdi2.Equipment.GetSkill0();
-                    arr_star[0] = (uint)cpdi2.Equipment.GetStar();
+                    arr_star[0] = cpdi2.Equipment.GetStar();
                     m_skillItemList[1] = cpdi2.Equipment.GetSkill1();
-                    arr_star[1] = (uint)cpdi2.Equipment.GetStar();
+                    arr_star[1] = cpdi2.Equipment.GetStar();
                 }
             }
         }
@@ -326,9 +326,9 @@ public class AIMercenary : AIPawn, IShowPawnName
                 if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary01)
                 {
                     m_skillItemList[0] = cpdi0.Equipment.GetSkill0();
-                    arr_star[0] = (uint)cpdi0.Equipment.GetStar();
+                    arr_star[0] = cpdi0.Equipment.GetStar();
                     m_skillItemList[1] = cpdi0.Equipment.GetSkill1();
-                    arr_star[1] = (uint)cpdi0.Equipment.GetStar();
+                    arr_star[1] = cpdi0.Equipment.GetStar();
                 }
                 
             }
@@ -338,9 +338,9 @@ public class AIMercenary : AIPawn, IShowPawnName
                 if(cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary02)
                 {
                     m_skillItemList[0] = cpdi1.Equipment.GetSkill0();
-                    arr_star[0] = (uint)cpdi1.Equipment.GetStar();
+                    arr_star[0] = cpdi1.Equipment.GetStar();
                     m_skillItemList[1] = cpdi1.Equipment.GetSkill1();
-                    arr_star[1] = (uint)cpdi1.Equipment.GetStar();
+                    arr_star[1] = cpdi1.Equipment.GetStar();
                 }
                 
             }

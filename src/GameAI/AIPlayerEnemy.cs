@@ -657,10 +657,10 @@ namespace GameAI
                 if (skillItem0.HasSkillItem())
                 {
                     mercenarySkillItem[0] = skillItem0.Equipment.GetMercenarySkill();
-                    mercenarySkillItemSlotLevel[0] = ((EquipItem)skillItem0.Equipment).GetLevyItemSlotLevel();
+                    mercenarySkillItemSlotLevel[0] = skillItem0.Equipment.GetLevyItemSlotLevel();
 					
                     mercenarySkillItem[1] = skillItem0.Equipment.GetMercenarySkill2();
-                    mercenarySkillItemSlotLevel[1] = ((EquipItem)skillItem0.Equipment).GetLevyItemSlotLevel();
+                    mercenarySkillItemSlotLevel[1] = skillItem0.Equipment.GetLevyItemSlotLevel();
                 }
             }
           
@@ -670,10 +670,10 @@ namespace GameAI
                 if (skillItem1.HasSkillItem())
                 {
                     mercenarySkillItem[2] = skillItem1.Equipment.GetMercenarySkill();
-                    mercenarySkillItemSlotLevel[2] = ((EquipItem)skillItem1.Equipment).GetLevyItemSlotLevel();
+                    mercenarySkillItemSlotLevel[2] = skillItem1.Equipment.GetLevyItemSlotLevel();
 					
                     mercenarySkillItem[3] = skillItem1.Equipment.GetMercenarySkill2();
-                    mercenarySkillItemSlotLevel[3] = ((EquipItem)skillItem1.Equipment).GetLevyItemSlotLevel();
+                    mercenarySkillItemSlotLevel[3] = skillItem1.Equipment.GetLevyItemSlotLevel();
                 }
             }
 

@@ -81,12 +81,12 @@ namespace GameAI
             playerEntity.RotMdl = null;
             Transform current;
             Transform[] array = ChildTransforms;
-            for (int i = 0; i < (int)array.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
                 current = array[i];
                 // The first-character check skips the full string compare for most names. It also
                 // throws on a bone with an empty name.
-                if ((((int)current.name[0]) == 'b')
+                if ((current.name[0] == 'b')
                     && (string.Equals(current.name, "b_gan_zidan")))
                 {
                     Muzzle = current;

@@ -153,7 +153,7 @@ namespace GameAI
         {
             base.PlayFire(isLoop);
 
-            playerEntity.Brain.AddBehaviour((EntityBehaviour)BehaviorEventFactory.CreateFire(Transform.forward, null));
+            playerEntity.Brain.AddBehaviour(BehaviorEventFactory.CreateFire(Transform.forward, null));
         }
         
         public override Vector3 GetViewDirection(Vector3 punchAngle)

@@ -92,7 +92,7 @@ namespace GameAI
         {
             base.PlayFire (isLoop);
             // Every fire also sends a behaviour event along the unit's forward direction.
-            playerEntity.Behavior.efx ((EntityBehaviour)BehaviorEventFactory.ekq (Transform.forward, null));
+            playerEntity.Behavior.efx (BehaviorEventFactory.ekq(Transform.forward, null));
 		}
 
         public override UnityEngine.Vector3 GetViewDirection (Vector3 punchAngle)

@@ -122,7 +122,7 @@ namespace GameAI
         {
             base.PlayFire(isLoop);
 
-            playerEntity.Brain.AddBehaviour((EntityBehaviour)BehaviorEventFactory.CreateFire(Transform.forward, null));
+            playerEntity.Brain.AddBehaviour(BehaviorEventFactory.CreateFire(Transform.forward, null));
         }
 
         public void LateUpdate()

@@ -106,7 +106,7 @@ namespace GameAI
         private List<GameBase.PawnBase> Spawn(Vector3 pos, float damage)
         {
             // 产生特效
-            GameObject go = Instantiate(effectTemplate, pos, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(effectTemplate, pos, Quaternion.identity);
 
             // 获得boxCollider
             BoxCollider box = go.AddComponent<BoxCollider>();

@@ -61,7 +61,7 @@ namespace GameAI
 					{
 						offsetUp = inRadius;
 					}
-					position = this.Position + Transform.forward * step * (float)i + Transform.right * offsetRight + Transform.up * offsetUp;
+					position = this.Position + Transform.forward * step * i + Transform.right * offsetRight + Transform.up * offsetUp;
 				}
 				// Key times grow in step with i, so evenly spaced points also get evenly spaced
 				// times.

@@ -495,7 +495,7 @@ namespace GameBase
             PlayerController controller = GameLevel.hrl<PlayerController>(null,
                                                 Vector3.zero,
                                                 Quaternion.identity,
-                                                false, null) as PlayerController;
+                                                false, null);
             controller.Cid = ticket.mCid;
             controller.BehindView = true;
 
@@ -634,7 +634,7 @@ namespace GameBase
                     {
                         if (!(aipawn is AInpc) &&
                             ((int)aipawn.mCampIndex != 2) &&
-                            ((int)aipawn.mCampIndex != 0))
+                            (aipawn.mCampIndex != 0))
                         {
                             aipawn.KilledBySystem(attackerType);
                         }
@@ -786,7 +786,7 @@ namespace GameBase
 
         protected void LoadPveMapRes()
         {
-            GameLevel.hrl().PVELoadMapRes((int)outlandInfo.OutlandID, outlandInfo.OutlandID);
+            GameLevel.hrl().PVELoadMapRes(outlandInfo.OutlandID, outlandInfo.OutlandID);
         }
 
         public void OutlandLevelSucceed()
@@ -924,14 +924,14 @@ namespace GameBase
         {
             CSVTable table = CSVTableBundle.Load("OutlandLevelCfgcsv");
             // The Mapname column is parsed as a base-10 integer map id for this outland's row.
-            int id = CastUtil.ParseInt(table[(int)outlandInfo.OutlandID]["Mapname"], 10);
+            int id = CastUtil.ParseInt(table[outlandInfo.OutlandID]["Mapname"], 10);
             return id;
         }
 
         public string GetGamePlayPrefab()
         {
             CSVTable table = CSVTableBundle.Load("OutlandLevelCfgcsv");
-            string gpPrefabPath = table[(int)outlandInfo.OutlandID]["OutlandAsset"];
+            string gpPrefabPath = table[outlandInfo.OutlandID]["OutlandAsset"];
             return gpPrefabPath;
         }
 
@@ -1017,7 +1017,7 @@ namespace GameBase
 
         protected void StartLevelLogic()
         {
-            GameLevel.hrl().PVELoadLogic((int)outlandInfo.OutlandID, outlandInfo.OutlandID);
+            GameLevel.hrl().PVELoadLogic(outlandInfo.OutlandID, outlandInfo.OutlandID);
             CreateMercenariesForOutland();
 
             // The start time uses real time, so it is not affected by Time.timeScale.
@@ -1130,7 +1130,7 @@ namespace GameBase
 
         protected void ActivateSpawnPoints(SecureInt roundCounter)
         {
-            GameLevel.hrl().NpcSpawnPointHost.ActiveByStep((int)outlandInfo.OutlandID, roundCounter);
+            GameLevel.hrl().NpcSpawnPointHost.ActiveByStep(outlandInfo.OutlandID, roundCounter);
         }
 
         public void OnPawnDead(PlayerPawnBase pawn)
@@ -1306,7 +1306,7 @@ namespace GameBase
                     {
                         if (!GameContext.awo().njk().MercenaryAlive1)
                         {
-                            if (GameContext.awo().njk().OutlandId > (int)Table.EnumOutland.FairyLand)
+                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1320,7 +1320,7 @@ namespace GameBase
                     {
                         if (!GameContext.awo().njk().MercenaryAlive2)
                         {
-                            if (GameContext.awo().njk().OutlandId > (int)Table.EnumOutland.FairyLand)
+                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1336,7 +1336,7 @@ namespace GameBase
                     {
                         if (!GameContext.awo().njk().MercenaryAlive3)
                         {
-                            if (GameContext.awo().njk().OutlandId > (int)Table.EnumOutland.FairyLand)
+                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }

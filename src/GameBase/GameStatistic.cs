@@ -254,7 +254,7 @@ namespace GameBase
                     {
                         starsCount += 1;
                         // Bit flags are built from i counted from POS_FIRST: star i is bit i.
-                        achievFlags |= ( 1 << (int)( i - AchievePos.POS_FIRST ) );
+                        achievFlags |= ( 1 << i - AchievePos.POS_FIRST);
                     }
                 }
             }
@@ -282,7 +282,7 @@ namespace GameBase
                 }
                 else
                 {
-                    s.Kind = (byte)0;
+                    s.Kind = 0;
                     AnalyticsTools.TriggerOutlandStatus( OutlandId.ToString(), GameAnalytics.OutlandType.OTHER, OutlandStatus.Completed );
                 }
             }
@@ -297,7 +297,7 @@ namespace GameBase
                 int mapId;
                 if ( GamePlay.Instance != null )
                 {
-                    mapId = (int)gameInstance.OutlandInfo.MapId;
+                    mapId = gameInstance.OutlandInfo.MapId;
                     // Here Kind carries the round counter truncated to a byte, for example round
                     // 300 is sent as 44.
                     s.Kind = (byte)SecureInt.CastToInt( GamePlay.Instance.RoundCounter );
@@ -305,7 +305,7 @@ namespace GameBase
                 else
                 {
                     mapId = OutlandId;
-                    s.Kind = (byte)0;
+                    s.Kind = 0;
                 }
                 ENoEndType noEndType = CSVData.Outland.Instance.GetOutlandDataById( mapId ).NoEndDiff;
                 if ( noEndType == ENoEndType.GUIDE )
@@ -342,7 +342,7 @@ namespace GameBase
             List<GameItem> gainItems = mCostObj[(int)StatCostType.EItem] as List<GameItem>;
             if ( gainItems == null )
             {
-                s.ItemUseUpdate.mCount = (ushort)0;
+                s.ItemUseUpdate.mCount = 0;
             }
             else
             {
@@ -397,7 +397,7 @@ namespace GameBase
             ChatRequester.SendC2SPlayerInfoUpdate( EPlayerInfoTag.ePlayerInfo_EnterFuben_GameLogic, (ulong)serverEnumOutlandType );
             if ( mOutlandType == EOutlandType.EOUTLAND_ENDLESS )
             {
-                ChatRequester.SendC2SPlayerInfoUpdate( EPlayerInfoTag.ePlayerInfo_EnterFuben_RefreshWeaponPiece, (ulong)1 );
+                ChatRequester.SendC2SPlayerInfoUpdate( EPlayerInfoTag.ePlayerInfo_EnterFuben_RefreshWeaponPiece, 1);
             }
         }
 

@@ -281,7 +281,7 @@ namespace GameBase
             {
                 return (int)pool[Random.Range(0, pool.Count)].NpcId;
             }
-            float roll = Random.Range(0f, (float)total);
+            float roll = Random.Range(0f, total);
             foreach (GenNpcData entry in pool)
             {
                 if (roll < entry.NpcProb)

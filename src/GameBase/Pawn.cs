@@ -854,7 +854,7 @@ namespace GameBase
 				// Each equipped item adds its level divided by a configured divisor. Items at the
 				// excluded level add nothing. For example, levels 10 and 20 with a divisor of 100
 				// add 0.3.
-				sum += (float)SecureUInt.GetValue(sock.itemLevel) / ConstantTable.GetFloat(69635);
+				sum += SecureUInt.GetValue(sock.itemLevel) / ConstantTable.GetFloat(69635);
 			}
 			UseProperty.ScoreFactor += sum;
 		}
@@ -1257,7 +1257,7 @@ namespace GameBase
             Weapon weapon;
             foreach (Weapon item in CarryWeapons)
             {
-                weapon = item as Weapon;
+                weapon = item;
                 if (weapon != null)
                 {
                     AnimEventHandler handler = weapon.GetAnimEventHandler();
@@ -1324,7 +1324,7 @@ namespace GameBase
 		private static int CompareSelectWeapon(Weapon wea1,Weapon wea2)
 		{
 			// Sorts by ascending SelectSeq, and the lowest one wins. The list is sorted in place.
-			return (int)wea1.SelectSeq - (int)wea2.SelectSeq;
+			return wea1.SelectSeq - wea2.SelectSeq;
 		}
 
         public delegate void UseHpCallBack();

@@ -149,8 +149,8 @@ namespace GameBase
             // never starts a second load even if the first one yields nothing.
             if (pty.AppId != AppId)
             {
-                GetBundelUrl(pty.AppId, out mUrls[(int)prwCfg.pawnres.a_beibao], out mUrlsLow[(int)prwCfg.pawnres.a_beibao]);
-                int slot = (int)prwCfg.pawnres.a_beibao;
+                GetBundelUrl(pty.AppId, out mUrls[pawnres.a_beibao], out mUrlsLow[pawnres.a_beibao]);
+                int slot = pawnres.a_beibao;
                 if (mUrls[slot] == null && meshObjs[slot] != null)
                 {
                     GameObject.DestroyImmediate(meshObjs[slot]);
@@ -209,7 +209,7 @@ namespace GameBase
                 // Bone lookup is by name across every transform under the template, so the first
                 // match wins when names repeat.
                 Transform[] temp = templateMesh.GetComponentsInChildren<Transform>();
-                for (int i = 0; i < (int)pawnres.a_num; i++)
+                for (int i = 0; i < pawnres.a_num; i++)
                 {
                     if (mUrls[i] == null) continue;
                     Object obj = ResKit.ObjCache.GetObj(mUrls[i]);
@@ -277,7 +277,7 @@ namespace GameBase
             if (templateMesh != null)
             {
                 Transform[] temp = templateMesh.GetComponentsInChildren<Transform>();
-                for (int i = 0; i < (int)pawnres.a_num; i++)
+                for (int i = 0; i < pawnres.a_num; i++)
                 {
                     if (mUrlsLow[i] == null) continue;
                     Object obj = ResKit.ObjCache.GetObj(mUrlsLow[i]);
@@ -332,7 +332,7 @@ namespace GameBase
         public void InitByMeshT(GameObject[] meshT)
         {
             Transform[] temp = templateMesh.GetComponentsInChildren<Transform>();
-            for (int i = 0; i < (int)pawnres.a_num; i++)
+            for (int i = 0; i < pawnres.a_num; i++)
             {
                 if (meshT[i] == null) continue;
                 if (meshObjs[i] != null)
@@ -341,7 +341,7 @@ namespace GameBase
                     meshObjs[i] = null;
                 }
 
-                meshObjs[i] = (GameObject)GameObject.Instantiate(meshT[i]);
+                meshObjs[i] = GameObject.Instantiate(meshT[i]);
                 Vector3 pos = meshObjs[i].transform.position;
                 Quaternion rot = meshObjs[i].transform.rotation;
                 Vector3 vec = meshObjs[i].transform.localScale;

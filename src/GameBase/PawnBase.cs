@@ -305,7 +305,7 @@ namespace GameBase
 
 			if (weapon != null)
 			{
-				fSpeed *= 1.0f + (float)weapon.ItemWeapon.WeapAddSpeedFactor;
+				fSpeed *= 1.0f + weapon.ItemWeapon.WeapAddSpeedFactor;
 			}
 
 			fSpeed *= _moveSpeedFactor;

@@ -315,7 +315,7 @@ namespace GameBase
                         flag.Owner = OwnerPawn;
                         temp = new KeyValuePair<HitBoxPos, Collider>(flag.Pos, collider);
                         results.Add(temp);
-                        child.gameObject.layer = (int)GameLayer.Default;
+                        child.gameObject.layer = GameLayer.Default;
                     }
                     else
                     {
@@ -356,7 +356,7 @@ namespace GameBase
                 Collider[] cs = mParent.GetComponentsInChildren<Collider>();
                 if (ignore)
                 {
-                    if (mParent.gameObject.layer != (int)GameLayer.IgnoreRaycast)
+                    if (mParent.gameObject.layer != GameLayer.IgnoreRaycast)
                     {
                         mOldLayer = mParent.gameObject.layer;
                     }
@@ -367,10 +367,10 @@ namespace GameBase
                     {
                         if (c.gameObject.layer == mOldLayer)
                         {
-                            c.gameObject.layer = (int)GameLayer.IgnoreRaycast;
+                            c.gameObject.layer = GameLayer.IgnoreRaycast;
                         }
                     }
-                    else if (c.gameObject.layer == (int)GameLayer.IgnoreRaycast)
+                    else if (c.gameObject.layer == GameLayer.IgnoreRaycast)
                     {
                         c.gameObject.layer = mOldLayer;
                     }

@@ -409,7 +409,7 @@ namespace GameBase
             long tick1 = DateTime.UtcNow.Ticks;
             // TickCount is in milliseconds, so multiplying by 10000 puts it in the same 100 ns
             // units as DateTime.Ticks. For example, 3000 ms becomes 30,000,000 ticks.
-            long tick2 = ((long) Environment.TickCount) * 10000L;
+            long tick2 = Environment.TickCount * 10000L;
             int tickCount = 0;
             while (true)
             {
@@ -421,22 +421,22 @@ namespace GameBase
                 {
                     this.mProcessTick--;
                     tick1 = DateTime.UtcNow.Ticks;
-                    tick2 = ((long) Environment.TickCount) * 10000L;
+                    tick2 = Environment.TickCount * 10000L;
                 }
                 else
                 {
                     long frameEndTick = DateTime.UtcNow.Ticks;
-                    long offset = ((long) Environment.TickCount) * 10000L;
+                    long offset = Environment.TickCount * 10000L;
                     // Drift in 100 ns units. A 5000 threshold is 0.5 ms of disagreement between
                     // the two clocks since the last baseline.
-                    float tickDelta = Mathf.Abs((float) ((offset - tick2) - (frameEndTick - tick1)));
+                    float tickDelta = Mathf.Abs((offset - tick2) - (frameEndTick - tick1));
                     if (tickDelta > 5000f)
                     {
                         // The baselines are re-taken only on a mismatch. Without one, both clocks
                         // keep measuring from the older point.
                         tickCount++;
                         tick1 = DateTime.UtcNow.Ticks;
-                        tick2 = ((long) Environment.TickCount) * 10000L;
+                        tick2 = Environment.TickCount * 10000L;
                     }
                     // It takes more than 30 mismatches to flag the pawn dead. The counter resets
                     // only once the pawn is flagged, so mismatches keep adding up across the whole

@@ -319,7 +319,7 @@ namespace GameBase
                 pos = rh.point;
             }
 
-            bool vote = ((int)Gameplay.ConstantTable.ayn(71283) != 0);
+            bool vote = (Gameplay.ConstantTable.ayn(71283) != 0);
             // If any other pawn stands within the squared distance threshold of the spawn point,
             // the character is lifted by its height plus a margin so the two bodies do not
             // overlap.
@@ -331,7 +331,7 @@ namespace GameBase
                     {
                         if ((actor.transform.position - pos).sqrMagnitude <= Gameplay.ConstantTable.nif(71287))
                         {
-                            vote = ((int)Gameplay.ConstantTable.ayn(71291) != 0);
+                            vote = (Gameplay.ConstantTable.ayn(71291) != 0);
                             break;
                         }
                     }
@@ -436,7 +436,7 @@ namespace GameBase
 
             IsMoving = velocityCache.sqrMagnitude > Gameplay.ConstantTable.nif(71339);
 
-            MotorComponent.UpdateFunction(Gameplay.TimeSource.hgr(((int)Gameplay.ConstantTable.ayn(71343) != 0)));
+            MotorComponent.UpdateFunction(Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71343) != 0)));
 
 
             if (Dead)
@@ -445,7 +445,7 @@ namespace GameBase
             }
             else
             {
-                float used_time = Gameplay.TimeSource.hgr(((int)Gameplay.ConstantTable.ayn(71347) != 0));
+                float used_time = Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71347) != 0));
                 // The check on the elapsed time guards the division; a zero or tiny frame time
                 // gives zero velocity instead of an infinite value.
                 if (used_time > Gameplay.ConstantTable.nif(71351))
@@ -524,7 +524,7 @@ namespace GameBase
 
             float max_speed = GetMoveSpeed();
 
-            float used_time = Gameplay.TimeSource.hgr(((int)Gameplay.ConstantTable.ayn(71399) != 0));
+            float used_time = Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71399) != 0));
 
             // Friction applies only when no acceleration was set this frame; any input
             // acceleration leaves the velocity as it is.

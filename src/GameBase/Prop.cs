@@ -32,7 +32,7 @@ namespace GameBase
             }
             Count = (int)count;
             IconStr = item.BaseData.Icon;
-            if ((UnityEngine.Object)pawn == (UnityEngine.Object)null)
+            if (pawn == null)
             {
                 MaxCD = item.BaseData.CoolDown;
             }
@@ -62,7 +62,7 @@ namespace GameBase
             if (!PrepareInGame())
                 return false;
             Pawn pawn = Shortcut.GetMainChar() as Pawn;
-            if ((UnityEngine.Object)pawn != (UnityEngine.Object)null)
+            if (pawn != null)
             {
                 // When the task progress bar exists but is not in its usable state, the item goes
                 // to the pawn and is counted only if the pawn accepts it.
@@ -128,7 +128,7 @@ namespace GameBase
         public bool IsCanUse()
         {
             PlayerPawnBase pawn = Shortcut.GetMainChar();
-            if ((UnityEngine.Object)pawn == (UnityEngine.Object)null)
+            if (pawn == null)
                 return false;
             ItemType itemType = ItemTypeUtil.ParseItemType(ItemTypeId);
             // Medicare items skip the view target and weapon checks below.
@@ -137,9 +137,9 @@ namespace GameBase
 
             PawnBase target = Shortcut.GetViewTarget();
             // Blocked when viewing another pawn, or when viewing self with no weapon in hand.
-            if ((UnityEngine.Object)target != (UnityEngine.Object)null && ((UnityEngine.Object)target != (UnityEngine.Object)Shortcut.GetMainChar() || (UnityEngine.Object)pawn.Weapon == (UnityEngine.Object)null))
+            if (target != null && (target != Shortcut.GetMainChar() || pawn.Weapon == null))
                 return false;
-            if ((UnityEngine.Object)pawn.Weapon != (UnityEngine.Object)null)
+            if (pawn.Weapon != null)
             {
                 // Blocked while the held weapon is itself a prop item.
                 if (ItemTypeUtil.IsPropItem(ItemTypeUtil.ParseItemType((uint)pawn.Weapon.ItemWeapon.ItemTypeId)))
@@ -168,7 +168,7 @@ namespace GameBase
         public void Use()
         {
             Pawn pawn = Shortcut.GetMainChar() as Pawn;
-            if ((UnityEngine.Object)pawn != (UnityEngine.Object)null)
+            if (pawn != null)
             {
                 pawn.UseFuncProp((int)ItemTypeId);
             }

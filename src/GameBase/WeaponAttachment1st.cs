@@ -289,7 +289,7 @@ namespace GameBase
             {
                 if (mMeshObjs[i] != null)
                 {
-                    EngineUtil.ChangeLayer(mMeshObjs[i], (int)PhysicsLayer.CFX_Debris);
+                    EngineUtil.ChangeLayer(mMeshObjs[i], PhysicsLayer.CFX_Debris);
 
                     // The parent is set without worldPositionStays = false, so each object keeps
                     // its world pose. That is why slot 0 is reset first and posed again

@@ -100,7 +100,7 @@ namespace GamePlayAchieve
                 mWorking = true;
                 mGamePlaySucceed = true;
 
-                byte singleStarInitBits = (byte)0;
+                byte singleStarInitBits = 0;
                 var curArchiveInfo = GameContext.nib(gamePlay.BaseInfo.MainCid);
                 if (curArchiveInfo != null)
                     singleStarInitBits = curArchiveInfo.bdr().nje(outlandId);

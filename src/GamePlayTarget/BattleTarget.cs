@@ -34,8 +34,8 @@ namespace GamePlayTarget
             base.LoadStaticData(targetT);
             // Missing or unparsable cells fall back to 0; a start message id of 0 shows no
             // message.
-            m_startMessageId = (int)CastUtil.ParseInt(targetT[this.mTargetId]["startMsgId"],0);
-            m_targetCount = (int)CastUtil.ParseInt(targetT[this.mTargetId]["targetNum"],0);
+            m_startMessageId = CastUtil.ParseInt(targetT[this.mTargetId]["startMsgId"], 0);
+            m_targetCount = CastUtil.ParseInt(targetT[this.mTargetId]["targetNum"], 0);
         }
 
         protected override void OnStart()

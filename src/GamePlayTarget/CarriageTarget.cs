@@ -35,9 +35,9 @@ namespace GamePlayTarget
         protected override void LoadStaticData(CSVTable targetT)
         {
             base.LoadStaticData(targetT);
-            m_startMessageId = (int)CastUtil.ParseInt(targetT[this.mTargetId]["startMsgId"], 0);
-            m_carriageNum = (int)CastUtil.ParseInt(targetT[this.mTargetId]["targetNum"], 0);
-            m_carriageRandomRange = (int)CastUtil.ParseInt(targetT[this.mTargetId]["randomScope"], 0);
+            m_startMessageId = CastUtil.ParseInt(targetT[this.mTargetId]["startMsgId"], 0);
+            m_carriageNum = CastUtil.ParseInt(targetT[this.mTargetId]["targetNum"], 0);
+            m_carriageRandomRange = CastUtil.ParseInt(targetT[this.mTargetId]["randomScope"], 0);
             // Only the value 1 turns on training texts.
             m_isTraining = CastUtil.ParseInt(targetT[this.mTargetId]["training"], 0) == 1;
         }

@@ -170,7 +170,7 @@ namespace GamePlayTarget
 			else
 			{
 				// For example 150 of 300 gives 0.5; the value is not clamped.
-				result = (float)this.m_CurCapacity / (float)this.m_MaxCapcacity;
+				result = this.m_CurCapacity / (float)this.m_MaxCapcacity;
 			}
 			return result;
 		}

@@ -59,7 +59,7 @@ namespace GamePlayTarget
 				m_bossNum = 3;
 				showTaskTimer = false;
 			}
-			m_curTime = (float)m_limitTime;
+			m_curTime = m_limitTime;
 			// Looked up again because the boss id may have changed above.
 			m_targetData = NPCTemplate.Instance.GetNpcById(m_bossTypeId);
 			if (m_startMessageId > 0)
@@ -136,7 +136,7 @@ namespace GamePlayTarget
 		{
 			if (revived)
 			{
-				m_curTime = (float)m_limitTime;
+				m_curTime = m_limitTime;
 				if (showTaskTimer)
 				{
 					BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));
@@ -157,7 +157,7 @@ namespace GamePlayTarget
 
 		protected override void OnPlayerRevived()
 		{
-			m_curTime = (float)m_limitTime;
+			m_curTime = m_limitTime;
 			if (showTaskTimer)
 			{
 				BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));

@@ -74,7 +74,7 @@ namespace GamePlayTarget
 		public float GetProgess()
 		{
 			// Divides as floats, so a limit of 0 gives NaN or infinity rather than an exception.
-			return (float)m_curCount / (float)m_countLimit;
+			return m_curCount / (float)m_countLimit;
 		}
 
 		public void SetTargetId(int id)

@@ -64,7 +64,7 @@ namespace GamePlayTarget
 		{
 			// Clamped at zero: a 60 s limit started at real time 100 gives 60 - 130 + 100 = 30 at
 			// time 130.
-			float num = (float)m_timeLimit - Time.realtimeSinceStartup + m_startTime;
+			float num = m_timeLimit - Time.realtimeSinceStartup + m_startTime;
 			if (num < 0f)
 			{
 				num = 0f;
@@ -109,7 +109,7 @@ namespace GamePlayTarget
 
 		public float GetProgess()
 		{
-			return (float)m_curCount / (float)m_countLimit;
+			return m_curCount / (float)m_countLimit;
 		}
 
 		public void SetTargetId(int id)

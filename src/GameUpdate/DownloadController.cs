@@ -183,7 +183,7 @@ namespace GameUpdate
                 if (mTotalSize == 0)
                     return 0.0f;
 
-                return (float)mCurSize / (float)mTotalSize;
+                return mCurSize / (float)mTotalSize;
             }
 
             public void Do()

@@ -254,7 +254,7 @@ namespace GameUpdate
                 }
                 else
                 {
-                    curValue = ((float) mCurValue) / ((float) mMaxValue);
+                    curValue = mCurValue / ((float) mMaxValue);
                 }
                 mStateProgressCallback(mState, curValue, mCurValue, mMaxValue);
             }

@@ -59,7 +59,7 @@ namespace GameWeapon
                 {
                     return;
                 }
-                GameObject obj = (GameObject)Object.Instantiate(box.Prefab);
+                GameObject obj = Object.Instantiate(box.Prefab);
                 trail = obj.AddComponent<BulletTrail>();
                 trail.ItemTypeId = itemTypeId;
                 sTrails.Add(trail);

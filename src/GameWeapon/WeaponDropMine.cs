@@ -112,7 +112,7 @@ namespace GameWeapon
 			{
 				return;
 			}
-			GameObject obj = (GameObject)GameObject.Instantiate( box.Prefab, transform.position, Quaternion.identity );
+			GameObject obj = GameObject.Instantiate(box.Prefab, transform.position, Quaternion.identity);
 			EngineUtil.AutoDestroyEffectObj( obj );
 		}
 
@@ -148,7 +148,7 @@ namespace GameWeapon
 				EffectBox box = EffectDatabase.GetWeaponEffect( itemWeapon.ItemTypeId, EffectType.WpDeployed, TextureType.Attack );
 				if ( EffectDatabase.ValidBox( box ) )
 				{
-					GameObject deploy = (GameObject)GameObject.Instantiate( box.Prefab, transform.position, Quaternion.identity );
+					GameObject deploy = GameObject.Instantiate(box.Prefab, transform.position, Quaternion.identity);
 					deploy.transform.parent = transform;
 				}
 			}

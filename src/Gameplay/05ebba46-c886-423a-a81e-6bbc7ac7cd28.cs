@@ -282,7 +282,7 @@ namespace Gameplay {
             /// </summary>
             internal bool Matches(AgentTracker.Info at)
             {
-                return (object)at.entity == (object)inAgent;
+                return at.entity == inAgent;
             }
         }
         sealed class TargetFilter
@@ -296,7 +296,7 @@ namespace Gameplay {
             /// </summary>
             internal bool Matches(AgentTracker.Info at)
             {
-                return (object)at.entity == (object)inTarget;
+                return at.entity == inTarget;
             }
         }
         public struct Info
@@ -685,15 +685,15 @@ namespace Gameplay {
             /// </summary>
             internal bool MatchFirst(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy.entity;
+                return info.entity == inEnemy.entity;
             }
             internal bool MatchSecond(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy.entity;
+                return info.entity == inEnemy.entity;
             }
             internal bool MatchThird(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)inEnemy.entity;
+                return info.entity == inEnemy.entity;
             }
         }
         sealed class EnemyFilter
@@ -704,7 +704,7 @@ namespace Gameplay {
             }
             internal bool Matches(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)enemy;
+                return info.entity == enemy;
             }
         }
         sealed class PawnFilter
@@ -719,7 +719,7 @@ namespace Gameplay {
             /// </summary>
             internal bool Matches(ActorBase.ActorInfo info)
             {
-                return (object)info.entity == (object)ai.PlayerEntity;
+                return info.entity == ai.PlayerEntity;
             }
         }
     }

@@ -200,7 +200,7 @@ namespace Gameplay
             {
                 if (i == mMsgCell.Count)
                 {
-                    GameObject cell = UnityEngine.Object.Instantiate(bhvr.ChatItemPrefab) as GameObject;
+                    GameObject cell = UnityEngine.Object.Instantiate(bhvr.ChatItemPrefab);
                     cell.transform.parent = bhvr.grid.transform;
                     cell.transform.localScale = Vector3.one;
                     mMsgCell.Add(cell);

@@ -158,7 +158,7 @@ namespace Gameplay
                 item.newItem = true;
                 mItems[ulid] = item;
             }
-            long count = (long)item.Count + delta;
+            long count = item.Count + delta;
             if (count <= 0)
             {
                 mItems.Remove(ulid);

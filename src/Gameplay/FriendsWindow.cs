@@ -163,7 +163,7 @@ namespace Gameplay
             }
             foreach (uint cid in data.Applicants)
             {
-                ChatRequester.RequestOperatFriend(cid, (byte)1);
+                ChatRequester.RequestOperatFriend(cid, 1);
             }
             data.Applicants.Clear();
             UpdateEffect();

@@ -144,7 +144,7 @@ namespace Gameplay
         private void ClickBuyEnergy()
         {
             MessageBox.Show(new MessageBox.Event(StaticText.LoadString(StaticText.TextType.ST_EnergyTipContent),
-                param => ChatRequester.RequestBuyEnergy(), (MessageBox.MessageBoxCallBack)null, (object)null));
+                param => ChatRequester.RequestBuyEnergy(), null, (object)null));
         }
 
         /// <summary>Shows the character's data, then what waits for the return to the hall.</summary>

@@ -19,10 +19,10 @@ namespace Gameplay
             /// </summary>
             public enum SkillType
             {
-                DMG = (int)EMercenarySkillType.E_MST_Property_AddDamage,
-                ARMOR = (int)EMercenarySkillType.E_MST_Property_AddArmor,
-                CRIT = (int)EMercenarySkillType.E_MST_Property_AddCritical,
-                LIFESTEAL = (int)EMercenarySkillType.E_MST_Property_AddHeal
+                DMG = EMercenarySkillType.E_MST_Property_AddDamage,
+                ARMOR = EMercenarySkillType.E_MST_Property_AddArmor,
+                CRIT = EMercenarySkillType.E_MST_Property_AddCritical,
+                LIFESTEAL = EMercenarySkillType.E_MST_Property_AddHeal
             }
 
             public uint MercenaryTid;

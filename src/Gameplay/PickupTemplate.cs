@@ -26,7 +26,7 @@ namespace Gameplay
 
         private PickupObj Create()
         {
-            GameObject obj = Object.Instantiate(mPrefab) as GameObject;
+            GameObject obj = Object.Instantiate(mPrefab);
             PickupObj pickup = obj.GetComponent<PickupObj>();
             mAll.Add(pickup);
             return pickup;

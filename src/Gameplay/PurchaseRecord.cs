@@ -7,8 +7,8 @@ namespace Gameplay
 {
     public sealed class PurchaseRecord : ObClassBase
     {
-        public uint PurchaseCount = (uint) 0;
-        public ulong PriceValue = (ulong) 0;
+        public uint PurchaseCount = 0;
+        public ulong PriceValue = 0;
         public uint RemainingCount = 0;
         /// <summary>
         /// Left at the DateTime default until a pending purchase sets its timeout.

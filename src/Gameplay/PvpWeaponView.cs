@@ -116,7 +116,7 @@ namespace Gameplay
                     uiItem.MaxBulletText.text = (bagBullet == ConstantTable.ayn(146004)) ? StringTable.ays(94101) : bagBullet.ToString();
                     // Fill counts the clip plus the bag against the bag maximum. For example, 30 +
                     // 60 = 90 out of 120 gives 0.75. The guard avoids dividing by a zero maximum.
-                    float fillRate = (maxBagBullet > ConstantTable.ayn(146008)) ? (((float) totalBullet) / ((float) maxBagBullet)) : ConstantTable.nif(146012);
+                    float fillRate = (maxBagBullet > ConstantTable.ayn(146008)) ? (totalBullet / ((float) maxBagBullet)) : ConstantTable.nif(146012);
                     // The bar can show a fixed value while the colour thresholds below still use
                     // fillRate.
                     uiItem.ProgressBar.value = (bagBullet == ConstantTable.ayn(146016)) ? ConstantTable.nif(146020) : fillRate;

@@ -19,7 +19,7 @@ namespace Gameplay
             ResKit.ObjCache.StartDownload(new string[] { url }, () =>
             {
                 GameObject prefab = ResKit.ObjCache.GetObj(url) as GameObject;
-                onFinish(prefab != null ? (GameObject)Object.Instantiate(prefab) : null);
+                onFinish(prefab != null ? Object.Instantiate(prefab) : null);
             }, null, ResKit.ObjCache.CacheType.Normal, ResKit.ABContainer.GetABPathType(ResKit.ResGroup.Weapon), false);
         }
     }

@@ -91,7 +91,7 @@ namespace Gameplay
     /// </summary>
     public void RefreshRecords()
     {
-      if ((int)recordTab == 0)
+      if (recordTab == 0)
       {
         mRobAttackRecordInfoEX();
       }
@@ -106,7 +106,7 @@ namespace Gameplay
     /// </summary>
     public void mRobAttackRecordInfoEX()
     {
-      recordTab = (AirShipManager.MyClickTab)0;
+      recordTab = 0;
       UpdateTabState();
       ShowRecords(true);
     }

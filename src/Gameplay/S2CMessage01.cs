@@ -18,7 +18,7 @@ namespace Gameplay
         /// This type names its opcode ReleaseConnOpCode, not OpCode, and takes it from the network
         /// constants instead of ConstantTable.
         /// </summary>
-        public static ushort ReleaseConnOpCode=(ushort)Network.Constant.S2CNetReleaseConnProtocolNum;
+        public static ushort ReleaseConnOpCode= Network.Constant.S2CNetReleaseConnProtocolNum;
 
         public void Write(byte[] data) { Network.PacketCodec.Decode(this, data); }
         public void Reset() { Network.PacketCodec.Reset(this); }

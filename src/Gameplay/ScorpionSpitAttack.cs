@@ -63,7 +63,7 @@ using GameBase;
                 Vector3 aimPoint = target.dsj().CenterPosition + target.Behavior.eer * (targetDistance / flightTime);
                 Vector3 firePosition = ((GameAI.AIscorpion)owner.dsj()).FirePosList[firePointIndex].position;
                 Vector3 aimDirection = aimPoint - firePosition;
-                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>((GameBase.Actor)owner.dsj(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
+                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>(owner.dsj(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
                 projectile.SetParams(spitSpeed, ConstantTable.nif(234982), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234986));
                 // Unlike SpitAttack, this waits after every shot including the last.
                 yield return new WaitForSeconds(ConstantTable.nif(234990));

@@ -63,7 +63,7 @@ namespace Gameplay
                 if (pendingEquips.ContainsKey(currentIndex))
                 {
                     var newBizData = new EquipItem(pendingEquips[currentIndex].BizType);
-                    newBizData.ItemCount = (uint)mBack.UlidList[currentIndex].mCount;
+                    newBizData.ItemCount = mBack.UlidList[currentIndex].mCount;
                     BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().ShowEquip(EquipItem.GetIDFromItemUlid(mBack.UlidList[currentIndex].mUlid), new NewWeapon.EquipShowCallBack(OnEquipShown));
                     pendingEquips.Remove(currentIndex);
                     convertedItems.Add(newBizData);
@@ -77,7 +77,7 @@ namespace Gameplay
 
             // This runs on both paths and reads UlidList[currentIndex], so currentIndex must be
             // valid after either branch.
-            ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, (ulong)mBack.UlidList[currentIndex].mUlid);
+            ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, mBack.UlidList[currentIndex].mUlid);
             GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
 

@@ -89,7 +89,7 @@ using GameBase;
                 Vector3 aimPoint = targetInfo.dsj().CenterPosition + targetInfo.Behavior.eer * (targetDistance / flightTime) + spreadOffset;
                 Vector3 mouthPosition = ((GameAI.AIspit)owner.dsj()).Mouth.position;
                 Vector3 aimDirection = aimPoint - mouthPosition;
-                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>((GameBase.Actor)owner.dsj(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
+                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>(owner.dsj(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
                 projectile.SetParams(spitSpeed, ConstantTable.nif(234866), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234870));
                 // No wait after the last shot, so the finish flag is set as soon as the final
                 // projectile spawns.

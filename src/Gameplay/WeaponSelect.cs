@@ -67,7 +67,7 @@ namespace Gameplay
 							mWin.GetBhvr().UIItems[mIndex].MaxBulletText.text = ((num2 != 200000) ? num2.ToString() : "∞");
 							// Fill is loaded plus reserve over the carry cap, so 12 plus 18 of 60
 							// gives 0.5. A cap of 0 or less counts as full.
-							float num4 = (maxBulletCarry <= 0) ? 1f : (((float)num3 + 0f) / ((float)maxBulletCarry + 0f));
+							float num4 = (maxBulletCarry <= 0) ? 1f : ((num3 + 0f) / (maxBulletCarry + 0f));
 							mWin.GetBhvr().UIItems[mIndex].ProgressBar.value = ((num2 != 200000) ? num4 : 1f);
 							// Colour bands are 0.4 and up, 0.3 up to 0.4, and below 0.3.
 							if (num4 >= 0.4f)

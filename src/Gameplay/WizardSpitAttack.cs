@@ -59,7 +59,7 @@ using GameBase;
                 Vector3 aimPoint = target.dsj().CenterPosition + target.Behavior.eer * (targetDistance / flightTime);
                 Vector3 eyePosition = owner.dsj().GetEyePosition();
                 Vector3 aimDirection = aimPoint - eyePosition;
-                GameAI.AIWizProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>((GameBase.Actor)owner.dsj(), eyePosition, Quaternion.identity, ConstantTable.ayn(235114) != 0, null);
+                GameAI.AIWizProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>(owner.dsj(), eyePosition, Quaternion.identity, ConstantTable.ayn(235114) != 0, null);
                 projectile.SetParams(owner.GetAtk(), ConstantTable.nif(235118), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235122));
                 yield return new WaitForSeconds(ConstantTable.nif(235126));
             }
@@ -91,7 +91,7 @@ using GameBase;
                 Vector3 aimPoint = target.dsj().CenterPosition + target.Behavior.eer * (targetDistance / flightTime);
                 Vector3 eyePosition = owner.dsj().GetEyePosition();
                 Vector3 aimDirection = aimPoint - eyePosition;
-                GameAI.AIWizProjectileBerserk berserkProjectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectileBerserk>((GameBase.Actor)owner.dsj(), eyePosition, Quaternion.identity, ConstantTable.ayn(235206) != 0, null);
+                GameAI.AIWizProjectileBerserk berserkProjectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectileBerserk>(owner.dsj(), eyePosition, Quaternion.identity, ConstantTable.ayn(235206) != 0, null);
                 berserkProjectile.SetParams(ConstantTable.nif(235210), ConstantTable.nif(235214), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235218));
             } else {
                 // The fallback burst re-reads the target each shot, so a change of target
@@ -103,7 +103,7 @@ using GameBase;
                     Vector3 fallbackAim = fallbackTarget.dsj().CenterPosition + fallbackTarget.Behavior.eer * (fallbackDistance / fallbackFlightTime);
                     Vector3 fallbackEye = owner.dsj().GetEyePosition();
                     Vector3 fallbackDirection = fallbackAim - fallbackEye;
-                    GameAI.AIWizProjectile fallbackProjectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>((GameBase.Actor)owner.dsj(), fallbackEye, Quaternion.identity, ConstantTable.ayn(235238) != 0, null);
+                    GameAI.AIWizProjectile fallbackProjectile = owner.dsj().GameLevel.hrl<GameAI.AIWizProjectile>(owner.dsj(), fallbackEye, Quaternion.identity, ConstantTable.ayn(235238) != 0, null);
                     fallbackProjectile.SetParams(owner.GetAtk(), ConstantTable.nif(235242), fallbackAim, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235246));
                     yield return new WaitForSeconds(ConstantTable.nif(235250));
                 }

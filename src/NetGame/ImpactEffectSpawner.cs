@@ -31,7 +31,7 @@ namespace NetGame
             EffectBox box = EffectDatabase.GetWeaponEffect(itemTypeId, type, texture);
             if (EffectDatabase.ValidBox(box) && box.Prefab != null)
             {
-                GameObject effect = (GameObject)Object.Instantiate(box.Prefab, point, Quaternion.LookRotation(normal));
+                GameObject effect = Object.Instantiate(box.Prefab, point, Quaternion.LookRotation(normal));
                 EngineUtil.AutoDestroyEffectObj(effect);
             }
         }

@@ -74,8 +74,8 @@ namespace NetGame
 			if (string.IsNullOrEmpty(prefabName))
 			{
 				go = new GameObject();
-				(go as GameObject).transform.position = position;
-                (go as GameObject).transform.rotation = rotation;
+				go.transform.position = position;
+                go.transform.rotation = rotation;
             }
 			else
 			{

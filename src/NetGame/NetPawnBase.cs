@@ -362,7 +362,7 @@ namespace NetGame
 		{
 			float num = this.PropertyStatic.BaseSpeed * (ConstantTable.GetFloat(92876) + this.PropertyStatic.AddSpeedFactor);
 			byte moveState = (byte)this.MoveParam.moveState;
-			float num2 = this.speedFactors[(int)moveState];
+			float num2 = this.speedFactors[moveState];
 			if (num2 > ConstantTable.GetFloat(92880))
 			{
 				num *= num2;

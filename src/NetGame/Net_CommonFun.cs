@@ -5,6 +5,6 @@ namespace NetGame
     /// </summary>
     public enum Net_CommonFun : ushort
     {
-        RPC_TakeDamageFromClient = (ushort)PRCFuncProtocol.RPC_CA_FireDamage_Grenade
+        RPC_TakeDamageFromClient = PRCFuncProtocol.RPC_CA_FireDamage_Grenade
     }
 }

@@ -5,8 +5,8 @@ namespace NetGame
     /// </summary>
     public enum Net_WeaponFun : ushort
     {
-        AC_Throw = (ushort)PRCFuncProtocol.RPC_CA_Throw,
-        AC_RightBulletCS = (ushort)PRCFuncProtocol.RPC_CA_ChangePosition_Grenade,
-        AC_ExplodeCS = (ushort)PRCFuncProtocol.RPC_CA_ClientExplode
+        AC_Throw = PRCFuncProtocol.RPC_CA_Throw,
+        AC_RightBulletCS = PRCFuncProtocol.RPC_CA_ChangePosition_Grenade,
+        AC_ExplodeCS = PRCFuncProtocol.RPC_CA_ClientExplode
     }
 }

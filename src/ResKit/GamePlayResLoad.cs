@@ -414,7 +414,7 @@ namespace ResKit
             //处理机器人相关
             foreach (int npcType in npcTypeArray)
             {
-                CharTemplateCsv.CharTemplateData data = CharTemplateCsv.Instance.GetDataById((int)npcType);
+                CharTemplateCsv.CharTemplateData data = CharTemplateCsv.Instance.GetDataById(npcType);
                 AddDownLoadList(data.MeshUrl);
             }
         }

@@ -100,7 +100,7 @@ namespace Util
                 return literal.Substring(1, literal.Length - 2).Replace("''", "'");
             }
             long number;
-            return long.TryParse(literal, out number) ? (object)number : literal;
+            return long.TryParse(literal, out number) ? number : literal;
         }
     }
 }

@@ -58,7 +58,7 @@ namespace XMLParser
             }
 
             // A path ending on a list returns the list; ending on an index returns that element.
-            return bInList ? (object)nodeList : (object)node;
+            return bInList ? nodeList : node;
         }
 
         public string GetValue(string path)

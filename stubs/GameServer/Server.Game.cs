@@ -144,8 +144,8 @@ namespace GameServer
                 node.mCLevel = (byte)character.Level;
                 // Attack and defence as the client computes them (CharacterDataHub.GetAttack, GetDefense):
                 // the worn weapons' and the worn helmet's and armour's combat power, as the rankings count it.
-                node.mAttack = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEP_WEAPON || e.mEquipPos == (byte)EEquipPos.EEP_DEPUTY_WEAPON).Sum(e => (long)CombatPower(e));
-                node.mDefen = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEquipPos_Cap || e.mEquipPos == (byte)EEquipPos.EEquipPos_Shape).Sum(e => (long)CombatPower(e));
+                node.mAttack = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEP_WEAPON || e.mEquipPos == (byte)EEquipPos.EEP_DEPUTY_WEAPON).Sum(e => CombatPower(e));
+                node.mDefen = (uint)character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEquipPos_Cap || e.mEquipPos == (byte)EEquipPos.EEquipPos_Shape).Sum(e => CombatPower(e));
                 // The main weapon, which the client takes from the short info too.
                 node.mWMainUlid = character.Equips.Where(e => e.mEquipPos == (byte)EEquipPos.EEP_WEAPON).Select(e => e.mULid).FirstOrDefault();
                 nodes.Add(node);

@@ -156,7 +156,7 @@ namespace GameServer
             {
                 Refuse(connection, EErrorCode.E_ECode_Outland_NoExist);
             }
-            else if (character.ArenaChallenges.Value >= (chances == 0 ? (uint)AppConst.ArenaMaxDailyChllengeTimes : chances))
+            else if (character.ArenaChallenges.Value >= (chances == 0 ? AppConst.ArenaMaxDailyChllengeTimes : chances))
             {
                 Refuse(connection, EErrorCode.E_ECode_OutlandArena_NoTime);
             }

@@ -159,7 +159,7 @@ namespace GameServer
         private uint Power(Character character)
         {
             EEquipPos[] worn = { EEquipPos.EEP_WEAPON, EEquipPos.EEP_DEPUTY_WEAPON, EEquipPos.EEquipPos_Cap, EEquipPos.EEquipPos_Shape };
-            return (uint)character.Equips.Where(node => worn.Contains((EEquipPos)node.mEquipPos)).Sum(node => (long)CombatPower(node));
+            return (uint)character.Equips.Where(node => worn.Contains((EEquipPos)node.mEquipPos)).Sum(node => CombatPower(node));
         }
 
         /// <summary>

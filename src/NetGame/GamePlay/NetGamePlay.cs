@@ -170,7 +170,7 @@ namespace NetGame.GamePlay
 
             // Only mode 0 and one table-defined mode get a team statistic; in other modes
             // GameStatistic stays null.
-            if ((byte)ModeInfo.Mode == 0 || (byte)ModeInfo.Mode == ConstantTable.GetInt(92092))
+            if (ModeInfo.Mode == 0 || (byte)ModeInfo.Mode == ConstantTable.GetInt(92092))
             {
                 GameStatistic = new NetGameStatisticTeam();
                 GameStatistic.Initialize();

@@ -128,9 +128,9 @@ namespace NetGame.Player
 			{
 				Vector3 vector = AimState.LastTraceData.crossPositionScreen;
 				// Screen positions have y going up while GUI uses y going down, so y is flipped.
-				vector.y = (float)Screen.height - vector.y;
+				vector.y = Screen.height - vector.y;
 				// Marker sizes scale with screen height, so they look the same at any resolution.
-				float num = (float)Screen.height * ConstantTable.GetFloat(92988);
+				float num = Screen.height * ConstantTable.GetFloat(92988);
 				float num2 = num * ConstantTable.GetFloat(92992);
 				GUI.DrawTexture(new Rect(vector.x - num / ConstantTable.GetFloat(92996), vector.y - num / ConstantTable.GetFloat(93000), num, num), this.whiteCross);
 				Vector3 vector2 = AimState.LastTraceData.aimPositionScreen - AimState.LastTraceData.crossPositionScreen;
@@ -148,18 +148,18 @@ namespace NetGame.Player
 			if (CrosshairState.TranckTraceInfo.IsSet && CrosshairState.TranckTraceInfo.IsWork && CrosshairState.TranckTraceInfo.IsTracking)
 			{
 				Vector2 tracePosition = CrosshairState.TranckTraceInfo.tracePosition;
-				tracePosition.y = (float)Screen.height - tracePosition.y;
+				tracePosition.y = Screen.height - tracePosition.y;
 				Texture texture;
 				float num3;
 				if (CrosshairState.TranckTraceInfo.HitEnemy)
 				{
 					texture = this.crossToUse;
-					num3 = (float)Screen.height * ConstantTable.GetFloat(93020);
+					num3 = Screen.height * ConstantTable.GetFloat(93020);
 				}
 				else
 				{
 					texture = this.whiteCrossFriend;
-					num3 = (float)Screen.height * ConstantTable.GetFloat(93024);
+					num3 = Screen.height * ConstantTable.GetFloat(93024);
 				}
 				GUI.DrawTexture(new Rect(tracePosition.x - num3 / ConstantTable.GetFloat(93028), tracePosition.y - num3 / ConstantTable.GetFloat(93032), num3, num3), texture);
 			}

@@ -147,7 +147,7 @@ namespace NetGame.Player
 			this.mInputResponser.SaveAgent();
 			this.mInputResponser.Appoint();
 			this.mInputResponser.EnableCross(ConstantTable.GetInt(93036) != 0);
-			this.playerController = (base.gameObject.AddComponent<NetGame.PlayerControl.Controller>() as NetGame.PlayerControl.Controller);
+			this.playerController = base.gameObject.AddComponent<NetGame.PlayerControl.Controller>();
 			this.playerController.Init(new GetPlayerFunc(this.GetPlayer));
 			this.mInputResponser.AssignmentHandle(this.playerController);
 			base.gameObject.AddComponent<NetHUD>();

@@ -128,7 +128,7 @@ namespace UnityEngine.StandIn
                     {
                         Type t = ps[0].ParameterType;
                         arg = t == typeof(string) ? evt.stringParameter : t == typeof(float) ? evt.floatParameter : t == typeof(int) ? evt.intParameter
-                            : t == typeof(AnimationEvent) ? evt : (object)evt.objectReferenceParameter;
+                            : t == typeof(AnimationEvent) ? evt : evt.objectReferenceParameter;
                     }
                     received = true;
                     try

@@ -77,7 +77,7 @@ namespace LocalGame.Weapon.Projectile
                 GameObject go1 = _effectBox3.Prefab;
                 if (go1 != null)
                 {
-                    GameObject go = (GameObject)UnityEngine.Object.Instantiate(go1, transform.position, Quaternion.identity);
+                    GameObject go = UnityEngine.Object.Instantiate(go1, transform.position, Quaternion.identity);
                     EngineUtil.AutoDestroyEffectObj(go);
                 }
             }

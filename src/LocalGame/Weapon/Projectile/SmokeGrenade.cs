@@ -16,10 +16,10 @@ namespace LocalGame.Weapon.Projectile
         }
         protected override void SpawnEffect(Vector3 hitPoint)
         {
-            EffectBox effectBox = EffectDatabase.GetWeaponEffect((int)ItemWeapon.ItemTypeId, EffectType.ET_EXPLODE_SOIL, TextureType.Default);
+            EffectBox effectBox = EffectDatabase.GetWeaponEffect(ItemWeapon.ItemTypeId, EffectType.ET_EXPLODE_SOIL, TextureType.Default);
             if (!EffectDatabase.ValidBox(effectBox))
                 return;
-            GameObject fx = (GameObject)GameObject.Instantiate(effectBox.Prefab, transform.position, Quaternion.identity);
+            GameObject fx = GameObject.Instantiate(effectBox.Prefab, transform.position, Quaternion.identity);
             EngineUtil.AutoDestroyEffectObj(fx);
 
             EffectDuration obj = fx.GetComponent<EffectDuration>();

@@ -79,7 +79,7 @@ namespace NetGame.Weapon.Projectile
                 GameObject head = tex_grenade_flying.Prefab;
                 if (head != null)
                 {
-                    GameObject curr = (GameObject)Instantiate(head, transform.position, Quaternion.identity);
+                    GameObject curr = Instantiate(head, transform.position, Quaternion.identity);
                     EngineUtil.AutoDestroyEffectObj(curr);
                 }
             }
@@ -91,7 +91,7 @@ namespace NetGame.Weapon.Projectile
                 {
                     if (head.GetComponent<Projector>() != null)
                     {
-                        GameObject tex = (GameObject)UnityEngine.Object.Instantiate(head);
+                        GameObject tex = UnityEngine.Object.Instantiate(head);
                         if (LastControllerHit != null)
                         {
                             tex.transform.forward = -LastControllerHit.normal;

@@ -217,7 +217,7 @@ namespace NetGame.Weapon.Projectile
                 EngineUtil.ChangeLayer(gameObject, ConstantTable.GetInt(98952));
                 // The sphere collider is what OnTriggerEnter and OnTriggerExit respond to, so
                 // pickup detection only starts once the drop is at rest.
-                SphereCollider collider = ((Component)this.transform).gameObject.AddComponent<SphereCollider>();
+                SphereCollider collider = this.transform.gameObject.AddComponent<SphereCollider>();
                 if (collider != null)
                 {
                     collider.isTrigger = ConstantTable.GetInt(98956) != 0;
