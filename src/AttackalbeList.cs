@@ -23,6 +23,6 @@ public class AttackalbeList
 
     static public void RemoveAttackable(IAttackable obj)
     {
-        bool result = attackableList.Remove(obj);
+        attackableList.Remove(obj);
     }
 }

@@ -254,7 +254,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             mLastMsgIndex[msg.ChatType] = msg.Index;
         }
-        bool bsd = GameContext.awo().nmv(msg.ToCid);
+        GameContext.awo().nmv(msg.ToCid);
     }
 
     private List<Message> GetMessages(EChatType a)

@@ -33,7 +33,7 @@ public class CountDownMessage
 
     private static void Remove(CountDownMessage m)
     {
-        bool result = mStaticList.Remove(m);
+        mStaticList.Remove(m);
     }
 
     /// <summary>

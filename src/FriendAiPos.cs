@@ -33,7 +33,7 @@ public class FriendAiPos : MonoBehaviour
     {
       if (pair.Value == this)
       {
-        bool ret = SpawnPointHost.Remove(pair.Key);
+        SpawnPointHost.Remove(pair.Key);
         break;
       }
     }

@@ -18,7 +18,7 @@ public class PickupStartPoint : MonoBehaviour
   }
   public static void Unregister(int id)
   {
-    bool ret = mSpawnList.Remove(id);
+    mSpawnList.Remove(id);
   }
 
   public int Id;

@@ -171,7 +171,7 @@ public class ShopPropItem : EndlessItem
 		else
 		{
 			// The quantity is fixed at one per click, and the result is ignored.
-			bool flag = Gameplay.GameContext.GetPlayerData().RequestBuyGoods(new ShopBuyParam(data, 1u), true);
+			Gameplay.GameContext.GetPlayerData().RequestBuyGoods(new ShopBuyParam(data, 1u), true);
 		}
 	}
 

@@ -50,6 +50,6 @@ public class SimplePosPoint : MonoBehaviour
 
   public void OnDestroy()
   {
-    bool ret = points.Remove(this);
+    points.Remove(this);
   }
 }

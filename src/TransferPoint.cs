@@ -56,6 +56,6 @@ public class TransferPoint : MonoBehaviour
 
     public void OnDestroy()
     {
-        bool ret = transferPoints.Remove(this);
+        transferPoints.Remove(this);
     }
 }

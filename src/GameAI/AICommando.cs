@@ -293,7 +293,7 @@ namespace GameAI
         private void __initActorCSVData()
         {
             var actorTable = CSVTableBundle.Load("Role/Actor");
-            var bodyShapeTable = CSVTableBundle.Load("Role/Npc/skin");
+            CSVTableBundle.Load("Role/Npc/skin");
             var animTable = CSVTableBundle.Load("Role/Npc/animation");
 
             int skin = CastUtil.ParseInt(actorTable[NpcId]["skin"]);
@@ -357,7 +357,7 @@ namespace GameAI
             {
                 playerEntity.StopAnim();
             }
-            Animation anim = EngineUtil.CreateAnim(AnimObject, ResKit.ObjCache.GetObj(AnimRes), null, false);
+            EngineUtil.CreateAnim(AnimObject, ResKit.ObjCache.GetObj(AnimRes), null, false);
         }
 
         protected override void CollectPreloadPaths(List<string> list)

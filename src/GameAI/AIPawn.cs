@@ -496,7 +496,7 @@ namespace GameAI
             // Layer 26 is applied to the whole hierarchy after the mesh is created, so the new
             // children get it too.
             EngineUtil.ChangeLayer(base.gameObject, 26);
-            ShakeCameraEffect shakeCameraEffect = animation.gameObject.AddComponent<ShakeCameraEffect>();
+            animation.gameObject.AddComponent<ShakeCameraEffect>();
             AnimEvents = animation.gameObject.GetComponent<AnimEventHandler>();
             if (AnimEvents == null)
             {
@@ -684,7 +684,7 @@ namespace GameAI
         }
         protected virtual void StartBornAnimCoroutine(Animation anim)
         {
-            Coroutine coroutine = base.StartCoroutine(BornAnimRoutine(anim));
+            base.StartCoroutine(BornAnimRoutine(anim));
         }
         protected virtual void OnBornAnimFinished()
         {
@@ -714,7 +714,7 @@ namespace GameAI
                     if (isClone)
                     {
                         SpawnData.InitParam = 0;
-                        AIPawn aip = AIPawn.CreateBot(SpawnData, GameLevel);
+                        AIPawn.CreateBot(SpawnData, GameLevel);
                     }
                     Destroy();
                     DestroyTime = 0f;

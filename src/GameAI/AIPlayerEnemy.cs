@@ -727,8 +727,8 @@ namespace GameAI
             }
 
             
-            CSVTable protoTypeNpcTable = CSVTableBundle.Load(PathDefs.s_npcData);
-            CSVTable wpnTbl = CSVTableBundle.Load(PathDefs.s_weapon);      
+            CSVTableBundle.Load(PathDefs.s_npcData);
+            CSVTableBundle.Load(PathDefs.s_weapon);
             CSVTable templateTable = CSVTableBundle.Load(StringTable.Get(27946));
             CSVTable animTbl = CSVTableBundle.Load(AIPathDefs.s_playerEnemyAnim);
 

@@ -173,7 +173,7 @@ namespace GameAI
             // Builds the alignment line as a child of the muzzle so it follows the barrel. The
             // local yaw of 90 lines the model up with the muzzle.
             var goEyeAim = Object.Instantiate(Resources.Load("AlignmentLine/AlignmentLineModel")) as GameObject;
-            var LaserScope = goEyeAim.transform.GetChild(0).gameObject.AddComponent<WeaponLaserScope>();
+            goEyeAim.transform.GetChild(0).gameObject.AddComponent<WeaponLaserScope>();
             goEyeAim.transform.position = MuzzleBone.position;
             goEyeAim.transform.rotation = MuzzleBone.rotation;
             goEyeAim.transform.parent = MuzzleBone;
@@ -376,7 +376,7 @@ namespace GameAI
             }
             else
             {
-                float startTime = TimeSource.hgr(false);
+                TimeSource.hgr(false);
 
                 Vector3 targetPos = AimingTarget.Position;
 

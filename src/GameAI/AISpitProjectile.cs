@@ -53,11 +53,11 @@ namespace GameAI
             sourceItemId = inItemUniqueId;
             Vector3 src = transform.position;
             heightCurve = new AnimationCurve();
-            int k1 = heightCurve.AddKey(0.0f, src.y);
+            heightCurve.AddKey(0.0f, src.y);
             // Peaks arcHeight above the start at mid-flight, then ends arcHeight below dest, so
             // the last key lands under the target.
-            int k2 = heightCurve.AddKey(flightDuration * 0.5f, src.y + arcHeight);
-            int k3 = heightCurve.AddKey(flightDuration, dest.y - arcHeight);
+            heightCurve.AddKey(flightDuration * 0.5f, src.y + arcHeight);
+            heightCurve.AddKey(flightDuration, dest.y - arcHeight);
         }
 
         protected virtual void CollectModelPaths(List<string> paths)

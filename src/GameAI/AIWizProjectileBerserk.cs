@@ -99,7 +99,7 @@ namespace GameAI
 			}
 			this.first = true;
 			this.ExplodeAndDamage();
-			Coroutine coroutine = base.StartCoroutine(this.PoisonArea());
+			base.StartCoroutine(this.PoisonArea());
 		}
 
 		private string poisonEffect;

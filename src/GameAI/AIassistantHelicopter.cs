@@ -140,7 +140,7 @@ namespace GameAI
 
         private void OnAISpawned(AIPawn aiPawn)
         {
-            SpeedupAI thePlayer = aiPawn.gameObject.AddComponent<SpeedupAI>();
+            aiPawn.gameObject.AddComponent<SpeedupAI>();
         }
 
         override protected void SpawnStartingWeapon()

@@ -37,7 +37,7 @@ namespace GameAI
             playerEntity.CachedAnim["atk"].wrapMode = WrapMode.ClampForever;
             // The attack loop starts once tuning is applied and runs for the life of this
             // component.
-            Coroutine forLater20 = StartCoroutine(AttackLoop());
+            StartCoroutine(AttackLoop());
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace GameAI
                                 // Stop first so that repeated ticks restart the attack coroutine
                                 // instead of stacking copies of it.
                                 StopCoroutine("updateAttackCoroutine");
-                                Coroutine forLater85 = StartCoroutine("updateAttackCoroutine");
+                                StartCoroutine("updateAttackCoroutine");
                             }
                         }
                     }

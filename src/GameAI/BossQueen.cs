@@ -128,7 +128,7 @@ namespace GameAI
 
             // A high layer keeps the idle loop from being overridden by clips on lower layers.
             animationcomponent[IDLE].layer = 99;
-            var startSuccess = animationcomponent.Play(IDLE);
+            animationcomponent.Play(IDLE);
         }
 
         protected override void OnDeath()
@@ -230,7 +230,7 @@ namespace GameAI
             PlayAnim(CHANGE_PHASE);
 
             // Removing the shield entry is what ends invincibility.
-            bool is_success = actionList.Remove(ShieldAssetName);
+            actionList.Remove(ShieldAssetName);
 
             DestroyImmediate(warnningEffect);
 
@@ -247,7 +247,7 @@ namespace GameAI
                 }
             }
             GameLevel.HostFor().SimpleEventHost.InjectSimpleEvent<GameBase.WorldBossSkillEvent>(GameBase.WorldBossSkillEvent.EventAction.Start);
-            var chushengroutine = StartCoroutine(ActionLoop());
+            StartCoroutine(ActionLoop());
         }
 
         public override bool IsInvincible()

@@ -49,8 +49,8 @@ namespace GameAI
             playerEntity.Behavior.eez = ConstantTable.nif(34082);
 
             //启动一个携程来设置闪的位置
-            Coroutine zappedMover = StartCoroutine(ZappedMove());
-            Coroutine findTarget = StartCoroutine(FindTarget());
+            StartCoroutine(ZappedMove());
+            StartCoroutine(FindTarget());
         }
 
         private IEnumerator FindTarget()
@@ -166,7 +166,7 @@ namespace GameAI
             // total.
             towerCount += ConstantTable.ayn(34114);
 
-            Coroutine shooter = StartCoroutine(Spitter());
+            StartCoroutine(Spitter());
         }
 
         //射击

@@ -35,14 +35,14 @@ namespace GameAI
             yc = new AnimationCurve();
             zc = new AnimationCurve();
             Vector3 p = Position;
-            var x2k = xc.AddKey(0, p.x);
-            var y2k = yc.AddKey(0, p.y);
-            var z2k = zc.AddKey(0, p.z);
+            xc.AddKey(0, p.x);
+            yc.AddKey(0, p.y);
+            zc.AddKey(0, p.z);
             // MissileTarget must be set before calling this, or this line throws.
             Vector3 b = missileTarget.transform.position;
-            var time1x2k = xc.AddKey(time, b.x);
-            var time1y2k = yc.AddKey(time, b.y);
-            var time1z2k = zc.AddKey(time, b.z);
+            xc.AddKey(time, b.x);
+            yc.AddKey(time, b.y);
+            zc.AddKey(time, b.z);
             targetPosition = b;
             dir = (targetPosition - p).normalized;
             lastTime = time;

@@ -22,7 +22,7 @@ namespace GameAI
             // The weak variant skips the shield and awakening, so summoning starts as soon as
             // tuning is applied.
             PlayAnim(CHANGE_PHASE);
-            var startSuccess = StartCoroutine(ActionLoop());
+            StartCoroutine(ActionLoop());
         }
 
         protected override void _LoadEffect()

@@ -36,7 +36,7 @@ namespace GameAI
             // Gives the ball its own health so it can be shot down; its max HP is set a frame
             // later in DelayInit.
             coreObj = gameObject.AddComponent<AttackalbeObjEmpty>();
-            var c = gameObject.AddComponent<SphereCollider>();
+            gameObject.AddComponent<SphereCollider>();
             // Stays on the pass-through layer until the model has loaded, then becomes attackable
             // in OnModelDownloadFinish.
             EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycast);
@@ -128,15 +128,15 @@ namespace GameAI
             curveY = new AnimationCurve();
             curveZ = new AnimationCurve();
             var startPos = Position;
-            var kIdx1 = curveX.AddKey(0, startPos.x);
-            var kIdx2 = curveY.AddKey(0, startPos.y);
-            var kIdx3 = curveZ.AddKey(0, startPos.z);
+            curveX.AddKey(0, startPos.x);
+            curveY.AddKey(0, startPos.y);
+            curveZ.AddKey(0, startPos.z);
 
             // The curve takes 40% of the flight time; for example, time 5 gives a 2-second curve.
             curveEndTime = time / 2.5f;
-            var kIdx4 = curveX.AddKey(curveEndTime, fwd.x);
-            var kIdx5 = curveY.AddKey(curveEndTime, fwd.y);
-            var kIdx6 = curveZ.AddKey(curveEndTime, fwd.z);
+            curveX.AddKey(curveEndTime, fwd.x);
+            curveY.AddKey(curveEndTime, fwd.y);
+            curveZ.AddKey(curveEndTime, fwd.z);
             targetPosition = dest;
             Transform.forward = forceDir;
         }

@@ -28,7 +28,7 @@ namespace GameAI
         public override void Initialize()
         {
             base.Initialize();
-            var c = gameObject.AddComponent<SphereCollider>();
+            gameObject.AddComponent<SphereCollider>();
             EngineUtil.ChangeLayer(gameObject, ELayer.IgnoreRaycast);
         }
 
@@ -87,16 +87,15 @@ namespace GameAI
             curveX = new AnimationCurve();
             curveY = new AnimationCurve();
             curveZ = new AnimationCurve();
-            var startPos = Position;
             // Both keys share x and z, so only the height changes, linearly from dest.y + 50 down
             // to dest.y.
-            var kIdx1 = curveX.AddKey(0, dest.x);
-            var kIdx2 = curveY.AddKey(0, dest.y + 50);
-            var kIdx3 = curveZ.AddKey(0, dest.z);
+            curveX.AddKey(0, dest.x);
+            curveY.AddKey(0, dest.y + 50);
+            curveZ.AddKey(0, dest.z);
 
-            var kIdx4 = curveX.AddKey(time, dest.x);
-            var kIdx5 = curveY.AddKey(time, dest.y);
-            var kIdx6 = curveZ.AddKey(time, dest.z);
+            curveX.AddKey(time, dest.x);
+            curveY.AddKey(time, dest.y);
+            curveZ.AddKey(time, dest.z);
             targetPosition = dest;
         }
 

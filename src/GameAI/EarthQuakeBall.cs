@@ -140,15 +140,15 @@ namespace GameAI
             mCurveVertical = new AnimationCurve();
 
             Vector3 src = this.Position;
-            int k1 = mCurveHorizontalX.AddKey(0.0f, src.x);
-            int k2 = mCurveHorizontalZ.AddKey(0.0f, src.z);
-            int k3 = mCurveVertical.AddKey(0.0f, src.y);
+            mCurveHorizontalX.AddKey(0.0f, src.x);
+            mCurveHorizontalZ.AddKey(0.0f, src.z);
+            mCurveVertical.AddKey(0.0f, src.y);
 
             // Only start and end keys exist, so each axis eases from the spawn point to dest by
             // the keyframe's default tangents.
-            int k4 = mCurveHorizontalX.AddKey(mStartCurveVerticality, dest.x);
-            int k5 = mCurveHorizontalZ.AddKey(mStartCurveVerticality, dest.z);
-            int k6 = mCurveVertical.AddKey(mStartCurveVerticality, dest.y);
+            mCurveHorizontalX.AddKey(mStartCurveVerticality, dest.x);
+            mCurveHorizontalZ.AddKey(mStartCurveVerticality, dest.z);
+            mCurveVertical.AddKey(mStartCurveVerticality, dest.y);
 
             mIsFalled = 0;
             mIsCanFall = false;

@@ -23,7 +23,7 @@ namespace GameAI
             pawn = base.gameObject.GetComponent<AIPawn>();
             if (null != pawn)
             {
-                Coroutine forLater11 = StartCoroutine(SpeedupLoop());
+                StartCoroutine(SpeedupLoop());
             }
         }
 

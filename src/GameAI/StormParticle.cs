@@ -71,9 +71,9 @@ namespace GameAI
 				this.zCurve.AddKey(keyTime, position.z);
 			}
 			// The last key pins the end of the flight exactly on dest at time.
-			int num6 = this.xCurve.AddKey(time, dest.x);
-			int num7 = this.yCurve.AddKey(time, dest.y);
-			int num8 = this.zCurve.AddKey(time, dest.z);
+			this.xCurve.AddKey(time, dest.x);
+			this.yCurve.AddKey(time, dest.y);
+			this.zCurve.AddKey(time, dest.z);
 		}
 
 		protected override Vector3 CalcDstPos()

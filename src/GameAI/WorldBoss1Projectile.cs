@@ -52,14 +52,14 @@ namespace GameAI
 			// dest is replaced by a launch point above and ahead of the start, so the caller's
 			// dest does not shape the path.
 			dest = this.Position + Vector3.up * ConstantTable.nif(36234) + Transform.forward * ConstantTable.nif(36238);
-			int num6 = this.xCurve.AddKey(ConstantTable.nif(36242), position.x);
-			int num7 = this.yCurve.AddKey(ConstantTable.nif(36246), position.y);
-			int num8 = this.zCurve.AddKey(ConstantTable.nif(36250), position.z);
+			this.xCurve.AddKey(ConstantTable.nif(36242), position.x);
+			this.yCurve.AddKey(ConstantTable.nif(36246), position.y);
+			this.zCurve.AddKey(ConstantTable.nif(36250), position.z);
 			// firstTime ends the launch rise, and the later keys split the remaining time.
 			this.firstTime = time / ConstantTable.nif(36254);
-			int num9 = this.xCurve.AddKey(this.firstTime, dest.x);
-			int num10 = this.yCurve.AddKey(this.firstTime, dest.y);
-			int num11 = this.zCurve.AddKey(this.firstTime, dest.z);
+			this.xCurve.AddKey(this.firstTime, dest.x);
+			this.yCurve.AddKey(this.firstTime, dest.y);
+			this.zCurve.AddKey(this.firstTime, dest.z);
 			if (this.MissileTarget == null)
 			{
 				Quaternion rotation = this.Rotation;

@@ -29,7 +29,7 @@ namespace GameAI
 				return;
 			}
 			this.pawn = PlayerController.TheController.MyPawn;
-			Coroutine coroutine = base.StartCoroutine(this.DeployCoroutine(damage, time, posList));
+			base.StartCoroutine(this.DeployCoroutine(damage, time, posList));
 		}
 
 		private IEnumerator DeployCoroutine(float damage, float time, List<Vector3> posList)

@@ -69,7 +69,7 @@ namespace GameBase
             Cameras.cachedWeaponCameraRootAnim = Cameras.cachedWeaponCameraRootTransform.gameObject.GetComponent<Animation>();
             Cameras.cachedWeaponCamera = TransFE.FindChildByName(Cameras.cachedCameraRootTransform, "DisplayCamera").GetComponent<Camera>();
             Cameras.SetupWeaponCamera();
-            CameraPreventCollide cameraPreventCollide = Cameras.cachedMainCameraAnim.gameObject.AddComponent<CameraPreventCollide>();
+            Cameras.cachedMainCameraAnim.gameObject.AddComponent<CameraPreventCollide>();
             Cameras.mainCameraShakeEffect = Cameras.cachedMainCameraAnim.gameObject.GetComponent<CameraShakeEffect>();
             Cameras.mainCameraAnimReset = Cameras.cachedMainCameraAnim.gameObject.AddComponent<CameraAnimReset>();
             Cameras.mainCameraAnimReset.CamTransform = Cameras.cachedMainCameraTransform;
@@ -87,7 +87,7 @@ namespace GameBase
                 Cameras.cachedWeaponCamera.nearClipPlane = 0.1f;
                 // 256 is layer 8 only.
                 Cameras.cachedWeaponCamera.cullingMask = 256;
-                WeaponCameraRevert weaponCameraRevert = Cameras.cachedWeaponCamera.gameObject.AddComponent<WeaponCameraRevert>();
+                Cameras.cachedWeaponCamera.gameObject.AddComponent<WeaponCameraRevert>();
             }
         }
         public static void ResetCameraPostion()
@@ -124,7 +124,7 @@ namespace GameBase
                 animationEvent.messageOptions = SendMessageOptions.DontRequireReceiver;
                 animationState.clip.AddEvent(animationEvent);
             }
-            bool flag = anim.Play(name);
+            anim.Play(name);
         }
         /// <summary>
         /// Puts every clip of the main and weapon camera animations back to normal speed.

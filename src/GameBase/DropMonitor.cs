@@ -47,7 +47,7 @@ namespace GameBase
         
         public void Drop(DropType type, Vector3 pos)
         {
-            Coroutine coroutine = this.StartCoroutine(_Drop(type,pos));
+            this.StartCoroutine(_Drop(type,pos));
         }
 
 		IEnumerator _Drop(DropType type, Vector3 pos)
@@ -132,7 +132,7 @@ namespace GameBase
 
         private void _DropAt(Vector3 pos, DropEntry item)
         {
-            ItemType itemType = ItemTypeUtil.ParseItemType(item.dropItemId);
+            ItemTypeUtil.ParseItemType(item.dropItemId);
 
             // Only Drop and Once entries spawn. Drop passes the count cast to int, and Once uses
             // the dropper's default count.

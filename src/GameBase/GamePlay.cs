@@ -443,7 +443,7 @@ namespace GameBase
         {
             // Unused assets are unloaded and garbage is collected after the stage resources load,
             // before play starts, so the hitch happens while the stage is still loading.
-            AsyncOperation asyncOperation = Resources.UnloadUnusedAssets();
+            Resources.UnloadUnusedAssets();
 
             //冗余卸载一次ResKit的模型资源
             ResKit.ABContainer.NotifyUnload();
@@ -1030,7 +1030,7 @@ namespace GameBase
 
         protected void AttachRespawnController(Pawn pawn)
         {
-            RespawnCtrl respawnCtrl = pawn.gameObject.AddComponent<RespawnCtrl>();
+            pawn.gameObject.AddComponent<RespawnCtrl>();
         }
 
         protected void HandleKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing,

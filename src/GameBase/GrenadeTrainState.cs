@@ -45,7 +45,7 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
-			bool word = BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.Grenade);
+			BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.Grenade);
 			Type[] types = new Type[] { typeof(PropView) };
 			// Undoes the opacity set in OnClickOK, so the prop panel goes back to being
 			// transparent.

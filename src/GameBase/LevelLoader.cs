@@ -180,14 +180,14 @@ namespace GameBase
                     // Collecting managed memory first lets UnloadUnusedAssets find assets no
                     // longer referenced from scripts.
                     GC.Collect();
-                    AsyncOperation operation = Resources.UnloadUnusedAssets();
+                    Resources.UnloadUnusedAssets();
                 }
                 else if ((this.mTargetLevel.Type == LevelType.BigMap) || (this.mTargetLevel.Type == LevelType.VostokBigMap))
                 {
                     ObjCache.FreeCache(ObjCache.FreeCacheType.RemoveUnUsed);
                     ABContainer.NotifyUnload();
                     GC.Collect();
-                    AsyncOperation operation2 = Resources.UnloadUnusedAssets();
+                    Resources.UnloadUnusedAssets();
                 }
             }
         }

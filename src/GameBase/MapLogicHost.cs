@@ -505,7 +505,7 @@ namespace GameBase
                 {
                     // Remove takes out the first equal delegate only, so a callback added twice
                     // keeps one copy after a single false return.
-                    bool re = mKillingNotify.Remove(e);
+                    mKillingNotify.Remove(e);
                 }
 
                 mKillingToDel.Clear();

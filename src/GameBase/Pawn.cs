@@ -445,7 +445,7 @@ namespace GameBase
 			// Restarting EndJump stops an earlier timer from clearing inputJump too soon after a
 			// new jump.
 			StopCoroutine("EndJump");
-			Coroutine cr = StartCoroutine("EndJump");
+			StartCoroutine("EndJump");
             Motor.inputJump = true;
 		}
 
@@ -538,7 +538,7 @@ namespace GameBase
 
 		public WeaponDrop DropWeapon(Weapon drop)
 		{
-			bool removeSuccess = WeaponList.Remove(drop);
+			WeaponList.Remove(drop);
 			if(drop == this.weapon)
 			{
                 this.weapon = null;

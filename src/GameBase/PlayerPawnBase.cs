@@ -488,7 +488,7 @@ namespace GameBase
 
                             // The knock offset goes through the character controller, so walls and
                             // floors still block it; the returned collision flags are not used.
-                            CollisionFlags cf = CharacterBody.Move(delta - Position);
+                            CharacterBody.Move(delta - Position);
                         }
                         else
                         {
@@ -522,7 +522,7 @@ namespace GameBase
 
             acceleration.y = Gameplay.ConstantTable.nif(71395);
 
-            float max_speed = GetMoveSpeed();
+            GetMoveSpeed();
 
             float used_time = Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71399) != 0));
 

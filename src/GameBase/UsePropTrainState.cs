@@ -48,7 +48,7 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
-			bool word = BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.NormalCannonBullet);
+			BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.NormalCannonBullet);
 			InjeceFinishEvent();
 		}
 

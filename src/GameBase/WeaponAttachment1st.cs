@@ -446,7 +446,7 @@ namespace GameBase
             }
 
             //add audio source
-            AudioSource audioSource1 = mMeshObjs[0].AddComponent<AudioSource>();
+            mMeshObjs[0].AddComponent<AudioSource>();
             AudioVolumeController volSettings = mMeshObjs[0].AddComponent<AudioVolumeController>();
             volSettings.enabled = true;
             this.AnimEventHandler = mMeshObjs[0].GetComponent<AnimEventHandler>();
@@ -550,7 +550,7 @@ namespace GameBase
             peMesh = null;
             hand = null;
             mesh = null;
-            EffectBox effect = EffectDatabase.GetWeaponEffect(mItemWeapon.ItemTypeId, EffectType.FirstLoop, TextureType.Normal);
+            EffectDatabase.GetWeaponEffect(mItemWeapon.ItemTypeId, EffectType.FirstLoop, TextureType.Normal);
             StartCoroutine(PlayHaidOSound());
         }
 

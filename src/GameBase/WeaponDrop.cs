@@ -86,7 +86,7 @@ namespace GameBase
             Vector3 oldPosition = transform.position;
             // Moves by the whole velocity as a displacement rather than scaling it by the step
             // time.
-            CollisionFlags ce = controller.Move(velocity);
+            controller.Move(velocity);
 
             // Once a move leaves the drop in place, it is at rest. Its controller is destroyed and
             // set to null, and from then on Projectile.Update skips all motion.

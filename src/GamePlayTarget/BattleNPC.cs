@@ -181,7 +181,7 @@ namespace GamePlayTarget
                 NpcStateAnim[npcState].SetActive(true);
                 if( NpcStateAnim[npcState].GetComponent<Animation>()!=null )
                 {
-                    bool isPlaying = NpcStateAnim[npcState].GetComponent<Animation>().Play();
+                    NpcStateAnim[npcState].GetComponent<Animation>().Play();
                 }
             }
 

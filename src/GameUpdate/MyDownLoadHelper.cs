@@ -29,7 +29,7 @@ namespace GameUpdate
                     string dirName = fullPath.Substring(0, fullPath.LastIndexOf('/'));
                     if (!System.IO.Directory.Exists(dirName))
                     {
-                        System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(dirName);
+                        System.IO.Directory.CreateDirectory(dirName);
                     }
                 }
                 else

@@ -137,7 +137,7 @@ namespace GameVehicle
 			param.PushBack();
 			
 			// The grenade is hidden at once and removed later by DestroyRoutine.
-			Coroutine co = StartCoroutine( DestroyRoutine() );
+			StartCoroutine( DestroyRoutine() );
 						
 			if(gameObject != null)
 				EngineUtil.ShowObj(gameObject, false);

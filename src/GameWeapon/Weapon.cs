@@ -134,7 +134,7 @@ public class WeaponC4DropOperate : SceneNpc
     public void Update()
     {
         base.Update();
-        bool bOperateContinue = ProcessOperate();
+        ProcessOperate();
     }
 
     public override bool ProcessOperate()

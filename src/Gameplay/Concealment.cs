@@ -2060,7 +2060,6 @@ namespace Gameplay {
       // didAnim is reset first so a value left over from an earlier burst cannot abort this one at
       // its first check.
       didAnim = ConstantTable.ayn (235879) != 0;
-      Animation animation = entity.CachedAnim;
 
       // When missed is already set, firing is never started and the code goes straight to the
       // stop-fire step below.

@@ -157,7 +157,7 @@ namespace Gameplay
             var animName = "childGrenade";
             // Plays on layer 1 so it can mix over the base movement layer.
             this.owner.CachedAnim[animName].layer = 1;
-            bool ret = owner.CachedAnim.Play(animName);
+            owner.CachedAnim.Play(animName);
             yield return new WaitForSeconds(0.2f);
 
 

@@ -48,7 +48,6 @@ namespace Gameplay
 				yield return new WaitForSeconds(ConstantTable.nif(234698));
 				float startTime = TimeSource.hgs(ConstantTable.ayn(234706) != 0);
 				float endTime = startTime + ConstantTable.nif(234710);
-				Quaternion startRotation = jumpSpit.Rotation;
 				float currentTime = TimeSource.hgs(ConstantTable.ayn(234714) != 0);
 				// Motion is driven by elapsed time, not frame count, so the speed does not depend
 				// on frame rate.

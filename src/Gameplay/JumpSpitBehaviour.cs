@@ -141,7 +141,7 @@ namespace Gameplay
             // ended.
             __isPinch = true;
             string animName = owner.GetAnimSet().__n7a53cc5deb60512f3dacacc7(LayerMaskValue.Default);
-            AnimationState state = anim.CrossFadeQueued(animName, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+            anim.CrossFadeQueued(animName, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         }
     }
 }

@@ -53,7 +53,6 @@ namespace Gameplay
 				yield return new WaitForSeconds(ConstantTable.nif(233918));
 				float startTime = TimeSource.hgs(ConstantTable.ayn(233926) != 0);
 				float rateTime = startTime + ConstantTable.nif(233930);
-				Quaternion firstRotation = myPawn.Rotation;
 				while(true){
 					float now = TimeSource.hgs(ConstantTable.ayn(233934) != 0);
 					// The loop ends once elapsed time passes the flight time, so the last frame
@@ -78,7 +77,7 @@ namespace Gameplay
 					// The looping air animation is re-queued on a fixed period while airborne.
 					if(now>rateTime)
 					{
-						AnimationState tempAs = anim.CrossFadeQueued(StringTable.ays(126227), ConstantTable.nif(233954), (QueueMode)ConstantTable.ayn(233958));
+						anim.CrossFadeQueued(StringTable.ays(126227), ConstantTable.nif(233954), (QueueMode)ConstantTable.ayn(233958));
 						rateTime = now + ConstantTable.nif(233962);
 					}
 				}

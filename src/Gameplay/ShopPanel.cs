@@ -198,7 +198,7 @@ namespace Gameplay
 
             // The grid refresh is started as a separate coroutine, so it runs at least one more
             // frame later.
-            Coroutine co = CoroutineUtil.StartCoroutine(FlashMainItemShow(_param));
+            CoroutineUtil.StartCoroutine(FlashMainItemShow(_param));
         }
         
         //点击礼包类型

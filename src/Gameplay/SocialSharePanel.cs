@@ -110,7 +110,7 @@ namespace Gameplay
                     string directoryPath = fullPath.Substring(0, fullPath.LastIndexOf("/"));
                     if (!Directory.Exists(directoryPath))
                     {
-                        DirectoryInfo info = Directory.CreateDirectory(directoryPath);
+                        Directory.CreateDirectory(directoryPath);
                     }
                     // OpenOrCreate does not truncate, so a shorter new JPEG can leave the tail
                     // bytes of an older, longer file.

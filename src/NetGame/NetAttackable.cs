@@ -34,9 +34,9 @@ namespace NetGame
 		private void ReadData(Util.RPCStreamParser serializer,  SerializeState state)
 		{
 			byte camp;
-			var p = serializer.Out(out camp);
+			serializer.Out(out camp);
 			Camp = (Camp)camp;
-			var p1 = serializer.Out(out isImmuneAllDamage).Out(out _isDead);
+			serializer.Out(out isImmuneAllDamage).Out(out _isDead);
 		}
 
 		public override void OnSerializeOwner(Util.RPCStreamParser serializer, SerializeState state)

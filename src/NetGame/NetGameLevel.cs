@@ -218,7 +218,7 @@ namespace NetGame
 				foreach (var param_info in func.GetParameters())
 				{
 					object param_value = null;
-					var s = serializer.Out(param_info.ParameterType, out param_value);
+					serializer.Out(param_info.ParameterType, out param_value);
 					param_list.Add(param_value);
 				}
 

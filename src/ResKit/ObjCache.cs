@@ -253,7 +253,7 @@ namespace ResKit
                 {
                     // Removing an entry only drops the reference held in the dictionary. Free is
                     // not called on the object here.
-                    bool b = mItemDic.Remove(s);
+                    mItemDic.Remove(s);
                 }
             }
             else if (FreeCacheType.LoadScene == type)

@@ -473,7 +473,7 @@ namespace ResManage
             {
                 if (mDicAtlasLoaded[key] <= 0)
                 {
-                    Coroutine coroutine = CoroutineUtil.StartCoroutine(DelayUnload(key));
+                    CoroutineUtil.StartCoroutine(DelayUnload(key));
                     removeList.Add(key);
                 }
             }

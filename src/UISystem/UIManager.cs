@@ -637,7 +637,7 @@ namespace UISystem
         {
             // The coroutine handle is not kept, so the pending playback cannot be stopped from
             // here.
-            UnityEngine.Coroutine cor = CoroutineUtil.StartCoroutine(DelayPlayMusic(musicPath));
+            CoroutineUtil.StartCoroutine(DelayPlayMusic(musicPath));
         }
 
         static IEnumerator DelayPlayMusic(string musicPath)

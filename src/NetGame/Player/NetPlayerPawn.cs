@@ -70,32 +70,32 @@ namespace NetGame.Player
             RequestStaticData(0);
             // Fields are read in the exact order the sender wrote them; adding, removing or
             // reordering a read shifts every later value out of alignment.
-            var inter1 = parser.Out(out TeamIndex);
-            var inter2 = parser.Out(out PropertyStatic.Cid);
+            parser.Out(out TeamIndex);
+            parser.Out(out PropertyStatic.Cid);
             Cid = PropertyStatic.Cid;
-            var inter3 = parser.Out(out PropertyStatic.CharLevel);
+            parser.Out(out PropertyStatic.CharLevel);
 
-            var inter5 = parser.Out(out PropertyStatic.ArmorBaseId.ItemTypeId);
-            var inter6 = parser.Out(out PropertyStatic.ArmorBaseId.ItemLevel);
-            var inter7 = parser.Out(out PropertyStatic.ArmorBaseId.StarLevel);
-            var inter8 = parser.Out(out PropertyStatic.ArmorBaseId.ExtraLevel);
+            parser.Out(out PropertyStatic.ArmorBaseId.ItemTypeId);
+            parser.Out(out PropertyStatic.ArmorBaseId.ItemLevel);
+            parser.Out(out PropertyStatic.ArmorBaseId.StarLevel);
+            parser.Out(out PropertyStatic.ArmorBaseId.ExtraLevel);
 
-            var inter9 = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel0);
-            var interA = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel1);
-            var interB = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel2);
-            var interC = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel3);
-            var interD = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel4);
-            var interE = parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel5);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel0);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel1);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel2);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel3);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel4);
+            parser.Out(out PropertyStatic.ArmorBaseId.HoleLevel.HoleLevel5);
 
-            var inter15 = parser.Out(out PropertyStatic.AppearanceTypeId);
-            var inter16 = parser.Out(out PropertyStatic.HelmetTypeId);
-            var inter17 = parser.Out(out PropertyStatic.CuirassTypeId);
+            parser.Out(out PropertyStatic.AppearanceTypeId);
+            parser.Out(out PropertyStatic.HelmetTypeId);
+            parser.Out(out PropertyStatic.CuirassTypeId);
             // The trailing 0 is passed through to the parser's string read as given; keep it
             // matching the sender's string encoding.
-            var inter18 = parser.Out(out PropertyStatic.NickName, 0);
+            parser.Out(out PropertyStatic.NickName, 0);
 
-            var inter19 = parser.Out(out PropertyStatic.HeadTypeId);
-            var inter1A = parser.Out(out PropertyStatic.FrameTypeId);
+            parser.Out(out PropertyStatic.HeadTypeId);
+            parser.Out(out PropertyStatic.FrameTypeId);
 
             // Item slot data follows the profile only for the owner's request; reading it for
             // other players would consume bytes that were never written.
@@ -107,7 +107,7 @@ namespace NetGame.Player
                 {
                     int propType, value;
                     float fMaxCD, fCurCD;
-                    var inter21 = parser.Out(out propType).Out(out value).Out(out fMaxCD).Out(out fCurCD);
+                    parser.Out(out propType).Out(out value).Out(out fMaxCD).Out(out fCurCD);
                     propItems.Props[index1].Init(propType, value);
                     propItems.Props[index1].MaxCD = fMaxCD;
                     propItems.Props[index1].CurCD = fCurCD;

@@ -308,7 +308,7 @@ namespace NetGame.Player
                         // A coroutine started by name can only be stopped by name. Stopping it
                         // first keeps a single pending EndJump.
                         StopCoroutine("EndJump");
-                        Coroutine endJump = StartCoroutine("EndJump");
+                        StartCoroutine("EndJump");
 
                         CharMotor.inputJump = true;
                     }
@@ -362,7 +362,7 @@ namespace NetGame.Player
             // the last key.
             mAdjustCrouchCurve = new AnimationCurve();
             int first = mAdjustCrouchCurve.AddKey(0.0f, standHeight);
-            int sec = mAdjustCrouchCurve.AddKey(1.0f, crouchHeight);
+            mAdjustCrouchCurve.AddKey(1.0f, crouchHeight);
             mAdjustCrouchBeginTime = TimeSource.hgs(ConstantTable.ayn(93264) != 0);
 
             UpdateControllerHeight();
@@ -1262,7 +1262,7 @@ namespace NetGame.Player
             }
             else
             {
-                Coroutine flashEffect = CoroutineUtil.StartCoroutine(InvincibleRoutine(initTime));
+                CoroutineUtil.StartCoroutine(InvincibleRoutine(initTime));
             }
         }
 
@@ -1276,7 +1276,7 @@ namespace NetGame.Player
                 animHander.PlayPlayerEffect(EffectType.FadeFlash);
                 animHander.PlayPlayerEffect(EffectType.LoopFlash);
 
-                Coroutine flashDo = CoroutineUtil.StartCoroutine(PlayerEffectRoutine(EffectType.DoFlash, initTime));
+                CoroutineUtil.StartCoroutine(PlayerEffectRoutine(EffectType.DoFlash, initTime));
             }
         }
 

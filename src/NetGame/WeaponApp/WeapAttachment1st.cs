@@ -337,7 +337,7 @@ namespace NetGame.WeaponApp
                 }
             }
 
-            AudioSource audio = bodyMesh.AddComponent<AudioSource>();
+            bodyMesh.AddComponent<AudioSource>();
             AudioVolumeController volCtrl = bodyMesh.AddComponent<AudioVolumeController>();
             volCtrl.enabled = CommonSdk.school_gear_161 != 0;
 
@@ -358,7 +358,7 @@ namespace NetGame.WeaponApp
             IsVisible = IsVisible;
             SetupAnimation(AnimComponent);
 
-            var effBox = EffectDatabase.GetWeaponEffect(propertyStatic.WeaponBaseId.ItemTypeId, (EffectType)(byte)CommonSdk.adjust_tone_178, (TextureType)CommonSdk.space_eat_118);
+            EffectDatabase.GetWeaponEffect(propertyStatic.WeaponBaseId.ItemTypeId, (EffectType)(byte)CommonSdk.adjust_tone_178, (TextureType)CommonSdk.space_eat_118);
         }
 
         public void OnDestroy()

@@ -39,7 +39,7 @@ namespace LocalGame.Weapon.Projectile
 				Destroy(gameObject, 1);
 			else
 			{
-				bool b = mat.SetPass(0);
+				mat.SetPass(0);
 				byte alpha;
 				if (timeLeft < constantTime)
 					alpha = (byte)(intensity * 255);

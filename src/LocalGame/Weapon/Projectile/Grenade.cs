@@ -52,7 +52,7 @@ namespace LocalGame.Weapon.Projectile
         {
             //search and play anim
             PlaySound(SoundType.ST_Ready);
-            EffectBox _effectBox1 = EffectDatabase.GetWeaponEffect(this.ItemWeapon.ItemTypeId, EffectType.ET_Tracer, TextureType.TX_Blue);
+            EffectDatabase.GetWeaponEffect(this.ItemWeapon.ItemTypeId, EffectType.ET_Tracer, TextureType.TX_Blue);
             EffectBox _effectBox2 = EffectDatabase.GetWeaponEffect(this.ItemWeapon.ItemTypeId, EffectType.ET_AsmokeTrail, TextureType.TX_White);
             GameObject _smokeObj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Prefab/WeaponEffect/fx_smoke_grenade")) as GameObject;
             _smokeObj.transform.parent = transform;

@@ -122,7 +122,7 @@ namespace LocalGame.Weapon.Projectile
             UnityEngine.Object obj = ObjCache.GetObj(assetPath);
             if (obj != null)
             {
-                GameObject meshObj = EngineUtil.CreateMesh(transform, obj, false);
+                EngineUtil.CreateMesh(transform, obj, false);
             }
         }
 
@@ -189,7 +189,7 @@ namespace LocalGame.Weapon.Projectile
             // only the time left.
             realMoveTime -= realMoveTime * hit.moveLength / len;
 
-            CollisionFlags flags = controller.Move(velocity * realMoveTime);
+            controller.Move(velocity * realMoveTime);
 
             Vector3 velLast = velocity;
             velLast.y = 0;

@@ -29,7 +29,7 @@ namespace NetGame.Weapon.Projectile
         public override void RespondStaticData(uint index, RPCStreamParser parser, bool isOwnerReq)
         {
             uint ActorID;
-            RPCStreamParser rspData = parser.Out(out ActorID);
+            parser.Out(out ActorID);
             NetPlayerCmd pCmd = NetShortcut.GetPlayerCmd();
             if (pCmd != null)
             {

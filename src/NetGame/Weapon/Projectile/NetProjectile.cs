@@ -58,7 +58,7 @@ namespace NetGame.Weapon.Projectile
         public override void RespondStaticData(uint index, RPCStreamParser parser, bool isOwnerReq)
         {
             Vector3 Velocity;
-            RPCStreamParser rspData = parser.Out(out Velocity);
+            parser.Out(out Velocity);
             this.Velocity = Velocity;
             StaticSerializer();
         }

@@ -118,7 +118,7 @@ namespace NetGame.Weapon.Projectile
             var _projectileAppearance = ResKit.ObjCache.GetObj(ModelPath);
             if (_projectileAppearance != null)
             {
-                var _bulletObj = EngineUtil.CreateMesh(Transform, _projectileAppearance, ConstantTable.GetInt(98728) != 0);
+                EngineUtil.CreateMesh(Transform, _projectileAppearance, ConstantTable.GetInt(98728) != 0);
             }
         }
 
@@ -177,7 +177,7 @@ namespace NetGame.Weapon.Projectile
             // The remaining part of the step is scaled by the share of the move not yet used, e.g.
             // dt 0.02 with 0.5 of 2.0 used gives 0.015; a zero moveDistance would divide by zero.
             dt = dt - dt * hit.moveLength / moveDistance;
-            CollisionFlags flags = MoveController.Move(Velocity * dt);
+            MoveController.Move(Velocity * dt);
             Vector3 tempV = Velocity;
             // The vertical part is replaced before the check, so only horizontal speed decides
             // whether the object comes to rest.

@@ -197,7 +197,7 @@ namespace NetGame.Weapon.Projectile
             }
             Vector3 oldPos = this.transform.position;
             // The displacement is the velocity scaled by dt.
-            CollisionFlags flags = MoveController.Move(Velocity * dt);
+            MoveController.Move(Velocity * dt);
             // No position change means the drop has come to rest; from here it turns from a moving
             // body into a pickup.
             if (this.transform.position == oldPos)
