@@ -160,7 +160,7 @@ public class AimingAdjust : MonoBehaviour, ObNPMemberBase
                         // t = (lerp_time - now) * lerp_speed / step_for_move
                         // * 一般的lerp计算公式
                         float t = (Time.realtimeSinceStartup - mAimStartTime) * GetMoveSpeed() / 200;
-                        Quaternion ori = GameGlobals.Player.Entity.PlayerState2.ViewState.eha;
+                        Quaternion ori = GameGlobals.Player.Entity.PlayerState2.ViewState.Rotation;
                         Quaternion tar = Quaternion.Lerp(CameraTranform.rotation, mTargetCamRot, t);
 
                         // 当前和之前差的

@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.Equal(2f, handler.View.DeltaX);
             Assert.True(handler.FireDown);
             Assert.True(pawn.Dead);
-            Assert.Equal(Vector3.zero, pawn.PlayerEntity.drg.edq.egx);
+            Assert.Equal(Vector3.zero, pawn.PlayerEntity.Behavior.ViewState.MoveVelocity);
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace GameAI
             _ideaTimer = CurrentActionTime;
             // Mirrors the local timer into an absolute deadline for the brain, measured from the
             // current time source.
-            playerEntity.Behavior.eek = TimeSource.hgs(ConstantTable.ayn(34150) != 0) + _ideaTimer;
+            playerEntity.Behavior.NextActionTime = TimeSource.hgs(ConstantTable.ayn(34150) != 0) + _ideaTimer;
         }
 
         void UpdateIdeaTimer()
@@ -167,14 +167,14 @@ namespace GameAI
         {
             base.ApplyBrainTuning();
 
-            playerEntity.Behavior.edn.egi = ConstantTable.nif(34182);
-            playerEntity.Behavior.edn.egj = ConstantTable.nif(34186);
-            playerEntity.Behavior.edn.egk = ConstantTable.nif(34190);
-            playerEntity.Behavior.edn.egl = ConstantTable.nif(34194);
-            playerEntity.Behavior.edn.egm = ConstantTable.nif(34198);
-            playerEntity.Behavior.edn.egn = ConstantTable.nif(34202);
-            playerEntity.Behavior.edn.ego = ConstantTable.nif(34206);
-            playerEntity.Behavior.efa = ConstantTable.nif(34210);
+            playerEntity.Behavior.edn.Param1 = ConstantTable.nif(34182);
+            playerEntity.Behavior.edn.Param2 = ConstantTable.nif(34186);
+            playerEntity.Behavior.edn.Param3 = ConstantTable.nif(34190);
+            playerEntity.Behavior.edn.Param4 = ConstantTable.nif(34194);
+            playerEntity.Behavior.edn.Param5 = ConstantTable.nif(34198);
+            playerEntity.Behavior.edn.Param6 = ConstantTable.nif(34202);
+            playerEntity.Behavior.edn.Param7 = ConstantTable.nif(34206);
+            playerEntity.Behavior.AttackRange = ConstantTable.nif(34210);
             playerEntity.Behavior.eey = ConstantTable.nif(34214);
             playerEntity.Behavior.eex = ConstantTable.nif(34218);
             playerEntity.Behavior.eel = ConstantTable.nif(34222);
@@ -234,11 +234,11 @@ namespace GameAI
 
         public void PlayAnim(string anim)
         {
-            playerEntity.Behavior.edq.egw = ConstantTable.ayn(34258) != 0;
-            playerEntity.Behavior.edq.egq = anim;
-            playerEntity.Behavior.edq.egs = ConstantTable.nif(34262);
-            playerEntity.Behavior.edq.egr = string.Empty;
-            playerEntity.Behavior.edq.egv = ConstantTable.ayn(34266) != 0;
+            playerEntity.Behavior.ViewState.AnimRequested = ConstantTable.ayn(34258) != 0;
+            playerEntity.Behavior.ViewState.AnimName = anim;
+            playerEntity.Behavior.ViewState.AnimFadeTime = ConstantTable.nif(34262);
+            playerEntity.Behavior.ViewState.AnimSubName = string.Empty;
+            playerEntity.Behavior.ViewState.AnimLoop = ConstantTable.ayn(34266) != 0;
             // The status flag is raised last, so the animation request fields are complete when it
             // is seen.
             playerEntity.Status.gbv(StatId.Stat21, ConstantTable.ayn(34270) != 0);

@@ -87,14 +87,14 @@ namespace GameAI
         protected override void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.Behavior.edn.egi = -35;
-            playerEntity.Behavior.edn.egj = 35;
-            playerEntity.Behavior.edn.egk = -35;
-            playerEntity.Behavior.edn.egl = 35;
-            playerEntity.Behavior.edn.egm = 135;
-            playerEntity.Behavior.edn.egn = 145;
-            playerEntity.Behavior.edn.ego = -35;
-            playerEntity.Behavior.efa = 2.8f;
+            playerEntity.Behavior.edn.Param1 = -35;
+            playerEntity.Behavior.edn.Param2 = 35;
+            playerEntity.Behavior.edn.Param3 = -35;
+            playerEntity.Behavior.edn.Param4 = 35;
+            playerEntity.Behavior.edn.Param5 = 135;
+            playerEntity.Behavior.edn.Param6 = 145;
+            playerEntity.Behavior.edn.Param7 = -35;
+            playerEntity.Behavior.AttackRange = 2.8f;
             // eey is set just above eex (16 against 15).
             playerEntity.Behavior.eey = 16;
             playerEntity.Behavior.eex = 15;

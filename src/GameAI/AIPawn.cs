@@ -567,22 +567,22 @@ namespace GameAI
             }
             playerEntity.WalkAnimDist = WalkAnimDistance;
             playerEntity.RunAnimDist = WalkAnimDistance;
-            playerEntity.dsq(this, anim, GetMoveMode());
+            playerEntity.Init(this, anim, GetMoveMode());
             ApplyBrainTuning();
-            playerEntity.Behavior.edo.egp = CastUtil.ParseFloat(nt_table[this.NpcId]["speed_turn"], 180f);
+            playerEntity.Behavior.Turning.TurnSpeed = CastUtil.ParseFloat(nt_table[this.NpcId]["speed_turn"], 180f);
             anim.cullingType = AnimationCullingType.BasedOnClipBounds;
 
             PlatformVisualLevel.Init(this.gameObject);
         }
         protected virtual void ApplyBrainTuning()
         {
-            this.playerEntity.Behavior.edn.egi = 0.5f;
-            this.playerEntity.Behavior.edn.egj = 0.5f;
-            this.playerEntity.Behavior.edn.egk = 0.8f;
-            this.playerEntity.Behavior.edn.egl = 1f;
-            this.playerEntity.Behavior.edn.egm = 0.3f;
-            this.playerEntity.Behavior.edn.egn = 0.8f;
-            this.playerEntity.Behavior.edn.ego = 0.8f;
+            this.playerEntity.Behavior.edn.Param1 = 0.5f;
+            this.playerEntity.Behavior.edn.Param2 = 0.5f;
+            this.playerEntity.Behavior.edn.Param3 = 0.8f;
+            this.playerEntity.Behavior.edn.Param4 = 1f;
+            this.playerEntity.Behavior.edn.Param5 = 0.3f;
+            this.playerEntity.Behavior.edn.Param6 = 0.8f;
+            this.playerEntity.Behavior.edn.Param7 = 0.8f;
             this.playerEntity.Behavior.edw.ehd = -3f;
             this.playerEntity.Behavior.edw.ehe = -3f;
             this.playerEntity.Behavior.edw.ehf = -2.5f;
@@ -603,9 +603,9 @@ namespace GameAI
             this.playerEntity.Behavior.eex = -0.15f;
             this.playerEntity.Behavior.eey = 1f;
             this.playerEntity.Behavior.eez = 1f;
-            this.playerEntity.Behavior.efa = 0.15f;
+            this.playerEntity.Behavior.AttackRange = 0.15f;
             this.playerEntity.Behavior.efc = 0.12f;
-            this.playerEntity.Behavior.edk.egh = this.UseProperty.BaseSpeed;
+            this.playerEntity.Behavior.Speeds.RunSpeed = this.UseProperty.BaseSpeed;
             this.playerEntity.Behavior.efd = 0f;
         }
         protected virtual void SpawnStartingWeapon()
@@ -835,7 +835,7 @@ namespace GameAI
         }
         protected virtual void ApplySystemKill(AttackerType attackerType)
         {
-            playerEntity.dsj(attackerType);
+            playerEntity.KillBySystem(attackerType);
         }
         protected override void OnDeath()
         {
@@ -894,7 +894,7 @@ namespace GameAI
             {
                 DestroyTime = Time.time;
             }
-            playerEntity.now();
+            playerEntity.OnDeath();
         }
         public override void TakeDamage(DamageParam param)
         {
@@ -943,11 +943,11 @@ namespace GameAI
                     Entity2 cachedPlayerEntity = pa.PlayerEntity;
                     if (cachedPlayerEntity != null)
                     {
-                        if(cachedPlayerEntity.dsj() != null && playerEntity != null)
+                        if(cachedPlayerEntity.GetPawn() != null && playerEntity != null)
                         {
-                            if(playerEntity.dsj() != null)
+                            if(playerEntity.GetPawn() != null)
                             {
-                                playerEntity.dsj(cachedPlayerEntity, finalDamge, param.hitBox, param.attackerType);
+                                playerEntity.AddBeHit(cachedPlayerEntity, finalDamge, param.hitBox, param.attackerType);
                             }
                         }
                     }

@@ -482,7 +482,7 @@ namespace GameAI
             {
                 weapon.ClientStartFire(Gameplay.Constants.ayn(40142));
                 // Damage is refreshed from the player entity whenever fire starts.
-                weapon.ItemWeapon.Damage = playerEntity.dsm();
+                weapon.ItemWeapon.Damage = playerEntity.GetAtk();
             }
         }
 

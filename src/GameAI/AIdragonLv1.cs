@@ -72,11 +72,11 @@ namespace GameAI
         /// Stat21 is present.
         /// </summary>
         void ChangeFsmState(string skillName,string messageName, float duribleTimes){
-            playerEntity.Behavior.edq.egw = true;
-            playerEntity.Behavior.edq.egq = skillName;
-            playerEntity.Behavior.edq.egs = duribleTimes;
-            playerEntity.Behavior.edq.egr = messageName;
-            playerEntity.Behavior.edq.egv = false;
+            playerEntity.Behavior.ViewState.AnimRequested = true;
+            playerEntity.Behavior.ViewState.AnimName = skillName;
+            playerEntity.Behavior.ViewState.AnimFadeTime = duribleTimes;
+            playerEntity.Behavior.ViewState.AnimSubName = messageName;
+            playerEntity.Behavior.ViewState.AnimLoop = false;
             playerEntity.Status.AddStatus (StatId.Stat21, false);
         }
 
@@ -96,11 +96,11 @@ namespace GameAI
                 bool shouldRage = false;
                 // Rage is considered when there is no target, or when a living target is at least
                 // eex + 1 away.
-                if (playerEntity.Behavior.ees == null) {
+                if (playerEntity.Behavior.Target == null) {
                     shouldRage = true;
-                } else if (playerEntity.Behavior.ees.ObjectDrived != null) {
-                    if (!playerEntity.Behavior.ees.ObjectDrived.Dead) {
-                        shouldRage = playerEntity.Behavior.ees.ObjectDrived.GetDistanceTo (this) >= playerEntity.Behavior.eex + 1.0f;
+                } else if (playerEntity.Behavior.Target.ObjectDrived != null) {
+                    if (!playerEntity.Behavior.Target.ObjectDrived.Dead) {
+                        shouldRage = playerEntity.Behavior.Target.ObjectDrived.GetDistanceTo (this) >= playerEntity.Behavior.eex + 1.0f;
                     }
                 }
 

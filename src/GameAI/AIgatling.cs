@@ -92,7 +92,7 @@ namespace GameAI
         {
             base.PlayFire (isLoop);
             // Every fire also sends a behaviour event along the unit's forward direction.
-            playerEntity.Behavior.efx (BehaviorEventFactory.ekq(Transform.forward, null));
+            playerEntity.Behavior.DispatchBehaviour (BehaviorEventFactory.CreateFireEvent(Transform.forward, null));
 		}
 
         public override UnityEngine.Vector3 GetViewDirection (Vector3 punchAngle)
@@ -127,8 +127,8 @@ namespace GameAI
             if(playerEntity != null){
                 if (playerEntity.EntityPawn != null) {
                     if (!playerEntity.EntityPawn.Dead) {
-                        if (playerEntity.Behavior.ees != null) {
-                            PawnBase targetPawn = playerEntity.Behavior.ees.ObjectDrived;
+                        if (playerEntity.Behavior.Target != null) {
+                            PawnBase targetPawn = playerEntity.Behavior.Target.ObjectDrived;
                             if (targetPawn != null) {
                                 if (!targetPawn.Dead) {
                                     if (targetPawn.GetDistanceTo (this) > MathConsts.FarAwayDistance) {
@@ -136,8 +136,8 @@ namespace GameAI
                                         // centre, and its euler x becomes the pitch.
                                         Vector3 dirVector = (targetPawn.CenterPosition - GetFirePosition ());
                                         Vector3 tmDir = dirVector.normalized;
-                                        playerEntity.Behavior.edq.eha.SetLookRotation (tmDir);
-                                        MoveParam.Pitch = playerEntity.Behavior.edq.eha.eulerAngles.x;
+                                        playerEntity.Behavior.ViewState.Rotation.SetLookRotation (tmDir);
+                                        MoveParam.Pitch = playerEntity.Behavior.ViewState.Rotation.eulerAngles.x;
                                     }
                                 }
                             }
@@ -167,17 +167,17 @@ namespace GameAI
         protected override void ApplyBrainTuning ()
         {
             base.ApplyBrainTuning ();
-            playerEntity.Behavior.edn.egi = -45;
-            playerEntity.Behavior.edn.egj = 45;
-            playerEntity.Behavior.edn.egk = -45;
-            playerEntity.Behavior.edn.egl = 45;
-            playerEntity.Behavior.edn.egm = 135;
-            playerEntity.Behavior.edn.egn = 145;
-            playerEntity.Behavior.edn.ego = -35;
+            playerEntity.Behavior.edn.Param1 = -45;
+            playerEntity.Behavior.edn.Param2 = 45;
+            playerEntity.Behavior.edn.Param3 = -45;
+            playerEntity.Behavior.edn.Param4 = 45;
+            playerEntity.Behavior.edn.Param5 = 135;
+            playerEntity.Behavior.edn.Param6 = 145;
+            playerEntity.Behavior.edn.Param7 = -35;
 
-            playerEntity.Behavior.efa = 2.8f;
-            // egg is set to 80% of egh.
-            playerEntity.Behavior.edk.egg = playerEntity.Behavior.edk.egh * 0.8f;
+            playerEntity.Behavior.AttackRange = 2.8f;
+            // WalkSpeed is set to 80% of RunSpeed.
+            playerEntity.Behavior.Speeds.WalkSpeed = playerEntity.Behavior.Speeds.RunSpeed * 0.8f;
             // Taken just under the walk distance, so the run animation starts before the walk
             // threshold is reached.
             playerEntity.RunAnimDist = WalkAnimDistance * 0.99f;

@@ -52,17 +52,17 @@ namespace GameAI
         protected override void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.Behavior.edn.egi = -35;
-            playerEntity.Behavior.edn.egj = 35;
-            playerEntity.Behavior.edn.egk = -35;
-            playerEntity.Behavior.edn.egl = 35;
-            playerEntity.Behavior.edn.egm = 135;
-            playerEntity.Behavior.edn.egn = 145;
-            playerEntity.Behavior.edn.ego = -35;
+            playerEntity.Behavior.edn.Param1 = -35;
+            playerEntity.Behavior.edn.Param2 = 35;
+            playerEntity.Behavior.edn.Param3 = -35;
+            playerEntity.Behavior.edn.Param4 = 35;
+            playerEntity.Behavior.edn.Param5 = 135;
+            playerEntity.Behavior.edn.Param6 = 145;
+            playerEntity.Behavior.edn.Param7 = -35;
             // ehj starts at 0 and is raised to 100 once the lobster is badly hurt.
             playerEntity.Behavior.edw.ehj = 0.0f;
-            playerEntity.Behavior.efa = 2.8f;
-            playerEntity.Behavior.efb = 2.5f;
+            playerEntity.Behavior.AttackRange = 2.8f;
+            playerEntity.Behavior.stoppingDistance = 2.5f;
             // Uses the NPC protect interval, as the meleer does.
             playerEntity.Behavior.eez = NpcProtectInterval;
 
@@ -74,13 +74,13 @@ namespace GameAI
 
         public void PlayAnim(string anim)
         {
-            playerEntity.Behavior.edq.egw = true;
-            playerEntity.Behavior.edq.egq = anim;
+            playerEntity.Behavior.ViewState.AnimRequested = true;
+            playerEntity.Behavior.ViewState.AnimName = anim;
             // Keeps the action time near zero, so the animation is just triggered; Stat21 is added
             // each time, as in the dragon's ChangeFsmState.
-            playerEntity.Behavior.edq.egs = 0.01f;
-            playerEntity.Behavior.edq.egr = string.Empty;
-            playerEntity.Behavior.edq.egv = false;
+            playerEntity.Behavior.ViewState.AnimFadeTime = 0.01f;
+            playerEntity.Behavior.ViewState.AnimSubName = string.Empty;
+            playerEntity.Behavior.ViewState.AnimLoop = false;
             playerEntity.Status.AddStatus (StatId.Stat21, false);
         }
 
@@ -93,7 +93,7 @@ namespace GameAI
                 // becomes 2, and ehj goes to 100.
                 if(Health < MaxHealth * 0.1f)
                 {
-                    playerEntity.Behavior.edk.egh = (UseProperty.BaseSpeed / 3);
+                    playerEntity.Behavior.Speeds.RunSpeed = (UseProperty.BaseSpeed / 3);
                     playerEntity.Behavior.edw.ehj = 100.0f;
                     IsSevereHurt = true;
                 }

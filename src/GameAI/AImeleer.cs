@@ -24,9 +24,9 @@ namespace GameAI
         protected override void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.Behavior.efa = 2.8f;
-            // Same efa as the other units, with efb at 1.9 where the lobster uses 2.5.
-            playerEntity.Behavior.efb = 1.9f;
+            playerEntity.Behavior.AttackRange = 2.8f;
+            // Same AttackRange as the other units, with stoppingDistance at 1.9 where the lobster uses 2.5.
+            playerEntity.Behavior.stoppingDistance = 1.9f;
             playerEntity.Behavior.eez = NpcProtectInterval;
         }
     }

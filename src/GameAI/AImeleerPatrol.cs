@@ -11,8 +11,8 @@ public class AImeleerPatrol : AImeleer
 	protected override void InitializeAnimation(Animation anim)  
 	{  
 		base.InitializeAnimation(anim);  
-		playerEntity.drg.efl = 5;  
-		this.playerEntity.drg.efp = true;  
+		playerEntity.Behavior.efl = 5;  
+		this.playerEntity.Behavior.efp = true;  
 		StartCoroutine(this.Patrol());  
 	}  
 
@@ -47,7 +47,7 @@ public class AImeleerPatrol : AImeleer
 						// The sampled height is replaced by the enemy's own height, keeping the
 						// target level with it.
 						a.y = this.Position.y;  
-						this.playerEntity.drg.efs = a;  
+						this.playerEntity.Behavior.WanderPoint = a;  
 						this.playerEntity.Status.gbw(StatId.Stat27, true);  
 						break;  
 					}  

@@ -43,20 +43,20 @@ namespace GameAI
 		protected override void ApplyBrainTuning()
 		{
 			base.ApplyBrainTuning();
-			playerEntity.drg.edn.egi = 8f;
-			playerEntity.drg.edn.egj = 8f;
-			playerEntity.drg.edn.egk = 0f;
-			playerEntity.drg.edn.egl = 1f;
-			playerEntity.drg.edn.egm = 0f;
-			playerEntity.drg.edn.egn = 0f;
-			playerEntity.drg.edn.ego = 0f;
-			playerEntity.drg.edw.ehj = 4f;
-			playerEntity.drg.efe = 7;
-			playerEntity.drg.eel = 12f;
-			playerEntity.drg.eem = 12f;
-			playerEntity.drg.edk.egg = 6f;
-			playerEntity.drg.eez = 10f;
-			playerEntity.drg.efa = 16f;
+			playerEntity.Behavior.edn.Param1 = 8f;
+			playerEntity.Behavior.edn.Param2 = 8f;
+			playerEntity.Behavior.edn.Param3 = 0f;
+			playerEntity.Behavior.edn.Param4 = 1f;
+			playerEntity.Behavior.edn.Param5 = 0f;
+			playerEntity.Behavior.edn.Param6 = 0f;
+			playerEntity.Behavior.edn.Param7 = 0f;
+			playerEntity.Behavior.edw.ehj = 4f;
+			playerEntity.Behavior.efe = 7;
+			playerEntity.Behavior.eel = 12f;
+			playerEntity.Behavior.eem = 12f;
+			playerEntity.Behavior.Speeds.WalkSpeed = 6f;
+			playerEntity.Behavior.eez = 10f;
+			playerEntity.Behavior.AttackRange = 16f;
 		}
 	}
 }

@@ -26,10 +26,10 @@ namespace GameAI
 		protected override void ApplyBrainTuning()
 		{
 			base.ApplyBrainTuning();
-			playerEntity.drg.eex = 9f;
-			playerEntity.drg.eey = 9f;
-			playerEntity.drg.efk = -0.5f;
-			playerEntity.drg.efm = 4f;
+			playerEntity.Behavior.eex = 9f;
+			playerEntity.Behavior.eey = 9f;
+			playerEntity.Behavior.AttackInterval = -0.5f;
+			playerEntity.Behavior.efm = 4f;
 			this.BossMoveToDataInit2();
 		}
 
@@ -37,13 +37,13 @@ namespace GameAI
 		{
 			// Places the move timer 150 seconds past the current time, which holds the queen in
 			// place during a summon.
-			this.playerEntity.drg.efh = TimeSource.hgs(ConstantTable.ayn(38098) != 0) + 150f;
+			this.playerEntity.Behavior.NextMoveTime = TimeSource.hgs(ConstantTable.ayn(38098) != 0) + 150f;
 		}
 
 		private void BossMoveToDataInit3()
 		{
 			// Resets the move timer to the current time once a summon is finished.
-			this.playerEntity.drg.efh = TimeSource.hgs(ConstantTable.ayn(38110) != 0);
+			this.playerEntity.Behavior.NextMoveTime = TimeSource.hgs(ConstantTable.ayn(38110) != 0);
 		}
 
 		protected override void InitializeAnimation(Animation anim)
@@ -52,7 +52,7 @@ namespace GameAI
 			// Started after the base setup so that the birth clip is already playing when the
 			// first check runs.
 			Coroutine coroutine = base.StartCoroutine(this.BorningChildNpc(anim));
-			this.playerEntity.drg.efp = true;
+			this.playerEntity.Behavior.efp = true;
 		}
 
 		private void BornChildNpc(int npcId)

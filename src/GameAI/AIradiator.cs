@@ -16,7 +16,7 @@ namespace GameAI
 		{
 			base.ApplyBrainTuning();
 			// Overrides a single brain value and keeps the base tuning for everything else.
-			playerEntity.drg.efa = 4f;
+			playerEntity.Behavior.AttackRange = 4f;
 		}
 	}
 }

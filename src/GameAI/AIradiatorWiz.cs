@@ -68,16 +68,16 @@ namespace GameAI
 		protected override void ApplyBrainTuning()
 		{
 			base.ApplyBrainTuning();
-			playerEntity.drg.edn.egi = 8f;
-			playerEntity.drg.edn.egj = 8f;
-			playerEntity.drg.edn.egk = 0f;
-			playerEntity.drg.edn.egl = 1f;
-			playerEntity.drg.edn.egm = 0f;
-			playerEntity.drg.edn.egn = 0f;
-			playerEntity.drg.edn.ego = 0f;
+			playerEntity.Behavior.edn.Param1 = 8f;
+			playerEntity.Behavior.edn.Param2 = 8f;
+			playerEntity.Behavior.edn.Param3 = 0f;
+			playerEntity.Behavior.edn.Param4 = 1f;
+			playerEntity.Behavior.edn.Param5 = 0f;
+			playerEntity.Behavior.edn.Param6 = 0f;
+			playerEntity.Behavior.edn.Param7 = 0f;
 			// The same projectile tuning value as AIradiator, plus one extra setting.
-			playerEntity.drg.efa = 4f;
-			playerEntity.drg.efd = 10f;
+			playerEntity.Behavior.AttackRange = 4f;
+			playerEntity.Behavior.efd = 10f;
 		}
 	}
 }

@@ -29,8 +29,8 @@ namespace GameAI
         override protected void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.drg.efa = 1.5F;
-            playerEntity.drg.eez = 1.25F;
+            playerEntity.Behavior.AttackRange = 1.5F;
+            playerEntity.Behavior.eez = 1.25F;
             // ClampForever holds the last frame after both attack clips finish, so the clip stays
             // in the playing state instead of snapping back or looping.
             playerEntity.CachedAnim["atk02"].wrapMode = WrapMode.ClampForever;
@@ -158,11 +158,11 @@ namespace GameAI
         /// </summary>
         private void CastSkill(string anim, string nextAnim, float rate)
         {
-            playerEntity.drg.edq.egw = true;
-            playerEntity.drg.edq.egq = anim;
-            playerEntity.drg.edq.egs = rate;
-            playerEntity.drg.edq.egr = nextAnim;
-            playerEntity.drg.edq.egv = true;
+            playerEntity.Behavior.ViewState.AnimRequested = true;
+            playerEntity.Behavior.ViewState.AnimName = anim;
+            playerEntity.Behavior.ViewState.AnimFadeTime = rate;
+            playerEntity.Behavior.ViewState.AnimSubName = nextAnim;
+            playerEntity.Behavior.ViewState.AnimLoop = true;
             playerEntity.Status.gbv(StatId.Stat21, true);
         }
 

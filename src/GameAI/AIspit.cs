@@ -39,15 +39,15 @@ namespace GameAI
         override protected void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.drg.edn.egi = 1.25F;
-            playerEntity.drg.edn.egj = 1.25F;
-            playerEntity.drg.edn.egk = 1.25F;
-            playerEntity.drg.edn.egl = 5.0F;
-            playerEntity.drg.edn.egm = 25.0F;
-            playerEntity.drg.edn.egn = 10.0F;
-            playerEntity.drg.edn.ego = 20.0F;
-            playerEntity.drg.efa = 1.5F;
-            playerEntity.drg.eex = 0.75F;
+            playerEntity.Behavior.edn.Param1 = 1.25F;
+            playerEntity.Behavior.edn.Param2 = 1.25F;
+            playerEntity.Behavior.edn.Param3 = 1.25F;
+            playerEntity.Behavior.edn.Param4 = 5.0F;
+            playerEntity.Behavior.edn.Param5 = 25.0F;
+            playerEntity.Behavior.edn.Param6 = 10.0F;
+            playerEntity.Behavior.edn.Param7 = 20.0F;
+            playerEntity.Behavior.AttackRange = 1.5F;
+            playerEntity.Behavior.eex = 0.75F;
         }
     }
 
@@ -95,9 +95,9 @@ namespace GameAI
         override protected void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.drg.eel = 10F;
-            playerEntity.drg.eem = 1.5F;
-            playerEntity.drg.efk = 1.5F;
+            playerEntity.Behavior.eel = 10F;
+            playerEntity.Behavior.eem = 1.5F;
+            playerEntity.Behavior.AttackInterval = 1.5F;
         }
     }
 

@@ -38,14 +38,14 @@ namespace GameAI
         override protected void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.drg.edn.egi = 1.25F;
-            playerEntity.drg.edn.egj = 1.25F;
-            playerEntity.drg.edn.egk = 1.25F;
-            playerEntity.drg.edn.egl = 5.0F;
-            playerEntity.drg.edn.egm = 10.0F;
-            playerEntity.drg.edn.egn = 15.0F;
-            playerEntity.drg.edn.ego = 25.0F;
-            playerEntity.drg.efa = 1.5F;
+            playerEntity.Behavior.edn.Param1 = 1.25F;
+            playerEntity.Behavior.edn.Param2 = 1.25F;
+            playerEntity.Behavior.edn.Param3 = 1.25F;
+            playerEntity.Behavior.edn.Param4 = 5.0F;
+            playerEntity.Behavior.edn.Param5 = 10.0F;
+            playerEntity.Behavior.edn.Param6 = 15.0F;
+            playerEntity.Behavior.edn.Param7 = 25.0F;
+            playerEntity.Behavior.AttackRange = 1.5F;
         }
     }
 
@@ -83,10 +83,10 @@ namespace GameAI
         override protected void ApplyBrainTuning()
         {
             base.ApplyBrainTuning();
-            playerEntity.drg.eex = 1.5F;
-            playerEntity.drg.eey = 0F;
-            // egg is set to one and a half times egh, so if egh is 4, egg becomes 6.
-            playerEntity.drg.edk.egg = playerEntity.drg.edk.egh * 1.5F;
+            playerEntity.Behavior.eex = 1.5F;
+            playerEntity.Behavior.eey = 0F;
+            // WalkSpeed is set to one and a half times RunSpeed, so if RunSpeed is 4, WalkSpeed becomes 6.
+            playerEntity.Behavior.Speeds.WalkSpeed = playerEntity.Behavior.Speeds.RunSpeed * 1.5F;
         }
     }
 

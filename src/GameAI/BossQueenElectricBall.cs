@@ -66,7 +66,7 @@ namespace GameAI
             // Invincibility is lifted at the moment of bursting, so the burst itself can kill or
             // damage the ball.
             isHideHP = ConstantTable.ayn(34086) != 0;
-            playerEntity.dsj(BulletGUID.GenerateBulletGUID(), AttackerType.ItemBuff, null);
+            playerEntity.Kill(BulletGUID.GenerateBulletGUID(), AttackerType.ItemBuff, null);
         }
 
         //持续关注场景中角色位置
@@ -117,7 +117,7 @@ namespace GameAI
                                         // The height is flattened to the ball's own, so the
                                         // movement target never pulls it up or down.
                                         dest.y = Position.y;
-                                        playerEntity.Behavior.efs = dest;
+                                        playerEntity.Behavior.WanderPoint = dest;
                                         playerEntity.Status.gbw(StatId.Stat27, ConstantTable.ayn(231590) != 0);
                                     }
                                 }
@@ -160,7 +160,7 @@ namespace GameAI
         {
             namePosition = Transform;
             base.InitializeAnimation(_animation);
-            playerEntity.EntityBrain.npk();
+            playerEntity.EntityBrain.StopMachine();
 
             // The increment in Awake pairs with the decrement in OnDeath to keep the live tower
             // total.

@@ -129,13 +129,13 @@ namespace GameAI
         {
             base.ApplyBrainTuning();
 
-            playerEntity.drg.eel = 3.0f;
-            playerEntity.drg.eem = 3.0f;
-            playerEntity.drg.eex = 3.0f;
-            playerEntity.drg.eey = 2.0f;
-            playerEntity.drg.efk = 4.0f;
-            playerEntity.drg.efm = 1.5f;
-            playerEntity.drg.edh = true;
+            playerEntity.Behavior.eel = 3.0f;
+            playerEntity.Behavior.eem = 3.0f;
+            playerEntity.Behavior.eex = 3.0f;
+            playerEntity.Behavior.eey = 2.0f;
+            playerEntity.Behavior.AttackInterval = 4.0f;
+            playerEntity.Behavior.efm = 1.5f;
+            playerEntity.Behavior.edh = true;
 
             // The first child with each name wins. The loop exits early once all five are found.
             // Any that is missing stays null, and the methods that read it will fail.
@@ -310,11 +310,11 @@ namespace GameAI
 
         public void PlayAnim(string anim)
         {
-            playerEntity.drg.edq.egw = true;
-            playerEntity.drg.edq.egq = anim;
-            playerEntity.drg.edq.egs = 0.1f;
-            playerEntity.drg.edq.egr = string.Empty;
-            playerEntity.drg.edq.egv = true;
+            playerEntity.Behavior.ViewState.AnimRequested = true;
+            playerEntity.Behavior.ViewState.AnimName = anim;
+            playerEntity.Behavior.ViewState.AnimFadeTime = 0.1f;
+            playerEntity.Behavior.ViewState.AnimSubName = string.Empty;
+            playerEntity.Behavior.ViewState.AnimLoop = true;
             playerEntity.Status.gbv(StatId.Stat21, true);
         }
 
@@ -468,7 +468,7 @@ namespace GameAI
                         // so small per-frame damage still adds up. Example: 0.4 per frame gives 0,
                         // 0, then 1 (1.2 floored), carrying 0.2. The carry is shared by all pawns
                         // hit in the same frame.
-                        float tempDamage = playerEntity.dsl() * poisonDamage + sumdamage;
+                        float tempDamage = playerEntity.GetAtk() * poisonDamage + sumdamage;
                         float d = Mathf.Floor(tempDamage);
                         sumdamage = tempDamage - d;
 

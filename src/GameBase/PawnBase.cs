@@ -561,7 +561,7 @@ namespace GameBase
 		{
 			if (playerEntity != null)
 			{
-				playerEntity.UpdateViewPos();
+				playerEntity.Tick();
 			}
 
 			UpdateHeal();

@@ -483,7 +483,7 @@ namespace GameBase
             this.m_3rdView.SaveCurrentParams();
             base.gameObject.AddComponent<HUD>();
             this.m_CameraPosSync = new CameraController();
-            this.m_CameraPosSync.dtz(this.Transform);
+            this.m_CameraPosSync.SetFollowTarget(this.Transform);
             // The static Enable* accessors work through this reference. Before it is set, their
             // getters return false and their setters do nothing.
             TheController = this;
@@ -533,7 +533,7 @@ namespace GameBase
         {
             if (this.m_CameraPosSync != null)
             {
-                this.m_CameraPosSync.npn();
+                this.m_CameraPosSync.UpdatePosition();
             }
             // The camera root follows the pawn only in first-person mode (third-person camera
             // disabled) while the pawn is alive.
@@ -571,22 +571,22 @@ namespace GameBase
             Vector3 acceleration = Vector3.zero;
             if (this.mEnableMove && (pawn.PlayerEntity != null))
             {
-                EntityState entityState = pawn.PlayerEntity.drg;
-                float speedFactor = entityState.edq.egy;
+                EntityState entityState = pawn.PlayerEntity.Behavior;
+                float speedFactor = entityState.ViewState.MoveSpeed;
                 float speed = pawn.GetMoveSpeed() * speedFactor;
-                entityState.eei = entityState.edq.egx;
+                entityState.MoveInput = entityState.ViewState.MoveVelocity;
                 // Input below the table threshold counts as no input and uses the table's idle
                 // speed instead of the move speed.
-                if (entityState.eei.sqrMagnitude <= ConstantTable.nif(71203))
+                if (entityState.MoveInput.sqrMagnitude <= ConstantTable.nif(71203))
                 {
-                    entityState.eeq = ConstantTable.nif(71207);
+                    entityState.CurrentSpeed = ConstantTable.nif(71207);
                 }
                 else
                 {
-                    entityState.eeq = speed;
+                    entityState.CurrentSpeed = speed;
                 }
-                pawn.SetVelocity(entityState.edq.egx * entityState.eeq);
-                acceleration = entityState.edq.egx;
+                pawn.SetVelocity(entityState.ViewState.MoveVelocity * entityState.CurrentSpeed);
+                acceleration = entityState.ViewState.MoveVelocity;
             }
             pawn.Acceleration = acceleration;
             pawn.FaceRotation(base.transform.eulerAngles, ConstantTable.ayn(71211) != 0);
@@ -703,7 +703,7 @@ namespace GameBase
             this.m_NodeDoorOperator.Tick();
             if (this.m_CameraPosSync != null)
             {
-                this.m_CameraPosSync.duc();
+                this.m_CameraPosSync.ApplyAimingFOV();
             }
         }
 
@@ -715,7 +715,7 @@ namespace GameBase
         {
             if (this.m_CameraPosSync != null)
             {
-                this.m_CameraPosSync.npn();
+                this.m_CameraPosSync.UpdatePosition();
             }
         }
 

@@ -178,7 +178,7 @@ namespace GameBase
             // object are torn down.
             if (playerEntity != null)
             {
-                playerEntity.now();
+                playerEntity.OnDeath();
             }
 
             BodyShapes.Destroy();
@@ -922,7 +922,7 @@ namespace GameBase
         {
             playerEntity = new Gameplay.Entity2();
 
-            playerEntity.dsq(this, null, Gameplay.ItemKind.Kind00);
+            playerEntity.Init(this, null, Gameplay.ItemKind.Kind00);
         }
 
 

@@ -16,7 +16,7 @@ namespace Gameplay
             planner = new Planner(owner);
             // Registers the brain with the entity's behavior events. The entity must already have
             // Behavior set, which the Entity2 constructor does.
-            owner.Behavior.edf += new EntityState.BehavProcessor(dtg);
+            owner.Behavior.BehaviorEvent += new EntityState.BehavProcessor(OnBehaviourEvent);
         }
     }
     public abstract class EntityPlan : ObClassBase
@@ -48,7 +48,7 @@ namespace Gameplay
         /// </summary>
         public override Transform GetTargetTransform()
         {
-            Entity2 target = owner.Behavior.ees;
+            Entity2 target = owner.Behavior.Target;
             return target != null && target.IsAlive() ? target.CachedTransform : null;
         }
     }
@@ -71,10 +71,10 @@ namespace Gameplay
             Transform target = GetTargetTransform();
             if (target != null)
             {
-                Vector3 direction = target.position - owner.dsk();
+                Vector3 direction = target.position - owner.GetPosition();
                 if (direction.sqrMagnitude > 1E-4f)
                 {
-                    owner.Behavior.edq.eha.SetLookRotation(direction);
+                    owner.Behavior.ViewState.Rotation.SetLookRotation(direction);
                 }
             }
         }

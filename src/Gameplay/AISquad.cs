@@ -231,7 +231,7 @@ namespace Gameplay
                     case 1:
                         // Sets the pending flag from a constant before processing the bullet hit.
                         owner.isHitPending = Constants.ayn(233522) != 0;
-                        owner.dsj(bulletGUID, attackerType, null);
+                        owner.Kill(bulletGUID, attackerType, null);
                         step = -1;
                         break;
                 }

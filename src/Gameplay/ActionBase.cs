@@ -24,23 +24,15 @@ namespace Gameplay
         /// <summary>
         /// Ends the action; the routines that run it stop at their next check.
         /// </summary>
-        protected void __n9652595f37edd08c51dfa265()
+        protected void Finish()
         {
             isFinished = true;
         }
 
         /// <summary>
-        /// Same as __n9652595f37edd08c51dfa265.
-        /// </summary>
-        protected void Finish()
-        {
-            __n9652595f37edd08c51dfa265();
-        }
-
-        /// <summary>
         /// True once the action has ended.
         /// </summary>
-        protected bool __n77adfc95029e73b173f60e55()
+        protected bool IsFinished()
         {
             return isFinished;
         }
@@ -48,7 +40,7 @@ namespace Gameplay
         /// <summary>
         /// Fades the owner's animation over to the clip named animName.
         /// </summary>
-        protected void evf(string animName, float fadeLength, PlayMode mode)
+        protected void CrossFade(string animName, float fadeLength, PlayMode mode)
         {
             anim.CrossFade(animName, fadeLength, mode);
         }

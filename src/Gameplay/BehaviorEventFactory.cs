@@ -21,7 +21,5 @@ namespace Gameplay
         public static FireEvent CreateFire(Vector3 direction, Entity2 target) { return CreateFireEvent(direction, target); }
 
         public static FireEvent CreateFiringEvent(Vector3 direction, Entity2 target) { return CreateFireEvent(direction, target); }
-
-        public static FireEvent ekq(Vector3 direction, Entity2 target) { return CreateFireEvent(direction, target); }
     }
 }

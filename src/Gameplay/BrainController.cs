@@ -50,36 +50,36 @@ namespace Gameplay
         /// </summary>
         public EntityState.EntityStateMovement Tuning { get { return owner.Behavior.edn; } }
 
-        public EntityState.EntityStateInput AnimData { get { return owner.Behavior.edq; } }
+        public EntityState.EntityStateInput AnimData { get { return owner.Behavior.ViewState; } }
 
-        public EntityState.EntityStateInput NetData { get { return owner.Behavior.edq; } }
+        public EntityState.EntityStateInput NetData { get { return owner.Behavior.ViewState; } }
 
-        public EntityState.EntityStateInput curAnimStates { get { return owner.Behavior.edq; } }
+        public EntityState.EntityStateInput curAnimStates { get { return owner.Behavior.ViewState; } }
 
-        public ref float ExtraParam1 { get { return ref owner.Behavior.efa; } }
+        public ref float ExtraParam1 { get { return ref owner.Behavior.AttackRange; } }
 
         public ref float ExtraParam2 { get { return ref owner.Behavior.eex; } }
 
         /// <summary>
         /// Distance at which the pawn attacks.
         /// </summary>
-        public ref float NormalAttackRange { get { return ref owner.Behavior.efa; } }
+        public ref float NormalAttackRange { get { return ref owner.Behavior.AttackRange; } }
 
-        public ref float MeleeAttackDistanceLimit { get { return ref owner.Behavior.efa; } }
+        public ref float MeleeAttackDistanceLimit { get { return ref owner.Behavior.AttackRange; } }
 
-        public ref float meleeAttackRange { get { return ref owner.Behavior.efa; } }
+        public ref float meleeAttackRange { get { return ref owner.Behavior.AttackRange; } }
 
         /// <summary>
         /// Seconds between two attacks.
         /// </summary>
-        public ref float MeleeAttackInterval { get { return ref owner.Behavior.efk; } }
+        public ref float MeleeAttackInterval { get { return ref owner.Behavior.AttackInterval; } }
 
-        public ref float meleeAttackInterval { get { return ref owner.Behavior.efk; } }
+        public ref float meleeAttackInterval { get { return ref owner.Behavior.AttackInterval; } }
 
         /// <summary>
         /// Run speed, from the blackboard's speed pair.
         /// </summary>
-        public ref float bossMoveSpeed { get { return ref owner.Behavior.edk.egh; } }
+        public ref float bossMoveSpeed { get { return ref owner.Behavior.Speeds.RunSpeed; } }
 
         public float bossNavMeshAgentAcceleration
         {
@@ -89,25 +89,25 @@ namespace Gameplay
 
         public BrainController CurrentFireMode { get { return this; } }
 
-        public event EntityState.BehavProcessor BehaviorEvent { add { owner.Behavior.edf += value; } remove { owner.Behavior.edf -= value; } }
+        public event EntityState.BehavProcessor BehaviorEvent { add { owner.Behavior.BehaviorEvent += value; } remove { owner.Behavior.BehaviorEvent -= value; } }
 
-        public event EntityState.BehavProcessor SyncProcessors { add { owner.Behavior.edf += value; } remove { owner.Behavior.edf -= value; } }
+        public event EntityState.BehavProcessor SyncProcessors { add { owner.Behavior.BehaviorEvent += value; } remove { owner.Behavior.BehaviorEvent -= value; } }
 
-        public void AddBehaviour(EntityBehaviour behaviour) { owner.Behavior.efx(behaviour); }
+        public void AddBehaviour(EntityBehaviour behaviour) { owner.Behavior.DispatchBehaviour(behaviour); }
 
-        public void RaiseBehaviorEvent(EntityBehaviour behaviour) { owner.Behavior.efx(behaviour); }
+        public void RaiseBehaviorEvent(EntityBehaviour behaviour) { owner.Behavior.DispatchBehaviour(behaviour); }
 
-        public void NetState_Fire(EntityBehaviour behaviour) { owner.Behavior.efx(behaviour); }
+        public void NetState_Fire(EntityBehaviour behaviour) { owner.Behavior.DispatchBehaviour(behaviour); }
 
-        public void DispatchBehaviour(EntityBehaviour behaviour) { owner.Behavior.efx(behaviour); }
+        public void DispatchBehaviour(EntityBehaviour behaviour) { owner.Behavior.DispatchBehaviour(behaviour); }
 
         /// <summary>
         /// The pawn of the current target, or null.
         /// </summary>
         public PawnBase GetAttackTarget()
         {
-            Entity2 target = owner.Behavior.ees;
-            return target != null && target.IsAlive() ? target.dsj() : null;
+            Entity2 target = owner.Behavior.Target;
+            return target != null && target.IsAlive() ? target.GetPawn() : null;
         }
 
         public void StartUp()
@@ -136,8 +136,6 @@ namespace Gameplay
             Halt();
         }
 
-        public void npk() { StopMachine(); }
-
         /// <summary>
         /// Makes the utility action current; refused while the entity is stopped.
         /// </summary>
@@ -158,25 +156,25 @@ namespace Gameplay
         {
             StopFire();
             attackHitTime = -1f;
-            Entity2 target = owner.Behavior.ees;
+            Entity2 target = owner.Behavior.Target;
             if (target == null || owner.CachedNav == null || !owner.CachedNav.enabled)
             {
                 return;
             }
-            Vector3 away = owner.dsk() - target.dsk();
+            Vector3 away = owner.GetPosition() - target.GetPosition();
             away.y = 0f;
             if (away.sqrMagnitude < 1E-4f)
             {
                 away = -owner.CachedTransform.forward;
             }
-            MoveTo(owner.dsk() + away.normalized * Mathf.Max(owner.Behavior.efa, 1f), owner.Behavior.edk.egh);
+            MoveTo(owner.GetPosition() + away.normalized * Mathf.Max(owner.Behavior.AttackRange, 1f), owner.Behavior.Speeds.RunSpeed);
             thinkTimer = Frequency;
         }
 
         /// <summary>
         /// Listens to the entity's behaviour events: a damage event is a hit to react to.
         /// </summary>
-        private void dtg(EntityBehaviour behaviour)
+        private void OnBehaviourEvent(EntityBehaviour behaviour)
         {
             DamageEvent hit = behaviour as DamageEvent;
             if (hit != null && hit.Attacker != null)
@@ -194,14 +192,14 @@ namespace Gameplay
             {
                 return;
             }
-            if (owner.Behavior.ees == null || !owner.Behavior.ees.IsAlive())
+            if (owner.Behavior.Target == null || !owner.Behavior.Target.IsAlive())
             {
                 SetTarget(attacker);
             }
             ActorAnimationSet set = owner.GetAnimSet();
             if (set != null && owner.SeqMdl != null && attackHitTime < 0f)
             {
-                Vector3 fromAttacker = owner.dsk() - attacker.dsk();
+                Vector3 fromAttacker = owner.GetPosition() - attacker.GetPosition();
                 bool fromBehind = Vector3.Dot(fromAttacker, owner.CachedTransform.forward) > 0f;
                 owner.SeqMdl.Play(set.GetHitAnimName(hitBox, fromBehind, EntityTag.Enemy, false), 0.1f, false);
             }
@@ -212,7 +210,7 @@ namespace Gameplay
         /// </summary>
         public void Tick(float delta)
         {
-            if (!running || !(owner.dsj() is AIPawn))
+            if (!running || !(owner.GetPawn() is AIPawn))
             {
                 return;
             }
@@ -225,9 +223,9 @@ namespace Gameplay
             if (attackHitTime >= 0f && Time.time >= attackHitTime)
             {
                 attackHitTime = -1f;
-                ApplyMeleeHit(owner.Behavior.ees);
+                ApplyMeleeHit(owner.Behavior.Target);
             }
-            Entity2 target = owner.Behavior.ees;
+            Entity2 target = owner.Behavior.Target;
             if (target != null && !target.IsAlive())
             {
                 SetTarget(null);
@@ -237,7 +235,7 @@ namespace Gameplay
 
         private void SetTarget(Entity2 target)
         {
-            Entity2 old = owner.Behavior.ees;
+            Entity2 old = owner.Behavior.Target;
             if (old == target)
             {
                 return;
@@ -250,8 +248,8 @@ namespace Gameplay
             {
                 AgentTracker.Target(target);
             }
-            owner.Behavior.edp = target;
-            owner.Behavior.ees = target;
+            owner.Behavior.AttackTarget = target;
+            owner.Behavior.Target = target;
             owner.IsAlert = target != null;
             if (target == null)
             {
@@ -261,24 +259,24 @@ namespace Gameplay
 
         /// <summary>
         /// Picks the target: the most hated attacker, else the nearest enemy within sight and
-        /// the view cone. Without one, a wander point set on the blackboard (Stat27 with efs)
+        /// the view cone. Without one, a wander point set on the blackboard (Stat27 with WanderPoint)
         /// is taken up.
         /// </summary>
         private void Think()
         {
-            PawnBase pawn = owner.dsj();
+            PawnBase pawn = owner.GetPawn();
             Entity2 target = owner.GetMostHated();
             if (target == null)
             {
                 float distance;
-                Entity2 nearest = AgentTracker.dxy(owner.dsk(), pawn.Team, out distance);
+                Entity2 nearest = AgentTracker.dxy(owner.GetPosition(), pawn.Team, out distance);
                 if (nearest != null && distance <= Vision.VisibleRange && InViewCone(nearest))
                 {
                     target = nearest;
                 }
-                else if (owner.Behavior.ees != null && owner.Behavior.ees.IsAlive() && distance <= Vision.VisibleRange)
+                else if (owner.Behavior.Target != null && owner.Behavior.Target.IsAlive() && distance <= Vision.VisibleRange)
                 {
-                    target = owner.Behavior.ees;
+                    target = owner.Behavior.Target;
                 }
             }
             SetTarget(target);
@@ -290,7 +288,7 @@ namespace Gameplay
             {
                 return true;
             }
-            Vector3 to = other.dsk() - owner.dsk();
+            Vector3 to = other.GetPosition() - owner.GetPosition();
             to.y = 0f;
             return to.sqrMagnitude < 1E-4f || Vector3.Angle(owner.CachedTransform.forward, to) <= Movement.FOV * 0.5f;
         }
@@ -301,17 +299,17 @@ namespace Gameplay
         /// </summary>
         public bool Engage(float delta)
         {
-            Entity2 target = owner.Behavior.ees;
-            PawnBase pawn = owner.dsj();
+            Entity2 target = owner.Behavior.Target;
+            PawnBase pawn = owner.GetPawn();
             if (target == null || !target.IsAlive())
             {
                 return false;
             }
-            Vector3 to = target.dsk() - owner.dsk();
+            Vector3 to = target.GetPosition() - owner.GetPosition();
             to.y = 0f;
             float distance = to.magnitude;
             float range = AttackRange(target);
-            lookTarget = target.dsk();
+            lookTarget = target.GetPosition();
             hasLookTarget = true;
             if (Time.time < attackEndTime)
             {
@@ -325,7 +323,7 @@ namespace Gameplay
                 if (repathTimer <= 0f || !owner.IsMoveDisabled() && owner.CachedNav != null && owner.CachedNav.isStopped)
                 {
                     repathTimer = Movement.MaxNavigateElapse;
-                    MoveTo(target.dsk(), owner.Behavior.edk.egh);
+                    MoveTo(target.GetPosition(), owner.Behavior.Speeds.RunSpeed);
                 }
                 return true;
             }
@@ -356,13 +354,13 @@ namespace Gameplay
         /// </summary>
         private float AttackRange(Entity2 target)
         {
-            PawnBase pawn = owner.dsj();
-            float range = owner.Behavior.efa;
+            PawnBase pawn = owner.GetPawn();
+            float range = owner.Behavior.AttackRange;
             if (pawn.Weapon != null && pawn.Weapon.ItemWeapon != null && pawn.Weapon.ItemWeapon.Range > 0f)
             {
                 range = pawn.Weapon.ItemWeapon.Range;
             }
-            return Mathf.Max(range, pawn.BodyRadius + target.dsj().BodyRadius);
+            return Mathf.Max(range, pawn.BodyRadius + target.GetPawn().BodyRadius);
         }
 
         /// <summary>
@@ -380,7 +378,7 @@ namespace Gameplay
             }
             attackHitTime = Time.time + length * 0.5f;
             attackEndTime = Time.time + length;
-            nextAttackTime = attackEndTime + owner.Behavior.efk;
+            nextAttackTime = attackEndTime + owner.Behavior.AttackInterval;
         }
 
         private void ApplyMeleeHit(Entity2 target)
@@ -389,16 +387,16 @@ namespace Gameplay
             {
                 return;
             }
-            Vector3 to = target.dsk() - owner.dsk();
+            Vector3 to = target.GetPosition() - owner.GetPosition();
             to.y = 0f;
             if (to.magnitude > AttackRange(target) + 0.5f)
             {
                 return;
             }
-            PawnBase pawn = owner.dsj();
+            PawnBase pawn = owner.GetPawn();
             DamageParam param = DamageParam.Pop();
-            param.SetParam(target.dsj().CenterPosition, to.normalized, owner.GetAtk(), AttackerType.AI, pawn, 0, HitBoxPos.Body, 0, BulletGUID.GenerateBulletGUID());
-            target.dsj().TakeDamage(param);
+            param.SetParam(target.GetPawn().CenterPosition, to.normalized, owner.GetAtk(), AttackerType.AI, pawn, 0, HitBoxPos.Body, 0, BulletGUID.GenerateBulletGUID());
+            target.GetPawn().TakeDamage(param);
             param.PushBack();
         }
 
@@ -407,7 +405,7 @@ namespace Gameplay
             if (firing)
             {
                 firing = false;
-                PawnBase pawn = owner.dsj();
+                PawnBase pawn = owner.GetPawn();
                 if (pawn != null && pawn.Weapon != null)
                 {
                     pawn.Weapon.ClientStopFire(0);
@@ -468,7 +466,7 @@ namespace Gameplay
             {
                 return true;
             }
-            Vector3 to = nav.destination - owner.dsk();
+            Vector3 to = nav.destination - owner.GetPosition();
             to.y = 0f;
             return to.magnitude <= Mathf.Max(nav.stoppingDistance, 0.1f);
         }
@@ -486,7 +484,7 @@ namespace Gameplay
             }
             if (hasLookTarget)
             {
-                direction = lookTarget - owner.dsk();
+                direction = lookTarget - owner.GetPosition();
             }
             else if (owner.CachedNav != null && owner.CachedNav.enabled)
             {
@@ -511,9 +509,9 @@ namespace Gameplay
                 this.owner = owner;
             }
 
-            public ref float MoveSpeed { get { return ref owner.Behavior.edk.egh; } }
-            public ref float MaxTurnSpeed { get { return ref owner.Behavior.edo.egp; } }
-            public ref float CloseCombatRadius { get { return ref owner.Behavior.efa; } }
+            public ref float MoveSpeed { get { return ref owner.Behavior.Speeds.RunSpeed; } }
+            public ref float MaxTurnSpeed { get { return ref owner.Behavior.Turning.TurnSpeed; } }
+            public ref float CloseCombatRadius { get { return ref owner.Behavior.AttackRange; } }
             public float Sight { get { return owner.EntityBrain.Vision.VisibleRange; } set { owner.EntityBrain.Vision.VisibleRange = value; } }
         }
 
@@ -549,9 +547,9 @@ namespace Gameplay
                 this.owner = owner;
             }
 
-            public ref float WalkSpeed { get { return ref owner.Behavior.edk.egg; } }
-            public ref float RunSpeed { get { return ref owner.Behavior.edk.egh; } }
-            public ref float RotateSpeedKeypressed { get { return ref owner.Behavior.edo.egp; } }
+            public ref float WalkSpeed { get { return ref owner.Behavior.Speeds.WalkSpeed; } }
+            public ref float RunSpeed { get { return ref owner.Behavior.Speeds.RunSpeed; } }
+            public ref float RotateSpeedKeypressed { get { return ref owner.Behavior.Turning.TurnSpeed; } }
         }
 
         public sealed class BrainMaster : ObClassBase

@@ -44,7 +44,7 @@ namespace Gameplay
 		}
 		private IEnumerator BreathBallRoutine()
 		{
-			BossWorm boss = this.owner.dsj() as BossWorm;
+			BossWorm boss = this.owner.GetPawn() as BossWorm;
 			PawnBase player = PlayerController.TheController.MyPawn;
 			// Flattened below, so probes step along the ground away from the boss.
 			Vector3 direction = boss.BallGun.position - player.Position;
@@ -104,12 +104,12 @@ namespace Gameplay
 			while (ballIndex < pointCount)
 			{
 				// Each ball is spawned at the gun and flies to its own target point.
-				BossWormBall ball = this.owner.dsj().GameLevel.hrl<BossWormBall>(boss, boss.BallGun.position, Quaternion.identity, ConstantTable.ayn(234586) != 0, null);
-				ball.SetParams(this.owner.GetAtk(), ConstantTable.nif(234590), this.ballTargets[ballIndex], this.owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234594));
+				BossWormBall ball = this.owner.GetPawn().GameLevel.hrl<BossWormBall>(boss, boss.BallGun.position, Quaternion.identity, ConstantTable.ayn(234586) != 0, null);
+				ball.SetParams(this.owner.GetAtk(), ConstantTable.nif(234590), this.ballTargets[ballIndex], this.owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234594));
 				ballIndex += ConstantTable.ayn(234598);
 			}
 			this.anim[StringTable.ays(33354)].wrapMode = (WrapMode)ConstantTable.ayn(234602);
-			this.evf(StringTable.ays(33354), ConstantTable.nif(234606), (PlayMode)ConstantTable.ayn(234610));
+			this.CrossFade(StringTable.ays(33354), ConstantTable.nif(234606), (PlayMode)ConstantTable.ayn(234610));
 			yield return new WaitForSeconds(ConstantTable.nif(234614));
 			this.finished = (ConstantTable.ayn(234622) != 0);
 		}

@@ -5,7 +5,7 @@ namespace Gameplay
     /// </summary>
     public sealed class Casts
     {
-        public static object ejy(object value)
+        public static object AsObject(object value)
         {
             return value;
         }

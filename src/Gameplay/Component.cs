@@ -40,7 +40,7 @@ namespace Gameplay
         /// <summary>
         /// Makes the main camera follow the given transform.
         /// </summary>
-        public void dtz(Transform target)
+        public void SetFollowTarget(Transform target)
         {
             followTarget = target;
             mCamera = Camera.main;
@@ -83,7 +83,7 @@ namespace Gameplay
         /// Puts the camera on what it follows: the camera mode's target when a mode is set,
         /// else the followed transform, raised by Height and rolled by Roll.
         /// </summary>
-        public void npn()
+        public void UpdatePosition()
         {
             if (isLocked)
             {
@@ -110,7 +110,7 @@ namespace Gameplay
         /// <summary>
         /// Applies the aiming field of view once one is set.
         /// </summary>
-        public void duc()
+        public void ApplyAimingFOV()
         {
             if (mCamera != null && fakeFOV > 0f)
             {
@@ -181,7 +181,7 @@ namespace Gameplay
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static LayerMaskValue duh(int a)
+        public static LayerMaskValue FromValue(int a)
         {
             LayerMaskValue r;
             r.value__ = (uint)a;
@@ -191,11 +191,11 @@ namespace Gameplay
         /// <summary>
         /// Two values are equal when they wrap the same raw value.
         /// </summary>
-        public static bool duh(LayerMaskValue a, LayerMaskValue b)
+        public static bool AreEqual(LayerMaskValue a, LayerMaskValue b)
         {
             return a.value__ == b.value__;
         }
-        public static LayerMaskValue Default = duh(0);
+        public static LayerMaskValue Default = FromValue(0);
     }
 
     public partial struct EntityTag : ObClassBase
@@ -209,12 +209,12 @@ namespace Gameplay
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj is EntityTag) return dvj(this, (EntityTag)obj);
+            if (obj is EntityTag) return AreEqual(this, (EntityTag)obj);
             return base.Equals(obj);
         }
         public override int GetHashCode()
         {
-            // The hash comes from the base, not from value, so equal tags from dvj are not
+            // The hash comes from the base, not from value, so equal tags from AreEqual are not
             // guaranteed to share a hash code.
             return base.GetHashCode();
         }
@@ -223,7 +223,7 @@ namespace Gameplay
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static EntityTag dvj(int a)
+        public static EntityTag FromValue(int a)
         {
             return new EntityTag(a);
         }
@@ -231,17 +231,17 @@ namespace Gameplay
         /// <summary>
         /// Two values are equal when they wrap the same raw value.
         /// </summary>
-        public static bool dvj(EntityTag a, EntityTag b)
+        public static bool AreEqual(EntityTag a, EntityTag b)
         {
             return a.value == b.value;
         }
-        public static EntityTag Player = dvj(Constants.ayn(40858));
-        public static EntityTag Enemy = dvj(Constants.ayn(40862));
-        public static EntityTag Neutral = dvj(Constants.ayn(40866));
-        public static EntityTag Friendly = dvj(Constants.ayn(40870));
-        public static EntityTag Hostile = dvj(Constants.ayn(40874));
-        public static EntityTag Passive = dvj(Constants.ayn(40878));
-        public static EntityTag Boss = dvj(Constants.ayn(40882));
-        public static EntityTag Summon = dvj(Constants.ayn(40886));
+        public static EntityTag Player = FromValue(Constants.ayn(40858));
+        public static EntityTag Enemy = FromValue(Constants.ayn(40862));
+        public static EntityTag Neutral = FromValue(Constants.ayn(40866));
+        public static EntityTag Friendly = FromValue(Constants.ayn(40870));
+        public static EntityTag Hostile = FromValue(Constants.ayn(40874));
+        public static EntityTag Passive = FromValue(Constants.ayn(40878));
+        public static EntityTag Boss = FromValue(Constants.ayn(40882));
+        public static EntityTag Summon = FromValue(Constants.ayn(40886));
     }
 }

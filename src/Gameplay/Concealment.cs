@@ -199,7 +199,7 @@ namespace Gameplay {
         // their contents agree.
         if (ValueKind.gco (kind, ValueKind.Kind07)) return ReferenceEquals (entityValue, other.entityValue);
         if (ValueKind.gco (kind, ValueKind.Kind08)) return NodeKey.dyp (routeValue, other.routeValue);
-        if (ValueKind.gco (kind, ValueKind.Kind09)) return LayerMaskValue.duh (targetValue, other.targetValue);
+        if (ValueKind.gco (kind, ValueKind.Kind09)) return LayerMaskValue.AreEqual (targetValue, other.targetValue);
       }
 
       return ConstantTable.ayn (51966) != 0;
@@ -288,7 +288,7 @@ namespace Gameplay {
     /// </summary>
     protected Entity2 Target {
       get {
-        Entity2 target = entity.Behavior.ees;
+        Entity2 target = entity.Behavior.Target;
         return target != null && target.IsAlive () ? target : null;
       }
     }
@@ -368,12 +368,12 @@ namespace Gameplay {
     bool walking;
 
     /// <summary>
-    /// Walks to the wander point set on the blackboard (Stat27 with efs) while there is no target.
+    /// Walks to the wander point set on the blackboard (Stat27 with WanderPoint) while there is no target.
     /// </summary>
     public override void Tick () {
       if (!walking) {
         entity.Status.SetBool (StatId.Stat27, false);
-        Brain.MoveTo (entity.Behavior.efs, entity.Behavior.edk.egg);
+        Brain.MoveTo (entity.Behavior.WanderPoint, entity.Behavior.Speeds.WalkSpeed);
         walking = true;
       }
     }
@@ -410,7 +410,7 @@ namespace Gameplay {
     /// </summary>
     public override void Tick () {
       Brain.Halt ();
-      Brain.Face (entity.dsk () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
+      Brain.Face (entity.GetPosition () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
     }
 
     /// <summary>
@@ -488,8 +488,8 @@ namespace Gameplay {
     /// Circles to the side of the target.
     /// </summary>
     public override void Tick () {
-      Vector3 side = Vector3.Cross (Target.dsk () - entity.dsk (), Vector3.up).normalized;
-      Brain.MoveTo (Target.dsk () + side * entity.Behavior.efa, entity.Behavior.edk.egh);
+      Vector3 side = Vector3.Cross (Target.GetPosition () - entity.GetPosition (), Vector3.up).normalized;
+      Brain.MoveTo (Target.GetPosition () + side * entity.Behavior.AttackRange, entity.Behavior.Speeds.RunSpeed);
     }
 
     /// <summary>
@@ -598,12 +598,12 @@ namespace Gameplay {
     /// Waits for the target to come into attack range, then attacks.
     /// </summary>
     public override void Tick () {
-      Vector3 to = Target.dsk () - entity.dsk ();
-      if (to.magnitude <= entity.Behavior.efa)
+      Vector3 to = Target.GetPosition () - entity.GetPosition ();
+      if (to.magnitude <= entity.Behavior.AttackRange)
         Brain.Engage (Time.deltaTime);
       else {
         Brain.Halt ();
-        Brain.Face (Target.dsk ());
+        Brain.Face (Target.GetPosition ());
       }
     }
 
@@ -642,8 +642,8 @@ namespace Gameplay {
     /// </summary>
     public override void Tick () {
       if (Target != null)
-        lastSeen = Target.dsk ();
-      Brain.MoveTo (lastSeen, entity.Behavior.edk.egg);
+        lastSeen = Target.GetPosition ();
+      Brain.MoveTo (lastSeen, entity.Behavior.Speeds.WalkSpeed);
     }
 
     /// <summary>
@@ -657,11 +657,11 @@ namespace Gameplay {
     }
 
     public override bool IsFinished () {
-      return Vector3.Distance (entity.dsk (), lastSeen) <= range || Brain.ReachedDestination ();
+      return Vector3.Distance (entity.GetPosition (), lastSeen) <= range || Brain.ReachedDestination ();
     }
 
     public override void Reset () {
-      lastSeen = entity.dsk ();
+      lastSeen = entity.GetPosition ();
     }
 
     public override float GetScore () {
@@ -692,7 +692,7 @@ namespace Gameplay {
     }
 
     public override bool IsFinished () {
-      return Target == null || Vector3.Distance (entity.dsk (), Target.dsk ()) >= range;
+      return Target == null || Vector3.Distance (entity.GetPosition (), Target.GetPosition ()) >= range;
     }
 
     public override void Reset () {
@@ -712,7 +712,7 @@ namespace Gameplay {
     /// </summary>
     public override void Tick () {
       Brain.Halt ();
-      Brain.Face (Target.dsk ());
+      Brain.Face (Target.GetPosition ());
     }
 
     /// <summary>
@@ -757,7 +757,7 @@ namespace Gameplay {
     public override void Tick () {
       entity.IsAlert = true;
       Brain.Halt ();
-      Brain.Face (Target.dsk ());
+      Brain.Face (Target.GetPosition ());
     }
 
     /// <summary>
@@ -1011,7 +1011,7 @@ namespace Gameplay {
     /// </summary>
     public override void Tick () {
       Brain.Halt ();
-      Brain.Face (Target.dsk ());
+      Brain.Face (Target.GetPosition ());
     }
 
     /// <summary>
@@ -1165,7 +1165,7 @@ namespace Gameplay {
     /// </summary>
     protected Entity2 Target {
       get {
-        Entity2 target = entity.Behavior.ees;
+        Entity2 target = entity.Behavior.Target;
         return target != null && target.IsAlive () ? target : null;
       }
     }
@@ -1559,8 +1559,8 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
-        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+        target = t.GetPosition ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.RunSpeed);
       }
       Complete ();
     }
@@ -1635,8 +1635,8 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
-        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+        target = t.GetPosition ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.RunSpeed);
       }
       Complete ();
     }
@@ -1673,7 +1673,7 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
+        target = t.GetPosition ();
         entity.EntityBrain.Face (target);
       }
       Complete ();
@@ -1693,7 +1693,7 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
+        target = t.GetPosition ();
         entity.EntityBrain.Face (target);
       }
       Complete ();
@@ -1716,8 +1716,8 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
-        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+        target = t.GetPosition ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.RunSpeed);
       }
       Complete ();
     }
@@ -1737,7 +1737,7 @@ namespace Gameplay {
     /// Turns to look around.
     /// </summary>
     public override void Run () {
-      entity.EntityBrain.Face (entity.dsk () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
+      entity.EntityBrain.Face (entity.GetPosition () + Quaternion.Euler (0f, 90f, 0f) * entity.CachedTransform.forward);
       Complete ();
     }
   }
@@ -1791,8 +1791,8 @@ namespace Gameplay {
     /// Walks to the entity's wander point.
     /// </summary>
     public override void Run () {
-      target = entity.Behavior.efs;
-      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      target = entity.Behavior.WanderPoint;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.WalkSpeed);
       Complete ();
     }
   }
@@ -1810,8 +1810,8 @@ namespace Gameplay {
     /// Walks to the entity's wander point.
     /// </summary>
     public override void Run () {
-      target = entity.Behavior.efs;
-      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      target = entity.Behavior.WanderPoint;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.WalkSpeed);
       Complete ();
     }
   }
@@ -1831,8 +1831,8 @@ namespace Gameplay {
     /// Walks to the entity's wander point.
     /// </summary>
     public override void Run () {
-      target = entity.Behavior.efs;
-      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      target = entity.Behavior.WanderPoint;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.WalkSpeed);
       Complete ();
     }
   }
@@ -1854,8 +1854,8 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
-        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+        target = t.GetPosition ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.RunSpeed);
       }
       Complete ();
     }
@@ -1875,8 +1875,8 @@ namespace Gameplay {
     public override void Run () {
       Entity2 t = Target;
       if (t != null) {
-        target = t.dsk ();
-        entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egh);
+        target = t.GetPosition ();
+        entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.RunSpeed);
       }
       Complete ();
     }
@@ -1896,8 +1896,8 @@ namespace Gameplay {
     /// Walks to the entity's wander point.
     /// </summary>
     public override void Run () {
-      target = entity.Behavior.efs;
-      entity.EntityBrain.MoveTo (target, entity.Behavior.edk.egg);
+      target = entity.Behavior.WanderPoint;
+      entity.EntityBrain.MoveTo (target, entity.Behavior.Speeds.WalkSpeed);
       Complete ();
     }
   }
@@ -2066,7 +2066,7 @@ namespace Gameplay {
       if (!missed) {
         // The return of ClientStartFire is kept in wait for other code to read; this loop does not
         // use it.
-        wait = entity.dsj ().Weapon.ClientStartFire (ConstantTable.ayn (235883));
+        wait = entity.GetPawn ().Weapon.ClientStartFire (ConstantTable.ayn (235883));
 
         for (int shotIndex = ConstantTable.ayn (235887); shotIndex < ConstantTable.ayn (235903); shotIndex += ConstantTable.ayn (235899)) {
           yield return new WaitForSeconds (ConstantTable.nif (235891));
@@ -2082,7 +2082,7 @@ namespace Gameplay {
       // done is set before the stop call and the pause, and written again at the end, so a reader
       // can tell the firing phase has ended while the follow-up phase still runs.
       done = ConstantTable.ayn (235907) != 0;
-      entity.dsj ().Weapon.ClientStopFire (ConstantTable.ayn (235911));
+      entity.GetPawn ().Weapon.ClientStopFire (ConstantTable.ayn (235911));
       yield return new WaitForSeconds (ConstantTable.nif (235915));
 
       // The start time is taken after the pause, so the time limit in the loop below counts only
@@ -2094,7 +2094,7 @@ namespace Gameplay {
       while (!missed && TimeSource.hgs (ConstantTable.ayn (235935) != 0) - startTime < ConstantTable.nif (235939) && !didAnim) {
         // This is issued again each wait step, not once, so it keeps being applied for as long as
         // the phase lasts.
-        entity.Behavior.efx ((EntityBehaviour)Casts.ejy (entity.Status.gbw (StatId.Stat13, LayerMaskValue.Default)));
+        entity.Behavior.DispatchBehaviour ((EntityBehaviour)Casts.AsObject (entity.Status.gbw (StatId.Stat13, LayerMaskValue.Default)));
         yield return new WaitForSeconds (ConstantTable.nif (235927));
       }
 
@@ -2109,7 +2109,7 @@ namespace Gameplay {
     public MachineGunTask (Entity2 a) : base (TaskKind.Task35, a) {
       // The cast gives null when the entity's object is not a machine gun player, so mg can be
       // null.
-      mg = a.dsj () as GameAI.AIPlayerMachineGun;
+      mg = a.GetPawn () as GameAI.AIPlayerMachineGun;
     }
 
     /// <summary>

@@ -76,29 +76,29 @@ namespace Gameplay
         /// </summary>
         IEnumerator TargetScanRoutine()
         {
-            var dragonAI = owner.dsj() as GameAI.AIdragonLv1;
+            var dragonAI = owner.GetPawn() as GameAI.AIdragonLv1;
             yield return new WaitForSeconds(0.3f);
 
             // Turns off model rotation while scanning. It is turned back on after the loop ends.
             owner.RotMdl.IsDisabled = true;
             //找到主目标
-            PawnBase target = GameGlobals.Player.Entity.dsj();
+            PawnBase target = GameGlobals.Player.Entity.GetPawn();
             float maxRange = owner.Behavior.eex + 5.0f;
             // The cone angle changes in a straight line with distance. With maxRange M and eey E,
             // the slope is 1/(M−E), and the threshold is 90° at distance M.
             float slope = 1.0f / (maxRange - owner.Behavior.eey);
             float intercept = 90.0f - slope * maxRange;
 
-            while (!owner.dsj().Dead && !__n77adfc95029e73b173f60e55())
+            while (!owner.GetPawn().Dead && !IsFinished())
             {
                 __targetToTouch = null;
                 if (!target.Dead)
                 {
-                    float distance = target.GetDistanceTo(owner.dsj());
+                    float distance = target.GetDistanceTo(owner.GetPawn());
                     if (distance < maxRange)
                     {
-                        Vector3 origin = owner.dsj().Position;
-                        Vector3 forward = owner.dsj().Transform.forward;
+                        Vector3 origin = owner.GetPawn().Position;
+                        Vector3 forward = owner.GetPawn().Transform.forward;
                         Vector3 direction = (target.Position - origin).normalized;
 
 
@@ -112,11 +112,11 @@ namespace Gameplay
                             // radians to degrees to match the threshold.
                             if (threshold >= Mathf.Acos(dot) * 180.0f / Mathf.PI)
                             {
-                                direction = target.CenterPosition - owner.dsj().CenterPosition;
+                                direction = target.CenterPosition - owner.GetPawn().CenterPosition;
                                 // Only a clear ray to the player's centre on the pawn barrier
                                 // layer counts as a hit. Any blocker between them cancels the
                                 // target.
-                                if (false == Physics.Raycast(owner.dsj().CenterPosition, direction.normalized, out RaycastHit hitInfo, direction.magnitude, ELayerMask.BlockPlayer))
+                                if (false == Physics.Raycast(owner.GetPawn().CenterPosition, direction.normalized, out RaycastHit hitInfo, direction.magnitude, ELayerMask.BlockPlayer))
                                 {
                                     __targetToTouch = target;
                                 }
@@ -144,7 +144,7 @@ namespace Gameplay
             // null.
             if (dragonAI.IsBerserkState)
             {
-                Coroutine _ = owner.dsj().StartCoroutine(GrenadeThrowRoutine());
+                Coroutine _ = owner.GetPawn().StartCoroutine(GrenadeThrowRoutine());
             }
             else
             {
@@ -161,14 +161,14 @@ namespace Gameplay
             yield return new WaitForSeconds(0.2f);
 
 
-            var dragonAI = owner.dsj() as GameAI.AIdragonLv1;
-            if (owner.dsj().Dead == false)
+            var dragonAI = owner.GetPawn() as GameAI.AIdragonLv1;
+            if (owner.GetPawn().Dead == false)
             {
-                if (__n77adfc95029e73b173f60e55() == false)
+                if (IsFinished() == false)
                 {
-                    var spawnPosition = ((AIdragon)this.owner.dsj()).GetEyePosition() + Vector3.up;
-                    Vector3 forward = owner.dsj().Transform.forward;
-                    Vector3 right = owner.dsj().Transform.right;
+                    var spawnPosition = ((AIdragon)this.owner.GetPawn()).GetEyePosition() + Vector3.up;
+                    Vector3 forward = owner.GetPawn().Transform.forward;
+                    Vector3 right = owner.GetPawn().Transform.right;
                     // Spreads the six grenades to one side. Each angle in degrees is turned into
                     // radians and used as a sideways weight on the right vector.
                     float[] angles = new float[] {
@@ -186,7 +186,7 @@ namespace Gameplay
                         var throwDir = forward + right * angles[index] + Vector3.up * 0.8f;
                         throwDir.Normalize();
 
-                        var grenade = owner.dsj().GameLevel.hrl<DragonGrenade>(owner.dsj(), spawnPosition, Quaternion.identity, false, null);
+                        var grenade = owner.GetPawn().GameLevel.hrl<DragonGrenade>(owner.GetPawn(), spawnPosition, Quaternion.identity, false, null);
                         grenade.transform.forward = throwDir;
                         grenade.Transform.Rotate(grenade.transform.right, 30.0f, Space.World);
                         grenade.Velocity = grenade.transform.forward * 15.0f;

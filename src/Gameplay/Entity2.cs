@@ -22,7 +22,7 @@ namespace Gameplay
         /// starts at once, the main player's module starts its brain and takes its input; every
         /// entity joins the tracker so others can find it as a target.
         /// </summary>
-        public void dsq(PawnBase pawn, Animation anim, ItemKind kind)
+        public void Init(PawnBase pawn, Animation anim, ItemKind kind)
         {
             Pawn = pawn;
             EntityType = kind;
@@ -57,22 +57,20 @@ namespace Gameplay
         /// <summary>
         /// The pawn this entity drives.
         /// </summary>
-        public PawnBase dsj()
+        public PawnBase GetPawn()
         {
             return Pawn;
         }
 
-        public PawnBase GetPawn() { return dsj(); }
+        public PawnBase EntityPawn { get { return GetPawn(); } }
 
-        public PawnBase EntityPawn { get { return dsj(); } }
+        public PawnBase GetActor() { return GetPawn(); }
 
-        public PawnBase GetActor() { return dsj(); }
+        public PawnBase GetLogic() { return GetPawn(); }
 
-        public PawnBase GetLogic() { return dsj(); }
+        public PawnBase WeaponControl() { return GetPawn(); }
 
-        public PawnBase WeaponControl() { return dsj(); }
-
-        public PawnBase ObjectDrived { get { return dsj(); } }
+        public PawnBase ObjectDrived { get { return GetPawn(); } }
 
         /// <summary>
         /// The animation names of this entity's kind; null for players.
@@ -85,8 +83,6 @@ namespace Gameplay
         /// <summary>
         /// The blackboard every module reads and writes, under the names the pawn classes use.
         /// </summary>
-        public EntityState drg { get { return Behavior; } }
-
         public EntityState PlayerState2 { get { return Behavior; } }
 
         public EntityState MyData { get { return Behavior; } }
@@ -105,17 +101,15 @@ namespace Gameplay
         /// <summary>
         /// The pawn's world position.
         /// </summary>
-        public Vector3 dsk()
+        public Vector3 GetPosition()
         {
             return CachedTransform.position;
         }
 
-        public Vector3 GetPosition() { return dsk(); }
-
         /// <summary>
         /// Puts the pawn exactly on the given transform, position and facing.
         /// </summary>
-        public void dsk(Transform place)
+        public void PlaceAt(Transform place)
         {
             CachedTransform.position = place.position;
             CachedTransform.rotation = place.rotation;
@@ -126,7 +120,7 @@ namespace Gameplay
         /// Whether time for this entity is read from the real-time clock: only the main player's
         /// is, as the pawns' heal timers do.
         /// </summary>
-        public bool dsn()
+        public bool IsMainPlayer()
         {
             return Pawn != null && Pawn == Shortcut.GetMainChar();
         }
@@ -149,10 +143,6 @@ namespace Gameplay
         }
 
         public float GetAtkValue() { return GetAtk(); }
-
-        public float dsl() { return GetAtk(); }
-
-        public float dsm() { return GetAtk(); }
 
         public float BossAttackerScale() { return GetAtk(); }
 
@@ -178,17 +168,17 @@ namespace Gameplay
         /// <summary>
         /// Kills the pawn on the system's behalf.
         /// </summary>
-        public void dsj(AttackerType type)
+        public void KillBySystem(AttackerType type)
         {
             killedBySystem = true;
-            dsj(BulletGUID.GenerateBulletGUID(), type, null);
+            Kill(BulletGUID.GenerateBulletGUID(), type, null);
         }
 
         /// <summary>
         /// Kills the pawn with one hit worth all its health, sent through TakeDamage so
         /// invincibility and the death handling apply as for any other hit.
         /// </summary>
-        public void dsj(long bulletGUID, AttackerType type, PawnBase killer)
+        public void Kill(long bulletGUID, AttackerType type, PawnBase killer)
         {
             isHitPending = false;
             if (!IsAlive())
@@ -218,11 +208,9 @@ namespace Gameplay
             evt.Damage = damage;
             evt.HitBox = hitBox;
             evt.Type = type;
-            Behavior.efx(evt);
+            Behavior.DispatchBehaviour(evt);
             evt.Release();
         }
-
-        public void dsj(Entity2 attacker, float damage, HitBoxPos hitBox, AttackerType type) { AddBeHit(attacker, damage, hitBox, type); }
 
         /// <summary>
         /// The living entity that has done this one the most damage, or null.
@@ -262,7 +250,7 @@ namespace Gameplay
         /// Per-frame update from the pawn: the velocity others lead their shots with, the player's
         /// input, then the brain, the turning and the animation.
         /// </summary>
-        public void UpdateViewPos()
+        public void Tick()
         {
             if (Pawn == null || CachedTransform == null)
             {
@@ -272,7 +260,7 @@ namespace Gameplay
             Vector3 position = CachedTransform.position;
             if (delta > 0f)
             {
-                Behavior.eer = (position - lastPosition) / delta;
+                Behavior.Velocity = (position - lastPosition) / delta;
             }
             lastPosition = position;
             if (PlyMdl != null)
@@ -309,7 +297,7 @@ namespace Gameplay
         /// <summary>
         /// The pawn died: the brain stops, the agent halts and the death animation plays.
         /// </summary>
-        public void now()
+        public void OnDeath()
         {
             if (EntityBrain != null)
             {
@@ -319,8 +307,8 @@ namespace Gameplay
             {
                 CachedNav.Stop();
             }
-            Behavior.edp = null;
-            Behavior.ees = null;
+            Behavior.AttackTarget = null;
+            Behavior.Target = null;
             hatred.Clear();
             if (SeqMdl != null && animationSet != null)
             {
@@ -346,8 +334,8 @@ namespace Gameplay
                 EntityBrain.StopMachine();
             }
             hatred.Clear();
-            Behavior.edp = null;
-            Behavior.ees = null;
+            Behavior.AttackTarget = null;
+            Behavior.Target = null;
             EntityBrain = null;
             SeqMdl = null;
             Pawn = null;

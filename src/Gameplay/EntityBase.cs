@@ -46,8 +46,8 @@ namespace Gameplay
                 return;
             }
             UnityEngine.Quaternion goal = UnityEngine.Quaternion.LookRotation(direction);
-            float turnSpeed = entity.Behavior.edo.egp;
-            EntityState.EntityStateInput view = entity.Behavior.edq;
+            float turnSpeed = entity.Behavior.Turning.TurnSpeed;
+            EntityState.EntityStateInput view = entity.Behavior.ViewState;
             view.Rotation = turnSpeed > 0f ? UnityEngine.Quaternion.RotateTowards(view.Rotation, goal, turnSpeed * delta) : goal;
         }
 

@@ -18,12 +18,12 @@ namespace Gameplay
         public bool edh;
         public RegionKind Region;
         public float edj;
-        public EntityState.EntityStateTiming edk;
+        public EntityState.EntityStateTiming Speeds;
         public bool EnableGravity;
         public float edm;
         public EntityState.EntityStateMovement edn;
-        public EntityState.EntityStateStamina edo;
-        public Entity2 edp;
+        public EntityState.EntityStateStamina Turning;
+        public Entity2 AttackTarget;
         /// <summary>
         /// Input-side view state: rotation, move velocity and speed, camera data and interaction
         /// target.
@@ -46,9 +46,9 @@ namespace Gameplay
         private float privateFloat1;
         private bool privateBool1;
         private float privateFloat2;
-        public UnityEngine.Vector3 eei;
+        public UnityEngine.Vector3 MoveInput;
         public bool Bool6;
-        public float eek;
+        public float NextActionTime;
         public float eel;
         public float eem;
         public Entity2 Target1;
@@ -57,9 +57,9 @@ namespace Gameplay
         /// </summary>
         public float Gravity;
         public SlotKind Slot;
-        public float eeq;
-        public UnityEngine.Vector3 eer;
-        public Entity2 ees;
+        public float CurrentSpeed;
+        public UnityEngine.Vector3 Velocity;
+        public Entity2 Target;
         public bool Bool7;
         public bool Bool8;
         private bool privateBool2;
@@ -67,17 +67,17 @@ namespace Gameplay
         public float eex;
         public float eey;
         public float eez;
-        public float efa;
-        public float efb;
+        public float AttackRange;
+        public float stoppingDistance;
         public float efc;
         public float efd;
         public int efe;
         public int Int2;
         public float Float22;
-        public float efh;
-        public float efi;
+        public float NextMoveTime;
+        public float NextAttackTime;
         public float Float25;
-        public float efk;
+        public float AttackInterval;
         public float efl;
         public float efm;
         public float Float29;
@@ -85,7 +85,7 @@ namespace Gameplay
         public bool efp;
         public bool Bool10;
         public int Int3;
-        public UnityEngine.Vector3 efs;
+        public UnityEngine.Vector3 WanderPoint;
         private IFuncObj currentFuncObj;
         private AttackPoint currentAttackPoint;
         private PathDestroyable currentPathDestroyable;
@@ -95,9 +95,9 @@ namespace Gameplay
         {
             behaviours = new List<EntityBehaviour>();
             Region = RegionKind.None;
-            edk = new EntityState.EntityStateTiming();
+            Speeds = new EntityState.EntityStateTiming();
             edn = new EntityState.EntityStateMovement();
-            edo = new EntityState.EntityStateStamina();
+            Turning = new EntityState.EntityStateStamina();
             ViewState = new EntityState.EntityStateInput();
             Bool3 = ConstantTable.GetInt(43494) != 0;
             edw = new EntityState.EntityStateAiming();
@@ -143,20 +143,18 @@ namespace Gameplay
         /// <summary>
         /// The behaviour event; the brain and the pawn classes subscribe under these names.
         /// </summary>
-        public event EntityState.BehavProcessor edf
+        public event EntityState.BehavProcessor BehaviorEvent
         {
             add { BehaviourHandler += value; }
             remove { BehaviourHandler -= value; }
         }
 
-        public event EntityState.BehavProcessor BehaviorEvent { add { edf += value; } remove { edf -= value; } }
-
-        public event EntityState.BehavProcessor SyncProcessors { add { edf += value; } remove { edf -= value; } }
+        public event EntityState.BehavProcessor SyncProcessors { add { BehaviorEvent += value; } remove { BehaviorEvent -= value; } }
 
         /// <summary>
         /// Sends a behaviour event to every subscriber.
         /// </summary>
-        public void efx(EntityBehaviour behaviour)
+        public void DispatchBehaviour(EntityBehaviour behaviour)
         {
             if (BehaviourHandler != null)
             {
@@ -167,7 +165,7 @@ namespace Gameplay
         /// <summary>
         /// Sets the object the entity is using; null when it uses none.
         /// </summary>
-        public void efx(IFuncObj funcObj)
+        public void SetCurrentFuncObj(IFuncObj funcObj)
         {
             CurrentFuncObj = funcObj;
         }
@@ -177,8 +175,6 @@ namespace Gameplay
         /// <summary>
         /// The view and animation request block, under the names the callers use.
         /// </summary>
-        public EntityState.EntityStateInput edq { get { return ViewState; } }
-
         public EntityState.EntityStateInput MyData { get { return ViewState; } }
 
         public EntityState.EntityStateInput Steering { get { return ViewState; } }
@@ -186,12 +182,12 @@ namespace Gameplay
         /// <summary>
         /// How close a move stops before its destination.
         /// </summary>
-        public ref float StoppingDistance { get { return ref efb; } }
+        public ref float StoppingDistance { get { return ref stoppingDistance; } }
 
         public sealed class EntityStateTiming : ObClassBase
         {
-            public float egg = ConstantTable.GetFloat(43526);
-            public float egh = ConstantTable.GetFloat(43530);
+            public float WalkSpeed = ConstantTable.GetFloat(43526);
+            public float RunSpeed = ConstantTable.GetFloat(43530);
         }
 
         public sealed class EntityStateMovement : ObClassBase
@@ -203,30 +199,22 @@ namespace Gameplay
             public float Param5;
             public float Param6;
             public float Param7;
-
-            public ref float egi { get { return ref Param1; } }
-            public ref float egj { get { return ref Param2; } }
-            public ref float egk { get { return ref Param3; } }
-            public ref float egl { get { return ref Param4; } }
-            public ref float egm { get { return ref Param5; } }
-            public ref float egn { get { return ref Param6; } }
-            public ref float ego { get { return ref Param7; } }
         }
 
         public sealed class EntityStateStamina : ObClassBase
         {
-            public float egp;
+            public float TurnSpeed;
         }
 
         public sealed class EntityStateInput : ObClassBase
         {
-            public string egq;
-            public string egr;
-            public float egs;
+            public string AnimName;
+            public string AnimSubName;
+            public float AnimFadeTime;
             public UnityEngine.Vector3 CameraPosition;
             public InteractionObject InteractTarget;
-            public bool egv;
-            public bool egw;
+            public bool AnimLoop;
+            public bool AnimRequested;
             public UnityEngine.Vector3 MoveVelocity;
             public float MoveSpeed;
             public List<UnityEngine.GameObject> egz;
@@ -238,32 +226,29 @@ namespace Gameplay
 
             public EntityStateInput()
             {
-                egw = ConstantTable.GetInt(43542) != 0;
+                AnimRequested = ConstantTable.GetInt(43542) != 0;
                 egz = new List<UnityEngine.GameObject>();
             }
 
-            public ref UnityEngine.Vector3 egx { get { return ref MoveVelocity; } }
-            public ref float egy { get { return ref MoveSpeed; } }
-            public ref UnityEngine.Quaternion eha { get { return ref Rotation; } }
             public ref UnityEngine.Quaternion ViewQuaternion { get { return ref Rotation; } }
             public ref UnityEngine.Quaternion AimRotation { get { return ref Rotation; } }
             public ref UnityEngine.Quaternion Rot { get { return ref Rotation; } }
             public ref UnityEngine.Quaternion LookRotation { get { return ref Rotation; } }
 
             /// <summary>
-            /// An animation request: egw asks for egq (sub name egr) to be faded in over egs
-            /// seconds, looping when egv; the animation module clears egw when it plays it.
+            /// An animation request: AnimRequested asks for AnimName (sub name AnimSubName) to be faded in over AnimFadeTime
+            /// seconds, looping when AnimLoop; the animation module clears AnimRequested when it plays it.
             /// </summary>
-            public ref bool bChangeAnim { get { return ref egw; } }
-            public ref bool behaviourFlag { get { return ref egw; } }
-            public ref string mAnimation { get { return ref egq; } }
-            public ref string behaviourType { get { return ref egq; } }
-            public ref float mAnimBlendTime { get { return ref egs; } }
-            public ref float crossFadeSec { get { return ref egs; } }
-            public ref string mAnimSubName { get { return ref egr; } }
-            public ref string lastBehaviorType { get { return ref egr; } }
-            public ref bool bNeedChangePriority { get { return ref egv; } }
-            public ref bool loop { get { return ref egv; } }
+            public ref bool bChangeAnim { get { return ref AnimRequested; } }
+            public ref bool behaviourFlag { get { return ref AnimRequested; } }
+            public ref string mAnimation { get { return ref AnimName; } }
+            public ref string behaviourType { get { return ref AnimName; } }
+            public ref float mAnimBlendTime { get { return ref AnimFadeTime; } }
+            public ref float crossFadeSec { get { return ref AnimFadeTime; } }
+            public ref string mAnimSubName { get { return ref AnimSubName; } }
+            public ref string lastBehaviorType { get { return ref AnimSubName; } }
+            public ref bool bNeedChangePriority { get { return ref AnimLoop; } }
+            public ref bool loop { get { return ref AnimLoop; } }
         }
 
         public sealed class EntityStateAiming : ObClassBase

@@ -373,11 +373,11 @@ namespace Gameplay {
             foreach (AgentTracker.Info info in entries)
             {
                 Entity2 entity = info.entity;
-                if (!entity.IsAlive() || entity.dsj().Team == team)
+                if (!entity.IsAlive() || entity.GetPawn().Team == team)
                 {
                     continue;
                 }
-                float d = Vector3.Distance(position, entity.dsk());
+                float d = Vector3.Distance(position, entity.GetPosition());
                 if (d < distance)
                 {
                     distance = d;
@@ -562,12 +562,12 @@ namespace Gameplay {
         /// </summary>
         protected void Observe(ActorBase.ActorInfo info)
         {
-            Vector3 eye = entity.dsj().GetEyePosition();
-            Vector3 to = info.entity.dsj().CenterPosition - eye;
+            Vector3 eye = entity.GetPawn().GetEyePosition();
+            Vector3 to = info.entity.GetPawn().CenterPosition - eye;
             info.visible = to.magnitude <= range && !Physics.Raycast(eye, to.normalized, to.magnitude, LayerMasks.GroundMask);
             if (info.visible)
             {
-                info.lastPosition = info.entity.dsk();
+                info.lastPosition = info.entity.GetPosition();
                 info.lastSeen = Time.time;
             }
             info.hostile = !entity.InTeam(info.entity);
@@ -593,9 +593,9 @@ namespace Gameplay {
         private Entity2 target;
         public PlayerActor(Entity2 a) : base(a)
         {
-            dzy().Behavior.ees = null;
+            dzy().Behavior.Target = null;
             {
-                dzy().Behavior.efx((IFuncObj)null);
+                dzy().Behavior.SetCurrentFuncObj((IFuncObj)null);
             }
         }
 
@@ -611,7 +611,7 @@ namespace Gameplay {
         /// </summary>
         public override void UpdateActor()
         {
-            target = dzy().Behavior.ees;
+            target = dzy().Behavior.Target;
             if (!active || target == null || !target.IsAlive())
             {
                 infos.Clear();
@@ -639,7 +639,7 @@ namespace Gameplay {
         {
             interval = ConstantTable.nif(((42174)));
             delay = ConstantTable.nif(((42178)));
-            dzy().Behavior.ees = null;
+            dzy().Behavior.Target = null;
         }
 
         /// <summary>
@@ -656,7 +656,7 @@ namespace Gameplay {
         public override void UpdateActor()
         {
             infos.RemoveAll(info => !info.entity.IsAlive());
-            Entity2 target = dzy().Behavior.ees;
+            Entity2 target = dzy().Behavior.Target;
             if (!active || target == null || !target.IsAlive())
             {
                 return;
@@ -1139,12 +1139,12 @@ namespace Gameplay {
             {
                 return;
             }
-            EntityState.EntityStateInput request = owner.Behavior.edq;
-            if (request.egw && !string.IsNullOrEmpty(request.egq))
+            EntityState.EntityStateInput request = owner.Behavior.ViewState;
+            if (request.AnimRequested && !string.IsNullOrEmpty(request.AnimName))
             {
-                request.egw = false;
-                Play(request.egq, request.egs, request.egv);
-                if (request.egv)
+                request.AnimRequested = false;
+                Play(request.AnimName, request.AnimFadeTime, request.AnimLoop);
+                if (request.AnimLoop)
                 {
                     oneShotEnd = float.MaxValue;
                 }
@@ -1154,7 +1154,7 @@ namespace Gameplay {
             {
                 return;
             }
-            GameBase.PawnBase pawn = owner.dsj();
+            GameBase.PawnBase pawn = owner.GetPawn();
             ActorAnimationSet set = owner.GetAnimSet();
             if (pawn == null || pawn.Dead || set == null)
             {
@@ -1166,7 +1166,7 @@ namespace Gameplay {
             {
                 name = set.GetIdleAnimName();
             }
-            else if (speed > owner.Behavior.edk.egg * 1.1f)
+            else if (speed > owner.Behavior.Speeds.WalkSpeed * 1.1f)
             {
                 name = set.GetRunAnimName();
             }

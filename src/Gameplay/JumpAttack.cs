@@ -20,13 +20,13 @@ namespace Gameplay
 			// This is the jump's destination, despite the name.
 			Vector3 startPosition = targetPoint.transform.position;
 			AnimationCurve heightCurve = new AnimationCurve();
-			Vector3 fromPosition = this.owner.dsj().Position;
+			Vector3 fromPosition = this.owner.GetPawn().Position;
 			// The jump time grows with distance, and very short hops are skipped.
 			float duration = Vector3.Distance(startPosition, fromPosition) / ConstantTable.nif(234646);
 			// A point another creature has taken is never jumped to.
 			if (duration > ConstantTable.nif(234650) && !targetPoint.IsOcupied)
 			{
-				AIJumpSpit jumpSpit = this.owner.dsj() as AIJumpSpit;
+				AIJumpSpit jumpSpit = this.owner.GetPawn() as AIJumpSpit;
 				jumpSpit.IsJumpping = (ConstantTable.ayn(234654) != 0);
 				if (jumpSpit.CurrentJumpPoint != null)
 				{
@@ -43,7 +43,7 @@ namespace Gameplay
 				// below a floor.
 				heightCurve.AddKey(duration / ConstantTable.nif(234674), fromPosition.y + Mathf.Max(ConstantTable.nif(234678) - verticalTime, ConstantTable.nif(234682)) * jumpDirection.magnitude * ConstantTable.nif(234686));
 				heightCurve.AddKey(duration, startPosition.y);
-				this.entity.Behavior.edq.eha.SetLookRotation(jumpDirection.normalized);
+				this.entity.Behavior.ViewState.Rotation.SetLookRotation(jumpDirection.normalized);
 				this.anim.CrossFade(StringTable.ays(126321), ConstantTable.nif(234690), (PlayMode)ConstantTable.ayn(234694));
 				yield return new WaitForSeconds(ConstantTable.nif(234698));
 				float startTime = TimeSource.hgs(ConstantTable.ayn(234706) != 0);
@@ -61,8 +61,8 @@ namespace Gameplay
 					{
 						progress = ConstantTable.nif(234730);
 					}
-					this.owner.dsj().Position = fromPosition + jumpDirection * progress;
-					this.owner.dsj().Position = new Vector3(this.owner.dsj().Position.x, heightCurve.Evaluate(elapsed), this.owner.dsj().Position.z);
+					this.owner.GetPawn().Position = fromPosition + jumpDirection * progress;
+					this.owner.GetPawn().Position = new Vector3(this.owner.GetPawn().Position.x, heightCurve.Evaluate(elapsed), this.owner.GetPawn().Position.z);
 					// The loop animation is queued again each time the timer runs out during a
 					// long jump.
 					if (currentTime > endTime)
@@ -73,16 +73,16 @@ namespace Gameplay
 					currentTime = TimeSource.hgs(ConstantTable.ayn(234714) != 0);
 				}
 				this.anim.CrossFade(StringTable.ays(126347), ConstantTable.nif(234746), (PlayMode)ConstantTable.ayn(234750));
-				if (this.entity.Behavior.ees != null)
+				if (this.entity.Behavior.Target != null)
 				{
-					Vector3 lookDirection = this.entity.Behavior.ees.dsk() - this.entity.dsk();
-					this.entity.Behavior.edq.eha.SetLookRotation(lookDirection.normalized);
+					Vector3 lookDirection = this.entity.Behavior.Target.GetPosition() - this.entity.GetPosition();
+					this.entity.Behavior.ViewState.Rotation.SetLookRotation(lookDirection.normalized);
 				}
 				jumpSpit.IsJumpping = (ConstantTable.ayn(234754) != 0);
 				// The final placement takes the point's transform, correcting any leftover drift.
-				this.owner.dsk(targetPoint.transform);
+				this.owner.PlaceAt(targetPoint.transform);
 			}
-			this.__n9652595f37edd08c51dfa265();
+			this.Finish();
 		}
 	}
 }

@@ -72,7 +72,7 @@ namespace Gameplay
             }
 
             __enableAttack = false;
-            __n9652595f37edd08c51dfa265();
+            Finish();
         }
 
         /// <summary>
@@ -100,19 +100,19 @@ namespace Gameplay
                 yield return new WaitForSeconds(0.3f);
 
                 float damage = owner.GetAtk();
-                Entity2 targetActor = owner.Behavior.edp;
+                Entity2 targetActor = owner.Behavior.AttackTarget;
                 // A dead or missing target or owner ends the volley early. The flag reset after
                 // the loop still runs.
                 if ((targetActor == null) ||
-                    (targetActor.dsj() == null) ||
-                    (targetActor.dsj().Dead) ||
-                    (owner.dsj() == null) ||
-                    (owner.dsj().Dead))
+                    (targetActor.GetPawn() == null) ||
+                    (targetActor.GetPawn().Dead) ||
+                    (owner.GetPawn() == null) ||
+                    (owner.GetPawn().Dead))
                 {
                     break;
                 }
 
-                var distance = Vector3.Distance(targetActor.dsk() + targetActor.Behavior.eer, owner.dsk());
+                var distance = Vector3.Distance(targetActor.GetPosition() + targetActor.Behavior.Velocity, owner.GetPosition());
                 // Flight time grows with distance and stays between 8 and 12. For example, 10
                 // units gives 8 + 0.5 × 4 = 10.
                 var flightTime = 8.0f + Mathf.Clamp01(distance / 20.0f) * 4.0f;
@@ -120,14 +120,14 @@ namespace Gameplay
                 // Leads the target by its velocity times distance over flight time. For example, a
                 // distance of 10 and a flight time of 10 puts the aim point one velocity step
                 // ahead.
-                var aimPoint = targetActor.dsj().CenterPosition + targetActor.Behavior.eer * (distance / flightTime);
+                var aimPoint = targetActor.GetPawn().CenterPosition + targetActor.Behavior.Velocity * (distance / flightTime);
 
                 // This cast throws if the owner's pawn is not an AIJumpSpit.
-                var mouthPosition = ((AIJumpSpit)owner.dsj()).Mouth.position;
+                var mouthPosition = ((AIJumpSpit)owner.GetPawn()).Mouth.position;
                 var aimOffset = aimPoint - mouthPosition;
 
-                var projectile = owner.dsj().GameLevel.hrl<AIJumpSpitProjectile>(owner.dsj(), mouthPosition, Quaternion.identity, false, null);
-                projectile.SetParams(damage, 11.0f, aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, 1.0f);
+                var projectile = owner.GetPawn().GameLevel.hrl<AIJumpSpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, false, null);
+                projectile.SetParams(damage, 11.0f, aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, 1.0f);
 
                 // There is no pause after the last shot, so the idle animation is queued straight
                 // away.

@@ -27,7 +27,7 @@ namespace Gameplay
 		 IEnumerator MotionRoutin(Vector3 point){
 			// The start point is captured once, so the arc is interpolated from where the jump
 			// began, not from the moving position.
-			Vector3 start = owner.dsj().Position;
+			Vector3 start = owner.GetPawn().Position;
 			AnimationCurve curve = new AnimationCurve();
 
 			// The navigation agent is toggled off for the jump so it does not fight the manual
@@ -40,7 +40,7 @@ namespace Gameplay
 			// Jumps that are too short skip the arc and go straight to the fallback branch.
 			if(dist>ConstantTable.nif(233882))
 			{
-				PawnBase myPawn = owner.dsj();
+				PawnBase myPawn = owner.GetPawn();
 				Vector3 direction =point - start;
 				float vDistance = Mathf.Abs(point.y-start.y)/ConstantTable.nif(233886);
 				curve.AddKey(ConstantTable.nif(233890), start.y);
@@ -48,7 +48,7 @@ namespace Gameplay
 				// gap but never below a floor, and scales with horizontal distance.
 				curve.AddKey(dist/ConstantTable.nif(233894), start.y+Mathf.Max(ConstantTable.nif(233898)-vDistance,ConstantTable.nif(233902))*direction.magnitude*ConstantTable.nif(233906));
 				curve.AddKey(dist, point.y);
-				owner.Behavior.edq.eha.SetLookRotation(direction.normalized);
+				owner.Behavior.ViewState.Rotation.SetLookRotation(direction.normalized);
 				anim.CrossFade(StringTable.ays(126210), ConstantTable.nif(233910), (PlayMode)ConstantTable.ayn(233914));
 				yield return new WaitForSeconds(ConstantTable.nif(233918));
 				float startTime = TimeSource.hgs(ConstantTable.ayn(233926) != 0);
@@ -70,10 +70,10 @@ namespace Gameplay
 					{
 						rat = ConstantTable.nif(233950);
 				 	}
-					owner.dsj().Position = start + direction*rat;
+					owner.GetPawn().Position = start + direction*rat;
 					// Height comes from the curve, replacing the straight-line y, so the path is a
 					// line in x and z with an arc on top.
-					owner.dsj().Position = new Vector3(owner.dsj().Position.x, curve.Evaluate(diff), owner.dsj().Position.z);
+					owner.GetPawn().Position = new Vector3(owner.GetPawn().Position.x, curve.Evaluate(diff), owner.GetPawn().Position.z);
 					// The looping air animation is re-queued on a fixed period while airborne.
 					if(now>rateTime)
 					{
@@ -83,20 +83,20 @@ namespace Gameplay
 				}
 				anim.CrossFade(StringTable.ays(126244), ConstantTable.nif(233966), (PlayMode)ConstantTable.ayn(233970));
 				// The landing hit is cast only when the pawn is the Kingkong boss.
-				if(owner.dsj() as AIBossKingkong !=null)
+				if(owner.GetPawn() as AIBossKingkong !=null)
 				{
-					AIBossKingkong AIboss = owner.dsj() as AIBossKingkong;
+					AIBossKingkong AIboss = owner.GetPawn() as AIBossKingkong;
 					AIboss.CastSkillJumpHit();
 				}
-				if(owner.Behavior.ees!=null){
-					Vector3 targetDirection = owner.Behavior.ees.dsk() - owner.dsk();
+				if(owner.Behavior.Target!=null){
+					Vector3 targetDirection = owner.Behavior.Target.GetPosition() - owner.GetPosition();
 
-					owner.Behavior.edq.eha.SetLookRotation(targetDirection.normalized);
+					owner.Behavior.ViewState.Rotation.SetLookRotation(targetDirection.normalized);
 				}
 
 				nextActionTime = Time.realtimeSinceStartup + ConstantTable.nif(233974);
 			}else{
-				__n9652595f37edd08c51dfa265();
+				Finish();
 			}
 			owner.CachedNav.enabled = ConstantTable.ayn(233978) != 0;
 		}

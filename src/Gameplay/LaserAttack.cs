@@ -42,11 +42,11 @@ namespace Gameplay
 		{
 			// The boss is cast without a null check, so this routine only works when the owner is
 			// a BossWorm.
-			BossWorm boss = this.owner.dsj() as BossWorm;
+			BossWorm boss = this.owner.GetPawn() as BossWorm;
 			PlayerController player = PlayerController.TheController;
 			boss.OpenLaser(player.Position);
 			this.anim[StringTable.ays(33354)].wrapMode = (WrapMode)ConstantTable.ayn(234330);
-			this.evf(StringTable.ays(33354), ConstantTable.nif(234334), (PlayMode)ConstantTable.ayn(234338));
+			this.CrossFade(StringTable.ays(33354), ConstantTable.nif(234334), (PlayMode)ConstantTable.ayn(234338));
 			// The laser transform may not exist right after OpenLaser, so aiming waits until it
 			// appears.
 			while (boss.LaserTransform == null)

@@ -65,11 +65,11 @@ namespace Gameplay
 		IEnumerator LaserRoutin()
 		{
 			// The owner is assumed to be the queen boss; any other pawn would give null here.
-			BossQueen queenBoss = owner.dsj() as BossQueen;
+			BossQueen queenBoss = owner.GetPawn() as BossQueen;
 			PlayerController playerController = PlayerController.TheController;
 			queenBoss.OpenLaser(playerController.Position);
 			anim[StringTable.ays(126261)].wrapMode = (WrapMode)ConstantTable.ayn(234074);
-			evf(StringTable.ays(126261), ConstantTable.nif(234078), (PlayMode)ConstantTable.ayn(234082));
+			CrossFade(StringTable.ays(126261), ConstantTable.nif(234078), (PlayMode)ConstantTable.ayn(234082));
 
 			// The laser object may appear a few frames after opening, so the sweep waits until its
 			// transform exists.
@@ -110,7 +110,7 @@ namespace Gameplay
 					// Damage rate times frame time is accumulated; only whole ticks are dealt and
 					// the fraction carries over. For example, with 0.4 carried and 1.9 earned this
 					// frame, 2 ticks are dealt and 0.3 carries.
-					float damageTicks = owner.dsl() * smoothTime + accumulator;
+					float damageTicks = owner.GetAtk() * smoothTime + accumulator;
 					float tickCount = Mathf.Floor(damageTicks);
 					accumulator = damageTicks - tickCount;
 					if (tickCount > ConstantTable.nif(234122))

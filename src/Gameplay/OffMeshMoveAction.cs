@@ -56,7 +56,7 @@ namespace Gameplay
 		{
 			if (started && !arrived)
 			{
-				Vector3 to = moveSettings.Destination - entity.dsk();
+				Vector3 to = moveSettings.Destination - entity.GetPosition();
 				to.y = 0f;
 				arrived = to.magnitude <= Mathf.Max(moveSettings.StoppingDistance, 0.1f);
 			}

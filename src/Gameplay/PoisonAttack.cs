@@ -47,9 +47,9 @@ namespace Gameplay
 		}
 		private IEnumerator PoisonRoutine()
 		{
-			BossWorm boss = this.owner.dsj() as BossWorm;
+			BossWorm boss = this.owner.GetPawn() as BossWorm;
 			this.anim[StringTable.ays(126295)].wrapMode = (WrapMode)ConstantTable.ayn(234438);
-			this.evf(StringTable.ays(126295), ConstantTable.nif(234442), (PlayMode)ConstantTable.ayn(234446));
+			this.CrossFade(StringTable.ays(126295), ConstantTable.nif(234442), (PlayMode)ConstantTable.ayn(234446));
 			// The boss-side effect is chosen by poisonEffectIndex, apart from the spawned prefab.
 			boss.OpenPoisonEffect(this.poisonEffectIndex);
 			GameObject poisonInstance = null;
@@ -74,7 +74,7 @@ namespace Gameplay
 			}
 			// The recover clip length plus a margin sets the remaining time of this action.
 			this.duration = this.anim[StringTable.ays(126308)].length + ConstantTable.nif(234458);
-			this.evf(StringTable.ays(126308), ConstantTable.nif(234462), (PlayMode)ConstantTable.ayn(234466));
+			this.CrossFade(StringTable.ays(126308), ConstantTable.nif(234462), (PlayMode)ConstantTable.ayn(234466));
 			// The recover phase is timed in real time, so pausing or scaling game time does not
 			// stop it.
 			this.stateStartTime = Time.realtimeSinceStartup;

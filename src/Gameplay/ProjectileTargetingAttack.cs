@@ -33,21 +33,21 @@ using GameBase;
 
         private IEnumerator TargetTrackingRoutine() {
             yield return new WaitForSeconds(ConstantTable.nif(235302));
-            GameBase.PawnBase targetPawn = GameGlobals.Player.Entity.dsj();
+            GameBase.PawnBase targetPawn = GameGlobals.Player.Entity.GetPawn();
             // Range reaches a fixed margin past the behaviour's value.
             float maxRange = owner.Behavior.eex + ConstantTable.nif(235310);
             // Slope and intercept make a line through maxRange, so the allowed angle shrinks
             // linearly as distance grows toward it; maxRange equal to eey would divide by zero.
             float slope = ConstantTable.nif(235314) / (maxRange - owner.Behavior.eey);
             float intercept = ConstantTable.nif(235318) - slope * maxRange;
-            while (!owner.dsj().Dead && !__n77adfc95029e73b173f60e55()) {
+            while (!owner.GetPawn().Dead && !IsFinished()) {
                 // Cleared every pass, so the target is kept only while all checks keep passing.
                 trackedTarget = null;
                 if (!targetPawn.Dead) {
-                    float distance = targetPawn.GetDistanceTo(owner.dsj());
+                    float distance = targetPawn.GetDistanceTo(owner.GetPawn());
                     if (distance < maxRange) {
-                        Vector3 ownerPosition = owner.dsj().Position;
-                        Vector3 ownerForward = owner.dsj().Transform.forward;
+                        Vector3 ownerPosition = owner.GetPawn().Position;
+                        Vector3 ownerForward = owner.GetPawn().Transform.forward;
                         Vector3 toTarget = (targetPawn.Position - ownerPosition).normalized;
                         float dot = Vector3.Dot(toTarget, ownerForward);
                         float threshold = slope * distance + intercept;
@@ -57,11 +57,11 @@ using GameBase;
                             // Acos gives radians; the factors convert the angle into the same
                             // units as the threshold line.
                             if (threshold >= Mathf.Acos(dot) * ConstantTable.nif(235326) / ConstantTable.nif(235330)) {
-                                toTarget = targetPawn.CenterPosition - owner.dsj().CenterPosition;
+                                toTarget = targetPawn.CenterPosition - owner.GetPawn().CenterPosition;
                                 RaycastHit hitInfo;
                                 // Any hit on the masked layers between the two centres blocks
                                 // tracking.
-                                if (!Physics.Raycast(owner.dsj().CenterPosition, toTarget.normalized, out hitInfo, toTarget.magnitude, ConstantTable.ayn(235334))) {
+                                if (!Physics.Raycast(owner.GetPawn().CenterPosition, toTarget.normalized, out hitInfo, toTarget.magnitude, ConstantTable.ayn(235334))) {
                                     trackedTarget = targetPawn;
                                 }
                             }

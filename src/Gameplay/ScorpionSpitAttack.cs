@@ -36,7 +36,7 @@ using GameBase;
             }
             cleanupFinished = ConstantTable.ayn(234934) != 0;
             ownerTransform.parent = null;
-            __n9652595f37edd08c51dfa265();
+            Finish();
         }
 
         enum ScorpionSpitMode {
@@ -52,26 +52,26 @@ using GameBase;
             for (int firePointIndex = ConstantTable.ayn(234962); firePointIndex < ConstantTable.ayn(235002); firePointIndex += ConstantTable.ayn(234998)) {
                 // The target is checked before each shot; a dead target or owner ends the volley
                 // early, but the cooldown below is still set.
-                Entity2 target = owner.Behavior.edp;
-                if (target == null || target.dsj() == null || target.dsj().Dead || owner.dsj() == null || owner.dsj().Dead) {
+                Entity2 target = owner.Behavior.AttackTarget;
+                if (target == null || target.GetPawn() == null || target.GetPawn().Dead || owner.GetPawn() == null || owner.GetPawn().Dead) {
                     break;
                 }
-                float targetDistance = Vector3.Distance(target.dsk() + target.Behavior.eer, owner.dsk());
+                float targetDistance = Vector3.Distance(target.GetPosition() + target.Behavior.Velocity, owner.GetPosition());
                 // Flight time scales with distance up to a clamp, the same leading rule as the
                 // other spitters.
                 float flightTime = ConstantTable.nif(234966) + Mathf.Clamp01(targetDistance / ConstantTable.nif(234970)) * ConstantTable.nif(234974);
-                Vector3 aimPoint = target.dsj().CenterPosition + target.Behavior.eer * (targetDistance / flightTime);
-                Vector3 firePosition = ((GameAI.AIscorpion)owner.dsj()).FirePosList[firePointIndex].position;
+                Vector3 aimPoint = target.GetPawn().CenterPosition + target.Behavior.Velocity * (targetDistance / flightTime);
+                Vector3 firePosition = ((GameAI.AIscorpion)owner.GetPawn()).FirePosList[firePointIndex].position;
                 Vector3 aimDirection = aimPoint - firePosition;
-                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>(owner.dsj(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
-                projectile.SetParams(spitSpeed, ConstantTable.nif(234982), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234986));
+                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.hrl<GameAI.AISpitProjectile>(owner.GetPawn(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
+                projectile.SetParams(spitSpeed, ConstantTable.nif(234982), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234986));
                 // Unlike SpitAttack, this waits after every shot including the last.
                 yield return new WaitForSeconds(ConstantTable.nif(234990));
             }
             spitFinished = ConstantTable.ayn(235006) != 0;
-            owner.Behavior.efi = TimeSource.hgs(ConstantTable.ayn(235010) != 0) + owner.Behavior.efk;
+            owner.Behavior.NextAttackTime = TimeSource.hgs(ConstantTable.ayn(235010) != 0) + owner.Behavior.AttackInterval;
             // Both timing fields get the same end time so they stay in step.
-            owner.Behavior.efh = owner.Behavior.efi;
+            owner.Behavior.NextMoveTime = owner.Behavior.NextAttackTime;
         }
     }
 }

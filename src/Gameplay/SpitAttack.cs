@@ -39,7 +39,7 @@ using GameBase;
             // Detaching the owner happens only after spitting ends; doing it earlier would move
             // the mouth point mid-run.
             ownerTransform.parent = null;
-            __n9652595f37edd08c51dfa265();
+            Finish();
         }
 
         enum SpitMode {
@@ -52,7 +52,7 @@ using GameBase;
             // depends on the spitter type.
             int remainingShots = ConstantTable.ayn(234814);
             float spitSpeed = owner.GetAtk();
-            if (owner.dsj() is GameAI.AIspitTriple) {
+            if (owner.GetPawn() is GameAI.AIspitTriple) {
                 remainingShots = ConstantTable.ayn(234818);
                 spitFinished = ConstantTable.ayn(234822) != 0;
             }
@@ -60,15 +60,15 @@ using GameBase;
                 remainingShots -= ConstantTable.ayn(234886);
                 // The target is re-read on every shot, so a target that dies or is swapped mid-run
                 // stops the loop at the next check.
-                Entity2 targetInfo = owner.Behavior.edp;
-                if (targetInfo == null || targetInfo.dsj() == null || targetInfo.dsj().Dead || owner.dsj() == null || owner.dsj().Dead) {
+                Entity2 targetInfo = owner.Behavior.AttackTarget;
+                if (targetInfo == null || targetInfo.GetPawn() == null || targetInfo.GetPawn().Dead || owner.GetPawn() == null || owner.GetPawn().Dead) {
                     break;
                 }
                 Vector3 spreadOffset = Vector3.zero;
-                if (owner.dsj() is GameAI.AIspitIdiot) {
-                    Vector3 toTarget = targetInfo.dsj().CenterPosition - owner.dsk();
+                if (owner.GetPawn() is GameAI.AIspitIdiot) {
+                    Vector3 toTarget = targetInfo.GetPawn().CenterPosition - owner.GetPosition();
                     Vector3 sideDirection = Vector3.Cross(toTarget.normalized, Vector3.up);
-                    GameAI.AIspitIdiot idiotSpitter = owner.dsj() as GameAI.AIspitIdiot;
+                    GameAI.AIspitIdiot idiotSpitter = owner.GetPawn() as GameAI.AIspitIdiot;
                     // SpitCount cycles through a fixed range with a modulo, so successive shots
                     // from this spitter alternate side offsets and one value fires straight.
                     idiotSpitter.SpitCount = (idiotSpitter.SpitCount + ConstantTable.ayn(234826)) % ConstantTable.ayn(234830);
@@ -80,17 +80,17 @@ using GameBase;
                 }
                 // Distance is taken to where the target will be one velocity step ahead, not to
                 // its current position.
-                float targetDistance = Vector3.Distance(targetInfo.dsk() + targetInfo.Behavior.eer, owner.dsk());
+                float targetDistance = Vector3.Distance(targetInfo.GetPosition() + targetInfo.Behavior.Velocity, owner.GetPosition());
                 // Flight time grows with distance but is clamped: beyond the scaling distance the
                 // Clamp01 term stays at 1, so far targets all share the same maximum.
                 float flightTime = ConstantTable.nif(234850) + Mathf.Clamp01(targetDistance / ConstantTable.nif(234854)) * ConstantTable.nif(234858);
                 // Lead is velocity times distance over flight time, so a faster target or a
                 // shorter flight time pushes the aim point further ahead.
-                Vector3 aimPoint = targetInfo.dsj().CenterPosition + targetInfo.Behavior.eer * (targetDistance / flightTime) + spreadOffset;
-                Vector3 mouthPosition = ((GameAI.AIspit)owner.dsj()).Mouth.position;
+                Vector3 aimPoint = targetInfo.GetPawn().CenterPosition + targetInfo.Behavior.Velocity * (targetDistance / flightTime) + spreadOffset;
+                Vector3 mouthPosition = ((GameAI.AIspit)owner.GetPawn()).Mouth.position;
                 Vector3 aimDirection = aimPoint - mouthPosition;
-                GameAI.AISpitProjectile projectile = owner.dsj().GameLevel.hrl<GameAI.AISpitProjectile>(owner.dsj(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
-                projectile.SetParams(spitSpeed, ConstantTable.nif(234866), aimPoint, owner.dsj().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234870));
+                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.hrl<GameAI.AISpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
+                projectile.SetParams(spitSpeed, ConstantTable.nif(234866), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234870));
                 // No wait after the last shot, so the finish flag is set as soon as the final
                 // projectile spawns.
                 if (remainingShots > ConstantTable.ayn(234874)) {
@@ -98,10 +98,10 @@ using GameBase;
                 }
             }
             spitFinished = ConstantTable.ayn(234894) != 0;
-            if (owner.dsj() is GameAI.AIspitTriple) {
+            if (owner.GetPawn() is GameAI.AIspitTriple) {
                 // Only the triple spitter sets its next-attack time from the current time plus its
                 // cooldown.
-                owner.Behavior.efi = TimeSource.hgs(ConstantTable.ayn(234898) != 0) + owner.Behavior.efk;
+                owner.Behavior.NextAttackTime = TimeSource.hgs(ConstantTable.ayn(234898) != 0) + owner.Behavior.AttackInterval;
             }
         }
     }

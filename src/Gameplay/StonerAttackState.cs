@@ -63,7 +63,7 @@ namespace Gameplay
 		IEnumerator AttackRoutin()
 		{
 			// The cast to the stoner boss is not used further in this routine.
-			AIBossStoner stonerBoss = owner.dsj() as AIBossStoner;
+			AIBossStoner stonerBoss = owner.GetPawn() as AIBossStoner;
 			// After a fixed wait the attack is marked finished; nothing else happens in between.
 			yield return new WaitForSeconds(ConstantTable.nif(234254));
 			skillFinished = ConstantTable.ayn(234262) != 0;

@@ -68,7 +68,7 @@ namespace Gameplay
 			yield return new WaitForSeconds(ConstantTable.nif(234002));
 
 			// The player pawn is fetched once; the loop rechecks its death state each pass.
-			PawnBase enemyPawn = GameGlobals.Player.Entity.dsj();
+			PawnBase enemyPawn = GameGlobals.Player.Entity.GetPawn();
 
 			float tryDist = ConstantTable.nif(234010);
 			float lenth = ConstantTable.nif(234014);
@@ -77,7 +77,7 @@ namespace Gameplay
 			float k = ConstantTable.nif(234018) / (tryDist - lenth);
 			float h = ConstantTable.nif(234022) - k * tryDist;
 			// Scanning runs only while the owner lives and the attack signal stays set.
-			while (!owner.dsj().Dead && !__n77adfc95029e73b173f60e55() && attackSignal)
+			while (!owner.GetPawn().Dead && !IsFinished() && attackSignal)
 			{
 				// Cleared every pass, so a target only remains if it was seen this pass.
 				targetPawn = null;
@@ -85,11 +85,11 @@ namespace Gameplay
 				// 探査距離でコングル内にモンスターがいるか？
 				if (!enemyPawn.Dead)
 				{
-					float dist = enemyPawn.GetDistanceTo(owner.dsj());
+					float dist = enemyPawn.GetDistanceTo(owner.GetPawn());
 					if (dist < tryDist)
 					{
-						Vector3 mPos = owner.dsj().Position;
-						Vector3 mForward = owner.dsj().Transform.forward;
+						Vector3 mPos = owner.GetPawn().Position;
+						Vector3 mForward = owner.GetPawn().Transform.forward;
 
 						Vector3 pPos = (enemyPawn.Position - mPos).normalized;
 						float dotTP = Vector3.Dot(pPos, mForward);
@@ -103,18 +103,18 @@ namespace Gameplay
 							// angle from k and h.
 							if (angle >= Mathf.Acos(dotTP) * ConstantTable.nif(234030) / ConstantTable.nif(234034))
 							{
-								pPos = enemyPawn.CenterPosition - owner.dsj().CenterPosition;
+								pPos = enemyPawn.CenterPosition - owner.GetPawn().CenterPosition;
 								RaycastHit hit;
 
 
 								// Line of sight: the target is taken only if nothing on the given
 								// layer mask lies between the two centres.
-								if (!Physics.Raycast(owner.dsj().CenterPosition, pPos.normalized, out hit, pPos.magnitude, ConstantTable.ayn(234038)))
+								if (!Physics.Raycast(owner.GetPawn().CenterPosition, pPos.normalized, out hit, pPos.magnitude, ConstantTable.ayn(234038)))
 								{
 									targetPawn = enemyPawn;
 
 									targetTransform = targetPawn.transform;
-									Vector3 diff = targetTransform.position - owner.dsk();
+									Vector3 diff = targetTransform.position - owner.GetPosition();
 
 									// Height is flattened so the stored facing direction stays
 									// horizontal.

@@ -69,14 +69,14 @@ namespace Gameplay
 
 		IEnumerator ThunderRoutin()
 		{
-			BossQueen queenBoss = owner.dsj() as BossQueen;
+			BossQueen queenBoss = owner.GetPawn() as BossQueen;
 			// The must-kill routine is started on the boss, so it keeps running on the boss and
 			// does not stop when this coroutine ends.
 			IEnumerator mustKillRoutine = queenBoss.MustKill();
 			queenBoss.StartCoroutine(mustKillRoutine);
 			// Wrap mode is set before playing so the cast animation uses it from the first frame.
 			anim[StringTable.ays(126280)].wrapMode = (WrapMode)ConstantTable.ayn(234182);
-			evf(StringTable.ays(126280), ConstantTable.nif(234186), (PlayMode)ConstantTable.ayn(234190));
+			CrossFade(StringTable.ays(126280), ConstantTable.nif(234186), (PlayMode)ConstantTable.ayn(234190));
 			queenBoss.OpenCastEffect();
 			// The routine holds here for the cast time; the cast effect stays open as far as this
 			// routine goes.

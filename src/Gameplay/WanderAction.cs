@@ -255,7 +255,7 @@ namespace Gameplay
         /// </summary>
         private void RefreshTarget()
         {
-            Entity2 seen = owner.Behavior.edp;
+            Entity2 seen = owner.Behavior.AttackTarget;
             if (seen != null && seen.IsAlive())
             {
                 lastSeenTime = TimeSource.GetTime(true);

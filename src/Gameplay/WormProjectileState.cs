@@ -54,7 +54,7 @@ namespace Gameplay
 
 		IEnumerator ProjectileRoutin()
 		{
-			BossWorm wormBoss = owner.dsj() as BossWorm;
+			BossWorm wormBoss = owner.GetPawn() as BossWorm;
 			// Index start, end and step all come from the table; each index is passed so the boss
 			// can tell the shots in the volley apart.
 			for (int projectileIndex = ConstantTable.ayn(234286); projectileIndex < ConstantTable.ayn(234302); projectileIndex = projectileIndex + ConstantTable.ayn(234298))
