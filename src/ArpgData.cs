@@ -143,16 +143,16 @@ public class ConfigData
 
 		// With no game context, as before login, the server update is skipped but local defaults
 		// are still saved.
-		if (GameContext.awo() != null)
+		if (GameContext.GetInstance() != null)
 		{
-			GameContext.awo().azo	= 1;
-			GameContext.awo().azn	= 0;
+			GameContext.GetInstance().azo	= 1;
+			GameContext.GetInstance().azn	= 0;
 
 			PlayerUpdatePacket dto						= new PlayerUpdatePacket();
 			dto.Count 							= 1;
 			dto.ConfigUpdate.mIsGiveEnergy				= 1;
 			dto.ConfigUpdate.mIsShowVipInfo				= 0;
-			NetworkDispatcher.iwz(dto);
+			NetworkDispatcher.Send(dto);
 		}
 
 		OnChangLanguageNotify();
@@ -368,7 +368,7 @@ public class ConfigData
 	{
 		if (newValue == 1)
 		{
-			CrosshairState.hoj.hos();
+			CrosshairState.Instance.StopAutoAttack();
 		}
 	}
 
@@ -443,7 +443,7 @@ public class ConfigData
 		SaveData();
 
 		//推送ui clientview更新
-		GameFlow.gpm().Trigger<LocalGame.Event.OnSystemSettingChanged>(new object[0]);
+		GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnSystemSettingChanged>(new object[0]);
 	}
 }
 

@@ -43,21 +43,21 @@ public class CharacterChatData : ObNPMemberBase
         {
             ChatType = chatType;
             Cid = node.mCid;
-            Name = GameContext.awo().nmx(node.mCid);
+            Name = GameContext.GetInstance().nmx(node.mCid);
             Text = StaticText.LoadString(StaticText.TextType.AirshipHelpRequest);
             // Rescue requests get an index 10 past the channel's last one, so they sort after the
             // messages already received.
-            Index = GameContext.awo().GetLastMsgIndex(chatType) + 10;
+            Index = GameContext.GetInstance().GetLastMsgIndex(chatType) + 10;
             isNeedHelp = true;
             ShipId = node.mShipId;
             helpDefenceBtnInfo = string.Empty;
-            mVipLevel = GameContext.awo().nmy(node.mCid);
+            mVipLevel = GameContext.GetInstance().nmy(node.mCid);
 
         }
         //Gets whether the message is mytalk.
         public bool IsMyTalk()
         {
-            return (GameContext.awo().bck == Cid);
+            return (GameContext.GetInstance().bck == Cid);
         }
         public string SenderName
         {
@@ -75,7 +75,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             get
             {
-                return GameContext.awo().nmx(ToCid);
+                return GameContext.GetInstance().nmx(ToCid);
             }
         }
     }
@@ -137,10 +137,10 @@ public class CharacterChatData : ObNPMemberBase
     /// </summary>
     public void OnHelpAgreed(PlayerAirShipKillPacket packet)
     {
-        List<SPlayerInfoAirShipHelpNode> requests = GameContext.awo().nnf();
+        List<SPlayerInfoAirShipHelpNode> requests = GameContext.GetInstance().nnf();
         if (requests.Count > 0)
         {
-            GameContext.awo().bpy(requests[0].mCid);
+            GameContext.GetInstance().bpy(requests[0].mCid);
         }
         BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess));
         BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
@@ -198,9 +198,9 @@ public class CharacterChatData : ObNPMemberBase
     private void HandleOldApplication()
     {
         oldAssistantApplication.Clear();
-        if (GameContext.awo().nnf().Count > 0)
+        if (GameContext.GetInstance().nnf().Count > 0)
         {
-            foreach (var item in GameContext.awo().nnf())
+            foreach (var item in GameContext.GetInstance().nnf())
             {
                 oldAssistantApplication.Add(item);
                 oldAssistantApplicationCIDs.Add(item.mCid);
@@ -210,9 +210,9 @@ public class CharacterChatData : ObNPMemberBase
     private void HandleOldApplicationNew()
     {
         oldNewAssistantApplication.Clear();
-        if (GameContext.awo().nni().Count > 0)
+        if (GameContext.GetInstance().nni().Count > 0)
         {
-            foreach (var item in GameContext.awo().nni())
+            foreach (var item in GameContext.GetInstance().nni())
             {
                 oldNewAssistantApplication.Add(item);
                 oldAssistantApplicationCIDsNew.Add(item.mCid);
@@ -227,11 +227,11 @@ public class CharacterChatData : ObNPMemberBase
     {
         if (msg.SenderName == string.Empty)
         {
-            GameContext.awo().nullNameMessageList.Add(msg);
+            GameContext.GetInstance().nullNameMessageList.Add(msg);
         }
         if (msg.mVipLevel == 0)
         {
-            GameContext.awo().nullVIPLevelMessageList.Add(msg);
+            GameContext.GetInstance().nullVIPLevelMessageList.Add(msg);
         }
         List<Message> list = GetMessages(msg.ChatType);
         //服务器拉取消息 大于本地缓存的最大的Index且不是救援消息
@@ -254,7 +254,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             mLastMsgIndex[msg.ChatType] = msg.Index;
         }
-        GameContext.awo().nmv(msg.ToCid);
+        GameContext.GetInstance().nmv(msg.ToCid);
     }
 
     private List<Message> GetMessages(EChatType a)
@@ -520,19 +520,19 @@ public class CharacterChatData : ObNPMemberBase
         }
         else
         {
-            for (int ii = 0, n = GameContext.awo().nnf().Count; ii < n; ii++)
+            for (int ii = 0, n = GameContext.GetInstance().nnf().Count; ii < n; ii++)
             {
-                UInt32 cidToTest = GameContext.awo().nnf()[ii].mCid;
+                UInt32 cidToTest = GameContext.GetInstance().nnf()[ii].mCid;
                 if (oldAssistantApplicationCIDs.Contains(cidToTest))
                 {
-                    GameContext.awo().bpy(cidToTest);
+                    GameContext.GetInstance().bpy(cidToTest);
                     // Stepping back the index and bound assumes bpy removes exactly that entry
                     // from the list being walked.
                     ii--;
                     n--;
                 }
             }
-            if (GameContext.awo().nnf().Count > 0)
+            if (GameContext.GetInstance().nnf().Count > 0)
             {
                 hasApplication = true;
                 HandleOldApplication();
@@ -549,18 +549,18 @@ public class CharacterChatData : ObNPMemberBase
         }
         else
         {
-            for (int ii = 0, n = GameContext.awo().nni().Count; ii < n; ii++)
+            for (int ii = 0, n = GameContext.GetInstance().nni().Count; ii < n; ii++)
             {
-                UInt32 cidToTest = GameContext.awo().nni()[ii].mCid;
+                UInt32 cidToTest = GameContext.GetInstance().nni()[ii].mCid;
                 if (oldAssistantApplicationCIDsNew.Contains(cidToTest))
                 {
                     // Same assumption for bqa and the second request list.
-                    GameContext.awo().bqa(cidToTest);
+                    GameContext.GetInstance().bqa(cidToTest);
                     ii--;
                     n--;
                 }
             }
-            if (GameContext.awo().nni().Count > 0)
+            if (GameContext.GetInstance().nni().Count > 0)
             {
                 noHasApplication = true;
                 HandleOldApplicationNew();
@@ -581,8 +581,8 @@ public class CharacterChatData : ObNPMemberBase
     /// </summary>
     public new void Tick()
     {
-        timerReNoPackage += TimeSource.hgs();
-        timerNoPackage += TimeSource.hgs();
+        timerReNoPackage += TimeSource.GetDeltaTime();
+        timerNoPackage += TimeSource.GetDeltaTime();
         if (timerReNoPackage >= 10.0f)
         {
             // Every 10 seconds the remembered sender ids are cleared, so the next push snapshots
@@ -640,11 +640,11 @@ public class CharacterChatData : ObNPMemberBase
         {
             // World chat is always requested with false for the second argument; other channels
             // pass whether the panel is open.
-            ChatRequester.axd(chatType, false, GetLastMsgIndex(chatType));
+            ChatRequester.RequestChatMessages(chatType, false, GetLastMsgIndex(chatType));
         }
         else
         {
-            ChatRequester.axd(chatType, GetIsOpenChatPanel(), GetLastMsgIndex(chatType));
+            ChatRequester.RequestChatMessages(chatType, GetIsOpenChatPanel(), GetLastMsgIndex(chatType));
         }
     }
 
@@ -701,7 +701,7 @@ public class CharacterChatData : ObNPMemberBase
             {
                 if (_cid == nullNameMessageList[i].Cid)
                 {
-                    nullNameMessageList[i].SenderName = GameContext.awo().nmx(_cid);
+                    nullNameMessageList[i].SenderName = GameContext.GetInstance().nmx(_cid);
                 }
             }
         }
@@ -711,7 +711,7 @@ public class CharacterChatData : ObNPMemberBase
             {
                 if (_cid == nullVIPLevelMessageList[i].Cid)
                 {
-                    nullVIPLevelMessageList[i].mVipLevel = GameContext.awo().nmy(_cid);
+                    nullVIPLevelMessageList[i].mVipLevel = GameContext.GetInstance().nmy(_cid);
                 }
             }
         }
@@ -742,18 +742,18 @@ public class CharacterChatData : ObNPMemberBase
         public uint cid;
         public void ChangeSelfName()
         {
-            selfToName.text = "[00c0ff]" + StaticText.LoadString(StaticText.TextType.ChatMe) + "[-]" + string.Format(StaticText.LoadString(StaticText.TextType.ChatSayTo), "[00ff00]" + GameContext.awo().nmx(this.cid) + "[-]");
+            selfToName.text = "[00c0ff]" + StaticText.LoadString(StaticText.TextType.ChatMe) + "[-]" + string.Format(StaticText.LoadString(StaticText.TextType.ChatSayTo), "[00ff00]" + GameContext.GetInstance().nmx(this.cid) + "[-]");
             name = selfToName.text;
             ChatItem.ControlPopPosition(selfToName, popGameObject);
         }
         public void ChangeCommonName()
         {
-            commonSenderName.text = "[00ff00]" + GameContext.awo().nmx(this.cid) + "[-]";
+            commonSenderName.text = "[00ff00]" + GameContext.GetInstance().nmx(this.cid) + "[-]";
             ChatItem.ControlPopPosition(commonSenderName, popGameObject);
         }
         public void ChangeGameHallCommonName()
         {
-            gameHallSenderName.text = GameContext.awo().nmx(this.cid) + ":";
+            gameHallSenderName.text = GameContext.GetInstance().nmx(this.cid) + ":";
         }
     }
 
@@ -766,7 +766,7 @@ public class CharacterChatData : ObNPMemberBase
         public void ResetVipLevelSprite()
         {
             VipIcon.gameObject.SetActive(true);
-            CSVData.CharVip.VipInfo vipData = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(GameContext.awo().nmy(cid));
+            CSVData.CharVip.VipInfo vipData = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(GameContext.GetInstance().nmy(cid));
             UITools.FillSprite(VipIcon, vipData.Icon);
         }
     }

@@ -141,7 +141,7 @@ public partial class ChatItem : MonoBehaviour
         // Never sends a friend request for the player's own messages.
         if (GameContext.GetArchive().CharName != mMsg.SenderName)
         {
-            ChatRequester.FriendOperate(mMsg.SenderName);
+            ChatRequester.RequestFriendByName(mMsg.SenderName);
         }
     }
 
@@ -474,7 +474,7 @@ public partial class ChatItem : MonoBehaviour
 
             GameContext.GetArchive().isContainsCid(mMsg.Cid);
 
-            ChatRequester.GetVipLevelByMsg(mMsg.Cid);
+            ChatRequester.RequestVipLevel(mMsg.Cid);
             VipIcon[index].gameObject.SetActive(false);
         }
         

@@ -42,7 +42,7 @@ public class JumpWindowUtil
                     outlandType = outland.MapType;
                 }
                 // Computed before the unlock check, so it runs even when the map is locked.
-                GameContext.awo().bft(outlandType);
+                GameContext.GetInstance().bft(outlandType);
                 //地图是否开启
                 if(Outland.Instance.IsMainMapOutlandUnlocked((int)param))
                 {

@@ -30,17 +30,17 @@ public class MessageItem : EndlessItem, ObNPMemberBase
             // types, so a reused row can keep an older coin value.
             if (item.MessageType == (int)EMailType.E_MailType_Friend)
             {
-                FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), Gameplay.GameContext.awo().nmx(item.Cid));
+                FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), Gameplay.GameContext.GetInstance().nmx(item.Cid));
             }
             else
             {
                 if (item.HelpType == (int)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_ASK_FOR)
                 {
-                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_ask_for_help), Gameplay.GameContext.awo().nmx(item.Cid));
+                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_ask_for_help), Gameplay.GameContext.GetInstance().nmx(item.Cid));
                 }
                 else if (item.HelpType == (int)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY)
                 {
-                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_send_energy), Gameplay.GameContext.awo().nmx(item.Cid));
+                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_send_energy), Gameplay.GameContext.GetInstance().nmx(item.Cid));
                 }
                 CoinText.text = item.mCoin.ToString();
             }
@@ -54,28 +54,28 @@ public class MessageItem : EndlessItem, ObNPMemberBase
     /// </summary>
     public void OnClickGetBtn()
     {
-        CSVData.CharLevelUpData charLevelUpData = CSVData.CharLevelUp.Instance.GetLevelData(Gameplay.GameContext.awo().bav());
-        if (Gameplay.GameContext.awo().bli >= charLevelUpData.MaxHelp)
+        CSVData.CharLevelUpData charLevelUpData = CSVData.CharLevelUp.Instance.GetLevelData(Gameplay.GameContext.GetInstance().bav());
+        if (Gameplay.GameContext.GetInstance().bli >= charLevelUpData.MaxHelp)
         {
             Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.get_helpCoin_limt));
         }
         else
         {
             // The check is strict, so landing exactly on CoinMax is still allowed.
-            if ((Gameplay.GameContext.awo().nin() + Info.mCoin) > charLevelUpData.CoinMax)
+            if ((Gameplay.GameContext.GetInstance().nin() + Info.mCoin) > charLevelUpData.CoinMax)
             {
                 Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.coinIsOverMax));
             }
             else
             {
-                Gameplay.ChatRequester.axg(Info.MailId);
+                Gameplay.ChatRequester.AcceptHelpCoins(Info.MailId);
             }
         }
     }
 
     public void OnClickGetHelpBackCoinBtn()
     {
-        Gameplay.ChatRequester.axd(Info.MailId);
+        Gameplay.ChatRequester.TakeBackHelpCoins(Info.MailId);
     }
     #endregion
 

@@ -86,13 +86,13 @@ public class NoEndRankItem : EndlessItem
             if (item.mRankValue <= 0)
             {
 
-                if (item.mCid == Gameplay.GameContext.awo().bck)
+                if (item.mCid == Gameplay.GameContext.GetInstance().bck)
                 {
-                    historyScore.text = Gameplay.GameContext.awo().njj().ToString();
+                    historyScore.text = Gameplay.GameContext.GetInstance().njj().ToString();
                 }
                 else
                 {
-                    historyScore.text = Gameplay.GameContext.awo().bol((uint)item.mCid, null).mNoEndScore.ToString();
+                    historyScore.text = Gameplay.GameContext.GetInstance().bol((uint)item.mCid, null).mNoEndScore.ToString();
                 }
             }
             else
@@ -164,7 +164,7 @@ public class NoEndRankItem : EndlessItem
             if ((uint)DateTimeUtil.GetServerUnixTimeNow() - startTime >= 60 * 60 * 24)
             {
                 remainTimeLabel.gameObject.SetActive(false);
-                if (Cid != Gameplay.GameContext.awo().bck)
+                if (Cid != Gameplay.GameContext.GetInstance().bck)
                 {
                     isCanSend.SetActive(false);
                     HasSend.SetActive(false);
@@ -221,12 +221,12 @@ public class NoEndRankItem : EndlessItem
     {
         if (goMakerSelf != null)
         {
-            if (Cid == Gameplay.GameContext.awo().bck)
+            if (Cid == Gameplay.GameContext.GetInstance().bck)
             {
                 goMakerSelf.SetActive(true);
                 // azo holds the player's own choice: 1 means accept energy, 2 means refuse (see
                 // ReceiveEnergy and RefuceEnergy).
-                if (Gameplay.GameContext.awo().azo == 1)
+                if (Gameplay.GameContext.GetInstance().azo == 1)
                 {
                     acceptEnergy.SetActive(true);
                     refuceEnergy.SetActive(false);
@@ -245,7 +245,7 @@ public class NoEndRankItem : EndlessItem
                 goMakerSelf.SetActive(false);
             }
         }
-        BaseData.PlayerFullInfo data = Gameplay.GameContext.awo().nmw((uint)Cid);
+        BaseData.PlayerFullInfo data = Gameplay.GameContext.GetInstance().nmw((uint)Cid);
         if (data != null)
         {
             Name.text = data.mCName;
@@ -269,28 +269,28 @@ public class NoEndRankItem : EndlessItem
         }
         else
         {
-            Gameplay.GameContext.awo().boo((uint)Cid, Handler);
+            Gameplay.GameContext.GetInstance().boo((uint)Cid, Handler);
         }
 
 
-        if (Gameplay.GameContext.awo().bdr() != null)
+        if (Gameplay.GameContext.GetInstance().bdr() != null)
         {
             // The gift state is set for other players found in this dictionary; for rows not in it
             // the countdown and send buttons are cleared.
-            if(Gameplay.GameContext.awo().bdr().bly().ContainsKey((uint)Cid))
+            if(Gameplay.GameContext.GetInstance().bdr().bly().ContainsKey((uint)Cid))
             {
 
-                if(Cid != Gameplay.GameContext.awo().bck)
+                if(Cid != Gameplay.GameContext.GetInstance().bck)
                 {
-                    isReceive = Gameplay.GameContext.awo().bdr().bly()[(uint)Cid].mIsGiveEnergy;
-                    if (Gameplay.GameContext.awo().bdr().bly()[(uint)Cid].mIsGiveEnergy)
+                    isReceive = Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].mIsGiveEnergy;
+                    if (Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].mIsGiveEnergy)
                     {
                         refuceEnergy.SetActive(false);
                         acceptEnergy.SetActive(true);
-                        startTime = Gameplay.GameContext.awo().bdr().bly()[(uint)Cid].energyRemainTime;
+                        startTime = Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].energyRemainTime;
                         // nly decides whether energy can still be sent to this player; otherwise
                         // the row shows it as already sent.
-                        if (Gameplay.GameContext.awo().nly((uint)Cid))
+                        if (Gameplay.GameContext.GetInstance().nly((uint)Cid))
                         {
                             isCanSend.SetActive(true);
                             HasSend.SetActive(false);
@@ -313,7 +313,7 @@ public class NoEndRankItem : EndlessItem
             {
                 isReceive = false;
                 remainTimeLabel.gameObject.SetActive(false);
-                if (Cid != Gameplay.GameContext.awo().bck)
+                if (Cid != Gameplay.GameContext.GetInstance().bck)
                 {
                     isCanSend.SetActive(false);
                     HasSend.SetActive(false);
@@ -333,13 +333,13 @@ public class NoEndRankItem : EndlessItem
     /// </summary>
     public void OnClickGiveBtn()
     {
-        if (Gameplay.GameContext.awo().blh >= 50)
+        if (Gameplay.GameContext.GetInstance().blh >= 50)
         {
             Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.thisFriendHave50Energy));
         }
         else
         {
-            Gameplay.ChatRequester.axv((uint)Cid);
+            Gameplay.ChatRequester.RequestSentEnergy((uint)Cid);
             startTime = (uint)DateTimeUtil.GetServerUnixTimeNow();
             remainTimeLabel.gameObject.SetActive(true);
             isCanSend.SetActive(false);
@@ -360,9 +360,9 @@ public class NoEndRankItem : EndlessItem
     }
     public void ReceiveEnergy()
     {
-        if(Cid == Gameplay.GameContext.awo().bck)
+        if(Cid == Gameplay.GameContext.GetInstance().bck)
         {
-            Gameplay.GameContext.awo().azo = 1;
+            Gameplay.GameContext.GetInstance().azo = 1;
             refuceEnergy.SetActive(false);
             acceptEnergy.SetActive(true);
         }        
@@ -373,16 +373,16 @@ public class NoEndRankItem : EndlessItem
     }
     public void RefuceEnergy()
     {
-        if (Cid == Gameplay.GameContext.awo().bck)
+        if (Cid == Gameplay.GameContext.GetInstance().bck)
         {
-            Gameplay.GameContext.awo().azo = 2;
+            Gameplay.GameContext.GetInstance().azo = 2;
             refuceEnergy.SetActive(true);
             acceptEnergy.SetActive(false);
         }
     }
     public void RefreshWeapon()
     {
-        var _weapon = Gameplay.GameContext.awo().beb(EEquipPos.EQUIP_POS_WEAPON);
+        var _weapon = Gameplay.GameContext.GetInstance().beb(EEquipPos.EQUIP_POS_WEAPON);
         if(_weapon != null)
         {
             UISystem.UITools.FillSprite(weaponIcon, _weapon.bie.bte);

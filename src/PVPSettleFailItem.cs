@@ -72,7 +72,7 @@ public class PVPSettleFailItem : EndlessItem
                 return;
             }
         }
-        ChatRequester.AddFriendsCid(string.Empty, Cid);
+        ChatRequester.RequestRequestFriend(string.Empty, Cid);
         if (HeadAddObj.activeInHierarchy)
         {
             UITools.SetActive(HeadAddObj, false);

@@ -111,7 +111,7 @@ public class PVPSettleVictoryItem : EndlessItem
                 return;
             }
         }
-        ChatRequester.AddFriendsCid(string.Empty, Cid);
+        ChatRequester.RequestRequestFriend(string.Empty, Cid);
         if (HeadAddObj.activeInHierarchy)
         {
             UITools.SetActive(HeadAddObj, false);

@@ -21,8 +21,8 @@ public class ShakeCameraEffectAuto : ShakeCameraEffect
 	public void Update ()
 	{
 		if (curWait >= ConstantTable.nif (25104)) {
-			// Each frame subtracts elapsed time; the flag passed to hgr comes from a table value.
-			curWait -= TimeSource.hgr (ConstantTable.ayn (25108) != 0);
+			// Each frame subtracts elapsed time; the flag passed to GetDeltaTime comes from a table value.
+			curWait -= TimeSource.GetDeltaTime (ConstantTable.ayn (25108) != 0);
 			if (curWait <= ConstantTable.nif (25112)) {
 				curWait = ConstantTable.nif (25116);
 				StartShake (Range);

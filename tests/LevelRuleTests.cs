@@ -22,7 +22,7 @@ namespace Game.Tests
         /// <summary>Ticks the level's switch center (timers, spawn points) each frame until done.</summary>
         static bool Ticking(GamePlay play, System.Func<bool> done)
         {
-            return Until(() => { play.GameLevel.hrl().Tick(); return done(); });
+            return Until(() => { play.GameLevel.GetSwitchCenter().Tick(); return done(); });
         }
 
         static AIPawn[] Alive()
@@ -43,7 +43,7 @@ namespace Game.Tests
         {
             GamePlay play = Begin("rules1", 1001);
             AIPawn spawned = null;
-            GameFlow.gpm().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
             AIPawn monster = FirstMonster(play);
             Pawn player = Object.FindObjectOfType<Pawn>();
             // Its load (AIPawn.OnAssetsLoaded) ends on the NPC placeholders: the model built on the skeleton.
@@ -161,7 +161,7 @@ namespace Game.Tests
             // on the enemy start point and begins the first wave (NpcStepList: 32 at the host's
             // zone), whose event settles the level once that wave is all dead. The settlement's
             // report then stops at the batched kills (see LevelEndTests' kill test, key 20736).
-            play.GameLevel.hrl().PVELoadLogic(1002, 1002);
+            play.GameLevel.GetSwitchCenter().PVELoadLogic(1002, 1002);
             BaseTarget kill = play.CurTarget;
             Pawn player = Object.FindObjectOfType<Pawn>();
             Assert.True(Ticking(play, () =>
@@ -183,7 +183,7 @@ namespace Game.Tests
         {
             GamePlay play = Begin("rules7", 1001);
             // The start point: StartLevelLogic's first line, after the join's stop (pve_cfg row 1001).
-            play.GameLevel.hrl().PVELoadLogic(1001, 1001);
+            play.GameLevel.GetSwitchCenter().PVELoadLogic(1001, 1001);
             Assert.IsType<KillTarget>(play.CurTarget);
             Assert.Equal(33554433, play.CurTarget.TargetId);
             Assert.True(Ticking(play, () => Alive().Length > 0));
@@ -191,7 +191,7 @@ namespace Game.Tests
             // SetEndlessTargetAction sets the round's kill target (Pramater2).
             BaseTarget campaign = play.CurTarget;
             play.OutlandInfo.SetOutlandID(10001);
-            play.GameLevel.hrl().PVELoadLogic(10001, 10001);
+            play.GameLevel.GetSwitchCenter().PVELoadLogic(10001, 10001);
             Assert.NotSame(campaign, play.CurTarget);
             Assert.Equal(33554433, play.CurTarget.TargetId);
         }
@@ -207,7 +207,7 @@ namespace Game.Tests
             BaseAchieve unhurt = BaseAchieve.Generate(play, 20481, AchievePos.Second);
             inTime.Start();
             unhurt.Start();
-            GameFlow.gpm().Trigger<LocalGame.Event.OnKilling>(AttackerType.melee, monster, player, 1, false, Vector3.forward, HitBoxPos.Body, 0, 0, 0L);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnKilling>(AttackerType.melee, monster, player, 1, false, Vector3.forward, HitBoxPos.Body, 0, 0, 0L);
             Assert.True(unhurt.Failed);
             Assert.False(inTime.Achieved);
             inTime.Finish(BaseAchieve.AchieveFinishType.GamePlaySettle);

@@ -44,7 +44,7 @@ namespace GameAI
         {
             // Skips the check when MaxHp is not positive, which prevents division by zero.
             if (UseProperty.MaxHp <= ConstantTable.nif(34126)) return;
-            float hpRate = SecureFloat.cwg(DynProperty.CurHp) / UseProperty.MaxHp;
+            float hpRate = SecureFloat.GetValue(DynProperty.CurHp) / UseProperty.MaxHp;
             if (hpRateStatus > ConstantTable.nif(34130))
             {
                 if (hpRate <= ConstantTable.nif(34134))
@@ -90,7 +90,7 @@ namespace GameAI
             _ideaTimer = CurrentActionTime;
             // Mirrors the local timer into an absolute deadline for the brain, measured from the
             // current time source.
-            playerEntity.Behavior.NextActionTime = TimeSource.hgs(ConstantTable.ayn(34150) != 0) + _ideaTimer;
+            playerEntity.Behavior.NextActionTime = TimeSource.GetTime(ConstantTable.ayn(34150) != 0) + _ideaTimer;
         }
 
         void UpdateIdeaTimer()
@@ -241,7 +241,7 @@ namespace GameAI
             playerEntity.Behavior.ViewState.AnimLoop = ConstantTable.ayn(34266) != 0;
             // The status flag is raised last, so the animation request fields are complete when it
             // is seen.
-            playerEntity.Status.gbv(StatId.Stat21, ConstantTable.ayn(34270) != 0);
+            playerEntity.Status.SetBool(StatId.Stat21, ConstantTable.ayn(34270) != 0);
         }
 
  
@@ -353,7 +353,7 @@ namespace GameAI
             // 获得对玩家方造成伤害的目标
             List<GameBase.PawnBase> allTarget = new List<GameBase.PawnBase>();
 
-            foreach (GameBase.PawnBase child in GameFlow.GetLevelData().hrl<GameBase.PawnBase>())
+            foreach (GameBase.PawnBase child in GameFlow.GetLevelData().GetActors<GameBase.PawnBase>())
             {
                 if (child == null)
                     continue;

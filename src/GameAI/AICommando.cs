@@ -201,7 +201,7 @@ namespace GameAI
             LoadWeapon();
             _playStateAni();
             _initAnimationBinding();
-            NavAgent.walkableMask = GameLevel.GetInstance().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Enemy);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Enemy);
 
             // Animation is skipped while none of the renderers are visible.
             lAnim.cullingType = AnimationCullingType.BasedOnRenderers;

@@ -214,7 +214,7 @@ public class AIMercenary : AIPawn, IShowPawnName
         {
             if (PlayerEntity.Status != null)
             {
-                PlayerEntity.Status.SetIsplayFire(StatId.Stat26, true);
+                PlayerEntity.Status.SetBool(StatId.Stat26, true);
             }
         }
     }
@@ -284,7 +284,7 @@ public class AIMercenary : AIPawn, IShowPawnName
         uint[] arr_star = new uint[4] { 0, 0, 0, 0 };
         if (IsPlayerMercenarie())
         {
-            EquipSlotData cpdi0 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[0];
+            EquipSlotData cpdi0 = GameLevel.GetGamePlay().GamePlayDBCache.m_playerMercenaryPlayDataList[0];
             if(cpdi0 != null)
             {
                 if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary01)
@@ -295,7 +295,7 @@ public class AIMercenary : AIPawn, IShowPawnName
                     arr_star[1] = cpdi0.Equipment.GetStar();
                 }
             }
-            EquipSlotData cpdi1 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[1];
+            EquipSlotData cpdi1 = GameLevel.GetGamePlay().GamePlayDBCache.m_playerMercenaryPlayDataList[1];
             if (cpdi1 != null)
             {
                 if (cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary02)
@@ -306,7 +306,7 @@ public class AIMercenary : AIPawn, IShowPawnName
                     arr_star[1] = cpdi1.Equipment.GetStar();
                 }
             }
-            EquipSlotData cpdi2 = GameLevel.GetInstance().GamePlayDBCache.m_playerMercenaryPlayDataList[2];
+            EquipSlotData cpdi2 = GameLevel.GetGamePlay().GamePlayDBCache.m_playerMercenaryPlayDataList[2];
             if (cpdi2 != null)
             {
                 if (cpdi2.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.PlayerMercenary03)
@@ -320,7 +320,7 @@ public class AIMercenary : AIPawn, IShowPawnName
         }
         else
         {
-            EquipSlotData cpdi0 = GameLevel.GetInstance().GamePlayDBCache.m_enemyMercenaryPlayDataList[0];
+            EquipSlotData cpdi0 = GameLevel.GetGamePlay().GamePlayDBCache.m_enemyMercenaryPlayDataList[0];
             if (cpdi0 != null)
             {
                 if(cpdi0.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary01)
@@ -332,7 +332,7 @@ public class AIMercenary : AIPawn, IShowPawnName
                 }
                 
             }
-            EquipSlotData cpdi1 = GameLevel.GetInstance().GamePlayDBCache.m_enemyMercenaryPlayDataList[1];
+            EquipSlotData cpdi1 = GameLevel.GetGamePlay().GamePlayDBCache.m_enemyMercenaryPlayDataList[1];
             if (cpdi1 != null)
             {
                 if(cpdi1.HasWeapon() && m_mercenarySpawnData.Type == AIMercenaryType.EnemyMercenary02)
@@ -381,7 +381,7 @@ public class AIMercenary : AIPawn, IShowPawnName
     {
         if(NavAgent != null)
         {
-            NavAgent.walkableMask = GameLevel.GetInstance().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.Object);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.Object);
         }
     }
 
@@ -466,7 +466,7 @@ public class AIMercenary : AIPawn, IShowPawnName
 
         // The walkable mask is set here as well as in UpdatewalkableMask, so the agent has the
         // object mask as soon as bones are bound.
-        NavAgent.walkableMask = GameLevel.GetInstance().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.Object);
+        NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(NavMeshManager.NavMeshMaskType.Object);
         // The layer follows the side: player mercenaries go on the teammate layer and enemies go
         // on the characters layer.
         if (IsPlayerMercenarie())

@@ -340,15 +340,15 @@ namespace GameAI
                     }
                 }
             }
-            GameFlow.gpm().Trigger<OnDestroyAI>(this);
+            GameFlow.GetEventCenter().Trigger<OnDestroyAI>(this);
             // The monster counter was raised in InitializeAI; it is lowered here and clamped at
             // zero so an extra decrement cannot make it negative.
             if(IsMonster)
             {
-                GameLevel.hrl(GameLevel.MonsterCount - 1);
+                GameLevel.MonsterCount = GameLevel.MonsterCount - 1;
                 if(GameLevel.MonsterCount < 0)
                 {
-                    GameLevel.hrl(0);
+                    GameLevel.MonsterCount = 0;
                 }
             }
             base.Destroy();
@@ -373,7 +373,7 @@ namespace GameAI
             LoadNpcTemplateData();
             if(IsMonster)
             {
-                GameLevel.hrl(GameLevel.MonsterCount + 1);
+                GameLevel.MonsterCount = GameLevel.MonsterCount + 1;
             }
         }
         /// <summary>
@@ -487,7 +487,7 @@ namespace GameAI
             if (SpawnEffectPath != string.Empty)
             {
                 SpawnEffectObject = ObjCache.GetObj(SpawnEffectPath) as GameObject;
-                Component component = GameLevel.hrl(typeof(AIAutoDestroyEffect), SpawnEffectObject, base.transform.position, SpawnEffectObject.transform.rotation);
+                Component component = GameLevel.SpawnComponent(typeof(AIAutoDestroyEffect), SpawnEffectObject, base.transform.position, SpawnEffectObject.transform.rotation);
             }
             ragdollSource = ObjCache.GetObj(MeshPath);
             Animation animation = EngineUtil.CreateAnimAndMesh(base.gameObject.transform, ObjCache.GetObj(AnimPath), ragdollSource);
@@ -519,7 +519,7 @@ namespace GameAI
             ApplyMonsterStrength();
             ResetHealth();
             StartBornAnimCoroutine(animation);
-            GameFlow.gpm().Trigger<OnSpawnAI>(this);
+            GameFlow.GetEventCenter().Trigger<OnSpawnAI>(this);
         }
         protected virtual void InitializeAnimation(Animation anim)
         {
@@ -614,7 +614,7 @@ namespace GameAI
             int weaponId = CastUtil.ParseInt(nt_table[this.NpcId]["weapon_id"]);
             if (weaponId > 0)
             {
-                Weapon weapon = GameLevel.hrl<Weapon>(this, base.transform.position, base.transform.rotation, false, null);
+                Weapon weapon = GameLevel.Spawn<Weapon>(this, base.transform.position, base.transform.rotation, false, null);
                 weapon.Instigator = this;
                 weapon.ItemWeaponTemplate = ItemGenerator.GenerateOneWeapon<ItemWeapon>(weaponId, 0, ItemOwnerType.NPC, 0U);
                 weapon.LoadConfig();
@@ -634,7 +634,7 @@ namespace GameAI
                 {
                     foreach(StrengthBase.MosterPropertyType mosterPropertyType in propertyTypes)
                     {
-                        GameLevel.GetGamePlay().MonsterStrength.guq(this, mosterPropertyType);
+                        GameLevel.GetGamePlay().MonsterStrength.ApplyMonsterStrength(this, mosterPropertyType);
                     }
                 }
             }
@@ -862,7 +862,7 @@ namespace GameAI
                 {
                     bp = t.position;
                 }
-                Component component = GameLevel.hrl(typeof(AIAutoDestroyEffect), DeathEffectObject, bp, DeathEffectObject.transform.rotation);
+                Component component = GameLevel.SpawnComponent(typeof(AIAutoDestroyEffect), DeathEffectObject, bp, DeathEffectObject.transform.rotation);
             }
             EffectBox effectBox = EffectDatabase.GetPlayerEffect(UseProperty.EffectGroupId, EffectType.Die0, TextureType.NONE);
             if (EffectDatabase.ValidBox(effectBox))
@@ -877,7 +877,7 @@ namespace GameAI
                 }
             }
 
-            GameLevel.hrl().NpcSpawnPointHost.InjectAiDead(this);
+            GameLevel.GetSwitchCenter().NpcSpawnPointHost.InjectAiDead(this);
             // A pawn with a death effect that does not dissolve and plays no death anim is removed
             // on the next Update; otherwise it stays 2 seconds so its death can be seen.
             if (GameLevel.IsResetting || 
@@ -973,7 +973,7 @@ namespace GameAI
                     Dead = true;
                 }
 
-                GameFlow.gpm().Trigger<OnKilling>(param.attackerType, param.attacker as PawnBase,this, (int)finalDamge, Dead, param.dir, param.hitBox, param.weaponTypeId, param.penetCnt, param.bulletID);
+                GameFlow.GetEventCenter().Trigger<OnKilling>(param.attackerType, param.attacker as PawnBase,this, (int)finalDamge, Dead, param.dir, param.hitBox, param.weaponTypeId, param.penetCnt, param.bulletID);
                 if (ShowDamageFlash && !playerEntity.IsKilledBySystem() && param.attackerType != AttackerType.Scene && param.attackerType !=AttackerType.Bullet && param.attackerType != AttackerType.None)
                 {
                     ShowDamageFlashText(param.hitPos, param.hitBox, (int)result.Damage, result.IsCriticalHit);
@@ -1026,7 +1026,7 @@ namespace GameAI
             // Only the pawn marked as the last one slows environment time before finishing its
             // death.
             if (isLastAI)
-                TimeSource.hgr(1f, TimeSource.ScaledTimeType.Env, 0.1f, 0.1f, 0.1f, false);
+                TimeSource.SetTimeScale(1f, TimeSource.ScaledTimeType.Env, 0.1f, 0.1f, 0.1f, false);
             FinishDeath();
         }
         public void PlayLastShot(LastShotEffect.FinishEvent callback)
@@ -1227,7 +1227,7 @@ namespace GameAI
                 }
             }
 
-            AIPawn bot = (AIPawn)gameLevel.hrl(type, null, pos, rot, false);
+            AIPawn bot = (AIPawn)gameLevel.AddActor(type, null, pos, rot, false);
             bot.InitializeAI(data);
 
             if(gameLevel.GetGamePlay() != null)
@@ -1245,7 +1245,7 @@ namespace GameAI
         }
         public static AIPawn CreateEnemyPlayer(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot)
         {
-            AIPlayerEnemy enemy = gameLevel.hrl<AIPlayerEnemy>(null, pos, rot, false);
+            AIPlayerEnemy enemy = gameLevel.Spawn<AIPlayerEnemy>(null, pos, rot, false);
             NpcSpawnData data = new NpcSpawnData(9999, enemy.Position, enemy.Rotation);
             enemy.InitializeAI(data);
             return enemy;
@@ -1256,7 +1256,7 @@ namespace GameAI
         /// </summary>
         public static AIassistantPlayer CreateAssistantPlayer(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot, uint cid, uint weaponTypeId)
         {
-            AIassistantPlayer assistant = gameLevel.hrl<AIassistantPlayer>(null, pos, rot, false);
+            AIassistantPlayer assistant = gameLevel.Spawn<AIassistantPlayer>(null, pos, rot, false);
             assistant.CID = cid;
             assistant.WeaponUniqueID = weaponTypeId;
             assistant.BodyShape = CharacterTemplate.Instance.BodyShapeId;
@@ -1267,7 +1267,7 @@ namespace GameAI
         }
         public static AIMercenary CreateMercenary(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot, AIMercenary.MercenarySpawnData spawnData)
         {
-            AIMercenary mercenary = gameLevel.hrl<AIMercenary>(null, pos, rot, false);
+            AIMercenary mercenary = gameLevel.Spawn<AIMercenary>(null, pos, rot, false);
             mercenary.SetSpawnData(spawnData);
             NpcSpawnData data = new NpcSpawnData(10000, mercenary.Position, mercenary.Rotation);
             mercenary.InitializeAI(data);
@@ -1275,7 +1275,7 @@ namespace GameAI
         }
         public static AIPerformer CreatePerformer(SwitchRegistry gameLevel, Vector3 pos, Quaternion rot, AIPerformer.PerformerSpawnData spawnData)
         {
-            AIPerformer performer = gameLevel.hrl<AIPerformer>(null, pos, rot, false);
+            AIPerformer performer = gameLevel.Spawn<AIPerformer>(null, pos, rot, false);
             performer.SetSpawnData(spawnData);
             bool isPlayer = spawnData.Type == AIPerformer.AIPerformerType.Water || spawnData.Type == AIPerformer.AIPerformerType.Player;
             NpcSpawnData data = new NpcSpawnData(10211, performer.Position, performer.Rotation);

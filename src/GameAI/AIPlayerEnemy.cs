@@ -547,7 +547,7 @@ namespace GameAI
         {
             if ((protocol as DamageEvent) != null)
             {
-                float timestap = TimeSource.fightingTimeSinceLevelLoad(ConstantTable.GetInt(39686) != 0);
+                float timestap = TimeSource.GetTime(ConstantTable.GetInt(39686) != 0);
                 if (timestap > mDodgeTimestamp + DodgeTimeLimit)
                 {
                     if (!playerEntity.Status.GetStatus(StatId.Stat30))

@@ -75,7 +75,7 @@ namespace GameAI
             int weaponType = CastUtil.ParseInt(table[NpcId][AIPathDefs.s_weaponId],1);
             if (weaponType > 0)
             {
-                PlayerHelicopterGun weapon = GameLevel.hrl<PlayerHelicopterGun>(this,
+                PlayerHelicopterGun weapon = GameLevel.Spawn<PlayerHelicopterGun>(this,
                     transform.position, transform.rotation,
                     true, null);
                 weapon.Instigator = this;
@@ -122,7 +122,7 @@ namespace GameAI
         {
             if ((protocol as DamageEvent) != null)
             {
-                float timestap = TimeSource.fightingTimeSinceLevelLoad(ConstantTable.GetInt(39918) != 0);
+                float timestap = TimeSource.GetTime(ConstantTable.GetInt(39918) != 0);
                 if (mRamperTimes < 1)
                 {
                     if (timestap > mRamperTimestamp + 3.0f)

@@ -302,7 +302,7 @@ namespace GameAI
         {
             // The step is the damp speed times this rate, in radians. For example, 40 times 0.02
             // gives 0.8 radians per update.
-            float rate = TimeSource.hgr(true);
+            float rate = TimeSource.GetDeltaTime(true);
 
             // 5 is only used if state matches none of the branches below.
             float CurDampSpeed = 5f;
@@ -376,7 +376,7 @@ namespace GameAI
             }
             else
             {
-                TimeSource.hgr(false);
+                TimeSource.GetDeltaTime(false);
 
                 Vector3 targetPos = AimingTarget.Position;
 
@@ -474,11 +474,11 @@ namespace GameAI
 
             // Fire follows isAim: it stops when not aiming and starts when aiming, and each call
             // happens only on a change of the fire mode's state.
-            if (weapon.MainFireMode.icz() && !isAim)
+            if (weapon.MainFireMode.IsFiring && !isAim)
             {
                 weapon.ClientStopFire(Gameplay.Constants.ayn(40138));
             }
-            else if (!weapon.MainFireMode.icz() && isAim)
+            else if (!weapon.MainFireMode.IsFiring && isAim)
             {
                 weapon.ClientStartFire(Gameplay.Constants.ayn(40142));
                 // Damage is refreshed from the player entity whenever fire starts.

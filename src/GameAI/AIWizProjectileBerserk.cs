@@ -45,16 +45,16 @@ namespace GameAI
 				// Parented to the projectile, so the effect is removed together with it.
 				gameObject.transform.parent = base.transform;
 			}
-			float myCreatedTime = TimeSource.hgs(ConstantTable.ayn(232890) != 0);
+			float myCreatedTime = TimeSource.GetTime(ConstantTable.ayn(232890) != 0);
 			float num = myCreatedTime;
 			while (num < myCreatedTime + 3f)
 			{
 				yield return new WaitForEndOfFrame();
-				if (this.hra == null)
+				if (this.Owner == null)
 				{
 					break;
 				}
-				num = TimeSource.hgs(ConstantTable.ayn(232898) != 0);
+				num = TimeSource.GetTime(ConstantTable.ayn(232898) != 0);
 				GameBase.PlayerController instance = GameBase.PlayerController.TheController;
 				if (instance == null)
 				{

@@ -99,7 +99,7 @@ namespace GameAI
             PlayDeathAnimFlag = true;
             ShowDamageFlash = false;
             // 全局注册怪物新生成的通知
-            GameFlow.gpm().Register<LocalGame.Event.OnSpawnAI>(OnAISpawned);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnSpawnAI>(OnAISpawned);
         }
 
         override public bool IsInvincible()
@@ -116,7 +116,7 @@ namespace GameAI
                 if (false == Dead)
                 {
                     invincible = false;
-                    GameFlow.gpm().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
+                    GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
                     long nums = BulletGUID.GenerateBulletGUID();
                     DamageParam damageParam = DamageParam.Pop();
                     damageParam.SetParam(Position, Transform.forward, 100000000.0f, default(AttackerType), this, 1, HitBoxPos.Body, 1, nums, 1.0F, 1.0F);
@@ -124,7 +124,7 @@ namespace GameAI
                     damageParam.PushBack();
                     return;
                 }
-                GameFlow.gpm().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
+                GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
             }
             else
             {
@@ -132,7 +132,7 @@ namespace GameAI
                 // leave a callback on a destroyed pawn.
                 if (GameLevel.IsResetting)
                 {
-                    GameFlow.gpm().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
+                    GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnSpawnAI>(OnAISpawned);
                 }
             }
             base.Destroy();
@@ -151,7 +151,7 @@ namespace GameAI
             int clientInt = CastUtil.ParseInt(m2d[NpcId]["weaponID"], 0);
             if (clientInt > 0)
             {
-                HelicopterWeapon guns = GameLevel.hrl<HelicopterWeapon>(this, base.transform.position, base.transform.rotation, false, null);
+                HelicopterWeapon guns = GameLevel.Spawn<HelicopterWeapon>(this, base.transform.position, base.transform.rotation, false, null);
 
                 guns.Instigator = this;
                 guns.ItemWeaponTemplate = ItemGenerator.GenerateOneWeapon<ItemWeapon>(clientInt, 99, ItemOwnerType.Monster, 0u);
@@ -171,7 +171,7 @@ namespace GameAI
             AIPawn target = null;
             while (!Dead)
             {
-                List<AIPawn> candidates = GameLevel.hrl<AIPawn>();
+                List<AIPawn> candidates = GameLevel.GetActors<AIPawn>();
                 // Sorts by AIType in descending order, so the highest type value is tried first.
                 candidates.Sort(delegate (AIPawn v1, AIPawn v2)
                 {

@@ -93,7 +93,7 @@ namespace GameAI
                 }
             }
 
-            NavAgent.walkableMask = GameLevel.GetOrCreate().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Walkable);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Walkable);
             EngineUtil.ChangeLayer(gameObject, ConstantTable.GetInt(39122));
         }
 

@@ -77,7 +77,7 @@ namespace GameAI
             playerEntity.Behavior.ViewState.AnimFadeTime = duribleTimes;
             playerEntity.Behavior.ViewState.AnimSubName = messageName;
             playerEntity.Behavior.ViewState.AnimLoop = false;
-            playerEntity.Status.AddStatus (StatId.Stat21, false);
+            playerEntity.Status.SetBool (StatId.Stat21, false);
         }
 
         //每隔一段时间做里面调用技能动作
@@ -90,7 +90,7 @@ namespace GameAI
                     continue;
                 if (Dead)
                     yield break;
-                if (playerEntity.Status.HasStatus (StatId.Stat21, false))
+                if (playerEntity.Status.GetBoolOrDefault (StatId.Stat21, false))
                     continue;
 
                 bool shouldRage = false;

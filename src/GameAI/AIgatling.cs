@@ -57,7 +57,7 @@ namespace GameAI
             }
             animation.cullingType = AnimationCullingType.BasedOnClipBounds;
             // The walkable mask is the one the nav mesh manager gives for DEEP_WATER.
-            NavAgent.walkableMask = GameLevel.Singleton.NavMeshManager.GetNavMeshMask (NavMeshManager.NavMeshMaskType.DEEP_WATER);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask (NavMeshManager.NavMeshMaskType.DEEP_WATER);
         }
 
         /// <summary>

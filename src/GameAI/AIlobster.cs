@@ -81,7 +81,7 @@ namespace GameAI
             playerEntity.Behavior.ViewState.AnimFadeTime = 0.01f;
             playerEntity.Behavior.ViewState.AnimSubName = string.Empty;
             playerEntity.Behavior.ViewState.AnimLoop = false;
-            playerEntity.Status.AddStatus (StatId.Stat21, false);
+            playerEntity.Status.SetBool (StatId.Stat21, false);
         }
 
         public void Update ()

@@ -48,7 +48,7 @@ public class AImeleerPatrol : AImeleer
 						// target level with it.
 						a.y = this.Position.y;  
 						this.playerEntity.Behavior.WanderPoint = a;  
-						this.playerEntity.Status.gbw(StatId.Stat27, true);  
+						this.playerEntity.Status.SetBool(StatId.Stat27, true);  
 						break;  
 					}  
 				}  

@@ -60,7 +60,7 @@ namespace GameAI
                 }
             }
 
-            NavAgent.walkableMask = GameLevel.GetOrCreate().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Walkable);
+            NavAgent.walkableMask = GameLevel.GetGamePlay().NavMeshManager.GetNavMeshMask(GameBase.NavMeshManager.NavMeshMaskType.Walkable);
         }
 
         protected override void LoadNpcTemplateData()

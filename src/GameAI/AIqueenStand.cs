@@ -37,13 +37,13 @@ namespace GameAI
 		{
 			// Places the move timer 150 seconds past the current time, which holds the queen in
 			// place during a summon.
-			this.playerEntity.Behavior.NextMoveTime = TimeSource.hgs(ConstantTable.ayn(38098) != 0) + 150f;
+			this.playerEntity.Behavior.NextMoveTime = TimeSource.GetTime(ConstantTable.ayn(38098) != 0) + 150f;
 		}
 
 		private void BossMoveToDataInit3()
 		{
 			// Resets the move timer to the current time once a summon is finished.
-			this.playerEntity.Behavior.NextMoveTime = TimeSource.hgs(ConstantTable.ayn(38110) != 0);
+			this.playerEntity.Behavior.NextMoveTime = TimeSource.GetTime(ConstantTable.ayn(38110) != 0);
 		}
 
 		protected override void InitializeAnimation(Animation anim)
@@ -79,7 +79,7 @@ namespace GameAI
 				AIPawn aipawn = AIPawn.CreateBot(npcSpawnData, this.GameLevel);
 				if (aipawn != null)
 				{
-					this.GameLevel.hrl().NpcSpawnPointHost.InjectAiDivision(aipawn, this);
+					this.GameLevel.GetSwitchCenter().NpcSpawnPointHost.InjectAiDivision(aipawn, this);
 				}
 			}
 			catch (Exception)
@@ -107,7 +107,7 @@ namespace GameAI
 			while (!this.Dead && this.Health >= this.MaxHealth * ConstantTable.nif(232786))
 			{
 				yield return new WaitForSeconds(ConstantTable.nif(232790));
-				this.playerEntity.Status.gbw(StatId.Stat11, ConstantTable.ayn(232798) != 0);
+				this.playerEntity.Status.SetBool(StatId.Stat11, ConstantTable.ayn(232798) != 0);
 			}
 			if (!this.Dead && this.spitCountLow > ConstantTable.ayn(232802))
 			{

@@ -64,7 +64,7 @@ namespace GameAI
                 }
                 // Stat21 is set by CastSkill, so a pawn still busy with a cast is not given a new
                 // one.
-                if (playerEntity.Status.gby(StatId.Stat21, false))
+                if (playerEntity.Status.GetBoolOrDefault(StatId.Stat21, false))
                 {
                     continue;
                 }
@@ -92,7 +92,7 @@ namespace GameAI
                         bool monsterNearby = false;
                         // Scans every pawn in the level, so the cost of one tick grows with the
                         // enemy count.
-                        foreach (AIPawn pawn in GameLevel.hrl<AIPawn>())
+                        foreach (AIPawn pawn in GameLevel.GetActors<AIPawn>())
                         {
                             if (AITypeTools.IsMonster(pawn.AIType))
                             {
@@ -134,9 +134,9 @@ namespace GameAI
                             float roll = UnityEngine.Random.Range(0.01f, 1f);
                             if (roll < 0.1f)
                             {
-                                if (playerEntity.Status.gby(StatId.Stat31, false) == false)
+                                if (playerEntity.Status.GetBoolOrDefault(StatId.Stat31, false) == false)
                                 {
-                                    playerEntity.Status.gbv(StatId.Stat31, true);
+                                    playerEntity.Status.SetBool(StatId.Stat31, true);
                                 }
                             }
                             else
@@ -163,7 +163,7 @@ namespace GameAI
             playerEntity.Behavior.ViewState.AnimFadeTime = rate;
             playerEntity.Behavior.ViewState.AnimSubName = nextAnim;
             playerEntity.Behavior.ViewState.AnimLoop = true;
-            playerEntity.Status.gbv(StatId.Stat21, true);
+            playerEntity.Status.SetBool(StatId.Stat21, true);
         }
 
         private void PlayRecoverEffect()

@@ -246,7 +246,7 @@ namespace GameAI
                     }
                 }
             }
-            GameLevel.HostFor().SimpleEventHost.InjectSimpleEvent<GameBase.WorldBossSkillEvent>(GameBase.WorldBossSkillEvent.EventAction.Start);
+            GameLevel.GetSwitchCenter().SimpleEventHost.InjectSimpleEvent<GameBase.WorldBossSkillEvent>(GameBase.WorldBossSkillEvent.EventAction.Start);
             StartCoroutine(ActionLoop());
         }
 
@@ -349,7 +349,7 @@ namespace GameAI
                     newDir.y = -0.5f;
                     pawn.Transform.forward = newDir;
                     ((BossQueenElectricBall)pawn).Queen = this;
-                    GameLevel.HostFor().NpcSpawnPointHost.InjectAiDivision(pawn, this);
+                    GameLevel.GetSwitchCenter().NpcSpawnPointHost.InjectAiDivision(pawn, this);
                 }
             }
             catch (System.Exception)

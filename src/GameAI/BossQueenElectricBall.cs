@@ -118,7 +118,7 @@ namespace GameAI
                                         // movement target never pulls it up or down.
                                         dest.y = Position.y;
                                         playerEntity.Behavior.WanderPoint = dest;
-                                        playerEntity.Status.gbw(StatId.Stat27, ConstantTable.ayn(231590) != 0);
+                                        playerEntity.Status.SetBool(StatId.Stat27, ConstantTable.ayn(231590) != 0);
                                     }
                                 }
                             }
@@ -149,7 +149,7 @@ namespace GameAI
             // is woken. This uses == 0, so the queen is not woken if the count was never reset or
             // goes below zero.
             towerCount -= ConstantTable.ayn(34102);
-            List<BossQueen> queenList = GameLevel.hrl<BossQueen>();
+            List<BossQueen> queenList = GameLevel.GetActors<BossQueen>();
             if (queenList.Count > ConstantTable.ayn(34106) && towerCount == 0)
                 queenList[ConstantTable.ayn(34110)].AwakeAction();
         }
@@ -183,7 +183,7 @@ namespace GameAI
 
             while (!Dead && player != null && player.MyPawn != null && !player.MyPawn.Dead)
             {
-                BossQueenTowerProjectile bullet = GameLevel.hrl<BossQueenTowerProjectile>(this, Position, Quaternion.identity, ConstantTable.ayn(231626) != 0, null);
+                BossQueenTowerProjectile bullet = GameLevel.Spawn<BossQueenTowerProjectile>(this, Position, Quaternion.identity, ConstantTable.ayn(231626) != 0, null);
                 // Aims at the player's position at the moment of firing, not a predicted one.
                 bullet.SetParams(playerEntity.GetAtk(), ConstantTable.nif(231630), player.MyPawn.Position, ConstantTable.ayn(231634), ConstantTable.nif(231638));
                 yield return new WaitForSeconds(ConstantTable.nif(231642));

@@ -34,7 +34,7 @@ namespace GameAI
             PlayAnim(CHANGE_PHASE);
             actionIndex = 0;
 
-            GameLevel.HostFor().SimpleEventHost.InjectSimpleEvent<GameBase.WorldBossSkillEvent>(GameBase.WorldBossSkillEvent.EventAction.Start);
+            GameLevel.GetSwitchCenter().SimpleEventHost.InjectSimpleEvent<GameBase.WorldBossSkillEvent>(GameBase.WorldBossSkillEvent.EventAction.Start);
         }
     }
 }

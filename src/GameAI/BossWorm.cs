@@ -240,7 +240,7 @@ namespace GameAI
             // empty list fires none.
             for (int i = 0; i < tempList.Count; i++)
             {
-                BossWormProjectile projectile = GameLevel.hrl<BossWormProjectile>(this, dest, Quaternion.identity, false, null);
+                BossWormProjectile projectile = GameLevel.Spawn<BossWormProjectile>(this, dest, Quaternion.identity, false, null);
                 projectile.SetParams(playerEntity.GetAtk(), 10000, tempList[i], 1, 0.5f);
             }
         }
@@ -315,7 +315,7 @@ namespace GameAI
             playerEntity.Behavior.ViewState.AnimFadeTime = 0.1f;
             playerEntity.Behavior.ViewState.AnimSubName = string.Empty;
             playerEntity.Behavior.ViewState.AnimLoop = true;
-            playerEntity.Status.gbv(StatId.Stat21, true);
+            playerEntity.Status.SetBool(StatId.Stat21, true);
         }
 
         protected virtual void SetupMoodActions()
@@ -454,7 +454,7 @@ namespace GameAI
                 // One id covers every hit from this frame's cloud.
                 long guid = BulletGUID.GenerateBulletGUID();
 
-                foreach (PawnBase player in GameLevel.hrl<PawnBase>())
+                foreach (PawnBase player in GameLevel.GetActors<PawnBase>())
                 {
                     // Dead pawns and this boss's teammates are never damaged.
                     if (player == null || player.Dead || player.IsTeammate(this)) continue;
@@ -463,7 +463,7 @@ namespace GameAI
                     // The cloud's reach is 84 units from its centre to the pawn's centre.
                     if (distance < 84)
                     {
-                        float poisonDamage = TimeSource.hgr(false);
+                        float poisonDamage = TimeSource.GetDeltaTime(false);
                         // Each frame's damage is floored and the fraction is carried in sumdamage,
                         // so small per-frame damage still adds up. Example: 0.4 per frame gives 0,
                         // 0, then 1 (1.2 floored), carrying 0.2. The carry is shared by all pawns

@@ -45,10 +45,10 @@ namespace GameAI
 
         IEnumerator DelayInit()
         {
-            // Waits one frame before reading the owning boss, which is cast from hra; half the
+            // Waits one frame before reading the owning boss, which is cast from Owner; half the
             // boss's max health becomes the ball's HP.
             yield return new WaitForEndOfFrame();
-            var boss = hra as BossWorm;
+            var boss = Owner as BossWorm;
             coreObj.SetMaxHP(boss.MaxHealth / 2.0f);
         }
 
@@ -150,7 +150,7 @@ namespace GameAI
             }
             else
             {
-                var distRate = TimeSource.hgr(ConstantTable.ayn(34910) != 0);
+                var distRate = TimeSource.GetDeltaTime(ConstantTable.ayn(34910) != 0);
                 var dist = forceDir;
                 // After the curve the position advances from its current value by speed times a
                 // scaled time step each call.
@@ -160,7 +160,7 @@ namespace GameAI
 
         public void Update()
         {
-            float value = TimeSource.hgr(ConstantTable.ayn(34914) != 0);
+            float value = TimeSource.GetDeltaTime(ConstantTable.ayn(34914) != 0);
             Transform.Rotate(Vector3.right, value * rotateRate, Space.Self);
             base.Update();
         }

@@ -179,7 +179,7 @@ namespace GameAI
 					{
 						yield break;
 					}
-					BossWormMissileRain missile = GameLevel.hrl<BossWormMissileRain>(this, target + Vector3.up * Constant.MissileRainHeight, Quaternion.identity, false, null);
+					BossWormMissileRain missile = GameLevel.Spawn<BossWormMissileRain>(this, target + Vector3.up * Constant.MissileRainHeight, Quaternion.identity, false, null);
 					missile.SetParams(playerEntity.GetAtk(), 10000, target, 1, Constant.MissileRainTime);
 					yield return new WaitForSeconds(Constant.MissileRainInterval);
 				}

@@ -135,7 +135,7 @@ namespace GameAI
             {
                 // One GUID is shared by every pawn hit in this blast.
                 var burstIdx = BulletGUID.GenerateBulletGUID();
-                foreach (var component in GameLevel.hrl<AIPawn>())
+                foreach (var component in GameLevel.GetActors<AIPawn>())
                 {
                     if (component == null || component.Dead)
                         continue;

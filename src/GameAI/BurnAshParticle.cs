@@ -49,7 +49,7 @@ namespace GameAI
             PawnBase casterV = controlPawn;
             // One bullet id is shared by all hits from this burst.
             long num = BulletGUID.GenerateBulletGUID();
-            List<AIPawn> list = GameLevel.hrl<AIPawn>();
+            List<AIPawn> list = GameLevel.GetActors<AIPawn>();
             foreach (AIPawn current in list)
             {
                 if ((current == null) || current.Dead || current.IsTeammate(casterV))

@@ -43,7 +43,7 @@ namespace GameAI
                     var posOffset = pos + Vector3.right * randomYPos + Vector3.forward * randomZPos;
                     // Every particle spawns at startPos; the scattered point reaches it only
                     // through SetParams.
-                    var ash = GameLevel.hrl<BurnAshParticle>(hra, startPos, Rotation, ConstantTable.ayn(233374) != 0, null);
+                    var ash = GameLevel.Spawn<BurnAshParticle>(Owner, startPos, Rotation, ConstantTable.ayn(233374) != 0, null);
                     ash.SetParams(damage, ConstantTable.nif(233378), posOffset, ConstantTable.ayn(233382), time);
                 }
             }

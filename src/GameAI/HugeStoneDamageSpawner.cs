@@ -131,7 +131,7 @@ namespace GameAI
         {
             // 产生受害者列表
             List<GameBase.PawnBase> sufferList = new List<GameBase.PawnBase>();
-            foreach (GameBase.PawnBase child in GameFlow.GetLevelData().hrl<GameBase.PawnBase>())
+            foreach (GameBase.PawnBase child in GameFlow.GetLevelData().GetActors<GameBase.PawnBase>())
             {
                 if (child == null)
                     continue;

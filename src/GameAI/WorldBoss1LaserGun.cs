@@ -61,7 +61,7 @@ namespace GameAI
 			anim[powerupName].wrapMode = (WrapMode)ConstantTable.ayn(36118);
 			anim[powerupName].layer = layer;
 			// The state gets the powerup clip length, but never less than the table minimum.
-			laserState.djb(Mathf.Max(ConstantTable.nif(36122), anim[powerupName].length));
+			laserState.SetPowerupTime(Mathf.Max(ConstantTable.nif(36122), anim[powerupName].length));
 		}
 
 		public void PlayPowerup()
@@ -77,7 +77,7 @@ namespace GameAI
 			ItemData.Range = ConstantTable.nif(36138);
 			laserState = gameObject.AddComponent<LaserGunState>();
 			FireModeList[ConstantTable.ayn(36142)] = laserState;
-			FireModeList[ConstantTable.ayn(36146)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36150), ItemData);
+			FireModeList[ConstantTable.ayn(36146)].Init(this, ConstantTable.ayn(36150), ItemData);
 		}
 
 		public override Vector3 GetFirePosition()

@@ -44,7 +44,7 @@ namespace GameAI
 			IsShowBulletTrail = ConstantTable.ayn(36046) != 0;
 			ItemData.Range = ConstantTable.nif(36050);
 			FireModeList[ConstantTable.ayn(36054)] = gameObject.AddComponent<RecoilConfig>();
-			FireModeList[ConstantTable.ayn(36058)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(36062), ItemData);
+			FireModeList[ConstantTable.ayn(36058)].Init(this, ConstantTable.ayn(36062), ItemData);
 		}
 
 		/// <summary>

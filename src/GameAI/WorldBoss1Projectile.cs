@@ -120,7 +120,7 @@ namespace GameAI
 			{
 				return new Vector3(this.xCurve.Evaluate(elapsed), this.yCurve.Evaluate(elapsed), this.zCurve.Evaluate(elapsed));
 			}
-			float scale = TimeSource.hgr(ConstantTable.ayn(36294) != 0);
+			float scale = TimeSource.GetDeltaTime(ConstantTable.ayn(36294) != 0);
 			float speed = ConstantTable.nif(36298);
 			Vector3 vector = this.dir;
 			return this.Position + vector * speed * scale;

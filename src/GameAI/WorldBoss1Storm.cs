@@ -39,7 +39,7 @@ namespace GameAI
 			string endAnimName = StringTable.ays(126090);
 			// The owner must be an AIworldBoss1 with a player entity, or the animation lookup
 			// fails.
-			AIworldBoss1 owner = hra as AIworldBoss1;
+			AIworldBoss1 owner = Owner as AIworldBoss1;
 			Animation anim = owner.PlayerEntity.CachedAnim;
 			anim[idleAnimName].wrapMode = (WrapMode)ConstantTable.ayn(232198);
 			anim[strikeAnimName].wrapMode = (WrapMode)ConstantTable.ayn(232202);
@@ -70,7 +70,7 @@ namespace GameAI
 				float offsetX = Random.Range(ConstantTable.nif(232258), ConstantTable.nif(232262));
 				float offsetZ = Random.Range(ConstantTable.nif(232266), ConstantTable.nif(232270));
 				Vector3 spawnPosition = targetPosition + Vector3.right * offsetX + Vector3.forward * offsetZ;
-				StormParticle spawnedParticle = GameLevel.hrl<StormParticle>(hra, pointPosition, Rotation, ConstantTable.ayn(232274) != 0, null);
+				StormParticle spawnedParticle = GameLevel.Spawn<StormParticle>(Owner, pointPosition, Rotation, ConstantTable.ayn(232274) != 0, null);
 				spawnedParticle.SetParams(damage, radius, spawnPosition, ConstantTable.ayn(232278), time);
 			}
 			anim.Play(strikeAnimName);

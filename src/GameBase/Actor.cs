@@ -24,14 +24,6 @@ namespace GameBase
             set { mOwner = value; }
         }
 
-        /// <summary>
-        /// Same as Owner.
-        /// </summary>
-        public Actor hra
-        {
-            get { return Owner; }
-        }
-
         public SwitchRegistry GameLevel
         {
             get { return mGameLevel; }

@@ -27,7 +27,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // This event uses no table values; its LoadStaticData reads nothing.
-            GameLevel.hrl().OutlandLogicHost.RegistAllReadyPlayersFinish(new OutlandLogicHost.AllReadyPlayersFinishNotify(Notify));
+            GameLevel.GetSwitchCenter().OutlandLogicHost.RegistAllReadyPlayersFinish(new OutlandLogicHost.AllReadyPlayersFinishNotify(Notify));
             mActions = actions;
         }
 

@@ -92,7 +92,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // This receives entries for every zone; the zone id is filtered in ZoneCharInNotify.
-            GameLevel.hrl().ZoneHost.RegistZoneCharInEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharInNotify));
+            GameLevel.GetSwitchCenter().ZoneHost.RegistZoneCharInEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharInNotify));
 
             mActions = actions;
         }
@@ -132,7 +132,7 @@ namespace GameBase
                 // not block firing either.
                 if (mTimerId > 0)
                 {
-                    Timer timer = GameLevel.hrl().TimerHost.GetTimer(mTimerId);
+                    Timer timer = GameLevel.GetSwitchCenter().TimerHost.GetTimer(mTimerId);
                     if (timer != null)
                     {
                         bool triger1 = false;
@@ -154,7 +154,7 @@ namespace GameBase
                 // or for an unknown counter.
                 if (mCounterId > 0)
                 {
-                    Counter counter = GameLevel.hrl().CounterHost.GetCounter(mCounterId);
+                    Counter counter = GameLevel.GetSwitchCenter().CounterHost.GetCounter(mCounterId);
                     if (counter != null)
                     {
                         bool triger1 = false;

@@ -53,7 +53,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // No target value is passed; every change is reported and compared in CounterNotify.
-            GameLevel.hrl().CounterHost.RegistCounterChangeEvent(mCounterId, new NotifyCounter(CounterNotify));
+            GameLevel.GetSwitchCenter().CounterHost.RegistCounterChangeEvent(mCounterId, new NotifyCounter(CounterNotify));
             mActions = actions;
         }
 
@@ -62,7 +62,7 @@ namespace GameBase
         /// </summary>
         public bool CounterNotify()
         {
-            Counter counter = GameLevel.hrl().CounterHost.GetCounter(mCounterId);
+            Counter counter = GameLevel.GetSwitchCenter().CounterHost.GetCounter(mCounterId);
 
             // The empty branches mean pass. For example, value 5 against 3 passes only
             // GreaterThan. An unknown compare type always returns false.

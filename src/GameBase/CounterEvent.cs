@@ -40,7 +40,7 @@ namespace GameBase
         /// </summary>
         public override void Register(Action[] actions)
         {
-            GameLevel.hrl().CounterHost.RegistCounterEvent(mCounterId, mNum, new NotifyCounter(CounterNotify));
+            GameLevel.GetSwitchCenter().CounterHost.RegistCounterEvent(mCounterId, mNum, new NotifyCounter(CounterNotify));
             mActions = actions;
         }
 

@@ -117,18 +117,18 @@ namespace GameBase
             base.Initialize();
 
             mVictory = false;
-            GameLevel.hrl(this);
+            GameLevel.SetGamePlay(this);
             // The null target is the starting state. It does not count as a round.
             SetTarget(NullTarget.Instance);
 
             m_ticketGuard = new TicketGuard(GameLevel);
 
-            GameFlow.gpm().Register<LocalGame.Event.OnMapLoadFinish>(LoadMapFinish);
-            GameFlow.gpm().Register<LocalGame.Event.OnPlayerLoadFinish>(PlayerLoadFinish);
-            GameFlow.gpm().Register<LocalGame.Event.OnKilling>(Killing);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnMapLoadFinish>(LoadMapFinish);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnPlayerLoadFinish>(PlayerLoadFinish);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnKilling>(Killing);
 
             // 创建GamePlay相关对象
-            GameFlow.gpm().Trigger<LocalGame.Event.OnGamePlayCreated>();
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnGamePlayCreated>();
 
             // 预先读取稍后需要加载的声音资源
             for (SoundType key = SoundType.MIN; key < SoundType.MAX_CNT; key += 1)
@@ -142,13 +142,13 @@ namespace GameBase
             //---------------
             // 创建内部固定模块
             //
-            DropMonitor dropMonitor = GameLevel.hrl<DropMonitor>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
+            DropMonitor dropMonitor = GameLevel.Spawn<DropMonitor>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
 
             //
-            GamePlayClock gamePlayClock = GameLevel.hrl<GamePlayClock>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
+            GamePlayClock gamePlayClock = GameLevel.Spawn<GamePlayClock>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
 
             //
-            GamePlaySettler gamePlaySettler = GameLevel.hrl<GamePlaySettler>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
+            GamePlaySettler gamePlaySettler = GameLevel.Spawn<GamePlaySettler>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
 
             MaxScore = OutlandDefine.NOT_SHOW_MAX_SCORE_STATE;
         }
@@ -158,15 +158,15 @@ namespace GameBase
             // Instance is cleared first, so that no code run during teardown can reach this stage
             // any more.
             mInstance = null;
-            GuideHelper.gvr().ntz();
+            GuideHelper.Instance().Clear();
             SetTarget(NullTarget.Instance);
             achieveCenter.Unint();
 
             // Event handlers are removed to match the registrations in Initialize. Without this, a
             // destroyed stage would still receive events.
-            GameFlow.gpm().Unregister<LocalGame.Event.OnMapLoadFinish>(LoadMapFinish);
-            GameFlow.gpm().Unregister<LocalGame.Event.OnPlayerLoadFinish>(PlayerLoadFinish);
-            GameFlow.gpm().Unregister<LocalGame.Event.OnKilling>(Killing);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnMapLoadFinish>(LoadMapFinish);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnPlayerLoadFinish>(PlayerLoadFinish);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnKilling>(Killing);
 
             base.Destroy();
         }
@@ -282,7 +282,7 @@ namespace GameBase
                 // WaitRevive creates it.
                 if (m_trainStateMachine == null)
                 {
-                    m_trainStateMachine = GameLevel.hrl<TrainStateMachine>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
+                    m_trainStateMachine = GameLevel.Spawn<TrainStateMachine>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
                 }
                 return m_trainStateMachine;
             }
@@ -328,7 +328,7 @@ namespace GameBase
             m_levelLoading = true;
             m_levelMap = mapName;
 
-            GameLevel.hrm();
+            GameLevel.ResetLevel();
             LevelLoader.Instance.LoadLevel(new LevelInfo(LevelType.Formal, m_levelMap));
 
             m_mapId = mapId;
@@ -450,12 +450,12 @@ namespace GameBase
 
             System.GC.Collect();
 
-            GameLevel.hrl<GamePlayGC>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
+            GameLevel.Spawn<GamePlayGC>(this, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, false, null);
 
             // 所有Player都载入，让玩家开始游戏
             foreach (uint id in m_ticketGuard.Tickets.Keys)
             {
-                Pawn pawn = GameLevel.nvi(id);
+                Pawn pawn = GameLevel.GetPawn(id);
                 if (pawn != null)
                 {
                     RespawnCtrl ctrl = pawn.GetComponent<RespawnCtrl>();
@@ -474,7 +474,7 @@ namespace GameBase
             achieveCenter.Start();
 
             // 加载完成
-            GameFlow.gpm().Trigger<LocalGame.Event.OnGamePlayMapLoadFinish>(LevelMap);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnGamePlayMapLoadFinish>(LevelMap);
         }
 
         void PlayerLoadFinish(uint cid)
@@ -492,7 +492,7 @@ namespace GameBase
                 return null;
 
             // 创建玩家控制器
-            PlayerController controller = GameLevel.hrl<PlayerController>(null,
+            PlayerController controller = GameLevel.Spawn<PlayerController>(null,
                                                 Vector3.zero,
                                                 Quaternion.identity,
                                                 false, null);
@@ -500,7 +500,7 @@ namespace GameBase
             controller.BehindView = true;
 
             // Pawn工作基础设置
-            Pawn player = GameLevel.hrl<Pawn>(controller, controller.transform.position, controller.transform.rotation, false, null);
+            Pawn player = GameLevel.Spawn<Pawn>(controller, controller.transform.position, controller.transform.rotation, false, null);
             player.mCampIndex = ticket.mCampIndex;
 
             // 玩家控制器控制Pawn
@@ -522,7 +522,7 @@ namespace GameBase
             // A delay of zero or less succeeds right away, in the same frame.
             if (delay <= 0f)
             {
-                GameFlow.nts();
+                GameFlow.SucceedBattle();
             }
             else
             {
@@ -534,14 +534,14 @@ namespace GameBase
         {
             yield return new WaitForSeconds(delayTime);
 
-            GameFlow.nts();
+            GameFlow.SucceedBattle();
         }
 
         public void PlayerReset()
         {
             foreach (PlayerTicket ticket in TicketGuard.Tickets.Values)
             {
-                PlayerController controller = GameLevel.hrl(ticket.mCid);
+                PlayerController controller = GameLevel.GetController(ticket.mCid);
                 if (controller != null)
                 {
                     if (controller.MyPawn != null)
@@ -574,7 +574,7 @@ namespace GameBase
                 // progress bar is visible or an escort crossing is in progress.
                 if (!BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar().IsVisible && !isPreCrossed)
                 {
-                    GameLevel.hrl().Tick();
+                    GameLevel.GetSwitchCenter().Tick();
                 }
             }
 
@@ -589,7 +589,7 @@ namespace GameBase
                         curTarget.Tick();
                     }
 
-                    GuideHelper.gvr().gvt();
+                    GuideHelper.Instance().Tick();
 
                     achieveCenter.Tick();
                 }
@@ -625,7 +625,7 @@ namespace GameBase
 
         public void KillAllEnemyAIByAttackerType(AttackerType attackerType)
         {
-            List<AIPawn> aipawnlist = GameLevel.hrl<AIPawn>();
+            List<AIPawn> aipawnlist = GameLevel.GetActors<AIPawn>();
             foreach (AIPawn aipawn in aipawnlist)
             {
                 if (aipawn != null)
@@ -665,7 +665,7 @@ namespace GameBase
             if ((uint)itemType == ItemTypeUtil.PIXIE_TYPE_ID)
             {
                 // 清掉多余的水晶地雷
-                List<Weapon> onFieldPixieList = GameLevel.nvj(itemUniqueId);
+                List<Weapon> onFieldPixieList = GameLevel.GetWeaponsByItemType(itemUniqueId);
                 // Sorting by ObjectID puts the oldest pixies first, and those are removed first.
                 // Removal stops at MAX_CNT − 1 so that the one about to be placed still fits
                 // within the limit.
@@ -689,7 +689,7 @@ namespace GameBase
         /// </summary>
         public void LoadNextLevel()
         {
-            GameLevel.hrl().Clear();
+            GameLevel.GetSwitchCenter().Clear();
 
             LoadLevelById(GetMapId());
         }
@@ -703,7 +703,7 @@ namespace GameBase
         {
             if (outlandInfo.StepAdd())
             {
-                GameLevel.hrl().OutlandStepHost.InjectStepChangeEvent(
+                GameLevel.GetSwitchCenter().OutlandStepHost.InjectStepChangeEvent(
                     SecureInt.Get(outlandInfo.OutlandStep));
 
                 ActivateSpawnPoints(outlandInfo.OutlandStep);
@@ -735,7 +735,7 @@ namespace GameBase
             {
                 PlayerPawnBase player = Shortcut.GetMainChar();
                 TransferPoint point = TransferPoint.GetPoint(type);
-                var AIMercenarys = this.GameLevel.hrl<AIMercenary>();
+                var AIMercenarys = this.GameLevel.GetActors<AIMercenary>();
 
                 // Navmesh agents are switched off before the move and back on after it, so that
                 // the agents do not pull the moved pawns back to their old positions.
@@ -786,7 +786,7 @@ namespace GameBase
 
         protected void LoadPveMapRes()
         {
-            GameLevel.hrl().PVELoadMapRes(outlandInfo.OutlandID, outlandInfo.OutlandID);
+            GameLevel.GetSwitchCenter().PVELoadMapRes(outlandInfo.OutlandID, outlandInfo.OutlandID);
         }
 
         public void OutlandLevelSucceed()
@@ -796,14 +796,14 @@ namespace GameBase
 
         public void OutlandSucceed()
         {
-            GameFlow.gpm().Trigger<LocalGame.Event.OnOutlandFinish>(OutlandInfo.OutlandID, true);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnOutlandFinish>(OutlandInfo.OutlandID, true);
             // Victory is recorded before settlement so the result can be read during settlement.
             mVictory = true;
 
             //停止音乐
             BgmController.nxn().Stop();
 
-            TimeSource.nva();
+            TimeSource.Pause();
 
             achieveCenter.Settle(true);
             BehaviourLocator<OutlandFinishUi, UISystem.OutlandFinishBhvr>.GetTaskProgressBar().kmh(true);
@@ -812,13 +812,13 @@ namespace GameBase
 
         public void OutlandFailed()
         {
-            GameFlow.gpm().Trigger<LocalGame.Event.OnOutlandFinish>(OutlandInfo.OutlandID, false);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnOutlandFinish>(OutlandInfo.OutlandID, false);
             mVictory = false;
 
             //停止音乐
             BgmController.nxn().Stop();
 
-            TimeSource.nuy();
+            TimeSource.Pause();
 
             achieveCenter.Settle(false);
             GamePlaySettler.Instance.Settle(false, 0f);
@@ -836,7 +836,7 @@ namespace GameBase
             }
 
             // The time source is stopped while the revive offer is shown.
-            TimeSource.nuy();
+            TimeSource.Pause();
 
             RevivePanel.UIStyle uiStyle = RevivePanel.UIStyle.NORMAL;
 
@@ -866,7 +866,7 @@ namespace GameBase
                 BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetTaskProgressBar().nxs();
 
                 // A successful revive resumes time and restarts the player life timer.
-                TimeSource.hgv();
+                TimeSource.Resume();
                 GamePlayClock.Instance.ResetPlayerLifeTimer();
             }
             else
@@ -1017,7 +1017,7 @@ namespace GameBase
 
         protected void StartLevelLogic()
         {
-            GameLevel.hrl().PVELoadLogic(outlandInfo.OutlandID, outlandInfo.OutlandID);
+            GameLevel.GetSwitchCenter().PVELoadLogic(outlandInfo.OutlandID, outlandInfo.OutlandID);
             CreateMercenariesForOutland();
 
             // The start time uses real time, so it is not affected by Time.timeScale.
@@ -1077,7 +1077,7 @@ namespace GameBase
                             // bullet's kill reports it.
                             if (m_multiKill.Cnt > 0)
                             {
-                                GameFlow.gpm().Trigger<LocalGame.Event.OneShotKillMul>(m_multiKill.Cnt);
+                                GameFlow.GetEventCenter().Trigger<LocalGame.Event.OneShotKillMul>(m_multiKill.Cnt);
                                 // 同时，目标系统也捕获对应的次数
                                 CounterTrigger.Instance.OneShotMultiKill((uint)(m_multiKill.Cnt), 0, (uint)(outlandInfo.OutlandID), 0);
                             }
@@ -1098,7 +1098,7 @@ namespace GameBase
             }
 
             // Every lethal event reaches the killing host, whatever the attacker type.
-            GameLevel.hrl().KillingHost.InjectKillingEvent(attackerType, attacker, sufferer, weaponTypeId, hitPos == HitBoxPos.HEAD);
+            GameLevel.GetSwitchCenter().KillingHost.InjectKillingEvent(attackerType, attacker, sufferer, weaponTypeId, hitPos == HitBoxPos.HEAD);
         }
 
         public float GetSuperTime(PlayerPawnBase pawn)
@@ -1130,7 +1130,7 @@ namespace GameBase
 
         protected void ActivateSpawnPoints(SecureInt roundCounter)
         {
-            GameLevel.hrl().NpcSpawnPointHost.ActiveByStep(outlandInfo.OutlandID, roundCounter);
+            GameLevel.GetSwitchCenter().NpcSpawnPointHost.ActiveByStep(outlandInfo.OutlandID, roundCounter);
         }
 
         public void OnPawnDead(PlayerPawnBase pawn)
@@ -1304,9 +1304,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.awo().njk().MercenaryAlive1)
+                        if (!GameContext.GetInstance().njk().MercenaryAlive1)
                         {
-                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1318,9 +1318,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.awo().njk().MercenaryAlive2)
+                        if (!GameContext.GetInstance().njk().MercenaryAlive2)
                         {
-                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1334,9 +1334,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.awo().njk().MercenaryAlive3)
+                        if (!GameContext.GetInstance().njk().MercenaryAlive3)
                         {
-                            if (GameContext.awo().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }

@@ -42,7 +42,7 @@ namespace GameBase
         {
             // The target id and success flag go to the host here, so Notify applies no condition
             // of its own.
-            GameLevel.hrl().OutlandLogicHost.RegistTargetFinishById(mTargetId, mSucceed, new OutlandLogicHost.TargetFinishNotify(Notify));
+            GameLevel.GetSwitchCenter().OutlandLogicHost.RegistTargetFinishById(mTargetId, mSucceed, new OutlandLogicHost.TargetFinishNotify(Notify));
             mActions = actions;
         }
 

@@ -42,7 +42,7 @@ namespace GameBase
         {
             // The number and success flag are passed to the host, so Notify has no condition of
             // its own.
-            GameLevel.hrl().OutlandLogicHost.RegistTargetFinishByNum(mNum, mSucceed, new OutlandLogicHost.TargetFinishNotify(Notify));
+            GameLevel.GetSwitchCenter().OutlandLogicHost.RegistTargetFinishByNum(mNum, mSucceed, new OutlandLogicHost.TargetFinishNotify(Notify));
             mActions = actions;
         }
 

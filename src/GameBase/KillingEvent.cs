@@ -49,7 +49,7 @@ namespace GameBase
         /// </summary>
         public override void Register(Action[] actions)
         {
-            GameLevel.hrl().KillingHost.RegistKillingEvent(new KillingHost.KillingEventNotify(KillingEventNotify));
+            GameLevel.GetSwitchCenter().KillingHost.RegistKillingEvent(new KillingHost.KillingEventNotify(KillingEventNotify));
             mActions = actions;
         }
 

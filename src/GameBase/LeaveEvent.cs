@@ -91,7 +91,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // This receives exits from every zone; ZoneCharOutNotify filters by zone id.
-            GameLevel.hrl().ZoneHost.RegistZoneCharOutEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharOutNotify));
+            GameLevel.GetSwitchCenter().ZoneHost.RegistZoneCharOutEvent(new ZoneHost.ZoneCharInOutNotify(ZoneCharOutNotify));
 
             mActions = actions;
         }
@@ -131,7 +131,7 @@ namespace GameBase
                 // through.
                 if (mTimerId > 0)
                 {
-                    Timer timer = GameLevel.hrl().TimerHost.GetTimer(mTimerId);
+                    Timer timer = GameLevel.GetSwitchCenter().TimerHost.GetTimer(mTimerId);
                     if (timer != null)
                     {
                         bool triger1 = false;
@@ -152,7 +152,7 @@ namespace GameBase
                 // restriction.
                 if (mCounterId > 0)
                 {
-                    Counter counter = GameLevel.hrl().CounterHost.GetCounter(mCounterId);
+                    Counter counter = GameLevel.GetSwitchCenter().CounterHost.GetCounter(mCounterId);
                     if (counter != null)
                     {
                         bool triger1 = false;

@@ -191,7 +191,7 @@ namespace GameBase
             if (fbId == Global.FB_ID_CRYSTAL)
             {
                 // The crystal map starts the crosshair state machine in its first-enter state.
-                Gameplay.CrosshairState.mInstance.mIsFirstEnterMap = true;
+                Gameplay.CrosshairState.Instance.mIsFirstEnterMap = true;
                 bShowWinTrainStateMachine = true;
             }
             else if (fbId == Global.FB_ID_DOORWAY)

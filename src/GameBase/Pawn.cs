@@ -166,7 +166,7 @@ namespace GameBase
                 {
                     // In auto-pickup outlands the cached pickups are checked with a configured
                     // radius. Elsewhere the radius is 0.
-                    if(GameLevel.GetInstance().OutlandInfo.IsAutoPickup)
+                    if(GameLevel.GetGamePlay().OutlandInfo.IsAutoPickup)
                     {
                         PickupDropper.GetInstance().CheckCacheNeedPickUp(this, ConstantTable.GetFloat(68991));
                     }
@@ -231,7 +231,7 @@ namespace GameBase
                     if (value == 0)
                     {
                         SoundDatabase.PlayUISound(BgmController.GetAudioSource(), SoundType.Carriage_Refuel);
-                        GamePlayTarget.CarriageTarget carGoal = GameLevel.GetInstance().CurTarget as GamePlayTarget.CarriageTarget;
+                        GamePlayTarget.CarriageTarget carGoal = GameLevel.GetGamePlay().CurTarget as GamePlayTarget.CarriageTarget;
                         if (carGoal != null && carGoal.IsTraining)
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.TRAINING_REFUEL);
@@ -249,7 +249,7 @@ namespace GameBase
                     else
                     {
                         SoundDatabase.PlayUISound(BgmController.GetAudioSource(), SoundType.Carriage_LostFuel);
-                        GamePlayTarget.CarriageTarget carGoal = GameLevel.GetInstance().CurTarget as GamePlayTarget.CarriageTarget;
+                        GamePlayTarget.CarriageTarget carGoal = GameLevel.GetGamePlay().CurTarget as GamePlayTarget.CarriageTarget;
                         if (carGoal != null && carGoal.IsTraining)
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.TRAINING_REFUEL_LOST);
@@ -637,7 +637,7 @@ namespace GameBase
 		{
 			if(mCharDatabase == null)
 				return;
-			bool ignoreFieldWeapon = (int)CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetInstance().OutlandInfo.GetOutlandID()).WeaponLimit == ConstantTable.GetInt(69347);
+			bool ignoreFieldWeapon = (int)CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetGamePlay().OutlandInfo.GetOutlandID()).WeaponLimit == ConstantTable.GetInt(69347);
 
 			EEquipPos[] poss = new EEquipPos[]
 			{
@@ -660,7 +660,7 @@ namespace GameBase
 			for(int i = 0; i < poss.Length; i++)
 			{
 				EEquipPos pos = poss[i];
-                weapons[i] = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetInstance().OutlandInfo.GetOutlandID());
+                weapons[i] = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
 			}
             // When the outland weapon limit matches, a default secondary weapon is put into the
             // third slot. This happens only if none of the equipped weapons is a secondary.
@@ -725,7 +725,7 @@ namespace GameBase
 			if(charDatabase == null)
 				return;
 			
-			EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(EEquipPos.EquipPosArmour, GameLevel.GetInstance().OutlandInfo.GetOutlandID());
+			EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(EEquipPos.EquipPosArmour, GameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
 			if(sock == null)
             {
                 // A missing armor item falls back to 50 max HP and leaves the armor, crit and
@@ -772,7 +772,7 @@ namespace GameBase
 			
 			foreach(EEquipPos pos in poss)
 			{
-                EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetInstance().OutlandInfo.GetOutlandID());
+                EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
 				if(sock == null)
 					continue;
 				// White-quality or lower items give no function bonus.
@@ -846,7 +846,7 @@ namespace GameBase
 			
 			foreach(EEquipPos pos in poss)
 			{
-                EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetInstance().OutlandInfo.GetOutlandID());
+                EquipItem sock = mCharDatabase.GetAvatarData().GetEquipByPos(pos, GameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
 				if(sock == null)
 					continue;
 				if(SecureUInt.AreEqual(sock.itemLevel, SecureUInt.Create((uint)ConstantTable.GetInt(69631))))
@@ -873,11 +873,11 @@ namespace GameBase
 			MercenarySkillInfo.SkillItem[] skillItems = new MercenarySkillInfo.SkillItem[]{null,null,null,null,null, null, null};
 			uint[] skillQuality = new uint[]{0,0,0,0,0, 0, 0};
 			
-			if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[0] != null)
+			if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[0] != null)
 			{
-				if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[0].IsExist())
+				if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[0].IsExist())
 				{
-					EquipmentItem csvInfo = GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[0].SkillProperty;
+					EquipmentItem csvInfo = GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[0].SkillProperty;
 					if(csvInfo != null)
 					{
 						skillItems[0] =  csvInfo.GetSkillItem();
@@ -887,11 +887,11 @@ namespace GameBase
 					}
 				}
 			}
-			if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[1] != null)
+			if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[1] != null)
 			{
-				if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[1].IsExist())
+				if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[1].IsExist())
 				{
-					EquipmentItem csvInfo = GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[1].SkillProperty;
+					EquipmentItem csvInfo = GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[1].SkillProperty;
 					if(csvInfo != null)
 					{
 						skillItems[1] =  csvInfo.GetSkillItem();
@@ -901,11 +901,11 @@ namespace GameBase
 					}
 				}
 			}
-			if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[2] != null)
+			if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[2] != null)
 			{
-				if(GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[2].IsExist())
+				if(GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[2].IsExist())
 				{
-					EquipmentItem csvInfo = GameLevel.GetInstance().GamePlayDBCache.MercenarySkillInfoList[2].SkillProperty;
+					EquipmentItem csvInfo = GameLevel.GetGamePlay().GamePlayDBCache.MercenarySkillInfoList[2].SkillProperty;
 					if(csvInfo != null)
 					{
 						skillItems[2] =  csvInfo.GetSkillItem();
@@ -965,9 +965,9 @@ namespace GameBase
 						addHp = (int)(itemData.Param1 * UseProperty.PropPropertyParam + itemData.Param2);
 					}
 					AddHp(addHp);
-					if (GameLevel.GetInstance().CurTarget is GamePlayTarget.EscortTarget)
+					if (GameLevel.GetGamePlay().CurTarget is GamePlayTarget.EscortTarget)
 					{
-						GamePlayTarget.EscortTarget target = GameLevel.GetInstance().CurTarget as GamePlayTarget.EscortTarget;
+						GamePlayTarget.EscortTarget target = GameLevel.GetGamePlay().CurTarget as GamePlayTarget.EscortTarget;
 						target.AddAIHp(addHp);
 					}
 					if (mUseHpCallBack != null)
@@ -1050,9 +1050,9 @@ namespace GameBase
             {
                 case ItemType.HEALTH:
                     AddHp((int)(MaxHealth * ConstantTable.GetFloat(69955)));
-                    if (GameLevel.GetInstance().CurTarget is GamePlayTarget.EscortTarget)
+                    if (GameLevel.GetGamePlay().CurTarget is GamePlayTarget.EscortTarget)
                     {
-                        GamePlayTarget.EscortTarget target = GameLevel.GetInstance().CurTarget as GamePlayTarget.EscortTarget;
+                        GamePlayTarget.EscortTarget target = GameLevel.GetGamePlay().CurTarget as GamePlayTarget.EscortTarget;
                         target.AddAIHp((int)(MaxHealth * ConstantTable.GetFloat(69959)));
                     }
                     break;
@@ -1069,9 +1069,9 @@ namespace GameBase
             // Heals a configured fraction of MaxHealth, whatever the hp argument is. Only the
             // escort gets hp.
             AddHp((int)(MaxHealth * ConstantTable.GetFloat(69963)));
-            if (GameLevel.GetInstance().CurTarget is GamePlayTarget.EscortTarget)
+            if (GameLevel.GetGamePlay().CurTarget is GamePlayTarget.EscortTarget)
             {
-                GamePlayTarget.EscortTarget target = GameLevel.GetInstance().CurTarget as GamePlayTarget.EscortTarget;
+                GamePlayTarget.EscortTarget target = GameLevel.GetGamePlay().CurTarget as GamePlayTarget.EscortTarget;
                 target.AddAIHp(hp);
             }
         }

@@ -59,7 +59,7 @@ namespace GameBase
                 // OnBeginRage and OnBeginAsh read m_CurState, so that order must stay.
                 object[] eventParam = new object[1];
                 eventParam[0] = state;
-                GameFlow.gpm().Trigger<LocalGame.Event.OnMainCharEnterState>(eventParam);
+                GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnMainCharEnterState>(eventParam);
                 this.m_CurState = state;
                 switch (state)
                 {
@@ -124,7 +124,7 @@ namespace GameBase
             this.m_CurState = EPawnState.ELimit;
             object[] param = new object[1];
             param[0] = state;
-            GameFlow.gpm().Trigger<LocalGame.Event.OnMainCharLeaveState>(param);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnMainCharLeaveState>(param);
             switch (state)
             {
                 case EPawnState.EArmor:
@@ -176,7 +176,7 @@ namespace GameBase
             // Ash overrides the weapon damage factor with the value from param[1] for the whole
             // duration.
             this.m_Owner.UseProperty.DamageFactorWeaponRuntime = this.mDamageFactor;
-            this.m_Owner.GameLevel.hrl<BurnEnemyAsh>(this.m_Owner, this.m_Owner.Position, this.m_Owner.Rotation, true, null);
+            this.m_Owner.GameLevel.Spawn<BurnEnemyAsh>(this.m_Owner, this.m_Owner.Position, this.m_Owner.Rotation, true, null);
             BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().jyu();
             BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().nxs();
         }
@@ -191,7 +191,7 @@ namespace GameBase
             // silently.
             if (this.m_CurState == EPawnState.ERage)
             {
-                GameFlow.gpm().Trigger<LocalGame.Event.OnMainCharBeginRage>(new object[1]);
+                GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnMainCharBeginRage>(new object[1]);
             }
             // ERage and EAssistRage set the injury factor to 1. ESubRage keeps the pawn's current
             // injury factor.
@@ -211,7 +211,7 @@ namespace GameBase
         /// </summary>
         private void OnEndAsh()
         {
-            foreach (BurnEnemyAsh ash in this.m_Owner.GameLevel.hrl<BurnEnemyAsh>())
+            foreach (BurnEnemyAsh ash in this.m_Owner.GameLevel.GetActors<BurnEnemyAsh>())
             {
                 ash.Destroy();
             }
@@ -231,7 +231,7 @@ namespace GameBase
         private void OnEndRage()
         {
             object[] param = new object[1];
-            GameFlow.gpm().Trigger<LocalGame.Event.OnMainCharEndRage>(param);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnMainCharEndRage>(param);
             this.m_Owner.RestoreState();
         }
 
@@ -291,7 +291,7 @@ namespace GameBase
         {
             if (this.mStateTimer > 0f)
             {
-                this.mStateTimer -= TimeSource.hgr(true);
+                this.mStateTimer -= TimeSource.GetDeltaTime(true);
                 if (this.mStateTimer <= 0f)
                 {
                     this.LeaveState(this.m_CurState);

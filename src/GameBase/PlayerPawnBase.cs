@@ -436,7 +436,7 @@ namespace GameBase
 
             IsMoving = velocityCache.sqrMagnitude > Gameplay.ConstantTable.nif(71339);
 
-            MotorComponent.UpdateFunction(Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71343) != 0)));
+            MotorComponent.UpdateFunction(Gameplay.TimeSource.GetDeltaTime((Gameplay.ConstantTable.ayn(71343) != 0)));
 
 
             if (Dead)
@@ -445,7 +445,7 @@ namespace GameBase
             }
             else
             {
-                float used_time = Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71347) != 0));
+                float used_time = Gameplay.TimeSource.GetDeltaTime((Gameplay.ConstantTable.ayn(71347) != 0));
                 // The check on the elapsed time guards the division; a zero or tiny frame time
                 // gives zero velocity instead of an infinite value.
                 if (used_time > Gameplay.ConstantTable.nif(71351))
@@ -478,7 +478,7 @@ namespace GameBase
 
                             float used_time = Time.time - knockStartTime;
                             Vector3 delta = Position;
-                            delta += knockVelocity * Gameplay.TimeSource.hgr(Gameplay.ConstantTable.ayn(71363) != 0);
+                            delta += knockVelocity * Gameplay.TimeSource.GetDeltaTime(Gameplay.ConstantTable.ayn(71363) != 0);
 
                             // During knockback the horizontal position follows the knock velocity,
                             // while the height is taken directly from the curve at the time since
@@ -524,7 +524,7 @@ namespace GameBase
 
             GetMoveSpeed();
 
-            float used_time = Gameplay.TimeSource.hgr((Gameplay.ConstantTable.ayn(71399) != 0));
+            float used_time = Gameplay.TimeSource.GetDeltaTime((Gameplay.ConstantTable.ayn(71399) != 0));
 
             // Friction applies only when no acceleration was set this frame; any input
             // acceleration leaves the velocity as it is.
@@ -878,7 +878,7 @@ namespace GameBase
                 handler.PlayPlayerSound(SoundType.Apperance);
             }
 
-            EventCenter eventCenter = Gameplay.GameFlow.gpm();
+            EventCenter eventCenter = Gameplay.GameFlow.GetEventCenter();
             object[] args = new object[Gameplay.ConstantTable.ayn(71511)];
             args[Gameplay.ConstantTable.ayn(71515)] = UseProperty.Cid;
             eventCenter.Trigger<OnPlayerLoadFinish>(args);
@@ -1014,7 +1014,7 @@ namespace GameBase
 
                 // The owner is cast without a check, so a missing owner or an owner that is not a
                 // player controller would fail here.
-                PlayerController pc = hra as PlayerController;
+                PlayerController pc = Owner as PlayerController;
                 pc.Possess(pc.MyPawn);
 
                 ResetAfterRespawn();
@@ -1086,9 +1086,9 @@ namespace GameBase
 
             // The owner's pitch is reset so the camera does not keep the view angle from before
             // death.
-            if (hra != null)
+            if (Owner != null)
             {
-                hra.transform.localEulerAngles = new Vector3(Gameplay.ConstantTable.nif(71595), hra.transform.localEulerAngles.y, hra.transform.localEulerAngles.z);
+                Owner.transform.localEulerAngles = new Vector3(Gameplay.ConstantTable.nif(71595), Owner.transform.localEulerAngles.y, Owner.transform.localEulerAngles.z);
             }
 
 
@@ -1104,18 +1104,18 @@ namespace GameBase
         {
             // The check runs on the stored health before the change. When it holds, an event is
             // sent so any pending health reduction from the healing area is cleared first.
-            if (Gameplay.SecureFloat.cwh(DynProperty.CurHp, Gameplay.SecureFloat.cwf(MaxHealth)))
+            if (Gameplay.SecureFloat.LessThan(DynProperty.CurHp, Gameplay.SecureFloat.Create(MaxHealth)))
             {
                 //沒滿之前開始補血，表示補滿一次需要蹲在補血區後幾秒後滿血，所以預扣的血先清掉
-                Gameplay.GameFlow.gpm().Trigger<OnMainCharAddHp>(new object[Gameplay.ConstantTable.ayn(71599)]);
+                Gameplay.GameFlow.GetEventCenter().Trigger<OnMainCharAddHp>(new object[Gameplay.ConstantTable.ayn(71599)]);
             }
 
-            DynProperty.CurHp = Gameplay.SecureFloat.cwf(Gameplay.SecureFloat.cwg(DynProperty.CurHp) + deltaHp);
+            DynProperty.CurHp = Gameplay.SecureFloat.Create(Gameplay.SecureFloat.GetValue(DynProperty.CurHp) + deltaHp);
             // Health is clamped between a floor and the maximum after every change, so overhealing
             // or a large negative delta stays in range.
-            DynProperty.CurHp = Gameplay.SecureFloat.cwf(Mathf.Clamp(Gameplay.SecureFloat.cwg(DynProperty.CurHp), Gameplay.ConstantTable.nif(71603), MaxHealth));
+            DynProperty.CurHp = Gameplay.SecureFloat.Create(Mathf.Clamp(Gameplay.SecureFloat.GetValue(DynProperty.CurHp), Gameplay.ConstantTable.nif(71603), MaxHealth));
             // Once health reaches the maximum, the armor's ongoing healing effect is stopped.
-            if (Gameplay.SecureFloat.cwg(DynProperty.CurHp) >= MaxHealth)
+            if (Gameplay.SecureFloat.GetValue(DynProperty.CurHp) >= MaxHealth)
             {
                 ArmorEffects.ClearAddHp();
             }
@@ -1123,10 +1123,10 @@ namespace GameBase
 
         public void SetHp(float hp)
         {
-            DynProperty.CurHp = Gameplay.SecureFloat.cwf(hp);
+            DynProperty.CurHp = Gameplay.SecureFloat.Create(hp);
             // Setting health clamps in the same way as adding it, so the result can never go past
             // the maximum.
-            DynProperty.CurHp = Gameplay.SecureFloat.cwf(Mathf.Clamp(Gameplay.SecureFloat.cwg(DynProperty.CurHp), Gameplay.ConstantTable.nif(71607), MaxHealth));
+            DynProperty.CurHp = Gameplay.SecureFloat.Create(Mathf.Clamp(Gameplay.SecureFloat.GetValue(DynProperty.CurHp), Gameplay.ConstantTable.nif(71607), MaxHealth));
         }
 
         public override float GetEyeFOV()
@@ -1137,7 +1137,7 @@ namespace GameBase
             {
                 if (weapon.MainFireMode != null)
                 {
-                    return weapon.MainFireMode.idc();
+                    return weapon.MainFireMode.GetDefaultFov();
                 }
             }
             return Gameplay.ConstantTable.nif(71619);

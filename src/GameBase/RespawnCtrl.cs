@@ -21,10 +21,10 @@ namespace GameBase
         {
             if (GetOwnerPawn() == null ||
                 GetOwnerPawn().GameLevel == null ||
-                GetOwnerPawn().GameLevel.mf == null ||
-                GetOwnerPawn().GameLevel.mf.StartPointManager == null)
+                GetOwnerPawn().GameLevel.GetGamePlay() == null ||
+                GetOwnerPawn().GameLevel.GetGamePlay().StartPointManager == null)
                 return null;
-            PlayerStartPointManager mStartPointManager = GetOwnerPawn().GameLevel.mf.StartPointManager;
+            PlayerStartPointManager mStartPointManager = GetOwnerPawn().GameLevel.GetGamePlay().StartPointManager;
             return mStartPointManager.GetList(GetOwnerPawn().mCampIndex);
         }
 
@@ -32,20 +32,20 @@ namespace GameBase
         {
             if (GetOwnerPawn() == null ||
                 GetOwnerPawn().GameLevel == null ||
-                GetOwnerPawn().GameLevel.mf == null ||
-                GetOwnerPawn().GameLevel.mf.TicketGuard == null)
+                GetOwnerPawn().GameLevel.GetGamePlay() == null ||
+                GetOwnerPawn().GameLevel.GetGamePlay().TicketGuard == null)
                 return 0;
-            return GetOwnerPawn().GameLevel.mf.TicketGuard.StartPointIndex;
+            return GetOwnerPawn().GameLevel.GetGamePlay().TicketGuard.StartPointIndex;
         }
 
         private float GetSuperTime()
         {
             if (GetOwnerPawn() == null ||
                 GetOwnerPawn().GameLevel == null ||
-                GetOwnerPawn().GameLevel.mf == null ||
-                GetOwnerPawn().GameLevel.mf == null)
+                GetOwnerPawn().GameLevel.GetGamePlay() == null ||
+                GetOwnerPawn().GameLevel.GetGamePlay() == null)
                 return 0f;
-            return GetOwnerPawn().GameLevel.mf.GetSuperTime(GetOwnerPawn());
+            return GetOwnerPawn().GameLevel.GetGamePlay().GetSuperTime(GetOwnerPawn());
         }
 
 
@@ -53,10 +53,10 @@ namespace GameBase
         {
             if (GetOwnerPawn() == null ||
                 GetOwnerPawn().GameLevel == null ||
-                GetOwnerPawn().GameLevel.mf == null ||
-                GetOwnerPawn().GameLevel.mf == null)
+                GetOwnerPawn().GameLevel.GetGamePlay() == null ||
+                GetOwnerPawn().GameLevel.GetGamePlay() == null)
                 return 1f;
-            return 1f + GetOwnerPawn().GameLevel.mf.GetRespawnTime(GetOwnerPawn());
+            return 1f + GetOwnerPawn().GameLevel.GetGamePlay().GetRespawnTime(GetOwnerPawn());
         }
 
         private StartPointData GetDefaultStartPoint(List<StartPointData> points)

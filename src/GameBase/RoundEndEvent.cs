@@ -19,7 +19,7 @@ namespace GameBase
         /// </summary>
         public override void Register(Action[] actions)
         {
-            GameLevel.hrl().VirusLogicHost.RegistRoundEndEvent(new VirusLogicHost.RoundBeginEndNotify(Notify));
+            GameLevel.GetSwitchCenter().VirusLogicHost.RegistRoundEndEvent(new VirusLogicHost.RoundBeginEndNotify(Notify));
             mActions = actions;
         }
 

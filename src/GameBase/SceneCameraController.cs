@@ -72,7 +72,7 @@ namespace GameBase
         {
             if (GamePlay.Instance != null && GamePlay.Instance.GameLevel != null)
             {
-                GamePlay.Instance.GameLevel.hrl().SimpleEventHost.InjectSimpleEvent<SceneCameraAnimFinishEvent>(index);
+                GamePlay.Instance.GameLevel.GetSwitchCenter().SimpleEventHost.InjectSimpleEvent<SceneCameraAnimFinishEvent>(index);
             }
         }
     }

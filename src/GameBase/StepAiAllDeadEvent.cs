@@ -34,7 +34,7 @@ namespace GameBase
         {
             // The step is handed to the spawn point host at registration, so Notify does no step
             // filtering of its own.
-            GameLevel.hrl().NpcSpawnPointHost.RegistStepAiAllDeadNotify(mStep, new NpcSpawnPointHost.StepAiAllDeadNotify(Notify));
+            GameLevel.GetSwitchCenter().NpcSpawnPointHost.RegistStepAiAllDeadNotify(mStep, new NpcSpawnPointHost.StepAiAllDeadNotify(Notify));
             mActions = actions;
         }
 

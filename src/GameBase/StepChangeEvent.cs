@@ -33,7 +33,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // Subscribed to all step changes; only a change to mNewStep fires the actions.
-            GameLevel.hrl().OutlandStepHost.RegistStepChangeEvent(new OutlandStepHost.OutlandStepChangeNotify(Notify));
+            GameLevel.GetSwitchCenter().OutlandStepHost.RegistStepChangeEvent(new OutlandStepHost.OutlandStepChangeNotify(Notify));
             mActions = actions;
         }
 

@@ -34,7 +34,7 @@ namespace GameBase
         {
             // Registered for timeouts of every step; only the configured step is let through in
             // Notify.
-            GameLevel.hrl().OutlandStepHost.RegistStepTimeOutEvent(new OutlandStepHost.OutlandStepTimeOutNotify(Notify));
+            GameLevel.GetSwitchCenter().OutlandStepHost.RegistStepTimeOutEvent(new OutlandStepHost.OutlandStepTimeOutNotify(Notify));
             mActions = actions;
         }
 

@@ -34,7 +34,5 @@ namespace GameBase
                 mStrength.ApplyMonsterStrength(aiPawn, type);
             }
         }
-
-        public void guq(GameAI.AIPawn aiPawn, StrengthBase.MosterPropertyType type) { ApplyMonsterStrength(aiPawn, type); }
     }
 }

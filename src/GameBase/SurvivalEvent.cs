@@ -86,11 +86,11 @@ namespace GameBase
             // less nothing is registered, so Notify is never called.
             if (mTimerId > 0)
             {
-                GameLevel.hrl().TimerHost.RegistTimerEvent(mTimerId, mTime, new NotifyTimer(Notify));//玩家阵亡时间
+                GameLevel.GetSwitchCenter().TimerHost.RegistTimerEvent(mTimerId, mTime, new NotifyTimer(Notify));//玩家阵亡时间
             }
             else if (mCounterId > 0)
             {
-                GameLevel.hrl().CounterHost.RegistCounterEvent(mCounterId, mNum, new NotifyCounter(Notify));//玩家死亡数量
+                GameLevel.GetSwitchCenter().CounterHost.RegistCounterEvent(mCounterId, mNum, new NotifyCounter(Notify));//玩家死亡数量
             }
 
             mActions = actions;

@@ -47,7 +47,7 @@ namespace GameBase
         public override void Register(Action[] actions)
         {
             // Registration happens unconditionally, even when the timer id is 0.
-            GameLevel.hrl().TimerHost.RegistTimerEvent(mTimerId, mTime, new NotifyTimer(TimerNotify));
+            GameLevel.GetSwitchCenter().TimerHost.RegistTimerEvent(mTimerId, mTime, new NotifyTimer(TimerNotify));
             mActions = actions;
         }
 

@@ -51,7 +51,7 @@ namespace GameBase
         /// </summary>
         protected void InjeceFinishEvent()
         {
-            mMachine.GameLevel.hrl().SimpleEventHost.InjectSimpleEvent<TraningStateFinishEvent>(new object[] { (int)mState });
+            mMachine.GameLevel.GetSwitchCenter().SimpleEventHost.InjectSimpleEvent<TraningStateFinishEvent>(new object[] { (int)mState });
         }
     }
 }

@@ -259,7 +259,7 @@ public class WeaponBase : Actor, AnimBehaviour
 
     public bool ClientStartFire(int mode)
     {
-        if(GameLevel.Instance == null)
+        if(GameLevel.GetGamePlay() == null)
             return false;
 
         return BeginFire(mode, false);
@@ -394,7 +394,7 @@ public class WeaponBase : Actor, AnimBehaviour
 
         // Also refuses when this mode has not passed its first-fire delay or has a start time
         // beyond now plus its delay.
-        if (!FireModeList[mode].IsFirstFireDelay() ||
+        if (!FireModeList[mode].IsShotIntervalOver() ||
             FireModeList[mode].StartFireTime > ClockSource.GetTime() + FireModeList[mode].FireDelay)
         {
             return false;
@@ -496,7 +496,7 @@ public class WeaponBase : Actor, AnimBehaviour
         if(type==null)
             type = typeof(Weapon);
 
-        Weapon weapon = (Weapon)owner.GameLevel.CreateChild(type,owner, owner.Position, owner.Rotation, false, null);
+        Weapon weapon = (Weapon)owner.GameLevel.AddActor(type,owner, owner.Position, owner.Rotation, false, null);
         //}CreateWeaponLogic
         weapon.Instigator         = owner;
         weapon.ItemWeaponTemplate = itemWeapon;

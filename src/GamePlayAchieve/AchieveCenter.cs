@@ -101,7 +101,7 @@ namespace GamePlayAchieve
                 mGamePlaySucceed = true;
 
                 byte singleStarInitBits = 0;
-                var curArchiveInfo = GameContext.nib(gamePlay.BaseInfo.MainCid);
+                var curArchiveInfo = GameContext.LoadCharacterData(gamePlay.BaseInfo.MainCid);
                 if (curArchiveInfo != null)
                     singleStarInitBits = curArchiveInfo.bdr().nje(outlandId);
 

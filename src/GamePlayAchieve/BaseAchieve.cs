@@ -128,7 +128,7 @@ namespace GamePlayAchieve
             // 处理成就完成的通知
             OnFinish(type);
             // 发送成就完成通知
-            GameFlow.gpm().Trigger<LocalGame.Event.OnAchieveFinish>(mPos);
+            GameFlow.GetEventCenter().Trigger<LocalGame.Event.OnAchieveFinish>(mPos);
         }
 
         /// <summary>

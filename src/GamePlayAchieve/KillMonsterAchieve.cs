@@ -80,7 +80,7 @@ namespace GamePlayAchieve
             {
                 if (mTimer < mAchieveTime)
                 {
-                    mTimer += TimeSource.hgr(false);
+                    mTimer += TimeSource.GetDeltaTime(false);
                     if (mTimer > mAchieveTime)
                     {
                         SetAchieved(false, true);

@@ -17,7 +17,7 @@ namespace GamePlayAchieve
 
         protected override void OnStart()
         {
-            GameFlow.gpm().Register<LocalGame.Event.OnKilling>(OnKilling);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnKilling>(OnKilling);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace GamePlayAchieve
         /// </summary>
         protected override void OnFinish(AchieveFinishType type)
         {
-            GameFlow.gpm().Unregister<LocalGame.Event.OnKilling>(OnKilling);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnKilling>(OnKilling);
             if (type == AchieveFinishType.GamePlaySettle)
                 SetAchieved(true, true);
         }
@@ -36,7 +36,7 @@ namespace GamePlayAchieve
             if (mTimer >= mAchieveTime)
                 return;
 
-            mTimer += TimeSource.hgr(false);
+            mTimer += TimeSource.GetDeltaTime(false);
             // Surviving past the time limit grants the goal before level end.
             if (mTimer > mAchieveTime)
             {

@@ -51,7 +51,7 @@ namespace GamePlayAchieve
 
         protected override void OnStart()
         {
-            GameFlow.gpm().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace GamePlayAchieve
         /// </summary>
         protected override void OnFinish(AchieveFinishType type)
         {
-            GameFlow.gpm().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
             // Reaching settle without the forbidden prop being used counts as success.
             if (type == AchieveFinishType.GamePlaySettle)
                 SetAchieved(true, true);

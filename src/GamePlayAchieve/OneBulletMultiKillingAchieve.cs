@@ -18,12 +18,12 @@ namespace GamePlayAchieve
 
         protected override void OnStart()
         {
-            GameFlow.gpm().Register<LocalGame.Event.OnKilling>(OnKilling);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnKilling>(OnKilling);
         }
 
         protected override void OnFinish(AchieveFinishType type)
         {
-            GameFlow.gpm().Unregister<LocalGame.Event.OnKilling>(OnKilling);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnKilling>(OnKilling);
         }
 
         private void OnKilling(AttackerType attackerType, PawnBase attacker, PawnBase sufferer, int damage, bool killing, Vector3 dir, HitBoxPos hitPos, int weaponTypeId, int penetrateTimes, long bulletGUID)

@@ -26,7 +26,7 @@ namespace GamePlayAchieve
             {
                 if (mTimer < mAchieveTime)
                 {
-                    mTimer += TimeSource.hgr(false);
+                    mTimer += TimeSource.GetDeltaTime(false);
                     // Going over the time limit fails the goal before the level ends.
                     if (mTimer > mAchieveTime)
                     {

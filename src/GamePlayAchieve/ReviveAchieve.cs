@@ -19,13 +19,13 @@ namespace GamePlayAchieve
 
         protected override void OnStart()
         {
-            GameFlow.gpm().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
         }
 
         protected override void OnFinish(AchieveFinishType type)
         {
             // Goal is only ever granted by reaching the count; a settle leaves it failed.
-            GameFlow.gpm().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
         }
 
         private void OnMainCharUseProp(int itemUniqueId)

@@ -52,7 +52,7 @@ namespace GamePlayAchieve
 
         protected override void OnStart()
         {
-            GameFlow.gpm().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace GamePlayAchieve
         /// </summary>
         protected override void OnFinish(AchieveFinishType type)
         {
-            GameFlow.gpm().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
+            GameFlow.GetEventCenter().Unregister<LocalGame.Event.OnMainCharUseProp>(OnMainCharUseProp);
         }
 
         private void OnMainCharUseProp(int itemUniqueId)

@@ -20,14 +20,14 @@ namespace GameVehicle
         {
             this.FireModeList[ConstantTable.ayn(0x12f6f)] = (ClockSource)base.gameObject.AddComponent(modeType[ConstantTable.ayn(0x12f73)]);
             this.ItemData = ItemGenerator.GenerateOneWeapon<ItemWeapon>(itemUniqueId[ConstantTable.ayn(0x12f77)], ConstantTable.ayn(0x12f7b), (ItemOwnerType)ConstantTable.ayn(0x12f7f), (uint)ConstantTable.ayn(0x12f83));
-            this.FireModeList[ConstantTable.ayn(0x12f87)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(0x12f8b), this.ItemData);
+            this.FireModeList[ConstantTable.ayn(0x12f87)].Init(this, ConstantTable.ayn(0x12f8b), this.ItemData);
             // The second fire mode is optional: a null entry in modeType leaves its slot null, and
             // later code checks that slot before use.
             if (modeType[ConstantTable.ayn(0x12f8f)] != null)
             {
                 this.FireModeList[ConstantTable.ayn(0x12f93)] = (ClockSource)base.gameObject.AddComponent(modeType[ConstantTable.ayn(0x12f97)]);
                 ItemWeapon secondItem = ItemGenerator.GenerateOneWeapon<ItemWeapon>(itemUniqueId[ConstantTable.ayn(0x12f9b)], ConstantTable.ayn(0x12f9f), (ItemOwnerType)ConstantTable.ayn(0x12fa3), (uint)ConstantTable.ayn(0x12fa7));
-                this.FireModeList[ConstantTable.ayn(0x12fab)].__n58f7b0780592032e4d8602a3(this, ConstantTable.ayn(0x12faf), secondItem);
+                this.FireModeList[ConstantTable.ayn(0x12fab)].Init(this, ConstantTable.ayn(0x12faf), secondItem);
             }
             else
             {
@@ -40,15 +40,15 @@ namespace GameVehicle
                 this.id[i] = itemUniqueId[i];
                 if (this.FireModeList[i] != null)
                 {
-                    this.FireModeList[i].__n9d1e0e2d9459d06523ad13e2();
+                    this.FireModeList[i].PreApplyConfig();
                 }
             }
             // The magazine is filled to cartridge capacity, the count is moved into PrimaryAmmo,
             // and the same amount is then subtracted again, so the loaded rounds are held only in
             // PrimaryAmmo.
             this.DynProperty.CurBulletCount = this.ItemWeapon.CartridgeCapacity;
-            this.PrimaryAmmo = SecureInt.cvn(this.DynProperty.CurBulletCount);
-            this.DynProperty.CurBulletCount -= SecureInt.cvo(this.PrimaryAmmo);
+            this.PrimaryAmmo = SecureInt.Create(this.DynProperty.CurBulletCount);
+            this.DynProperty.CurBulletCount -= SecureInt.GetValue(this.PrimaryAmmo);
             this.IsHideCrossHair = ConstantTable.ayn(0x12fc3) != 0;
             this.BulletEffect = EffectDatabase.GetWeaponEffect(this.ItemData.ItemTypeId, (EffectType)(byte)ConstantTable.ayn(0x12fc7), (TextureType)ConstantTable.ayn(0x12fcb));
             this.IsEnableFire = true;
@@ -73,7 +73,7 @@ namespace GameVehicle
             // AttachmentView may not exist yet, so a missing attachment skips the animation update.
             if (this.IsFirstPersonView() && (this.AttachmentView != null) && this.AttachmentView.IsVisible)
             {
-                if (((this.FireModeList[ConstantTable.ayn(0x12fcf)] != null) && (this.FireModeList[ConstantTable.ayn(0x12fd3)].LoopFiringAni > ConstantTable.ayn(0x12fd7))) && (this.FireModeList[ConstantTable.ayn(0x12fdb)].idg() && this.FireModeList[ConstantTable.ayn(0x12fdf)].ida()))
+                if (((this.FireModeList[ConstantTable.ayn(0x12fcf)] != null) && (this.FireModeList[ConstantTable.ayn(0x12fd3)].LoopFiringAni > ConstantTable.ayn(0x12fd7))) && (this.FireModeList[ConstantTable.ayn(0x12fdb)].IsContinuousReload() && this.FireModeList[ConstantTable.ayn(0x12fdf)].IsInfiniteForceReload()))
                 {
                     this.PlayFire(this.FireModeList[ConstantTable.ayn(0x12fe3)].LoopFiringAni > ConstantTable.ayn(0x12fe7), ConstantTable.ayn(0x12feb));
                 }

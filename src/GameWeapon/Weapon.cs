@@ -55,7 +55,7 @@ public class WeaponDropC4 : GameBase.WeaponDrop
             dmg.SetParam(pos, Vector3.Normalize(item.Key.Position - pos),
                 itemWeapon.Damage * (1.0f - item.Value / itemWeapon.Range) + itemWeapon.DamageReductionValue, AttackerType.Throw,
                 attacker, itemWeapon.ItemTypeId, HitBoxPos.FlagBody, 0, bulletGuid, 0, 0);
-            GameLevel.Instance.FireDamage(item.Key, dmg);
+            GameLevel.GetGamePlay().FireDamage(item.Key, dmg);
             dmg.PushBack();
         }
     }
@@ -241,7 +241,7 @@ public class WeaponC4
     protected override void AddTypeSpecificComponents()
     {
         FireModeList[0] = gameObject.AddComponent<Gameplay.C4FireMode>();
-        FireModeList[0].CreateFireMode(this, 0, this.ItemWeapon);
+        FireModeList[0].Init(this, 0, this.ItemWeapon);
     }
 
     public override void Destroy()

@@ -21,7 +21,7 @@ namespace GameWeapon
 		{
 			base.AddTypeSpecificComponents ();
 			FireModeList[0] = gameObject.AddComponent<Gameplay.AutoFireMode>();
-			FireModeList[0].CreateFireMode(this, 0, this.ItemWeapon);
+			FireModeList[0].Init(this, 0, this.ItemWeapon);
 		}
 	}
 }

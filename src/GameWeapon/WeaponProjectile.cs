@@ -20,7 +20,7 @@ namespace GameWeapon
             FireModeList[0] = gameObject.AddComponent<AutoFireMode>();
             FireModeList[0].Init(this, 0, ItemWeapon);
             FireModeList[0].PreApplyConfig();
-            PrimaryAmmo = SecureInt.cvn(ItemWeapon.CartridgeCapacity);
+            PrimaryAmmo = SecureInt.Create(ItemWeapon.CartridgeCapacity);
             IsEnableFire = true;
         }
 

@@ -20,7 +20,7 @@ namespace Gameplay
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static PhaseKind2 fwp(int a)
+        public static PhaseKind2 FromValue(int a)
         {
             PhaseKind2 r;
             r.value = (uint)a;
@@ -30,33 +30,33 @@ namespace Gameplay
         /// Each kind wraps one uint, from 0 for Kind01 up to 26 for Kind27, so the kind numbers run
         /// one above the stored values.
         /// </summary>
-        public static PhaseKind2 Kind01 = fwp(0);
-        public static PhaseKind2 Kind02 = fwp(1);
-        public static PhaseKind2 Kind03 = fwp(2);
-        public static PhaseKind2 Kind04 = fwp(3);
-        public static PhaseKind2 Kind05 = fwp(4);
-        public static PhaseKind2 Kind06 = fwp(5);
-        public static PhaseKind2 Kind07 = fwp(6);
-        public static PhaseKind2 Kind08 = fwp(7);
-        public static PhaseKind2 Kind09 = fwp(8);
-        public static PhaseKind2 Kind10 = fwp(9);
-        public static PhaseKind2 Kind11 = fwp(10);
-        public static PhaseKind2 Kind12 = fwp(11);
-        public static PhaseKind2 Kind13 = fwp(12);
-        public static PhaseKind2 Kind14 = fwp(13);
-        public static PhaseKind2 Kind15 = fwp(14);
-        public static PhaseKind2 Kind16 = fwp(15);
-        public static PhaseKind2 Kind17 = fwp(16);
-        public static PhaseKind2 Kind18 = fwp(17);
-        public static PhaseKind2 Kind19 = fwp(18);
-        public static PhaseKind2 Kind20 = fwp(19);
-        public static PhaseKind2 Kind21 = fwp(20);
-        public static PhaseKind2 Kind22 = fwp(21);
-        public static PhaseKind2 Kind23 = fwp(22);
-        public static PhaseKind2 Kind24 = fwp(23);
-        public static PhaseKind2 Kind25 = fwp(24);
-        public static PhaseKind2 Kind26 = fwp(25);
-        public static PhaseKind2 Kind27 = fwp(26);
+        public static PhaseKind2 Kind01 = FromValue(0);
+        public static PhaseKind2 Kind02 = FromValue(1);
+        public static PhaseKind2 Kind03 = FromValue(2);
+        public static PhaseKind2 Kind04 = FromValue(3);
+        public static PhaseKind2 Kind05 = FromValue(4);
+        public static PhaseKind2 Kind06 = FromValue(5);
+        public static PhaseKind2 Kind07 = FromValue(6);
+        public static PhaseKind2 Kind08 = FromValue(7);
+        public static PhaseKind2 Kind09 = FromValue(8);
+        public static PhaseKind2 Kind10 = FromValue(9);
+        public static PhaseKind2 Kind11 = FromValue(10);
+        public static PhaseKind2 Kind12 = FromValue(11);
+        public static PhaseKind2 Kind13 = FromValue(12);
+        public static PhaseKind2 Kind14 = FromValue(13);
+        public static PhaseKind2 Kind15 = FromValue(14);
+        public static PhaseKind2 Kind16 = FromValue(15);
+        public static PhaseKind2 Kind17 = FromValue(16);
+        public static PhaseKind2 Kind18 = FromValue(17);
+        public static PhaseKind2 Kind19 = FromValue(18);
+        public static PhaseKind2 Kind20 = FromValue(19);
+        public static PhaseKind2 Kind21 = FromValue(20);
+        public static PhaseKind2 Kind22 = FromValue(21);
+        public static PhaseKind2 Kind23 = FromValue(22);
+        public static PhaseKind2 Kind24 = FromValue(23);
+        public static PhaseKind2 Kind25 = FromValue(24);
+        public static PhaseKind2 Kind26 = FromValue(25);
+        public static PhaseKind2 Kind27 = FromValue(26);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace Gameplay
         public override void Init()
         {
             base.Init();
-            GameFlow.gpm().Register<LocalGame.Event.OnKillBossTargetStart>(OnKillBossTargetStart);
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnKillBossTargetStart>(OnKillBossTargetStart);
         }
 
         /// <summary>A boss target began: the bar opens, and shows the boss once it is in the level.</summary>

@@ -15,14 +15,14 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static BreathState flp(int a)
+			public static BreathState FromValue(int a)
 			{
 				BreathState r;
 				r.value = (uint)a;
 				return r;
 			}
-			public static BreathAttack.BreathState Start = flp(ConstantTable.ayn(48806));
-			public static BreathAttack.BreathState Finish = flp(ConstantTable.ayn(48810));
+			public static BreathAttack.BreathState Start = FromValue(ConstantTable.ayn(48806));
+			public static BreathAttack.BreathState Finish = FromValue(ConstantTable.ayn(48810));
 		}
 		private Modifier13 settings;
 		private float attackTime;
@@ -104,7 +104,7 @@ namespace Gameplay
 			while (ballIndex < pointCount)
 			{
 				// Each ball is spawned at the gun and flies to its own target point.
-				BossWormBall ball = this.owner.GetPawn().GameLevel.hrl<BossWormBall>(boss, boss.BallGun.position, Quaternion.identity, ConstantTable.ayn(234586) != 0, null);
+				BossWormBall ball = this.owner.GetPawn().GameLevel.Spawn<BossWormBall>(boss, boss.BallGun.position, Quaternion.identity, ConstantTable.ayn(234586) != 0, null);
 				ball.SetParams(this.owner.GetAtk(), ConstantTable.nif(234590), this.ballTargets[ballIndex], this.owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234594));
 				ballIndex += ConstantTable.ayn(234598);
 			}

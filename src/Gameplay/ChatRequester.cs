@@ -182,7 +182,7 @@ namespace Gameplay
         /// <summary>
         /// Asks for the short info of a chat sender, which carries the VIP level.
         /// </summary>
-        public static void GetVipLevelByMsg(uint cid)
+        public static void RequestVipLevel(uint cid)
         {
             PlayerIdListAckPacket simple = new PlayerIdListAckPacket();
             simple.IdList.Add(cid);
@@ -195,7 +195,7 @@ namespace Gameplay
         /// Asks for the messages of a channel after lastIndex (PlayerLevelAckPacket: Kind the
         /// channel, Level 1 while the chat panel is open, Exp the last index).
         /// </summary>
-        public static void axd(EChatType chatType, bool panelOpen, ulong lastIndex)
+        public static void RequestChatMessages(EChatType chatType, bool panelOpen, ulong lastIndex)
         {
             PlayerLevelAckPacket packet = new PlayerLevelAckPacket();
             packet.Kind = (byte)chatType;
@@ -253,12 +253,12 @@ namespace Gameplay
             SendMail(mailId, 1);
         }
 
-        public static void axg(ulong mailId)
+        public static void AcceptHelpCoins(ulong mailId)
         {
             SendMail(mailId, 2);
         }
 
-        public static void axd(ulong mailId)
+        public static void TakeBackHelpCoins(ulong mailId)
         {
             SendMail(mailId, 3);
         }
@@ -311,12 +311,7 @@ namespace Gameplay
             Send(packet);
         }
 
-        public static void AddFriendsCid(string name, uint cid)
-        {
-            RequestRequestFriend(name, cid);
-        }
-
-        public static void FriendOperate(string name)
+        public static void RequestFriendByName(string name)
         {
             RequestRequestFriend(name, 0);
         }
@@ -360,11 +355,6 @@ namespace Gameplay
         }
 
         public static void Request_EnergyOnFriend(uint cid)
-        {
-            RequestSentEnergy(cid);
-        }
-
-        public static void axv(uint cid)
         {
             RequestSentEnergy(cid);
         }
@@ -705,7 +695,7 @@ namespace Gameplay
         /// <summary>
         /// Asks for the result of a sweep of an outland (PlayerScoreAckPacket).
         /// </summary>
-        public static void WillShowReportWindow(int outlandId)
+        public static void RequestSweepReport(int outlandId)
         {
             PlayerScoreAckPacket packet = new PlayerScoreAckPacket();
             packet.Value = (uint)outlandId;

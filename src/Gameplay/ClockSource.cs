@@ -24,7 +24,7 @@ namespace Gameplay
         /// <summary>
         /// Ammo one shot spends.
         /// </summary>
-        protected int ick = 1;
+        protected int mAmmoPerShot = 1;
 
         private bool mFireKeepDown;
         private float mStartFireTime;
@@ -119,10 +119,8 @@ namespace Gameplay
             mItemWeapon = itemWeapon;
         }
 
-        public void CreateFireMode(WeaponBase weapon, int mode, ItemWeapon itemWeapon) { Init(weapon, mode, itemWeapon); }
         public void InitComponent(WeaponBase weapon, int mode, ItemWeapon itemWeapon) { Init(weapon, mode, itemWeapon); }
         public void init(WeaponBase weapon, int mode, ItemWeapon itemWeapon) { Init(weapon, mode, itemWeapon); }
-        public void __n58f7b0780592032e4d8602a3(WeaponBase weapon, int mode, ItemWeapon itemWeapon) { Init(weapon, mode, itemWeapon); }
 
         /// <summary>
         /// Takes the mode's settings from its item once the weapon is configured.
@@ -132,8 +130,6 @@ namespace Gameplay
             mLoopFiringAni = isRepeat ? 1 : 0;
             mIsTelescope = mItemWeapon != null && mItemWeapon.WeaponFOV2 > 0f;
         }
-
-        public void __n9d1e0e2d9459d06523ad13e2() { PreApplyConfig(); }
 
         /// <summary>
         /// Seconds between two shots.
@@ -146,7 +142,7 @@ namespace Gameplay
         /// <summary>
         /// True once the time between shots has passed since the last shot.
         /// </summary>
-        public bool IsFirstFireDelay()
+        public bool IsShotIntervalOver()
         {
             return Now() >= mLastShotTime + ShootInterval;
         }
@@ -168,7 +164,7 @@ namespace Gameplay
 
         public bool CanFire()
         {
-            return mWeapon != null && mWeapon.IsEnableFire && mWeapon.GetAmmoAmount(mMode) >= ick;
+            return mWeapon != null && mWeapon.IsEnableFire && mWeapon.GetAmmoAmount(mMode) >= mAmmoPerShot;
         }
 
         public virtual void StartFire()
@@ -200,12 +196,12 @@ namespace Gameplay
             float now = Now();
             while (mFiring && now >= mNextShotTime)
             {
-                if (mWeapon.GetAmmoAmount(mMode) < ick)
+                if (mWeapon.GetAmmoAmount(mMode) < mAmmoPerShot)
                 {
                     StopFire();
                     return;
                 }
-                __n742ef2bb209e9ea73760a276();
+                FireShot();
                 mShotsFired++;
                 float interval = ShootInterval;
                 mNextShotTime = (interval > 0f ? mNextShotTime : now) + interval;
@@ -222,15 +218,15 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// One shot: spends ick ammo, plays the fire animation and hits the target under the
+        /// One shot: spends mAmmoPerShot ammo, plays the fire animation and hits the target under the
         /// crosshair with the weapon's damage.
         /// </summary>
-        protected void __n742ef2bb209e9ea73760a276()
+        protected void FireShot()
         {
             mLastShotTime = Now();
-            if (ick > 0)
+            if (mAmmoPerShot > 0)
             {
-                mWeapon.ConsumeAmmo(mMode, ick);
+                mWeapon.ConsumeAmmo(mMode, mAmmoPerShot);
             }
             mWeapon.PlayFire(mLoopFiringAni > 0, mMode);
             if (mItemWeapon == null)
@@ -266,7 +262,7 @@ namespace Gameplay
         /// <summary>
         /// The wait before a shot: FireDelay for the first one, repeat shot intervals otherwise.
         /// </summary>
-        protected float hum(bool first, int repeat)
+        protected float GetShotDelay(bool first, int repeat)
         {
             return first ? FireDelay : repeat * ShootInterval;
         }
@@ -274,17 +270,12 @@ namespace Gameplay
         /// <summary>
         /// Puts the next shot repeat shot intervals from now.
         /// </summary>
-        protected void hum(int repeat)
+        protected void ScheduleNextShot(int repeat)
         {
             mNextShotTime = Now() + repeat * ShootInterval;
         }
 
-        protected void hur()
-        {
-            OnReloadStart();
-        }
-
-        protected void hun(bool fire)
+        protected void SetFiring(bool fire)
         {
             if (fire)
             {
@@ -325,12 +316,8 @@ namespace Gameplay
         /// </summary>
         public virtual bool IsOverloaded()
         {
-            return !IsFirstFireDelay() && !mFiring;
+            return !IsShotIntervalOver() && !mFiring;
         }
-
-        public bool idg() { return IsContinuousReload(); }
-        public bool ida() { return IsInfiniteForceReload(); }
-        public bool icz() { return IsFiring; }
 
         /// <summary>
         /// The field of view while this mode is held: the scope's when scoped.
@@ -339,8 +326,6 @@ namespace Gameplay
         {
             return mItemWeapon != null ? mItemWeapon.WeaponFOV : 0f;
         }
-
-        public float idc() { return GetDefaultFov(); }
 
         public virtual void OnBringUp()
         {

@@ -9,7 +9,7 @@ namespace Gameplay {
     /// <summary>
     /// Wraps a raw table value.
     /// </summary>
-    public static StatId gbq (int a) {
+    public static StatId FromValue (int a) {
       StatId r;
       r.val = (uint)a;
       return r;
@@ -18,44 +18,44 @@ namespace Gameplay {
     /// <summary>
     /// The raw value, which is also the stat's slot in a StateBlock.
     /// </summary>
-    public static int gbr (StatId a) {
+    public static int ToValue (StatId a) {
       return (int)a.val;
     }
 
-    public static StatId Stat01 = gbq (ConstantTable.ayn (51726));
-    public static StatId Stat02 = gbq (ConstantTable.ayn (51730));
-    public static StatId Stat03 = gbq (ConstantTable.ayn (51734));
-    public static StatId Stat04 = gbq (ConstantTable.ayn (51738));
-    public static StatId Stat05 = gbq (ConstantTable.ayn (51742));
-    public static StatId Stat06 = gbq (ConstantTable.ayn (51746));
-    public static StatId Stat07 = gbq (ConstantTable.ayn (51750));
-    public static StatId Stat08 = gbq (ConstantTable.ayn (51754));
-    public static StatId Stat09 = gbq (ConstantTable.ayn (51758));
-    public static StatId Stat10 = gbq (ConstantTable.ayn (51762));
-    public static StatId Stat11 = gbq (ConstantTable.ayn (51766));
-    public static StatId Stat12 = gbq (ConstantTable.ayn (51770));
-    public static StatId Stat13 = gbq (ConstantTable.ayn (51774));
-    public static StatId Stat14 = gbq (ConstantTable.ayn (51778));
-    public static StatId Stat15 = gbq (ConstantTable.ayn (51782));
-    public static StatId Stat16 = gbq (ConstantTable.ayn (51786));
-    public static StatId Stat17 = gbq (ConstantTable.ayn (51790));
-    public static StatId Stat18 = gbq (ConstantTable.ayn (51794));
-    public static StatId Stat19 = gbq (ConstantTable.ayn (51798));
-    public static StatId Stat20 = gbq (ConstantTable.ayn (51802));
-    public static StatId Stat21 = gbq (ConstantTable.ayn (51806));
-    public static StatId Stat22 = gbq (ConstantTable.ayn (51810));
-    public static StatId Stat23 = gbq (ConstantTable.ayn (51814));
-    public static StatId Stat24 = gbq (ConstantTable.ayn (51818));
-    public static StatId Stat25 = gbq (ConstantTable.ayn (51822));
-    public static StatId Stat26 = gbq (ConstantTable.ayn (51826));
-    public static StatId Stat27 = gbq (ConstantTable.ayn (51830));
-    public static StatId Stat28 = gbq (ConstantTable.ayn (51834));
-    public static StatId Stat29 = gbq (ConstantTable.ayn (51838));
-    public static StatId Stat30 = gbq (ConstantTable.ayn (51842));
-    public static StatId Stat31 = gbq (ConstantTable.ayn (51846));
-    public static StatId Stat32 = gbq (ConstantTable.ayn (51850));
-    public static StatId Stat33 = gbq (ConstantTable.ayn (51854));
-    public static StatId Stat34 = gbq (ConstantTable.ayn (51858));
+    public static StatId Stat01 = FromValue (ConstantTable.ayn (51726));
+    public static StatId Stat02 = FromValue (ConstantTable.ayn (51730));
+    public static StatId Stat03 = FromValue (ConstantTable.ayn (51734));
+    public static StatId Stat04 = FromValue (ConstantTable.ayn (51738));
+    public static StatId Stat05 = FromValue (ConstantTable.ayn (51742));
+    public static StatId Stat06 = FromValue (ConstantTable.ayn (51746));
+    public static StatId Stat07 = FromValue (ConstantTable.ayn (51750));
+    public static StatId Stat08 = FromValue (ConstantTable.ayn (51754));
+    public static StatId Stat09 = FromValue (ConstantTable.ayn (51758));
+    public static StatId Stat10 = FromValue (ConstantTable.ayn (51762));
+    public static StatId Stat11 = FromValue (ConstantTable.ayn (51766));
+    public static StatId Stat12 = FromValue (ConstantTable.ayn (51770));
+    public static StatId Stat13 = FromValue (ConstantTable.ayn (51774));
+    public static StatId Stat14 = FromValue (ConstantTable.ayn (51778));
+    public static StatId Stat15 = FromValue (ConstantTable.ayn (51782));
+    public static StatId Stat16 = FromValue (ConstantTable.ayn (51786));
+    public static StatId Stat17 = FromValue (ConstantTable.ayn (51790));
+    public static StatId Stat18 = FromValue (ConstantTable.ayn (51794));
+    public static StatId Stat19 = FromValue (ConstantTable.ayn (51798));
+    public static StatId Stat20 = FromValue (ConstantTable.ayn (51802));
+    public static StatId Stat21 = FromValue (ConstantTable.ayn (51806));
+    public static StatId Stat22 = FromValue (ConstantTable.ayn (51810));
+    public static StatId Stat23 = FromValue (ConstantTable.ayn (51814));
+    public static StatId Stat24 = FromValue (ConstantTable.ayn (51818));
+    public static StatId Stat25 = FromValue (ConstantTable.ayn (51822));
+    public static StatId Stat26 = FromValue (ConstantTable.ayn (51826));
+    public static StatId Stat27 = FromValue (ConstantTable.ayn (51830));
+    public static StatId Stat28 = FromValue (ConstantTable.ayn (51834));
+    public static StatId Stat29 = FromValue (ConstantTable.ayn (51838));
+    public static StatId Stat30 = FromValue (ConstantTable.ayn (51842));
+    public static StatId Stat31 = FromValue (ConstantTable.ayn (51846));
+    public static StatId Stat32 = FromValue (ConstantTable.ayn (51850));
+    public static StatId Stat33 = FromValue (ConstantTable.ayn (51854));
+    public static StatId Stat34 = FromValue (ConstantTable.ayn (51858));
   }
 
   public sealed class StateBlock : ObClassBase {
@@ -64,13 +64,13 @@ namespace Gameplay {
     /// The array length comes from the last stat id, so a stat added after Stat34 needs this size
     /// updated or its slot will fall outside the array.
     /// </summary>
-    private StateEntry[] entries = new StateEntry[StatId.gbr (StatId.Stat34)];
+    private StateEntry[] entries = new StateEntry[StatId.ToValue (StatId.Stat34)];
 
     /// <summary>
     /// The entry of a stat, made on first use.
     /// </summary>
     private StateEntry Entry (StatId a) {
-      int index = StatId.gbr (a);
+      int index = StatId.ToValue (a);
       if (entries[index] == null) {
         entries[index] = new StateEntry ();
         entries[index].stat = a;
@@ -88,35 +88,30 @@ namespace Gameplay {
       entry.timeValue = Time.time;
     }
 
-    public void gbv (StatId a, bool b) { SetBool (a, b); }
-    public void gbw (StatId a, bool b) { SetBool (a, b); }
     public void SetStatus (StatId a, bool b) { SetBool (a, b); }
     public void SetFlag (StatId a, bool b) { SetBool (a, b); }
     public void Set (StatId a, bool b) { SetBool (a, b); }
-    public void SetIsplayFire (StatId a, bool b) { SetBool (a, b); }
     public void SetValue (StatId a, bool b) { SetBool (a, b); }
     public void SetState (StatId a, bool b) { SetBool (a, b); }
-    public void AddStatus (StatId a, bool b) { SetBool (a, b); }
     public void SetTrigger (StatId a) { SetBool (a, true); }
 
     /// <summary>
     /// A bool stat, or the given default when it was never set as a bool.
     /// </summary>
-    public bool gby (StatId a, bool b) {
-      StateEntry entry = entries[StatId.gbr (a)];
-      if (entry == null || !ValueKind.gco (entry.kind, ValueKind.Kind02))
+    public bool GetBoolOrDefault (StatId a, bool b) {
+      StateEntry entry = entries[StatId.ToValue (a)];
+      if (entry == null || !ValueKind.AreEqual (entry.kind, ValueKind.Kind02))
         return b;
       return entry.boolValue;
     }
 
-    public bool GetBool (StatId a) { return gby (a, false); }
-    public bool HasStatus (StatId a, bool b) { return gby (a, b); }
-    public bool GetStatus (StatId a) { return gby (a, false); }
+    public bool GetBool (StatId a) { return GetBoolOrDefault (a, false); }
+    public bool GetStatus (StatId a) { return GetBoolOrDefault (a, false); }
 
     /// <summary>
     /// Sets a target stat and returns its entry.
     /// </summary>
-    public StateEntry gbw (StatId a, LayerMaskValue b) {
+    public StateEntry SetTarget (StatId a, LayerMaskValue b) {
       StateEntry entry = Entry (a);
       entry.kind = ValueKind.Kind09;
       entry.targetValue = b;
@@ -131,7 +126,7 @@ namespace Gameplay {
     /// <summary>
     /// Wraps a raw table value.
     /// </summary>
-    public static ValueKind gco (int a) {
+    public static ValueKind FromValue (int a) {
       ValueKind r;
       r.val = (uint)a;
       return r;
@@ -140,23 +135,23 @@ namespace Gameplay {
     /// <summary>
     /// Two values are equal when they wrap the same raw value.
     /// </summary>
-    public static bool gco (ValueKind a, ValueKind b) {
+    public static bool AreEqual (ValueKind a, ValueKind b) {
       return a.val == b.val;
     }
 
-    public static bool gcp (ValueKind a, ValueKind b) {
+    public static bool AreNotEqual (ValueKind a, ValueKind b) {
       return a.val != b.val;
     }
 
-    public static ValueKind Kind01 = gco (ConstantTable.ayn (51926));
-    public static ValueKind Kind02 = gco (ConstantTable.ayn (51930));
-    public static ValueKind Kind03 = gco (ConstantTable.ayn (51934));
-    public static ValueKind Kind04 = gco (ConstantTable.ayn (51938));
-    public static ValueKind Kind05 = gco (ConstantTable.ayn (51942));
-    public static ValueKind Kind06 = gco (ConstantTable.ayn (51946));
-    public static ValueKind Kind07 = gco (ConstantTable.ayn (51950));
-    public static ValueKind Kind08 = gco (ConstantTable.ayn (51954));
-    public static ValueKind Kind09 = gco (ConstantTable.ayn (51958));
+    public static ValueKind Kind01 = FromValue (ConstantTable.ayn (51926));
+    public static ValueKind Kind02 = FromValue (ConstantTable.ayn (51930));
+    public static ValueKind Kind03 = FromValue (ConstantTable.ayn (51934));
+    public static ValueKind Kind04 = FromValue (ConstantTable.ayn (51938));
+    public static ValueKind Kind05 = FromValue (ConstantTable.ayn (51942));
+    public static ValueKind Kind06 = FromValue (ConstantTable.ayn (51946));
+    public static ValueKind Kind07 = FromValue (ConstantTable.ayn (51950));
+    public static ValueKind Kind08 = FromValue (ConstantTable.ayn (51954));
+    public static ValueKind Kind09 = FromValue (ConstantTable.ayn (51958));
   }
 
   public sealed class StateEntry : ObClassBase {
@@ -183,23 +178,23 @@ namespace Gameplay {
       var other = o as StateEntry;
       if (other != null) {
         // A kind mismatch returns here before any value field is compared.
-        if (ValueKind.gcp (kind, other.kind))
+        if (ValueKind.AreNotEqual (kind, other.kind))
           return ConstantTable.ayn (51962) != 0;
 
-        if (ValueKind.gco (kind, ValueKind.Kind02)) return boolValue == other.boolValue;
-        if (ValueKind.gco (kind, ValueKind.Kind03)) return intValue == other.intValue;
+        if (ValueKind.AreEqual (kind, ValueKind.Kind02)) return boolValue == other.boolValue;
+        if (ValueKind.AreEqual (kind, ValueKind.Kind03)) return intValue == other.intValue;
         // Exact float equality: values that differ by rounding do not match.
-        if (ValueKind.gco (kind, ValueKind.Kind04)) return floatValue == other.floatValue;
+        if (ValueKind.AreEqual (kind, ValueKind.Kind04)) return floatValue == other.floatValue;
         // C# == on strings compares contents, and two null strings are equal.
-        if (ValueKind.gco (kind, ValueKind.Kind05)) return stringValue == other.stringValue;
+        if (ValueKind.AreEqual (kind, ValueKind.Kind05)) return stringValue == other.stringValue;
         // UnityEngine's Vector3 == allows a small tolerance, so vectors that are nearly the same
         // count as equal.
-        if (ValueKind.gco (kind, ValueKind.Kind06)) return vectorValue == other.vectorValue;
+        if (ValueKind.AreEqual (kind, ValueKind.Kind06)) return vectorValue == other.vectorValue;
         // Entities are compared by reference, so two separate entity objects never match even when
         // their contents agree.
-        if (ValueKind.gco (kind, ValueKind.Kind07)) return ReferenceEquals (entityValue, other.entityValue);
-        if (ValueKind.gco (kind, ValueKind.Kind08)) return NodeKey.dyp (routeValue, other.routeValue);
-        if (ValueKind.gco (kind, ValueKind.Kind09)) return LayerMaskValue.AreEqual (targetValue, other.targetValue);
+        if (ValueKind.AreEqual (kind, ValueKind.Kind07)) return ReferenceEquals (entityValue, other.entityValue);
+        if (ValueKind.AreEqual (kind, ValueKind.Kind08)) return NodeKey.dyp (routeValue, other.routeValue);
+        if (ValueKind.AreEqual (kind, ValueKind.Kind09)) return LayerMaskValue.AreEqual (targetValue, other.targetValue);
       }
 
       return ConstantTable.ayn (51966) != 0;
@@ -1047,7 +1042,7 @@ namespace Gameplay {
     /// <summary>
     /// Wraps a raw table value.
     /// </summary>
-    public static TaskKind gik (int a) {
+    public static TaskKind FromValue (int a) {
       return new TaskKind (a);
     }
 
@@ -1055,60 +1050,60 @@ namespace Gameplay {
       value = a;
     }
 
-    public static TaskKind Task01 = gik (ConstantTable.ayn (52954));
-    public static TaskKind Task02 = gik (ConstantTable.ayn (52958));
-    public static TaskKind Task03 = gik (ConstantTable.ayn (52962));
-    public static TaskKind Task04 = gik (ConstantTable.ayn (52966));
-    public static TaskKind Task05 = gik (ConstantTable.ayn (52970));
-    public static TaskKind Task06 = gik (ConstantTable.ayn (52974));
-    public static TaskKind Task07 = gik (ConstantTable.ayn (52978));
-    public static TaskKind Task08 = gik (ConstantTable.ayn (52982));
-    public static TaskKind Task09 = gik (ConstantTable.ayn (52986));
-    public static TaskKind Task10 = gik (ConstantTable.ayn (52990));
-    public static TaskKind Task11 = gik (ConstantTable.ayn (52994));
-    public static TaskKind Task12 = gik (ConstantTable.ayn (52998));
-    public static TaskKind Task13 = gik (ConstantTable.ayn (53002));
-    public static TaskKind Task14 = gik (ConstantTable.ayn (53006));
-    public static TaskKind Task15 = gik (ConstantTable.ayn (53010));
-    public static TaskKind Task16 = gik (ConstantTable.ayn (53014));
-    public static TaskKind Task17 = gik (ConstantTable.ayn (53018));
-    public static TaskKind Task18 = gik (ConstantTable.ayn (53022));
-    public static TaskKind Task19 = gik (ConstantTable.ayn (53026));
-    public static TaskKind Task20 = gik (ConstantTable.ayn (53030));
-    public static TaskKind Task21 = gik (ConstantTable.ayn (53034));
-    public static TaskKind Task22 = gik (ConstantTable.ayn (53038));
-    public static TaskKind Task23 = gik (ConstantTable.ayn (53042));
-    public static TaskKind Task24 = gik (ConstantTable.ayn (53046));
-    public static TaskKind Task25 = gik (ConstantTable.ayn (53050));
-    public static TaskKind Task26 = gik (ConstantTable.ayn (53054));
-    public static TaskKind Task27 = gik (ConstantTable.ayn (53058));
-    public static TaskKind Task28 = gik (ConstantTable.ayn (53062));
-    public static TaskKind Task29 = gik (ConstantTable.ayn (53066));
-    public static TaskKind Task30 = gik (ConstantTable.ayn (53070));
-    public static TaskKind Task31 = gik (ConstantTable.ayn (53074));
-    public static TaskKind Task32 = gik (ConstantTable.ayn (53078));
-    public static TaskKind Task33 = gik (ConstantTable.ayn (53082));
-    public static TaskKind Task34 = gik (ConstantTable.ayn (53086));
-    public static TaskKind Task35 = gik (ConstantTable.ayn (53090));
-    public static TaskKind Task36 = gik (ConstantTable.ayn (53094));
-    public static TaskKind Task37 = gik (ConstantTable.ayn (53098));
-    public static TaskKind Task38 = gik (ConstantTable.ayn (53102));
-    public static TaskKind Task39 = gik (ConstantTable.ayn (53106));
-    public static TaskKind Task40 = gik (ConstantTable.ayn (53110));
-    public static TaskKind Task41 = gik (ConstantTable.ayn (53114));
-    public static TaskKind Task42 = gik (ConstantTable.ayn (53118));
-    public static TaskKind Task43 = gik (ConstantTable.ayn (53122));
-    public static TaskKind Task44 = gik (ConstantTable.ayn (53126));
-    public static TaskKind Task45 = gik (ConstantTable.ayn (53130));
-    public static TaskKind Task46 = gik (ConstantTable.ayn (53134));
-    public static TaskKind Task47 = gik (ConstantTable.ayn (53138));
-    public static TaskKind Task48 = gik (ConstantTable.ayn (53142));
-    public static TaskKind Task49 = gik (ConstantTable.ayn (53146));
-    public static TaskKind Task50 = gik (ConstantTable.ayn (53150));
-    public static TaskKind Task51 = gik (ConstantTable.ayn (53154));
-    public static TaskKind Task52 = gik (ConstantTable.ayn (53158));
-    public static TaskKind Task53 = gik (ConstantTable.ayn (53162));
-    public static TaskKind Task54 = gik (ConstantTable.ayn (53166));
+    public static TaskKind Task01 = FromValue (ConstantTable.ayn (52954));
+    public static TaskKind Task02 = FromValue (ConstantTable.ayn (52958));
+    public static TaskKind Task03 = FromValue (ConstantTable.ayn (52962));
+    public static TaskKind Task04 = FromValue (ConstantTable.ayn (52966));
+    public static TaskKind Task05 = FromValue (ConstantTable.ayn (52970));
+    public static TaskKind Task06 = FromValue (ConstantTable.ayn (52974));
+    public static TaskKind Task07 = FromValue (ConstantTable.ayn (52978));
+    public static TaskKind Task08 = FromValue (ConstantTable.ayn (52982));
+    public static TaskKind Task09 = FromValue (ConstantTable.ayn (52986));
+    public static TaskKind Task10 = FromValue (ConstantTable.ayn (52990));
+    public static TaskKind Task11 = FromValue (ConstantTable.ayn (52994));
+    public static TaskKind Task12 = FromValue (ConstantTable.ayn (52998));
+    public static TaskKind Task13 = FromValue (ConstantTable.ayn (53002));
+    public static TaskKind Task14 = FromValue (ConstantTable.ayn (53006));
+    public static TaskKind Task15 = FromValue (ConstantTable.ayn (53010));
+    public static TaskKind Task16 = FromValue (ConstantTable.ayn (53014));
+    public static TaskKind Task17 = FromValue (ConstantTable.ayn (53018));
+    public static TaskKind Task18 = FromValue (ConstantTable.ayn (53022));
+    public static TaskKind Task19 = FromValue (ConstantTable.ayn (53026));
+    public static TaskKind Task20 = FromValue (ConstantTable.ayn (53030));
+    public static TaskKind Task21 = FromValue (ConstantTable.ayn (53034));
+    public static TaskKind Task22 = FromValue (ConstantTable.ayn (53038));
+    public static TaskKind Task23 = FromValue (ConstantTable.ayn (53042));
+    public static TaskKind Task24 = FromValue (ConstantTable.ayn (53046));
+    public static TaskKind Task25 = FromValue (ConstantTable.ayn (53050));
+    public static TaskKind Task26 = FromValue (ConstantTable.ayn (53054));
+    public static TaskKind Task27 = FromValue (ConstantTable.ayn (53058));
+    public static TaskKind Task28 = FromValue (ConstantTable.ayn (53062));
+    public static TaskKind Task29 = FromValue (ConstantTable.ayn (53066));
+    public static TaskKind Task30 = FromValue (ConstantTable.ayn (53070));
+    public static TaskKind Task31 = FromValue (ConstantTable.ayn (53074));
+    public static TaskKind Task32 = FromValue (ConstantTable.ayn (53078));
+    public static TaskKind Task33 = FromValue (ConstantTable.ayn (53082));
+    public static TaskKind Task34 = FromValue (ConstantTable.ayn (53086));
+    public static TaskKind Task35 = FromValue (ConstantTable.ayn (53090));
+    public static TaskKind Task36 = FromValue (ConstantTable.ayn (53094));
+    public static TaskKind Task37 = FromValue (ConstantTable.ayn (53098));
+    public static TaskKind Task38 = FromValue (ConstantTable.ayn (53102));
+    public static TaskKind Task39 = FromValue (ConstantTable.ayn (53106));
+    public static TaskKind Task40 = FromValue (ConstantTable.ayn (53110));
+    public static TaskKind Task41 = FromValue (ConstantTable.ayn (53114));
+    public static TaskKind Task42 = FromValue (ConstantTable.ayn (53118));
+    public static TaskKind Task43 = FromValue (ConstantTable.ayn (53122));
+    public static TaskKind Task44 = FromValue (ConstantTable.ayn (53126));
+    public static TaskKind Task45 = FromValue (ConstantTable.ayn (53130));
+    public static TaskKind Task46 = FromValue (ConstantTable.ayn (53134));
+    public static TaskKind Task47 = FromValue (ConstantTable.ayn (53138));
+    public static TaskKind Task48 = FromValue (ConstantTable.ayn (53142));
+    public static TaskKind Task49 = FromValue (ConstantTable.ayn (53146));
+    public static TaskKind Task50 = FromValue (ConstantTable.ayn (53150));
+    public static TaskKind Task51 = FromValue (ConstantTable.ayn (53154));
+    public static TaskKind Task52 = FromValue (ConstantTable.ayn (53158));
+    public static TaskKind Task53 = FromValue (ConstantTable.ayn (53162));
+    public static TaskKind Task54 = FromValue (ConstantTable.ayn (53166));
 
     /// <summary>
     /// Any other object goes to the base struct comparison and is never equal to a TaskKind by
@@ -2087,14 +2082,14 @@ namespace Gameplay {
 
       // The start time is taken after the pause, so the time limit in the loop below counts only
       // the follow-up phase.
-      float startTime = TimeSource.hgs (ConstantTable.ayn (235923) != 0);
+      float startTime = TimeSource.GetTime (ConstantTable.ayn (235923) != 0);
 
       // Three exits: missed, didAnim, or time since startTime reaching the limit. A limit of zero
       // or less skips the loop.
-      while (!missed && TimeSource.hgs (ConstantTable.ayn (235935) != 0) - startTime < ConstantTable.nif (235939) && !didAnim) {
+      while (!missed && TimeSource.GetTime (ConstantTable.ayn (235935) != 0) - startTime < ConstantTable.nif (235939) && !didAnim) {
         // This is issued again each wait step, not once, so it keeps being applied for as long as
         // the phase lasts.
-        entity.Behavior.DispatchBehaviour ((EntityBehaviour)Casts.AsObject (entity.Status.gbw (StatId.Stat13, LayerMaskValue.Default)));
+        entity.Behavior.DispatchBehaviour ((EntityBehaviour)Casts.AsObject (entity.Status.SetTarget (StatId.Stat13, LayerMaskValue.Default)));
         yield return new WaitForSeconds (ConstantTable.nif (235927));
       }
 

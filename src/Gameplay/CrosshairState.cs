@@ -12,16 +12,6 @@ namespace Gameplay
     {
         public static readonly CrosshairState Instance = new CrosshairState();
 
-        public static CrosshairState mInstance { get { return Instance; } }
-
-        public static CrosshairState DataCenter { get { return Instance; } }
-
-        public static CrosshairState TranckTraceInfo { get { return Instance; } }
-
-        public static CrosshairState hoj { get { return Instance; } }
-
-        public static CrosshairState hok { get { return Instance; } }
-
         public bool isAutoAttack;
 
         /// <summary>
@@ -32,7 +22,7 @@ namespace Gameplay
         /// <summary>
         /// A jump asked for by the jump button; the PvP player controller jumps while it is set.
         /// </summary>
-        public bool hoo;
+        public bool JumpRequested;
 
         /// <summary>
         /// The auto-attack marker: shown while auto attack is on and the crosshair is on a pawn
@@ -80,7 +70,7 @@ namespace Gameplay
         /// <summary>
         /// Back to manual fire with no marker (the player chose fixed fire).
         /// </summary>
-        public void hos()
+        public void StopAutoAttack()
         {
             isAutoAttack = false;
             HasTarget = false;

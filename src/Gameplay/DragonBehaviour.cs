@@ -18,7 +18,7 @@ namespace Gameplay
             /// <summary>
             /// Wraps a raw table value.
             /// </summary>
-            public static DragonPhase ftj(int a)
+            public static DragonPhase FromValue(int a)
             {
                 DragonPhase r;
                 r.value = (uint)a;
@@ -28,12 +28,12 @@ namespace Gameplay
             /// <summary>
             /// Two values are equal when they wrap the same raw value.
             /// </summary>
-            public static bool ftj(DragonPhase a, DragonPhase b)
+            public static bool AreEqual(DragonPhase a, DragonPhase b)
             {
                 return a.value == b.value;
             }
-            public static DragonPhase Idle = ftj(0);
-            public static DragonPhase Berserk = ftj(1);
+            public static DragonPhase Idle = FromValue(0);
+            public static DragonPhase Berserk = FromValue(1);
         }
 
         public DragonBehaviour(Animation a, Entity2 b) : base(a, b)
@@ -128,7 +128,7 @@ namespace Gameplay
 
                 // In berserk, the scan stops once the berserk duration has passed, measured in
                 // real time so time scaling does not affect it.
-                if (DragonPhase.ftj(__phase, DragonPhase.Berserk))
+                if (DragonPhase.AreEqual(__phase, DragonPhase.Berserk))
                 {
                     if (Time.realtimeSinceStartup - __berserkStartTime > __berserkDuration)
                     {
@@ -186,7 +186,7 @@ namespace Gameplay
                         var throwDir = forward + right * angles[index] + Vector3.up * 0.8f;
                         throwDir.Normalize();
 
-                        var grenade = owner.GetPawn().GameLevel.hrl<DragonGrenade>(owner.GetPawn(), spawnPosition, Quaternion.identity, false, null);
+                        var grenade = owner.GetPawn().GameLevel.Spawn<DragonGrenade>(owner.GetPawn(), spawnPosition, Quaternion.identity, false, null);
                         grenade.transform.forward = throwDir;
                         grenade.Transform.Rotate(grenade.transform.right, 30.0f, Space.World);
                         grenade.Velocity = grenade.transform.forward * 15.0f;

@@ -25,8 +25,6 @@ namespace Gameplay
 
         public static CharacterDataHub Instance { get { return GetInstance(); } }
 
-        public static CharacterDataHub awo() { return GetInstance(); }
-
         public static CharacterDataHub Get() { return GetInstance(); }
 
         public static CharacterDataHub GetCharacterData() { return GetInstance(); }
@@ -68,8 +66,6 @@ namespace Gameplay
             }
             return hub;
         }
-
-        public static CharacterDataHub nib(uint cid) { return LoadCharacterData(cid); }
 
         /// <summary>
         /// Makes a character the one now playing, as when the server lets it enter the game.

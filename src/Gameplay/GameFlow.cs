@@ -52,7 +52,6 @@ namespace Gameplay
 			return eventCenter;
 		}
 
-		public static EventCenter gpm() { return eventCenter; }
 		public static EventCenter GetEventSystem() { return eventCenter; }
 
 		public void Register<T>(T func) { eventCenter.Register(func); }
@@ -221,7 +220,7 @@ namespace Gameplay
 		/// <summary>
 		/// The battle is won: the gameplay settles as a success.
 		/// </summary>
-		public static void nts()
+		public static void SucceedBattle()
 		{
 			GameBase.GamePlay gamePlay = instance.GetGamePlay();
 			if (gamePlay != null)

@@ -34,7 +34,6 @@ namespace Gameplay
 
         public static GuideHelper Get() { return Instance(); }
         public static GuideHelper GetInstance() { return Instance(); }
-        public static GuideHelper gvr() { return Instance(); }
 
         public void SetCurrentGuide(GameObject go, bool show)
         {
@@ -116,7 +115,7 @@ namespace Gameplay
         /// <summary>
         /// Per-frame update while the level runs.
         /// </summary>
-        public void gvt()
+        public void Tick()
         {
             if (mDirty || mCurrentGuide != null)
             {
@@ -140,7 +139,7 @@ namespace Gameplay
         /// <summary>
         /// Forgets everything; called when the level ends.
         /// </summary>
-        public void ntz()
+        public void Clear()
         {
             ClearCurrentGuide();
             mNpcs.Clear();

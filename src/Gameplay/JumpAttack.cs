@@ -46,15 +46,15 @@ namespace Gameplay
 				this.entity.Behavior.ViewState.Rotation.SetLookRotation(jumpDirection.normalized);
 				this.anim.CrossFade(StringTable.ays(126321), ConstantTable.nif(234690), (PlayMode)ConstantTable.ayn(234694));
 				yield return new WaitForSeconds(ConstantTable.nif(234698));
-				float startTime = TimeSource.hgs(ConstantTable.ayn(234706) != 0);
+				float startTime = TimeSource.GetTime(ConstantTable.ayn(234706) != 0);
 				float endTime = startTime + ConstantTable.nif(234710);
-				float currentTime = TimeSource.hgs(ConstantTable.ayn(234714) != 0);
+				float currentTime = TimeSource.GetTime(ConstantTable.ayn(234714) != 0);
 				// Motion is driven by elapsed time, not frame count, so the speed does not depend
 				// on frame rate.
 				while (currentTime <= startTime + duration)
 				{
 					yield return new WaitForEndOfFrame();
-					float elapsed = TimeSource.hgs(ConstantTable.ayn(234722) != 0) - startTime;
+					float elapsed = TimeSource.GetTime(ConstantTable.ayn(234722) != 0) - startTime;
 					float progress = elapsed / duration;
 					// Progress is clamped so the jump never moves past the target.
 					if (progress > ConstantTable.nif(234726))
@@ -70,7 +70,7 @@ namespace Gameplay
 						this.anim.CrossFadeQueued(StringTable.ays(126334), ConstantTable.nif(234734), (QueueMode)ConstantTable.ayn(234738));
 						endTime = currentTime + ConstantTable.nif(234742);
 					}
-					currentTime = TimeSource.hgs(ConstantTable.ayn(234714) != 0);
+					currentTime = TimeSource.GetTime(ConstantTable.ayn(234714) != 0);
 				}
 				this.anim.CrossFade(StringTable.ays(126347), ConstantTable.nif(234746), (PlayMode)ConstantTable.ayn(234750));
 				if (this.entity.Behavior.Target != null)

@@ -40,14 +40,14 @@ namespace Gameplay
             /// <summary>
             /// Wraps a raw table value.
             /// </summary>
-            public static JumpSpitPhase fuu(int a)
+            public static JumpSpitPhase FromValue(int a)
             {
                 JumpSpitPhase r;
                 r.value = (uint)a;
                 return r;
             }
-            public static JumpSpitPhase Jump = fuu(0);
-            public static JumpSpitPhase Spit = fuu(1);
+            public static JumpSpitPhase Jump = FromValue(0);
+            public static JumpSpitPhase Spit = FromValue(1);
         }
 
         JumpSpitPhase __phase;
@@ -126,7 +126,7 @@ namespace Gameplay
                 var mouthPosition = ((AIJumpSpit)owner.GetPawn()).Mouth.position;
                 var aimOffset = aimPoint - mouthPosition;
 
-                var projectile = owner.GetPawn().GameLevel.hrl<AIJumpSpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, false, null);
+                var projectile = owner.GetPawn().GameLevel.Spawn<AIJumpSpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, false, null);
                 projectile.SetParams(damage, 11.0f, aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, 1.0f);
 
                 // There is no pause after the last shot, so the idle animation is queued straight

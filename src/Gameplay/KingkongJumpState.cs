@@ -51,10 +51,10 @@ namespace Gameplay
 				owner.Behavior.ViewState.Rotation.SetLookRotation(direction.normalized);
 				anim.CrossFade(StringTable.ays(126210), ConstantTable.nif(233910), (PlayMode)ConstantTable.ayn(233914));
 				yield return new WaitForSeconds(ConstantTable.nif(233918));
-				float startTime = TimeSource.hgs(ConstantTable.ayn(233926) != 0);
+				float startTime = TimeSource.GetTime(ConstantTable.ayn(233926) != 0);
 				float rateTime = startTime + ConstantTable.nif(233930);
 				while(true){
-					float now = TimeSource.hgs(ConstantTable.ayn(233934) != 0);
+					float now = TimeSource.GetTime(ConstantTable.ayn(233934) != 0);
 					// The loop ends once elapsed time passes the flight time, so the last frame
 					// may land slightly short of the clamp.
 					if(now > startTime + dist)
@@ -62,7 +62,7 @@ namespace Gameplay
 						break;
 					}
 					yield return new WaitForEndOfFrame();
-					float diff = TimeSource.hgs(ConstantTable.ayn(233942) != 0) - startTime;
+					float diff = TimeSource.GetTime(ConstantTable.ayn(233942) != 0) - startTime;
 					// Progress ratio along the straight line; clamped so overshoot frames do not
 					// carry the boss past the target.
 					float rat = diff/dist;

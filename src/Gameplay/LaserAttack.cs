@@ -14,14 +14,14 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static LaserState fje(int a)
+			public static LaserState FromValue(int a)
 			{
 				LaserState r;
 				r.value = (uint)a;
 				return r;
 			}
-			public static LaserAttack.LaserState Enter = fje(ConstantTable.ayn(48434));
-			public static LaserAttack.LaserState Exit = fje(ConstantTable.ayn(48438));
+			public static LaserAttack.LaserState Enter = FromValue(ConstantTable.ayn(48434));
+			public static LaserAttack.LaserState Exit = FromValue(ConstantTable.ayn(48438));
 		}
 		private Modifier15 settings;
 		private float attackTime;
@@ -54,16 +54,16 @@ namespace Gameplay
 				yield return new WaitForSeconds(ConstantTable.nif(234342));
 			}
 			Vector3 aimDirection = boss.LaserTransform.forward;
-			float laserEndTime = TimeSource.hgs(ConstantTable.ayn(234350) != 0);
+			float laserEndTime = TimeSource.GetTime(ConstantTable.ayn(234350) != 0);
 			float damageRemainder = ConstantTable.nif(234354);
-			while (TimeSource.hgs(ConstantTable.ayn(234406) != 0) - laserEndTime < ConstantTable.nif(234410))
+			while (TimeSource.GetTime(ConstantTable.ayn(234406) != 0) - laserEndTime < ConstantTable.nif(234410))
 			{
 				yield return new WaitForEndOfFrame();
 				if (player.MyPawn == null || player.MyPawn.Dead)
 				{
 					break;
 				}
-				float smoothTime = TimeSource.hgr(ConstantTable.ayn(234362) != 0);
+				float smoothTime = TimeSource.GetDeltaTime(ConstantTable.ayn(234362) != 0);
 				// The direction uses the target from the previous frame, so the beam trails the
 				// player by one frame.
 				Vector3 toTarget = this.targetPosition - boss.LaserTransform.position;

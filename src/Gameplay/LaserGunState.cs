@@ -21,7 +21,7 @@ namespace Gameplay
 		/// <summary>
 		/// The powerup clip's length: each press fires its first shot only once the powerup has played.
 		/// </summary>
-		public void djb(float time)
+		public void SetPowerupTime(float time)
 		{
 			powerupTime = time;
 		}

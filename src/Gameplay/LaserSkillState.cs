@@ -39,15 +39,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static LaserSkillKey ffd(int a)
+			public static LaserSkillKey FromValue(int a)
 			{
 				LaserSkillKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static LaserSkillKey FirstKey = ffd(ConstantTable.ayn(47914));
-			public static LaserSkillKey SecondKey = ffd(ConstantTable.ayn(47918));
+			public static LaserSkillKey FirstKey = FromValue(ConstantTable.ayn(47914));
+			public static LaserSkillKey SecondKey = FromValue(ConstantTable.ayn(47918));
 		}
 
 		/// 状態
@@ -79,12 +79,12 @@ namespace Gameplay
 			}
 
 			Vector3 laserForward = queenBoss.LaserTransform.forward;
-			float startTime = TimeSource.hgs(ConstantTable.ayn(234094) != 0);
+			float startTime = TimeSource.GetTime(ConstantTable.ayn(234094) != 0);
 			float accumulator = ConstantTable.nif(234098);
 
 			// The sweep lasts a fixed time from its start, and ends early if the player pawn is
 			// gone or dead.
-			while (TimeSource.hgs(ConstantTable.ayn(234150) != 0) - startTime < ConstantTable.nif(234154))
+			while (TimeSource.GetTime(ConstantTable.ayn(234150) != 0) - startTime < ConstantTable.nif(234154))
 			{
 				yield return new WaitForEndOfFrame();
 
@@ -93,7 +93,7 @@ namespace Gameplay
 					break;
 				}
 
-				float smoothTime = TimeSource.hgr(ConstantTable.ayn(234106) != 0);
+				float smoothTime = TimeSource.GetDeltaTime(ConstantTable.ayn(234106) != 0);
 				// The aim offset is taken from the position seen on the previous frame, so the
 				// beam trails the player by one frame.
 				Vector3 offset = lastSeenPosition - queenBoss.LaserTransform.position;

@@ -69,11 +69,11 @@ namespace Gameplay
             {
                 if (coinBack)
                 {
-                    ChatRequester.axd(message.MailId);
+                    ChatRequester.TakeBackHelpCoins(message.MailId);
                 }
                 else
                 {
-                    ChatRequester.axg(message.MailId);
+                    ChatRequester.AcceptHelpCoins(message.MailId);
                 }
             }
         }

@@ -109,7 +109,7 @@ namespace Gameplay
         /// A pickup of the type from its pool, or null when the type has no pool or the pool is
         /// used up.
         /// </summary>
-        private PickupObj gwn(PickupObj.PickupType type)
+        private PickupObj SpawnPickup(PickupObj.PickupType type)
         {
             PickupTemplate template;
             if (!mTemplates.TryGetValue(type, out template))
@@ -130,8 +130,8 @@ namespace Gameplay
             PickupObj pickup = null;
             for (int i = 0; i < count; i++)
             {
-                pickup = gwn(type);
-                // gwn may return null; that slot is skipped but the pause still runs, so fewer
+                pickup = SpawnPickup(type);
+                // SpawnPickup may return null; that slot is skipped but the pause still runs, so fewer
                 // than count pickups can appear.
                 if (pickup != null)
                 {

@@ -272,7 +272,7 @@ namespace Gameplay
         /// <summary>
         /// Shows or hides every renderer of the body and its skin.
         /// </summary>
-        public void iqp(bool show)
+        public void ShowBody(bool show)
         {
             if (BodyShapeParent == null)
             {
@@ -287,7 +287,7 @@ namespace Gameplay
         /// <summary>
         /// Moves the hit boxes to the ignore-raycast layer, or back to the player skeleton layer.
         /// </summary>
-        public void iqq(bool ignore)
+        public void IgnoreRaycast(bool ignore)
         {
             if (hitBoxColliders == null)
             {
@@ -306,7 +306,7 @@ namespace Gameplay
         /// A ragdoll copy of the body in its current pose, wearing copies of the skin parts; null
         /// ragdoll object before the body is in.
         /// </summary>
-        public RagdollData nwf()
+        public RagdollData CreateRagdoll()
         {
             RagdollData data = new RagdollData();
             data.RigibodyList = new List<Rigidbody>();
@@ -343,11 +343,9 @@ namespace Gameplay
         /// <summary>
         /// The body's animation event handler, or null before the body is in.
         /// </summary>
-        public AnimEventHandler nwe()
+        public AnimEventHandler GetAnimEventHandler()
         {
             return bodyShapeObj != null ? bodyShapeObj.GetComponent<AnimEventHandler>() : null;
         }
-
-        public AnimEventHandler GetAnimEventHandler() { return nwe(); }
     }
 }

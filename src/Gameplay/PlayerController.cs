@@ -24,7 +24,7 @@ namespace Gameplay
         /// <summary>
         /// The camera anchor.
         /// </summary>
-        public Transform iqx()
+        public Transform GetRootTransform()
         {
             return rootTransform;
         }
@@ -169,7 +169,7 @@ namespace NetGame.PlayerControl
 
             ApplyMovement();
 
-            Transform camRoot = GetCameraMode().iqx();
+            Transform camRoot = GetCameraMode().GetRootTransform();
 
             SetRotation(camRoot.eulerAngles);
 
@@ -190,7 +190,7 @@ namespace NetGame.PlayerControl
                     GameBase.Cameras.CachedMainCamera.fieldOfView = eyeFov;
             }
 
-            if (Gameplay.CrosshairState.hok.hoo && player != null)
+            if (Gameplay.CrosshairState.Instance.JumpRequested && player != null)
                 player.Jump();
 
             UpdateCrosshair();
@@ -359,12 +359,12 @@ namespace NetGame.PlayerControl
                 // adjusted delta; swapping the order changes the aim feel.
                 if (aimingAdjuster != null)
                 {
-                    delta = aimingAdjuster.AdjustView(InputData.viewRotation, GetCameraMode().iqx().position, delta, deltaTime);
+                    delta = aimingAdjuster.AdjustView(InputData.viewRotation, GetCameraMode().GetRootTransform().position, delta, deltaTime);
                 }
 
                 if (autoAimer != null)
                 {
-                    delta = autoAimer.AdjustView(InputData.viewRotation, GetCameraMode().iqx().position, delta, deltaTime);
+                    delta = autoAimer.AdjustView(InputData.viewRotation, GetCameraMode().GetRootTransform().position, delta, deltaTime);
                 }
 
                 InputData.viewRotation.eulerAngles += delta;

@@ -17,14 +17,14 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static PoisonState fkw(int a)
+			public static PoisonState FromValue(int a)
 			{
 				PoisonState r;
 				r.value = (uint)a;
 				return r;
 			}
-			public static PoisonAttack.PoisonState Start = fkw(ConstantTable.ayn(48714));
-			public static PoisonAttack.PoisonState Finish = fkw(ConstantTable.ayn(48718));
+			public static PoisonAttack.PoisonState Start = FromValue(ConstantTable.ayn(48714));
+			public static PoisonAttack.PoisonState Finish = FromValue(ConstantTable.ayn(48718));
 		}
 		private Modifier17 settings;
 		private float attackTime;

@@ -131,7 +131,7 @@ namespace Gameplay
       {
         this.GetBhvr().sweepSuccess.gameObject.SetActive(false);
         this.GetBhvr().FinishObj.SetActive(false);
-        ChatRequester.WillShowReportWindow(this.outlandField.OutlandId);
+        ChatRequester.RequestSweepReport(this.outlandField.OutlandId);
       }
 
       yield break;

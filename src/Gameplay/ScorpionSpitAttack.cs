@@ -63,13 +63,13 @@ using GameBase;
                 Vector3 aimPoint = target.GetPawn().CenterPosition + target.Behavior.Velocity * (targetDistance / flightTime);
                 Vector3 firePosition = ((GameAI.AIscorpion)owner.GetPawn()).FirePosList[firePointIndex].position;
                 Vector3 aimDirection = aimPoint - firePosition;
-                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.hrl<GameAI.AISpitProjectile>(owner.GetPawn(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
+                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.Spawn<GameAI.AISpitProjectile>(owner.GetPawn(), firePosition, Quaternion.identity, ConstantTable.ayn(234978) != 0, null);
                 projectile.SetParams(spitSpeed, ConstantTable.nif(234982), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234986));
                 // Unlike SpitAttack, this waits after every shot including the last.
                 yield return new WaitForSeconds(ConstantTable.nif(234990));
             }
             spitFinished = ConstantTable.ayn(235006) != 0;
-            owner.Behavior.NextAttackTime = TimeSource.hgs(ConstantTable.ayn(235010) != 0) + owner.Behavior.AttackInterval;
+            owner.Behavior.NextAttackTime = TimeSource.GetTime(ConstantTable.ayn(235010) != 0) + owner.Behavior.AttackInterval;
             // Both timing fields get the same end time so they stay in step.
             owner.Behavior.NextMoveTime = owner.Behavior.NextAttackTime;
         }

@@ -40,14 +40,12 @@ namespace Gameplay
             return Decrypt(value);
         }
 
-        public static SecureFloat cwf(float value) { return Create(value); }
-        public static float cwg(SecureFloat value) { return GetValue(value); }
         public static float ToFloat(SecureFloat value) { return GetValue(value); }
 
         /// <summary>
         /// True when a is less than b.
         /// </summary>
-        public static bool cwh(SecureFloat a, SecureFloat b) { return GetValue(a) < GetValue(b); }
+        public static bool LessThan(SecureFloat a, SecureFloat b) { return GetValue(a) < GetValue(b); }
 
         public static implicit operator SecureFloat(float value) { return Create(value); }
         public static implicit operator float(SecureFloat value) { return GetValue(value); }

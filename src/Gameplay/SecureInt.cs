@@ -38,12 +38,10 @@ namespace Gameplay
 
         public static SecureInt FromInt(int value) { return Create(value); }
         public static SecureInt Encode(int value) { return Create(value); }
-        public static SecureInt cvn(int value) { return Create(value); }
         public static int Decode(SecureInt value) { return GetValue(value); }
         public static int ToInt(SecureInt value) { return GetValue(value); }
         public static int Get(SecureInt value) { return GetValue(value); }
         public static int CastToInt(SecureInt value) { return GetValue(value); }
-        public static int cvo(SecureInt value) { return GetValue(value); }
 
         public static bool LessThan(SecureInt a, SecureInt b) { return GetValue(a) < GetValue(b); }
         public static bool GreaterThan(SecureInt a, SecureInt b) { return GetValue(a) > GetValue(b); }

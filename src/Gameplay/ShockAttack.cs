@@ -18,14 +18,14 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static ShockState fjz(int a)
+			public static ShockState FromValue(int a)
 			{
 				ShockState r;
 				r.value = (uint)a;
 				return r;
 			}
-			public static ShockAttack.ShockState Start = fjz(ConstantTable.ayn(48602));
-			public static ShockAttack.ShockState Finish = fjz(ConstantTable.ayn(48606));
+			public static ShockAttack.ShockState Start = FromValue(ConstantTable.ayn(48602));
+			public static ShockAttack.ShockState Finish = FromValue(ConstantTable.ayn(48606));
 		}
 		private Modifier14 settings;
 		private float attackTime;

@@ -29,7 +29,7 @@ namespace Gameplay
             /// <summary>
             /// Wraps a raw table value.
             /// </summary>
-            public static SpawnPhase fua(int a)
+            public static SpawnPhase FromValue(int a)
             {
                 SpawnPhase r;
                 r.value = (uint)a;
@@ -38,8 +38,8 @@ namespace Gameplay
             /// <summary>
             /// Spawn is stored as 0 and Throw as 1.
             /// </summary>
-            public static SpawnPhase Spawn = fua(0);
-            public static SpawnPhase Throw = fua(1);
+            public static SpawnPhase Spawn = FromValue(0);
+            public static SpawnPhase Throw = FromValue(1);
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ using GameBase;
                 Vector3 aimPoint = targetInfo.GetPawn().CenterPosition + targetInfo.Behavior.Velocity * (targetDistance / flightTime) + spreadOffset;
                 Vector3 mouthPosition = ((GameAI.AIspit)owner.GetPawn()).Mouth.position;
                 Vector3 aimDirection = aimPoint - mouthPosition;
-                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.hrl<GameAI.AISpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
+                GameAI.AISpitProjectile projectile = owner.GetPawn().GameLevel.Spawn<GameAI.AISpitProjectile>(owner.GetPawn(), mouthPosition, Quaternion.identity, ConstantTable.ayn(234862) != 0, null);
                 projectile.SetParams(spitSpeed, ConstantTable.nif(234866), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(234870));
                 // No wait after the last shot, so the finish flag is set as soon as the final
                 // projectile spawns.
@@ -101,7 +101,7 @@ using GameBase;
             if (owner.GetPawn() is GameAI.AIspitTriple) {
                 // Only the triple spitter sets its next-attack time from the current time plus its
                 // cooldown.
-                owner.Behavior.NextAttackTime = TimeSource.hgs(ConstantTable.ayn(234898) != 0) + owner.Behavior.AttackInterval;
+                owner.Behavior.NextAttackTime = TimeSource.GetTime(ConstantTable.ayn(234898) != 0) + owner.Behavior.AttackInterval;
             }
         }
     }

@@ -32,15 +32,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static StonerAttackKey fhk(int a)
+			public static StonerAttackKey FromValue(int a)
 			{
 				StonerAttackKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static StonerAttackKey FirstKey = fhk(ConstantTable.ayn(48170));
-			public static StonerAttackKey SecondKey = fhk(ConstantTable.ayn(48174));
+			public static StonerAttackKey FirstKey = FromValue(ConstantTable.ayn(48170));
+			public static StonerAttackKey SecondKey = FromValue(ConstantTable.ayn(48174));
 		}
 
 		/// 状態

@@ -32,15 +32,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static StonerSkillKey fgr(int a)
+			public static StonerSkillKey FromValue(int a)
 			{
 				StonerSkillKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static StonerSkillKey FirstKey = fgr(ConstantTable.ayn(48082));
-			public static StonerSkillKey SecondKey = fgr(ConstantTable.ayn(48086));
+			public static StonerSkillKey FirstKey = FromValue(ConstantTable.ayn(48082));
+			public static StonerSkillKey SecondKey = FromValue(ConstantTable.ayn(48086));
 		}
 
 		/// 状態

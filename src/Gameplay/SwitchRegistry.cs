@@ -76,16 +76,12 @@ namespace Gameplay
 			return actor;
 		}
 
-		public GameBase.Actor hrl(System.Type type, GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail, Object template = null) { return AddActor(type, owner, position, rotation, noCollisionFail, template); }
-		public GameBase.Actor CreateChild(System.Type type, GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail, Object template = null) { return AddActor(type, owner, position, rotation, noCollisionFail, template); }
-
 		public T Spawn<T>(GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail = false, Object template = null) where T : GameBase.Actor
 		{
 			return (T)AddActor(typeof(T), owner, position, rotation, noCollisionFail, template);
 		}
 
 		public T Spawn<T>(Vector3 position, Quaternion rotation, bool noCollisionFail) where T : GameBase.Actor { return Spawn<T>(null, position, rotation, noCollisionFail); }
-		public T hrl<T>(GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail, Object template = null) where T : GameBase.Actor { return Spawn<T>(owner, position, rotation, noCollisionFail, template); }
 		public T SpawnActor<T>(GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail = false, Object template = null) where T : GameBase.Actor { return Spawn<T>(owner, position, rotation, noCollisionFail, template); }
 		public GameBase.Actor CreateActor(System.Type type, GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail = false, Object template = null) { return AddActor(type, owner, position, rotation, noCollisionFail, template); }
 		public T CreateActor<T>(GameBase.Actor owner, Vector3 position, Quaternion rotation, bool noCollisionFail = false, Object template = null) where T : GameBase.Actor { return Spawn<T>(owner, position, rotation, noCollisionFail, template); }
@@ -95,7 +91,7 @@ namespace Gameplay
 		/// <summary>
 		/// Copies a prefab at the given place and adds a plain (non-actor) component of the given type.
 		/// </summary>
-		public Component hrl(System.Type type, Object prefab, Vector3 position, Quaternion rotation)
+		public Component SpawnComponent(System.Type type, Object prefab, Vector3 position, Quaternion rotation)
 		{
 			GameObject go = Object.Instantiate(prefab, position, rotation) as GameObject;
 			return go.AddComponent(type);
@@ -125,7 +121,6 @@ namespace Gameplay
 			return list;
 		}
 
-		public List<T> hrl<T>() where T : GameBase.Actor { return GetActors<T>(); }
 		public List<T> GetActorList<T>() where T : GameBase.Actor { return GetActors<T>(); }
 		public List<T> GetPawns<T>() where T : GameBase.Actor { return GetActors<T>(); }
 		public List<T> GetEntities<T>() where T : GameBase.Actor { return GetActors<T>(); }
@@ -151,7 +146,7 @@ namespace Gameplay
 		/// <summary>
 		/// The pawn of the player with this character id, or null.
 		/// </summary>
-		public GameBase.Pawn nvi(uint cid)
+		public GameBase.Pawn GetPawn(uint cid)
 		{
 			return GetActors<GameBase.Pawn>().Find(pawn => pawn.UseProperty.Cid == cid);
 		}
@@ -164,12 +159,10 @@ namespace Gameplay
 			return GetActors<GameBase.PlayerController>().Find(controller => controller.Cid == cid);
 		}
 
-		public GameBase.PlayerController hrl(uint cid) { return GetController(cid); }
-
 		/// <summary>
 		/// The weapons on the level made from the item type itemTypeId.
 		/// </summary>
-		public List<GameBase.Weapon> nvj(uint itemTypeId)
+		public List<GameBase.Weapon> GetWeaponsByItemType(uint itemTypeId)
 		{
 			return GetActors<GameBase.Weapon>().FindAll(weapon => weapon.ItemWeapon != null && (uint)weapon.ItemWeapon.ItemTypeId == itemTypeId);
 		}
@@ -179,19 +172,10 @@ namespace Gameplay
 			this.gamePlay = gamePlay;
 		}
 
-		public void hrl(GameBase.GamePlay gamePlay) { SetGamePlay(gamePlay); }
-
 		public GameBase.GamePlay GetGamePlay()
 		{
 			return gamePlay;
 		}
-
-		public GameBase.GamePlay GetInstance() { return GetGamePlay(); }
-		public GameBase.GamePlay GetOrCreate() { return GetGamePlay(); }
-		public GameBase.GamePlay GetPawnManager() { return GetGamePlay(); }
-		public GameBase.GamePlay mf { get { return GetGamePlay(); } }
-		public GameBase.GamePlay Instance { get { return GetGamePlay(); } }
-		public GameBase.GamePlay Singleton { get { return GetGamePlay(); } }
 
 		/// <summary>
 		/// The level's logic hosts (timers, counters, spawn points, zones, events).
@@ -201,12 +185,10 @@ namespace Gameplay
 			return switchCenter;
 		}
 
-		public GameBase.MapLogicSwitchCenter hrl() { return GetSwitchCenter(); }
 		public GameBase.MapLogicSwitchCenter GetLevel() { return GetSwitchCenter(); }
 		public GameBase.MapLogicSwitchCenter GetCurLevel() { return GetSwitchCenter(); }
 		public GameBase.MapLogicSwitchCenter GetObj() { return GetSwitchCenter(); }
 		public GameBase.MapLogicSwitchCenter Get() { return GetSwitchCenter(); }
-		public GameBase.MapLogicSwitchCenter HostFor() { return GetSwitchCenter(); }
 		public GameBase.KillingHost KillingHost { get { return GetSwitchCenter().KillingHost; } }
 		public GameBase.NpcSpawnPointHost NpcSpawnPointHost { get { return GetSwitchCenter().NpcSpawnPointHost; } }
 		public GameBase.MapLogicSwitchCenter GameWorld { get { return GetSwitchCenter(); } }
@@ -219,9 +201,6 @@ namespace Gameplay
 			get { return counter; }
 			set { counter = value; }
 		}
-
-		public void hrl(int monsterCount) { MonsterCount = monsterCount; }
-	
 
 		/// <summary>
 		/// Clears the level before another map is loaded into it: every NPC is torn down at once (no
@@ -237,7 +216,5 @@ namespace Gameplay
 			counter = 0;
 			isResetting = false;
 		}
-
-		public void hrm() { ResetLevel(); }
 	}
 }

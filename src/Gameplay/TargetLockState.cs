@@ -25,16 +25,16 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static TargetLockKey fdr(int a)
+			public static TargetLockKey FromValue(int a)
 			{
 				TargetLockKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static TargetLockKey FirstKey = fdr(ConstantTable.ayn(47706));
-			public static TargetLockKey SecondKey = fdr(ConstantTable.ayn(47710));
-			public static TargetLockKey ThirdKey = fdr(ConstantTable.ayn(47714));
+			public static TargetLockKey FirstKey = FromValue(ConstantTable.ayn(47706));
+			public static TargetLockKey SecondKey = FromValue(ConstantTable.ayn(47710));
+			public static TargetLockKey ThirdKey = FromValue(ConstantTable.ayn(47714));
 		}
 
 		/// モーション状態

@@ -32,15 +32,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static ThrowSkillKey fej(int a)
+			public static ThrowSkillKey FromValue(int a)
 			{
 				ThrowSkillKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static ThrowSkillKey FirstKey = fej(ConstantTable.ayn(47830));
-			public static ThrowSkillKey SecondKey = fej(ConstantTable.ayn(47834));
+			public static ThrowSkillKey FirstKey = FromValue(ConstantTable.ayn(47830));
+			public static ThrowSkillKey SecondKey = FromValue(ConstantTable.ayn(47834));
 		}
 
 		/// 状態

@@ -41,15 +41,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static ThunderSkillKey ffy(int a)
+			public static ThunderSkillKey FromValue(int a)
 			{
 				ThunderSkillKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static ThunderSkillKey FirstKey = ffy(ConstantTable.ayn(47998));
-			public static ThunderSkillKey SecondKey = ffy(ConstantTable.ayn(48002));
+			public static ThunderSkillKey FirstKey = FromValue(ConstantTable.ayn(47998));
+			public static ThunderSkillKey SecondKey = FromValue(ConstantTable.ayn(48002));
 		}
 
 		/// 状態

@@ -188,24 +188,18 @@ namespace Gameplay
         }
 
         public static float GetTime() { return GetTime(false); }
-        public static float hgs(bool real) { return GetTime(real); }
         public static float CurrentTime(bool real) { return GetTime(real); }
         public static float GetCurrentTime(bool real) { return GetTime(real); }
         public static float GetTimeSinceStartup(bool real) { return GetTime(real); }
         public static float WeaponTime(bool real) { return GetTime(real); }
-        public static float GetRealTime(bool real) { return GetTime(real); }
         public static float GetCurrentBattleTime(bool real) { return GetTime(real); }
-        public static float fightingTimeSinceLevelLoad(bool real) { return GetTime(real); }
 
         public static float GetDeltaTime() { return GetDeltaTime(false); }
-        public static float hgs() { return GetDeltaTime(false); }
-        public static float hgr(bool real) { return GetDeltaTime(real); }
         public static float DeltaTime(bool real) { return GetDeltaTime(real); }
         public static float WeaponDeltaTime(bool real) { return GetDeltaTime(real); }
         public static float CalculateDeltaTime(bool real) { return GetDeltaTime(real); }
         public static float CalculateRealDeltaTime() { return GetDeltaTime(true); }
         public static float GetFixedDeltaTime() { return GetFixedDeltaTime(false); }
-        public static float Evaluate(bool real) { return GetDeltaTime(real); }
 
         /// <summary>
         /// Stops game time and the engine until Resume.
@@ -237,10 +231,6 @@ namespace Gameplay
             UnityEngine.Time.timeScale = sScale;
         }
 
-        public static void nva() { Pause(); }
-        public static void nuy() { Pause(); }
-        public static void hgv() { Resume(); }
-
         /// <summary>
         /// Puts a scaled-time entry in the slot of its type: game time eases to scale over fadeIn,
         /// stays there for duration (until replaced when keep), and eases back over fadeOut. All
@@ -261,7 +251,6 @@ namespace Gameplay
         }
 
         public static void SetScaledTime(float duration, ScaledTimeType type, float scale, float fadeIn, float fadeOut, bool keep) { SetTimeScale(duration, type, scale, fadeIn, fadeOut, keep); }
-        public static void hgr(float duration, ScaledTimeType type, float scale, float fadeIn, float fadeOut, bool keep) { SetTimeScale(duration, type, scale, fadeIn, fadeOut, keep); }
 
         /// <summary>
         /// A named entry: game time eases to scale over durationMs milliseconds (and stays there when keep).

@@ -38,15 +38,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static StateKey fct(int a)
+			public static StateKey FromValue(int a)
 			{
 				StateKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static StateKey FirstKey = fct(ConstantTable.ayn(47450));
-			public static StateKey SecondKey = fct(ConstantTable.ayn(47454));
+			public static StateKey FirstKey = FromValue(ConstantTable.ayn(47450));
+			public static StateKey SecondKey = FromValue(ConstantTable.ayn(47454));
 		}
 
 		/// 状態

@@ -76,7 +76,7 @@ namespace Gameplay
         /// </summary>
         public bool IfCanShockAfterBolt()
         {
-            return ItemWeapon != null && ItemWeapon.PumpAm > 0 && !IsFirstFireDelay();
+            return ItemWeapon != null && ItemWeapon.PumpAm > 0 && !IsShotIntervalOver();
         }
 
         public override void OnPutDown()
@@ -86,22 +86,22 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// The first wait covers the combined delay from both hum calls; the bullet is marked as
+        /// The first wait covers the combined delay from both GetShotDelay calls; the bullet is marked as
         /// reloading for the whole sequence.
         /// </summary>
         private IEnumerator FireSequence()
         {
-            float delay = hum(true, 0) + hum(false, firstRepeatTime);
-            hur();
+            float delay = GetShotDelay(true, 0) + GetShotDelay(false, firstRepeatTime);
+            OnReloadStart();
             isReloadBullet = true;
             yield return new WaitForSeconds(delay);
 
-            // The reload step only runs if the main fire mode's idg check passes after the delay.
-            if (mCurWeapon.MainFireMode.idg())
+            // The reload step only runs if the main fire mode's IsContinuousReload check passes after the delay.
+            if (mCurWeapon.MainFireMode.IsContinuousReload())
             {
                 reloadTime = firstRepeatTime;
-                hum(reloadTime);
-                hun(true);
+                ScheduleNextShot(reloadTime);
+                SetFiring(true);
             }
             // Resets so the next burst starts fresh from its first bullet.
             firstRepeatTime = 0;
@@ -136,10 +136,10 @@ namespace Gameplay
             // real delay is time squared over timeScale... the real delay is time unchanged only
             // when timeScale is 1.
             yield return new WaitForSeconds(time * Time.timeScale);
-            // ick is lowered only for the duration of the call and restored afterwards.
-            ick -= 1;
-            __n742ef2bb209e9ea73760a276();
-            ick += 1;
+            // mAmmoPerShot is lowered only for the duration of the call and restored afterwards.
+            mAmmoPerShot -= 1;
+            FireShot();
+            mAmmoPerShot += 1;
         }
     }
 }

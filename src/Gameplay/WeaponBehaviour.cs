@@ -36,7 +36,7 @@ namespace Gameplay
             /// <summary>
             /// Wraps a raw table value.
             /// </summary>
-            public static WeaponPhase fvl(int a)
+            public static WeaponPhase FromValue(int a)
             {
                 WeaponPhase r;
                 r.value = (uint)a;
@@ -45,9 +45,9 @@ namespace Gameplay
             /// <summary>
             /// Ready is stored as 0, Firing as 1 and Reloading as 2.
             /// </summary>
-            public static WeaponPhase Ready = fvl(0);
-            public static WeaponPhase Firing = fvl(1);
-            public static WeaponPhase Reloading = fvl(2);
+            public static WeaponPhase Ready = FromValue(0);
+            public static WeaponPhase Firing = FromValue(1);
+            public static WeaponPhase Reloading = FromValue(2);
         }
     }
 }

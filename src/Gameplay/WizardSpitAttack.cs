@@ -59,7 +59,7 @@ using GameBase;
                 Vector3 aimPoint = target.GetPawn().CenterPosition + target.Behavior.Velocity * (targetDistance / flightTime);
                 Vector3 eyePosition = owner.GetPawn().GetEyePosition();
                 Vector3 aimDirection = aimPoint - eyePosition;
-                GameAI.AIWizProjectile projectile = owner.GetPawn().GameLevel.hrl<GameAI.AIWizProjectile>(owner.GetPawn(), eyePosition, Quaternion.identity, ConstantTable.ayn(235114) != 0, null);
+                GameAI.AIWizProjectile projectile = owner.GetPawn().GameLevel.Spawn<GameAI.AIWizProjectile>(owner.GetPawn(), eyePosition, Quaternion.identity, ConstantTable.ayn(235114) != 0, null);
                 projectile.SetParams(owner.GetAtk(), ConstantTable.nif(235118), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235122));
                 yield return new WaitForSeconds(ConstantTable.nif(235126));
             }
@@ -73,10 +73,10 @@ using GameBase;
                 // The rage animation entry is set with an empty secondary name.
                 owner.Behavior.ViewState.AnimSubName = string.Empty;
                 owner.Behavior.ViewState.AnimLoop = ConstantTable.ayn(235154) != 0;
-                owner.Status.gbv(StatId.Stat21, ConstantTable.ayn(235158) != 0);
+                owner.Status.SetBool(StatId.Stat21, ConstantTable.ayn(235158) != 0);
             }
             // The next-attack time is set whether or not rage was triggered.
-            owner.Behavior.NextActionTime = TimeSource.hgs(owner.IsMainPlayer()) + ConstantTable.nif(235162);
+            owner.Behavior.NextActionTime = TimeSource.GetTime(owner.IsMainPlayer()) + ConstantTable.nif(235162);
             attackFinished = ConstantTable.ayn(235166) != 0;
         }
 
@@ -91,7 +91,7 @@ using GameBase;
                 Vector3 aimPoint = target.GetPawn().CenterPosition + target.Behavior.Velocity * (targetDistance / flightTime);
                 Vector3 eyePosition = owner.GetPawn().GetEyePosition();
                 Vector3 aimDirection = aimPoint - eyePosition;
-                GameAI.AIWizProjectileBerserk berserkProjectile = owner.GetPawn().GameLevel.hrl<GameAI.AIWizProjectileBerserk>(owner.GetPawn(), eyePosition, Quaternion.identity, ConstantTable.ayn(235206) != 0, null);
+                GameAI.AIWizProjectileBerserk berserkProjectile = owner.GetPawn().GameLevel.Spawn<GameAI.AIWizProjectileBerserk>(owner.GetPawn(), eyePosition, Quaternion.identity, ConstantTable.ayn(235206) != 0, null);
                 berserkProjectile.SetParams(ConstantTable.nif(235210), ConstantTable.nif(235214), aimPoint, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235218));
             } else {
                 // The fallback burst re-reads the target each shot, so a change of target
@@ -103,7 +103,7 @@ using GameBase;
                     Vector3 fallbackAim = fallbackTarget.GetPawn().CenterPosition + fallbackTarget.Behavior.Velocity * (fallbackDistance / fallbackFlightTime);
                     Vector3 fallbackEye = owner.GetPawn().GetEyePosition();
                     Vector3 fallbackDirection = fallbackAim - fallbackEye;
-                    GameAI.AIWizProjectile fallbackProjectile = owner.GetPawn().GameLevel.hrl<GameAI.AIWizProjectile>(owner.GetPawn(), fallbackEye, Quaternion.identity, ConstantTable.ayn(235238) != 0, null);
+                    GameAI.AIWizProjectile fallbackProjectile = owner.GetPawn().GameLevel.Spawn<GameAI.AIWizProjectile>(owner.GetPawn(), fallbackEye, Quaternion.identity, ConstantTable.ayn(235238) != 0, null);
                     fallbackProjectile.SetParams(owner.GetAtk(), ConstantTable.nif(235242), fallbackAim, owner.GetPawn().Weapon.ItemWeapon.ItemTypeId, ConstantTable.nif(235246));
                     yield return new WaitForSeconds(ConstantTable.nif(235250));
                 }
@@ -111,7 +111,7 @@ using GameBase;
             // The counter advances after either branch, so berserk and burst shots alternate by
             // the modulo.
             wizard.SpitCounter = (wizard.SpitCounter + ConstantTable.ayn(235266)) % ConstantTable.ayn(235270);
-            owner.Behavior.NextActionTime = TimeSource.hgs(owner.IsMainPlayer()) + ConstantTable.nif(235274);
+            owner.Behavior.NextActionTime = TimeSource.GetTime(owner.IsMainPlayer()) + ConstantTable.nif(235274);
             attackFinished = ConstantTable.ayn(235278) != 0;
         }
     }

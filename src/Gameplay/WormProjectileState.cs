@@ -32,15 +32,15 @@ namespace Gameplay
 			/// <summary>
 			/// Wraps a raw table value.
 			/// </summary>
-			public static WormProjectileKey fim(int a)
+			public static WormProjectileKey FromValue(int a)
 			{
 				WormProjectileKey r;
 				r.value = (uint)a;
 				return r;
 			}
 
-			public static WormProjectileKey FirstKey = fim(ConstantTable.ayn(48338));
-			public static WormProjectileKey SecondKey = fim(ConstantTable.ayn(48342));
+			public static WormProjectileKey FirstKey = FromValue(ConstantTable.ayn(48338));
+			public static WormProjectileKey SecondKey = FromValue(ConstantTable.ayn(48342));
 		}
 
 		/// 状態

@@ -238,11 +238,6 @@ public class NetworkDispatcher
         GetInstance().SendPacket(packet);
     }
 
-    public static void iwz(IByteReader packet)
-    {
-        Send(packet);
-    }
-
     public void SendPacket(IByteReader packet)
     {
         ushort reply = (ushort)C2SClassManager.ParseRecvOp(packet.GetType());

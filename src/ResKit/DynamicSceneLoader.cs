@@ -136,7 +136,7 @@ namespace ResKit
                             total += urlList[i].Count;
                         }
                         LoadingProgressType loadingProgressType = mSceneType == SceneType.LocalGame ? LoadingProgressType.GameLoad : LoadingProgressType.UILoad;
-                        Gameplay.GameFlow.gpm().Trigger<OnLoadingProgressChanage>(
+                        Gameplay.GameFlow.GetEventCenter().Trigger<OnLoadingProgressChanage>(
                             loadingProgressType,
                             total > 0.0f ? curNum / total : 0.0f);
                     },
@@ -286,7 +286,7 @@ namespace ResKit
                 (progress) =>
                 {
                     LoadingProgressType loadingProgressType = mSceneType == SceneType.LocalGame ? LoadingProgressType.GameLoad : LoadingProgressType.UILoad;
-                    Gameplay.GameFlow.gpm().Trigger<OnLoadingProgressChanage>(
+                    Gameplay.GameFlow.GetEventCenter().Trigger<OnLoadingProgressChanage>(
                         loadingProgressType,
                         progress);
                 },
@@ -300,7 +300,7 @@ namespace ResKit
         static void Tick()
         {
             // Assumes mProgress was set by NotifySceneWWWDone before ticking began.
-            Gameplay.GameFlow.gpm().Trigger<OnLoadingProgressChanage>(mLoadingType, mProgress.progress);
+            Gameplay.GameFlow.GetEventCenter().Trigger<OnLoadingProgressChanage>(mLoadingType, mProgress.progress);
             if (mProgress.isDone)
             {
                 Ticker.EndTick(Tick);

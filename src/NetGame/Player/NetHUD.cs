@@ -145,13 +145,13 @@ namespace NetGame.Player
 				vector3.y = vector.y - vector2.y;
 				GUI.DrawTexture(new Rect(vector3.x - num2 / ConstantTable.GetFloat(93012), vector3.y - num2 / ConstantTable.GetFloat(93016), num2, num2), this.redCross);
 			}
-			if (CrosshairState.TranckTraceInfo.IsSet && CrosshairState.TranckTraceInfo.IsWork && CrosshairState.TranckTraceInfo.IsTracking)
+			if (CrosshairState.Instance.IsSet && CrosshairState.Instance.IsWork && CrosshairState.Instance.IsTracking)
 			{
-				Vector2 tracePosition = CrosshairState.TranckTraceInfo.tracePosition;
+				Vector2 tracePosition = CrosshairState.Instance.tracePosition;
 				tracePosition.y = Screen.height - tracePosition.y;
 				Texture texture;
 				float num3;
-				if (CrosshairState.TranckTraceInfo.HitEnemy)
+				if (CrosshairState.Instance.HitEnemy)
 				{
 					texture = this.crossToUse;
 					num3 = Screen.height * ConstantTable.GetFloat(93020);

@@ -219,7 +219,7 @@ namespace NetGame.Player
 			}
 			if (this.mInputResponser != null && this.ObservedTarget != null)
 			{
-				this.mInputResponser.UpdateCrossState(TimeSource.Evaluate(ConstantTable.GetInt(93060) != 0));
+				this.mInputResponser.UpdateCrossState(TimeSource.GetDeltaTime(ConstantTable.GetInt(93060) != 0));
 				// Mouse sensitivity scales with the camera FOV and is clamped to 0..1. For
 				// example, a FOV of 30 against a reference of 60 gives 0.5, so zooming in slows
 				// aiming.

@@ -213,7 +213,7 @@ namespace NetGame.Player
             serializer.Out(out serRotation).Out(out pitch).Out(out serCharMoveState).Out(out serPhyState);
             mSerRotation = serRotation;
             mRepPitch = pitch;
-            mRepTime = TimeSource.hgs(ConstantTable.ayn(93168) != 0);
+            mRepTime = TimeSource.GetTime(ConstantTable.ayn(93168) != 0);
             MoveParam.moveState = (CharMoveState)serCharMoveState;
             MoveParam.phyState = (PhysicsState)serPhyState;
 
@@ -363,7 +363,7 @@ namespace NetGame.Player
             mAdjustCrouchCurve = new AnimationCurve();
             int first = mAdjustCrouchCurve.AddKey(0.0f, standHeight);
             mAdjustCrouchCurve.AddKey(1.0f, crouchHeight);
-            mAdjustCrouchBeginTime = TimeSource.hgs(ConstantTable.ayn(93264) != 0);
+            mAdjustCrouchBeginTime = TimeSource.GetTime(ConstantTable.ayn(93264) != 0);
 
             UpdateControllerHeight();
         }
@@ -421,7 +421,7 @@ namespace NetGame.Player
 
         public override void ShowObj(bool show)
         {
-            pawnModel.iqp(show);
+            pawnModel.ShowBody(show);
 
             // Hiding a living pawn, as in first view, keeps it hittable. Raycasts are turned off
             // only when it is hidden while dead.
@@ -439,7 +439,7 @@ namespace NetGame.Player
             }
             base.IgnoreRaycast(ignore);
 			
-			pawnModel.iqq(ignore);
+			pawnModel.IgnoreRaycast(ignore);
 			
             //调整层级
             if (ignore)
@@ -510,8 +510,8 @@ namespace NetGame.Player
 
         protected void UpdateCameraHeight()
         {
-            float currentTime = TimeSource.hgs(ConstantTable.ayn(93340) != 0);
-            float deltaTime = TimeSource.hgr(ConstantTable.ayn(93344) != 0);
+            float currentTime = TimeSource.GetTime(ConstantTable.ayn(93340) != 0);
+            float deltaTime = TimeSource.GetDeltaTime(ConstantTable.ayn(93344) != 0);
             float blend;
 
             if (!mLanding)
@@ -567,7 +567,7 @@ namespace NetGame.Player
 
         protected void UpdateHeadSway()
         {
-            float deltaTime = TimeSource.hgr(ConstantTable.ayn(93428) != 0);
+            float deltaTime = TimeSource.GetDeltaTime(ConstantTable.ayn(93428) != 0);
             mPreShoot += mCurShoot * deltaTime;
 
             float damping = ConstantTable.nif(93432) - mAngleSpeed * deltaTime;
@@ -587,8 +587,8 @@ namespace NetGame.Player
 
         protected void UpdateMovement()
         {
-            float realtimeSinceStartup = TimeSource.hgs(ConstantTable.ayn(93476) != 0);
-            float timeDelta = TimeSource.hgr(ConstantTable.ayn(93480) != 0);
+            float realtimeSinceStartup = TimeSource.GetTime(ConstantTable.ayn(93476) != 0);
+            float timeDelta = TimeSource.GetDeltaTime(ConstantTable.ayn(93480) != 0);
 
             if (IsMainChar)
             {
@@ -664,7 +664,7 @@ namespace NetGame.Player
 
         protected void ApplyHitRagdoll(uint instigatorId, HitBoxPos pos, Vector3 dir, int weaponTypeId)
         {
-            RagdollData ragdoll = pawnModel.nwf();
+            RagdollData ragdoll = pawnModel.CreateRagdoll();
 
             ragdollObj = ragdoll.RagdollObj;
             EngineUtil.ChangeLayer(ragdollObj, LayerDefine.DRAG_RAGDOLL);
@@ -703,9 +703,9 @@ namespace NetGame.Player
 
         IEnumerator AddVerticalForceAtleast300Millisecond(Vector3 dir, Rigidbody r)
         {
-            float initTime = TimeSource.hgs(ConstantTable.ayn(237131) != 0);
+            float initTime = TimeSource.GetTime(ConstantTable.ayn(237131) != 0);
 
-            while ((TimeSource.hgs(ConstantTable.ayn(237143) != 0) - initTime) < 0.3f)
+            while ((TimeSource.GetTime(ConstantTable.ayn(237143) != 0) - initTime) < 0.3f)
             {
                 r.AddRelativeForce(dir, ForceMode.Impulse);
 
@@ -790,7 +790,7 @@ namespace NetGame.Player
 
         public override AnimEventHandler GetAnimEventHandler()
         {
-            return (pawnModel.nwe());
+            return (pawnModel.GetAnimEventHandler());
         }
 
         public override void PlayFire()
@@ -875,8 +875,8 @@ namespace NetGame.Player
 
         protected void SyncTransformState()
         {
-            float time = TimeSource.hgs(ConstantTable.ayn(93600) != 0);
-            float timeDelta = TimeSource.hgr(ConstantTable.ayn(93604) != 0);
+            float time = TimeSource.GetTime(ConstantTable.ayn(93600) != 0);
+            float timeDelta = TimeSource.GetDeltaTime(ConstantTable.ayn(93604) != 0);
 
             if (IsMainChar)
             {
@@ -972,7 +972,7 @@ namespace NetGame.Player
 
         private void MoveRepSimulate()
         {
-            float time = TimeSource.hgr(ConstantTable.ayn(93628) != 0);
+            float time = TimeSource.GetDeltaTime(ConstantTable.ayn(93628) != 0);
 
             // The loop ends when the delta is used up or the queue is empty. With an empty queue
             // the proxy stays where it is until new move data arrives.
@@ -1086,7 +1086,7 @@ namespace NetGame.Player
 
         public override void Tick()
         {
-            float deltaTime = TimeSource.hgr(ConstantTable.ayn(93684) != 0);
+            float deltaTime = TimeSource.GetDeltaTime(ConstantTable.ayn(93684) != 0);
 
             base.Tick();
 
@@ -1116,7 +1116,7 @@ namespace NetGame.Player
 
         public void SendSimulateMove(Vector3 vel, bool isJump)
         {
-            float currentTime = TimeSource.hgs(ConstantTable.ayn(93732) != 0);
+            float currentTime = TimeSource.GetTime(ConstantTable.ayn(93732) != 0);
             Vector3 tempv = new Vector3((int)(vel.x * ConstantTable.nif(93736)) / ConstantTable.nif(93740),
                 (int)(vel.y * ConstantTable.nif(93744)) / ConstantTable.nif(93748), (int)(vel.z * ConstantTable.nif(93752)) / ConstantTable.nif(93756));
 

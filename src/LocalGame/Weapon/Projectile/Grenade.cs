@@ -294,7 +294,7 @@ namespace LocalGame.Weapon.Projectile
                                 0,
                                 0
                               );
-                GameLevel.GetPawnManager().FireDamage(target.GetGameObject().transform, param);
+                GameLevel.GetGamePlay().FireDamage(target.GetGameObject().transform, param);
                 param.PushBack();
             }
         }

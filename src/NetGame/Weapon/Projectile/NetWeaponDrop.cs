@@ -140,7 +140,7 @@ namespace NetGame.Weapon.Projectile
 
         protected override void UpdateMotion(float deltaTime)
         {
-            float realTime = TimeSource.GetRealTime(
+            float realTime = TimeSource.GetTime(
                 ConstantTable.GetInt(98892) != 0
                 );
             base.UpdateMotion(deltaTime);

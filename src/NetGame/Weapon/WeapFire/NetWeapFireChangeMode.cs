@@ -196,7 +196,7 @@ namespace NetGame.Weapon.WeapFire
                     }
                     if (!GameBase.Weapon.IsSnipingRifleAutoFire)
                     {
-                        CrosshairState.DataCenter.IsAutomaticFire = true;
+                        CrosshairState.Instance.IsAutomaticFire = true;
                     }
                     // Alt fire must not happen before the main mode is ready again.
                     this.NextFireTime = Mathf.Max(this.NextFireTime, this.Weapon.MainFireMode.NextFireTime);
@@ -215,7 +215,7 @@ namespace NetGame.Weapon.WeapFire
                     // Automatic or auto-fire rifles drop the scope when firing stops.
                     if (!this.Weapon.IsSnipingRifleAutomatic && !GameBase.Weapon.IsSnipingRifleAutoFire)
                     {
-                        CrosshairState.DataCenter.IsAutomaticFire = false;
+                        CrosshairState.Instance.IsAutomaticFire = false;
                     }
                     else
                     {
