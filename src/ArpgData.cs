@@ -145,8 +145,8 @@ public class ConfigData
 		// are still saved.
 		if (GameContext.GetInstance() != null)
 		{
-			GameContext.GetInstance().azo	= 1;
-			GameContext.GetInstance().azn	= 0;
+			GameContext.GetInstance().g_EnergyRule	= 1;
+			GameContext.GetInstance().ShowVipInfo	= 0;
 
 			PlayerUpdatePacket dto						= new PlayerUpdatePacket();
 			dto.Count 							= 1;

@@ -268,7 +268,7 @@ public partial class CharacterArenaData
         // The outland comes from the last join result, so mRecentlyResult must be set before this
         // callback runs.
         param.OutlandId = mRecentlyResult.outlandId;
-        param.MainCid = GameContext.GetInstance().LastUpdateTick;
+        param.MainCid = GameContext.GetInstance().CharacterCid;
         GameFlow.GoToNextBattle(param);
     }
 

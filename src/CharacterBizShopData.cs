@@ -115,7 +115,7 @@ public class CharacterBizShopData
     }
 
     /// <summary>
-    /// Keeps entries whose item bsm matches any of the given orders and whose bsl is 1; each entry
+    /// Keeps entries whose item order matches any of the given orders and whose bsl is 1; each entry
     /// is added at most once because of the break.
     /// </summary>
     public List<ItemBizTemplate.ItemBizData> GetGreateValueData(List<ItemBizTemplate.ItemBizData> source, EEquipOrder[] _order)
@@ -125,7 +125,7 @@ public class CharacterBizShopData
         {
             for (int j = 0; j < _order.Length; j++)
             {
-                if (source[i].ItemData.bsm == (uint)_order[j])
+                if (source[i].ItemData.order == (uint)_order[j])
                 {
                     if (source[i].ItemData.bsl == 1)
                     {

@@ -43,7 +43,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             ChatType = chatType;
             Cid = node.mCid;
-            Name = GameContext.GetInstance().nmx(node.mCid);
+            Name = GameContext.GetInstance().getNameByCid(node.mCid);
             Text = StaticText.LoadString(StaticText.TextType.AirshipHelpRequest);
             // Rescue requests get an index 10 past the channel's last one, so they sort after the
             // messages already received.
@@ -51,13 +51,13 @@ public class CharacterChatData : ObNPMemberBase
             isNeedHelp = true;
             ShipId = node.mShipId;
             helpDefenceBtnInfo = string.Empty;
-            mVipLevel = GameContext.GetInstance().nmy(node.mCid);
+            mVipLevel = GameContext.GetInstance().GetVipLevelByCid(node.mCid);
 
         }
         //Gets whether the message is mytalk.
         public bool IsMyTalk()
         {
-            return (GameContext.GetInstance().bck == Cid);
+            return (GameContext.GetInstance().Cid == Cid);
         }
         public string SenderName
         {
@@ -75,7 +75,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             get
             {
-                return GameContext.GetInstance().nmx(ToCid);
+                return GameContext.GetInstance().getNameByCid(ToCid);
             }
         }
     }
@@ -137,10 +137,10 @@ public class CharacterChatData : ObNPMemberBase
     /// </summary>
     public void OnHelpAgreed(PlayerAirShipKillPacket packet)
     {
-        List<SPlayerInfoAirShipHelpNode> requests = GameContext.GetInstance().nnf();
+        List<SPlayerInfoAirShipHelpNode> requests = GameContext.GetInstance().GetHelpRequests();
         if (requests.Count > 0)
         {
-            GameContext.GetInstance().bpy(requests[0].mCid);
+            GameContext.GetInstance().RemoveHelpRequest(requests[0].mCid);
         }
         BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess));
         BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
@@ -198,9 +198,9 @@ public class CharacterChatData : ObNPMemberBase
     private void HandleOldApplication()
     {
         oldAssistantApplication.Clear();
-        if (GameContext.GetInstance().nnf().Count > 0)
+        if (GameContext.GetInstance().GetHelpRequests().Count > 0)
         {
-            foreach (var item in GameContext.GetInstance().nnf())
+            foreach (var item in GameContext.GetInstance().GetHelpRequests())
             {
                 oldAssistantApplication.Add(item);
                 oldAssistantApplicationCIDs.Add(item.mCid);
@@ -210,9 +210,9 @@ public class CharacterChatData : ObNPMemberBase
     private void HandleOldApplicationNew()
     {
         oldNewAssistantApplication.Clear();
-        if (GameContext.GetInstance().nni().Count > 0)
+        if (GameContext.GetInstance().GetNewHelpRequests().Count > 0)
         {
-            foreach (var item in GameContext.GetInstance().nni())
+            foreach (var item in GameContext.GetInstance().GetNewHelpRequests())
             {
                 oldNewAssistantApplication.Add(item);
                 oldAssistantApplicationCIDsNew.Add(item.mCid);
@@ -254,7 +254,7 @@ public class CharacterChatData : ObNPMemberBase
         {
             mLastMsgIndex[msg.ChatType] = msg.Index;
         }
-        GameContext.GetInstance().nmv(msg.ToCid);
+        GameContext.GetInstance().isContainsCid(msg.ToCid);
     }
 
     private List<Message> GetMessages(EChatType a)
@@ -520,19 +520,19 @@ public class CharacterChatData : ObNPMemberBase
         }
         else
         {
-            for (int ii = 0, n = GameContext.GetInstance().nnf().Count; ii < n; ii++)
+            for (int ii = 0, n = GameContext.GetInstance().GetHelpRequests().Count; ii < n; ii++)
             {
-                UInt32 cidToTest = GameContext.GetInstance().nnf()[ii].mCid;
+                UInt32 cidToTest = GameContext.GetInstance().GetHelpRequests()[ii].mCid;
                 if (oldAssistantApplicationCIDs.Contains(cidToTest))
                 {
-                    GameContext.GetInstance().bpy(cidToTest);
-                    // Stepping back the index and bound assumes bpy removes exactly that entry
+                    GameContext.GetInstance().RemoveHelpRequest(cidToTest);
+                    // Stepping back the index and bound assumes RemoveHelpRequest removes exactly that entry
                     // from the list being walked.
                     ii--;
                     n--;
                 }
             }
-            if (GameContext.GetInstance().nnf().Count > 0)
+            if (GameContext.GetInstance().GetHelpRequests().Count > 0)
             {
                 hasApplication = true;
                 HandleOldApplication();
@@ -549,18 +549,18 @@ public class CharacterChatData : ObNPMemberBase
         }
         else
         {
-            for (int ii = 0, n = GameContext.GetInstance().nni().Count; ii < n; ii++)
+            for (int ii = 0, n = GameContext.GetInstance().GetNewHelpRequests().Count; ii < n; ii++)
             {
-                UInt32 cidToTest = GameContext.GetInstance().nni()[ii].mCid;
+                UInt32 cidToTest = GameContext.GetInstance().GetNewHelpRequests()[ii].mCid;
                 if (oldAssistantApplicationCIDsNew.Contains(cidToTest))
                 {
-                    // Same assumption for bqa and the second request list.
-                    GameContext.GetInstance().bqa(cidToTest);
+                    // Same assumption for RemoveNewHelpRequest and the second request list.
+                    GameContext.GetInstance().RemoveNewHelpRequest(cidToTest);
                     ii--;
                     n--;
                 }
             }
-            if (GameContext.GetInstance().nni().Count > 0)
+            if (GameContext.GetInstance().GetNewHelpRequests().Count > 0)
             {
                 noHasApplication = true;
                 HandleOldApplicationNew();
@@ -701,7 +701,7 @@ public class CharacterChatData : ObNPMemberBase
             {
                 if (_cid == nullNameMessageList[i].Cid)
                 {
-                    nullNameMessageList[i].SenderName = GameContext.GetInstance().nmx(_cid);
+                    nullNameMessageList[i].SenderName = GameContext.GetInstance().getNameByCid(_cid);
                 }
             }
         }
@@ -711,7 +711,7 @@ public class CharacterChatData : ObNPMemberBase
             {
                 if (_cid == nullVIPLevelMessageList[i].Cid)
                 {
-                    nullVIPLevelMessageList[i].mVipLevel = GameContext.GetInstance().nmy(_cid);
+                    nullVIPLevelMessageList[i].mVipLevel = GameContext.GetInstance().GetVipLevelByCid(_cid);
                 }
             }
         }
@@ -742,18 +742,18 @@ public class CharacterChatData : ObNPMemberBase
         public uint cid;
         public void ChangeSelfName()
         {
-            selfToName.text = "[00c0ff]" + StaticText.LoadString(StaticText.TextType.ChatMe) + "[-]" + string.Format(StaticText.LoadString(StaticText.TextType.ChatSayTo), "[00ff00]" + GameContext.GetInstance().nmx(this.cid) + "[-]");
+            selfToName.text = "[00c0ff]" + StaticText.LoadString(StaticText.TextType.ChatMe) + "[-]" + string.Format(StaticText.LoadString(StaticText.TextType.ChatSayTo), "[00ff00]" + GameContext.GetInstance().getNameByCid(this.cid) + "[-]");
             name = selfToName.text;
             ChatItem.ControlPopPosition(selfToName, popGameObject);
         }
         public void ChangeCommonName()
         {
-            commonSenderName.text = "[00ff00]" + GameContext.GetInstance().nmx(this.cid) + "[-]";
+            commonSenderName.text = "[00ff00]" + GameContext.GetInstance().getNameByCid(this.cid) + "[-]";
             ChatItem.ControlPopPosition(commonSenderName, popGameObject);
         }
         public void ChangeGameHallCommonName()
         {
-            gameHallSenderName.text = GameContext.GetInstance().nmx(this.cid) + ":";
+            gameHallSenderName.text = GameContext.GetInstance().getNameByCid(this.cid) + ":";
         }
     }
 
@@ -766,7 +766,7 @@ public class CharacterChatData : ObNPMemberBase
         public void ResetVipLevelSprite()
         {
             VipIcon.gameObject.SetActive(true);
-            CSVData.CharVip.VipInfo vipData = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(GameContext.GetInstance().nmy(cid));
+            CSVData.CharVip.VipInfo vipData = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(GameContext.GetInstance().GetVipLevelByCid(cid));
             UITools.FillSprite(VipIcon, vipData.Icon);
         }
     }

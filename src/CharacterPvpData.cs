@@ -71,10 +71,10 @@ public class PvpPlayerInfo : IEndlessDataProvider
     {
         get {
             // A missing cache or one with FullCid zero counts as not loaded yet. When cid matches
-            // LastUpdateTick the value comes from the local character data instead of the cache.
+            // CharacterCid the value comes from the local character data instead of the cache.
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return GameContext.GetCharacterData().GetHeadShow();
                 }
@@ -97,7 +97,7 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return GameContext.GetCharacterData().CharacterName;
                 }
@@ -120,7 +120,7 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return MilitaryRankCsv.Instance.GetRankNameByExp(GameContext.GetCharacterData().MilitaryExp);
                 }
@@ -150,7 +150,7 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return GameContext.GetCharacterData().PvpExp.ToString();
                 }
@@ -173,10 +173,10 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                // This lookup is done again below whenever cid does not match LastUpdateTick.
+                // This lookup is done again below whenever cid does not match CharacterCid.
                 cache = GameContext.GetCharacterData().GetPlayerFullInfo(cid);
 
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return MilitaryRankCsv.Instance.GetRankIconByExp(GameContext.GetCharacterData().MilitaryExp);
                 }
@@ -198,7 +198,7 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return GameContext.GetCharacterData().GetVipLevel();
                 }
@@ -221,7 +221,7 @@ public class PvpPlayerInfo : IEndlessDataProvider
         {
             if (cache == null || cache.FullCid == 0)
             {
-                if (cid == GameContext.GetCharacterData().LastUpdateTick)
+                if (cid == GameContext.GetCharacterData().CharacterCid)
                 {
                     return CSVData.PvpArenaCsv.Instance.GetDataByExp(GameContext.GetCharacterData().PvpExp).rankName;
                 }
@@ -339,13 +339,13 @@ public class CharacterPvpData
     }
 
     /// <summary>
-    /// With cid zero the check uses LastUpdateTick as the local player's cid.
+    /// With cid zero the check uses CharacterCid as the local player's cid.
     /// </summary>
     public bool IsRoomOwner(uint cid = 0)
     {
         if (cid == 0)
         {
-            return GameContext.GetCharacterData().LastUpdateTick == roomOwnerCid;
+            return GameContext.GetCharacterData().CharacterCid == roomOwnerCid;
         }
 
         return cid == roomOwnerCid;
@@ -355,7 +355,7 @@ public class CharacterPvpData
     public ArenaLoginParam GetArenaLoginParam()
     {
         ArenaLoginParam param = new ArenaLoginParam();
-        param.cid = GameContext.GetCharacterData().LastUpdateTick;
+        param.cid = GameContext.GetCharacterData().CharacterCid;
         param.hash = this.RoomHash;
         param.roomId = this.roomId;
         return param;
@@ -421,7 +421,7 @@ public class CharacterPvpData
         if (cid == 0)
         {
             CharacterDataHub cm = GameContext.GetCharacterData();
-            cid = cm.LastUpdateTick;
+            cid = cm.CharacterCid;
         }
 
         for (uint i = 0; i < leftMember.Count; ++i)
@@ -645,13 +645,13 @@ public class CharacterPvpData
     /// </summary>
     public void BeginGame()
     {
-        if (roomOwnerCid == GameContext.GetCharacterData().LastUpdateTick)
+        if (roomOwnerCid == GameContext.GetCharacterData().CharacterCid)
         {
             ChatRequester.SendBeginPvpGameRequest(roomId);
         }
         else
         {
-            ChatRequester.SendArenaRoomReadyRequest(!IsPlayerBeReady(GameContext.GetCharacterData().LastUpdateTick));
+            ChatRequester.SendArenaRoomReadyRequest(!IsPlayerBeReady(GameContext.GetCharacterData().CharacterCid));
         }
     }
 

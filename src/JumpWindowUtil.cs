@@ -42,7 +42,7 @@ public class JumpWindowUtil
                     outlandType = outland.MapType;
                 }
                 // Computed before the unlock check, so it runs even when the map is locked.
-                GameContext.GetInstance().bft(outlandType);
+                GameContext.GetInstance().GetUnlockOutlandIdByMapType(outlandType);
                 //地图是否开启
                 if(Outland.Instance.IsMainMapOutlandUnlocked((int)param))
                 {
@@ -167,9 +167,9 @@ public class JumpWindowUtil
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //排行榜
                 PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar();
-                rankWindow.kmr = PKRankKey.RankType.ERankArena;
-                rankWindow.kms = PKRankKey.BtnType.EBtnRankMe;
-                rankWindow.kmy(rankWindow.kmr, rankWindow.kms);
+                rankWindow.CurrentRank = PKRankKey.RankType.ERankArena;
+                rankWindow.CurrentButton = PKRankKey.BtnType.EBtnRankMe;
+                rankWindow.SelectRank(rankWindow.CurrentRank, rankWindow.CurrentButton);
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_CoinExchange:

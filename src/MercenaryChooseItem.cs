@@ -32,9 +32,7 @@ public partial class MercenaryChooseItem : EndlessItem
         mEquip = equip;
 
         mChosenPetPos = BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos;
-        // GetEquipedAbstractEquipByPos is used as a bool here but returns an EquipItem in
-        // SendChangeMsg.
-        if (!GameContext.GetInstance().GetEquipedAbstractEquipByPos(mEquip.BagPos))
+        if (!GameContext.GetInstance().IsWornAtBagPos(mEquip.BagPos))
         {
             ClickToChoose.SetActive(true);
         }
@@ -43,7 +41,7 @@ public partial class MercenaryChooseItem : EndlessItem
             ClickToChoose.SetActive(false);
         }
 
-        EquipedBox.SetActive(GameContext.GetInstance().GetEquipedAbstractEquipByPos(mEquip.BagPos));
+        EquipedBox.SetActive(GameContext.GetInstance().IsWornAtBagPos(mEquip.BagPos));
         UpDataUI();
     }
 
@@ -71,7 +69,7 @@ public partial class MercenaryChooseItem : EndlessItem
             GameContext.GetInstance().CharacterSecondarySkillSet(mChosenPetPos);
 
         }
-        else if (GameContext.GetInstance().GetEquipedAbstractEquipByPos(mEquip.BagPos) && (uint)mChosenPetPos != mEquip.EquipPos)
+        else if (GameContext.GetInstance().IsWornAtBagPos(mEquip.BagPos) && (uint)mChosenPetPos != mEquip.EquipPos)
         {
             EquipItem equip1 = GameContext.GetInstance().GetEquipedAbstractEquipByPos(EEquipPos.PetPos1);
             EquipItem equip2 = GameContext.GetInstance().GetEquipedAbstractEquipByPos(EEquipPos.PetPos2);

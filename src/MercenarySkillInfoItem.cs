@@ -20,18 +20,18 @@ public class MercenarySkillInfoItem : MonoBehaviour
     public void ShowSkill(Gameplay.EquipItem item)
     {
         Gameplay.EquipmentItem info = item as Gameplay.EquipmentItem;
-        var mercenaryInfo = info.nmh();
+        var mercenaryInfo = info.GetMercenaryInfo();
 
-        labelSkillNameUp.text = info.nmj().Name;
-        labelSkillNameDown.text = info.nmk().Name;
+        labelSkillNameUp.text = info.GetFirstSkill().Name;
+        labelSkillNameDown.text = info.GetSecondSkill().Name;
 
-        labelDesUp.text = info.nmi();
-        labelDesDowm.text = info.bnf();
+        labelDesUp.text = info.GetPropertyDesc();
+        labelDesDowm.text = info.GetDesc();
 
         labelMercenaryName.text = mercenaryInfo.Name;
-        labelMercenaryLevel.text = item.bis().ToString();
+        labelMercenaryLevel.text = item.GetLv().ToString();
 
-        SetStarSprite(info.bit());
+        SetStarSprite(info.Star);
     }
 
     /// <summary>

@@ -30,17 +30,17 @@ public class MessageItem : EndlessItem, ObNPMemberBase
             // types, so a reused row can keep an older coin value.
             if (item.MessageType == (int)EMailType.E_MailType_Friend)
             {
-                FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), Gameplay.GameContext.GetInstance().nmx(item.Cid));
+                FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_help_others), Gameplay.GameContext.GetInstance().getNameByCid(item.Cid));
             }
             else
             {
                 if (item.HelpType == (int)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_ASK_FOR)
                 {
-                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_ask_for_help), Gameplay.GameContext.GetInstance().nmx(item.Cid));
+                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_ask_for_help), Gameplay.GameContext.GetInstance().getNameByCid(item.Cid));
                 }
                 else if (item.HelpType == (int)EMAIL_SUB_TYPE.EMAIL_SUB_TYPE_FRIEND_GIVE_ENERGY)
                 {
-                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_send_energy), Gameplay.GameContext.GetInstance().nmx(item.Cid));
+                    FriendName.text = string.Format(StaticText.LoadString(StaticText.TextType.mail_send_energy), Gameplay.GameContext.GetInstance().getNameByCid(item.Cid));
                 }
                 CoinText.text = item.mCoin.ToString();
             }
@@ -54,15 +54,15 @@ public class MessageItem : EndlessItem, ObNPMemberBase
     /// </summary>
     public void OnClickGetBtn()
     {
-        CSVData.CharLevelUpData charLevelUpData = CSVData.CharLevelUp.Instance.GetLevelData(Gameplay.GameContext.GetInstance().bav());
-        if (Gameplay.GameContext.GetInstance().bli >= charLevelUpData.MaxHelp)
+        CSVData.CharLevelUpData charLevelUpData = CSVData.CharLevelUp.Instance.GetLevelData(Gameplay.GameContext.GetInstance().GetLevel());
+        if (Gameplay.GameContext.GetInstance().AirShipHelpCount >= charLevelUpData.MaxHelp)
         {
             Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.get_helpCoin_limt));
         }
         else
         {
             // The check is strict, so landing exactly on CoinMax is still allowed.
-            if ((Gameplay.GameContext.GetInstance().nin() + Info.mCoin) > charLevelUpData.CoinMax)
+            if ((Gameplay.GameContext.GetInstance().GetCoinCount() + Info.mCoin) > charLevelUpData.CoinMax)
             {
                 Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.coinIsOverMax));
             }

@@ -43,7 +43,7 @@ public class NoEndRankItem : EndlessItem
 
 	#region method
 	/// <summary>
-	/// When kms is 0, mRank is zero-based and the first three rows get a rank icon. In the other
+	/// When CurrentButton is 0, mRank is zero-based and the first three rows get a rank icon. In the other
 	/// mode a negative mRank marks a last-week entry whose absolute value is already the one-based
 	/// rank; for example -2 shows "2" with rankIcon[1].
 	/// </summary>
@@ -57,7 +57,7 @@ public class NoEndRankItem : EndlessItem
             rankIcon[i].SetActive(false);          
         }
 
-        if (Gameplay.BehaviourLocator<Gameplay.PKRankKey, PKRankBhvr>.GetTaskProgressBar().kms == 0)
+        if (Gameplay.BehaviourLocator<Gameplay.PKRankKey, PKRankBhvr>.GetTaskProgressBar().CurrentButton == 0)
         {
             lastWeekScore.SetActive(false);
             if (tempIndex >= 0 && tempIndex < 3)
@@ -86,13 +86,13 @@ public class NoEndRankItem : EndlessItem
             if (item.mRankValue <= 0)
             {
 
-                if (item.mCid == Gameplay.GameContext.GetInstance().bck)
+                if (item.mCid == Gameplay.GameContext.GetInstance().Cid)
                 {
-                    historyScore.text = Gameplay.GameContext.GetInstance().njj().ToString();
+                    historyScore.text = Gameplay.GameContext.GetInstance().GetNoEndMaxKill().ToString();
                 }
                 else
                 {
-                    historyScore.text = Gameplay.GameContext.GetInstance().bol((uint)item.mCid, null).mNoEndScore.ToString();
+                    historyScore.text = Gameplay.GameContext.GetInstance().GetOtherPlayerInfo((uint)item.mCid, null).mNoEndScore.ToString();
                 }
             }
             else
@@ -164,7 +164,7 @@ public class NoEndRankItem : EndlessItem
             if ((uint)DateTimeUtil.GetServerUnixTimeNow() - startTime >= 60 * 60 * 24)
             {
                 remainTimeLabel.gameObject.SetActive(false);
-                if (Cid != Gameplay.GameContext.GetInstance().bck)
+                if (Cid != Gameplay.GameContext.GetInstance().Cid)
                 {
                     isCanSend.SetActive(false);
                     HasSend.SetActive(false);
@@ -221,12 +221,12 @@ public class NoEndRankItem : EndlessItem
     {
         if (goMakerSelf != null)
         {
-            if (Cid == Gameplay.GameContext.GetInstance().bck)
+            if (Cid == Gameplay.GameContext.GetInstance().Cid)
             {
                 goMakerSelf.SetActive(true);
-                // azo holds the player's own choice: 1 means accept energy, 2 means refuse (see
+                // g_EnergyRule holds the player's own choice: 1 means accept energy, 2 means refuse (see
                 // ReceiveEnergy and RefuceEnergy).
-                if (Gameplay.GameContext.GetInstance().azo == 1)
+                if (Gameplay.GameContext.GetInstance().g_EnergyRule == 1)
                 {
                     acceptEnergy.SetActive(true);
                     refuceEnergy.SetActive(false);
@@ -245,7 +245,7 @@ public class NoEndRankItem : EndlessItem
                 goMakerSelf.SetActive(false);
             }
         }
-        BaseData.PlayerFullInfo data = Gameplay.GameContext.GetInstance().nmw((uint)Cid);
+        BaseData.PlayerFullInfo data = Gameplay.GameContext.GetInstance().GetPlayerInfo((uint)Cid);
         if (data != null)
         {
             Name.text = data.mCName;
@@ -255,7 +255,7 @@ public class NoEndRankItem : EndlessItem
             }
             if (data.mainWeapon != null)
             {
-                UISystem.UITools.FillSprite(weaponIcon, data.mainWeapon.bie.bte);
+                UISystem.UITools.FillSprite(weaponIcon, data.mainWeapon.ItemBase.bte);
             }
             CSVData.CharVip.VipInfo vipInfo = CSVData.CharVip.Instance.GetVIPInfoByVipLevel(data.mVLevel);
             if (vipInfo != null)
@@ -269,28 +269,28 @@ public class NoEndRankItem : EndlessItem
         }
         else
         {
-            Gameplay.GameContext.GetInstance().boo((uint)Cid, Handler);
+            Gameplay.GameContext.GetInstance().GetOtherPlayerInfo((uint)Cid, Handler);
         }
 
 
-        if (Gameplay.GameContext.GetInstance().bdr() != null)
+        if (Gameplay.GameContext.GetInstance().GetSeverDataContainer() != null)
         {
             // The gift state is set for other players found in this dictionary; for rows not in it
             // the countdown and send buttons are cleared.
-            if(Gameplay.GameContext.GetInstance().bdr().bly().ContainsKey((uint)Cid))
+            if(Gameplay.GameContext.GetInstance().GetSeverDataContainer().GetFriends().ContainsKey((uint)Cid))
             {
 
-                if(Cid != Gameplay.GameContext.GetInstance().bck)
+                if(Cid != Gameplay.GameContext.GetInstance().Cid)
                 {
-                    isReceive = Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].mIsGiveEnergy;
-                    if (Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].mIsGiveEnergy)
+                    isReceive = Gameplay.GameContext.GetInstance().GetSeverDataContainer().GetFriends()[(uint)Cid].mIsGiveEnergy;
+                    if (Gameplay.GameContext.GetInstance().GetSeverDataContainer().GetFriends()[(uint)Cid].mIsGiveEnergy)
                     {
                         refuceEnergy.SetActive(false);
                         acceptEnergy.SetActive(true);
-                        startTime = Gameplay.GameContext.GetInstance().bdr().bly()[(uint)Cid].energyRemainTime;
-                        // nly decides whether energy can still be sent to this player; otherwise
+                        startTime = Gameplay.GameContext.GetInstance().GetSeverDataContainer().GetFriends()[(uint)Cid].energyRemainTime;
+                        // IsFriend decides whether energy can still be sent to this player; otherwise
                         // the row shows it as already sent.
-                        if (Gameplay.GameContext.GetInstance().nly((uint)Cid))
+                        if (Gameplay.GameContext.GetInstance().IsFriend((uint)Cid))
                         {
                             isCanSend.SetActive(true);
                             HasSend.SetActive(false);
@@ -313,7 +313,7 @@ public class NoEndRankItem : EndlessItem
             {
                 isReceive = false;
                 remainTimeLabel.gameObject.SetActive(false);
-                if (Cid != Gameplay.GameContext.GetInstance().bck)
+                if (Cid != Gameplay.GameContext.GetInstance().Cid)
                 {
                     isCanSend.SetActive(false);
                     HasSend.SetActive(false);
@@ -333,7 +333,7 @@ public class NoEndRankItem : EndlessItem
     /// </summary>
     public void OnClickGiveBtn()
     {
-        if (Gameplay.GameContext.GetInstance().blh >= 50)
+        if (Gameplay.GameContext.GetInstance().SendEnergyToday >= 50)
         {
             Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.thisFriendHave50Energy));
         }
@@ -360,9 +360,9 @@ public class NoEndRankItem : EndlessItem
     }
     public void ReceiveEnergy()
     {
-        if(Cid == Gameplay.GameContext.GetInstance().bck)
+        if(Cid == Gameplay.GameContext.GetInstance().Cid)
         {
-            Gameplay.GameContext.GetInstance().azo = 1;
+            Gameplay.GameContext.GetInstance().g_EnergyRule = 1;
             refuceEnergy.SetActive(false);
             acceptEnergy.SetActive(true);
         }        
@@ -373,19 +373,19 @@ public class NoEndRankItem : EndlessItem
     }
     public void RefuceEnergy()
     {
-        if (Cid == Gameplay.GameContext.GetInstance().bck)
+        if (Cid == Gameplay.GameContext.GetInstance().Cid)
         {
-            Gameplay.GameContext.GetInstance().azo = 2;
+            Gameplay.GameContext.GetInstance().g_EnergyRule = 2;
             refuceEnergy.SetActive(true);
             acceptEnergy.SetActive(false);
         }
     }
     public void RefreshWeapon()
     {
-        var _weapon = Gameplay.GameContext.GetInstance().beb(EEquipPos.EQUIP_POS_WEAPON);
+        var _weapon = Gameplay.GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EQUIP_POS_WEAPON);
         if(_weapon != null)
         {
-            UISystem.UITools.FillSprite(weaponIcon, _weapon.bie.bte);
+            UISystem.UITools.FillSprite(weaponIcon, _weapon.ItemBase.bte);
         }
         
     }

@@ -50,7 +50,7 @@ public class NoEndTotalRewardItem : EndlessItem
         int MaxNum = ItemIcon.Count > node.info.Count ? node.info.Count : ItemIcon.Count;
         for (int i = 0, max = MaxNum; i < max; i++)
         {
-            Gameplay.EquipItem item = Gameplay.EquipItem.biu(node.info[i].mUlid);
+            Gameplay.EquipItem item = Gameplay.EquipItem.GetEquipItemDataByULID(node.info[i].mUlid);
             if (item != null)
             {
                 Item[i].SetEquip(item, node.info[i].mCount);

@@ -14,7 +14,7 @@ public class OpenedWinItem : MonoBehaviour,ObNPMemberBase
     public Gameplay.EquipItem ItemInfo;
 
     /// <summary>
-    /// ulid gives the star level for the first item type. The other types use the item's own bsr
+    /// ulid gives the star level for the first item type. The other types use the item's own starLev
     /// for both the frame and the name colour.
     /// </summary>
     public void SetEquip(Gameplay.EquipItem item, uint ulid)
@@ -24,31 +24,31 @@ public class OpenedWinItem : MonoBehaviour,ObNPMemberBase
             return;
         }
         ItemInfo = item;
-        AddsLabel.text = item.bio.ToString();
-        ItemNameLabel.text = item.bie.btn();
+        AddsLabel.text = item.Count.ToString();
+        ItemNameLabel.text = item.ItemBase.Name();
 
-        UISystem.UITools.FillSprite(ItemIcon,item.bie.btd);
-        if (item.bie.bsl == Gameplay.ConstantTable.ayn(122480))
+        UISystem.UITools.FillSprite(ItemIcon,item.ItemBase.btd);
+        if (item.ItemBase.bsl == Gameplay.ConstantTable.ayn(122480))
         {
             UISystem.UITools.FillSprite(ColorSprite, ConvertStarLvToPic(ConvertToRealStar(ItemTypeUtil.GetStarByItemULid(ulid))));
             Grade.gameObject.SetActive(true);
-            UISystem.UITools.FillSprite(Grade, item.bie.nnt());
+            UISystem.UITools.FillSprite(Grade, item.ItemBase.GetGradeSprite());
             ItemNameLabel.color = ConvertColor(ConvertToRealStar(ItemTypeUtil.GetStarByItemULid(ulid)));
-            ItemLevel.text = item.bie.nns();
+            ItemLevel.text = item.ItemBase.nns();
         }
-        else if (item.bie.bsl == Gameplay.ConstantTable.ayn(122488))
+        else if (item.ItemBase.bsl == Gameplay.ConstantTable.ayn(122488))
         {
             Grade.gameObject.SetActive(false);
-            UISystem.UITools.FillSprite(ColorSprite, ConvertStarLvToPic(item.bie.bsr));
-            ItemNameLabel.color = ConvertColor(item.bie.bsr);
-            ItemLevel.text = item.bie.btn();
+            UISystem.UITools.FillSprite(ColorSprite, ConvertStarLvToPic(item.ItemBase.starLev));
+            ItemNameLabel.color = ConvertColor(item.ItemBase.starLev);
+            ItemLevel.text = item.ItemBase.Name();
         }
         else
         {
             Grade.gameObject.SetActive(false);
-            UISystem.UITools.FillSprite(ColorSprite, ConvertStarLvToPic(item.bie.bsr));
-            ItemNameLabel.color = ConvertColor(item.bie.bsr);
-            ItemLevel.text = item.bie.nnu();
+            UISystem.UITools.FillSprite(ColorSprite, ConvertStarLvToPic(item.ItemBase.starLev));
+            ItemNameLabel.color = ConvertColor(item.ItemBase.starLev);
+            ItemLevel.text = item.ItemBase.nnu();
         }
     }
 

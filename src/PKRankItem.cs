@@ -219,7 +219,7 @@ public class PKRankItem : EndlessItem {
 
 		// 赠送体力
 		//向朋友赠送体力
-		if(GameContext.GetInstance().count >= 20){
+		if(GameContext.GetInstance().SendEnergyToday >= 20){
 			BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessage(StaticText.LoadString(StaticText.TextType.GiveEnergyLimit));
 		}else  {
 			ChatRequester.Request_EnergyOnFriend(rankData.mCid);

@@ -200,7 +200,7 @@ namespace Game.Tests
             play.AchieveCenter.Start();
             play.OutlandFailed();
             Assert.True(Until(() => Open<TaskOverFailView>()));
-            Assert.Equal(0, Hub.nje(2001));
+            Assert.Equal(0, Hub.GetOutlandStarBits(2001));
             Input("click TaskOverFailBhvr/OnConfirm");
             SwitchCalledBack();
 
@@ -219,7 +219,7 @@ namespace Game.Tests
                 bits |= play.AchieveCenter.IsAchieved((GamePlayAchieve.AchievePos)i) ? 1 << i : 0;
             }
             Assert.True(Until(() => Open<TaskOverMainMapView>()));
-            Assert.True(Until(() => Hub.nje(2001) == bits));
+            Assert.True(Until(() => Hub.GetOutlandStarBits(2001) == bits));
             Assert.Equal(1, bits);
             Input("click TaskOverMainMapBhvr/OnConfirm");
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);

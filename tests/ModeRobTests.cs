@@ -53,10 +53,10 @@ namespace Game.Tests
                 Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Friends.Count == 1));
                 bob.Send(new PlayerAirShipStateAckPacket());
                 bob.Send(new PlayerAirShipAckPacket());
-                Assert.True(bob.Pump(() => GameContext.GetInstance().nnf().Count == 1));
+                Assert.True(bob.Pump(() => GameContext.GetInstance().GetHelpRequests().Count == 1));
             }
             Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnHelpDefence");
-            Assert.True(Until(() => GameContext.GetInstance().nnf().Count == 0));
+            Assert.True(Until(() => GameContext.GetInstance().GetHelpRequests().Count == 0));
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
         }
 

@@ -135,7 +135,7 @@ namespace Game.Tests
                 int winner, count, kills, deaths, respawns, feats, rankExp, danPoints;
                 uint cid;
                 settle.Out(out winner).Out(out count).Out(out cid).Out(out kills).Out(out deaths).Out(out respawns);
-                Assert.Equal((0, 2, GameContext.GetCharacterData().LastUpdateTick, 50, 0, 0), (winner, count, cid, kills, deaths, respawns));
+                Assert.Equal((0, 2, GameContext.GetCharacterData().CharacterCid, 50, 0, 0), (winner, count, cid, kills, deaths, respawns));
                 settle.Out(out cid).Out(out kills).Out(out deaths).Out(out respawns).Out(out feats).Out(out rankExp).Out(out danPoints);
                 Assert.Equal((OtherCid, 0, 50, 49, 0, -20, -20), (cid, kills, deaths, respawns, feats, rankExp, danPoints));
                 // The game client reads the winning camp; its loop over the player records starts
@@ -177,7 +177,7 @@ namespace Game.Tests
                 Assert.True(bob.Pump(() => bob.Arena != null && pvp.RoomHash == bob.Arena.Color));
                 Arena = new ArenaServer.Server(RepoData, bob.Arena.Index, (int)pvp.OutlandId);
                 Assert.Equal(new LevelInfo(LevelType.VostokBigMap, "depot"), SwitchCalledBack());
-                uint bobCid = pvp.GetLeftMembers().Values.Concat(pvp.GetRightMembers().Values).Single(p => p.IsUsing && p.cid != GameContext.GetCharacterData().LastUpdateTick).cid;
+                uint bobCid = pvp.GetLeftMembers().Values.Concat(pvp.GetRightMembers().Values).Single(p => p.IsUsing && p.cid != GameContext.GetCharacterData().CharacterCid).cid;
                 using (TestClient other = new TestClient(bob.Arena.Color, pvp.roomId, bobCid))
                 {
                     Assert.Equal(bobCid, Battle(GameFlow.GetNetGameLevel()).theirs.Cid);

@@ -172,7 +172,7 @@ namespace CSVData
                 }
 
                 // ItemData may be null when the item table has no such type id; callers that read
-                // bsm or bsl then throw.
+                // order or bsl then throw.
                 data.ItemData = ItemBaseCsv.Instance.GetItemData(data.ItemTypeId);
                 mDic.Add(data.BizIndex, data);
             }
@@ -187,7 +187,7 @@ namespace CSVData
             List<ItemBizData> data = new List<ItemBizData>();
             foreach (var item in mDic.Values)
             {
-                if (item.ItemData.bsm == (uint)EEquipOrder.EEO_Head)
+                if (item.ItemData.order == (uint)EEquipOrder.EEO_Head)
                 {
                     data.Add(item);
                 }
@@ -277,7 +277,7 @@ namespace CSVData
                 {
                     for (int i = 0; i < _order.Length; ++i)
                     {
-                        if (customer.ItemData.bsm == (uint)_order[i] && customer.ItemData.bsl == 4)
+                        if (customer.ItemData.order == (uint)_order[i] && customer.ItemData.bsl == 4)
                         {
                             ShopItems.Add(customer);
                             break;

@@ -198,8 +198,8 @@ namespace Gameplay
         private int mStepCount;
         private NpcStepUnlimitedModeCsv()
         {
-            base.bsi = StringTable.ays(13206);
-            bsg = CSVData.ECSVType.NpcStepUnlimitedMode;
+            base.mTableName = StringTable.ays(13206);
+            mCsvType = CSVData.ECSVType.NpcStepUnlimitedMode;
         }
 
         public static NpcStepUnlimitedModeCsv Instance
@@ -222,7 +222,7 @@ namespace Gameplay
         private void Load()
         {
             mDataDic = new System.Collections.Generic.Dictionary<int, CSVData.NpcStepUnlimitedModeData>();
-            CSVTable table = CSVTableBundle.Load(bsi);
+            CSVTable table = CSVTableBundle.Load(mTableName);
             foreach (CSVTable.RowData row in table.Records)
             {
                 CSVData.NpcStepUnlimitedModeData data = new CSVData.NpcStepUnlimitedModeData();

@@ -111,7 +111,7 @@ namespace GameAI
 
         protected override ItemKind GetMoveMode()
         {
-            return ItemKind.dwt;
+            return ItemKind.BossStoner;
         }
 
         protected override string GetHeadBoneName()

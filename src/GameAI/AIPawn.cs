@@ -723,7 +723,7 @@ namespace GameAI
         }
         public void LateUpdate()
         {
-            if (GameLevel.GetGamePlay().OutlandInfo.guh())
+            if (GameLevel.GetGamePlay().OutlandInfo.IsPassed)
                 return;
             base.LateUpdate();
         }
@@ -807,7 +807,7 @@ namespace GameAI
                     return true;
                 }
             }
-            if (GameLevel.GetGamePlay().OutlandInfo.guh())
+            if (GameLevel.GetGamePlay().OutlandInfo.IsPassed)
                 return true;
             return false;
         }
@@ -929,7 +929,7 @@ namespace GameAI
                     // also set a positive DeltaDamage.
                     int deltacount = (int)(CurDamage / DeltaDamage);
                     //NPC击杀奖励系数
-                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetGamePlay().OutlandInfo.gud());
+                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(GameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
                     if (deltacount > 0)
                     {
                         GameBase.GameStatistic.Instance.AddStatGain(GameBase.StatGainType.Wave, (int)(ScorePerDelta * deltacount * outlandData.ScoreRate));
@@ -1014,7 +1014,7 @@ namespace GameAI
             // one the death finishes normally.
             if(LastDamage.AttackWeapon != null && ((AttackerType.Shoot == LastDamage.AttackerType && LastDamage.AttackWeapon != null && LastShotAllowed
                 && HitBoxPos.Head == LastDamage.DamageHitBoxPos && IsWeaponInScope(LastDamage.AttackWeapon))
-                || mLastShotCallback != null || (NpcData.NpcId == 8 && GamePlay.Instance.OutlandInfo.gud() == 5)))
+                || mLastShotCallback != null || (NpcData.NpcId == 8 && GamePlay.Instance.OutlandInfo.GetOutlandID() == 5)))
             {
                 PlayLastShot(mLastShotCallback);
                 // The callback is cleared after use so a later death presentation does not fire it
@@ -1160,7 +1160,7 @@ namespace GameAI
                 CSVData.NPCTemplateData _NPCTemplateData = CSVData.NPCTemplate.Instance.GetNpcById(data.NpcId);
                 if (_NPCTemplateData != null)
                 {
-                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(gameLevel.GetGamePlay().OutlandInfo.gud());
+                    CSVData.OutlandData outlandData = CSVData.Outland.Instance.GetOutlandDataById(gameLevel.GetGamePlay().OutlandInfo.GetOutlandID());
                     gameLevel.GetGamePlay().MaxScore += (int)(_NPCTemplateData.MaxScore * outlandData.ScoreRate);
                     IsSpawnNearPlayer = outlandData.IsSpawnNearPlayer;
                 }

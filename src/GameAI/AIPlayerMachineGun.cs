@@ -90,7 +90,7 @@ namespace GameAI
 
         protected override ItemKind GetMoveMode()
         {
-            return ItemKind.dwk;
+            return ItemKind.MachineGun;
         }
 
         /// <summary>

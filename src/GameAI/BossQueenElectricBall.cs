@@ -88,7 +88,7 @@ namespace GameAI
                     // lookup always assigns dis.
                     float dis = ConstantTable.nif(231562);
                     //最近目标
-                    Entity2 target = AgentTracker.dxy(Position, Team, out dis);
+                    Entity2 target = AgentTracker.FindNearestEnemy(Position, Team, out dis);
                     // Bursts once the nearest opponent is within the trigger range set from the
                     // table in InitStats. The break ends tracking, so dostrike runs at most once
                     // from this loop.

@@ -80,7 +80,7 @@ namespace GameAI
 
         protected override ItemKind GetMoveMode()
         {
-            return ItemKind.dwq;
+            return ItemKind.BossWorm;
         }
 
         //脑袋位置

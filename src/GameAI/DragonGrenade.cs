@@ -178,7 +178,7 @@ namespace GameAI
             
             if(pawn != null){
                 float dis = MathConsts.FarAwayDistance ;
-                Entity2 minDisTarget = AgentTracker.dxy (this.Position, pawn.Team, out dis);
+                Entity2 minDisTarget = AgentTracker.FindNearestEnemy (this.Position, pawn.Team, out dis);
                 if(minDisTarget !=null){
                     // Proximity fuse: detonates when the nearest agent found for the instigator's
                     // team is closer than 2 units.

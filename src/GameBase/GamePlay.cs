@@ -1304,9 +1304,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.GetInstance().njk().MercenaryAlive1)
+                        if (!GameContext.GetInstance().GetLastOutlandState().MercenaryAlive1)
                         {
-                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().GetLastOutlandState().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1318,9 +1318,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.GetInstance().njk().MercenaryAlive2)
+                        if (!GameContext.GetInstance().GetLastOutlandState().MercenaryAlive2)
                         {
-                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().GetLastOutlandState().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1334,9 +1334,9 @@ namespace GameBase
                 {
                     if (OutlandInfo.OutlandID == EnumOutland.TrainBattle)
                     {
-                        if (!GameContext.GetInstance().njk().MercenaryAlive3)
+                        if (!GameContext.GetInstance().GetLastOutlandState().MercenaryAlive3)
                         {
-                            if (GameContext.GetInstance().njk().OutlandId > EnumOutland.FairyLand)
+                            if (GameContext.GetInstance().GetLastOutlandState().OutlandId > EnumOutland.FairyLand)
                             {
                                 continue;
                             }
@@ -1385,7 +1385,7 @@ namespace GameBase
 
         public AIPerformer[] CreatePerformers()
         {
-            AgentTracker.dxy(true);
+            AgentTracker.SetEnabled(true);
 
             AIPerformer.AIPerformerType[] pAIPerformerType =
     {

@@ -328,7 +328,7 @@ namespace GameBase
             base.Do();
             if (GamePlay.Instance != null)
             {
-                if (GamePlay.Instance.OutlandInfo.IsVisible())
+                if (GamePlay.Instance.OutlandInfo.IsSkipGuide)
                 {
                     GameLevel.GetCurLevel().SimpleEventHost.InjectSimpleEvent<TraningStateFinishEvent>(new object[] { (ETrainState)mState });
                     return;
@@ -395,7 +395,7 @@ namespace GameBase
             GamePlay curLevel = GamePlay.Instance;
             if (curLevel != null)
             {
-                if (curLevel.OutlandInfo.IsVisible())
+                if (curLevel.OutlandInfo.IsSkipGuide)
                 {
                     return;
                 }
@@ -609,7 +609,7 @@ namespace GameBase
             GamePlay curLevel = GamePlay.Instance;
             if (curLevel != null)
             {
-                if (curLevel.OutlandInfo.IsVisible())
+                if (curLevel.OutlandInfo.IsSkipGuide)
                 {
                     GameLevel.GetCurLevel().SimpleEventHost.InjectSimpleEvent<StoryFinishEvent>(new object[] { mGroupId });
                     return;
@@ -776,7 +776,7 @@ namespace GameBase
             GamePlay curLevel = GamePlay.Instance;
             if (curLevel != null)
             {
-                if (curLevel.OutlandInfo.IsVisible())
+                if (curLevel.OutlandInfo.IsSkipGuide)
                 {
                     return;
                 }
@@ -1027,7 +1027,7 @@ namespace GameBase
             GamePlay curLevel = GamePlay.Instance;
             if (curLevel != null)
             {
-                if (curLevel.OutlandInfo.IsVisible())
+                if (curLevel.OutlandInfo.IsSkipGuide)
                 {
                     return;
                 }

@@ -103,7 +103,7 @@ namespace GamePlayAchieve
                 byte singleStarInitBits = 0;
                 var curArchiveInfo = GameContext.LoadCharacterData(gamePlay.BaseInfo.MainCid);
                 if (curArchiveInfo != null)
-                    singleStarInitBits = curArchiveInfo.bdr().nje(outlandId);
+                    singleStarInitBits = curArchiveInfo.GetSeverDataContainer().GetOutlandStarBits(outlandId);
 
                 // The level data must list at least as many achieve ids as there are slots, or the
                 // indexing below throws.

@@ -269,7 +269,7 @@ namespace Gameplay
             if (target == null)
             {
                 float distance;
-                Entity2 nearest = AgentTracker.dxy(owner.GetPosition(), pawn.Team, out distance);
+                Entity2 nearest = AgentTracker.FindNearestEnemy(owner.GetPosition(), pawn.Team, out distance);
                 if (nearest != null && distance <= Vision.VisibleRange && InViewCone(nearest))
                 {
                     target = nearest;

@@ -9,7 +9,7 @@ namespace Gameplay{
     public sealed partial class CharacterDataHub : ObClassBase{
 
         
-        public uint LastUpdateTick;
+        public uint CharacterCid;
 
         private InventoryData mInventoryMgr = new InventoryData();
         private EquipStore mEquipStoreMgr = new EquipStore();
@@ -94,12 +94,11 @@ namespace Gameplay{
         /// 1 while the energy gift rule of the rank lists is on; the rank cells switch it.
         /// </summary>
         public int g_EnergyRule;
-        public int azo { get { return g_EnergyRule; } set { g_EnergyRule = value; } }
 
         /// <summary>
         /// 1 while the player shows the VIP info to others (the server's mIsShowVipInfo).
         /// </summary>
-        public int azn { get { return mBaseInfoEx.mIsShowVipInfo; } set { mBaseInfoEx.mIsShowVipInfo = (byte)value; } }
+        public int ShowVipInfo { get { return mBaseInfoEx.mIsShowVipInfo; } set { mBaseInfoEx.mIsShowVipInfo = (byte)value; } }
 
         /// <summary>
         /// The player-info section the hunting mode reports its exit under.
@@ -178,8 +177,7 @@ namespace Gameplay{
 
         // ---- who the character is ----
 
-        public uint Cid { get { return LastUpdateTick; } }
-        public uint bck { get { return Cid; } }
+        public uint Cid { get { return CharacterCid; } }
         public uint CharID { get { return Cid; } }
 
         public string CharacterName { get { return mInventoryMgr.Nickname; } }
@@ -195,7 +193,6 @@ namespace Gameplay{
         public bool VipIsOpen { get { return IsVip; } }
 
         public uint GetLevel() { return (uint)mInventoryMgr.Level; }
-        public uint bav() { return GetLevel(); }
         public int GetCurUnlockHeroLevel() { return mInventoryMgr.Level; }
 
         /// <summary>
@@ -207,7 +204,7 @@ namespace Gameplay{
         /// <summary>
         /// Best endless-mode result.
         /// </summary>
-        public uint njj() { return mBaseInfo.mNoEndMaxKill; }
+        public uint GetNoEndMaxKill() { return mBaseInfo.mNoEndMaxKill; }
 
         /// <summary>
         /// Icon of the head the character wears.
@@ -221,7 +218,7 @@ namespace Gameplay{
         /// <summary>
         /// Coins the character holds.
         /// </summary>
-        public uint nin() { return mInventoryMgr.Coin; }
+        public uint GetCoinCount() { return mInventoryMgr.Coin; }
 
         /// <summary>
         /// Icon of the head frame the character wears.
@@ -293,20 +290,18 @@ namespace Gameplay{
         /// The hub itself keeps the rank and friend state the rank cells read.
         /// </summary>
         public CharacterDataHub GetSeverDataContainer() { return this; }
-        public CharacterDataHub bdr() { return GetSeverDataContainer(); }
 
         // ---- items and equipment ----
 
         public EquipItem GetOnEquipItemByPos(EEquipPos pos) { return mEquipStoreMgr.GetItemByPos(pos); }
         public EquipItem GetEquipments(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
-        public EquipItem beb(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
         public EquipItem getSlot(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
         public EquipItem GetEquipedAbstractEquipByPos(EEquipPos pos) { return GetOnEquipItemByPos(pos); }
 
         /// <summary>
         /// True when the item at a bag position is worn.
         /// </summary>
-        public bool GetEquipedAbstractEquipByPos(int bagPos)
+        public bool IsWornAtBagPos(int bagPos)
         {
             EquipItem item = mEquipStoreMgr.GetItemByBagPos(bagPos);
             return item != null && item.EquipPos != 0;
@@ -517,12 +512,10 @@ namespace Gameplay{
             return max;
         }
 
-        public int bft(EOutlandType mapType) { return GetUnlockOutlandIdByMapType(mapType); }
-
         /// <summary>
         /// Star bits of an outland; bit i marks star i as owned.
         /// </summary>
-        public byte nje(int outlandId)
+        public byte GetOutlandStarBits(int outlandId)
         {
             SPlayerInfoOutStateNode state;
             return mOutStates.TryGetValue((ushort)outlandId, out state) ? state.mStar : (byte)0;
@@ -531,7 +524,7 @@ namespace Gameplay{
         public int GetOutlandType3NodeStars(int outlandId)
         {
             int stars = 0;
-            for (byte bits = nje(outlandId); bits != 0; bits >>= 1)
+            for (byte bits = GetOutlandStarBits(outlandId); bits != 0; bits >>= 1)
             {
                 stars += bits & 1;
             }
@@ -588,7 +581,7 @@ namespace Gameplay{
         /// The state of the outland entered last (the latest mEnterLast): a mercenary lived when
         /// it has blood left. All false with outland 0 before any outland.
         /// </summary>
-        public LastOutlandState njk()
+        public LastOutlandState GetLastOutlandState()
         {
             LastOutlandState result = new LastOutlandState();
             bool found = false;
@@ -615,7 +608,6 @@ namespace Gameplay{
         /// </summary>
         public BaseData.PlayerFullInfo GetPlayerFullInfo(uint cid) { return mOtherPlayerInfoCache.GetOrAdd(cid); }
         public BaseData.PlayerFullInfo GetPlayerInfo(uint cid) { return mOtherPlayerInfoCache.GetPlayerInfo(cid); }
-        public BaseData.PlayerFullInfo nmw(uint cid) { return GetPlayerInfo(cid); }
 
         /// <summary>
         /// Asks the server for a player's full info; handler runs with the cid when it has come.
@@ -639,15 +631,12 @@ namespace Gameplay{
 
         public BaseData.PlayerFullInfo GetCharInfo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
         public BaseData.PlayerFullInfo GetFriendProperty(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
-        public BaseData.PlayerFullInfo bol(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
-        public BaseData.PlayerFullInfo boo(uint cid, BaseData.OtherInfoCallbakCmd.Handler handler) { return GetOtherPlayerInfo(cid, handler); }
 
         /// <summary>
         /// True when the player is known; otherwise the info is asked for and the chat fills in the
         /// name and VIP level when it comes.
         /// </summary>
         public bool isContainsCid(uint cid) { return GetOtherPlayerInfo(cid, null) != null; }
-        public bool nmv(uint cid) { return isContainsCid(cid); }
 
         /// <summary>
         /// Name of a player (the character's own for its cid); empty while it is being asked for.
@@ -662,12 +651,10 @@ namespace Gameplay{
             return info != null ? info.mCName : string.Empty;
         }
 
-        public string nmx(uint cid) { return getNameByCid(cid); }
-
         /// <summary>
         /// VIP level of a player (the character's own for its cid); 0 while it is being asked for.
         /// </summary>
-        public byte nmy(uint cid)
+        public byte GetVipLevelByCid(uint cid)
         {
             if (cid == Cid)
             {
@@ -686,9 +673,7 @@ namespace Gameplay{
 
         public Dictionary<uint, BaseData.FriendInfo> GetFriends() { return mFriendMgr.Friends; }
         public Dictionary<uint, BaseData.FriendInfo> GetRankDict() { return GetFriends(); }
-        public Dictionary<uint, BaseData.FriendInfo> bly() { return GetRankDict(); }
         public bool IsFriend(uint cid) { return mFriendMgr.Friends.ContainsKey(cid); }
-        public bool nly(uint cid) { return IsFriend(cid); }
 
         /// <summary>
         /// Drops the player from the friends and the players asking, on this side only (the caller
@@ -703,8 +688,7 @@ namespace Gameplay{
         /// <summary>
         /// Energy gifts sent today, and energy received today.
         /// </summary>
-        public int count { get { return mFriendMgr.SendEnergyToday; } }
-        public int blh { get { return count; } }
+        public int SendEnergyToday { get { return mFriendMgr.SendEnergyToday; } }
         public int EnergyToday { get { return mFriendMgr.GetEnergyToday; } }
 
         // ---- chat ----
@@ -721,15 +705,15 @@ namespace Gameplay{
         /// <summary>
         /// Airship help requests from the full player info, and those that came after it.
         /// </summary>
-        public List<SPlayerInfoAirShipHelpNode> nnf() { return mHelpRequests; }
-        public List<SPlayerInfoAirShipHelpNode> nni() { return mNewHelpRequests; }
-        public void bpy(uint cid) { mHelpRequests.RemoveAll(n => n.mCid == cid); }
-        public void bqa(uint cid) { mNewHelpRequests.RemoveAll(n => n.mCid == cid); }
+        public List<SPlayerInfoAirShipHelpNode> GetHelpRequests() { return mHelpRequests; }
+        public List<SPlayerInfoAirShipHelpNode> GetNewHelpRequests() { return mNewHelpRequests; }
+        public void RemoveHelpRequest(uint cid) { mHelpRequests.RemoveAll(n => n.mCid == cid); }
+        public void RemoveNewHelpRequest(uint cid) { mNewHelpRequests.RemoveAll(n => n.mCid == cid); }
 
         /// <summary>
         /// Airship helps the character gave today.
         /// </summary>
-        public int bli { get { return mAirShipHelpCount; } }
+        public int AirShipHelpCount { get { return mAirShipHelpCount; } }
 
         /// <summary>
         /// Asks the server for the airship of a loot record's robber; onFound runs when the server

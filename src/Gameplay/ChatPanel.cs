@@ -189,7 +189,7 @@ namespace Gameplay
             mRecentlyChatRecords = new List<CharacterChatData.Message>(chat.GetMessageList(_chatType));
             if (CheckFilter == CheckType.ECommon)
             {
-                foreach (SPlayerInfoAirShipHelpNode node in hub.nnf())
+                foreach (SPlayerInfoAirShipHelpNode node in hub.GetHelpRequests())
                 {
                     mRecentlyChatRecords.Add(new CharacterChatData.Message(node, EChatType.EChatType_AirshipAssistance));
                 }
@@ -216,7 +216,7 @@ namespace Gameplay
             UITools.SetActive(bhvr.CommonHasNewMsg.gameObject, chat.HasNewMsg(EChatType.EChatType_World));
             UITools.SetActive(bhvr.PersonHasNewMsg.gameObject, chat.HasNewMsg(EChatType.EChatType_Lead));
             UITools.SetActive(bhvr.WarbandHasNewMsg.gameObject, chat.HasNewMsg(EChatType.CHAT_TYPE_TEAM));
-            UITools.SetActive(bhvr.helpDefence, hub.nnf().Count > 0);
+            UITools.SetActive(bhvr.helpDefence, hub.GetHelpRequests().Count > 0);
             UITools.FillLabel(bhvr.LabelTrumpetCount, TrumpetCount());
         }
 
@@ -325,7 +325,7 @@ namespace Gameplay
         /// <summary>Agrees to defend the airship of the first pending help request.</summary>
         private void OnHelpDefence()
         {
-            List<SPlayerInfoAirShipHelpNode> requests = GameContext.GetInstance().nnf();
+            List<SPlayerInfoAirShipHelpNode> requests = GameContext.GetInstance().GetHelpRequests();
             if (requests.Count > 0)
             {
                 ChatRequester.AgreeAirShipHelp(0);

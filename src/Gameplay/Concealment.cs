@@ -193,7 +193,7 @@ namespace Gameplay {
         // Entities are compared by reference, so two separate entity objects never match even when
         // their contents agree.
         if (ValueKind.AreEqual (kind, ValueKind.Kind07)) return ReferenceEquals (entityValue, other.entityValue);
-        if (ValueKind.AreEqual (kind, ValueKind.Kind08)) return NodeKey.dyp (routeValue, other.routeValue);
+        if (ValueKind.AreEqual (kind, ValueKind.Kind08)) return NodeKey.AreEqual (routeValue, other.routeValue);
         if (ValueKind.AreEqual (kind, ValueKind.Kind09)) return LayerMaskValue.AreEqual (targetValue, other.targetValue);
       }
 

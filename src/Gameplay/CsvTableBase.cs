@@ -1,12 +1,12 @@
 namespace Gameplay
 {
     /// <summary>
-    /// Base of the table readers that name their table (bsi) and its kind (bsg) in their
+    /// Base of the table readers that name their table (mTableName) and its kind (mCsvType) in their
     /// constructor.
     /// </summary>
     public abstract class CsvTableBase
     {
-        protected string bsi;
-        protected CSVData.ECSVType bsg;
+        protected string mTableName;
+        protected CSVData.ECSVType mCsvType;
     }
 }

@@ -165,7 +165,6 @@ namespace Gameplay
         }
         public ItemBaseData BaseData { get { return ItemBase; } }
         public ItemBaseData mCfg { get { return ItemBase; } }
-        public ItemBaseData bie { get { return ItemBase; } }
         public ItemBaseData equip { get { return ItemBase; } }
         public ItemBaseData equipItem { get { return ItemBase; } }
         public ItemBaseData itemData { get { return ItemBase; } }
@@ -179,7 +178,6 @@ namespace Gameplay
         public uint ItemCount { get { return mCount; } set { mCount = value; } }
         public SecureUInt TheNum { get { return SecureUInt.FromValue(mCount); } set { mCount = SecureUInt.ToValue(value); } }
         public uint equipSoulNum { get { return mCount; } }
-        public uint bio { get { return mCount; } }
         public SecureUInt itemValue { get { return TheNum; } }
 
         public uint EquipPos { get { return mEquipPos; } set { mEquipPos = (byte)value; } }
@@ -248,7 +246,6 @@ namespace Gameplay
         public uint EquipLevel() { return GetLv(); }
         public uint GetStrenLevel() { return GetLv(); }
         public uint GetJunQiLevel() { return GetLv(); }
-        public uint bis() { return GetLv(); }
         public uint enhanceLv { get { return GetLv(); } }
         public uint GetStrenthen() { return GetLv(); }
         public uint GetLevyItemSlotLevel() { return GetLv(); }
@@ -653,8 +650,6 @@ namespace Gameplay
             EquipItem item = GameContext.GetInstance() != null ? GameContext.GetInstance().GetEquips().GetItem(ulid) : null;
             return item ?? new EquipItem(ulid);
         }
-
-        public static EquipItem biu(uint ulid) { return GetEquipItemDataByULID(ulid); }
 
         public static uint GetIDFromItemUlid(uint ulid)
         {

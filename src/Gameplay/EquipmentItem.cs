@@ -32,7 +32,6 @@ namespace Gameplay
         }
 
         public MercenaryInfoCsv.MercenaryInfo GetMer() { return GetMercenaryInfo(); }
-        public MercenaryInfoCsv.MercenaryInfo nmh() { return GetMercenaryInfo(); }
 
         /// <summary>
         /// The mercenary's first and second skills, or null.
@@ -50,10 +49,8 @@ namespace Gameplay
         public MercenarySkillInfo.SkillItem GetSkill0() { return GetFirstSkill(); }
         public MercenarySkillInfo.SkillItem GetSkillItem() { return GetFirstSkill(); }
         public MercenarySkillInfo.SkillItem GetMercenarySkill() { return GetFirstSkill(); }
-        public MercenarySkillInfo.SkillItem nmj() { return GetFirstSkill(); }
         public new MercenarySkillInfo.SkillItem GetSkill1() { return GetSecondSkill(); }
         public MercenarySkillInfo.SkillItem GetMercenarySkill2() { return GetSecondSkill(); }
-        public MercenarySkillInfo.SkillItem nmk() { return GetSecondSkill(); }
 
         public string GetPetSkillName(MercenarySkillInfo.SkillItem skill)
         {
@@ -65,10 +62,7 @@ namespace Gameplay
         /// </summary>
         public string GetPropertyDesc() { return GetFirstSkill().Desc; }
         public string GetDesc() { return GetSecondSkill().Desc; }
-        public string nmi() { return GetPropertyDesc(); }
-        public string bnf() { return GetDesc(); }
 
-        public uint bit() { return Star; }
         public uint GetQuality() { return GetCurrentQuality(); }
 
         /// <summary>

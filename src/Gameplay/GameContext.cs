@@ -61,7 +61,7 @@ namespace Gameplay
             if (!characterHubs.TryGetValue(cid, out hub))
             {
                 hub = new CharacterDataHub();
-                hub.LastUpdateTick = cid;
+                hub.CharacterCid = cid;
                 characterHubs.Add(cid, hub);
             }
             return hub;

@@ -125,9 +125,9 @@ namespace Gameplay
         {
             UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
             PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar();
-            rankWindow.kmr = PKRankKey.RankType.Power;
-            rankWindow.kms = PKRankKey.BtnType.EBtnRankMe;
-            rankWindow.kmy(rankWindow.kmr, rankWindow.kms);
+            rankWindow.CurrentRank = PKRankKey.RankType.Power;
+            rankWindow.CurrentButton = PKRankKey.BtnType.EBtnRankMe;
+            rankWindow.SelectRank(rankWindow.CurrentRank, rankWindow.CurrentButton);
         }
 
         /// <summary>Opens the enhance window on the main weapon.</summary>

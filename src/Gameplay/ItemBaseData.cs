@@ -73,15 +73,11 @@ namespace Gameplay
 
         public int IDD { get { return (int)id; } }
 
-        public uint bsr { get { return starLev; } }
-
         public string iconId { get { return icon; } }
 
         public string mIcon { get { return icon; } }
 
         public string iconWide { get { return IconBig; } }
-
-        public uint bsm { get { return order; } }
 
         public string szName { get { return Name(); } }
 
@@ -111,11 +107,6 @@ namespace Gameplay
         }
 
         public string GetNameString()
-        {
-            return Name();
-        }
-
-        public string btn()
         {
             return Name();
         }
@@ -173,11 +164,6 @@ namespace Gameplay
         }
 
         public string GetRankIcon()
-        {
-            return GetGradeSprite();
-        }
-
-        public string nnt()
         {
             return GetGradeSprite();
         }

@@ -9,7 +9,7 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static ItemKind dwz(int a)
+        public static ItemKind FromValue(int a)
         {
             return new ItemKind(a);
         }
@@ -17,7 +17,7 @@ namespace Gameplay {
         /// <summary>
         /// Two values are equal when they wrap the same raw value.
         /// </summary>
-        public static bool dxb(ItemKind a, ItemKind b)
+        public static bool AreEqual(ItemKind a, ItemKind b)
         {
             return a.value == b.value;
         }
@@ -25,51 +25,51 @@ namespace Gameplay {
         {
             value = a;
         }
-        public static ItemKind Kind00 = dwz(ConstantTable.ayn(40902));
-        public static ItemKind NORMAL = dwz(ConstantTable.ayn(40906));
-        public static ItemKind Kind02 = dwz(ConstantTable.ayn(40910));
-        public static ItemKind AI_GENERIC = dwz(ConstantTable.ayn(40914));
-        public static ItemKind Claw = dwz(ConstantTable.ayn(40918));
-        public static ItemKind Spitter = dwz(ConstantTable.ayn(40922));
-        public static ItemKind SpitterWiz = dwz(ConstantTable.ayn(40926));
-        public static ItemKind BugQueen = dwz(ConstantTable.ayn(40930));
-        public static ItemKind InstableBug = dwz(ConstantTable.ayn(40934));
-        public static ItemKind Boss = dwz(ConstantTable.ayn(40938));
-        public static ItemKind AI_JUMPSPIT = dwz(ConstantTable.ayn(40942));
-        public static ItemKind AI_LOBSTER = dwz(ConstantTable.ayn(40946));
-        public static ItemKind AI_GATLING = dwz(ConstantTable.ayn(40950));
-        public static ItemKind AI_DRAGON_LV1 = dwz(ConstantTable.ayn(40954));
-        public static ItemKind Commando = dwz(ConstantTable.ayn(40958));
-        public static ItemKind Monster15 = dwz(ConstantTable.ayn(40962));
-        public static ItemKind EPAWN_TYPE_NPC = dwz(ConstantTable.ayn(40966));
-        public static ItemKind EPAWN_TYPE_NPC_FOLLOW = dwz(ConstantTable.ayn(40970));
-        public static ItemKind EPAWN_TYPE_ASSISTANT_PLAYER = dwz(ConstantTable.ayn(40974));
-        public static ItemKind CharacterMercenarie = dwz(ConstantTable.ayn(40978));
-        public static ItemKind Monster20 = dwz(ConstantTable.ayn(40982));
-        public static ItemKind MonsterMercenarie = dwz(ConstantTable.ayn(40986));
-        public static ItemKind UIHP_Actor = dwz(ConstantTable.ayn(40990));
-        public static ItemKind Monster23 = dwz(ConstantTable.ayn(40994));
-        public static ItemKind dwk = dwz(ConstantTable.ayn(40998));
-        public static ItemKind Monster25 = dwz(ConstantTable.ayn(41002));
-        public static ItemKind UIHP_NPC = dwz(ConstantTable.ayn(41006));
-        public static ItemKind Kind27 = dwz(ConstantTable.ayn(41010));
-        public static ItemKind Kind28 = dwz(ConstantTable.ayn(41014));
-        public static ItemKind Kind29 = dwz(ConstantTable.ayn(41018));
-        public static ItemKind dwq = dwz(ConstantTable.ayn(41022));
-        public static ItemKind Kind31 = dwz(ConstantTable.ayn(41026));
-        public static ItemKind Kind32 = dwz(ConstantTable.ayn(41030));
-        public static ItemKind dwt = dwz(ConstantTable.ayn(41034));
-        public static ItemKind Kind34 = dwz(ConstantTable.ayn(41038));
-        public static ItemKind Kind35 = dwz(ConstantTable.ayn(41042));
-        public static ItemKind Kind36 = dwz(ConstantTable.ayn(41046));
-        public static ItemKind Kind37 = dwz(ConstantTable.ayn(41050));
-        public static ItemKind Kind38 = dwz(ConstantTable.ayn(41054));
+        public static ItemKind Kind00 = FromValue(ConstantTable.ayn(40902));
+        public static ItemKind NORMAL = FromValue(ConstantTable.ayn(40906));
+        public static ItemKind Kind02 = FromValue(ConstantTable.ayn(40910));
+        public static ItemKind AI_GENERIC = FromValue(ConstantTable.ayn(40914));
+        public static ItemKind Claw = FromValue(ConstantTable.ayn(40918));
+        public static ItemKind Spitter = FromValue(ConstantTable.ayn(40922));
+        public static ItemKind SpitterWiz = FromValue(ConstantTable.ayn(40926));
+        public static ItemKind BugQueen = FromValue(ConstantTable.ayn(40930));
+        public static ItemKind InstableBug = FromValue(ConstantTable.ayn(40934));
+        public static ItemKind Boss = FromValue(ConstantTable.ayn(40938));
+        public static ItemKind AI_JUMPSPIT = FromValue(ConstantTable.ayn(40942));
+        public static ItemKind AI_LOBSTER = FromValue(ConstantTable.ayn(40946));
+        public static ItemKind AI_GATLING = FromValue(ConstantTable.ayn(40950));
+        public static ItemKind AI_DRAGON_LV1 = FromValue(ConstantTable.ayn(40954));
+        public static ItemKind Commando = FromValue(ConstantTable.ayn(40958));
+        public static ItemKind Monster15 = FromValue(ConstantTable.ayn(40962));
+        public static ItemKind EPAWN_TYPE_NPC = FromValue(ConstantTable.ayn(40966));
+        public static ItemKind EPAWN_TYPE_NPC_FOLLOW = FromValue(ConstantTable.ayn(40970));
+        public static ItemKind EPAWN_TYPE_ASSISTANT_PLAYER = FromValue(ConstantTable.ayn(40974));
+        public static ItemKind CharacterMercenarie = FromValue(ConstantTable.ayn(40978));
+        public static ItemKind Monster20 = FromValue(ConstantTable.ayn(40982));
+        public static ItemKind MonsterMercenarie = FromValue(ConstantTable.ayn(40986));
+        public static ItemKind UIHP_Actor = FromValue(ConstantTable.ayn(40990));
+        public static ItemKind Monster23 = FromValue(ConstantTable.ayn(40994));
+        public static ItemKind MachineGun = FromValue(ConstantTable.ayn(40998));
+        public static ItemKind Monster25 = FromValue(ConstantTable.ayn(41002));
+        public static ItemKind UIHP_NPC = FromValue(ConstantTable.ayn(41006));
+        public static ItemKind Kind27 = FromValue(ConstantTable.ayn(41010));
+        public static ItemKind Kind28 = FromValue(ConstantTable.ayn(41014));
+        public static ItemKind Kind29 = FromValue(ConstantTable.ayn(41018));
+        public static ItemKind BossWorm = FromValue(ConstantTable.ayn(41022));
+        public static ItemKind Kind31 = FromValue(ConstantTable.ayn(41026));
+        public static ItemKind Kind32 = FromValue(ConstantTable.ayn(41030));
+        public static ItemKind BossStoner = FromValue(ConstantTable.ayn(41034));
+        public static ItemKind Kind34 = FromValue(ConstantTable.ayn(41038));
+        public static ItemKind Kind35 = FromValue(ConstantTable.ayn(41042));
+        public static ItemKind Kind36 = FromValue(ConstantTable.ayn(41046));
+        public static ItemKind Kind37 = FromValue(ConstantTable.ayn(41050));
+        public static ItemKind Kind38 = FromValue(ConstantTable.ayn(41054));
         public override bool Equals(object obj)
         {
             // Only another ItemKind is compared by kind. Any other object falls back to the
             // default struct equality.
             if (obj is ItemKind) {
-                return dxb(this, ((ItemKind)obj));
+                return AreEqual(this, ((ItemKind)obj));
             }
             return base.Equals(obj);
         }
@@ -90,17 +90,17 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static RegionKind dxl(int a)
+        public static RegionKind FromValue(int a)
         {
             RegionKind r;
             r.value = a;
             return r;
         }
-        public static RegionKind None = dxl(ConstantTable.ayn(41062));
-        public static RegionKind Region01 = dxl(ConstantTable.ayn(41066));
-        public static RegionKind Region02 = dxl(ConstantTable.ayn(41070));
-        public static RegionKind Region03 = dxl(ConstantTable.ayn(41074));
-        public static RegionKind Region04 = dxl(ConstantTable.ayn(41078));
+        public static RegionKind None = FromValue(ConstantTable.ayn(41062));
+        public static RegionKind Region01 = FromValue(ConstantTable.ayn(41066));
+        public static RegionKind Region02 = FromValue(ConstantTable.ayn(41070));
+        public static RegionKind Region03 = FromValue(ConstantTable.ayn(41074));
+        public static RegionKind Region04 = FromValue(ConstantTable.ayn(41078));
     }
 }
 namespace Gameplay {
@@ -111,15 +111,15 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static SlotKind dxr(int a)
+        public static SlotKind FromValue(int a)
         {
             SlotKind r;
             r.value = a;
             return r;
         }
-        public static SlotKind None = dxr(ConstantTable.ayn(41086));
-        public static SlotKind Slot01 = dxr(ConstantTable.ayn(41090));
-        public static SlotKind Slot02 = dxr(ConstantTable.ayn(41094));
+        public static SlotKind None = FromValue(ConstantTable.ayn(41086));
+        public static SlotKind Slot01 = FromValue(ConstantTable.ayn(41090));
+        public static SlotKind Slot02 = FromValue(ConstantTable.ayn(41094));
     }
 }
 namespace Gameplay {
@@ -129,7 +129,7 @@ namespace Gameplay {
         /// The first transform with the given name under the given one, searched depth first,
         /// the transform itself included; null when there is none.
         /// </summary>
-        public static Transform dxt(Transform parent, string name)
+        public static Transform FindChildByName(Transform parent, string name)
         {
             if (parent.name == name)
             {
@@ -137,7 +137,7 @@ namespace Gameplay {
             }
             for (int i = 0; i < parent.childCount; i++)
             {
-                Transform found = dxt(parent.GetChild(i), name);
+                Transform found = FindChildByName(parent.GetChild(i), name);
                 if (found != null)
                 {
                     return found;
@@ -152,7 +152,7 @@ public static class TransFE {
     /// Extension form of the child lookup, so the search can be called directly on a Transform.
     /// </summary>
     public static Transform FindChildByName(this Transform inTransform, string inName) {
-        return Gameplay.UnitUtil.dxt(inTransform, inName);
+        return Gameplay.UnitUtil.FindChildByName(inTransform, inName);
     }
 }
 public static class ArrayExt
@@ -353,7 +353,7 @@ namespace Gameplay {
         /// <summary>
         /// Turns target finding on or off.
         /// </summary>
-        public static void dxy(bool on)
+        public static void SetEnabled(bool on)
         {
             enabled = on;
         }
@@ -362,7 +362,7 @@ namespace Gameplay {
         /// The nearest living entity not of the given team, with its distance; null, and the
         /// largest distance, when there is none or finding is off.
         /// </summary>
-        public static Entity2 dxy(Vector3 position, ECampIndex team, out float distance)
+        public static Entity2 FindNearestEnemy(Vector3 position, ECampIndex team, out float distance)
         {
             distance = float.MaxValue;
             Entity2 nearest = null;
@@ -396,7 +396,7 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static NodeKey dyp(int a)
+        public static NodeKey FromValue(int a)
         {
             NodeKey r;
             r.value = (uint)a;
@@ -406,33 +406,33 @@ namespace Gameplay {
         /// <summary>
         /// Two values are equal when they wrap the same raw value.
         /// </summary>
-        public static bool dyp(NodeKey a, NodeKey b)
+        public static bool AreEqual(NodeKey a, NodeKey b)
         {
             return a.value == b.value;
         }
 
         /// <summary>
-        /// The hash is the raw value, matching dyp.
+        /// The hash is the raw value, matching AreEqual.
         /// </summary>
-        public static int dyq(NodeKey a)
+        public static int HashOf(NodeKey a)
         {
             return (int)a.value;
         }
-        public static NodeKey Key00 = dyp(ConstantTable.ayn(41286));
-        public static NodeKey Key01 = dyp(ConstantTable.ayn(41290));
-        public static NodeKey Key02 = dyp(ConstantTable.ayn(41294));
-        public static NodeKey Key03 = dyp(ConstantTable.ayn(41298));
-        public static NodeKey Key04 = dyp(ConstantTable.ayn(41302));
-        public static NodeKey Key05 = dyp(ConstantTable.ayn(41306));
-        public static NodeKey Key06 = dyp(ConstantTable.ayn(41310));
-        public static NodeKey Key07 = dyp(ConstantTable.ayn(41314));
-        public static NodeKey Key08 = dyp(ConstantTable.ayn(41318));
-        public static NodeKey Key09 = dyp(ConstantTable.ayn(41322));
-        public static NodeKey Key10 = dyp(ConstantTable.ayn(41326));
-        public static NodeKey Key11 = dyp(ConstantTable.ayn(41330));
-        public static NodeKey Key12 = dyp(ConstantTable.ayn(41334));
-        public static NodeKey Key13 = dyp(ConstantTable.ayn(41338));
-        public static NodeKey Key14 = dyp(ConstantTable.ayn(41342));
+        public static NodeKey Key00 = FromValue(ConstantTable.ayn(41286));
+        public static NodeKey Key01 = FromValue(ConstantTable.ayn(41290));
+        public static NodeKey Key02 = FromValue(ConstantTable.ayn(41294));
+        public static NodeKey Key03 = FromValue(ConstantTable.ayn(41298));
+        public static NodeKey Key04 = FromValue(ConstantTable.ayn(41302));
+        public static NodeKey Key05 = FromValue(ConstantTable.ayn(41306));
+        public static NodeKey Key06 = FromValue(ConstantTable.ayn(41310));
+        public static NodeKey Key07 = FromValue(ConstantTable.ayn(41314));
+        public static NodeKey Key08 = FromValue(ConstantTable.ayn(41318));
+        public static NodeKey Key09 = FromValue(ConstantTable.ayn(41322));
+        public static NodeKey Key10 = FromValue(ConstantTable.ayn(41326));
+        public static NodeKey Key11 = FromValue(ConstantTable.ayn(41330));
+        public static NodeKey Key12 = FromValue(ConstantTable.ayn(41334));
+        public static NodeKey Key13 = FromValue(ConstantTable.ayn(41338));
+        public static NodeKey Key14 = FromValue(ConstantTable.ayn(41342));
     }
 }
 namespace Gameplay {
@@ -487,11 +487,11 @@ namespace Gameplay {
 		public static readonly NodeKeyComparer Default = new NodeKeyComparer();
         public bool Equals(NodeKey x, NodeKey y)
         {
-            return NodeKey.dyp(x, y);
+            return NodeKey.AreEqual(x, y);
         }
         public int GetHashCode(NodeKey x)
         {
-            return NodeKey.dyq(x);
+            return NodeKey.HashOf(x);
         }
     }
 }
@@ -519,14 +519,14 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static TileKey dzr(int a)
+        public static TileKey FromValue(int a)
         {
             TileKey r;
             r.value = (uint)a;
             return r;
         }
-        public static TileKey Tile00 = dzr(ConstantTable.ayn(41482));
-        public static TileKey Tile01 = dzr(ConstantTable.ayn(41486));
+        public static TileKey Tile00 = FromValue(ConstantTable.ayn(41482));
+        public static TileKey Tile01 = FromValue(ConstantTable.ayn(41486));
     }
 }
 namespace Gameplay {
@@ -551,7 +551,7 @@ namespace Gameplay {
         /// <summary>
         /// The entity this actor belongs to.
         /// </summary>
-        protected Entity2 dzy()
+        protected Entity2 GetEntity()
         {
             return entity;
         }
@@ -593,9 +593,9 @@ namespace Gameplay {
         private Entity2 target;
         public PlayerActor(Entity2 a) : base(a)
         {
-            dzy().Behavior.Target = null;
+            GetEntity().Behavior.Target = null;
             {
-                dzy().Behavior.SetCurrentFuncObj((IFuncObj)null);
+                GetEntity().Behavior.SetCurrentFuncObj((IFuncObj)null);
             }
         }
 
@@ -611,7 +611,7 @@ namespace Gameplay {
         /// </summary>
         public override void UpdateActor()
         {
-            target = dzy().Behavior.Target;
+            target = GetEntity().Behavior.Target;
             if (!active || target == null || !target.IsAlive())
             {
                 infos.Clear();
@@ -639,7 +639,7 @@ namespace Gameplay {
         {
             interval = ConstantTable.nif(((42174)));
             delay = ConstantTable.nif(((42178)));
-            dzy().Behavior.Target = null;
+            GetEntity().Behavior.Target = null;
         }
 
         /// <summary>
@@ -656,7 +656,7 @@ namespace Gameplay {
         public override void UpdateActor()
         {
             infos.RemoveAll(info => !info.entity.IsAlive());
-            Entity2 target = dzy().Behavior.Target;
+            Entity2 target = GetEntity().Behavior.Target;
             if (!active || target == null || !target.IsAlive())
             {
                 return;
@@ -1191,7 +1191,7 @@ namespace Gameplay {
         /// <summary>
         /// Wraps a raw table value.
         /// </summary>
-        public static PhaseKind ebo(int a)
+        public static PhaseKind FromValue(int a)
         {
             PhaseKind r;
             r.value = a;
@@ -1205,9 +1205,9 @@ namespace Gameplay {
         {
             value = a;
         }
-        public static PhaseKind Normal = ebo(ConstantTable.ayn(42838));
-        public static PhaseKind InTurret = ebo(ConstantTable.ayn(42842));
-        public static PhaseKind LastShot2 = ebo(ConstantTable.ayn(42846));
+        public static PhaseKind Normal = FromValue(ConstantTable.ayn(42838));
+        public static PhaseKind InTurret = FromValue(ConstantTable.ayn(42842));
+        public static PhaseKind LastShot2 = FromValue(ConstantTable.ayn(42846));
     }
 }
 namespace Gameplay {

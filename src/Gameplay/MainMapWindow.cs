@@ -44,7 +44,7 @@ namespace Gameplay
                 // An id with no table row is never treated as the newest unlocked one.
                 if (data != null)
                 {
-                    int maxUnlockOutlandId = GameContext.GetInstance().bft(data.MapType);
+                    int maxUnlockOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(data.MapType);
                     if (maxUnlockOutlandId == mLastSelectedOutlandId)
                     {
                         mLastSelectedIsMaxUnlocked = true;
@@ -71,7 +71,7 @@ namespace Gameplay
                 {
                     if (curSelectedData != null)
                     {
-                        mLastSelectedOutlandId = GameContext.GetInstance().bft(curSelectedData.MapType);
+                        mLastSelectedOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(curSelectedData.MapType);
                     }
                 }
             }
@@ -98,7 +98,7 @@ namespace Gameplay
                 CSVData.OutlandData curSelectedData = CSVData.Outland.Instance.GetOutlandDataById(mLastSelectedOutlandId);
                 if (curSelectedData == null || curSelectedData.MapType != curType)
                 {
-                    int maxUnlockOutlandId = GameContext.GetInstance().bft(curType);
+                    int maxUnlockOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(curType);
                     return CaclOutlandChapterIndex(CSVData.Outland.Instance.GetOutlandDataById(maxUnlockOutlandId));
                 }
                 return CaclOutlandChapterIndex(curSelectedData);
@@ -142,7 +142,7 @@ namespace Gameplay
                 List<CSVData.OutlandData> orderData = CSVData.Outland.Instance.GetOutlandDataList(curType, chapterIndex + 1);
                 orderData.Sort();
 
-                int maxOutlandId = GameContext.GetInstance().bft(curType);
+                int maxOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(curType);
 
                 for (int i = orderData.Count - 1; i >= 0; --i)
                 {
@@ -392,7 +392,7 @@ namespace Gameplay
             bhvr.NeedDefense.text = currentOutland.Defense.ToString();
             bhvr.DropExp.text = currentOutland.GetExp.ToString();
             bhvr.DropCoin.text = currentOutland.GetCoin.ToString();
-            byte stars = hub.nje(currentOutland.OutlandId);
+            byte stars = hub.GetOutlandStarBits(currentOutland.OutlandId);
             for (int i = 0; i < bhvr.StarItems.Length; i++)
             {
                 UITools.SetActive(bhvr.StarItems[i].AchievedObj, (stars & (1 << i)) != 0);
@@ -448,7 +448,7 @@ namespace Gameplay
         private void OnMapTypeBtn()
         {
             EOutlandType type = outlandType == EOutlandType.EOutlandType_Elite ? EOutlandType.MainMap : EOutlandType.EOutlandType_Elite;
-            if (GameContext.GetInstance().bft(type) == 0)
+            if (GameContext.GetInstance().GetUnlockOutlandIdByMapType(type) == 0)
             {
                 Tip(StaticText.TextType.ST_ChaperNotUnlock);
                 jgz().MainToggle.value = outlandType != EOutlandType.EOutlandType_Elite;

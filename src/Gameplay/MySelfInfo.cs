@@ -62,7 +62,7 @@ namespace Gameplay
             UITools.FillLabel(bhvr.CidText, hub.CharID);
             UITools.FillLabel(bhvr.Power, hub.GetAttack());
             UITools.FillLabel(bhvr.Defense, hub.GetDefense());
-            UITools.FillLabel(bhvr.MaxNoEndScore, hub.njj());
+            UITools.FillLabel(bhvr.MaxNoEndScore, hub.GetNoEndMaxKill());
             MilitaryRankData rank = MilitaryRankCsv.Instance.GetRankDataByExp(hub.MilitaryExp);
             MilitaryRankData next = rank.NeedExp < MilitaryRankCsv.Instance.GetMaxValue() ? MilitaryRankCsv.Instance.GetNextRankDataByExp(hub.MilitaryExp) : null;
             UITools.FillLabel(bhvr.militaryRank, rank.Name);

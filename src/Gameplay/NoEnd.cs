@@ -71,7 +71,7 @@ namespace Gameplay
             NoEndType = outlandData.NoEndDiff;
             CharacterDataHub hub = GameContext.GetInstance();
             UISystem.NoEndBhvr bhvr = GetBhvr();
-            UISystem.UITools.FillLabel(bhvr.labelHistoryMaxScore, hub.njj());
+            UISystem.UITools.FillLabel(bhvr.labelHistoryMaxScore, hub.GetNoEndMaxKill());
             UISystem.UITools.FillLabel(bhvr.CostEngry, outlandData.CostEnergy);
             for (int i = 0; bhvr.IsClear != null && i < bhvr.IsClear.Length && i < rooms.Count; i++)
             {
@@ -107,7 +107,7 @@ namespace Gameplay
         private void ShowRank(UISystem.NoEndRankType rankType)
         {
             RankType = rankType;
-            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().kmy(PKRankKey.RankType.Challenge, rankType == UISystem.NoEndRankType.FriendRank ? PKRankKey.BtnType.FriendBtn : PKRankKey.BtnType.WordBtn);
+            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().SelectRank(PKRankKey.RankType.Challenge, rankType == UISystem.NoEndRankType.FriendRank ? PKRankKey.BtnType.FriendBtn : PKRankKey.BtnType.WordBtn);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Gameplay
             OpenWindow();
             UITools.FillLabel(GetBhvr().GameCoin, data.GameCoin);
             // A reward of coins alone shows no item.
-            EquipItem item = data.ItemCnt > 0 ? EquipItem.biu(ItemTypeUtil.ItemTypeToULId((uint)data.ItemTypeId, 0, 0)) : null;
+            EquipItem item = data.ItemCnt > 0 ? EquipItem.GetEquipItemDataByULID(ItemTypeUtil.ItemTypeToULId((uint)data.ItemTypeId, 0, 0)) : null;
             UITools.SetActive(GetBhvr().Item.gameObject, item != null);
             if (item != null)
             {

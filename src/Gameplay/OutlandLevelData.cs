@@ -21,8 +21,8 @@ namespace Gameplay
         public UnityEngine.AudioClip[] Clips;
         private bool mIsRevived = false;
         private int mLevelCount;
-        private bool gub = false;
-        private bool guc = false;
+        private bool mIsAutoPickup = false;
+        private bool mIsCanDrop = false;
 
         /// <summary>
         /// Determine whether items are picked up automatically
@@ -30,8 +30,8 @@ namespace Gameplay
         public bool IsAutoPickup
         {
             // Auto pickup is off by default.
-            get { return this.gub; }
-            set { this.gub = value; }
+            get { return this.mIsAutoPickup; }
+            set { this.mIsAutoPickup = value; }
         }
 
         /// <summary>
@@ -40,8 +40,8 @@ namespace Gameplay
         public bool IsCanDrop
         {
             // Dropping is off by default.
-            get { return this.guc; }
-            set { this.guc = value; }
+            get { return this.mIsCanDrop; }
+            set { this.mIsCanDrop = value; }
         }
 
         private SecureInt mOutlandStep = SecureInt.FromInt(0);
@@ -70,7 +70,6 @@ namespace Gameplay
         }
 
         public int GetOutlandID() { return OutlandID; }
-        public int gud() { return OutlandID; }
         public int GetCurrentId() { return OutlandID; }
         public int Id { get { return OutlandID; } }
         public int MapId { get { return OutlandID; } }
@@ -123,8 +122,6 @@ namespace Gameplay
             set { mIsSkipGuide = value; }
         }
 
-        public bool IsVisible() { return IsSkipGuide; }
-
         /// <summary>
         /// The level has been won; the enemies stop.
         /// </summary>
@@ -133,8 +130,6 @@ namespace Gameplay
             get { return mIsPassed; }
             set { mIsPassed = value; }
         }
-
-        public bool guh() { return IsPassed; }
 
         /// <summary>
         /// The sounds the level's logic plays.

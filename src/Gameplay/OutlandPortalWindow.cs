@@ -65,7 +65,7 @@ namespace Gameplay
             public override bool IsConditionFill()
             {
                 // Opens when the newest unlocked weekly challenge id is 10000 or more.
-                int maxUnlockOutlandId = GameContext.GetInstance().bft(EOutlandType.WeeklyChallenge);
+                int maxUnlockOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(EOutlandType.WeeklyChallenge);
                 if (maxUnlockOutlandId >= 10000)
                 {
                     return true;
@@ -87,7 +87,7 @@ namespace Gameplay
             public override bool IsConditionFill()
             {
                 // Same 10000 threshold as the weekly challenge, checked against arena progress.
-                int maxUnlockOutlandId = GameContext.GetInstance().bft(EOutlandType.Arena);
+                int maxUnlockOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(EOutlandType.Arena);
                 if (maxUnlockOutlandId >= 10000)
                 {
                     return true;
@@ -108,7 +108,7 @@ namespace Gameplay
         {
             public override bool IsConditionFill()
             {
-                int maxUnlockOutlandId = GameContext.GetInstance().bft(EOutlandType.Rob);
+                int maxUnlockOutlandId = GameContext.GetInstance().GetUnlockOutlandIdByMapType(EOutlandType.Rob);
                 // The raid uses a higher threshold, 18000, than the weekly challenge and arena.
                 if (maxUnlockOutlandId >= 18000)
                 {

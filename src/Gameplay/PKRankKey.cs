@@ -9,11 +9,11 @@ using UISystem;
 		    public static int SharedCounter;
 		    public bool IsEnabled;
 		    public int SelectedIndex;
-		    public RankType kmr;
+		    public RankType CurrentRank;
             /// <summary>
             /// Defaults to the WordBtn tab rather than FriendBtn, the enum's zero value.
             /// </summary>
-            public BtnType kms = BtnType.WordBtn;
+            public BtnType CurrentButton = BtnType.WordBtn;
 		    private RankType lastRank;
 		    private BtnType lastButton;
 
@@ -46,8 +46,8 @@ using UISystem;
             {
                 base.AddBehaviour(bhvr);
                 GetBhvr().RegisterMessage(PKRankBhvr.GroupKey.OnHide, CloseWindow);
-                GetBhvr().RegisterMessageOneMessage(PKRankBhvr.GroupKey.OnRankTab, rank => kmy((RankType)rank, kms));
-                GetBhvr().RegisterMessageOneMessage(PKRankBhvr.GroupKey.OnBtnTab, button => kmy(kmr, (BtnType)button));
+                GetBhvr().RegisterMessageOneMessage(PKRankBhvr.GroupKey.OnRankTab, rank => SelectRank((RankType)rank, CurrentButton));
+                GetBhvr().RegisterMessageOneMessage(PKRankBhvr.GroupKey.OnBtnTab, button => SelectRank(CurrentRank, (BtnType)button));
             }
 
             /// <summary>
@@ -57,8 +57,8 @@ using UISystem;
             public override void OpenWindow()
             {
                 base.OpenWindow();
-                EPlayerInfoTag tag = kmr == RankType.Power ? EPlayerInfoTag.E_PlayerInfoTag_RankPowerEx : kmr == RankType.Challenge ? EPlayerInfoTag.E_PlayerInfoTag_RankNoEnd : EPlayerInfoTag.E_PlayerInfoTag_RankArena;
-                if (kmr != lastRank || !IsEnabled)
+                EPlayerInfoTag tag = CurrentRank == RankType.Power ? EPlayerInfoTag.E_PlayerInfoTag_RankPowerEx : CurrentRank == RankType.Challenge ? EPlayerInfoTag.E_PlayerInfoTag_RankNoEnd : EPlayerInfoTag.E_PlayerInfoTag_RankArena;
+                if (CurrentRank != lastRank || !IsEnabled)
                 {
                     ChatRequester.AskPlayerStateInfo(tag, 0);
                 }
@@ -96,34 +96,34 @@ using UISystem;
             private void ShowRank()
             {
                 PKRankBhvr bhvr = GetBhvr();
-                bool challenge = kmr == RankType.Challenge;
+                bool challenge = CurrentRank == RankType.Challenge;
                 UITools.SetActive(bhvr.ChallengeList.gameObject, challenge);
                 UITools.SetActive(bhvr.RankList.gameObject, !challenge);
                 if (challenge)
                 {
                     WeekNoEndRankCache cache = GameContext<WeekNoEndRankCache>.instance;
                     backupRankDataList = rankDataList;
-                    rankDataList = kms == BtnType.FriendBtn ? cache.GetTotalRankListForFriend() : cache.GetTotalRankListForWorld();
+                    rankDataList = CurrentButton == BtnType.FriendBtn ? cache.GetTotalRankListForFriend() : cache.GetTotalRankListForWorld();
                     bhvr.ChallengeList.SetData(rankDataList.ConvertAll(r => (IEndlessDataProvider)r));
                 }
                 else
                 {
                     PKRankCache cache = GameContext<PKRankCache>.instance;
-                    List<PKRankData> rows = kms == BtnType.FriendBtn ? cache.GetTotalRankListForFriend() : cache.GetTotalRankListForWorld();
+                    List<PKRankData> rows = CurrentButton == BtnType.FriendBtn ? cache.GetTotalRankListForFriend() : cache.GetTotalRankListForWorld();
                     bhvr.RankList.SetData(rows.ConvertAll(r => (IEndlessDataProvider)r));
                 }
-                SelectedIndex = (int)kms;
+                SelectedIndex = (int)CurrentButton;
             }
 
             /// <summary>
             /// Shows the ranking of a type on a tab; the list is read again on the next refresh.
             /// </summary>
-            public void kmy(RankType rank, BtnType button)
+            public void SelectRank(RankType rank, BtnType button)
             {
-                lastRank = kmr;
-                lastButton = kms;
-                kmr = rank;
-                kms = button;
+                lastRank = CurrentRank;
+                lastButton = CurrentButton;
+                CurrentRank = rank;
+                CurrentButton = button;
                 isDirty = true;
                 OpenWindow();
             }
