@@ -16,7 +16,7 @@ public class AccountDialog1Channel1Guest : MonoBehaviour
     /// </summary>
     public void OnPopulateView(int view)
     {
-        Gameplay.UserAccount account = Gameplay.BehaviourLocator<Gameplay.LoginWindow, UISystem.LoginBhvr>.GetTaskProgressBar().currentAccount;
+        Gameplay.UserAccount account = Gameplay.BehaviourLocator<Gameplay.LoginWindow, UISystem.LoginBhvr>.GetInstance().currentAccount;
         if (view == AccountDialogDevTest.ViewCurrentAccount && account != null)
         {
             UISystem.UITools.FillLabel(ChannelBtnName, UISystem.ASLoginName.GetASAccountName(account.ASType));

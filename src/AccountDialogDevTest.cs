@@ -24,7 +24,7 @@ public class AccountDialogDevTest : MonoBehaviour
         UserAccount account = null;
         if (view == ViewCurrentAccount)
         {
-            account = BehaviourLocator<LoginWindow, UISystem.LoginBhvr>.GetTaskProgressBar().currentAccount;
+            account = BehaviourLocator<LoginWindow, UISystem.LoginBhvr>.GetInstance().currentAccount;
         }
         NameInput.value = account != null ? account.UserName : string.Empty;
         PasswordInput.value = account != null ? account.Password : string.Empty;

@@ -41,8 +41,8 @@ public class BizShopManage : ObNPMemberBase
         }
 
         // The shop view is refreshed only while its form is open.
-        if (BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().isActive)
-            BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().UpdateDayShopState();
+        if (BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().isActive)
+            BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().UpdateDayShopState();
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class BizShopManage : ObNPMemberBase
         {
             if (GameContext.GetInstance().PlayerData.AttributeValues[(int) ECoinFamily.ActiveMoney] < feats)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackFeatsComfirm));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackFeatsComfirm));
 
                 return true; 
             }
@@ -160,7 +160,7 @@ public class BizShopManage : ObNPMemberBase
         {
             if (GameContext.GetInstance().PlayerData.AttributeValues[(int) ECoinFamily.PcardCoin] < feats)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackPcardComfirm));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.LackPcardComfirm));
 
                 return true; 
             }
@@ -171,7 +171,7 @@ public class BizShopManage : ObNPMemberBase
 
     public void CoinShortMessage(object param)
     {
-        BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetTaskProgressBar().PayCoin(param);
+        BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetInstance().PayCoin(param);
     }
 
     #endregion

@@ -139,7 +139,7 @@ public class CharacterAchieveData : ObNPMemberBase
         }
         data.UpdateData(packet.Id, (ETaskState)packet.Kind);
         data.AchieveScoreFromServer = (uint)packet.Value;
-        TaskView.GetTaskProgressBar().Refresh();
+        TaskView.GetInstance().Refresh();
     }
 
     #region Data define
@@ -192,7 +192,7 @@ public class CharacterAchieveData : ObNPMemberBase
             // An achievement that reaches its count in a later update raises the tip.
             if (before < ETaskState.COUNT_FINISHED && achieves[node.mAid].State == ETaskState.COUNT_FINISHED)
             {
-                BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>.GetTaskProgressBar().ShowTip(true);
+                BehaviourLocator<AchieveTipWindow, UISystem.GetAchieveTipBhvr>.GetInstance().ShowTip(true);
             }
         }
         else

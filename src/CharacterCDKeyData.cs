@@ -88,7 +88,7 @@ public class CharacterCDKeyData : ObNPMemberBase
             return;
         }
         sRepliesRegistered = true;
-        NetworkDispatcher.GetInstance().Register<Gameplay.PlayerRankInfoPacket>(p => Gameplay.BehaviourLocator<Gameplay.CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OnKeyTaken());
+        NetworkDispatcher.GetInstance().Register<Gameplay.PlayerRankInfoPacket>(p => Gameplay.BehaviourLocator<Gameplay.CDKeyPanel, CDKeyBhvr>.GetInstance().OnKeyTaken());
         NetworkDispatcher.GetInstance().Register<Gameplay.S2CMessage02>(OnError);
     }
 

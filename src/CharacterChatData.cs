@@ -142,8 +142,8 @@ public class CharacterChatData : ObNPMemberBase
         {
             GameContext.GetInstance().RemoveHelpRequest(requests[0].mCid);
         }
-        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess));
-        BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
+        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess));
+        BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().RefreshMessages();
     }
 
     /// <summary>
@@ -351,7 +351,7 @@ public class CharacterChatData : ObNPMemberBase
     /// <returns></returns>
     private bool GetIsOpenChatPanel()
     {
-        return BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jhr();
+        return BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().isActive;
     }
     /// <summary>
     /// Gets the index of the last message
@@ -447,11 +447,11 @@ public class CharacterChatData : ObNPMemberBase
                 {
                     AddMessage(new Message(serverPushMsg.ChatList[i], type));
                 }
-                BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
+                BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().RefreshMessages();
                 List<Message> list = this.GetMessages(EChatType.EChatType_Lead);
                 if (list.Count >= 1)
                 {
-                    BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwn(list);
+                    BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().ShowChatMessages(list);
                 }
             }
             if (type == EChatType.EChatType_Group)
@@ -459,7 +459,7 @@ public class CharacterChatData : ObNPMemberBase
                 List<Message> list = this.GetMessages(EChatType.EChatType_Group);
                 if (list.Count >= 1)
                 {
-                    BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().kul(list);
+                    BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().SetChatMessages(list);
                 }
             }
         }
@@ -481,7 +481,7 @@ public class CharacterChatData : ObNPMemberBase
                     List<Message> list = this.GetMessages(EChatType.EChatType_World);
                     if (list.Count >= 1)
                     {
-                        BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwn(list);
+                        BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().ShowChatMessages(list);
                     }
                 }
             }
@@ -498,12 +498,12 @@ public class CharacterChatData : ObNPMemberBase
                 List<Message> list = this.GetMessages(EChatType.EChatType_Lead);
                 if (list.Count >= 1)
                 {
-                    BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().kul(list);
+                    BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().SetChatMessages(list);
                 }
             }
             if (type == EChatType.EChatType_Game)
             {
-                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwp(serverPushMsg.Flags);
+                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().ShowNewChatTip(serverPushMsg.Flags);
             }
         }
     }
@@ -656,7 +656,7 @@ public class CharacterChatData : ObNPMemberBase
     /// </param>
     public void UpdateNameAndVIPLevel(UInt32 _cid)
     {
-        if (BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jhr())
+        if (BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().isActive)
         {
             for (int i = 0; i < commondSelfList.Count; i++)
             {
@@ -670,7 +670,7 @@ public class CharacterChatData : ObNPMemberBase
                     // Redraws the panel once the last pending self-label has been updated.
                     if (commondSelfList.Count == 0)
                     {
-                        BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().jpe();
+                        BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().RefreshMessages();
                     }
                 }
             }
@@ -723,7 +723,7 @@ public class CharacterChatData : ObNPMemberBase
                 gameHallChatList.RemoveAt(i);
                 i--;
                 // The world hall list is redrawn for each matching label.
-                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().jwo(this.GetMessages(EChatType.EChatType_World));
+                BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().ShowChatMessages(this.GetMessages(EChatType.EChatType_World));
             }
         }
     }

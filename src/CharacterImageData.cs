@@ -232,9 +232,9 @@ public class CharacterImageData : ObNPMemberBase
     {
         // The view window is opened before loading, because OnAllDownloadFinish parents the models
         // under that window's OriginalRoot.
-        if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsOpen() == false)
+        if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().isActive == false)
         {
-            BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().ShowWindow();
+            BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().ShowWindow();
         }
         LoadCharMeshData(null);
     }
@@ -352,9 +352,9 @@ public class CharacterImageData : ObNPMemberBase
         if (CurrentWeaponTid != WeaponTid)
         {
 
-            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty == true)
+            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty == true)
             {
-                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty = false;
+                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty = false;
             }
             // Stored before loading, so a repeated request for the same weapon falls into the else
             // branch.
@@ -364,16 +364,16 @@ public class CharacterImageData : ObNPMemberBase
         }
         else
         {
-            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty == false)
+            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty == false)
             {
-                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty = true;
-                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsPaused = true;
-                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown = true;
+                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty = true;
+                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsPaused = true;
+                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsShown = true;
             }
             //副武器显示动画逻辑
-            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty == true)
+            if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty == true)
             {
-                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsDirty = false;
+                BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsDirty = false;
             }
 
             // The deputy weapon's id is updated just when it differs from the last one seen.
@@ -382,9 +382,9 @@ public class CharacterImageData : ObNPMemberBase
                 if (mCurDeputyWeaponTid != GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON).TypeId)
                 {
                     mCurDeputyWeaponTid = GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON).TypeId;
-                    if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown == false)
+                    if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsShown == false)
                     {
-                        BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown = true;
+                        BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsShown = true;
                     }
                 }
             }
@@ -591,7 +591,7 @@ public class CharacterImageData : ObNPMemberBase
             AnimRes = null;
             return;
         }
-        mBodyShape = EngineUtil.Create3DMesh(BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().Get().OriginalRoot, CharBody);
+        mBodyShape = EngineUtil.Create3DMesh(BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot, CharBody);
         // Sizes the body instance with the scale read from the charImage row.
         mBodyShape.transform.localScale = mScale;
         //皮肤变化时刷新
@@ -620,7 +620,7 @@ public class CharacterImageData : ObNPMemberBase
                 Vector3 pos = mBodySkin.transform.position;
                 Quaternion rot = mBodySkin.transform.rotation;
                 Vector3 scale = mBodySkin.transform.localScale;
-                mBodySkin.transform.parent = BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().Get().OriginalRoot;
+                mBodySkin.transform.parent = BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot;
                 mBodySkin.transform.localPosition = pos;
                 mBodySkin.transform.localRotation = rot;
                 mBodySkin.transform.localScale = scale;
@@ -715,9 +715,9 @@ public class CharacterImageData : ObNPMemberBase
         }
 
         //备用武器加载流程
-        if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown == false)
+        if (BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsShown == false)
         {
-            BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetTaskProgressBar().IsShown = true;
+            BehaviourLocator<MainCharImageView, MainCharImageBhvr>.GetInstance().IsShown = true;
         }
     }
     /// <summary>

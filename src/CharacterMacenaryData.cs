@@ -113,7 +113,7 @@ public class CharacterMacenaryData
 
     private static void Notify(StaticText.TextType text)
     {
-        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(text));
+        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(text));
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class CharacterMacenaryData
         RefreshWindows(mercenary);
         if (mercenary != null && mercenary.GetLv() > mLevelUpOldLevel)
         {
-            BehaviourLocator<MercenaryLevelUp, MercenaryLevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(mercenary, mLevelUpOldLevel);
+            BehaviourLocator<MercenaryLevelUp, MercenaryLevelUpBhvr>.GetInstance().ShowLevelUp(mercenary, mLevelUpOldLevel);
         }
     }
 
@@ -250,9 +250,9 @@ public class CharacterMacenaryData
     /// </summary>
     private static void RefreshWindows(EquipItem mercenary)
     {
-        BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar().Refresh(mercenary);
-        BehaviourLocator<MercenaryStarUp, MercenaryStarUpBhvr>.GetTaskProgressBar().Refresh(mercenary);
-        BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().Refresh();
-        BehaviourLocator<Mercenary, UISystem.MercenaryBhvr>.GetTaskProgressBar().Refresh();
+        BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetInstance().Refresh(mercenary);
+        BehaviourLocator<MercenaryStarUp, MercenaryStarUpBhvr>.GetInstance().Refresh(mercenary);
+        BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetInstance().Refresh();
+        BehaviourLocator<Mercenary, UISystem.MercenaryBhvr>.GetInstance().Refresh();
     }
 }

@@ -546,7 +546,7 @@ public class CharacterPvpData
         // against the InRoom state.
         roomId = info.Cid;    
         OnPlayerStateChange(PlayerState.EStateInRoom);
-        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().Open();
+        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().Open();
         UpdateRoomState();
     }
 
@@ -578,16 +578,16 @@ public class CharacterPvpData
     {
         if (info.WaitSeconds != 0)
         {
-            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Close();
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().Close();
             roomId = info.WaitSeconds;
 
             OnPlayerStateChange(PlayerState.EStateInRoom);
-            BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().Open();
+            BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().Open();
         }
         else
         {
             roomId = 0;
-            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Close();
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().Close();
         }
     }
 
@@ -597,16 +597,16 @@ public class CharacterPvpData
         // closes.
         if (info.Cid != 0)
         {
-            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Close();
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().Close();
             roomId = info.Cid;
 
             OnPlayerStateChange(PlayerState.EStateInRoom);
-            BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().Open();
+            BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().Open();
         }
         else
         {
             roomId = 0;
-            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Close();
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().Close();
             OnPlayerStateChange(PlayerState.EStateHold);
         }
     }
@@ -630,7 +630,7 @@ public class CharacterPvpData
         }
         if (inviteList.Count > 0)
         {
-            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().Show();
+            BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().Show();
         }
     }
 

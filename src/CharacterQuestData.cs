@@ -67,7 +67,7 @@ public partial class CharacterQuestData : ObNPMemberBase
             // A quest that reaches its count in a later update raises the tip.
             if (before < ETaskState.EFinish && mTaskDic[node.mQid].State == ETaskState.EFinish)
             {
-                BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetTaskProgressBar().ShowTip(false);
+                BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetInstance().ShowTip(false);
             }
             mTaskDic[node.mQid].mDeadEnd = node.mDeadEnd;
             mTaskDic[node.mQid].CounterId = node.mCounterId;
@@ -493,9 +493,9 @@ public partial class CharacterQuestData : ObNPMemberBase
         }
         quests.UpdateSubmitTimes(packet.ActivityId);
         quests.UpdateData(packet.ActivityId, (ETaskState)packet.Step);
-        TaskView.GetTaskProgressBar().Refresh();
-        ActivateTaskWindow.GetTaskProgressBar().Refresh();
-        GameHallWindow.GetTaskProgressBar().RefreshLivenessTip();
+        TaskView.GetInstance().Refresh();
+        ActivateTaskWindow.GetInstance().Refresh();
+        GameHallWindow.GetInstance().RefreshLivenessTip();
     }
 
     /// <summary>
@@ -509,8 +509,8 @@ public partial class CharacterQuestData : ObNPMemberBase
             return;
         }
         quests.SetRewardBitFlag(packet.Count);
-        ActivateTaskWindow.GetTaskProgressBar().Refresh();
-        GameHallWindow.GetTaskProgressBar().RefreshLivenessTip();
+        ActivateTaskWindow.GetInstance().Refresh();
+        GameHallWindow.GetInstance().RefreshLivenessTip();
     }
 
     /// <summary>
@@ -524,7 +524,7 @@ public partial class CharacterQuestData : ObNPMemberBase
             return;
         }
 
-        if (!BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().IsActive())
+        if (!BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().isActive)
         {
             return;
         }

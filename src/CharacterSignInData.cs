@@ -40,8 +40,8 @@ public class CharacterSignInData
         data.mSignDays = packet.Level;
         data.mTodaySigned = true;
         data.SignToday();
-        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().Refresh();
-        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetTaskProgressBar().ShowMonthSignIn(packet);
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().Refresh();
+        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetInstance().ShowMonthSignIn(packet);
     }
 
     /// <summary>
@@ -55,8 +55,8 @@ public class CharacterSignInData
             return;
         }
         data.sumSignBits |= 1u << packet.Day;
-        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().Refresh();
-        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetTaskProgressBar().ShowSumSignIn();
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().Refresh();
+        BehaviourLocator<SignInGetPanel, SignInGetBhvr>.GetInstance().ShowSumSignIn();
     }
 
 

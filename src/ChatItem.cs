@@ -497,9 +497,9 @@ public partial class ChatItem : MonoBehaviour
                     GameContext.GetArchive().RegisterChatItemCommand(cmmand);
                     
                     sendName = GameContext.GetArchive().getNameByCid(mMsg.ToCid);
-                    if (BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().CheckFilter == ChatPanel.CheckType.EPrivat)
+                    if (BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().CheckFilter == ChatPanel.CheckType.EPrivat)
                     {
-                        sendName = BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetLobbyFrame().PrivateCidInput.value;
+                        sendName = BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().GetBhvr().PrivateCidInput.value;
                     }
                 }
 

@@ -56,7 +56,7 @@ public class ChooseEquipItem : EndlessItem, ObNPMemberBase
 	public void OnClick()
 	{
         // Selection is reported by TypeId, not Ulid, to the equipment panel.
-        BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetTaskProgressBar().SetCurToggled(TypeId);
+        BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetInstance().SetCurToggled(TypeId);
 	}
 }
 
@@ -101,7 +101,7 @@ public class ChooseZoneFrame : MonoBehaviour, ObNPMemberBase
     /// <summary>A zone item was clicked: the login window takes the zone.</summary>
     public void SelectZone(CharacterZoneInfo.ZoneInfoNode zone)
     {
-        BehaviourLocator<LoginWindow, UISystem.LoginBhvr>.GetTaskProgressBar().OnZoneSelected(zone);
+        BehaviourLocator<LoginWindow, UISystem.LoginBhvr>.GetInstance().OnZoneSelected(zone);
     }
 
     private void PrivateZoneListSetData()

@@ -78,7 +78,7 @@ public class CountDownMessage
         info.Param1 = string.Format(mMessage, (int)mTime);
         if (GameMessage.MessagePos.TargetShowWin == mPos)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 info.FontIndex = mFontIndex;
@@ -87,7 +87,7 @@ public class CountDownMessage
         }
         else if (GameMessage.MessagePos.ImportantShowWin == mPos)
         {
-            var win = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetInstance();
             if (win != null)
             {
                 info.Color = mColor;
@@ -96,7 +96,7 @@ public class CountDownMessage
         }
         else if (GameMessage.MessagePos.SystemShowWin == mPos)
         {
-            var win = BehaviourLocator<SystemShowPanel, UISystem.SystemShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<SystemShowPanel, UISystem.SystemShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.ShowSystemMsg(info.Param1, 10);
@@ -104,7 +104,7 @@ public class CountDownMessage
         }
         else if (GameMessage.MessagePos.StaticTargetShow == mPos)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 info.FontIndex = mFontIndex;
@@ -162,7 +162,7 @@ public class CountDownMessage
 
         if (GameMessage.MessagePos.StaticTargetShow == mPos)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.CloseMsg();

@@ -41,7 +41,7 @@ public class DailyBizShopItem : EndlessItem
     {
         if (mEquipInfo.mCfg.IsWeapon())
         {
-            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().OpenEquipmentInfo(mEquipInfo);
+            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(mEquipInfo);
         }
     }
 
@@ -87,7 +87,7 @@ public class DailyBizShopItem : EndlessItem
         // The request data goes to the dialog as its parameter and is sent only when the player
         // confirms.
         MessageBox.Event e = new MessageBox.Event(info, new MessageBox.MessageBoxCallBack(this.RequestBizBuyItem), null, sendData, null, string.Empty, string.Empty);
-        MessageBox.ShowMessageBox(e);
+        MessageBox.Show(e);
     }
 
     public void RequestBizBuyItem(object param)

@@ -594,10 +594,10 @@ public class EngineUtil
         
         if (GameContext.GetInstance().CurrentImageTid != GameContext.GetInstance().GetEquipments(EEquipPos.Avatar).itemId)
         {
-            if (BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetTaskProgressBar().GetTaskProgressBar().OriginalRoot.transform.childCount > 0)
+            if (BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot.transform.childCount > 0)
             {
-                for (int i = 0; i < BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetTaskProgressBar().GetTaskProgressBar().OriginalRoot.transform.childCount; ++i)
-                    GameObject.Destroy(BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetTaskProgressBar().GetTaskProgressBar().OriginalRoot.GetChild(i).gameObject);
+                for (int i = 0; i < BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot.transform.childCount; ++i)
+                    GameObject.Destroy(BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot.GetChild(i).gameObject);
             }
 
             GameObject go = (GameObject)GameObject.Instantiate(meshAsset);
@@ -630,7 +630,7 @@ public class EngineUtil
             return go;
         }        
         else
-            return BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetTaskProgressBar().GetTaskProgressBar().OriginalRoot.GetChild(0).gameObject;
+            return BehaviourLocator<MainCharImageView, UISystem.MainCharImageBhvr>.GetInstance().GetBhvr().OriginalRoot.GetChild(0).gameObject;
     }
 
 	public static GameObject Create3DWeaponMesh(Transform obj, UnityEngine.Object meshAsset, CharacterImageData.HandConfigInfo handInfo, CharacterImageData.HandType type)

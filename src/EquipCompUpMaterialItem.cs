@@ -40,7 +40,7 @@ public class EquipCompUpMaterialItem : MonoBehaviour {
         EquipItem junqiData = new EquipItem(mData.ItemTypeId);
         // The tooltip shows how many the player currently owns, not the number needed.
         junqiData.TheNum = SecureUInt.FromValue(mData.CurNumber);
-        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ShowTooltip(junqiData);
+        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(junqiData);
        
     }
 }

@@ -41,7 +41,7 @@ public class EquipEnhanceLvlUpCtrl
 	{
 		get
 		{
-			return BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().CurrItem;
+			return BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().CurrItem;
 		}
 	}
 
@@ -207,12 +207,12 @@ public class EquipEnhanceLvlUpCtrl
 		// picks already reach the cap.
 		if ((uint)selectedItem.Level >= GameContext<InventoryData>.instance.Level * FARMING_STRING.LEVEL_MULTIPLE_SWITCH && pressType == EPressType.PressAdd)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_LEVEL));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_LEVEL));
 			return;
 		}
 		if (selectedItem.IsMaskedForSale)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
 			return;
 		}
 		EquipItem card = GameContext<EquipStore>.instance.GetFamilyFrontItem(expCardType);
@@ -263,7 +263,7 @@ public class EquipEnhanceLvlUpCtrl
 		}
 		if (selectedItem.IsMaskedForSale)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
 			return;
 		}
 
@@ -272,12 +272,12 @@ public class EquipEnhanceLvlUpCtrl
 		uint itemLvl = ItemLevelExp.Instance.GetItemLevelByExp(selectedItem.Exp + CalcuTotalUsingCardExp());
 		if (itemLvl >= GameContext<InventoryData>.instance.Level * FARMING_STRING.LEVEL_MULTIPLE_SWITCH && (pressType == EPressType.PressAdd)) // 每次只能增加玩家等级的倍数
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_LEVEL));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_LEVEL));
 			return;
 		}
 		if (CalcuTotalUsingCardExp() >= selectedItem.MaxExp && pressType == EPressType.PressAdd) // 当前累积经验不能超过当前装备最大经验
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_MANLEVEL));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_MANLEVEL));
 			return;
 		}
 
@@ -285,7 +285,7 @@ public class EquipEnhanceLvlUpCtrl
 		uint availableCardNumber = card == null ? FARMING_STRING.NUMBER_ZERO : card.StackCount;
 		if (availableCardNumber <= FARMING_STRING.NUMBER_ZERO)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
 			return;
 		}
 
@@ -398,13 +398,13 @@ public class EquipEnhanceLvlUpCtrl
 		}
 		if (selectedItem.IsMaskedForSale)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LOKING));
 			return;
 		}
 		// Blocks sending an empty request.
 		if (expCardToUse[(int)EEquipExpFamily.ExpCard01] + expCardToUse[(int)EEquipExpFamily.ExpCard02] <= FARMING_STRING.NUMBER_ZERO)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_DIDNOT_SELECT));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_DIDNOT_SELECT));
 			return;
 		}
 		// The cost is cast to int for the coin check.
@@ -455,7 +455,7 @@ public class EquipEnhanceLvlUpCtrl
 		int card2Number = AvailableExpCardNumber(EEquipExpFamily.ExpCard02,itemLevel,currExp);
 		if (card1Number + card2Number <= FARMING_STRING.NUMBER_ZERO)
 		{
-			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
+			BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
 			return;
 		}
 		// Writes the auto picks into the shared array so the same request-building loop can read

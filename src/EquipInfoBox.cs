@@ -167,7 +167,7 @@ public class EquipInfoBox : EndlessItem
         {
             // During the carnival the marker follows only the mbackup01 slot. An empty slot hides
             // the marker.
-            if (BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetTaskProgressBar().IsPlayingCarnival)
+            if (BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetInstance().IsPlayingCarnival)
             {
                 EquipItem backupequipnode = GameContext<InventoryData>.instance.GetEquipNode(EEquipPos.mbackup01);
                 IsInEquipLibObj.SetActive(backupequipnode != null && backupequipnode.ItemBagIndex == item.ItemBagIndex);
@@ -253,7 +253,7 @@ public class EquipInfoBox : EndlessItem
         if (ItemInfo == null)
             return;
 
-        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ToggleItemInfoTips(ItemInfo);
+        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ToggleItemInfoTips(ItemInfo);
         
     }
 

@@ -181,7 +181,7 @@ public class EquipInfoBoxs : EndlessItem
         {
             // Both tips need the enhance window to report the item as new and the item itself to
             // want an enhance hint.
-            if (BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().HasNewEquip(item))
+            if (BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().HasNewEquip(item))
                 RetTip.SetActive(item.IsEnhanceTip());
             else
                 RetTip.SetActive(false);
@@ -192,7 +192,7 @@ public class EquipInfoBoxs : EndlessItem
             // Bag hints appear only for items that map to a weapon slot.
             if (GetPosEnum(item) != EquipPos.ENull)
             {
-                if (BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().HasNewEquip(item))
+                if (BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().HasNewEquip(item))
                     BagRetTip.SetActive(item.IsEnhanceTip());
                 else
                     BagRetTip.SetActive(false);
@@ -238,7 +238,7 @@ public class EquipInfoBoxs : EndlessItem
     {
         // The look-up request is sent before the enhance view opens on the same item.
         EquipStore.SendLookUpEnhance(data.equipId);
-        BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().BeginEnhanceWithEquip(data);   //返还的装备强化
+        BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().BeginEnhanceWithEquip(data);   //返还的装备强化
     }
 
     private void SetStarSprite(uint StarLevel)

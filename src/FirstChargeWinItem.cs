@@ -30,7 +30,7 @@ public class FirstChargeWinItem : MonoBehaviour {
     {
         // Null until SetData has run, so a click before that does nothing.
         if (curEquipItem != null)
-            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().CreateItemInfoTip(curEquipItem);
+            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(curEquipItem);
     }
 
     public void Hide()
@@ -44,8 +44,8 @@ public class FirstChargeWinItem : MonoBehaviour {
 
         // The tip is anchored to pos when one is assigned, otherwise to this object.
         if (pos != null)
-            BehaviourLocator<TipView, TipBhvr>.GetTaskProgressBar().OnCreateTip(link, pos);
+            BehaviourLocator<TipView, TipBhvr>.GetInstance().ShowTip(link, pos);
         else
-            BehaviourLocator<TipView, TipBhvr>.GetTaskProgressBar().OnCreateTip(link, gameObject.transform);
+            BehaviourLocator<TipView, TipBhvr>.GetInstance().ShowTip(link, gameObject.transform);
     }
 }

@@ -40,7 +40,7 @@ public class FriendEndlessItem : EndlessItem
 
         // Tab type is read from the window, not from the data, so every cell shares the same
         // buttons.
-        ERFriendType type = BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().friendType;
+        ERFriendType type = BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().friendType;
         switch (type)
         {
             case ERFriendType.ERFriend:
@@ -205,14 +205,14 @@ public class FriendEndlessItem : EndlessItem
     public void OnClickLookUpBtn()
     {  
         if(Info != null)
-			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(Info.Cid);
+			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetInstance().LookupInfoWindows(Info.Cid);
     }
 
     public void OnClickDeleteBtn()
     {
         MessageBox.Event messageBoxCT = new MessageBox.Event(string.Format(StaticText.LoadString(StaticText.TextType.MessageMSG_DeleteMessage), Info.Name),
                                                      OnSureDelete,null,Info.Cid);
-        MessageBox.ShowMessageBox(messageBoxCT);
+        MessageBox.Show(messageBoxCT);
     }
 
     public void OnClickAgreeBtn()
@@ -221,14 +221,14 @@ public class FriendEndlessItem : EndlessItem
         // server reply.
         ChatRequester.RequestOperatFriend(Info.Cid, 0);
         GameContext.GetInstance().DeleteFriend(Info.Cid);
-        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().UpdateEffect();
+        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().UpdateEffect();
     }
     
     public void OnClickNoAgreeBtn()
     {
         ChatRequester.RequestOperatFriend(Info.Cid, 1);
         GameContext.GetInstance().DeleteFriend(Info.Cid);
-        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().UpdateEffect();
+        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().UpdateEffect();
     }
 
     public void OnClickRequestBtn()
@@ -247,7 +247,7 @@ public class FriendEndlessItem : EndlessItem
             // A non-giftable friend is refused unless the entry is the player's own character.
             if (Info.Cid != GameContext.GetInstance().CharID)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_CANNOT));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_CANNOT));
                 return;
             }
             
@@ -256,7 +256,7 @@ public class FriendEndlessItem : EndlessItem
         // Daily cap on sent energy is checked client side before any request.
         if (GameContext.GetInstance().EnergyToday >= LocalConfig.FriendEnergyLimit)
         {
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_FULL));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_FULL));
         }
         else
         {
@@ -270,11 +270,11 @@ public class FriendEndlessItem : EndlessItem
 
     public void OpenPrivateChatWin()
     {
-        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().OpenPrivateChatWin(Info.Cid);
+        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().OpenPrivateChatWin(Info.Cid);
     }
 
     public void SendEnergyScuess()
     {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_SUCCESS));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_SUCCESS));
     }
 }

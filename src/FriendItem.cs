@@ -139,14 +139,14 @@ public class FriendItem : UIGridChildItem
     public void OnClickLookUpBtn()
     {
         if(Info != null)
-			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(Info.Cid);
+			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetInstance().LookupInfoWindows(Info.Cid);
     }
 
     public void OnClickDeleteBtn()
     {
         MessageBox.Event messageBoxCT = new MessageBox.Event(string.Format(StaticText.LoadString(StaticText.TextType.MessageMSG_DeleteMessage), Info.Name),
                                                      OnSureDelete,null,Info.Cid);
-        MessageBox.ShowMessageBox(messageBoxCT);
+        MessageBox.Show(messageBoxCT);
     }
 
     public void OnClickAgreeBtn()
@@ -174,7 +174,7 @@ public class FriendItem : UIGridChildItem
         // Only the daily cap is checked; the button state is left for the server reply to change.
         if (GameContext.GetInstance().EnergyToday >= LocalConfig.FriendEnergyLimit)
         {
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_FULL));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ENERGY_FULL));
         }
         else
         {
@@ -184,6 +184,6 @@ public class FriendItem : UIGridChildItem
 
     public void OpenPrivateChatWin()
     {
-        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().OpenPrivateChatWin(Info.Cid);
+        BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().OpenPrivateChatWin(Info.Cid);
     }
 }

@@ -64,7 +64,7 @@ public class GameMessage
     {
         if (data.Pos == (int)MessagePos.TargetShowWin)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {                    
                 win.ShowTargetMsg(data, param, false);
@@ -72,7 +72,7 @@ public class GameMessage
         }
         else if (data.Pos == (int)MessagePos.ImportantShowWin)
         {
-            var win = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.ShowImportantMsg(data, param, 8f);
@@ -80,7 +80,7 @@ public class GameMessage
         }
         else if (data.Pos == (int)MessagePos.SystemShowWin)
         {
-            var win = BehaviourLocator<SystemShowPanel, UISystem.SystemShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<SystemShowPanel, UISystem.SystemShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.ShowSystemMsg(data.Param1, 10, 2);
@@ -88,7 +88,7 @@ public class GameMessage
         }
         else if (data.Pos == (int)MessagePos.StaticTargetShow)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.ShowTargetMsg(data, param, true);
@@ -96,7 +96,7 @@ public class GameMessage
         }
         else if (data.Pos == (int)MessagePos.TaskTargetShowWin)
         {
-            var win = BehaviourLocator<TaskTargetShowView, UISystem.TaskTargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TaskTargetShowView, UISystem.TaskTargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.ShowAsync(data, param);
@@ -108,7 +108,7 @@ public class GameMessage
     {
         if (MessagePos.StaticTargetShow == pos)
         {
-            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar();
+            var win = BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance();
             if (win != null)
             {
                 win.CloseMsg();

@@ -21,6 +21,6 @@ public class GiftBagShopItem : EndlessItem
 
     public void OnClick()
     {
-        BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar().ShowGiftBag(mBag);
+        BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetInstance().ShowGiftBag(mBag);
     }
 }

@@ -15,6 +15,6 @@ public class ItemTipTrigger : MonoBehaviour
 
     void OnClick()
     {
-        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ItemInfo(EquipItem.GetEquipItemDataByULID(mItemULId));
+        BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(EquipItem.GetEquipItemDataByULID(mItemULId));
     }
 }

@@ -51,18 +51,18 @@ public class JumpWindowUtil
                     // clean hall.
                     UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                     //显示地图
-                    BehaviourLocator<MainMapWindow, UISystem.MainMapBhvr>.GetTaskProgressBar().keb(param);
+                    BehaviourLocator<MainMapWindow, UISystem.MainMapBhvr>.GetInstance().OpenOutland(param);
                     
                 }
                 else if(param == 0)
                 {
-                    BehaviourLocator<MainMapWindow, UISystem.MainMapBhvr>.GetTaskProgressBar().nxq();
+                    BehaviourLocator<MainMapWindow, UISystem.MainMapBhvr>.GetInstance().OpenWindow();
                     jumpResult = true;
                 }
                 else
                 {
                     //提示地图未开启
-                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_MAP_LOCK));
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_MAP_LOCK));
                     jumpResult = false;
                 }
                 break;
@@ -72,12 +72,12 @@ public class JumpWindowUtil
                 {
                     UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                     //显示无尽挑战界面
-                    BehaviourLocator<NoEnd, UISystem.NoEndBhvr>.GetTaskProgressBar().nxq();
+                    BehaviourLocator<NoEnd, UISystem.NoEndBhvr>.GetInstance().OpenWindow();
                     jumpResult = true;
                 }
                 else
                 {
-                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_NOEND_LOCK));
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_NOEND_LOCK));
                     jumpResult = false;
                 }
                 break;
@@ -85,7 +85,7 @@ public class JumpWindowUtil
             case EJumpWindow.EJump_EquipEnhance:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //装备界面
-                BehaviourLocator<BagPanel, UISystem.BagBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<BagPanel, UISystem.BagBhvr>.GetInstance().OpenWindow();
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_BossFB:
@@ -94,12 +94,12 @@ public class JumpWindowUtil
                 {
                     UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                     //猎杀界面
-                    BehaviourLocator<HuntingWindow, UISystem.HuntingBhvr>.GetTaskProgressBar().kag();
+                    BehaviourLocator<HuntingWindow, UISystem.HuntingBhvr>.GetInstance().OpenWindow();
                     jumpResult = true;
                 }
                 else
                 {
-                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_WEEKLYACT_LOCK));
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_WEEKLYACT_LOCK));
                     jumpResult = false;
                 }
                 break;
@@ -108,31 +108,31 @@ public class JumpWindowUtil
                 if (RobUnlock.IsConditionFill())
                 {
                     UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-                    BehaviourLocator<RobPanel, UISystem.RobBhvr>.GetTaskProgressBar().nxq();
+                    BehaviourLocator<RobPanel, UISystem.RobBhvr>.GetInstance().OpenWindow();
                     jumpResult = true;
                 }
                 else
                 {
-                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK));
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK));
                     jumpResult = false;
                 }
                 break;
             case EJumpWindow.EJump_MercenaryEnhance:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //佣兵强化
-                BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetTaskProgressBar().jwn((int)param);
+                BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetInstance().OpenMercenaryStrength((int)param);
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_BuyEnergy:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //购买体力
-                BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetTaskProgressBar().jxb();
+                BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetInstance().OpenBuyEnergy();
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_ChouJiang:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //抽奖
-                BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().lai((ShopPanel.CheckType)(int)param);
+                BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().OpenTab((ShopPanel.CheckType)(int)param);
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_NOWhere:
@@ -142,31 +142,31 @@ public class JumpWindowUtil
                 {
                     UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                     //竞技场
-                    BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+                    BehaviourLocator<ArenaPanel, ArenaBhvr>.GetInstance().OpenWindow();
                     jumpResult = true;
                 }
                 else
                 {
-                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_ModeLocked));
+                    BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_ModeLocked));
                     jumpResult = false;
                 }
                 break;
             case EJumpWindow.EJump_Charge:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //充值
-                BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetInstance().OpenWindow();
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_Friend:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //好友
-                BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<FriendsWindow, UISystem.FriendsBhvr>.GetInstance().OpenWindow();
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_Rank:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //排行榜
-                PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar();
+                PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetInstance();
                 rankWindow.CurrentRank = PKRankKey.RankType.ERankArena;
                 rankWindow.CurrentButton = PKRankKey.BtnType.EBtnRankMe;
                 rankWindow.SelectRank(rankWindow.CurrentRank, rankWindow.CurrentButton);
@@ -174,7 +174,7 @@ public class JumpWindowUtil
                 break;
             case EJumpWindow.EJump_CoinExchange:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-                BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetInstance().OpenWindow();
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_Shop:
@@ -197,14 +197,14 @@ public class JumpWindowUtil
                         break;
                 }
                 // Opens the enhance tab, with the mapped param selecting the sub-tab.
-                BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().lai(ShopPanel.CheckType.ECheckEnhance, (int)param);          
+                BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().OpenTab(ShopPanel.CheckType.ECheckEnhance, (int)param);          
 
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_ShopEGiftBag:
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
                 //礼包
-                BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().lai(ShopPanel.CheckType.ECheckLibao, (int)param);
+                BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().OpenTab(ShopPanel.CheckType.ECheckLibao, (int)param);
                 jumpResult = true;
                 break;
             case EJumpWindow.EJump_PvpArena:
@@ -217,12 +217,12 @@ public class JumpWindowUtil
                     if (Outland.Instance.IsMainMapOutlandUnlocked(pvpOutlandId))
                     {
                         UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-                        BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+                        BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
                         jumpResult = true;
                     }
                     else
                     {
-                        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK));
+                        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK));
                         jumpResult = false;
                     }
                 }

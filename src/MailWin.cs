@@ -26,14 +26,14 @@ public class MailRewardItem : MonoBehaviour
     {
         if (curEquip != null)
         {
-            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ItemInfo(curEquip);
+            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(curEquip);
         }
     }
 
     public void ShowTip()
     {
         // Passes curEquip even when it is null, unlike OnItemInfoClick, which checks first.
-        BehaviourLocator<TipView, TipBhvr>.GetTaskProgressBar().ShowTip(curEquip, Pos);
+        BehaviourLocator<TipView, TipBhvr>.GetInstance().ShowTip(curEquip, Pos);
     }
 }
 
@@ -180,7 +180,7 @@ public class MailWinItem : UIGridChildItem
                 equip.ItemLevel = SecureUInt.FromValue(mMailData.Rewards[(uint)param].ItemCurLevelIndex);
             }
 
-            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ItemInfo(equip);
+            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(equip);
         }
     }
 }

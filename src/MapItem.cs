@@ -214,7 +214,7 @@ public class MapItem : EndlessItem
 
         // Clears the selection in every visible chapter before marking this node, so only one node
         // is selected.
-        foreach (EndlessItem item in BehaviourLocator<MainMapWindow, MainMapBhvr>.GetTaskProgressBar().GetBehaviour().EndlessList.GetChidren())
+        foreach (EndlessItem item in BehaviourLocator<MainMapWindow, MainMapBhvr>.GetInstance().GetBhvr().EndlessList.GetChidren())
         {
             item.UpdateUI();
         }
@@ -223,7 +223,7 @@ public class MapItem : EndlessItem
             NGUITools.SetActive(Nodes[param].SelectedlObj, true);
             NGUITools.SetActive(Nodes[param].NormalObj, false);
         }
-        BehaviourLocator<MainMapWindow, MainMapBhvr>.GetTaskProgressBar().SwitchOutland(mOutlandIdList[param]);
+        BehaviourLocator<MainMapWindow, MainMapBhvr>.GetInstance().SwitchOutland(mOutlandIdList[param]);
 
     }
 

@@ -31,7 +31,7 @@ public partial class MercenaryChooseItem : EndlessItem
     {
         mEquip = equip;
 
-        mChosenPetPos = BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos;
+        mChosenPetPos = BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetInstance().EquipPos;
         if (!GameContext.GetInstance().IsWornAtBagPos(mEquip.BagPos))
         {
             ClickToChoose.SetActive(true);

@@ -57,14 +57,14 @@ public class MessageItem : EndlessItem, ObNPMemberBase
         CSVData.CharLevelUpData charLevelUpData = CSVData.CharLevelUp.Instance.GetLevelData(Gameplay.GameContext.GetInstance().GetLevel());
         if (Gameplay.GameContext.GetInstance().AirShipHelpCount >= charLevelUpData.MaxHelp)
         {
-            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.get_helpCoin_limt));
+            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.get_helpCoin_limt));
         }
         else
         {
             // The check is strict, so landing exactly on CoinMax is still allowed.
             if ((Gameplay.GameContext.GetInstance().GetCoinCount() + Info.mCoin) > charLevelUpData.CoinMax)
             {
-                Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.coinIsOverMax));
+                Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.coinIsOverMax));
             }
             else
             {

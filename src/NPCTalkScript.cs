@@ -47,7 +47,7 @@ public class NPCTalkScript : MonoBehaviour
     public IEnumerator Wait2S()
     {
         yield return new WaitForEndOfFrame();
-        Gameplay.BehaviourLocator<Gameplay.TalkPanel, UISystem.TalkBhvr>.GetTaskProgressBar().ldr();
+        Gameplay.BehaviourLocator<Gameplay.TalkPanel, UISystem.TalkBhvr>.GetInstance().ShowNextLine();
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ public class NewbieGuide
     /// </summary>
     public void ShowGuide()
     {
-        BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetTaskProgressBar().OpenWindow();
+        BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetInstance().OpenWindow();
     }
 
     /// <summary>
@@ -82,6 +82,6 @@ public class NewbieGuide
     /// </summary>
     public void DisableGuide()
     {
-        BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetTaskProgressBar().CloseWindow();
+        BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetInstance().CloseWindow();
     }
 }

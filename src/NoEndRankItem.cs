@@ -57,7 +57,7 @@ public class NoEndRankItem : EndlessItem
             rankIcon[i].SetActive(false);          
         }
 
-        if (Gameplay.BehaviourLocator<Gameplay.PKRankKey, PKRankBhvr>.GetTaskProgressBar().CurrentButton == 0)
+        if (Gameplay.BehaviourLocator<Gameplay.PKRankKey, PKRankBhvr>.GetInstance().CurrentButton == 0)
         {
             lastWeekScore.SetActive(false);
             if (tempIndex >= 0 && tempIndex < 3)
@@ -335,7 +335,7 @@ public class NoEndRankItem : EndlessItem
     {
         if (Gameplay.GameContext.GetInstance().SendEnergyToday >= 50)
         {
-            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.thisFriendHave50Energy));
+            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.thisFriendHave50Energy));
         }
         else
         {
@@ -356,7 +356,7 @@ public class NoEndRankItem : EndlessItem
         {
             return;
         }
-        Gameplay.BehaviourLocator<Gameplay.OtherInfo, UISystem.OtherInfoBhvr>.GetTaskProgressBar().kmd((uint)Cid);
+        Gameplay.BehaviourLocator<Gameplay.OtherInfo, UISystem.OtherInfoBhvr>.GetInstance().LookupInfoWindows((uint)Cid);
     }
     public void ReceiveEnergy()
     {
@@ -368,7 +368,7 @@ public class NoEndRankItem : EndlessItem
         }        
         else
         {
-            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.notification_of_accepting_another_person_sent_mine));
+            Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.notification_of_accepting_another_person_sent_mine));
         }
     }
     public void RefuceEnergy()
@@ -391,7 +391,7 @@ public class NoEndRankItem : EndlessItem
     }
     public void SendEnergyScuess()
     {
-        Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.send_energy_success));
+        Gameplay.BehaviourLocator<Gameplay.NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.send_energy_success));
     }
 	#endregion
 }

@@ -54,7 +54,7 @@ public class PKRankItem : EndlessItem {
             HasSend.SetActive(false);
         }
 
-        if (BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar().ArenaType == 0)
+        if (BehaviourLocator<PKRankKey, PKRankBhvr>.GetInstance().ArenaType == 0)
         {
             SendEnergyOnFriend.SetActive(false);
             UISystem.UITools.FillLabel(rankIndex, rankData.mRank + 1);
@@ -220,7 +220,7 @@ public class PKRankItem : EndlessItem {
 		// 赠送体力
 		//向朋友赠送体力
 		if(GameContext.GetInstance().SendEnergyToday >= 20){
-			BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessage(StaticText.LoadString(StaticText.TextType.GiveEnergyLimit));
+			BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.GiveEnergyLimit));
 		}else  {
 			ChatRequester.Request_EnergyOnFriend(rankData.mCid);
 			// The countdown restarts locally at send time, but Update reads it only while
@@ -235,7 +235,7 @@ public class PKRankItem : EndlessItem {
 
 		// A cid of 0 opens no profile.
 		if (rankData.mCid > 0) {
-			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetTaskProgressBar().ShowPlayerInfo(rankData.mCid);
+			BehaviourLocator<OtherInfo, UISystem.OtherInfoBhvr>.GetInstance().LookupInfoWindows(rankData.mCid);
         }
 	}
 
@@ -244,7 +244,7 @@ public class PKRankItem : EndlessItem {
 	/// </summary>
 	public void SendEnergyScuess() {
 		//显示成功
-		BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessage(StaticText.LoadString(StaticText.TextType.GiveEnergySuccess));
+		BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.GiveEnergySuccess));
 	
 	}
 
@@ -259,7 +259,7 @@ public class PKRankItem : EndlessItem {
 			refuceEnergy.SetActive(true);
 			acceptEnergy.SetActive(false);
 		}else{
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessage(StaticText.LoadString(StaticText.TextType.CannotReceiveEnergy));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.CannotReceiveEnergy));
         }
 	}
 

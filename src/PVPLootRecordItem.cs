@@ -181,20 +181,20 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
     public void UpdateNoNameEnemy(uint cid)
     {
 
-        if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().IsForeground())
+        if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().IsForeground())
         {
             // Tab 0 lists attack records and tab 1 lists defence records.
-            if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().recordTab == 0)
+            if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().recordTab == 0)
             {
-                BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().mRobAttackRecordInfoEX();
+                BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().mRobAttackRecordInfoEX();
                 return;
             }
         }
-        if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().IsForeground())
+        if (BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().IsForeground())
         {
-            if ((int)BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().recordTab == 1)
+            if ((int)BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().recordTab == 1)
             {
-                BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetTaskProgressBar().mRobDefenseRecordInfoEX();
+                BehaviourLocator<RobRecordPanel, RobRecordBhvr>.GetInstance().mRobDefenseRecordInfoEX();
             }
         }
     }
@@ -207,7 +207,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
         {
             if (Info.mMsgLen > 0)
             {
-                BehaviourLocator<AirShipAttackMessagePanel, AirShipAttackMessageBhvr>.GetTaskProgressBar().mInitMessageString(Info.mMsgChar);
+                BehaviourLocator<AirShipAttackMessagePanel, AirShipAttackMessageBhvr>.GetInstance().mInitMessageString(Info.mMsgChar);
             }
         }
     }
@@ -217,7 +217,7 @@ public class PVPLootRecordItem : EndlessItem, ObNPMemberBase
         {
             // Revenge is requested by the record's mIndex, and the attack panel receives the
             // success callback.
-            GameContext.GetInstance().RobRevenge(Info.mIndex, BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().mRobFindRevangeSucceedEX);
+            GameContext.GetInstance().RobRevenge(Info.mIndex, BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetInstance().mRobFindRevangeSucceedEX);
         }
     }
 }

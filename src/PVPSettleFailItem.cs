@@ -39,7 +39,7 @@ public class PVPSettleFailItem : EndlessItem
         }
         // Registering lets CloseOtherHeadAdd on any row reach this one. Each SetData call appends
         // again, so a row can be listed more than once.
-        BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems.Add(this);
+        BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems.Add(this);
     }
 
     #region Head
@@ -68,7 +68,7 @@ public class PVPSettleFailItem : EndlessItem
                 {
                     UITools.SetActive(HeadAddObj, false);
                 }
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().MsgTips(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
                 return;
             }
         }
@@ -84,24 +84,24 @@ public class PVPSettleFailItem : EndlessItem
     /// </summary>
     private void CloseOtherHeadAdd()
     {
-        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems.Count == 0)
+        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems.Count == 0)
         {
             return;
         }
-        for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems.Count; i++)
+        for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems.Count; i++)
         {
-            if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems[i].HeadAddObj.activeInHierarchy)
+            if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems[i].HeadAddObj.activeInHierarchy)
             {
-                UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems[i].HeadAddObj, false);
+                UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems[i].HeadAddObj, false);
             }
         }
-        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems.Count > 0)
+        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems.Count > 0)
         {
-            for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems.Count; i++)
+            for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems.Count; i++)
             {
-                if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems[i].HeadAddObj.activeInHierarchy)
+                if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems[i].HeadAddObj.activeInHierarchy)
                 {
-                    UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems[i].HeadAddObj, false);
+                    UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems[i].HeadAddObj, false);
                 }
             }
         }
@@ -141,7 +141,7 @@ public class PVPSettleFailItem : EndlessItem
     public void OnClickReport()
     {
         ReportBut.enabled = true;
-        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().MsgTips(StaticText.LoadString(StaticText.TextType.REPORTTIP));
+        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.REPORTTIP));
         if (HeadAddObj.activeInHierarchy)
         {
             UITools.SetActive(HeadAddObj, false);

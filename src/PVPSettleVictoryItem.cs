@@ -75,7 +75,7 @@ public class PVPSettleVictoryItem : EndlessItem
         }
         // Registering lets CloseOtherHeadAdd on any row reach this one. Repeated SetData calls
         // append again.
-        BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems.Add(this);
+        BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems.Add(this);
     }
 
     #region Head
@@ -107,7 +107,7 @@ public class PVPSettleVictoryItem : EndlessItem
                 {
                     UITools.SetActive(HeadAddObj, false);
                 }
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().MsgTips(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
                 return;
             }
         }
@@ -123,24 +123,24 @@ public class PVPSettleVictoryItem : EndlessItem
     /// </summary>
     private void CloseOtherHeadAdd()
     {
-        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems.Count == 0)
+        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems.Count == 0)
         {
             return;
         }
-        for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems.Count; i++)
+        for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems.Count; i++)
         {
-            if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems[i].HeadAddObj.activeInHierarchy)
+            if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems[i].HeadAddObj.activeInHierarchy)
             {
-                UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().VictoryItems[i].HeadAddObj, false);
+                UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().VictoryItems[i].HeadAddObj, false);
             }
         }
-        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems.Count > 0)
+        if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems.Count > 0)
         {
-            for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems.Count; i++)
+            for (int i = 0; i < BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems.Count; i++)
             {
-                if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems[i].HeadAddObj.activeInHierarchy)
+                if (BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems[i].HeadAddObj.activeInHierarchy)
                 {
-                    UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().FailItems[i].HeadAddObj, false);
+                    UITools.SetActive(BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().FailItems[i].HeadAddObj, false);
                 }
             }
         }
@@ -180,7 +180,7 @@ public class PVPSettleVictoryItem : EndlessItem
     public void OnClickReport()
     {
         ReportBut.enabled = true;
-        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().MsgTips(StaticText.LoadString(StaticText.TextType.REPORTTIP));
+        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.REPORTTIP));
         if (HeadAddObj.activeInHierarchy)
         {
             UITools.SetActive(HeadAddObj, false);

@@ -251,7 +251,7 @@ public class PlayerModule : ObNPMemberBase, IInputProcessor
 
         InputResponser.AdjustWeaponView(ConstantTable.GetInt(42942) != 0, oldDisabled);
 
-        BehaviourLocator<FireBtnWindow, UISystem.FireBtnBhvr>.GetTaskProgressBar().ExitTurretMode();
+        BehaviourLocator<FireBtnWindow, UISystem.FireBtnBhvr>.GetInstance().ExitTurretMode();
 
         // Cleared last; while it is set, OnBehaviour and ExitScope still treat the player as
         // mounted.
@@ -767,7 +767,7 @@ public class PlayerModule : ObNPMemberBase, IInputProcessor
         context.interaction = turret;
         context.owner = this;
 
-        BehaviourLocator<ScreenAlphaPanel, UISystem.ScreenAlphaBhvr>.GetTaskProgressBar().StartFade((ScreenAlphaPanel.AlphaType)ConstantTable.GetInt(43162), new ScreenAlphaPanel.OnHalfCall(context.OnScreenHalf));
+        BehaviourLocator<ScreenAlphaPanel, UISystem.ScreenAlphaBhvr>.GetInstance().StartFade((ScreenAlphaPanel.AlphaType)ConstantTable.GetInt(43162), new ScreenAlphaPanel.OnHalfCall(context.OnScreenHalf));
     }
 
     private UnityEngine.Transform GetPlayerTransform()
@@ -809,7 +809,7 @@ public class PlayerModule : ObNPMemberBase, IInputProcessor
 
                 owner.InputResponser.AdjustWeaponView(ConstantTable.GetInt(240091) != 0, oldDisabled);
 
-                BehaviourLocator<FireBtnWindow, UISystem.FireBtnBhvr>.GetTaskProgressBar().EnterTurretMode();
+                BehaviourLocator<FireBtnWindow, UISystem.FireBtnBhvr>.GetInstance().EnterTurretMode();
 
                 owner.currentTurret = controller;
                 // Saved before parenting, while the transform is still in world space.

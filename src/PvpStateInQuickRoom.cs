@@ -12,13 +12,13 @@ public class PvpStateInQuickRoom : PvpStateBase
 
     public override void Activate()
     {
-        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.jgz().Show();
+        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.GetInstance().Show();
         SessionManager.GetInstance().Send(new ArenaReconnectPacket());
     }
 
     public override void Deactivate()
     {
-        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.jgz().CloseWindow();
+        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.GetInstance().CloseWindow();
     }
 
     /// <summary>
@@ -32,7 +32,7 @@ public class PvpStateInQuickRoom : PvpStateBase
             mPvpData.OnPlayerStateChange(CharacterPvpData.PlayerState.EStateHold);
             return;
         }
-        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.jgz().ShowWait(info.Index, info.Hp);
+        BhvrViewBase<QuickMatchWaitingPanel, QuickMatchWaitingBhvr>.GetInstance().ShowWait(info.Index, info.Hp);
     }
 
     public override void OnClosePrepareWin()

@@ -18,12 +18,12 @@ public class PvpStateInRoom : PvpStateBase
     /// <summary>Out of the room (left, or in the match): the prepare-room window closes.</summary>
     public override void Deactivate()
     {
-        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().CloseWindow();
+        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().CloseWindow();
     }
 
     /// <summary>The room's members or readiness changed: the prepare-room window shows them.</summary>
     public override void TickNow()
     {
-        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().Refresh();
+        BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().Refresh();
     }
 }

@@ -12,11 +12,11 @@ public class PvpStateWaitingForRoom : PvpStateBase
 
     public override void Activate()
     {
-        BehaviourLocator<PvpSearchView, PVPSearchBhvr>.GetTaskProgressBar().OpenWindow();
+        BehaviourLocator<PvpSearchView, PVPSearchBhvr>.GetInstance().OpenWindow();
     }
 
     public override void Deactivate()
     {
-        BehaviourLocator<PvpSearchView, PVPSearchBhvr>.GetTaskProgressBar().CloseWindow();
+        BehaviourLocator<PvpSearchView, PVPSearchBhvr>.GetInstance().CloseWindow();
     }
 }

@@ -208,7 +208,7 @@ public class S2CClassManager
         {
             // The progress bar can be absent, for example outside the login flow. The dialog is
             // then skipped, but the disconnect still happens.
-            var behaviour = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
+            var behaviour = BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance();
             if (null != behaviour)
             {
                 // The dialog is shown before the disconnect, so it is already up when the

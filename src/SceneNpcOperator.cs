@@ -107,7 +107,7 @@ public class SceneNpcOperator
         mText = mOperatingSceneNpc.PlayerOperateText;
         TargetSceneNpc.StartOperate();
 
-        Gameplay.MainProgressBar mpb = Gameplay.BehaviourLocator<Gameplay.MainProgressBar, UISystem.MainProgressBarBhvr>.GetTaskProgressBar();
+        Gameplay.MainProgressBar mpb = Gameplay.BehaviourLocator<Gameplay.MainProgressBar, UISystem.MainProgressBarBhvr>.GetInstance();
         if (null != mpb)
             mpb.Show(OperatingProgress, OperatingText, 1 == mOperatingSceneNpc.ProgressBarReverse, true);
     }

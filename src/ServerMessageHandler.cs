@@ -28,7 +28,7 @@ public class ServerMessageHandler
         if (data == null)
         {
             string defaultMsg = GetDefaultMessageContent(code);
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(defaultMsg);
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(defaultMsg);
             return;
         }
         HandleMessageByType(data.GetMessage(), data.MessageType);
@@ -40,13 +40,13 @@ public class ServerMessageHandler
         // Message types other than popup and hint display nothing.
         if (type == ServerMessageCSV.MessageType.Message_Popup)
         {
-            Gameplay.MessageBox.PopMessageBox(
+            Gameplay.MessageBox.Show(
                 new Gameplay.MessageBox.Event(msg, null, null, string.Empty)
                 );
         }
         else if (type == ServerMessageCSV.MessageType.Message_Hint)
         {
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(msg);
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(msg);
         }
     }
 

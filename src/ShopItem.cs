@@ -111,7 +111,7 @@ public class ShopItem : UIGridChildItem, ObNPMemberBase
                 UITools.FillSprite(this.ItemGrade, item.ItemData.GetGradeSprite());
             }
             EquipItem equipItem = EquipItem.Create(item.ItemTypeId);
-            if (BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().CurrentCheckType == Define.EquipMercenaryCardType)
+            if (BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().CurrentCheckType == Define.EquipMercenaryCardType)
             {
                 UITools.FillSprite(this.ItemColor, equipItem.GetStarColorSprite((int)item.StarCount));
             }
@@ -142,7 +142,7 @@ public class ShopItem : UIGridChildItem, ObNPMemberBase
             // Mercenary items on the fragment tab show the power of the mercenary's default armour
             // and relabel the power text. Every other item shows the full power from the equipment
             // table.
-            if (BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().SelectedIndex == (int)ShopBhvr.Source.Fragment && BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().CurrentGiftBagType == (int)ShopBhvr.Category.ItemMercenary)
+            if (BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().SelectedIndex == (int)ShopBhvr.Source.Fragment && BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().CurrentGiftBagType == (int)ShopBhvr.Category.ItemMercenary)
             {
                 EquipItem defautArmor = MercenaryInfoCsv.Instance.GetMercenaryDataByTid(item.ItemTypeId).DefautArmor;
                 EquipItem pay = EquipItem.Build(defautArmor, 1u);
@@ -319,7 +319,7 @@ public class ShopItem : UIGridChildItem, ObNPMemberBase
         {
             if (GameContext.GetPlayerData().IsReachMaxBuyNum(this.Info.Index))
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessage(StaticText.LoadString(StaticText.TextType.GIFT_BAG_NO_BUY_COUNT));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.GIFT_BAG_NO_BUY_COUNT));
                 return;
             }
         }
@@ -366,7 +366,7 @@ public class ShopItem : UIGridChildItem, ObNPMemberBase
 
     public void OnClickDetails()
     {
-        BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().Show(this.Info);
+        BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetInstance().Show(this.Info);
     }
 
     /// <summary>

@@ -184,7 +184,7 @@ public class ShopPropItem : EndlessItem
 		else
 		{
 			// Opens the tips window and passes the whole goods data to it.
-			Gameplay.BehaviourLocator<Gameplay.NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().ShowGoods(data);
+			Gameplay.BehaviourLocator<Gameplay.NpcShopTips, NpcShopTipsBhvr>.GetInstance().ShowGoods(data);
 		}
 	}
 }

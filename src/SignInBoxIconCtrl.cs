@@ -72,7 +72,7 @@ public class SignInBoxIconCtrl : MonoBehaviour
         {
             if (GameContext.GetPlayerData().IsSumSignGotten((int)this.needDays))
             {
-                BehaviourLocator<GiftBagWindow, GiftBagBhvr>.GetTaskProgressBar().ShowSignInBox(boxData, (int)this.needDays);
+                BehaviourLocator<GiftBagWindow, GiftBagBhvr>.GetInstance().ShowSignInBox(boxData, (int)this.needDays);
             }
             else
             {
@@ -81,7 +81,7 @@ public class SignInBoxIconCtrl : MonoBehaviour
         }
         else
         {
-            BehaviourLocator<GiftBagWindow, GiftBagBhvr>.GetTaskProgressBar().ShowSignInBox(boxData, (int)this.needDays);
+            BehaviourLocator<GiftBagWindow, GiftBagBhvr>.GetInstance().ShowSignInBox(boxData, (int)this.needDays);
         }
     }
 }

@@ -41,7 +41,7 @@ public class SignInDayItemCtrl : MonoBehaviour
         if (this.mss == null)
         {
             this.mss = base.gameObject.AddComponent<UIPlayTween>();
-            this.mss.tweenTarget = BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().GetBehaviour().Tip;
+            this.mss.tweenTarget = BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().GetBhvr().Tip;
             this.mss.trigger = AnimationOrTween.Trigger.OnPress;
         }
         NewSignInCsv.SignInDayInfo dayInfoByDayIndex = NewSignInCsv.Instance.GetDayInfoByDayIndex((uint)day);
@@ -77,7 +77,7 @@ public class SignInDayItemCtrl : MonoBehaviour
     {
         // day is 1-based and indexes TipPosition as day - 1, so a day of 0 or beyond the array
         // throws.
-        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().GetBehaviour().Tip.transform.position = BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().GetBehaviour().TipPosition[this.day - 1].position;
-        BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar().GetBehaviour().itemInfo.SetData(this.day);
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().GetBhvr().Tip.transform.position = BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().GetBhvr().TipPosition[this.day - 1].position;
+        BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance().GetBhvr().itemInfo.SetData(this.day);
     }
 }

@@ -10,7 +10,7 @@ public class SpecialArmorBhvr : UIBehavior
     /// <summary>The special armour window's Bhvr.</summary>
     public static SpecialArmorBhvr Instance
     {
-        get { return Gameplay.BehaviourLocator<Gameplay.SpecialArmorPanel, SpecialArmorBhvr>.GetTaskProgressBar().GetBhvr(); }
+        get { return Gameplay.BehaviourLocator<Gameplay.SpecialArmorPanel, SpecialArmorBhvr>.GetInstance().GetBhvr(); }
     }
 
     /// <summary>Whether the window is on screen.</summary>

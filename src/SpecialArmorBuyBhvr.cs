@@ -15,12 +15,12 @@ public class SpecialArmorBuyBhvr : UIBehavior
 	/// <summary>The special armour buy window's Bhvr.</summary>
 	public static SpecialArmorBuyBhvr Instance
 	{
-	    get { return Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetTaskProgressBar().GetBhvr(); }
+	    get { return Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetInstance().GetBhvr(); }
 	}
 
 	/// <summary>Opens the buy window on the armour piece.</summary>
 	public void BuyArmor(Gameplay.EquipItem equip)
 	{
-	    Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetTaskProgressBar().BuyArmor(equip);
+	    Gameplay.BehaviourLocator<Gameplay.SpecialArmorBuyPanel, SpecialArmorBuyBhvr>.GetInstance().BuyArmor(equip);
 	}
 }

@@ -52,6 +52,6 @@ public class TaskItem : EndlessItem
     /// <summary>Hands in the row's finished quest or takes its achievement's reward.</summary>
     public void OnClickSubmit()
     {
-        TaskView.GetTaskProgressBar().SubmitTask(RealIndex);
+        TaskView.GetInstance().SubmitTask(RealIndex);
     }
 }

@@ -59,7 +59,7 @@ namespace Game.Tests
         {
             Assert.True(LogIn("ann", "pw"));
             Assert.True(EnterZone(0, "Ann"));
-            NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetTaskProgressBar();
+            NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetInstance();
             Server.Dispose();
             Assert.True(Until(() => reconnect.isActive));
             Input("click NetReconnMessageBhvr/OnGotoLogin");

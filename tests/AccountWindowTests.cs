@@ -15,7 +15,7 @@ namespace Game.Tests
     {
         static void BootToLogin()
         {
-            Assert.True(Boot(() => LoginOpen() && !BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive));
+            Assert.True(Boot(() => LoginOpen() && !BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive));
         }
 
         [Fact]
@@ -23,7 +23,7 @@ namespace Game.Tests
         {
             BootToLogin();
             Program.Command("key Escape");
-            MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar();
+            MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetInstance();
             Assert.True(box.isActive);
             box.GetBhvr().MessageRespondOneParam(new object[] { box.GetBhvr().gameObject, (int)MessageBoxBhvr.GroupKey.OnBtnClick, 0, (int)MessageBox.ButtonType.OK });
             Assert.True(EngineLoop.QuitRequested);
@@ -34,7 +34,7 @@ namespace Game.Tests
         {
             BootToLogin();
             Program.Command("click LoginBhvr/Quit");
-            Assert.True(BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetTaskProgressBar().isActive);
+            Assert.True(BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetInstance().isActive);
             Assert.False(EngineLoop.QuitRequested);
             Program.Command("click ConfirmQuitBhvr/Quit");
             Assert.True(EngineLoop.QuitRequested);
@@ -48,10 +48,10 @@ namespace Game.Tests
         public void TheMenusBackToLoginLoadsTheLoginLevelInsteadOfQuitting()
         {
             BootToLogin();
-            Menu menu = BehaviourLocator<Menu, MenuBhvr>.GetTaskProgressBar();
+            Menu menu = BehaviourLocator<Menu, MenuBhvr>.GetInstance();
             menu.OpenWindow();
             menu.GetBhvr().MessageRespond(new object[] { menu.GetBhvr().gameObject, (int)MenuBhvr.GroupKey.ClickReturnLogining, 0 });
-            Assert.True(BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive);
+            Assert.True(BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive);
             Assert.False(EngineLoop.QuitRequested);
         }
     }

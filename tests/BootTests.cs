@@ -23,7 +23,7 @@ namespace Game.Tests
             Assert.True(Boot(LoginOpen));
             Assert.NotNull(CSVTableBundle.Load("uiresource"));
             Assert.True(Localization.localizationHasBeenSet);
-            Assert.False(BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive);
+            Assert.False(BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive);
         }
 
         /// <summary>Boots in the full-update mode against a copy of the update server whose

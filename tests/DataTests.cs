@@ -95,8 +95,8 @@ namespace Game.Tests
 
         protected static bool LoginOpen()
         {
-            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
-                && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive;
+            return BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance() != null
+                && BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance().isActive;
         }
 
         /// <summary>Runs frames (and the game's ticker, as GameStart.Update does) until done or the limit.</summary>

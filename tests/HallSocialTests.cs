@@ -21,7 +21,7 @@ namespace Game.Tests
 
         static string Notified()
         {
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             return box.isActive ? box.GetBhvr().MessageText.text : null;
         }
 
@@ -37,14 +37,14 @@ namespace Game.Tests
         {
             Input("type ChatBhvr/PrivateCidInput " + receiver, "type ChatBhvr/TextInputer hi" + receiver);
             Submit();
-            Assert.Equal(0, BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().TextInputer.value.Length);
+            Assert.Equal(0, BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().GetBhvr().TextInputer.value.Length);
         }
 
         /// <summary>Clicks the send button once its count down is over (it is disabled till then).</summary>
         static void Submit()
         {
             Input("wait 1");
-            Assert.True(Until(() => BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr().SendMsgBtn.isEnabled));
+            Assert.True(Until(() => BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().GetBhvr().SendMsgBtn.isEnabled));
             Input("click ChatBhvr/OnSubmitText");
         }
 
@@ -70,14 +70,14 @@ namespace Game.Tests
                 "type SearchFriendBhvr/SearchInput Nobody", "click SearchFriendBhvr/OnSearch");
             Assert.True(Until(() => Notified() == StaticText.LoadString(StaticText.TextType.ST_PlayerNameNoExist)));
             Input("type SearchFriendBhvr/SearchInput Bob", "click SearchFriendBhvr/OnSearch");
-            Assert.True(Until(() => BhvrViewBase<SearchFriendPanel, SearchFriendBhvr>.GetTaskProgressBar().searchedPlayerId == bob));
+            Assert.True(Until(() => BhvrViewBase<SearchFriendPanel, SearchFriendBhvr>.GetInstance().searchedPlayerId == bob));
             Input("click SearchFriendBhvr/OnAddFriend");
             Assert.True(Until(() => GameContext<FriendData>.instance.Requested.Contains(bob)));
 
             Restart();
             Enter("Bob");
             Input("click GameHallBhvr/FriendBtnMsg");
-            FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().GetBhvr();
+            FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => GameContext<FriendData>.instance.Applicants.Contains(ann)));
             Tab(ERFriendType.ERRequest);
             Row(friends.requestList, "OnClickAgreeBtn");
@@ -118,7 +118,7 @@ namespace Game.Tests
             Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnTabClick " + (int)ChatPanel.CheckType.ECommon);
             Input("type ChatBhvr/TextInputer hiAll");
             Submit();
-            Assert.True(BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetTaskProgressBar().isActive);
+            Assert.True(BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetInstance().isActive);
             Input("click BuyTrumpeBhvr/confirm");
             Assert.True(Until(() => ChatPanel.TrumpetCount() == 1));
             Say("All");
@@ -130,7 +130,7 @@ namespace Game.Tests
             Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiBob" && line.ToCid == bob)));
             Assert.DoesNotContain(GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_Lead), line => line.Text == "hiNobody");
             Assert.True(Until(() => GameContext.GetInstance().GetChat().GetNewMessageList(EChatType.EChatType_World).Any(line => line.Text == "hiAll")));
-            ChatBhvr chat = BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar().GetBhvr();
+            ChatBhvr chat = BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => chat.grid.GetComponentsInChildren<UILabel>().Any(label => label.text.EndsWith("hiAll"))));
         }
 
@@ -138,7 +138,7 @@ namespace Game.Tests
         public void ThePowerRankingOrdersTheCharactersByTheirWornEquipmentAndTheMessageLeftOnTheRankRowIsTheMoodOthersSee()
         {
             uint bob = Enter("Bob");
-            LevelRankLeaveWindow leave = BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetTaskProgressBar();
+            LevelRankLeaveWindow leave = BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetInstance();
             leave.OpenWindow();
             Input("type LevelRankLeaveMsgBhvr/MessageInput Topgun", "click LevelRankLeaveMsgBhvr/OnSubmitLeaveMsg");
             Assert.True(Until(() => !leave.isActive));
@@ -154,10 +154,10 @@ namespace Game.Tests
             Assert.True(Until(() => ranks != null));
             Assert.Equal(new[] { ann, bob }, ranks.Select(row => row.mCid));
             Assert.Equal(hub.GetAttack() + hub.GetDefense(), ranks[0].mRankValue);
-            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(bob);
-            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().GetBhvr().Mood.text == "Topgun"));
-            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(ann);
-            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().GetBhvr().Power.text == ranks[0].mRankValue.ToString()));
+            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetInstance().LookupInfoWindows(bob);
+            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetInstance().GetBhvr().Mood.text == "Topgun"));
+            BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetInstance().LookupInfoWindows(ann);
+            Assert.True(Until(() => BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetInstance().GetBhvr().Power.text == ranks[0].mRankValue.ToString()));
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Game.Tests
             Assert.Equal(1u, signIn.GetSiginedDays());
             Input("click SignInBhvr/SignToday");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday),
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
 
             CharacterQuestData quests = GameContext.Quest;
             Assert.True(Until(() => quests.GetTaskById(1004) != null && quests.GetTaskById(1004).State == ETaskState.EFinish));
@@ -65,7 +65,7 @@ namespace Game.Tests
             GameHallBhvr hall = OpenHall("ann", "Ann").GetBhvr();
             Input("click GameHallBhvr/ShowWinBtnMsg", "click MenuBhvr/ClickExchange", "click CDKeyBhvr/OnClickSubmit");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_PleaseInputCdk),
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
             Input("type CDKeyBhvr/KeyInput NOPE", "click CDKeyBhvr/OnClickSubmit");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_CDKey_SysLimit)));
             Assert.Equal(CharacterCDKeyData.TRY_COUNT - 1, GameContext<CharacterCDKeyData>.instance.RestTryTimes);
@@ -77,7 +77,7 @@ namespace Game.Tests
             Assert.True(Until(() => mails.GetMails().Count == 2));
             Assert.True(hall.MailDataTip.activeSelf);
             Input("click GameHallBhvr/ClickMailBtn");
-            Assert.True(MailboxWindow.GetTaskProgressBar().isActive);
+            Assert.True(MailboxWindow.GetInstance().isActive);
             Assert.True(Until(() => mails.UnreadCount == 0));
             Assert.False(hall.MailDataTip.activeSelf);
             Input("click Mailbhvr/OnGetAll");
@@ -91,7 +91,7 @@ namespace Game.Tests
             Input("click GameHallBhvr/ShowWinBtnMsg", "click MenuBhvr/ClickHelp", "click HelpBhvr/ShowCustomerServiceWin", "click CustomerServiceBhvr/SureBtn");
             Assert.True(Open<CustomerServiceWindow>());
             Input("type CustomerServiceBhvr/SendInput0 Where is my mail?", "click CustomerServiceBhvr/SureBtn");
-            Assert.Equal(string.Empty, CustomerServiceWindow.GetTaskProgressBar().GetBhvr().SendInputList[0].value);
+            Assert.Equal(string.Empty, CustomerServiceWindow.GetInstance().GetBhvr().SendInputList[0].value);
             Input("type CustomerServiceBhvr/SendInput0 And my energy?", "click CustomerServiceBhvr/SureBtn");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_FeedBack_HaveUnAns)));
         }

@@ -28,11 +28,11 @@ namespace Game.Tests
 
             Input("click GameHallBhvr/OnCheckVipPrivilege");
             Assert.True(Open<VipFeatView>());
-            Assert.NotEmpty(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar().GetBhvr().EndlessList.GetChidren());
+            Assert.NotEmpty(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetInstance().GetBhvr().EndlessList.GetChidren());
 
             CharacterDataHub hub = GameContext.GetInstance();
             hub.UpdateLevel(3, 0);
-            LevelUpWindow levelUp = BehaviourLocator<LevelUpWindow, LevelUpBhvr>.GetTaskProgressBar();
+            LevelUpWindow levelUp = BehaviourLocator<LevelUpWindow, LevelUpBhvr>.GetInstance();
             Assert.True(levelUp.isActive);
             Assert.Equal("3", levelUp.GetBhvr().CurLevelIndex.text);
             Input("click LevelUpBhvr/OnHideBtn");
@@ -46,7 +46,7 @@ namespace Game.Tests
             CharacterDataHub hub = GameContext.GetInstance();
             Input("click GameHallBhvr/HeadBtnMsg", "click MySelfInfoBhvr/ChangeHeadMsg", "click HeadIconBhvr/ShowNoHaveHead");
             // The start owns the item table's one head.
-            Assert.Equal(0, BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().GetBhvr().NormalList.Count);
+            Assert.Equal(0, BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetInstance().GetBhvr().NormalList.Count);
             Input("click HeadIconBhvr/ShowHaveHead", "click HeadIconBhvr/NormalList/Grid/UIGridChildItem(Clone)0");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head) != null));
             Assert.Equal(24011u, hub.GetOnEquipItemByPos(EEquipPos.E_EquipPos_Head).ItemTypeId);
@@ -70,7 +70,7 @@ namespace Game.Tests
             // On the armour (the main weapon's second hole has its material in the start).
             Input("click CharacterAttributesBhvr/OnClickLvUp", "click EquipCompUpBhvr/OnAutoLevelUpClick");
             Assert.Equal(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT),
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
         }
 
         [Fact]
@@ -79,7 +79,7 @@ namespace Game.Tests
             // The posters (a won outland's settle in GamePlaySettler, EquipEnhanceLvlUpCtrl's card add)
             // are not reached from the hall today: the step is posted as they post it.
             OpenHall("ann", "Ann");
-            GuideMaskWindow mask = BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetTaskProgressBar();
+            GuideMaskWindow mask = BehaviourLocator<GuideMaskWindow, GuideMaskBhvr>.GetInstance();
             NewbieGuide.Instance.PostNextStep(NewbieGuide.GuideEvent.TRIGGER_EQUIP_ENHANCE_APPLY_CARD);
             Assert.True(mask.isActive);
             NewbieGuide.Instance.DisableGuide();

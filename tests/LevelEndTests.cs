@@ -32,7 +32,7 @@ namespace Game.Tests
             // The start point: the target's success as PVESettleAction calls it.
             play.OutlandSucceed();
             Assert.True(Until(() => Open<TaskOverMainMapView>()));
-            UISystem.TaskOverMainMapBhvr view = BehaviourLocator<TaskOverMainMapView, UISystem.TaskOverMainMapBhvr>.GetTaskProgressBar().GetBhvr();
+            UISystem.TaskOverMainMapBhvr view = BehaviourLocator<TaskOverMainMapView, UISystem.TaskOverMainMapBhvr>.GetInstance().GetBhvr();
             CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById(1001);
             Assert.Equal(outland.GetExp.ToString(), view.Exp.text);
             Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + outland.GetCoin));
@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.True(Until(() => Open<ChallengeRankPanel>()));
             Input("click ChallengeRankBhvr/Next");
             Assert.True(Open<TaskOverNoEndView>());
-            UISystem.TaskOverNoEndBhvr view = BehaviourLocator<TaskOverNoEndView, UISystem.TaskOverNoEndBhvr>.GetTaskProgressBar().GetBhvr();
+            UISystem.TaskOverNoEndBhvr view = BehaviourLocator<TaskOverNoEndView, UISystem.TaskOverNoEndBhvr>.GetInstance().GetBhvr();
             Assert.Equal("120", view.Score.text);
             Assert.Equal("120", view.HighestScore.text);
             Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + CSVData.Outland.Instance.GetOutlandDataById(10001).GetCoin));
@@ -107,7 +107,7 @@ namespace Game.Tests
             Restart();
             OpenHall("ann", "Ann");
             SwitchCalledBack();
-            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetInstance().OpenWindow();
             CharacterArenaData arena = GameContext<CharacterArenaData>.instance;
             Assert.True(Until(() => arena.GetArenaEnemis().Count == 1));
             Input("click ArenaBhvr/OnChallengeClick 0");
@@ -120,10 +120,10 @@ namespace Game.Tests
             Assert.True(Until(() => arena.SelfRank == 1));
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
             Assert.True(Until(() => Open<TaskOverArenaView>()));
-            Assert.True(BehaviourLocator<TaskOverArenaView, UISystem.TaskOverArenaBhvr>.GetTaskProgressBar().GetBhvr().Win.activeSelf);
+            Assert.True(BehaviourLocator<TaskOverArenaView, UISystem.TaskOverArenaBhvr>.GetInstance().GetBhvr().Win.activeSelf);
 
             // The arena's records list the win over Bob.
-            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<ArenaPanel, ArenaBhvr>.GetInstance().OpenWindow();
             Input("click ArenaBhvr/OnBattleRecordsClick");
             Assert.True(Until(() => UnityEngine.GameObject.Find("ArenaRecordItem(Clone)0") != null
                 && UnityEngine.GameObject.Find("ArenaRecordItem(Clone)0").GetComponent<ArenaRecordItem>().PlayerName.text == "Bob"));
@@ -135,7 +135,7 @@ namespace Game.Tests
         {
             OpenHall("hunt", "hunt");
             SwitchCalledBack();
-            BehaviourLocator<HuntingWindow, UISystem.HuntingBhvr>.GetTaskProgressBar().kag();
+            BehaviourLocator<HuntingWindow, UISystem.HuntingBhvr>.GetInstance().OpenWindow();
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
             Input("click HuntingBhvr/OnBegin");
             SwitchCalledBack();
@@ -145,7 +145,7 @@ namespace Game.Tests
             GameFlow.GetInstance().GetGamePlay().OutlandSucceed();
             Assert.True(Until(() => Open<HuntResultWindow>()));
             CSVData.OutlandData outland = CSVData.Outland.Instance.GetOutlandDataById(9001);
-            Assert.Equal(outland.GetCoin.ToString(), BehaviourLocator<HuntResultWindow, UISystem.HuntResultBhvr>.GetTaskProgressBar().GetBhvr().mCoin.text);
+            Assert.Equal(outland.GetCoin.ToString(), BehaviourLocator<HuntResultWindow, UISystem.HuntResultBhvr>.GetInstance().GetBhvr().mCoin.text);
             Assert.True(Until(() => Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == coins + outland.GetCoin));
             Input("click HuntResultBhvr/hide");
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
@@ -156,7 +156,7 @@ namespace Game.Tests
         {
             OpenHall("train", "train");
             SwitchCalledBack();
-            BehaviourLocator<FpsExperienceWindow, FpsExperienceBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<FpsExperienceWindow, FpsExperienceBhvr>.GetInstance().OpenWindow();
             uint coins = Hub.GetCoin(ECoinFamily.E_CoinFamily_Coin);
             Input("click FpsExperienceBhvr/EOnLevelClicked 0");
             SwitchCalledBack();
@@ -178,7 +178,7 @@ namespace Game.Tests
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/WeeklyAct");
             Assert.True(Open<WeeklyActData>());
             // It opens on its first tab's stage (the Easy tab on), which the begin plays.
-            Assert.True(Until(() => BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetTaskProgressBar().GetBhvr().StageName.text.Length > 0));
+            Assert.True(Until(() => BehaviourLocator<WeeklyActData, WeeklyActFBBhvr>.GetInstance().GetBhvr().StageName.text.Length > 0));
             Input("click WeeklyActFBBhvr/OnBegin");
             SwitchCalledBack();
             Assert.True(Until(() => Object.FindObjectOfType<Pawn>() != null));
@@ -245,7 +245,7 @@ namespace Game.Tests
         public void ThePauseResumesTheLevelAndItsLeaveLosesItAndGoesBackToTheHall()
         {
             Begin("pause", 1001);
-            PauseView pause = BehaviourLocator<PauseView, UISystem.PauseBhvr>.GetTaskProgressBar();
+            PauseView pause = BehaviourLocator<PauseView, UISystem.PauseBhvr>.GetInstance();
             Input("key Escape");
             Assert.True(pause.isActive);
             Input("click PauseBhvr/OnResume");

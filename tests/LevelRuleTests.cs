@@ -58,7 +58,7 @@ namespace Game.Tests
             Hit(monster, player, 1e6f, 0f);
             Assert.True(monster.Dead);
             // The level's HUD (UIManager.SwitchPVEDesktop) shows the player's HP: no armour worn, 50.
-            HPBhvr hud = BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().GetBhvr();
+            HPBhvr hud = BehaviourLocator<HPWindow, HPBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => hud.HPText.text == "50/50"));
             Assert.Equal(1f, hud.HPProgressBar.value);
         }
@@ -92,12 +92,12 @@ namespace Game.Tests
         {
             GamePlay play = Begin("rules3", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
-            TaskFinishBhvr banner = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr();
+            TaskFinishBhvr banner = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetInstance().GetBhvr();
             // Kill boss 10301 within 300 s.
             play.SetTarget(BaseTarget.Generate(184549377));
             AIPawn boss = Bot(play, 10301);
             // The HUD's boss bar, opened by the target's start, follows the boss it marked.
-            BossHpBhvr bar = BehaviourLocator<BossHpPanel, BossHpBhvr>.GetTaskProgressBar().GetBhvr();
+            BossHpBhvr bar = BehaviourLocator<BossHpPanel, BossHpBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => bar.NameLabel.text == boss.NickName));
             Hit(boss, player, boss.MaxHealth / 4f, 0f);
             Assert.True(Until(() => bar.ProgressBar1.value < 1f));
@@ -175,7 +175,7 @@ namespace Game.Tests
             }));
             Assert.True(GamePlaySettler.Instance.IsSucceed);
             Assert.NotSame(kill, play.CurTarget);
-            Assert.True(BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetTaskProgressBar().GetBhvr().SuccessObj.activeSelf);
+            Assert.True(BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetInstance().GetBhvr().SuccessObj.activeSelf);
         }
 
         [Fact]

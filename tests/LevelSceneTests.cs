@@ -41,7 +41,7 @@ namespace Game.Tests
             play.GameLevel.GetCurLevel().SimpleEventHost.RegistSimpleEvent(typeof(StoryFinishEvent), p => { finished = (int)p[0]; return true; });
             // Story group 1: the commander (left), then the soldier (right).
             GameBase.Action.Generate(play.GameLevel, MapLogicType.PVE, 10019001).Do();
-            TalkBhvr talk = BehaviourLocator<TalkPanel, TalkBhvr>.GetTaskProgressBar().GetBhvr();
+            TalkBhvr talk = BehaviourLocator<TalkPanel, TalkBhvr>.GetInstance().GetBhvr();
             Assert.True(Open<TalkPanel>());
             Assert.Equal(Localization.Get("Story_1_Content"), talk.Talkers[0].WriterEffector.GetComponent<UILabel>().text);
             Assert.False(talk.Talkers[1].gameObject.activeSelf);
@@ -75,7 +75,7 @@ namespace Game.Tests
         {
             GamePlay play = Begin("combo1", 1001);
             Pawn player = Object.FindObjectOfType<Pawn>();
-            ComboKillBhvr combo = BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetTaskProgressBar().GetBhvr();
+            ComboKillBhvr combo = BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetInstance().GetBhvr();
             for (int i = 0; i < 10; i++)
             {
                 Hit(Bot(play, 10201), player, 1e7f, 0f);

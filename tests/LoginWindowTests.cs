@@ -18,7 +18,7 @@ namespace Game.Tests
         static LoginBhvr BootToLogin()
         {
             Assert.True(Boot(LoginOpen));
-            return BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().GetBhvr();
+            return BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance().GetBhvr();
         }
 
         static void Click(UIBehavior bhvr, Enum key)
@@ -68,7 +68,7 @@ namespace Game.Tests
         public void ARandomNameComesFromTheRoleNameTable()
         {
             BootToLogin();
-            CreateCharBhvr create = BehaviourLocator<CreateCharPanel, CreateCharBhvr>.GetTaskProgressBar().GetBhvr();
+            CreateCharBhvr create = BehaviourLocator<CreateCharPanel, CreateCharBhvr>.GetInstance().GetBhvr();
             Click(create, CreateCharBhvr.GroupKey.ChangeRandomName);
             Assert.Contains(create.CharName.value, new[] { "Jack", "Leon", "Max", "Rex", "Finn", "Cole" });
         }

@@ -14,7 +14,7 @@ namespace Game.Tests
         /// <summary>Whether the notify box shows the tip (after the tips queued before it).</summary>
         static bool Tipped(StaticText.TextType text)
         {
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             return Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(text));
         }
 
@@ -24,7 +24,7 @@ namespace Game.Tests
             OpenHall("mapper", "Mapper");
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/MainMap");
             Assert.True(Open<MainMapWindow>());
-            MainMapWindow map = BehaviourLocator<MainMapWindow, MainMapBhvr>.GetTaskProgressBar();
+            MainMapWindow map = BehaviourLocator<MainMapWindow, MainMapBhvr>.GetInstance();
             Assert.Equal(1001, map.currentOutland.OutlandId);
             Assert.Equal("5", map.GetBhvr().CostEnargy.text);
             Assert.Equal("10/10", map.GetBhvr().EnterLimit.text);
@@ -32,7 +32,7 @@ namespace Game.Tests
             Input("click MainMapBhvr/BeginGameBtn");
             Assert.True(Open<SelectPropsPanel>());
             Input("click SelectPropsBhvr/OnPropClick 0");
-            Assert.Equal(CSVData.ItemBaseCsv.Instance.GetItemData(31011).Name(), BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetTaskProgressBar().GetBhvr().SlotNames[0].text);
+            Assert.Equal(CSVData.ItemBaseCsv.Instance.GetItemData(31011).Name(), BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetInstance().GetBhvr().SlotNames[0].text);
             Assert.True(Until(() => GameContext.GetInstance().GetEquips().GetItemByPos(EEquipPos.ItemInfo1Id) != null));
             Input("click SelectPropsBhvr/BeginBtn");
             GamePlay gamePlay = GameFlow.GetInstance().GetGamePlay();
@@ -46,7 +46,7 @@ namespace Game.Tests
             Assert.True(Until(() => GameContext.GetInstance().OutlandCompleteTimes(1001) == 1 || Open<TaskOverFailView>()));
             Assert.False(Open<TaskOverFailView>());
             UIManager.SwitchHall();
-            Assert.Equal((ConstData.MAX_COUNT_OF_ENERGY - 5).ToString(), BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().GetBhvr().EnergyText.text);
+            Assert.Equal((ConstData.MAX_COUNT_OF_ENERGY - 5).ToString(), BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().GetBhvr().EnergyText.text);
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/MainMap");
             Assert.Equal("9/10", map.GetBhvr().EnterLimit.text);
         }

@@ -47,7 +47,7 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
             Assert.True(Open<ArenaPanel>());
-            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().GetBhvr();
+            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetInstance().GetBhvr();
             CharacterArenaData data = GameContext<CharacterArenaData>.instance;
             Assert.True(Until(() => arena.Challengers[0].PlayerName.text == "Bob"));
             Assert.Equal("2", arena.MyRank.text);
@@ -61,10 +61,10 @@ namespace Game.Tests
                 Assert.Equal(16001, GameFlow.GetInstance().GetGamePlay().OutlandInfo.OutlandID);
             }
             Input("click ArenaBhvr/OnChallengeClick 0");
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
 
             Input("click ArenaBhvr/OnResetChallengeTime");
-            MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar();
+            MessageBox box = BehaviourLocator<MessageBox, MessageBoxBhvr>.GetInstance();
             box.GetBhvr().MessageRespondOneParam(new object[] { box.GetBhvr().gameObject, (int)MessageBoxBhvr.GroupKey.OnBtnClick, 0, (int)MessageBox.ButtonType.OK });
             Assert.True(Until(() => data.RestChallengeChance == 5 && data.ResetChallengeChance == 1));
         }
@@ -78,7 +78,7 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Arena");
             Assert.True(Open<ArenaPanel>());
-            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetTaskProgressBar().GetBhvr();
+            ArenaBhvr arena = BehaviourLocator<ArenaPanel, ArenaBhvr>.GetInstance().GetBhvr();
             Assert.False(arena.NextChallengeTimeObj.activeSelf);
         }
 
@@ -86,7 +86,7 @@ namespace Game.Tests
         public void AHuntingOutlandsEntriesResetThreeTimesADay()
         {
             OpenHall("hun", "Hun");
-            BehaviourLocator<HuntingWindow, HuntingBhvr>.GetTaskProgressBar().kag();
+            BehaviourLocator<HuntingWindow, HuntingBhvr>.GetInstance().OpenWindow();
             Assert.True(Until(() => Open<HuntingWindow>()));
             Input("click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset", "click HuntingBhvr/OnReset");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_OutlandRepa_DayMax)));

@@ -16,7 +16,7 @@ namespace Game.Tests
             SwitchCalledBack();
             Input("click GameHallBhvr/OutlandBtnMsg", "click OutlandPortalBhvr/Rob");
             Assert.True(Until(() => Open<RobPanel>()));
-            return BehaviourLocator<RobPanel, RobBhvr>.GetTaskProgressBar();
+            return BehaviourLocator<RobPanel, RobBhvr>.GetInstance();
         }
 
         private static void SendShip()
@@ -32,12 +32,12 @@ namespace Game.Tests
             SendShip();
             Assert.True(Until(() => rob.GetBhvr().ShipName.text == CSVData.AirShipTemplateCsv.Instance.GetShipDataByType(global::EAirShipType.E_AirShipType_Free01).AirShipName));
             Input("click RobBhvr/OnSendShip");
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
 
             Input("click RobBhvr/OnCollect");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_AirShipCoin_NoFinish)));
             Input("click RobBhvr/OnHelp", "click RobHelpBhvr/OnAskHelp", "click RobHelpBhvr/OnAskHelp");
-            Assert.True(Until(() => BehaviourLocator<RobHelpPanel, RobHelpBhvr>.GetTaskProgressBar().GetBhvr().HelpCount.text == "2"));
+            Assert.True(Until(() => BehaviourLocator<RobHelpPanel, RobHelpBhvr>.GetInstance().GetBhvr().HelpCount.text == "2"));
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace Game.Tests
             }
             Input("click GameHallBhvr/OnChatClick", "click ChatBhvr/OnHelpDefence");
             Assert.True(Until(() => GameContext.GetInstance().GetHelpRequests().Count == 0));
-            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+            Assert.Equal(StaticText.LoadString(StaticText.TextType.ST_AirshipHelAgreeSuccess), BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
         }
 
         [Fact]
@@ -70,7 +70,7 @@ namespace Game.Tests
             uint coins = GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Coin);
             Input("click RobBhvr/OnSearch");
             Assert.True(Until(() => Open<RobAttackPanel>()));
-            RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetTaskProgressBar().GetBhvr();
+            RobAttackBhvr attack = BehaviourLocator<RobAttackPanel, RobAttackBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => attack.AwardCount.text == CSVData.Outland.Instance.GetOutlandDataById(18001).GetCoin.ToString()));
             Assert.True(Until(() => attack.EnemyName.text == "Bob"));
             Input("click RobAttackBhvr/OnAttack");

@@ -145,8 +145,8 @@ namespace Game.Tests
                 Assert.Equal(0, ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex);
 
                 Assert.True(Until(() => Open<PvpSettleView>()));
-                Assert.Equal("Success", BehaviourLocator<PvpResultNotifyView, PVPResultNotifyBhvr>.GetTaskProgressBar().GetBhvr().ResultText.text);
-                Assert.Equal("Success", BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().GetBhvr().ResultText.text);
+                Assert.Equal("Success", BehaviourLocator<PvpResultNotifyView, PVPResultNotifyBhvr>.GetInstance().GetBhvr().ResultText.text);
+                Assert.Equal("Success", BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().GetBhvr().ResultText.text);
                 Input("click PVPResultNotifyBhvr/OnClose");
                 Assert.False(Open<PvpResultNotifyView>());
                 Input("click PVPSettleBhvr/OnClose");
@@ -168,7 +168,7 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             SwitchCalledBack();
             CharacterPvpData pvp = GameContext.GetInstance().GetPvp();
-            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
             using (PvpRoomTests.OtherClient bob = new PvpRoomTests.OtherClient())
             {
                 bob.Send(new ArenaSettingsPacket { Flag1 = (byte)pvp.teamMode, Flag2 = (byte)pvp.PvpMode, Flag3 = (byte)pvp.PlayMode,
@@ -202,13 +202,13 @@ namespace Game.Tests
                 (NetPlayerPawn mine, NetPlayerPawn theirs) = Battle(level);
                 Assert.True(Until(() => NetShortcut.GetMainChar() == mine));
                 Assert.True(Open<PvpHpView>() && Open<PvpPromptView>() && Open<PvpScrollView>() && Open<PvpSceneNameView>() && Open<PvpCountView>() && Open<PvpRadarView>());
-                Assert.Equal("Rail Depot", BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetTaskProgressBar().GetBhvr().SceneName.text);
-                Assert.Equal("50", BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().GetBhvr().TargetText.text);
+                Assert.Equal("Rail Depot", BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetInstance().GetBhvr().SceneName.text);
+                Assert.Equal("50", BehaviourLocator<PvpCountView, PVPCountBhvr>.GetInstance().GetBhvr().TargetText.text);
 
                 int start = SecureInt.GetValue(mine.PropertyDyn.Target);
                 Assert.True(start > 30);
                 NetGame.Weapon.NetWeapon gun = level.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == theirs);
-                PVPHPBhvr hp = BehaviourLocator<PvpHpView, PVPHPBhvr>.GetTaskProgressBar().GetBhvr();
+                PVPHPBhvr hp = BehaviourLocator<PvpHpView, PVPHPBhvr>.GetInstance().GetBhvr();
                 int left = start;
                 foreach (int damage in new[] { 30, start - 30 })
                 {
@@ -221,12 +221,12 @@ namespace Game.Tests
                 Assert.True(Until(() => !mine.IsDead() && hp.HPText.text.StartsWith(start + "/")));
 
                 Hit(mine, theirs, start);
-                PvpScrollView news = BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetTaskProgressBar();
+                PvpScrollView news = BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetInstance();
                 Assert.True(Until(() => theirs.IsDead() && news.Entries.Count == 2));
                 NameTag kill = news.Entries[1];
                 Assert.Equal((PvpScrollView.NameColor.self, PvpScrollView.NameColor.enemy), (kill.PrimaryColor, kill.SecondaryColor));
                 Assert.True(Open<PvpComboKillView>());
-                Assert.Equal(1, BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().ComboKillCount);
+                Assert.Equal(1, BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance().ComboKillCount);
             }
         }
 

@@ -80,7 +80,7 @@ namespace Game.Tests
         static void OpenEntry()
         {
             OpenHall("ann", "Ann");
-            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
         }
 
         [Fact]
@@ -90,12 +90,12 @@ namespace Game.Tests
             Input("click GameHallBhvr/ClickPK");
             Assert.True(Until(() => Open<NotifyMessageBox>()));
             Assert.Equal(StaticText.LoadString(StaticText.TextType.WL_PELRITIA_JUMP_TIPS_ISLAND_LOCK),
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().GetBhvr().MessageText.text);
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().GetBhvr().MessageText.text);
             Assert.False(Open<PvpEntryView>());
-            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
             Assert.Equal(EPvpTeamReviveMode.E_PvpTeamReviveMode_Arena, Pvp.PlayModeData.PlayMode);
             Input("click PvpEntryBhvr/OnRule");
-            PKRuleBhvr rules = BhvrViewBase<PKRuleWindow, PKRuleBhvr>.jgz().GetBhvr();
+            PKRuleBhvr rules = BhvrViewBase<PKRuleWindow, PKRuleBhvr>.GetInstance().GetBhvr();
             Assert.True(Open<PKRuleWindow>());
             Assert.Equal(CSVData.PKRuleCsv.Instance.Dic[1].Instruction, rules.RuleText.text);
             Input("click PKRuleBhvr/OnToggle 1");
@@ -143,12 +143,12 @@ namespace Game.Tests
                 Assert.True(bob.Pump(() => chat.GetNewMessageList(EChatType.EChatType_Lead).Any(line => line.Text == "hiAnn")));
                 Assert.Empty(chat.GetNewMessageList(EChatType.EChatType_Group));
                 Input("click ChatBhvr/OnHide");
-                BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
                 Input("click PvpEntryBhvr/OnSearchRoom");
                 Assert.True(bob.Pump(() => Open<PvpPrepareRoomView>() && Pvp.CountRightPlayer() == 1));
                 Assert.Equal(bob.RoomId, Pvp.roomId);
                 Assert.False(Pvp.IsRoomOwner());
-                PvpPrepareRoomBhvr room = BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetTaskProgressBar().GetBhvr();
+                PvpPrepareRoomBhvr room = BehaviourLocator<PvpPrepareRoomView, PvpPrepareRoomBhvr>.GetInstance().GetBhvr();
                 Assert.True(bob.Pump(() => (room.LeftMembers.text + room.RightMembers.text).Contains("Bob")));
                 Assert.Contains("Ann", room.LeftMembers.text + room.RightMembers.text);
                 Input("click GameHallBhvr/OnChatClick");
@@ -168,7 +168,7 @@ namespace Game.Tests
                 bob.Send(new PlayerCoinAckPacket { Amount = ann });
                 Input("click GameHallBhvr/FriendBtnMsg");
                 Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Applicants.Count == 1));
-                FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().GetBhvr();
+                FriendsBhvr friends = BehaviourLocator<FriendsWindow, FriendsBhvr>.GetInstance().GetBhvr();
                 for (int i = 0; i < friends.ChangeCheckbox.Length; i++)
                 {
                     friends.ChangeCheckbox[i].value = i == (int)ERFriendType.ERRequest;
@@ -178,11 +178,11 @@ namespace Game.Tests
                 Input("click FriendsBhvr/requestList/UIGrid/FriendEndlessItem(Clone)0/OnClickAgreeBtn");
                 Assert.True(bob.Pump(() => GameContext<FriendData>.instance.Friends.Count == 1));
             }
-            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<PvpEntryView, PvpEntryBhvr>.GetInstance().OpenWindow();
             Input("click PvpEntryBhvr/OnCreateRoom");
             Assert.True(Until(() => Open<PvpPrepareRoomView>() && Pvp.CountLeftPlayer() == 1));
             Input("click PvpPrepareRoomBhvr/OnInvite");
-            Assert.Equal("Bob", BehaviourLocator<PvpInviteView, PvpInviteBhvr>.GetTaskProgressBar().GetBhvr().FriendNames.text);
+            Assert.Equal("Bob", BehaviourLocator<PvpInviteView, PvpInviteBhvr>.GetInstance().GetBhvr().FriendNames.text);
             Input("click PvpInviteBhvr/OnInvite 0");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_Arena_PvpPlayerNotExist)));
 
@@ -193,7 +193,7 @@ namespace Game.Tests
                 Assert.True(bob.Pump(() => bob.RoomId != 0));
                 bob.Send(new ArenaInvitePacket { Cid = ann });
                 Assert.True(bob.Pump(() => Open<PvpBeInvitedView>()));
-                Assert.Equal("Bob", BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetTaskProgressBar().GetBhvr().InviterName.text);
+                Assert.Equal("Bob", BehaviourLocator<PvpBeInvitedView, PvpBeInvitedBhvr>.GetInstance().GetBhvr().InviterName.text);
                 Input("click PvpBeInvitedBhvr/OnAccept");
                 Assert.True(bob.Pump(() => Open<PvpPrepareRoomView>() && Pvp.roomId == bob.RoomId && Pvp.CountRightPlayer() == 1));
                 Assert.False(Open<PvpBeInvitedView>());

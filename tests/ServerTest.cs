@@ -113,7 +113,7 @@ namespace Game.Tests
         /// <summary>Whether the notify box shows the server's error.</summary>
         protected static bool Refused(EErrorCode code)
         {
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             return box.isActive && box.GetBhvr().MessageText.text == ServerMessageHandler.GetMessageContent(code);
         }
 
@@ -164,7 +164,7 @@ namespace Game.Tests
             Assert.True(LogIn(account, "pw"));
             Assert.True(EnterZone(0, character));
             UIManager.SwitchHall();
-            return BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar();
+            return BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Game.Tests
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 1000));
-            BuyGiftBagPanel bag = BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar();
+            BuyGiftBagPanel bag = BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetInstance();
             for (uint bought = 1; bought <= 3; bought++)
             {
                 bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(3));
@@ -33,14 +33,14 @@ namespace Game.Tests
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LessMoney)));
 
             Input("click GameHallBhvr/ClickShopBtn", "click ShopBhvr/ChoosePanleToggle" + (int)ShopPanel.CheckType.ECheckLibao);
-            EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr().gitfBagList;
+            EndlessList bags = BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().GetBhvr().gitfBagList;
             Assert.True(Until(() => bags.GetComponentsInChildren<GiftBagShopItem>().Length == 1));
             Input("click EndlessPairItem(Clone)0/GiftBagShopItem", "click BuyGiftBagBhvr/OnBuyGiftBag");
             Assert.True(Until(() => Refused(EErrorCode.E_ECode_ShopBuy_LimitVip)));
 
             bag.ShowGiftBag(ItemBizTemplate.Instance.GetItemBizDataByBizId(7));
             Input("click BuyGiftBagBhvr/OnBuyGiftBag");
-            Assert.True(Until(() => BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetTaskProgressBar().isActive));
+            Assert.True(Until(() => BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetInstance().isActive));
             Assert.Equal(0u, hub.GetCoin(ECoinFamily.E_CoinFamily_Real));
         }
 
@@ -51,19 +51,19 @@ namespace Game.Tests
             CharacterDataHub hub = GameContext.GetInstance();
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 1000));
             Input("click GameHallBhvr/ClickShopBtn");
-            ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetTaskProgressBar().GetBhvr();
+            ShopBhvr shop = BehaviourLocator<ShopPanel, ShopBhvr>.GetInstance().GetBhvr();
             Assert.True(Until(() => shop.WeapNormalList.GetComponentsInChildren<ShopItem>().Length == 1));
             ShopItem row = shop.WeapNormalList.GetComponentsInChildren<ShopItem>()[0];
             Assert.Equal("600", row.PriceText1.text);
             Assert.Equal(ItemEquipCsv.Instance.GetFullPower(row.Info).ToString(), row.GunFullPower.text);
             Input("click ShopItem(Clone)0/OnClickDetails");
-            NpcShopTipsBhvr tips = BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().GetBhvr();
+            NpcShopTipsBhvr tips = BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetInstance().GetBhvr();
             Assert.Equal(row.ItemName.text + " 600", tips.ItemName.text + " " + tips.Price.text);
             Input("click NpcShopTipsBhvr/OnBuy");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Coin) == 400 && hub.GetEquips().GetItem(12031 * 10 + 3) != null));
 
             Input("click ShopItem(Clone)0/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");
-            MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar();
+            MoneyChangeCoin exchange = BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetInstance();
             Assert.True(Until(() => exchange.isActive));
             Assert.Equal("200", exchange.GetBhvr().MoneyText[1].text);
             Input("click MoneyChangeCoinBhvr/OnChangeBtn");
@@ -78,9 +78,9 @@ namespace Game.Tests
         public void TheFirstChargeLeadsToTheRechargeWhosePurchaseEndsUnpaid()
         {
             OpenHall("ann", "Ann");
-            BehaviourLocator<FirstChargeWindow, FirstChargeNewBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<FirstChargeWindow, FirstChargeNewBhvr>.GetInstance().OpenWindow();
             Input("click FirstChargeNewBhvr/ClickReceive", "click DefrayBhvr/BuyBtn0");
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable)));
             Assert.Equal(1000u, GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Real));
         }
@@ -95,14 +95,14 @@ namespace Game.Tests
         {
             OpenHall("ann", "Ann");
             CharacterDataHub hub = GameContext.GetInstance();
-            DayShopPanel dayShop = BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar();
+            DayShopPanel dayShop = BehaviourLocator<DayShopPanel, DayShopBhvr>.GetInstance();
             dayShop.ShowShop(DayShopPanel.ShowType.NoEndShop);
             Assert.True(Until(() => dayShop.GetBhvr().WeaponBizShopList.GetComponentsInChildren<DailyBizShopItem>().Length == 1));
             Input("click DayShopBhvr/OnBuyItem 0");
-            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox box = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             Assert.True(Until(() => box.isActive && box.GetBhvr().MessageText.text == StaticText.LoadString(StaticText.TextType.LackFeatsComfirm)));
             Input("click DayShopBhvr/ShowTip 0");
-            Assert.Equal("100", BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().GetBhvr().Price.text);
+            Assert.Equal("100", BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetInstance().GetBhvr().Price.text);
             Input("click NpcShopTipsBhvr/OnHide", "click DayShopBhvr/OnBuyDailyItem 0");
             Assert.True(Until(() => hub.GetCoin(ECoinFamily.E_CoinFamily_Ticket) == 100 && hub.GetCoin(ECoinFamily.E_CoinFamily_Real) == 900));
             Input("click DailyBizShopItem(Clone)0/OnClickBuyBtn", "click MessageBoxBhvr/OnBtnClick 0");

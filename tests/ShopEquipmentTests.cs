@@ -66,7 +66,7 @@ namespace Game.Tests
         public void TheBagListsTheItemsByKindAndTheEnhanceHubComparesAndItsTipsShowTheItemAndJumpToTheShop()
         {
             OpenHall("ann", "Ann");
-            BagPanel bag = BehaviourLocator<BagPanel, BagBhvr>.GetTaskProgressBar();
+            BagPanel bag = BehaviourLocator<BagPanel, BagBhvr>.GetInstance();
             Input("click GameHallBhvr/BagBtnMsg");
             Assert.True(Until(() => bag.isActive && bag.ItemCount == 6));
             Input("click BagBhvr/OnClickEquipType 2");
@@ -78,9 +78,9 @@ namespace Game.Tests
             Assert.True(Open<EquipCompareWindow>());
             Input("click EquipCompareBhvr/HideBtn", "click EquipEnhanceBhvr/OnClickInfo");
             EquipItem rifle = GameContext.GetInstance().GetEquips().GetItem(RifleUlid);
-            Assert.Equal(rifle.GetCombatPower().ToString(), BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().GetBhvr().EquipCtrl.PowerLabel.text);
+            Assert.Equal(rifle.GetCombatPower().ToString(), BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().GetBhvr().EquipCtrl.PowerLabel.text);
             Input("click ItemInfoTipsBhvr/OnShowWindow");
-            Assert.Equal(rifle.ItemBase.Name(), BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().GetBhvr().newItemDetail[0].Name.text);
+            Assert.Equal(rifle.ItemBase.Name(), BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetInstance().GetBhvr().newItemDetail[0].Name.text);
             Input("click NewWeaponBhvr/Hide", "click EquipEnhanceBhvr/OnClickInfo", "click ItemInfoTipsBhvr/OnJumpShop");
             Assert.True(Open<ShopPanel>());
         }
@@ -95,10 +95,10 @@ namespace Game.Tests
             Input("click GameHallBhvr/EquipLevelUp", "click EquipEnhanceBhvr/OnLevelUpButton", "click EquipLevelUpBhvr/LevelUp");
             Assert.True(Open<NotifyMessageBox>());
             Input("click EquipLevelUpBhvr/AddExpCardClick2");
-            Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().GetBhvr().AddExpCount.text);
+            Assert.Equal("150", BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetInstance().GetBhvr().AddExpCount.text);
             Input("click EquipLevelUpBhvr/LevelUp");
             Assert.True(Until(() => store.GetItem(RifleUlid).GetLv() == 1 && Open<WeaponLevelUpWindow>()));
-            WeaponLevelUpBhvr popup = BehaviourLocator<WeaponLevelUpWindow, WeaponLevelUpBhvr>.GetTaskProgressBar().GetBhvr();
+            WeaponLevelUpBhvr popup = BehaviourLocator<WeaponLevelUpWindow, WeaponLevelUpBhvr>.GetInstance().GetBhvr();
             Assert.Equal("0 1", popup.SourceItem.Level.text + " " + popup.TargetItem.Level.text);
             Input("click WeaponLevelUpBhvr/OnHide");
             Assert.False(Open<WeaponLevelUpWindow>());

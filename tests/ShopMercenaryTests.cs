@@ -24,9 +24,9 @@ namespace Game.Tests
             Assert.Equal(MercenaryUlid, mercenary.Ulid);
 
             Input("click GameHallBhvr/OnClickMercenary", "click MercenaryBhvr/OnMercenaryPosClick 1", "click MercenaryInfoBhvr/OnChangeMercenaryClick");
-            MercenaryInfoBhvr info = BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().GetBhvr();
+            MercenaryInfoBhvr info = BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetInstance().GetBhvr();
             Assert.True(Open<MercenaryChoose>() && !info.MercenaryInfo.gameObject.activeSelf);
-            Assert.Equal(EEquipPos.PetPos2, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().EquipPos);
+            Assert.Equal(EEquipPos.PetPos2, BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetInstance().EquipPos);
             Input("click MercenaryChooseItem(Clone)0/CheckBox", "click MercenaryChooseBhvr/OnItemClick");
             Assert.True(Until(() => hub.GetOnEquipItemByPos(EEquipPos.PetPos2) == mercenary && info.MercenaryInfo.gameObject.activeSelf));
             Assert.Null(hub.GetOnEquipItemByPos(EEquipPos.PetPos1));

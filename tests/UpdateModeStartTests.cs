@@ -48,8 +48,8 @@ namespace Game.Tests
                     Boot(() => GameStart.Instance != null && GameStart.Instance.NormalMessageBox.Buttons[0].Message.functionName == "HandleButtonMessage");
                     Assert.Equal(UpdateController.UpdateState.Checking, UpdateController.State);
                     GameStart.Instance.NormalMessageBox.Buttons[0].Message.gameObject.SendMessage("OnClick");
-                    loginOpen = Boot(() => BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar() != null
-                        && BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().isActive);
+                    loginOpen = Boot(() => BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance() != null
+                        && BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance().isActive);
                 }
             }
             finally

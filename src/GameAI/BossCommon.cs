@@ -9,7 +9,7 @@ namespace GameAI
     {
         public void OnDead()
         {
-            BossHpPanel panel = BehaviourLocator<BossHpPanel, UISystem.BossHpBhvr>.GetTaskProgressBar();
+            BossHpPanel panel = BehaviourLocator<BossHpPanel, UISystem.BossHpBhvr>.GetInstance();
             if (panel != null)
             {
                 panel.CloseWindow();

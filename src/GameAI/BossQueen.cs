@@ -380,7 +380,7 @@ namespace GameAI
             ResKit.ObjCache.StartDownload(arrayPath, OnCastEffectLoadFinish, null);
             // The task progress bar is hidden while the cast effect is shown, and CloseCastEffect
             // shows it again.
-            BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetTaskProgressBar().SetVisible(false);
+            BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetInstance().SetVisible(false);
         }
 
         private void OnCastEffectLoadFinish()
@@ -400,7 +400,7 @@ namespace GameAI
                 DestroyImmediate(castEffect);
                 castEffect = null;
             }
-            BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetTaskProgressBar().SetVisible(true);
+            BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetInstance().SetVisible(true);
         }
 
         public void OpenLaser(Vector3 targetPos)

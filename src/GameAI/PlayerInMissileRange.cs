@@ -43,7 +43,7 @@ namespace GameAI
 			{
 				PlayerInMissileRange.count -= ConstantTable.ayn(36166);
 			}
-			BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().jyt(PlayerInMissileRange.count > ConstantTable.ayn(36170));
+			BehaviourLocator<HPWindow, HPBhvr>.GetInstance().ShowDangerEffect(PlayerInMissileRange.count > ConstantTable.ayn(36170));
 		}
 
 		public void Update()
@@ -67,7 +67,7 @@ namespace GameAI
 					}
 				}
 			}
-			BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().jyt(PlayerInMissileRange.count > ConstantTable.ayn(36182));
+			BehaviourLocator<HPWindow, HPBhvr>.GetInstance().ShowDangerEffect(PlayerInMissileRange.count > ConstantTable.ayn(36182));
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace GameAI
 			{
 				PlayerInProjectileRange.inRangeCount--;
 			}
-			BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetTaskProgressBar().jyt((PlayerInProjectileRange.inRangeCount > 0));
+			BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetInstance().ShowDangerEffect((PlayerInProjectileRange.inRangeCount > 0));
 		}
 
 		public void Update()
@@ -50,7 +50,7 @@ namespace GameAI
 				}
 			}
 			// Runs even without a player controller, so the bar keeps following the last count.
-			BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetTaskProgressBar().jyt((PlayerInProjectileRange.inRangeCount > 0));
+			BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetInstance().ShowDangerEffect((PlayerInProjectileRange.inRangeCount > 0));
 		}
 
 		private bool isInRange;

@@ -23,9 +23,9 @@ namespace GameBase
 			UIManager.Opaque(types);
 			mMachine.RemoveTranWin(types);
 			TimeSource.Pause();
-			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(true);
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetInstance().GetRoot().GuideArrowNormal.SetActive(true);
 			mWaitingAim = true;
-			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().AddAimActionStartListener(TriggerAim);
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetInstance().AddAimActionStartListener(TriggerAim);
 		}
 
 		public void TriggerAim()
@@ -35,8 +35,8 @@ namespace GameBase
 				return;
 			}
 			mWaitingAim = false;
-			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowNormal.SetActive(false);
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.Aim);
+			BehaviourLocator<WeaponBtnWindow, WeaponBtnBhvr>.GetInstance().GetRoot().GuideArrowNormal.SetActive(false);
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin(TrainingGuideView.GuideType.Aim);
 			TimeSource.Resume();
 			// The fire listener is added only after aiming, so a shot before aiming does not
 			// advance the step.
@@ -53,7 +53,7 @@ namespace GameBase
 			base.Exit();
 			mWaitingAim = false;
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().CloseGuide();
 			InjeceFinishEvent();
 		}
 	}

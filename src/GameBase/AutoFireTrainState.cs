@@ -22,20 +22,20 @@ namespace GameBase
 				PlayerController.EnableMove = true;
 				PlayerController.EnableView = true;
 			}
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.F);
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin(TrainingGuideView.GuideType.F);
 			base.Into();
 			// The auto/manual switch is made opaque only if it is active, and forced to manual
 			// only if it is open.
-			if (BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().IsActive())
+			if (BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().isActive)
 			{
 				List<System.Type> list = new List<System.Type>();
 				list.Add(typeof(SwitchAutoManualPanel));
 				UIManager.Opaque(list.ToArray());
 				mMachine.RemoveTranWin(list.ToArray());
 			}
-			if (BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().IsOpen())
+			if (BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().isActive)
 			{
-				BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().ForceManual();
+				BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().ForceManual();
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace GameBase
 		{
 			base.Exit();
 			AnalyticsTools.TriggerGuideStep(GuideStep.RightShoot, GuideSubStep.b);
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().CloseGuide();
 			if (PlayerController.TheController != null)
 			{
 				PlayerController.EnableMove = false;

@@ -18,14 +18,14 @@ namespace GameBase
 			base.Into();
 			// The weapon panel is made opaque and dropped from the machine's transparent set only
 			// while it is active.
-			if (BehaviourLocator<WeaponSelect, WeaponBhvr>.GetTaskProgressBar().IsActive())
+			if (BehaviourLocator<WeaponSelect, WeaponBhvr>.GetInstance().IsActive())
 			{
 				Type[] types = new Type[] { typeof(WeaponSelect) };
 				UIManager.Opaque(types);
 				mMachine.RemoveTranWin(types);
 			}
 			PlayerController.EnableMove = false;
-			BehaviourLocator<WeaponSelect, WeaponBhvr>.GetTaskProgressBar().GetRoot().GuideArrow.SetActive(true);
+			BehaviourLocator<WeaponSelect, WeaponBhvr>.GetInstance().GetRoot().GuideArrow.SetActive(true);
 			GameFlow.GetEventSystem().Register<OnMainCharChangedWeapon>(new OnMainCharChangedWeapon(ChangeWeapon));
 		}
 
@@ -37,8 +37,8 @@ namespace GameBase
 				AnalyticsTools.TriggerGuideStep(GuideStep.MoveLeft, GuideSubStep.a);
 				// Time stays paused until TrainOver runs from the weapon-change window.
 				TimeSource.Pause();
-				BehaviourLocator<WeaponSelect, WeaponBhvr>.GetTaskProgressBar().GetRoot().GuideArrow.SetActive(false);
-				BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetTaskProgressBar().OpenWin(TrainingFuncView.FuncType.WeaponChange, TrainOver);
+				BehaviourLocator<WeaponSelect, WeaponBhvr>.GetInstance().GetRoot().GuideArrow.SetActive(false);
+				BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetInstance().OpenWin(TrainingFuncView.FuncType.WeaponChange, TrainOver);
 			}
 		}
 

@@ -74,10 +74,10 @@ namespace GameBase
 						bool flag4 = TimeSource.IsAnnouncementOpened();
 						if (!flag4)
 						{
-							bool flag5 = BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().IsOn();
+							bool flag5 = BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive;
 							if (!flag5)
 							{
-								BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenPatch();
+								BehaviourLocator<PauseView, PauseBhvr>.GetInstance().OpenPatch();
 							}
 						}
 					}

@@ -572,7 +572,7 @@ namespace GameBase
             {
                 // GameLevel ticks only while the map is not ready here, and not while the task
                 // progress bar is visible or an escort crossing is in progress.
-                if (!BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetTaskProgressBar().IsVisible && !isPreCrossed)
+                if (!BehaviourLocator<TargetShowPanel, UISystem.TargetShowBhvr>.GetInstance().IsVisible && !isPreCrossed)
                 {
                     GameLevel.GetSwitchCenter().Tick();
                 }
@@ -731,7 +731,7 @@ namespace GameBase
         {
             // This flag stops GameLevel ticking while the screen fade and teleport are under way.
             Instance.isPreCrossed = true;
-            BehaviourLocator<ScreenAlphaPanel, UISystem.ScreenAlphaBhvr>.GetTaskProgressBar().kyp(() =>
+            BehaviourLocator<ScreenAlphaPanel, UISystem.ScreenAlphaBhvr>.GetInstance().StartSceneCameraAnimFade(() =>
             {
                 PlayerPawnBase player = Shortcut.GetMainChar();
                 TransferPoint point = TransferPoint.GetPoint(type);
@@ -801,12 +801,12 @@ namespace GameBase
             mVictory = true;
 
             //停止音乐
-            BgmController.nxn().Stop();
+            BgmController.MusicSource.Stop();
 
             TimeSource.Pause();
 
             achieveCenter.Settle(true);
-            BehaviourLocator<OutlandFinishUi, UISystem.OutlandFinishBhvr>.GetTaskProgressBar().kmh(true);
+            BehaviourLocator<OutlandFinishUi, UISystem.OutlandFinishBhvr>.GetInstance().ShowFinish(true);
             GamePlaySettler.Instance.Settle(true, 0f);
         }
 
@@ -816,7 +816,7 @@ namespace GameBase
             mVictory = false;
 
             //停止音乐
-            BgmController.nxn().Stop();
+            BgmController.MusicSource.Stop();
 
             TimeSource.Pause();
 
@@ -853,8 +853,8 @@ namespace GameBase
                 uiStyle = RevivePanel.UIStyle.NORMAL;
             }
 
-            BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetTaskProgressBar().
-                kwe(type, OnPlayerRevied, uiStyle, dieType);
+            BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetInstance().
+                ShowRevive(type, OnPlayerRevied, uiStyle, dieType);
         }
 
         private void OnPlayerRevied(RevivePanel.ReviveType revieType, bool isRevived)
@@ -863,7 +863,7 @@ namespace GameBase
             {
                 GameStatistic.Instance.DieType = DieType.MAX;
 
-                BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetTaskProgressBar().nxs();
+                BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetInstance().CloseWindow();
 
                 // A successful revive resumes time and restarts the player life timer.
                 TimeSource.Resume();
@@ -871,7 +871,7 @@ namespace GameBase
             }
             else
             {
-                BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetTaskProgressBar().nxs();
+                BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetInstance().CloseWindow();
             }
 
             // Refusing a self revive fails the stage at once.
@@ -973,16 +973,16 @@ namespace GameBase
 
         protected void ShowOutlandUi()
         {
-            BehaviourLocator<BuffPanel, UISystem.BuffBhvr>.GetTaskProgressBar().jmf(true);
+            BehaviourLocator<BuffPanel, UISystem.BuffBhvr>.GetInstance().SetVisible(true);
 
             if (OutlandInfo.OutlandID == EnumOutland.TaskOutlandA0)
             {
-                BehaviourLocator<TaskNewTimerView, UISystem.TaskNewTimerBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<TaskNewTimerView, UISystem.TaskNewTimerBhvr>.GetInstance().OpenWindow();
             }
             if (OutlandInfo.OutlandID == EnumOutland.Rotate)
             {
-                BehaviourLocator<ScorePanel, UISystem.ScoreBhvr>.GetTaskProgressBar().nxq();
-                BehaviourLocator<UnlimitGameCntView, UISystem.UnlimitGameCntBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<ScorePanel, UISystem.ScoreBhvr>.GetInstance().OpenWindow();
+                BehaviourLocator<UnlimitGameCntView, UISystem.UnlimitGameCntBhvr>.GetInstance().OpenWindow();
             }
         }
 
@@ -1161,7 +1161,7 @@ namespace GameBase
 
             if (hideEffect)
             {
-                BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetTaskProgressBar().jyv();
+                BehaviourLocator<HPWindow, UISystem.HPBhvr>.GetInstance().EndAshEffect();
             }
 
             WaitRevive(RevivePanel.ReviveType.SELF_REVIVE, DieType.NORMAL);
@@ -1207,8 +1207,8 @@ namespace GameBase
 			// Once the time runs out, a time-up revive is offered, but only while neither the
 			// revive panel nor the pause view reports open. Because this getter is polled, each
 			// call after expiry can trigger another offer until one of those panels opens.
-			if (restTime <= 0 && !BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetTaskProgressBar().jhr() &&
-			!BehaviourLocator<PauseView, UISystem.PauseBhvr>.GetTaskProgressBar().jhr()) {
+			if (restTime <= 0 && !BehaviourLocator<RevivePanel, UISystem.ReviveBhvr>.GetInstance().isActive &&
+			!BehaviourLocator<PauseView, UISystem.PauseBhvr>.GetInstance().isActive) {
                 WaitRevive(RevivePanel.ReviveType.TEAM_REVIVE, DieType.TIMEUP);
             }
             // Overtime is clamped so callers never see a negative remaining time.
@@ -1350,7 +1350,7 @@ namespace GameBase
                     continue;
                 }
 
-                BehaviourLocator<Mercenary, UISystem.MercenaryBhvr>.GetTaskProgressBar().nxq();
+                BehaviourLocator<Mercenary, UISystem.MercenaryBhvr>.GetInstance().OpenWindow();
 
                 AIMercenary.MercenarySpawnData SpawnData = new AIMercenary.MercenarySpawnData();
                 SpawnData.Type = pAIMercenaryType[i];

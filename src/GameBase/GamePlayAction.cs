@@ -619,7 +619,7 @@ namespace GameBase
             // Group ids of 0 or below show nothing.
             if (mGroupId > 0)
             {
-                BehaviourLocator<TalkPanel, UISystem.TalkBhvr>.GetTaskProgressBar().ShowTalkPopUI(mGroupId, null);
+                BehaviourLocator<TalkPanel, UISystem.TalkBhvr>.GetInstance().ShowTalkPopUI(mGroupId, null);
             }
         }
     }
@@ -1036,7 +1036,7 @@ namespace GameBase
             // Ids of 0 or below show no info panel.
             if (mNpcId > 0)
             {
-                BehaviourLocator<NpcIntroduce, UISystem.NpcIntroduceBhvr>.GetTaskProgressBar().ShowNpcIntroduce(mNpcId);
+                BehaviourLocator<NpcIntroduce, UISystem.NpcIntroduceBhvr>.GetInstance().ShowNpcIntroduce(mNpcId);
             }
         }
     }

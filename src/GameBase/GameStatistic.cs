@@ -117,7 +117,7 @@ namespace GameBase
 
                     mGainObj[(int)type] = gainData;
                     // The score panel is refreshed only when the score actually changes.
-                    BehaviourLocator<ScorePanel, UISystem.ScoreBhvr>.GetTaskProgressBar().RefreshScore();
+                    BehaviourLocator<ScorePanel, UISystem.ScoreBhvr>.GetInstance().RefreshScore();
                     break;
                 case StatGainType.EItem:
                     if ( gainData == null )
@@ -443,7 +443,7 @@ namespace GameBase
                         if ( GamePlay.Instance!=null)
                             if ( GamePlay.Instance.OutlandInfo .MapType==EOutlandType.EOUTLAND_ENDLESS)
                                 {
-                                BehaviourLocator<UnlimitGameCntView, UISystem.UnlimitGameCntBhvr>.GetTaskProgressBar().KillNormalMonsterOrRemainerBox ();
+                                BehaviourLocator<UnlimitGameCntView, UISystem.UnlimitGameCntBhvr>.GetInstance().KillNormalMonsterOrRemainerBox ();
                                 }
                     }
                     //----------         添加 怪物击杀动画反馈 -------------------------
@@ -455,7 +455,7 @@ namespace GameBase
                         //玩家 自杀
                         if (attackerType == AttackerType.ESelf)
                             return;
-                        BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetTaskProgressBar().AddComboKill((uint)weaponUniqueId, hitPos);
+                        BehaviourLocator<ComboKillPanel, ComboKillBhvr>.GetInstance().AddComboKill((uint)weaponUniqueId, hitPos);
                     }
                 }
             }

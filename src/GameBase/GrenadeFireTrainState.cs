@@ -34,8 +34,8 @@ namespace GameBase
 				PlayerController.EnableView = true;
 				if (!FireGuidWinActive)
 				{
-					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().SetGuideType(FireGuideWindow.GuideType.FR);
-					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().OpenWin();
+					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().SetGuideType(FireGuideWindow.GuideType.FR);
+					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().OpenWin();
 				}
 				FireGuidWinActive = true;
 			}
@@ -49,7 +49,7 @@ namespace GameBase
 		{
 			// The step advances once the fire window has been closed after a grenade was brought
 			// up.
-			if (FireGuidWinActive && !BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().IsOpen())
+			if (FireGuidWinActive && !BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().IsOpen())
 			{
 				AnalyticsTools.TriggerGuideStep(GuideStep.LeftShootHalf, GuideSubStep.c);
 				FireGuidWinActive = false;

@@ -17,7 +17,7 @@ namespace GameBase
 			// Like UsePropTrainState, but it reports KaBoom analytics and Exit returns PropView to
 			// the transparent set.
 			TimeSource.Pause();
-			BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetTaskProgressBar().OpenWin(TrainingFuncView.FuncType.UseGrenade, OnClickOK);
+			BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetInstance().OpenWin(TrainingFuncView.FuncType.UseGrenade, OnClickOK);
 		}
 
 		public void OnClickOK()
@@ -26,9 +26,9 @@ namespace GameBase
 			Type[] types = new Type[] { typeof(PropView) };
 			UIManager.Opaque(types);
 			mMachine.RemoveTranWin(types);
-			if (BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.Grenade))
+			if (BehaviourLocator<PropView, PropBhvr>.GetInstance().UseConfigItem(false, ItemType.Grenade))
 			{
-				BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseItem(UseProp);
+				BehaviourLocator<PropView, PropBhvr>.GetInstance().UseItem(UseProp);
 				return;
 			}
 			Debug.LogError("使用手雷");
@@ -45,7 +45,7 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
-			BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.Grenade);
+			BehaviourLocator<PropView, PropBhvr>.GetInstance().UseConfigItem(false, ItemType.Grenade);
 			Type[] types = new Type[] { typeof(PropView) };
 			// Undoes the opacity set in OnClickOK, so the prop panel goes back to being
 			// transparent.

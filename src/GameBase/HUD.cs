@@ -73,7 +73,7 @@ namespace GameBase
                 return;
             }
 
-            if (Gameplay.BehaviourLocator<Gameplay.LoadingWindow, LoadingBhvr>.GetTaskProgressBar().IsShowing() == true)
+            if (Gameplay.BehaviourLocator<Gameplay.LoadingWindow, LoadingBhvr>.GetInstance().isActive == true)
             {
                 return;
             }
@@ -86,7 +86,7 @@ namespace GameBase
             // The panel is looked up on the first frame that passes every check above.
             if (crosshairPanel == null)
             {
-                crosshairPanel = Gameplay.BehaviourLocator<Gameplay.CrosshairPanel, CrosshairBhvr>.GetTaskProgressBar();
+                crosshairPanel = Gameplay.BehaviourLocator<Gameplay.CrosshairPanel, CrosshairBhvr>.GetInstance();
                 crosshairPanel.IsNetMode = true;
             }
 

@@ -21,11 +21,11 @@ namespace GameBase
 			base.Into();
 			TimeSource.SetTimeScale(ConstantTable.GetFloat(61663), (TimeSource.ScaledTimeType)ConstantTable.GetInt(61667), ConstantTable.GetFloat(61671), ConstantTable.GetFloat(61675), ConstantTable.GetFloat(61679), ConstantTable.GetInt(61683) != 0);
 			PlayerController.EnableMove = true;
-			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().IsOpen())
+			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().IsOpen())
 			{
-				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin();
+				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin();
 			}
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.L);
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin(TrainingGuideView.GuideType.L);
 		}
 
 		public override void Tick()
@@ -39,19 +39,19 @@ namespace GameBase
 					PlayerController.EnableView = false;
 					PlayerController.EnableMove = false;
 				}
-				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
+				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().CloseGuide();
 				// The flag stops the window from reopening every frame while the target stays
 				// under the crosshair.
 				if (!FireGuidWinActive)
 				{
-					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().SetGuideType(FireGuideWindow.GuideType.FR);
-					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().OpenWin();
+					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().SetGuideType(FireGuideWindow.GuideType.FR);
+					BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().OpenWin();
 					CrosshairState.Instance.isAutoAttack = true;
 				}
 				FireGuidWinActive = true;
 			}
 			// Closing the fire guide window is what completes the step and leads to WaitAutoFire.
-			if (FireGuidWinActive && !BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetTaskProgressBar().IsOpen())
+			if (FireGuidWinActive && !BehaviourLocator<FireGuideWindow, FireGuidBhvr>.GetInstance().IsOpen())
 			{
 				AnalyticsTools.TriggerGuideStep(GuideStep.LeftShootHalf, GuideSubStep.a);
 				FireGuidWinActive = false;

@@ -25,7 +25,7 @@ namespace GameBase
 			// Read from the constant table, so whether a repair advances this step depends on
 			// configuration.
 			mWorking = ConstantTable.GetInt(61351) != 0;
-			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance();
 			if (trainingGuideView != null)
 			{
 				trainingGuideView.OpenWin(TrainingGuideView.GuideType.Fuck2);
@@ -85,7 +85,7 @@ namespace GameBase
 				}
 				// The guide is closed only while its type equals the enum's default value, so
 				// other guide windows stay open.
-				TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+				TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance();
 				if (trainingGuideView != null && trainingGuideView.GetGuideType() == default(TrainingGuideView.GuideType))
 				{
 					trainingGuideView.CloseGuide();

@@ -217,7 +217,7 @@ namespace GameBase
             // Initialize does not fetch it.
             if (importantShow == null)
             {
-                importantShow = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetTaskProgressBar();
+                importantShow = BehaviourLocator<ImportantShowWindow, UISystem.ImportantShowBhvr>.GetInstance();
             }
 
             CSVData.MessageInfo info = new CSVData.MessageInfo();
@@ -236,13 +236,13 @@ namespace GameBase
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.TRAINING_REFUEL);
                             info.Color = Color.white;
-                            importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                            importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                         }
                         else
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.REFUEL_WARNING);
                             info.Color = Color.white;
-                            importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                            importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                         }
                         
                     }
@@ -254,13 +254,13 @@ namespace GameBase
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.TRAINING_REFUEL_LOST);
                             info.Color = Color.white;
-                            importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                            importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                         }
                         else
                         {
                             info.Param1 = StaticText.LoadKey(StaticText.TextType.REFUEL_WARNING_LOST);
                             info.Color = Color.white;
-                            importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                            importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                         }
                         
                     }
@@ -271,14 +271,14 @@ namespace GameBase
                         SoundDatabase.PlayUISound(BgmController.GetAudioSource(), SoundType.Carriage_TankRegenerate_Finished);
                         info.Param1 = StaticText.LoadKey(StaticText.TextType.LOAD_SHIELD_WARNING);
                         info.Color = Color.white;
-                        importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                        importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                     }
                     else
                     {
                         SoundDatabase.PlayUISound(BgmController.GetAudioSource(), SoundType.Carriage_TraverseRepair_Success);
                         info.Param1 = StaticText.LoadKey(StaticText.TextType.LOAD_SHIELD_WARNING_LOST);
                         info.Color = Color.white;
-                        importantShow.ShowInfoImportant(info, null, mShowInfoTime);
+                        importantShow.ShowImportantMsg(info, null, mShowInfoTime);
                     }
                    
                     break;
@@ -1143,7 +1143,7 @@ namespace GameBase
             ItemBaseData currentItem = CSVData.ItemBaseCsv.Instance.GetItemData(itemType);
             float bullet = currentItem.Param1;
             int current = wea.AddBullets(bullet);
-            BehaviourLocator<AddBulletPanel, UISystem.AddBulletBhvr>.GetTaskProgressBar().ShowInfo(wea.ItemWeapon.ItemTypeId, current);
+            BehaviourLocator<AddBulletPanel, UISystem.AddBulletBhvr>.GetInstance().ShowInfo(wea.ItemWeapon.ItemTypeId, current);
         }
 
 		public void PickUpRage()

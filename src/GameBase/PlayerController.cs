@@ -177,8 +177,8 @@ namespace GameBase
             // duration.
             this.m_Owner.UseProperty.DamageFactorWeaponRuntime = this.mDamageFactor;
             this.m_Owner.GameLevel.Spawn<BurnEnemyAsh>(this.m_Owner, this.m_Owner.Position, this.m_Owner.Rotation, true, null);
-            BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().jyu();
-            BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().nxs();
+            BehaviourLocator<HPWindow, HPBhvr>.GetInstance().StartAshEffect();
+            BehaviourLocator<PropView, PropBhvr>.GetInstance().CloseWindow();
         }
 
         private void OnBeginRage()
@@ -219,13 +219,13 @@ namespace GameBase
             this.m_Owner.UseProperty.InjuryFactor = this.mInjuryFactorOld;
             this.m_Owner.UseProperty.DamageFactorWeaponRuntime = this.mDamageFactorOld;
             this.m_Owner.OnDeadProcess();
-            BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().jyv();
+            BehaviourLocator<HPWindow, HPBhvr>.GetInstance().EndAshEffect();
             Cameras.PlayMainCameraAnim("BeDeadedCamera", true, 1);
             if (GamePlay.Instance != null)
             {
                 GamePlay.Instance.OnPawnDead(this.m_Owner);
             }
-            BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<PropView, PropBhvr>.GetInstance().OpenWindow();
         }
 
         private void OnEndRage()

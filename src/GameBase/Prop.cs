@@ -66,22 +66,22 @@ namespace GameBase
             {
                 // When the task progress bar exists but is not in its usable state, the item goes
                 // to the pawn and is counted only if the pawn accepts it.
-                if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar() && !Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().IsUsable)
+                if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance() && !Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().IsUsable)
                 {
                     if (pawn.UseProp((int)ItemTypeId))
                         --Count;
                 }
-                else if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar() && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().IsUsable && !Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().HasProp(ItemTypeId))
+                else if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance() && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().IsUsable && !Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().HasProp(ItemTypeId))
                 {
-                    Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().IsUsable = false;
-                    Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().Refresh(true);
+                    Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().IsUsable = false;
+                    Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().Refresh(true);
                     --Count;
                 }
                 else
                 {
                     // When the bar is usable and holds this item, the count drops only if the pawn
                     // accepts the use.
-                    if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar() && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().IsUsable && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetTaskProgressBar().HasProp(ItemTypeId) && pawn.UseProp((int)ItemTypeId))
+                    if (null != Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance() && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().IsUsable && Gameplay.BehaviourLocator<Gameplay.PropView, UISystem.PropBhvr>.GetInstance().HasProp(ItemTypeId) && pawn.UseProp((int)ItemTypeId))
                         --Count;
                 }
             }

@@ -20,12 +20,12 @@ namespace GameBase
 			// Unregistering builds a new delegate from the same method, so this works only if the
 			// event system matches delegates by target and method.
 			GameFlow.GetEventSystem().Register<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance();
 			if (trainingGuideView != null)
 			{
 				trainingGuideView.OpenWin(TrainingGuideView.GuideType.K);
 			}
-			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetTaskProgressBar();
+			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetInstance();
 			if (trainingRotateView != null)
 			{
 				trainingRotateView.OpenRightBoard();
@@ -41,12 +41,12 @@ namespace GameBase
 		{
 			base.Exit();
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance();
 			if (trainingGuideView != null)
 			{
 				trainingGuideView.CloseGuide();
 			}
-			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetTaskProgressBar();
+			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetInstance();
 			if (trainingRotateView != null)
 			{
 				trainingRotateView.CloseWin();
@@ -64,7 +64,7 @@ namespace GameBase
 			// Only the first shot counts: the listener removes itself and closes the hint, and
 			// Exit still runs later.
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
-			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar();
+			TrainingGuideView trainingGuideView = BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance();
 			if (trainingGuideView != null)
 			{
 				trainingGuideView.CloseGuide();

@@ -14,7 +14,7 @@ namespace GameBase
 			base.Into();
 			// Time stays frozen until Exit resumes it.
 			TimeSource.Freeze();
-			TrainingFuncView trainingFuncView = BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetTaskProgressBar();
+			TrainingFuncView trainingFuncView = BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetInstance();
 			if (trainingFuncView != null)
 			{
 				// Closing the reward window is what moves the tutorial to WaitUseProp.

@@ -18,7 +18,7 @@ namespace GameBase
 		public override void Into()
 		{
 			TimeSource.Pause();
-			BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetTaskProgressBar().OpenWin(TrainingFuncView.FuncType.UseGrenade, OnClickOK);
+			BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetInstance().OpenWin(TrainingFuncView.FuncType.UseGrenade, OnClickOK);
 		}
 
 		public void OnClickOK()
@@ -29,9 +29,9 @@ namespace GameBase
 			mMachine.RemoveTranWin(types);
 			// When no grenade is configured the step still goes on through UseProp, so the
 			// tutorial cannot stall.
-			if (BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.Grenade))
+			if (BehaviourLocator<PropView, PropBhvr>.GetInstance().UseConfigItem(false, ItemType.Grenade))
 			{
-				BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseItem(UseProp);
+				BehaviourLocator<PropView, PropBhvr>.GetInstance().UseItem(UseProp);
 				return;
 			}
 			Debug.LogError("使用手雷");
@@ -48,7 +48,7 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
-			BehaviourLocator<PropView, PropBhvr>.GetTaskProgressBar().UseConfigItem(false, ItemType.NormalCannonBullet);
+			BehaviourLocator<PropView, PropBhvr>.GetInstance().UseConfigItem(false, ItemType.NormalCannonBullet);
 			InjeceFinishEvent();
 		}
 

@@ -23,12 +23,12 @@ namespace GameBase
 			base.Into();
 			mTimeStamp = float.MaxValue;
 			ConfigData.Instance.ForceSetSnipingRifleAutoFire();
-			BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().ForceManual();
+			BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().ForceManual();
 			Type[] types = new Type[] { typeof(SnipingRiflePanel) };
 			UIManager.Opaque(types);
 			mMachine.RemoveTranWin(types);
-			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowSnipingRifle.SetActive(true);
-			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetTaskProgressBar().SetCallback(OnAimBtnPress);
+			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetInstance().GetRoot().GuideArrowSnipingRifle.SetActive(true);
+			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetInstance().SetCallback(OnAimBtnPress);
 			TimeSource.Pause();
 			GameFlow.GetEventSystem().Register<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
 		}
@@ -51,14 +51,14 @@ namespace GameBase
 		public override void Exit()
 		{
 			base.Exit();
-			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowSnipingRifle.SetActive(false);
+			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetInstance().GetRoot().GuideArrowSnipingRifle.SetActive(false);
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
 			InjeceFinishEvent();
 		}
 
 		private void OnWeaponFire(int weaponId)
 		{
-			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetTaskProgressBar().GetRoot().GuideArrowSnipingRifle.SetActive(false);
+			BehaviourLocator<SnipingRiflePanel, SnipingRifleBtnBhvr>.GetInstance().GetRoot().GuideArrowSnipingRifle.SetActive(false);
 			GameFlow.GetEventSystem().Unregister<OnMainCharStartFire>(new OnMainCharStartFire(OnWeaponFire));
 			// Records when the shot was fired; Tick opens the switch window once more than one
 			// real second has passed.
@@ -90,7 +90,7 @@ namespace GameBase
 					// Reset before opening the window so it opens only once.
 					mTimeStamp = 0f;
 					TimeSource.Pause();
-					BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetTaskProgressBar().OpenWin(TrainingFuncView.FuncType.SnipingRifleSwitch, OnClickOK);
+					BehaviourLocator<TrainingFuncView, TrainingFuncBhvr>.GetInstance().OpenWin(TrainingFuncView.FuncType.SnipingRifleSwitch, OnClickOK);
 				}
 			}
 		}

@@ -19,12 +19,12 @@ namespace GameBase
 			Cameras.CachedCameraRootTransform.localEulerAngles = new Vector3(-0.54f, 0f, 0f);
 			// Turning is off so the player only walks; Exit and OnUninit switch it back on.
 			PlayerController.EnableView = false;
-			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().IsOpen())
+			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().IsOpen())
 			{
-				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin();
+				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin();
 			}
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.F2);
-			TrainingWalkView trainingWalkView = BehaviourLocator<TrainingWalkView, TrainingWalkBhvr>.GetTaskProgressBar();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin(TrainingGuideView.GuideType.F2);
+			TrainingWalkView trainingWalkView = BehaviourLocator<TrainingWalkView, TrainingWalkBhvr>.GetInstance();
 			if (trainingWalkView != null)
 			{
 				trainingWalkView.OpenWin();
@@ -35,8 +35,8 @@ namespace GameBase
 		{
 			base.Exit();
 			AnalyticsTools.TriggerGuideStep(GuideStep.TrainWash, GuideSubStep.a);
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
-			TrainingWalkView trainingWalkView = BehaviourLocator<TrainingWalkView, TrainingWalkBhvr>.GetTaskProgressBar();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().CloseGuide();
+			TrainingWalkView trainingWalkView = BehaviourLocator<TrainingWalkView, TrainingWalkBhvr>.GetInstance();
 			if (trainingWalkView != null)
 			{
 				trainingWalkView.CloseWin();

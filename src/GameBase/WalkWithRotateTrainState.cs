@@ -17,12 +17,12 @@ namespace GameBase
 		public override void Into()
 		{
 			base.Into();
-			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().IsOpen())
+			if (!BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().IsOpen())
 			{
-				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin();
+				BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin();
 			}
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().OpenWin(TrainingGuideView.GuideType.MoveTips);
-			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetTaskProgressBar();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().OpenWin(TrainingGuideView.GuideType.MoveTips);
+			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetInstance();
 			if (trainingRotateView != null)
 			{
 				trainingRotateView.OpenWin();
@@ -35,8 +35,8 @@ namespace GameBase
 			base.Exit();
 			// The analytics event fires on every exit, whether or not the step was completed.
 			AnalyticsTools.TriggerGuideStep(GuideStep.WashToTheLeft, GuideSubStep.d);
-			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetTaskProgressBar().CloseGuide();
-			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetTaskProgressBar();
+			BehaviourLocator<TrainingGuideView, TrainingGuideBhvr>.GetInstance().CloseGuide();
+			TrainingRotateView trainingRotateView = BehaviourLocator<TrainingRotateView, TrainingRotateBhvr>.GetInstance();
 			if (trainingRotateView != null)
 			{
 				trainingRotateView.CloseWin();

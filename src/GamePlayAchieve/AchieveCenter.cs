@@ -146,7 +146,7 @@ namespace GamePlayAchieve
             }
 
             // Refreshes the stars panel once all goals are running.
-            BehaviourLocator<StarsPanel, UISystem.StarsBhvr>.GetTaskProgressBar().nxq();
+            BehaviourLocator<StarsPanel, UISystem.StarsBhvr>.GetInstance().OpenWindow();
         }
 
         public void Tick()

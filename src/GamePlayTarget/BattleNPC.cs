@@ -51,7 +51,7 @@ namespace GamePlayTarget
                 NpcStateAnim[0].SetActive(true);
             }
 
-            m_taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+            m_taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
 
             if( Zone!=null )
             {
@@ -94,7 +94,7 @@ namespace GamePlayTarget
             if( m_taskProgressbar != null )
             {
                 // GetProgress is passed as the source the bar reads from.
-                m_taskProgressbar.OpenView(TaskProgressbarBhvr.Type.BATTLE_TARGET, GetProgress, 6);
+                m_taskProgressbar.ShowProgressbar(TaskProgressbarBhvr.Type.BATTLE_TARGET, GetProgress, 6);
                 m_taskProgressbar.SetEffect(TaskProgressbarView.EffectType.NORMAL);
             }
         }

@@ -83,7 +83,7 @@ namespace GamePlayTarget
             {
                 FinishCallBack();
             }
-            BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar().CloseView();
+            BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance().CloseView();
         }
 
         /// <summary>

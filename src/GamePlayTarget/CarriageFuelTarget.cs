@@ -61,11 +61,11 @@ namespace GamePlayTarget
             LoadResource();
 
 
-            m_taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+            m_taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
             if ( m_taskProgressbar != null)
             {
                 // The bar reads the engine's fill through GetProgress.
-                m_taskProgressbar.OpenView(TaskProgressbarBhvr.Type.FUEL_STOCK, m_engineNpc.GetProgress, 3);
+                m_taskProgressbar.ShowProgressbar(TaskProgressbarBhvr.Type.FUEL_STOCK, m_engineNpc.GetProgress, 3);
             }
 
             ShowGuide(true);
@@ -112,7 +112,7 @@ namespace GamePlayTarget
             if (m_taskProgressbar != null)
             {
                 // Re-opened after each delivery so the bar shows again after earlier closes.
-                m_taskProgressbar.OpenView(TaskProgressbarBhvr.Type.FUEL_STOCK, m_engineNpc.GetProgress, 3);
+                m_taskProgressbar.ShowProgressbar(TaskProgressbarBhvr.Type.FUEL_STOCK, m_engineNpc.GetProgress, 3);
             }
 
             GuideHelper.Instance().FinishTaskGuide(param.gameObject);
@@ -128,7 +128,7 @@ namespace GamePlayTarget
 
             GuideHelper.Instance().ClearCurrentGuide();
 
-            TaskProgressbarView taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+            TaskProgressbarView taskProgressbar = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
             if (taskProgressbar != null)
             {
                 taskProgressbar.CloseView();

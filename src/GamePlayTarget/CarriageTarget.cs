@@ -88,7 +88,7 @@ namespace GamePlayTarget
             }
 
             // 更新界面数据
-            BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum);
+            BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum);
 
             ShowGuide(true);
         }
@@ -101,7 +101,7 @@ namespace GamePlayTarget
             GuideHelper.Instance().SetCurrentGuide(targetNpc.gameObject,true);
             SetGoadText(m_isTraining ? StaticText.TextType.PICK_UP_CARRIAGE_TRAINNING : StaticText.TextType.RETURN_CARRIAGE);
             // Shows the number of deliveries still to do; m_curCarriageNum only rises on drop-off.
-            BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum-m_curCarriageNum);
+            BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum-m_curCarriageNum);
         }
 
         public void PutDownTarget(TargetNpc param)
@@ -112,14 +112,14 @@ namespace GamePlayTarget
             if( m_curCarriageNum == m_carriageNum)
             {
                 GuideHelper.Instance().ClearCurrentGuide();
-                BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().CloseView();
+                BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().CloseView();
                 Succeed();
             }
             else
             {
                 GuideHelper.Instance().FinishTaskGuide(param.gameObject);
                 ShowGuide(true);
-                BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum-m_curCarriageNum);
+                BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().OpenView(TaskCounterView.Type.TRANSPORT,m_carriageNum-m_curCarriageNum);
             }
         }
         

@@ -48,14 +48,14 @@ namespace GamePlayTarget
 				base.SetGoadText(this.mStartMessageId);
 			}
 			this.SetMainTimer(this.mTimeLimit);
-			TaskTimerView taskTimerView = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			TaskTimerView taskTimerView = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (taskTimerView != null)
 			{
 				// The timer view reads the remaining time through a callback, so it follows
 				// mMainTimer live.
-				taskTimerView.SetTimer(this.mTargetType, new TaskTimerView.GetCurTime(this.GetMainTimerValue));
+				taskTimerView.BeginCount(this.mTargetType, new TaskTimerView.GetCurTime(this.GetMainTimerValue));
 			}
-			TaskProgressbarView taskProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+			TaskProgressbarView taskProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
 			if (taskProgressbarView != null)
 			{
 				taskProgressbarView.ShowProgressbar(TaskProgressbarBhvr.Type.ZONE_HP_DESC, new TaskProgressbarView.GetProgress(this.GetZoneHpPercent), 0f);
@@ -84,12 +84,12 @@ namespace GamePlayTarget
 				this.mDefenceZone.Unregister(new DefenceZone.AIEnterDefenceZoneNotify(this.OnAIEnterBodyZone), new DefenceZone.AIEnterDefenceZoneNotify(this.OnAIEnterGuardZone));
 				this.mDefenceZone.SetBaitActive(false);
 			}
-			TaskTimerView taskTimerView = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			TaskTimerView taskTimerView = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (taskTimerView != null)
 			{
 				taskTimerView.FinishProgress();
 			}
-			TaskProgressbarView taskProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+			TaskProgressbarView taskProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
 			if (taskProgressbarView != null)
 			{
 				taskProgressbarView.FinishProgress();

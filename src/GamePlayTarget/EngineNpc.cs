@@ -52,7 +52,7 @@ namespace GamePlayTarget
 			// waiting one interval.
 			this.m_CheckTime = -1000f;
 			this.m_ConsumAddNum = 0;
-			this.m_ProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar();
+			this.m_ProgressbarView = BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance();
 			if (this.Zone != null)
 			{
 				this.Zone.Register(new ZoneTriger.TrigerNotify(this.TriggerEnter), true, null, false);

@@ -91,10 +91,10 @@ namespace GamePlayTarget
 				// Meet and protect texts contain a slot for the character's nickname.
 				this.mGoadText = string.Format(this.mGoadText, this.mEscortedAI.NickName);
 			}
-			TaskGoalTextView taskGoalTextView = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.GetTaskProgressBar();
+			TaskGoalTextView taskGoalTextView = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.GetInstance();
 			if (taskGoalTextView != null)
 			{
-				taskGoalTextView.SetText(this.mTargetType, 0, this.mGoalTextId_Static);
+				taskGoalTextView.SetTaskText(this.mTargetType, 0, this.mGoalTextId_Static);
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace GamePlayTarget
 			{
 				this.mEndPoint.Unregister(new EscortedAIEndPoint.AIEnterZoneNotify(this.AIEnterZoneNotify));
 			}
-			BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar().FinishProgress();
+			BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance().FinishProgress();
 		}
 
 		protected override void OnSucceed()
@@ -202,7 +202,7 @@ namespace GamePlayTarget
 				this.mEscortedAI.ActivateActions(this.mEndPoint.gameObject.transform, false);
 				this.mEscortedAIActived = true;
 				this.SetGoadText(StaticText.TextType.ESCORT_START_MOVE);
-				BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar().ShowProgressbar(TaskProgressbarBhvr.Type.ESCORTED_AI_HP, new TaskProgressbarView.GetProgress(this.GetAIHpPercent), 0f);
+				BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance().ShowProgressbar(TaskProgressbarBhvr.Type.ESCORTED_AI_HP, new TaskProgressbarView.GetProgress(this.GetAIHpPercent), 0f);
 			}
 		}
 
@@ -237,8 +237,8 @@ namespace GamePlayTarget
 					}
 					else
 					{
-						BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetTaskProgressBar().Hit(TaskProgressbarView.EffectType.BLINK);
-						BehaviourLocator<NaviArrow, NaviArrowBhvr>.GetTaskProgressBar().UpdateArrowOrigin();
+						BehaviourLocator<TaskProgressbarView, TaskProgressbarBhvr>.GetInstance().Hit(TaskProgressbarView.EffectType.BLINK);
+						BehaviourLocator<NaviArrow, NaviArrowBhvr>.GetInstance().UpdateArrowOrigin();
 					}
 				}
 			}

@@ -59,9 +59,9 @@ namespace GamePlayTarget
 				}
 			}
 			this.mLastObj = null;
-			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar() != null)
+			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance() != null)
 			{
-				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar().ShowIndicator();
+				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance().ShowIndicator();
 			}
 		}
 
@@ -73,18 +73,18 @@ namespace GamePlayTarget
 				// equals the target.
 				if (this.mMaxFindCnt > 0)
 				{
-					if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar() != null)
+					if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance() != null)
 					{
-						BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar().HideIndicator();
+						BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance().HideIndicator();
 					}
 					this.Succeed();
 					return;
 				}
 			}
 			float percent = this.CalcDistancePercent();
-			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar() != null)
+			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance() != null)
 			{
-				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar().UpdatePercent(percent);
+				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance().UpdatePercent(percent);
 			}
 		}
 
@@ -93,9 +93,9 @@ namespace GamePlayTarget
 			this.mResList = null;
 			this.mFindObjList = null;
 			this.mLastObj = null;
-			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar() != null)
+			if (BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance() != null)
 			{
-				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetTaskProgressBar().HideIndicator();
+				BehaviourLocator<NaviIndicator, NaviIndicatorBhvr>.GetInstance().HideIndicator();
 			}
 		}
 

@@ -165,7 +165,7 @@ namespace GamePlayTarget
             this.OnStart();
             // Runs even for NullTarget. The NullTarget.Instance check in TranUI then keeps the
             // views unchanged.
-            this.SetUITimer(BehaviourLocator<TaskTargetShowView, TaskTargetShowBhvr>.Get().GetBhvr().ShowTime);
+            this.SetUITimer(BehaviourLocator<TaskTargetShowView, TaskTargetShowBhvr>.GetInstance().GetBhvr().ShowTime);
             // NullTarget returns before the panel lookup, so targetShowWin stays null and
             // ShowRoundText does nothing for it.
             if (this is NullTarget)
@@ -174,7 +174,7 @@ namespace GamePlayTarget
             }
             if (this.targetShowWin == null)
             {
-                this.targetShowWin = BehaviourLocator<TargetShowPanel, TargetShowBhvr>.Get();
+                this.targetShowWin = BehaviourLocator<TargetShowPanel, TargetShowBhvr>.GetInstance();
             }
             if ((int)this.mGamePlay.OutlandInfo.GetOutlandType() == (int)EOutlandType.EOutlandType_Endless)
             {
@@ -190,7 +190,7 @@ namespace GamePlayTarget
                     {
                         // DontRequireReceiver lets the call pass silently when no component
                         // handles this message.
-                        BehaviourLocator<HPWindow, HPBhvr>.Get().GetBhvr().PopBonusText.SendMessage("PopTargetTitle", SendMessageOptions.DontRequireReceiver);
+                        BehaviourLocator<HPWindow, HPBhvr>.GetInstance().GetBhvr().PopBonusText.SendMessage("PopTargetTitle", SendMessageOptions.DontRequireReceiver);
                     }
                     else
                     {
@@ -272,7 +272,7 @@ namespace GamePlayTarget
         {
             this.ClearGoadText();
             TaskFinishView taskFinishBhvr;
-            taskFinishBhvr = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.Get();
+            taskFinishBhvr = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetInstance();
             if (taskFinishBhvr != null)
             {
                 // Null when the finish view is not present. The UI step is then skipped and the
@@ -315,7 +315,7 @@ namespace GamePlayTarget
                 if (!flag2)
                 {
                     this.ShowRoundText(StaticText.TextType.TextType_EndlessTargetComplete);
-                    BehaviourLocator<TargetShowPanel, TargetShowBhvr>.Get().IsVisible = true;
+                    BehaviourLocator<TargetShowPanel, TargetShowBhvr>.GetInstance().IsVisible = true;
                 }
                 else
                 {
@@ -352,7 +352,7 @@ namespace GamePlayTarget
             array = new object[1];
             // The current round counter is passed as the message argument.
             array[0] = this.mGamePlay.RoundCounter;
-            this.targetShowWin.ActivateAlliance(info, array, true);
+            this.targetShowWin.ShowTargetMsg(info, array, true);
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace GamePlayTarget
         {
             this.ClearGoadText();
             TaskFinishView taskFinishBhvr;
-            taskFinishBhvr = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.Get();
+            taskFinishBhvr = BehaviourLocator<TaskFinishView, TaskFinishBhvr>.GetInstance();
             if (taskFinishBhvr != null)
             {
                 taskFinishBhvr.FinishTask(false);
@@ -441,7 +441,7 @@ namespace GamePlayTarget
             messageInfoById = MessageData.Instance.GetMessageInfoById(textId);
             this.mGoadText = Localization.Get(messageInfoById.Param1);
             TaskGoalTextView taskGoalTextBhvr;
-            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.Get();
+            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.GetInstance();
             if (taskGoalTextBhvr != null)
             {
                 taskGoalTextBhvr.SetTaskText(this.mTargetType, textId, StaticText.TextType.TextType_invalid);
@@ -463,7 +463,7 @@ namespace GamePlayTarget
             this.mGoalTextId = 0;
             this.mGoadText = StaticText.LoadString(this.mGoalTextId_Static);
             TaskGoalTextView taskGoalTextBhvr;
-            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.Get();
+            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.GetInstance();
             if (taskGoalTextBhvr != null)
             {
                 taskGoalTextBhvr.SetTaskText(this.mTargetType, 0, textId);
@@ -478,7 +478,7 @@ namespace GamePlayTarget
             this.mGoalTextId = 0;
             this.mGoalTextId_Static = StaticText.TextType.TextType_invalid;
             TaskGoalTextView taskGoalTextBhvr;
-            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.Get();
+            taskGoalTextBhvr = BehaviourLocator<TaskGoalTextView, TaskGoalTextBhvr>.GetInstance();
             if (taskGoalTextBhvr != null)
             {
                 taskGoalTextBhvr.ClearTaskText();

@@ -92,7 +92,7 @@ namespace GamePlayTarget
 				// -1 is the value that disables ticking in OnTick, so no timer is shown for it.
 				if (GetCurTime() != -1f)
 				{
-					BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar().BeginCount(GamePlayTargetType.KillBossSameTime, new TaskTimerView.GetCurTime(GetCurTime));
+					BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance().BeginCount(GamePlayTargetType.KillBossSameTime, new TaskTimerView.GetCurTime(GetCurTime));
 				}
 			}
 			if (mGamePlay != null)
@@ -139,7 +139,7 @@ namespace GamePlayTarget
 				m_curTime = m_limitTime;
 				if (showTaskTimer)
 				{
-					BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));
+					BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));
 				}
 				PlayerPawnBase mainChar = Shortcut.GetMainChar();
 				if (mainChar != null)
@@ -160,7 +160,7 @@ namespace GamePlayTarget
 			m_curTime = m_limitTime;
 			if (showTaskTimer)
 			{
-				BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));
+				BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance().BeginCount(GamePlayTargetType.KillBossLimitTime, new TaskTimerView.GetCurTime(GetCurTime));
 			}
 		}
 

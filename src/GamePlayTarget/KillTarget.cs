@@ -47,12 +47,12 @@ namespace GamePlayTarget
 				GameMessage.ReceiveMessage(m_startMessageId, new object[0]);
 				base.SetGoadText(m_startMessageId);
 			}
-			if (BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar() != null)
+			if (BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance() != null)
 			{
 				// The counter view's ResetText becomes the count callback, so the view receives
 				// the remaining kills.
-				this.UICallBack = new KillTarget.UpdateKillNum(BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().ResetText);
-				BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().ResetText(TaskCounterView.Type.KILLING, 0);
+				this.UICallBack = new KillTarget.UpdateKillNum(BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().ResetText);
+				BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().OpenView(TaskCounterView.Type.KILLING, 0);
 			}
 			if (mGamePlay != null)
 			{
@@ -88,7 +88,7 @@ namespace GamePlayTarget
 			{
 				FinishCallBack();
 			}
-			BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().Hide();
+			BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().Hide();
 		}
 
 		protected override void OnSucceed()

@@ -83,12 +83,12 @@ namespace GamePlayTarget
 			m_startTime = Time.realtimeSinceStartup;
 			// Must be set before ticking so OnTick can detect the timeout.
 			m_gameStart = true;
-			if (BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar() != null)
+			if (BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance() != null)
 			{
-				this.UICallBack = new LimitTimeKillTarget.UpdateKillNum(BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().ResetText);
-				BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().ResetText(TaskCounterView.Type.KILLING, 0);
+				this.UICallBack = new LimitTimeKillTarget.UpdateKillNum(BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().ResetText);
+				BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().OpenView(TaskCounterView.Type.KILLING, 0);
 			}
-			m_timerWin = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			m_timerWin = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (m_timerWin != null)
 			{
 				m_timerWin.BeginCount(mTargetType, new TaskTimerView.GetCurTime(getRestTime));
@@ -123,7 +123,7 @@ namespace GamePlayTarget
 			{
 				FinishCallBack();
 			}
-			BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetTaskProgressBar().Hide();
+			BehaviourLocator<TaskCounterView, TaskCounterBhvr>.GetInstance().Hide();
 			m_timerWin.Hide();
 			m_countLimit = 0;
 			m_curCount = 0;

@@ -35,7 +35,7 @@ namespace GamePlayTarget
 		{
 			base.OnStart();
 			GameFlow.GetEventCenter().Register<OnCameraAnimFinish>(new OnCameraAnimFinish(this.OnCameraAnimFinish));
-			BehaviourLocator<MovieMode, MovieModeBhvr>.GetTaskProgressBar().Show();
+			BehaviourLocator<MovieMode, MovieModeBhvr>.GetInstance().Show();
 			Pawn pawn = Shortcut.GetMainChar() as Pawn;
 			if (pawn != null)
 			{
@@ -92,7 +92,7 @@ namespace GamePlayTarget
 		protected override void OnFinish()
 		{
 			GameFlow.GetEventCenter().Unregister<OnCameraAnimFinish>(new OnCameraAnimFinish(this.OnCameraAnimFinish));
-			BehaviourLocator<MovieMode, MovieModeBhvr>.GetTaskProgressBar().Hide();
+			BehaviourLocator<MovieMode, MovieModeBhvr>.GetInstance().Hide();
 		}
 
 		public bool KillAINotify(AttackerType attackerType, PawnBase attacker, PawnBase suffer, int WeaponTypeId, bool isHeadKilling)
@@ -180,7 +180,7 @@ namespace GamePlayTarget
 		{
 			this.IsOver = true;
 			this.mGamePlay.CameraController.StopCameraAnim();
-			BehaviourLocator<MovieMode, MovieModeBhvr>.GetTaskProgressBar().Hide();
+			BehaviourLocator<MovieMode, MovieModeBhvr>.GetInstance().Hide();
 			this.mGamePlay.WaitRevive(RevivePanel.ReviveType.Normal, DieType.Normal);
 		}
 	}

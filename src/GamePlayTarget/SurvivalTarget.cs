@@ -36,7 +36,7 @@ namespace GamePlayTarget
 				base.SetGoadText(this.mStartMessageId);
 			}
 			this.SetMainTimer(this.mTimeLimit);
-			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (instance != null)
 			{
 				instance.BeginCount(this.mTargetType, new TaskTimerView.GetCurTime(this.GetMainTimerValue));
@@ -66,7 +66,7 @@ namespace GamePlayTarget
 
 		protected override void OnFinish()
 		{
-			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (instance != null)
 			{
 				instance.Hide();
@@ -93,7 +93,7 @@ namespace GamePlayTarget
 
 		private void OnEffectTimer()
 		{
-			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetTaskProgressBar();
+			TaskTimerView instance = BehaviourLocator<TaskTimerView, TaskTimerBhvr>.GetInstance();
 			if (instance != null)
 			{
 				instance.TimerColorChange();

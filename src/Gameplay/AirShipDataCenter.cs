@@ -251,7 +251,7 @@ namespace Gameplay
         public void OnHelpAsked(PlayerAirShipHelpPacket packet)
         {
             helpCount = packet.Count;
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipRequestHelpSuccess));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirshipRequestHelpSuccess));
         }
 
         /// <summary>

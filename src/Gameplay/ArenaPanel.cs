@@ -15,8 +15,8 @@ namespace Gameplay
             GetBhvr().RegisterMessageOneMessage(ArenaBhvr.GroupKey.OnShowEnemyInfo, OnShowEnemyInfo);
             GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnResetChallengeTime, OnResetChallengeTime);
             GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnChangeEenemy, () => GameContext<CharacterArenaData>.instance.RequestChangeEnemy());
-            GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnShopClick, () => BehaviourLocator<DayShopPanel, DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.PVPShop));
-            GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnBattleRecordsClick, () => BehaviourLocator<ArenaRecordsPanel, ArenaRecordsBhvr>.GetTaskProgressBar().OpenWindow());
+            GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnShopClick, () => BehaviourLocator<DayShopPanel, DayShopBhvr>.GetInstance().ShowShop(DayShopPanel.ShowType.PVPShop));
+            GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnBattleRecordsClick, () => BehaviourLocator<ArenaRecordsPanel, ArenaRecordsBhvr>.GetInstance().OpenWindow());
             GetBhvr().RegisterMessage(ArenaBhvr.GroupKey.OnHide, CloseWindow);
         }
 
@@ -70,7 +70,7 @@ namespace Gameplay
             CharacterArenaData.ArenaEnemy enemy = EnemyAt(index);
             if (enemy != null && !GameContext<CharacterArenaData>.instance.RequestChallenge(enemy))
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AttackMaxTimes));
             }
         }
 
@@ -79,7 +79,7 @@ namespace Gameplay
             CharacterArenaData.ArenaEnemy enemy = EnemyAt(index);
             if (enemy != null)
             {
-                BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetTaskProgressBar().LookupInfoWindows(enemy.EnemyCid);
+                BehaviourLocator<OtherInfo, OtherInfoBhvr>.GetInstance().LookupInfoWindows(enemy.EnemyCid);
             }
         }
 

@@ -13,7 +13,7 @@ namespace Gameplay
         private bool isGong = false;
 
         /// <summary>Shows (true) or hides the buff panel.</summary>
-        public void jmf(bool show)
+        public void SetVisible(bool show)
         {
             if (show)
             {

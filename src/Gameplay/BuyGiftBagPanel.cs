@@ -73,7 +73,7 @@ namespace Gameplay
             }
             if (m_data.MaxBuyNumPerDay != 0 && GameContext.GetInstance().IsReachMaxBuyNum((int)uiItemData))
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.GIFT_BAG_NO_BUY_COUNT));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.GIFT_BAG_NO_BUY_COUNT));
                 return;
             }
             GameContext.GetInstance().BuyType = EBuyType.EBT_Single;

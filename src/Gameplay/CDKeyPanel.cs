@@ -24,7 +24,7 @@ namespace Gameplay
         private void OnClickSubmit()
         {
             _cdKeyContent = GetBhvr().KeyInput.value;
-            NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             if (string.IsNullOrEmpty(_cdKeyContent))
             {
                 notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_PleaseInputCdk));
@@ -43,7 +43,7 @@ namespace Gameplay
         /// </summary>
         public void OnKeyTaken()
         {
-            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_CDKExchangeSuccess));
+            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_CDKExchangeSuccess));
             if (GetBhvr() != null)
             {
                 GetBhvr().KeyInput.value = string.Empty;

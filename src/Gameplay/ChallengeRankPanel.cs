@@ -83,7 +83,7 @@ namespace Gameplay
         private void OnNext()
         {
             CloseWindow();
-            TaskOverNoEndView.GetTaskProgressBar().Show(agencyInfo);
+            TaskOverNoEndView.GetInstance().Show(agencyInfo);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Gameplay
 
         private void OpenComponentUp()
         {
-            BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetTaskProgressBar().Show(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEquipPos_Shape));
+            BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetInstance().Show(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEquipPos_Shape));
         }
 
         /// <summary>Shows the character's name, level, power, defence, rank and the worn armour's component levels.</summary>

@@ -124,7 +124,7 @@ namespace Gameplay{
         /// </summary>
         private void RefreshHall()
         {
-            GameHallWindow hall = BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetTaskProgressBar();
+            GameHallWindow hall = BehaviourLocator<GameHallWindow, UISystem.GameHallBhvr>.GetInstance();
             if (hall != null && this == Instance)
             {
                 hall.Refresh();
@@ -876,7 +876,7 @@ namespace Gameplay{
             RefreshHall();
             if (lastLevel > 0 && level > lastLevel)
             {
-                BehaviourLocator<LevelUpWindow, UISystem.LevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(lastLevel, level);
+                BehaviourLocator<LevelUpWindow, UISystem.LevelUpBhvr>.GetInstance().ShowLevelUp(lastLevel, level);
             }
         }
 

@@ -91,9 +91,9 @@ namespace Gameplay
             if (mails != null)
             {
                 action(mails);
-                MailboxWindow.GetTaskProgressBar().Refresh();
-                MessageWindow.GetTaskProgressBar().Refresh();
-                GameHallWindow.GetTaskProgressBar().Refresh();
+                MailboxWindow.GetInstance().Refresh();
+                MessageWindow.GetInstance().Refresh();
+                GameHallWindow.GetInstance().Refresh();
             }
         }
 
@@ -221,7 +221,7 @@ namespace Gameplay
                     mail.RewardState = MailData.Gotted;
                 }
             }
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_GetAllMailReward));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_GetAllMailReward));
         }
     }
 }

@@ -88,12 +88,6 @@ namespace Gameplay
         public List<EChatType> ChatTypes = new List<EChatType>();
         #endregion
 
-        /// <summary>The window's Bhvr, which holds the lobby chat frame.</summary>
-        public UISystem.ChatBhvr GetLobbyFrame()
-        {
-            return GetBhvr();
-        }
-
         /// <summary>
         /// The channel each CheckType shows: world, warband, private (the friends' channel), the
         /// composite game channel and the room.
@@ -228,7 +222,7 @@ namespace Gameplay
         }
 
         /// <summary>Shows the lines again after messages changed, when the window is open.</summary>
-        public void jpe()
+        public void RefreshMessages()
         {
             if (isActive && GetBhvr() != null)
             {
@@ -250,11 +244,11 @@ namespace Gameplay
         private void OnSubmitText()
         {
             ChatBhvr bhvr = GetBhvr();
-            NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar();
+            NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance();
             string text = bhvr.TextInputer.value;
             if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
             {
-                notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
+                notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
                 return;
             }
             uint toCid = 0;
@@ -264,7 +258,7 @@ namespace Gameplay
                 toName = bhvr.PrivateCidInput.value;
                 if (string.IsNullOrEmpty(toName))
                 {
-                    notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_ReceiverNameCantBeNull));
+                    notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_ReceiverNameCantBeNull));
                     return;
                 }
                 if (uint.TryParse(toName, out toCid))
@@ -273,19 +267,19 @@ namespace Gameplay
                 }
                 if (toCid == GameContext.GetInstance().Cid || toName == GameContext.GetInstance().CharName)
                 {
-                    notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoChatToSelf));
+                    notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoChatToSelf));
                     return;
                 }
             }
             if ((DateTime.Now - lastChatTime).TotalSeconds < spanTime)
             {
-                notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.WAIT_A_MINUTE));
+                notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.WAIT_A_MINUTE));
                 return;
             }
             if (CheckFilter == CheckType.ECommon && TrumpetCount() == 0)
             {
-                notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoHaveTrumpet));
-                BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetTaskProgressBar().OpenWindow();
+                notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoHaveTrumpet));
+                BehaviourLocator<BuyTrumpePanel, BuyTrumpeBhvr>.GetInstance().OpenWindow();
                 return;
             }
             lastChatTime = DateTime.Now;

@@ -448,7 +448,7 @@ namespace Gameplay
             }
             dayShopRefreshCount = (int)packet.Time;
             boughtItemIds.Clear();
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_RefreshDayShopSuccess));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_RefreshDayShopSuccess));
         }
 
         // ---- sign-in and quests ----

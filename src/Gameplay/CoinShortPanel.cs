@@ -43,11 +43,11 @@ namespace Gameplay
             }
             else if (mCoinType == (uint)ECoinFamily.GameMoney)
             {
-                BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<MoneyChangeCoin, UISystem.MoneyChangeCoinBhvr>.GetInstance().OpenWindow();
             }
             else
             {
-                BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetInstance().OpenWindow();
             }
         }
     }

@@ -62,12 +62,6 @@ namespace Gameplay
             mHitHideTime = Time.time + AutoHideTime;
         }
 
-        /// <summary>Shows the hit marks for a kill, as OnHit does.</summary>
-        public void ShowKillHitFeedBack()
-        {
-            OnHit();
-        }
-
         /// <summary>Hides the crosshair lines.</summary>
         public void ShowNothingCrossHair()
         {

@@ -36,7 +36,7 @@ namespace Gameplay
         /// </summary>
         static DayRankManager()
         {
-            global::NetworkDispatcher.GetInstance().Register<PlayerRankPagePacket>(p => BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetTaskProgressBar().OnLeft(p));
+            global::NetworkDispatcher.GetInstance().Register<PlayerRankPagePacket>(p => BehaviourLocator<LevelRankLeaveWindow, LevelRankLeaveMsgBhvr>.GetInstance().OnLeft(p));
         }
 
         /// <summary>

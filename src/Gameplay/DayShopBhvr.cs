@@ -147,7 +147,7 @@ namespace Gameplay
         /// <summary>Shows the information of a row's item.</summary>
         private void OnClickItem(int index)
         {
-            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().OpenEquipmentInfo(EquipItem.GetEquipItemDataByULID(weaponRows[index].ItemULid[0]));
+            BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(EquipItem.GetEquipItemDataByULID(weaponRows[index].ItemULid[0]));
         }
 
         /// <summary>Shows the shop tip of a row: its item and price.</summary>
@@ -157,7 +157,7 @@ namespace Gameplay
             data.ItemTypeId = ItemTypeUtil.ItemULidToTypeId(weaponRows[index].ItemULid[0]);
             data.CoinType = weaponRows[index].CostType[0];
             data.CoinCount = weaponRows[index].CostCount[0];
-            BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetTaskProgressBar().ShowDayShop(GetShopType(), data);
+            BehaviourLocator<NpcShopTips, NpcShopTipsBhvr>.GetInstance().ShowDayShop(GetShopType(), data);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Gameplay
             DayShopInfo info = weaponRows[index];
             if (GameContext.GetInstance().IsReachMaxBuyNum(info.Group))
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_DayBuyNotTimes));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_DayBuyNotTimes));
                 return;
             }
             if ((GetShopCoin() == ECoinFamily.ActiveMoney && GameContext.GetInstance().IsFeatsShort(info.CostCount[0]))
@@ -199,7 +199,7 @@ namespace Gameplay
             BaseData.ShopBuyParam param = new BaseData.ShopBuyParam(row.BizIndex, 1, row.CostType, row.Cost);
             if (row.MaxBuyNumPerDay != 0 && GameContext.GetInstance().IsReachMaxBuyNum((int)row.BizIndex))
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_DayBuyNotTimes));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_DayBuyNotTimes));
                 return;
             }
             GameContext.GetInstance().BuyType = EBuyType.EBT_Single;
@@ -225,7 +225,7 @@ namespace Gameplay
         /// <summary>Opens the money-to-coin exchange.</summary>
         private void OnShowConvertWin()
         {
-            BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<MoneyChangeCoin, MoneyChangeCoinBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>The server answered a day-shop purchase; the shop shows the new state.</summary>

@@ -48,7 +48,7 @@ namespace Gameplay
         /// <summary>Shows what each VIP level grants.</summary>
         private void OnCheckVipPrivilege()
         {
-            BehaviourLocator<VipFeatView, UISystem.VipFeatBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<VipFeatView, UISystem.VipFeatBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Pays for the recharge product of the button's place in the list.</summary>

@@ -15,7 +15,7 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             EquipChangeBhvr change = GetBhvr();
             change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickHide, CloseWindow);
-            change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickShow, () => BehaviourLocator<ImageShowWindow, ImageShowBhvr>.GetTaskProgressBar().OpenWindow());
+            change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickShow, () => BehaviourLocator<ImageShowWindow, ImageShowBhvr>.GetInstance().OpenWindow());
             change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickCompareTo, OnClickCompareTo);
             change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickMainEquipRelace, () => Replace(EEquipPos.EEP_WEAPON));
             change.RegisterMessage(EquipChangeBhvr.GroupKey.OnClickDeputyEquipRelace, () => Replace(EEquipPos.EEP_DEPUTY_WEAPON));
@@ -63,11 +63,11 @@ namespace Gameplay
             bool isPet = pos == EEquipPos.PetPos1 || pos == EEquipPos.PetPos2;
             List<EquipItem> items = isPet ? store.GetItemsByOrder(EEquipOrder.E_EquipOrder_Pet) : store.GetItemsByClass(CSVData.ClassId.Weapon);
             items.RemoveAll(item => item.EquipPos == (uint)pos || (!isPet && item.ItemBase.IsPrimaryWeapon() != (pos == EEquipPos.EEP_WEAPON)));
-            BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetTaskProgressBar().Show(items, !isPet, item =>
+            BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetInstance().Show(items, !isPet, item =>
             {
                 if (item != null)
                 {
-                    BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetTaskProgressBar().CloseWindow();
+                    BehaviourLocator<ChooseEquipPanel, ChooseEquipBhvr>.GetInstance().CloseWindow();
                     ChatRequester.WearEquip(item.BagPos, pos);
                 }
             });
@@ -80,7 +80,7 @@ namespace Gameplay
             EquipItem deputy = GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_DEPUTY_WEAPON);
             if (main != null && deputy != null)
             {
-                BehaviourLocator<EquipCompareWindow, EquipCompareBhvr>.GetTaskProgressBar().Compare(main, deputy);
+                BehaviourLocator<EquipCompareWindow, EquipCompareBhvr>.GetInstance().Compare(main, deputy);
             }
         }
     }

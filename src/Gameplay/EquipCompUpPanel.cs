@@ -139,7 +139,7 @@ namespace Gameplay
 			}
 			if (blNotEnough)
 			{
-				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
+				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_LACK_MAT));
 				return;
 			}
 			bIsPerformed = true;
@@ -172,7 +172,7 @@ namespace Gameplay
 		{
 			if (lstHolesData != null && lstHolesData[nowIndex].ItemTypeId != 0)
 			{
-				BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ShowTooltip(EquipItem.Create(lstHolesData[nowIndex].ItemTypeId));
+				BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(EquipItem.Create(lstHolesData[nowIndex].ItemTypeId));
 			}
 		}
     }

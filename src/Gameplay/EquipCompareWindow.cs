@@ -16,7 +16,7 @@ namespace Gameplay
             yield return new WaitForEndOfFrame();
             // DontRequireReceiver means no error is raised if nothing on the button handles
             // "_Highlight".
-            UISystem.UITools.SendMessage(GetTaskProgressBar().CurrentLevelButton.gameObject, "_Highlight", SendMessageOptions.DontRequireReceiver);
+            UISystem.UITools.SendMessage(GetBhvr().CurrentLevelButton.gameObject, "_Highlight", SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>
@@ -53,9 +53,9 @@ namespace Gameplay
             leftItem = left;
             rightItem = right;
             OpenWindow();
-            GetTaskProgressBar().leftWin.SetEquipItem(left);
-            GetTaskProgressBar().rightWin.SetEquipItem(right);
-            GetTaskProgressBar().StartCoroutine(ShowLevelButtonRoutine());
+            GetBhvr().leftWin.SetEquipItem(left);
+            GetBhvr().rightWin.SetEquipItem(right);
+            GetBhvr().StartCoroutine(ShowLevelButtonRoutine());
         }
 
         /// <summary>Answers the current-level and full-level views and close.</summary>
@@ -74,12 +74,6 @@ namespace Gameplay
                 compare.rightWin.ShowFullWeaponInfoLabel();
             });
             compare.RegisterMessage(EquipCompareBhvr.GroupKey.HideBtn, CloseWindow);
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new EquipCompareBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
         }
     }
 }

@@ -25,12 +25,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Opens the enhance window on the equipment, as BeginEnhanceWithEquip does (null: none chosen yet).</summary>
-        public void jue(EquipItem item)
-        {
-            BeginEnhanceWithEquip(item);
-        }
-
         /// <summary>
         /// Answers star-up, component upgrade, close, compare, level-up and info; the level-up
         /// control of the window's card panel is made here.
@@ -41,11 +35,11 @@ namespace Gameplay
             EquipEnhanceBhvr enhance = GetBhvr();
             lvlUpCtrl = new EquipEnhanceLvlUpCtrl(enhance);
             enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnStarUpClick, OnStarUpClick);
-            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnCompUpClick, () => BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetTaskProgressBar().Show(selectedItem));
+            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnCompUpClick, () => BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetInstance().Show(selectedItem));
             enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnHide, () => { lvlUpCtrl.OnHide(); CloseWindow(); });
             enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnCompareWeapon, OnCompareWeapon);
-            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnLevelUpButton, () => BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().Show(selectedItem));
-            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnClickInfo, () => BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetTaskProgressBar().ItemInfo(selectedItem));
+            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnLevelUpButton, () => BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetInstance().Show(selectedItem));
+            enhance.RegisterMessage(EquipEnhanceBhvr.GroupKey.OnClickInfo, () => BehaviourLocator<ItemInfoTipsWindow, ItemInfoTipsBhvr>.GetInstance().ItemInfo(selectedItem));
         }
 
         public override void OpenWindow()
@@ -109,7 +103,7 @@ namespace Gameplay
             }
             if (EquipStarUpCsv.Instance.GetEquipStarUpData(selectedItem.Star + 1) == null)
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_MANLEVEL));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.EQUIP_ENHANCE_MANLEVEL));
                 return;
             }
             ChatRequester.RequestEquipStarUp(selectedItem);
@@ -121,7 +115,7 @@ namespace Gameplay
             EquipItem worn = GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON);
             if (selectedItem != null && worn != null)
             {
-                BehaviourLocator<EquipCompareWindow, EquipCompareBhvr>.GetTaskProgressBar().Compare(worn, selectedItem);
+                BehaviourLocator<EquipCompareWindow, EquipCompareBhvr>.GetInstance().Compare(worn, selectedItem);
             }
         }
 

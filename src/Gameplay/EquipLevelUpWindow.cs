@@ -180,7 +180,7 @@ namespace Gameplay
         {
             if (loud)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowNotifyMessagebox(StaticText.LoadString(text));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(text));
             }
         }
 
@@ -250,7 +250,7 @@ namespace Gameplay
                     index++;
                 }
             }
-            BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetTaskProgressBar().Prepare(targetItem);
+            BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetInstance().Prepare(targetItem);
             ChatRequester.EquipLevelUp(request);
             ResetPicks();
             Refresh();

@@ -42,7 +42,7 @@ namespace Gameplay
             NetworkDispatcher.GetInstance().Register<PlayerGradePacket>(p =>
             {
                 RefreshEquipWindows();
-                BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetTaskProgressBar().ShowLevelUp(p.Value, p.Kind);
+                BehaviourLocator<WeaponLevelUpWindow, UISystem.WeaponLevelUpBhvr>.GetInstance().ShowLevelUp(p.Value, p.Kind);
             });
             NetworkDispatcher.GetInstance().Register<PlayerRankPacket>(p => RefreshEquipWindows());
             NetworkDispatcher.GetInstance().Register<PlayerUlidListPacket>(p => RefreshEquipWindows());
@@ -53,12 +53,12 @@ namespace Gameplay
         /// </summary>
         public static void RefreshEquipWindows()
         {
-            BehaviourLocator<BagPanel, UISystem.BagBhvr>.GetTaskProgressBar().Refresh();
-            BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar().Refresh();
-            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().Refresh();
-            BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetTaskProgressBar().Refresh();
-            BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetTaskProgressBar().Refresh();
-            BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetTaskProgressBar().Refresh();
+            BehaviourLocator<BagPanel, UISystem.BagBhvr>.GetInstance().Refresh();
+            BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetInstance().Refresh();
+            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().Refresh();
+            BehaviourLocator<EquipLevelUpWindow, EquipLevelUpBhvr>.GetInstance().Refresh();
+            BehaviourLocator<EquipCompUpPanel, EquipCompUpBhvr>.GetInstance().Refresh();
+            BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetInstance().Refresh();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Gameplay
         private void OnClickReceive()
         {
             CloseWindow();
-            BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<DefrayPanel, UISystem.DefrayBhvr>.GetInstance().OpenWindow();
         }
     }
 }

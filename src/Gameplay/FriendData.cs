@@ -29,7 +29,7 @@ namespace Gameplay
         {
             global::NetworkDispatcher.GetInstance().Register<PlayerFeedBackPacket>(p => Current(d => d.OnFeedBack(p)));
             global::NetworkDispatcher.GetInstance().Register<PlayerStatPacket>(p => Current(d => d.OnSentEnergy(p)));
-            global::NetworkDispatcher.GetInstance().Register<PlayerMessagePacket>(p => BhvrViewBase<SearchFriendPanel, UISystem.SearchFriendBhvr>.GetTaskProgressBar().OnSearched(p));
+            global::NetworkDispatcher.GetInstance().Register<PlayerMessagePacket>(p => BhvrViewBase<SearchFriendPanel, UISystem.SearchFriendBhvr>.GetInstance().OnSearched(p));
         }
 
         private static void Current(System.Action<FriendData> action)
@@ -79,7 +79,7 @@ namespace Gameplay
             }
             SendEnergyToday++;
             ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.E_PlayerInfoTag_RFriend, 0);
-            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.GiveEnergySuccess));
+            BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.GiveEnergySuccess));
         }
 
         /// <summary>

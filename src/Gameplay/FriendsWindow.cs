@@ -143,13 +143,13 @@ namespace Gameplay
 
         private void OnClickSearchBtn()
         {
-            BhvrViewBase<SearchFriendPanel, UISystem.SearchFriendBhvr>.GetTaskProgressBar().OpenWindow();
+            BhvrViewBase<SearchFriendPanel, UISystem.SearchFriendBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Opens the friends' messages: their energy gifts and help coins to take.</summary>
         private void OnClickMessage()
         {
-            BehaviourLocator<MessageWindow, UISystem.MessageBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<MessageWindow, UISystem.MessageBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Refuses every player asking to be friends.</summary>
@@ -158,7 +158,7 @@ namespace Gameplay
             FriendData data = GameContext<FriendData>.instance;
             if (data.Applicants.Count == 0)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoApplyFriends));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoApplyFriends));
                 return;
             }
             foreach (uint cid in data.Applicants)
@@ -175,7 +175,7 @@ namespace Gameplay
             FriendData data = GameContext<FriendData>.instance;
             if (data.Requested.Count == 0)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoApplyFriends));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_NoApplyFriends));
                 return;
             }
             foreach (uint cid in data.Requested)
@@ -195,7 +195,7 @@ namespace Gameplay
         /// <summary>Opens the chat window on a private chat with the player.</summary>
         public void OpenPrivateChatWin(uint cid)
         {
-            ChatPanel chat = BehaviourLocator<ChatPanel, UISystem.ChatBhvr>.GetTaskProgressBar();
+            ChatPanel chat = BehaviourLocator<ChatPanel, UISystem.ChatBhvr>.GetInstance();
             chat.ShowTab(ChatPanel.CheckType.EPrivat);
             chat.GetBhvr().PrivateCidInput.value = cid.ToString();
         }

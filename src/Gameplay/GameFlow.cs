@@ -133,7 +133,7 @@ namespace Gameplay
 		/// </summary>
 		public static void ShowLoadingProgress()
 		{
-			BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().OpenWindow();
+			BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().OpenWindow();
 			LevelLoader.Instance.LoadLevel(new LevelInfo(LevelType.Login, SceneConfig.LoginScene));
 		}
 

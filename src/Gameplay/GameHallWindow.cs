@@ -23,14 +23,8 @@ namespace Gameplay
         /// <summary>Whether the hall offers to quit the game (set by the login flows whose quit leaves the game).</summary>
         public bool enableExitGame;
 
-        /// <summary>Whether the hall is open.</summary>
-        public bool IsActive()
-        {
-            return isActive;
-        }
-
         /// <summary>Shows the newest chat messages on the hall's chat lines, newest last.</summary>
-        public void jwn(List<CharacterChatData.Message> messages)
+        public void ShowChatMessages(List<CharacterChatData.Message> messages)
         {
             GameHallBhvr bhvr = GetBhvr();
             if (bhvr == null)
@@ -53,27 +47,21 @@ namespace Gameplay
             }
         }
 
-        /// <summary>Shows the chat messages again, as jwn does (after a sender's name came in).</summary>
-        public void jwo(List<CharacterChatData.Message> messages)
-        {
-            jwn(messages);
-        }
-
         /// <summary>Shows the new-chat mark when game chat messages came in.</summary>
-        public void jwp(int newCount)
+        public void ShowNewChatTip(int newCount)
         {
             UITools.SetActive(GetBhvr().NewChatTip, newCount > 0);
         }
 
         /// <summary>Opens the hall and, over it, the mercenary strengthen window.</summary>
-        public void jwn(int mercenaryId)
+        public void OpenMercenaryStrength(int mercenaryId)
         {
             OpenWindow();
-            BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Opens the hall and, over it, the box that buys energy.</summary>
-        public void jxb()
+        public void OpenBuyEnergy()
         {
             OpenWindow();
             ClickBuyEnergy();
@@ -85,32 +73,32 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             GameHallBhvr hall = GetBhvr();
             hall.RegisterMessage(GameHallBhvr.GroupKey.BagBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EquipEnhance, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ChangeEquipBtnMsg, () => Open(BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ChangeEquipBtnMsg, () => Open(BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.FriendBtnMsg, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Friend, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ShowWinBtnMsg, () => Open(BehaviourLocator<Menu, MenuBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ShowWinBtnMsg, () => Open(BehaviourLocator<Menu, MenuBhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.PowerRankBtnMsg, ClickPowerRank);
-            hall.RegisterMessage(GameHallBhvr.GroupKey.HeadBtnMsg, () => Open(BehaviourLocator<MySelfInfo, MySelfInfoBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.OutlandBtnMsg, () => Open(BehaviourLocator<OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.OnChatClick, () => Open(BehaviourLocator<ChatPanel, ChatBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMailBtn, () => Open(BehaviourLocator<MailboxWindow, Mailbhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.HeadBtnMsg, () => Open(BehaviourLocator<MySelfInfo, MySelfInfoBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OutlandBtnMsg, () => Open(BehaviourLocator<OutlandPortalWindow, OutlandPortalBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnChatClick, () => Open(BehaviourLocator<ChatPanel, ChatBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMailBtn, () => Open(BehaviourLocator<MailboxWindow, Mailbhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickBuyEnergy, ClickBuyEnergy);
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMoneyChange, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_CoinExchange, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickDefrayBtn, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Charge, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateTask, () => Open(BehaviourLocator<ActivateTaskWindow, ActivateTaskBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickTaskBtn, () => Open(BehaviourLocator<TaskView, TaskBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateTask, () => Open(BehaviourLocator<ActivateTaskWindow, ActivateTaskBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickTaskBtn, () => Open(BehaviourLocator<TaskView, TaskBhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickShopBtn, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_Shop, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickCompeteMap, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_PK, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickSignIn, () => Open(BehaviourLocator<SignInPanel, SignInBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickSignIn, () => Open(BehaviourLocator<SignInPanel, SignInBhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickEquipType, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EquipEnhance, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.EquipLevelUp, ClickEquipLevelUp);
-            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickMercenary, () => Open(BehaviourLocator<Mercenary, MercenaryBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.OnCheckVipPrivilege, () => Open(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnClickMercenary, () => Open(BehaviourLocator<Mercenary, MercenaryBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.OnCheckVipPrivilege, () => Open(BehaviourLocator<VipFeatView, VipFeatBhvr>.GetInstance()));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickMainMap, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_MainMap, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickEndless, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_EndlessFB, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickChallenge, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_BossFB, 0));
             hall.RegisterMessage(GameHallBhvr.GroupKey.ClickPK, () => JumpWindowUtil.JumpToWindow(EJumpWindow.EJump_PvpArena, 0));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickCharacterAttribute, () => Open(BehaviourLocator<CharacterAttributesPanel, CharacterAttributesBhvr>.GetTaskProgressBar()));
-            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateShow, () => Open(BehaviourLocator<AdvWindow, AdvBhvr>.GetTaskProgressBar()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickCharacterAttribute, () => Open(BehaviourLocator<CharacterAttributesPanel, CharacterAttributesBhvr>.GetInstance()));
+            hall.RegisterMessage(GameHallBhvr.GroupKey.ClickActivateShow, () => Open(BehaviourLocator<AdvWindow, AdvBhvr>.GetInstance()));
         }
 
         /// <summary>Opens a window over the hall, the others but the hall closed, as JumpWindowUtil does.</summary>
@@ -124,7 +112,7 @@ namespace Gameplay
         private void ClickPowerRank()
         {
             UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-            PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetTaskProgressBar();
+            PKRankKey rankWindow = BehaviourLocator<PKRankKey, PKRankBhvr>.GetInstance();
             rankWindow.CurrentRank = PKRankKey.RankType.Power;
             rankWindow.CurrentButton = PKRankKey.BtnType.EBtnRankMe;
             rankWindow.SelectRank(rankWindow.CurrentRank, rankWindow.CurrentButton);
@@ -134,7 +122,7 @@ namespace Gameplay
         private void ClickEquipLevelUp()
         {
             UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().jue(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON));
+            BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().BeginEnhanceWithEquip(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON));
         }
 
         /// <summary>
@@ -159,7 +147,7 @@ namespace Gameplay
         /// Fills the open hall from the character's data: name, level, head and frame, money,
         /// energy, attack, defence, VIP and the red tips (friend requests, unread mail, today's
         /// sign-in, a quest to hand in, the main weapon's level-up); the data classes call it when
-        /// the server's updates change them, as CharacterChatData calls jwn.
+        /// the server's updates change them, as CharacterChatData calls ShowChatMessages.
         /// </summary>
         public void Refresh()
         {

@@ -41,12 +41,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Shows the count for the type, as OpenView does.</summary>
-        public void ResetText(TaskCounterView.Type type, int count)
-        {
-            OpenView(type, count);
-        }
-
         /// <summary>Shows the count as "current/most".</summary>
         public void ResetText(int curNum, int maxNum)
         {
@@ -204,12 +198,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Shows the goal, as SetTaskText does.</summary>
-        public void SetText(GamePlayTarget.GamePlayTargetType targetType, int textId, StaticText.TextType textType)
-        {
-            SetTaskText(targetType, textId, textType);
-        }
-
         /// <summary>Forgets the goal and closes the window.</summary>
         public void ClearTaskText()
         {
@@ -363,7 +351,7 @@ namespace Gameplay
             }
             if (packet.Kind != (byte)GameBase.OutlandExitType.OET_Success)
             {
-                BehaviourLocator<TaskOverFailView, TaskOverFailBhvr>.GetTaskProgressBar().Show();
+                BehaviourLocator<TaskOverFailView, TaskOverFailBhvr>.GetInstance().Show();
                 return;
             }
             OpenWindow();
@@ -427,7 +415,7 @@ namespace Gameplay
                 data.ItemTypeId = (int)ItemTypeUtil.ItemULidToTypeId(rewards[0].mUlid);
                 data.ItemCount = rewards[0].mCount;
             }
-            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetTaskProgressBar().Show(data);
+            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetInstance().Show(data);
         }
 
         /// <summary>Opens on the end of an endless run: its score and rounds, the best score, its reward.</summary>
@@ -443,7 +431,7 @@ namespace Gameplay
             reward.GameCoin = data.GameCoin;
             reward.ItemTypeId = data.ItemTypeId;
             reward.ItemCnt = data.ItemCount;
-            BehaviourLocator<NoEndRewardWindow, NoEndRewardBhvr>.GetTaskProgressBar().ShowReward(reward);
+            BehaviourLocator<NoEndRewardWindow, NoEndRewardBhvr>.GetInstance().ShowReward(reward);
         }
 
         /// <summary>The run's rewards by round, then back to the hall (NoEndTotalReward).</summary>
@@ -453,7 +441,7 @@ namespace Gameplay
             TaskOverNode node = new TaskOverNode();
             node.Step = stepIndex;
             node.info = rewards;
-            BehaviourLocator<NoEndTotalReward, NoEndTotalRewardBhvr>.GetTaskProgressBar().ShowTotalReward(new List<TaskOverNode> { node });
+            BehaviourLocator<NoEndTotalReward, NoEndTotalRewardBhvr>.GetInstance().ShowTotalReward(new List<TaskOverNode> { node });
         }
 
         /// <summary>
@@ -539,12 +527,6 @@ namespace Gameplay
         {
             this.getProgress = null;
             Show(type, progress, effect);
-        }
-
-        /// <summary>Opens the bar, as the polled ShowProgressbar does.</summary>
-        public void OpenView(TaskProgressbarBhvr.Type type, TaskProgressbarView.GetProgress getProgress, float effectDuration)
-        {
-            ShowProgressbar(type, getProgress, effectDuration);
         }
 
         /// <summary>Sets the effect the icon plays from now on.</summary>
@@ -707,12 +689,6 @@ namespace Gameplay
             ShowTime();
         }
 
-        /// <summary>Opens the timer, as BeginCount does.</summary>
-        public void SetTimer(GamePlayTarget.GamePlayTargetType targetType, TaskTimerView.GetCurTime getCurTime)
-        {
-            BeginCount(targetType, getCurTime);
-        }
-
         /// <summary>The time label's colour as the prefab has it, used again by each BeginCount.</summary>
         private Color normalColor;
 
@@ -809,7 +785,7 @@ namespace Gameplay
             isShown = true;
             isDirty = true;
             OpenWindow();
-            BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetTaskProgressBar().CloseWindow();
+            BehaviourLocator<AchieveTipWindow, GetAchieveTipBhvr>.GetInstance().CloseWindow();
             Tick();
         }
 
@@ -1025,12 +1001,6 @@ namespace Gameplay
             bhvr.TipRoot.position = this.tipPosition;
             UITools.FillSprite(bhvr.Icon, item.ItemBase.icon);
             OpenWindow();
-        }
-
-        /// <summary>Shows the item's tip at pos, as ShowTip does.</summary>
-        public void OnCreateTip(EquipItem item, Transform pos)
-        {
-            ShowTip(item, pos);
         }
     }
     public sealed class TrainingFuncView : BhvrViewBase<TrainingFuncView, TrainingFuncBhvr>

@@ -96,7 +96,7 @@ namespace Gameplay
         /// <summary>The pause button opens the pause menu, as Escape does in a level.</summary>
         private void ShowPause()
         {
-            BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<PauseView, PauseBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Opens or closes the health display.</summary>
@@ -113,7 +113,7 @@ namespace Gameplay
         }
 
         /// <summary>Shows or hides the danger effect (the player is in range of a missile or projectile).</summary>
-        public void jyt(bool inDanger)
+        public void ShowDangerEffect(bool inDanger)
         {
             UISystem.HPBhvr bhvr = GetBhvr();
             if (bhvr != null)
@@ -123,7 +123,7 @@ namespace Gameplay
         }
 
         /// <summary>Starts the ash effect over the display.</summary>
-        public void jyu()
+        public void StartAshEffect()
         {
             UISystem.HPBhvr bhvr = GetBhvr();
             if (bhvr != null)
@@ -135,7 +135,7 @@ namespace Gameplay
         }
 
         /// <summary>Ends the ash effect.</summary>
-        public void jyv()
+        public void EndAshEffect()
         {
             UISystem.HPBhvr bhvr = GetBhvr();
             if (bhvr != null)

@@ -25,8 +25,8 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             HeadIconBhvr head = GetBhvr();
             head.RegisterMessage(HeadIconBhvr.GroupKey.HideBtnMsg, CloseWindow);
-            head.RegisterMessage(HeadIconBhvr.GroupKey.HeadIconZuHeMsg, () => BehaviourLocator<HeadIconComboWindow, HeadIconZuHeBhvr>.GetTaskProgressBar().OpenWindow());
-            head.RegisterMessage(HeadIconBhvr.GroupKey.HeadIconPropertyMsg, () => BehaviourLocator<HeadPropertyWindow, HeadPropertyBhvr>.GetTaskProgressBar().OpenWindow());
+            head.RegisterMessage(HeadIconBhvr.GroupKey.HeadIconZuHeMsg, () => BehaviourLocator<HeadIconComboWindow, HeadIconZuHeBhvr>.GetInstance().OpenWindow());
+            head.RegisterMessage(HeadIconBhvr.GroupKey.HeadIconPropertyMsg, () => BehaviourLocator<HeadPropertyWindow, HeadPropertyBhvr>.GetInstance().OpenWindow());
             head.RegisterMessage(HeadIconBhvr.GroupKey.ShowHaveHead, () => ShowHeads(true));
             head.RegisterMessage(HeadIconBhvr.GroupKey.ShowNoHaveHead, () => ShowHeads(false));
             head.NormalList.Init();

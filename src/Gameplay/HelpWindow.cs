@@ -15,7 +15,7 @@ namespace Gameplay
         {
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(UISystem.HelpBhvr.GroupKey.CloseWin, CloseWindow);
-            GetBhvr().RegisterMessage(UISystem.HelpBhvr.GroupKey.ShowCustomerServiceWin, () => BehaviourLocator<CustomerServiceWindow, UISystem.CustomerServiceBhvr>.GetTaskProgressBar().OpenWindow());
+            GetBhvr().RegisterMessage(UISystem.HelpBhvr.GroupKey.ShowCustomerServiceWin, () => BehaviourLocator<CustomerServiceWindow, UISystem.CustomerServiceBhvr>.GetInstance().OpenWindow());
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Gameplay
         private void ShowHunt()
         {
             OnHide();
-            BehaviourLocator<HuntingWindow, HuntingBhvr>.GetTaskProgressBar().kag();
+            BehaviourLocator<HuntingWindow, HuntingBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>The hunt is over: back to the hall.</summary>

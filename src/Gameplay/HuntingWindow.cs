@@ -32,12 +32,6 @@ namespace Gameplay
         private Vector2 pressPoint;					//判断点击与点击后拖动
         public CallBackRefresh refreshCallback = null;
 
-        /// <summary>Opens the hunting window.</summary>
-        public void kag()
-        {
-            OpenWindow();
-        }
-
         /// <summary>
         /// The answer to a reset (PlayerHuntingPacket: Level the outland reset); the outland's
         /// day count is asked for again. Registered once for the process.
@@ -132,12 +126,12 @@ namespace Gameplay
             CharacterDataHub hub = GameContext.GetInstance();
             if (hub.OutlandCompleteTimes(data.OutlandId) >= data.EnterLimit)
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_OutlandEnterLimit_CountLimit));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_OutlandEnterLimit_CountLimit));
                 return;
             }
             if (hub.GetCoin(ECoinFamily.E_CoinFamily_Energy) < data.CostEnergy)
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
                 return;
             }
             GameBase.GamePlayInitParam param = new GameBase.GamePlayInitParam();

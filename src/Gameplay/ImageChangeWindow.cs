@@ -62,7 +62,7 @@ namespace Gameplay
             List<EquipItem> images = Images();
             if (index >= 0 && index < images.Count)
             {
-                BehaviourLocator<ImageShowWindow, UISystem.ImageShowBhvr>.GetTaskProgressBar().Show(images[index]);
+                BehaviourLocator<ImageShowWindow, UISystem.ImageShowBhvr>.GetInstance().Show(images[index]);
             }
         }
 

@@ -45,12 +45,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Shows the message, as ShowImportantMsg does.</summary>
-        public void ShowInfoImportant(CSVData.MessageInfo data, object[] param, float time)
-        {
-            ShowImportantMsg(data, param, time);
-        }
-
         /// <summary>Counts the messages' time down, drops the ones whose time is up and closes when none is left.</summary>
         public override void Tick()
         {

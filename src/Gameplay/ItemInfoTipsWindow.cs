@@ -17,24 +17,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Opens the tip for the item, as ItemInfo does.</summary>
-        public void OpenEquipmentInfo(EquipItem item)
-        {
-            ItemInfo(item);
-        }
-
-        /// <summary>Opens the tip for the item, as ItemInfo does.</summary>
-        public void CreateItemInfoTip(EquipItem item)
-        {
-            ItemInfo(item);
-        }
-
-        /// <summary>Opens the tip for the item, as ItemInfo does.</summary>
-        public void ShowTooltip(EquipItem item)
-        {
-            ItemInfo(item);
-        }
-
         /// <summary>
         /// Answers the tip's buttons: close; go to the item's enhance window (equipment) or the
         /// bag; show the item on the new-item window; jump to the shop tab that sells its kind.
@@ -78,7 +60,7 @@ namespace Gameplay
             if (owned != null && (owned.ItemBase.IsWeapon() || owned.ItemBase.IsArmor()))
             {
                 UIManager.HideAllExcept(new System.Type[] { typeof(GameHallWindow) });
-                BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().BeginEnhanceWithEquip(owned);
+                BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().BeginEnhanceWithEquip(owned);
             }
             else
             {
@@ -91,7 +73,7 @@ namespace Gameplay
             if (equipItem != null)
             {
                 CloseWindow();
-                BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().ShowEquip(equipItem.ItemTypeId, null);
+                BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetInstance().ShowEquip(equipItem.ItemTypeId, null);
             }
         }
 

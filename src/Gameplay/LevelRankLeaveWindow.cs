@@ -33,7 +33,7 @@ namespace Gameplay
             string message = GetBhvr().MessageInput.value;
             if (string.IsNullOrEmpty(message) || message.Trim().Length == 0)
             {
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
                 return;
             }
             ChatRequester.LeaveRankMessage(message);
@@ -50,7 +50,7 @@ namespace Gameplay
                 ServerMessageHandler.HandleMessage((EErrorCode)packet.Page);
                 return;
             }
-            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_MessageSuccessfully));
+            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_MessageSuccessfully));
             CloseWindow();
         }
     }

@@ -10,9 +10,9 @@ namespace Gameplay
     {
         private IEnumerator LoadingWaitRoutine()
         {
-            // Waits one frame end so the loading screen is drawn before nxs runs.
+            // Waits one frame end so the loading screen is drawn before CloseWindow runs.
             yield return new WaitForEndOfFrame();
-            nxs();
+            CloseWindow();
         }
 
         public enum LoadingType
@@ -25,24 +25,6 @@ namespace Gameplay
         public void Hide()
         {
             CloseWindow();
-        }
-
-        /// <summary>Whether the loading screen is up.</summary>
-        public bool IsShowing()
-        {
-            return isActive;
-        }
-
-        /// <summary>Whether the loading screen is up, as IsShowing gives it.</summary>
-        public bool IsOn()
-        {
-            return IsShowing();
-        }
-
-        /// <summary>Whether the loading screen is up, as IsShowing gives it.</summary>
-        public bool IsLoading()
-        {
-            return IsShowing();
         }
     }
 }

@@ -131,7 +131,7 @@ namespace Gameplay
             ui.RegisterMessage(LoginBhvr.GroupKey.OnInfoClick, OnInfoClick);
             ui.RegisterMessage(LoginBhvr.GroupKey.HideNotify, HideNotify);
             ui.RegisterMessage(LoginBhvr.GroupKey.OnNotifyClickCloseBtn, OnNotifyClickCloseBtn);
-            ui.RegisterMessage(LoginBhvr.GroupKey.Quit, () => BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetTaskProgressBar().OpenWindow());
+            ui.RegisterMessage(LoginBhvr.GroupKey.Quit, () => BehaviourLocator<ConfirmQuitPanel, ConfirmQuitBhvr>.GetInstance().OpenWindow());
         }
 
         /// <summary>The start button runs the login action of the current stage.</summary>

@@ -21,18 +21,18 @@ namespace Gameplay
 		public bool IsLocked = false;
 		public static int InstanceCount;
 		/// <summary>
-		/// Waits until the end of the current frame before calling kdo, so the call sees this
+		/// Waits until the end of the current frame before calling ClearDirty, so the call sees this
 		/// frame's finished layout.
 		/// </summary>
 		private IEnumerator EndOfFrameRefresh()
 		{
 			yield return new WaitForEndOfFrame();
-			kdo();
+			ClearDirty();
 		}
 		/// <summary>
 		/// Sets the 3D camera depth once, one frame after start.
 		/// </summary>
-		IEnumerator CameraDepthLoop()
+		IEnumerator SetCameraDepthRoutine()
 		{
 			yield return new WaitForEndOfFrame();
 			// IsPaused is read after the wait, so pausing during that frame cancels the depth
@@ -41,36 +41,18 @@ namespace Gameplay
 			{
 				yield break;
 			}
-			if (MercenaryInfo2.GetTaskProgressBar().jhr())
+			if (MercenaryInfo2.GetInstance().isActive)
 			{
 				// InstanceCount moves the depth up or down from 4. With InstanceCount 1 the depth
 				// is 5 here and 3 in the other branch.
-				GetTaskProgressBar().Camera3D.depth = 4 + InstanceCount;
-				kdq();
+				GetBhvr().Camera3D.depth = 4 + InstanceCount;
+				HideBackPicture();
 			}
 			else
 			{
-				GetTaskProgressBar().Camera3D.depth = 4 - InstanceCount;
-				nzk();
+				GetBhvr().Camera3D.depth = 4 - InstanceCount;
+				ShowBackPicture();
 			}
-		}
-
-		/// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-		public new UISystem.MainCharImageBhvr GetTaskProgressBar()
-		{
-		    return GetBhvr();
-		}
-
-		/// <summary>The window's Bhvr (the static Get of the base gives the window).</summary>
-		public new UISystem.MainCharImageBhvr Get()
-		{
-		    return GetBhvr();
-		}
-
-		/// <summary>Whether the window is open.</summary>
-		public bool IsOpen()
-		{
-		    return isActive;
 		}
 
 		/// <summary>Opens the window.</summary>
@@ -81,21 +63,21 @@ namespace Gameplay
 		}
 
 		/// <summary>The refresh asked for is done.</summary>
-		private void kdo()
+		private void ClearDirty()
 		{
 		    IsDirty = false;
 		}
 
 		/// <summary>The mercenary info window is open over this view: the view's back picture is hidden.</summary>
-		private void kdq()
+		private void HideBackPicture()
 		{
-		    GetTaskProgressBar().BackPicture.alpha = 0f;
+		    GetBhvr().BackPicture.alpha = 0f;
 		}
 
 		/// <summary>The view stands alone: its back picture shows.</summary>
-		private void nzk()
+		private void ShowBackPicture()
 		{
-		    GetTaskProgressBar().BackPicture.alpha = 1f;
+		    GetBhvr().BackPicture.alpha = 1f;
 		}
 	}
 }

@@ -210,15 +210,15 @@ namespace Gameplay
                         this.state = 1;
                         return true;
                     case 1:
-                        if (owner.jhr())
+                        if (owner.isActive)
                         {
                             // Acts only if the window still shows the outland the routine was
                             // started for; switching during the wait leaves the buttons untouched.
                             if (owner.currentOutland != null && owner.currentOutland.OutlandId == this.outlandId)
                             {
-                                owner.keh();
-                                UISystem.UITools.SetActive(owner.jgz().EnterBtnRoot, true);
-                                UISystem.UITools.SetActive(owner.jgz().ResetBtnRoot, true);
+                                owner.ClearNeedRefresh();
+                                UISystem.UITools.SetActive(owner.GetBhvr().EnterBtnRoot, true);
+                                UISystem.UITools.SetActive(owner.GetBhvr().ResetBtnRoot, true);
                             }
                         }
                         state = 2;
@@ -241,14 +241,8 @@ namespace Gameplay
             }
         }
 
-        /// <summary>The window's Bhvr (the static jgz of the base gives the window).</summary>
-        public new UISystem.MainMapBhvr jgz()
-        {
-            return GetBhvr();
-        }
-
         /// <summary>Opens the map on the outland.</summary>
-        public void keb(uint outlandId)
+        public void OpenOutland(uint outlandId)
         {
             OpenWindow();
             SwitchOutland((int)outlandId);
@@ -263,8 +257,8 @@ namespace Gameplay
             currentOutland = CSVData.Outland.Instance.GetOutlandDataById(outlandId);
             selectionAssister.SetSelectedOutlandId(outlandId);
             ShowOutland();
-            UISystem.UITools.SetActive(jgz().EnterBtnRoot, false);
-            UISystem.UITools.SetActive(jgz().ResetBtnRoot, false);
+            UISystem.UITools.SetActive(GetBhvr().EnterBtnRoot, false);
+            UISystem.UITools.SetActive(GetBhvr().ResetBtnRoot, false);
             RefreshButtonsRoutine routine = new RefreshButtonsRoutine();
             routine.owner = this;
             routine.outlandId = outlandId;
@@ -272,7 +266,7 @@ namespace Gameplay
         }
 
         /// <summary>The buttons of the selected outland are up to date.</summary>
-        private void keh()
+        private void ClearNeedRefresh()
         {
             needRefresh = false;
         }
@@ -359,7 +353,7 @@ namespace Gameplay
         private void ShowChapter(int index)
         {
             chapterIndex = index;
-            MainMapBhvr bhvr = jgz();
+            MainMapBhvr bhvr = GetBhvr();
             List<IEndlessDataProvider> chapters = GetChapters(outlandType);
             bhvr.MainToggle.value = outlandType != EOutlandType.EOutlandType_Elite;
             bhvr.EliteToggle.value = outlandType == EOutlandType.EOutlandType_Elite;
@@ -377,7 +371,7 @@ namespace Gameplay
         /// </summary>
         private void ShowOutland()
         {
-            MainMapBhvr bhvr = jgz();
+            MainMapBhvr bhvr = GetBhvr();
             CharacterDataHub hub = GameContext.GetInstance();
             bhvr.MyPower.text = hub.GetAttack().ToString();
             bhvr.MyDefense.text = hub.GetDefense().ToString();
@@ -441,7 +435,7 @@ namespace Gameplay
 
         private void Tip(StaticText.TextType text)
         {
-            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(text));
+            BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(text));
         }
 
         /// <summary>Switches between the main and the elite map; a map with nothing unlocked is refused.</summary>
@@ -451,8 +445,8 @@ namespace Gameplay
             if (GameContext.GetInstance().GetUnlockOutlandIdByMapType(type) == 0)
             {
                 Tip(StaticText.TextType.ST_ChaperNotUnlock);
-                jgz().MainToggle.value = outlandType != EOutlandType.EOutlandType_Elite;
-                jgz().EliteToggle.value = outlandType == EOutlandType.EOutlandType_Elite;
+                GetBhvr().MainToggle.value = outlandType != EOutlandType.EOutlandType_Elite;
+                GetBhvr().EliteToggle.value = outlandType == EOutlandType.EOutlandType_Elite;
                 return;
             }
             outlandType = type;
@@ -507,7 +501,7 @@ namespace Gameplay
         {
             if (CanEnter())
             {
-                BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetTaskProgressBar().Open(currentOutland);
+                BehaviourLocator<SelectPropsPanel, SelectPropsBhvr>.GetInstance().Open(currentOutland);
             }
         }
 
@@ -523,7 +517,7 @@ namespace Gameplay
                 Tip(StaticText.TextType.ST_MapStarShort);
                 return;
             }
-            BehaviourLocator<QuickFinishPanel, QuickFinishBhvr>.GetTaskProgressBar().Open(currentOutland);
+            BehaviourLocator<QuickFinishPanel, QuickFinishBhvr>.GetInstance().Open(currentOutland);
         }
 
         /// <summary>A box of the chapter is opened once its stars are reached; a taken box does nothing.</summary>
@@ -550,7 +544,7 @@ namespace Gameplay
         private void OnStarBoxAnswer(PlayerMapStatePacket packet)
         {
             openedBoxBits = packet.State;
-            if (jhr())
+            if (isActive)
             {
                 ShowOutland();
             }
@@ -563,7 +557,7 @@ namespace Gameplay
             if (pendingBoxIndex >= 0 && CSVData.OutlandStarBoxCsv.Instance.Dic.TryGetValue(pendingBoxIndex, out box) && box.BoxId == packet.GroupId)
             {
                 pendingBoxIndex = -1;
-                BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetTaskProgressBar().ShowRewards(packet, ECoinFamily.E_CoinFamily_Money);
+                BehaviourLocator<ShowBoxRewardsPanel, ShowBoxRewardsBhvr>.GetInstance().ShowRewards(packet, ECoinFamily.E_CoinFamily_Money);
             }
         }
 

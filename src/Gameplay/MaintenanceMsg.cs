@@ -27,7 +27,7 @@ namespace Gameplay
         /// <summary>The update-info button opens the maintenance board.</summary>
         private void OnUpdateInfoClick()
         {
-            BehaviourLocator<MaintenanceBoard, MaintenanceBoardBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<MaintenanceBoard, MaintenanceBoardBhvr>.GetInstance().OpenWindow();
         }
     }
 }

@@ -37,23 +37,23 @@ using UISystem;
             /// <summary>The public board is the announcement window.</summary>
             private void OnShowPublicBoardWin()
             {
-                BehaviourLocator<NoticeWindow, GonggaoBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<NoticeWindow, GonggaoBhvr>.GetInstance().OpenWindow();
             }
 
             private void OnClickHelp()
             {
-                BehaviourLocator<HelpWindow, HelpBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<HelpWindow, HelpBhvr>.GetInstance().OpenWindow();
             }
 
             /// <summary>The exchange button opens the CDKey panel.</summary>
             private void OnClickExchange()
             {
-                BehaviourLocator<CDKeyPanel, CDKeyBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<CDKeyPanel, CDKeyBhvr>.GetInstance().OpenWindow();
             }
 
             private void OnShowSystemBtnMsg()
             {
-                BehaviourLocator<UISystemView, UISystemBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<UISystemView, UISystemBhvr>.GetInstance().OpenWindow();
             }
 
             /// <summary>

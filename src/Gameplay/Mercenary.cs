@@ -27,7 +27,7 @@ namespace Gameplay
 		public override void AddBehaviour(UISystem.UIBehavior bhvr)
 		{
 			base.AddBehaviour(bhvr);
-			GetBhvr().RegisterMessageOneMessage(UISystem.MercenaryBhvr.GroupKey.OnMercenaryPosClick, pos => BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().Show((MercenaryInfo2.MercenaryTypeForPos)pos));
+			GetBhvr().RegisterMessageOneMessage(UISystem.MercenaryBhvr.GroupKey.OnMercenaryPosClick, pos => BehaviourLocator<MercenaryInfo2, MercenaryInfoBhvr>.GetInstance().Show((MercenaryInfo2.MercenaryTypeForPos)pos));
 		}
 
 		public override void OpenWindow()

@@ -83,14 +83,14 @@ namespace Gameplay
 			MercenaryInfoBhvr ui = GetBhvr();
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnMercenaryViewChange, () => { CurrentType = MercenaryType.Mercenary; Refresh(); });
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnWeaponViewChange, () => { CurrentType = MercenaryType.Main; Refresh(); });
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeMercenaryClick, () => BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetTaskProgressBar().Show(CharacterMacenaryData.TeamPositions[(int)mercenaryPos]));
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeMercenaryClick, () => BehaviourLocator<MercenaryChoose, MercenaryChooseBhvr>.GetInstance().Show(CharacterMacenaryData.TeamPositions[(int)mercenaryPos]));
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnEnhanceMercenaryClick, OnEnhanceMercenaryClick);
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeWeaponClick, () => BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetTaskProgressBar().OpenWindow());
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeWeaponClick, () => BehaviourLocator<EquipChangeWindow, EquipChangeBhvr>.GetInstance().OpenWindow());
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnExchangeWeaponClick, OnExchangeWeaponClick);
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnEnhanceWeaponClick, () => BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().jue(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON)));
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnHintVip, () => BehaviourLocator<VipFeatView, VipFeatBhvr>.GetTaskProgressBar().OpenWindow());
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnEnhanceWeaponClick, () => BehaviourLocator<EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().BeginEnhanceWithEquip(GameContext.GetInstance().GetOnEquipItemByPos(EEquipPos.EEP_WEAPON)));
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnHintVip, () => BehaviourLocator<VipFeatView, VipFeatBhvr>.GetInstance().OpenWindow());
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnChangeEquipGroup, () => { mercenaryPos = (MercenaryTypeForPos)(((int)mercenaryPos + 1) % CharacterMacenaryData.TeamPositions.Length); Refresh(); });
-			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.ChangeImageShow, () => BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetTaskProgressBar().OpenWindow());
+			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.ChangeImageShow, () => BehaviourLocator<ImageChangeWindow, ImageChangeBhvr>.GetInstance().OpenWindow());
 			ui.RegisterMessage(MercenaryInfoBhvr.GroupKey.OnHide, CloseWindow);
 		}
 
@@ -121,7 +121,7 @@ namespace Gameplay
 			EquipItem mercenary = SlotMercenary();
 			if (mercenary != null)
 			{
-				BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetTaskProgressBar().Show(mercenary);
+				BehaviourLocator<MercenaryStrength, MercenaryStrengthBhvr>.GetInstance().Show(mercenary);
 			}
 		}
 

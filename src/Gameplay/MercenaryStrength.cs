@@ -23,7 +23,7 @@ namespace Gameplay
 			base.AddBehaviour(bhvr);
 			MercenaryStrengthBhvr ui = GetBhvr();
 			ui.RegisterMessage(MercenaryStrengthBhvr.GroupKey.OnLevelUpClick, () => { if (mercenary != null) GameContext<CharacterMacenaryData>.instance.LevelUp(mercenary); });
-			ui.RegisterMessage(MercenaryStrengthBhvr.GroupKey.OnStarUpClick, () => { if (mercenary != null) BehaviourLocator<MercenaryStarUp, MercenaryStarUpBhvr>.GetTaskProgressBar().Show(mercenary); });
+			ui.RegisterMessage(MercenaryStrengthBhvr.GroupKey.OnStarUpClick, () => { if (mercenary != null) BehaviourLocator<MercenaryStarUp, MercenaryStarUpBhvr>.GetInstance().Show(mercenary); });
 			ui.RegisterMessage(MercenaryStrengthBhvr.GroupKey.OnCompUpClick, OnCompUpClick);
 			ui.RegisterMessage(MercenaryStrengthBhvr.GroupKey.OnHide, CloseWindow);
 		}

@@ -273,22 +273,13 @@ namespace Gameplay
         /// </summary>
         public static void Show(Event e)
         {
-            MessageBox box = GetTaskProgressBar();
+            MessageBox box = GetInstance();
             box.eventQueue.Add(e);
             if (!box.isActive)
             {
                 box.ShowFirst();
             }
         }
-
-        /// <summary>Queues the box, as Show does.</summary>
-        public static void ShowMessage(Event e) { Show(e); }
-
-        /// <summary>Queues the box, as Show does.</summary>
-        public static void ShowMessageBox(Event e) { Show(e); }
-
-        /// <summary>Queues the box, as Show does.</summary>
-        public static void PopMessageBox(Event e) { Show(e); }
 
         /// <summary>Answers the box's buttons (an int ButtonType from the prefab).</summary>
         public override void AddBehaviour(UIBehavior bhvr)

@@ -17,8 +17,8 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             MySelfInfoBhvr info = GetBhvr();
             info.RegisterMessage(MySelfInfoBhvr.GroupKey.HideBtnMsg, CloseWindow);
-            info.RegisterMessage(MySelfInfoBhvr.GroupKey.ChangeHeadMsg, () => BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetTaskProgressBar().OpenWindow());
-            info.RegisterMessage(MySelfInfoBhvr.GroupKey.ChangeHeadbackMsg, () => BehaviourLocator<HeadBackWindow, HeadBackBhvr>.GetTaskProgressBar().OpenWindow());
+            info.RegisterMessage(MySelfInfoBhvr.GroupKey.ChangeHeadMsg, () => BehaviourLocator<HeadIconWindow, HeadIconBhvr>.GetInstance().OpenWindow());
+            info.RegisterMessage(MySelfInfoBhvr.GroupKey.ChangeHeadbackMsg, () => BehaviourLocator<HeadBackWindow, HeadBackBhvr>.GetInstance().OpenWindow());
             info.RegisterMessage(MySelfInfoBhvr.GroupKey.ChangeMoodBtn, ChangeMood);
         }
 

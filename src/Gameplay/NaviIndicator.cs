@@ -15,14 +15,14 @@ namespace Gameplay
             /// </summary>
             IEnumerator ColorFadeLoop(Color color)
             {
-                Color startColor = GetTaskProgressBar().Background.color;
+                Color startColor = GetBhvr().Background.color;
                 float t = 0;
                 while (t <= 0.2f)
                 {
                     yield return new WaitForSeconds(0.03f);
                     t += 0.03f;
                     float k = Mathf.Clamp01(t / 0.2f);
-                    GetTaskProgressBar().Background.color = (startColor * (1 - k) + color * k);
+                    GetBhvr().Background.color = (startColor * (1 - k) + color * k);
                 }
             }
         /// <summary>
@@ -31,12 +31,6 @@ namespace Gameplay
         private int currentIndex;
         private int targetIndex;
         private float elapsed = 0;
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new UISystem.NaviIndicatorBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
-        }
 
         /// <summary>Opens the indicator.</summary>
         public void ShowIndicator()
@@ -53,7 +47,7 @@ namespace Gameplay
         /// <summary>Shows how far the search is, as a whole percent.</summary>
         public void UpdatePercent(float percent)
         {
-            UISystem.UITools.FillLabel(GetTaskProgressBar().Text, string.Format("{0}%", (int)(percent * 100f)));
+            UISystem.UITools.FillLabel(GetBhvr().Text, string.Format("{0}%", (int)(percent * 100f)));
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnHideBtn, CloseWindow);
             GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnBeginBtn, OnBeginBtn);
-            GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnShopClick, () => BehaviourLocator<DayShopPanel, UISystem.DayShopBhvr>.GetTaskProgressBar().ShowShop(DayShopPanel.ShowType.NoEndShop));
+            GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnShopClick, () => BehaviourLocator<DayShopPanel, UISystem.DayShopBhvr>.GetInstance().ShowShop(DayShopPanel.ShowType.NoEndShop));
             GetBhvr().RegisterMessageOneMessage(UISystem.NoEndBhvr.GroupKey.OnTabClick, OnTabClick);
             GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnShowDropItems, () => UISystem.UITools.SetActive(GetBhvr().DropItemsPanel, true));
             GetBhvr().RegisterMessage(UISystem.NoEndBhvr.GroupKey.OnHideDropItems, () => UISystem.UITools.SetActive(GetBhvr().DropItemsPanel, false));
@@ -91,7 +91,7 @@ namespace Gameplay
             CharacterDataHub hub = GameContext.GetInstance();
             if (hub.GetCoin(ECoinFamily.E_CoinFamily_Energy) < outlandData.CostEnergy)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
                 return;
             }
             GamePlayInitParam param = new GamePlayInitParam();
@@ -107,7 +107,7 @@ namespace Gameplay
         private void ShowRank(UISystem.NoEndRankType rankType)
         {
             RankType = rankType;
-            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().SelectRank(PKRankKey.RankType.Challenge, rankType == UISystem.NoEndRankType.FriendRank ? PKRankKey.BtnType.FriendBtn : PKRankKey.BtnType.WordBtn);
+            BhvrViewBase<PKRankKey, PKRankBhvr>.GetInstance().SelectRank(PKRankKey.RankType.Challenge, rankType == UISystem.NoEndRankType.FriendRank ? PKRankKey.BtnType.FriendBtn : PKRankKey.BtnType.WordBtn);
         }
     }
 }

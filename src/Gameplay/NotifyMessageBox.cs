@@ -27,24 +27,6 @@ namespace Gameplay
             }
         }
 
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void kll(string msg) { AddMessageBox(msg); }
-
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void ShowNotifyMessagebox(string msg) { AddMessageBox(msg); }
-
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void ShowMessage(string msg) { AddMessageBox(msg); }
-
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void ShowMessageBox(string msg) { AddMessageBox(msg); }
-
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void MsgTips(string msg) { AddMessageBox(msg); }
-
-        /// <summary>Queues a message, as AddMessageBox does.</summary>
-        public void ShowAutoDisappearMsg(string msg) { AddMessageBox(msg); }
-
         /// <summary>Takes down the message whose time is up and shows the next one.</summary>
         public override void Tick()
         {

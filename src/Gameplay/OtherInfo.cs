@@ -54,19 +54,7 @@ namespace Gameplay
         private void OnPrivateChat()
         {
             CloseWindow();
-            BehaviourLocator<FriendsWindow, FriendsBhvr>.GetTaskProgressBar().OpenPrivateChatWin(followTargetId);
-        }
-
-        /// <summary>Opens the window on the player's information, as LookupInfoWindows does.</summary>
-        public void kmd(uint cid)
-        {
-            LookupInfoWindows(cid);
-        }
-
-        /// <summary>Opens the window on the player's information, as LookupInfoWindows does.</summary>
-        public void ShowPlayerInfo(uint cid)
-        {
-            LookupInfoWindows(cid);
+            BehaviourLocator<FriendsWindow, FriendsBhvr>.GetInstance().OpenPrivateChatWin(followTargetId);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Gameplay
         private FinishType finishType;
 
         /// <summary>Shows the end of the outland run, succeeded or failed.</summary>
-        public void kmh(bool succeed)
+        public void ShowFinish(bool succeed)
         {
             finishType = succeed ? FinishType.Succeed : FinishType.Fail;
             OpenWindow();

@@ -33,7 +33,7 @@ namespace Gameplay
         {
             public override void Do()
             {
-                BhvrViewBase<MainMapWindow, UISystem.MainMapBhvr>.jgz().nxq();
+                BhvrViewBase<MainMapWindow, UISystem.MainMapBhvr>.GetInstance().OpenWindow();
             }
         }
 
@@ -56,7 +56,7 @@ namespace Gameplay
         {
             public override void Do()
             {
-                BhvrViewBase<NoEnd, UISystem.NoEndBhvr>.jgz().nxq();
+                BhvrViewBase<NoEnd, UISystem.NoEndBhvr>.GetInstance().OpenWindow();
             }
         }
 
@@ -78,7 +78,7 @@ namespace Gameplay
         {
             public override void Do()
             {
-                BhvrViewBase<WeeklyActData, WeeklyActFBBhvr>.jgz().nxq();
+                BhvrViewBase<WeeklyActData, WeeklyActFBBhvr>.GetInstance().OpenWindow();
             }
         }
         
@@ -100,7 +100,7 @@ namespace Gameplay
         {
             public override void Do()
             {
-                BhvrViewBase<ArenaPanel, ArenaBhvr>.jgz().nxq();
+                BhvrViewBase<ArenaPanel, ArenaBhvr>.GetInstance().OpenWindow();
             }
         }
         
@@ -122,7 +122,7 @@ namespace Gameplay
         {
             public override void Do()
             {
-                BhvrViewBase<RobPanel, UISystem.RobBhvr>.jgz().nxq();
+                BhvrViewBase<RobPanel, UISystem.RobBhvr>.GetInstance().OpenWindow();
             }
         }
         
@@ -176,7 +176,7 @@ namespace Gameplay
             KeyValuePair<UnlockCondition, ClickAction> portal = portalActions[item];
             if (!portal.Key.IsConditionFill())
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(lockTips[item]));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(lockTips[item]));
                 return;
             }
             CloseWindow();

@@ -48,7 +48,7 @@ namespace Gameplay
                     selfRankData = data;
                 }
             }
-            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().Refresh();
+            BhvrViewBase<PKRankKey, PKRankBhvr>.GetInstance().Refresh();
         }
 
         /// <summary>

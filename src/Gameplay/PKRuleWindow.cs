@@ -7,12 +7,12 @@ using UISystem;
 	{
 		public sealed class PKRuleWindow : BhvrViewBase<PKRuleWindow, PKRuleBhvr>
         {
-		    private IEnumerator RankToggleSequence()
+		    private IEnumerator ClickFirstRuleRoutine()
 		    {
 		        // The click on the first toggle waits until this frame ends.
 		        yield return new WaitForEndOfFrame();
 		        // DontRequireReceiver means no OnClick receiver is required.
-		        UITools.SendMessage(jgz().Toggle[0].gameObject, "OnClick", SendMessageOptions.DontRequireReceiver);
+		        UITools.SendMessage(GetBhvr().Toggle[0].gameObject, "OnClick", SendMessageOptions.DontRequireReceiver);
 		    }
 
 			public override void AddBehaviour(UIBehavior bhvr)
@@ -32,13 +32,7 @@ using UISystem;
 			/// <summary>Shows the rule of the toggle at index (the rule table's rows in order).</summary>
 			private void ShowRule(int index)
 			{
-			    UITools.FillLabel(jgz().RuleText, new List<CSVData.PKRuleData>(CSVData.PKRuleCsv.Instance.Dic.Values)[index].Instruction);
-			}
-
-			/// <summary>The window's Bhvr (the static jgz of the base gives the window).</summary>
-			public new PKRuleBhvr jgz()
-			{
-			    return GetBhvr();
+			    UITools.FillLabel(GetBhvr().RuleText, new List<CSVData.PKRuleData>(CSVData.PKRuleCsv.Instance.Dic.Values)[index].Instruction);
 			}
 		}
 	}

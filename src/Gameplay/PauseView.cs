@@ -79,7 +79,7 @@ namespace Gameplay
         /// <summary>Opens the pause menu of a PvP game.</summary>
         public void OpenPvpPause()
         {
-            BehaviourLocator<PvpPauseView, PVPPauseBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<PvpPauseView, PVPPauseBhvr>.GetInstance().OpenWindow();
         }
 
         /// <summary>Opens the pause menu when the application is put in the background; the game pauses at the end of the frame.</summary>

@@ -50,7 +50,7 @@ namespace Gameplay
             Num = amount;
             MoneyType = type;
             mOnBuyMoneyFinish = onFinish;
-            BehaviourLocator<CoinShortPanel, UISystem.CoinShortBhvr>.GetTaskProgressBar().Show(ECoinFamily.CashMoney, amount);
+            BehaviourLocator<CoinShortPanel, UISystem.CoinShortBhvr>.GetInstance().Show(ECoinFamily.CashMoney, amount);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Gameplay
         {
             if (!paid)
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.PurchaseAction_Unavailable));
             }
             OnBuyMoneyFinish onFinish = mOnBuyMoneyFinish;
             mOnBuyMoneyFinish = null;

@@ -28,7 +28,7 @@ namespace Gameplay
         /// The main player killed someone: a kill within comboInterval of the last one adds to the
         /// streak, otherwise a new streak starts; the streak is shown for showDuration.
         /// </summary>
-        public void koe(uint weaponTypeId, HitBoxPos hitboxPos)
+        public void AddComboKill(uint weaponTypeId, HitBoxPos hitboxPos)
         {
             if (isCounting && elapsedTime <= comboInterval)
             {

@@ -61,11 +61,11 @@ namespace Gameplay
                     case 1:
                     {
                         // When the selection has left the create-room object, the panel is hidden
-                        // and the coroutine returned by oag is stopped.
+                        // and the coroutine returned by CreateRoomSelectRoutine is stopped.
                         if (this.Owner.createRoomObject != UICamera.selectedObject)
                         {
-                            this.Owner.jgz().CreateRoomPanel.SetActive(ConstantTable.ayn(238523) != 0);
-                            CoroutineUtil.StopCoroutine(this.Owner.oag());
+                            this.Owner.GetBhvr().CreateRoomPanel.SetActive(ConstantTable.ayn(238523) != 0);
+                            CoroutineUtil.StopCoroutine(this.Owner.CreateRoomSelectRoutine());
                         }
                         break;
                     }
@@ -138,7 +138,7 @@ namespace Gameplay
                         if (this.Owner.selectedPlayModeItem == null)
                         {
                             // Indexes the child list directly, so an empty list would throw here.
-                            this.Owner.jgz().PlayModeList.GetChidren()[ConstantTable.ayn(238551)].SendMessage(StringTable.ays(41833), (SendMessageOptions) ConstantTable.ayn(238555));
+                            this.Owner.GetBhvr().PlayModeList.GetChidren()[ConstantTable.ayn(238551)].SendMessage(StringTable.ays(41833), (SendMessageOptions) ConstantTable.ayn(238555));
                         }
                         else
                         {
@@ -204,7 +204,7 @@ namespace Gameplay
                     {
                         if (this.Owner.selectedMapItem == null)
                         {
-                            (this.Owner.jgz().MapList.GetChidren()[ConstantTable.ayn(238587)] as EndlessPairItem).Items[ConstantTable.ayn(238591)].SendMessage(StringTable.ays(41833), (SendMessageOptions) ConstantTable.ayn(238595));
+                            (this.Owner.GetBhvr().MapList.GetChidren()[ConstantTable.ayn(238587)] as EndlessPairItem).Items[ConstantTable.ayn(238591)].SendMessage(StringTable.ays(41833), (SendMessageOptions) ConstantTable.ayn(238595));
                         }
                         else
                         {
@@ -237,7 +237,7 @@ namespace Gameplay
         {
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnClose, CloseWindow);
-            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnRule, () => BhvrViewBase<PKRuleWindow, PKRuleBhvr>.jgz().Show());
+            GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnRule, () => BhvrViewBase<PKRuleWindow, PKRuleBhvr>.GetInstance().Show());
             GetBhvr().RegisterMessageOneMessage(PvpEntryBhvr.GroupKey.OnPlayMode, OnPlayMode);
             GetBhvr().RegisterMessageOneMessage(PvpEntryBhvr.GroupKey.OnTeamMode, index => GameContext.GetInstance().GetPvp().teamMode = (EPvpTeamMode)index);
             GetBhvr().RegisterMessage(PvpEntryBhvr.GroupKey.OnCreateRoom, OnCreateRoom);
@@ -267,7 +267,7 @@ namespace Gameplay
             pvp.PlayMode = playModeData.PlayMode;
             pvp.PlayMenu = playModeData.PlayMenu;
             pvp.FireMode = fireMode;
-            UITools.FillLabel(jgz().PlayModeName, playModeData.MenuName);
+            UITools.FillLabel(GetBhvr().PlayModeName, playModeData.MenuName);
         }
 
         /// <summary>Makes a room for friends of the chosen modes.</summary>
@@ -278,14 +278,8 @@ namespace Gameplay
             pvp.CreateRoom();
         }
 
-        /// <summary>The window's Bhvr.</summary>
-        public PvpEntryBhvr jgz()
-        {
-            return GetBhvr();
-        }
-
         /// <summary>The polling loop that watches the create-room selection.</summary>
-        private IEnumerator oag()
+        private IEnumerator CreateRoomSelectRoutine()
         {
             PvpEntrySelectCoroutine routine = new PvpEntrySelectCoroutine();
             routine.State = 0;

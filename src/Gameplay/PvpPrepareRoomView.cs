@@ -26,7 +26,7 @@ namespace Gameplay
             base.AddBehaviour(bhvr);
             GetBhvr().RegisterMessage(PvpPrepareRoomBhvr.GroupKey.OnClose, OnClose);
             GetBhvr().RegisterMessage(PvpPrepareRoomBhvr.GroupKey.OnBegin, () => GameContext.GetInstance().GetPvp().BeginGame());
-            GetBhvr().RegisterMessage(PvpPrepareRoomBhvr.GroupKey.OnInvite, () => BehaviourLocator<PvpInviteView, PvpInviteBhvr>.GetTaskProgressBar().Show());
+            GetBhvr().RegisterMessage(PvpPrepareRoomBhvr.GroupKey.OnInvite, () => BehaviourLocator<PvpInviteView, PvpInviteBhvr>.GetInstance().Show());
         }
 
         /// <summary>Closing the room leaves it.</summary>
@@ -76,7 +76,7 @@ namespace Gameplay
         private System.Collections.Generic.List<CharacterChatData.Message> chatMessages;
 
         /// <summary>The room's chat channel has new lines.</summary>
-        public void kul(System.Collections.Generic.List<CharacterChatData.Message> messages)
+        public void SetChatMessages(System.Collections.Generic.List<CharacterChatData.Message> messages)
         {
             chatMessages = messages;
         }

@@ -57,8 +57,8 @@ namespace Gameplay
                     {
                         // Activation comes before ResetToBeginning so the tween restarts on an
                         // active object.
-                        UITools.SetActive(this.Owner.jgz().BeginGameTween.gameObject, ConstantTable.ayn(238439) != 0);
-                        this.Owner.jgz().BeginGameTween.ResetToBeginning();
+                        UITools.SetActive(this.Owner.GetBhvr().BeginGameTween.gameObject, ConstantTable.ayn(238439) != 0);
+                        this.Owner.GetBhvr().BeginGameTween.ResetToBeginning();
                         this.State = ConstantTable.ayn(238443);
                         break;
                     }
@@ -123,8 +123,8 @@ namespace Gameplay
                     
                     case 1:
                     {
-                        UITools.SetActive(this.Owner.jgz().SuperTimeObj.gameObject, ConstantTable.ayn(238467) != 0);
-                        this.Owner.jgz().BeginSuperTween.ResetToBeginning();
+                        UITools.SetActive(this.Owner.GetBhvr().SuperTimeObj.gameObject, ConstantTable.ayn(238467) != 0);
+                        this.Owner.GetBhvr().BeginSuperTween.ResetToBeginning();
                         this.State = ConstantTable.ayn(238471);
                         break;
                     }
@@ -145,14 +145,8 @@ namespace Gameplay
             }
         }
 
-        /// <summary>The window's Bhvr.</summary>
-        public PVPPromptBhvr jgz()
-        {
-            return GetBhvr();
-        }
-
         /// <summary>Opens the prompt and shows the begin-game tween after its delay.</summary>
-        public void kpm(float initTime = 0f)
+        public void ShowBeginPrompt(float initTime = 0f)
         {
             OpenWindow();
             PromptBeginTweenCoroutine routine = new PromptBeginTweenCoroutine();
@@ -161,7 +155,7 @@ namespace Gameplay
         }
 
         /// <summary>Opens the prompt and shows the super-time tween after initTime seconds.</summary>
-        public void kpn(float initTime = 0f)
+        public void ShowSuperTimePrompt(float initTime = 0f)
         {
             OpenWindow();
             PromptSuperTweenCoroutine routine = new PromptSuperTweenCoroutine();

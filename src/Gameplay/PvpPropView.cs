@@ -22,7 +22,7 @@ namespace Gameplay
         /// A prop of the main player changed (itemTypeId, or 0 after the whole box was loaded):
         /// the flags are read again from the main player's prop box.
         /// </summary>
-        public void kpr(int itemTypeId)
+        public void RefreshProp(int itemTypeId)
         {
             hasProp = false;
             isCoolingDown = false;
@@ -36,12 +36,6 @@ namespace Gameplay
                 hasProp |= item.Count > 0;
                 isCoolingDown |= item.CurCD > 0f;
             }
-        }
-
-        /// <summary>Reads the prop flags again, as kpr does.</summary>
-        public void RefreshProp(int itemTypeId)
-        {
-            kpr(itemTypeId);
         }
     }
 }

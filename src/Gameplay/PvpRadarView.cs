@@ -23,7 +23,7 @@ namespace Gameplay
         /// The main player was hit by attacker: its id is put first in radarIds, the older ones move
         /// back and the oldest drops out.
         /// </summary>
-        public void kpy(NetPawnBase attacker)
+        public void AddAttacker(NetPawnBase attacker)
         {
             if (radarIds.Length == 0)
             {

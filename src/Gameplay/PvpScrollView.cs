@@ -22,7 +22,7 @@ namespace Gameplay
         /// Adds the news of a kill: the killer's name, then the victim's, each coloured as the
         /// main player, a mate or an enemy; a head shot is highlighted.
         /// </summary>
-        public void kqg(uint attackerId, int weaponTypeId, NetGame.Player.NetPlayerPawnBase victim, byte hitboxPos)
+        public void AddKill(uint attackerId, int weaponTypeId, NetGame.Player.NetPlayerPawnBase victim, byte hitboxPos)
         {
             NetGame.NetPawnBase killer = victim.GameLevel.GetNetActor(attackerId) as NetGame.NetPawnBase;
             string killerName = killer == null ? string.Empty : killer.PropertyStatic.NickName;

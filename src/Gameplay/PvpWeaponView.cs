@@ -61,7 +61,7 @@ namespace Gameplay
             {
                 if (this.mWeapon == null)
                 {
-                    PVPWeaponBhvr._UIItem emptyItem = this.mWin.jgz().UIItems[this.mIndex];
+                    PVPWeaponBhvr._UIItem emptyItem = this.mWin.GetBhvr().UIItems[this.mIndex];
                     // The icon-name check stops the slot from being reset again every frame after
                     // it is already empty.
                     if (emptyItem.RootObj.activeInHierarchy && emptyItem.WeaponIcon.name != StringTable.ays(75611))
@@ -93,7 +93,7 @@ namespace Gameplay
                 
                 int itemTypeId = this.mWeapon.PropertyStatic.WeaponBaseId.ItemTypeId;
                 ItemType itemType = ItemTypeUtil.ParseItemType((uint) itemTypeId);
-                PVPWeaponBhvr._UIItem uiItem = this.mWin.jgz().UIItems[this.mIndex];
+                PVPWeaponBhvr._UIItem uiItem = this.mWin.GetBhvr().UIItems[this.mIndex];
                 // One item type shows only an icon: the counters are cleared and the fill bar is
                 // hidden.
                 if ((int) itemType == ConstantTable.ayn(145992))
@@ -194,16 +194,10 @@ namespace Gameplay
             ScopeProjectileOprator
         }
 
-        /// <summary>The window's Bhvr.</summary>
-        public PVPWeaponBhvr jgz()
-        {
-            return GetBhvr();
-        }
-
         /// <summary>
         /// The main player's carried weapons changed: every slot binds its weapon again.
         /// </summary>
-        public void krq()
+        public void RefreshWeapons()
         {
             for (int i = 0; i < dataItems.Length; i++)
             {

@@ -222,12 +222,12 @@ namespace Gameplay
       int restTimes = this.outlandField.EnterLimit - GameContext.Instance.OutlandCompleteTimes(this.outlandField.OutlandId);
       if (times > restTimes)
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_DayCurMapEnterNumEnd));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_DayCurMapEnterNumEnd));
         return;
       }
       if (GameContext.Instance.GetCoin(ECoinFamily.E_CoinFamily_Energy) < this.outlandField.CostEnergy * times)
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
         return;
       }
       this.isOneTimeSweeping = true;
@@ -247,7 +247,7 @@ namespace Gameplay
     {
       if (!GameContext.Instance.ReachLimit)
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().kll(StaticText.LoadString(StaticText.TextType.ST_VipCanSweepManyTimes));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_VipCanSweepManyTimes));
         return;
       }
       this.Sweep(System.Math.Max(1, this.outlandField.EnterLimit - GameContext.Instance.OutlandCompleteTimes(this.outlandField.OutlandId)));

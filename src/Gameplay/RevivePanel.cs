@@ -84,7 +84,7 @@ namespace Gameplay
       /// Offers the revive in the style; the player's answer (revive or give up) closes the panel and
       /// is passed to onRevieve.
       /// </summary>
-      public void kwe(ReviveType reviveType, OnRevieve onRevieve, UIStyle uiStyle, GameBase.DieType dieType)
+      public void ShowRevive(ReviveType reviveType, OnRevieve onRevieve, UIStyle uiStyle, GameBase.DieType dieType)
       {
           this.reviveType = reviveType;
           this.onRevieve = onRevieve;

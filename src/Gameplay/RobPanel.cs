@@ -23,9 +23,9 @@ namespace Gameplay
       GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnHide, CloseWindow);
       GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnSendShip, OnSendShip);
       GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnCollect, () => GameContext<AirShipManager>.instance.RequestCollect());
-      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnSearch, () => GameContext<AirShipManager>.instance.RequestFindRob(BehaviourLocator<RobAttackPanel, UISystem.RobAttackBhvr>.GetTaskProgressBar().mRobFindRevangeSucceedEX));
-      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnRecords, () => BehaviourLocator<RobRecordPanel, UISystem.RobRecordBhvr>.GetTaskProgressBar().OpenWindow());
-      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnHelp, () => BehaviourLocator<RobHelpPanel, UISystem.RobHelpBhvr>.GetTaskProgressBar().OpenWindow());
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnSearch, () => GameContext<AirShipManager>.instance.RequestFindRob(BehaviourLocator<RobAttackPanel, UISystem.RobAttackBhvr>.GetInstance().mRobFindRevangeSucceedEX));
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnRecords, () => BehaviourLocator<RobRecordPanel, UISystem.RobRecordBhvr>.GetInstance().OpenWindow());
+      GetBhvr().RegisterMessage(UISystem.RobBhvr.GroupKey.OnHelp, () => BehaviourLocator<RobHelpPanel, UISystem.RobHelpBhvr>.GetInstance().OpenWindow());
     }
 
     public override void Tick()
@@ -57,10 +57,10 @@ namespace Gameplay
     {
       if (GameContext<AirShipManager>.instance.GetMyAirShips().Count > 0)
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_AirShipOpening));
         return;
       }
-      BehaviourLocator<MineTypeWindow, UISystem.MineTypeBhvr>.GetTaskProgressBar().OpenWindow();
+      BehaviourLocator<MineTypeWindow, UISystem.MineTypeBhvr>.GetInstance().OpenWindow();
     }
   }
 } // namespace Gameplay

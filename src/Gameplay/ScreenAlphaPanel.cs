@@ -107,7 +107,7 @@ namespace Gameplay
       }
 
       /// <summary>Fades the screen as StartFade does, for the scene camera animation.</summary>
-      public void kyp(OnHalfCall onHalfCall)
+      public void StartSceneCameraAnimFade(OnHalfCall onHalfCall)
       {
         StartFade(AlphaType.SceneCameraAnimBegin, onHalfCall);
       }

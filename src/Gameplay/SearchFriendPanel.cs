@@ -52,16 +52,16 @@ namespace Gameplay
     /// </summary>
     private void OnSearch()
     {
-      NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar();
+      NotifyMessageBox notify = BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance();
       string name = GetBhvr().SearchInput.value.Trim();
       if (name.Length == 0)
       {
-        notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
+        notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_MsgCantBeNull));
         return;
       }
       if (name == GameContext.GetInstance().CharName)
       {
-        notify.ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_SelfSearch));
+        notify.AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_SelfSearch));
         return;
       }
       if (isSearching)
@@ -85,7 +85,7 @@ namespace Gameplay
       searchedPlayerId = packet.SenderId;
       if (searchedPlayerId == 0)
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ST_PlayerNameNoExist));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_PlayerNameNoExist));
         return;
       }
       UISystem.UITools.SetActive(GetBhvr().ResultObj, true);
@@ -111,7 +111,7 @@ namespace Gameplay
       }
       if (GameContext.GetInstance().IsFriend(searchedPlayerId))
       {
-        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowMessageBox(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
+        BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ALREADYFRIEND));
         return;
       }
       ChatRequester.RequestRequestFriend(string.Empty, searchedPlayerId);

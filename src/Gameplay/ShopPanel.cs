@@ -43,21 +43,21 @@ namespace Gameplay
             // CurrentCheckType must be a valid index into ChoosePanleToggle.
             yield return new WaitForEndOfFrame();
 
-            UISystem.UITools.SendMessage(GetTaskProgressBar().ChoosePanleToggle[(int)CurrentCheckType].gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+            UISystem.UITools.SendMessage(GetBhvr().ChoosePanleToggle[(int)CurrentCheckType].gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
         private IEnumerator UpdateGiftBagItems(int param)
         {
             yield return new WaitForEndOfFrame();
             
             // checkTypeInstance indexes toggleGiftBag, so it must stay within that array's length.
-            UISystem.UITools.SendMessage(GetTaskProgressBar().toggleGiftBag[checkTypeInstance].gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+            UISystem.UITools.SendMessage(GetBhvr().toggleGiftBag[checkTypeInstance].gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
         private IEnumerator UpdateDailyShopItems(int _param)
         {
             yield return new WaitForEndOfFrame();
             
-            GetTaskProgressBar().WeapScrollView.ResetPosition();
-            GetTaskProgressBar().MercScrollView.ResetPosition();
+            GetBhvr().WeapScrollView.ResetPosition();
+            GetBhvr().MercScrollView.ResetPosition();
 
             // _param is cast straight to EItemGiftBagTpye, so callers must pass a value that enum
             // defines.
@@ -90,7 +90,7 @@ namespace Gameplay
 
             // showitems keeps the same order as items; only the pairing into rows is built here.
             List<IEndlessDataProvider> realdata = EndlessDataPair.TransEquipListToDataPairs<ItemBizTemplate.ItemBizData>(showitems);
-            GetTaskProgressBar().gitfBagList.SetData(realdata);
+            GetBhvr().gitfBagList.SetData(realdata);
         }
 
         private IEnumerator UpdateShowType(int _param)
@@ -128,7 +128,7 @@ namespace Gameplay
                         itemdata.Index = (int)item.BizIndex;
                         // The row is keyed by BizIndex, and a null row is skipped below, so that
                         // item keeps no data.
-                        ShopItem weapNormalPanelShopItem = (ShopItem)GetTaskProgressBar().WeapNormalList.AddItem(itemdata.Index);
+                        ShopItem weapNormalPanelShopItem = (ShopItem)GetBhvr().WeapNormalList.AddItem(itemdata.Index);
                         itemdata.ItemULid = item.ItemULid;
                         itemdata.ItemTypeId = item.ItemTypeId;
                         itemdata.ItemLevel = (int)item.ItemLevel;
@@ -154,7 +154,7 @@ namespace Gameplay
             {
                 // The armor list is cleared every time, unlike the weapon list, so it is rebuilt
                 // on each call.
-                GetTaskProgressBar().MercNormalList.RemoveAll();
+                GetBhvr().MercNormalList.RemoveAll();
 
                 EEquipOrder[] equipOrder = new EEquipOrder[1];
                 equipOrder[0] = EEquipOrder.EEquip_Armor;
@@ -165,7 +165,7 @@ namespace Gameplay
                 {
                     ShopItemData itemdata = new ShopItemData();
                     itemdata.Index = (int)item.BizIndex;
-                    ShopItem mercNormalPanelShopItem = (ShopItem)GetTaskProgressBar().MercNormalList.AddItem(itemdata.Index);
+                    ShopItem mercNormalPanelShopItem = (ShopItem)GetBhvr().MercNormalList.AddItem(itemdata.Index);
                     itemdata.ItemULid = item.ItemULid;
                     itemdata.ItemTypeId = item.ItemTypeId;
                     itemdata.ItemLevel = (int)item.ItemLevel;
@@ -207,9 +207,9 @@ namespace Gameplay
             yield return new WaitForEndOfFrame();
             // The click is only sent when the toggle is active in the hierarchy; otherwise the
             // call does nothing.
-            if (GetTaskProgressBar().BizShopToggle[param].gameObject.activeInHierarchy == true)
+            if (GetBhvr().BizShopToggle[param].gameObject.activeInHierarchy == true)
             {
-                GetTaskProgressBar().BizShopToggle[param].gameObject.SendMessage(Message.BTN_CLICK);
+                GetBhvr().BizShopToggle[param].gameObject.SendMessage(Message.BTN_CLICK);
             }
         }
         
@@ -220,17 +220,17 @@ namespace Gameplay
 
             // All three grids are repositioned whatever the tab, but only the current tab's scroll
             // view is reset.
-            GetTaskProgressBar().WeapGrid.repositionNow = true;
-            GetTaskProgressBar().MercGrid.repositionNow = true;
-            GetTaskProgressBar().PropGrid.repositionNow = true;
+            GetBhvr().WeapGrid.repositionNow = true;
+            GetBhvr().MercGrid.repositionNow = true;
+            GetBhvr().PropGrid.repositionNow = true;
             
             if (checkTypeInstance == 0)
             {
-                GetTaskProgressBar().WeapScrollView.ResetPosition();
+                GetBhvr().WeapScrollView.ResetPosition();
             }
             else if (checkTypeInstance == 1)
             {
-                GetTaskProgressBar().MercScrollView.ResetPosition();
+                GetBhvr().MercScrollView.ResetPosition();
             }
         }
 
@@ -272,9 +272,9 @@ namespace Gameplay
             }
             else
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_GetEquipSucced));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_GetEquipSucced));
             }
-            BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetTaskProgressBar().OnBuyAnswer(packet.Time, bought);
+            BehaviourLocator<BuyGiftBagPanel, BuyGiftBagBhvr>.GetInstance().OnBuyAnswer(packet.Time, bought);
         }
 
         /// <summary>
@@ -284,20 +284,14 @@ namespace Gameplay
         public override void AddBehaviour(UISystem.UIBehavior bhvr)
         {
             base.AddBehaviour(bhvr);
-            GetBhvr().RegisterMessageOneMessage(ShopBhvr.GroupKey.OnTabClick, index => { if ((CheckType)index != CurrentCheckType) lai((CheckType)index); });
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new ShopBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
+            GetBhvr().RegisterMessageOneMessage(ShopBhvr.GroupKey.OnTabClick, index => { if ((CheckType)index != CurrentCheckType) OpenTab((CheckType)index); });
         }
 
         /// <summary>
         /// Opens the shop on the tab (its toggle is clicked at the end of the frame); param picks the
         /// tab's sub-tab.
         /// </summary>
-        public void lai(CheckType checkType, int param = 0)
+        public void OpenTab(CheckType checkType, int param = 0)
         {
             CurrentCheckType = checkType;
             checkTypeInstance = param;

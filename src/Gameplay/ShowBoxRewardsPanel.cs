@@ -22,26 +22,26 @@ namespace Gameplay
             yield return new WaitForSeconds(0.0625f);
             if (mItemsSave.Count == 1)
             {
-                GetTaskProgressBar().OneChouObj.SetActive(true);
-                GetTaskProgressBar().TenChouObj.SetActive(false);
+                GetBhvr().OneChouObj.SetActive(true);
+                GetBhvr().TenChouObj.SetActive(false);
                 // A single result uses the one-item layout; any count above one uses the ten-item
                 // layout.
-                GetTaskProgressBar().ExpCount.text = "恭喜抽到1个战宠";
+                GetBhvr().ExpCount.text = "恭喜抽到1个战宠";
                 for (int i = 0; i < mItemsSave.Count; ++i)
                 {
                     // mBack.UlidList must have at least as many entries as mItemsSave, since both
                     // use the same index.
-                    GetTaskProgressBar().OnesItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
+                    GetBhvr().OnesItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
                 }
             }
             else if (mItemsSave.Count > 1)
             {
-                GetTaskProgressBar().OneChouObj.SetActive(false);
-                GetTaskProgressBar().TenChouObj.SetActive(true);
-                GetTaskProgressBar().ExpCount.text = "恭喜抽到10个战宠";
+                GetBhvr().OneChouObj.SetActive(false);
+                GetBhvr().TenChouObj.SetActive(true);
+                GetBhvr().ExpCount.text = "恭喜抽到10个战宠";
                 for (int i = 0; i < mItemsSave.Count; ++i)
                 {
-                    GetTaskProgressBar().TensItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
+                    GetBhvr().TensItems[i].SetEquip(mItemsSave[i], mBack.UlidList[i].mUlid);
                 }
             }
 
@@ -52,9 +52,9 @@ namespace Gameplay
                 // The multi-result reveal starts its animation at slot 7 of TensItems, so that
                 // array needs at least 8 slots.
                 currentIndex = 7;
-                GetTaskProgressBar().TensItems[currentIndex].GetComponent<Animator>().Play("xianshi");
-                GetTaskProgressBar().TenLabel.SetActive(false);
-                GetTaskProgressBar().OneLabel.SetActive(false);
+                GetBhvr().TensItems[currentIndex].GetComponent<Animator>().Play("xianshi");
+                GetBhvr().TenLabel.SetActive(false);
+                GetBhvr().OneLabel.SetActive(false);
             }
             else
             {
@@ -64,21 +64,21 @@ namespace Gameplay
                 {
                     var newBizData = new EquipItem(pendingEquips[currentIndex].BizType);
                     newBizData.ItemCount = mBack.UlidList[currentIndex].mCount;
-                    BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetTaskProgressBar().ShowEquip(EquipItem.GetIDFromItemUlid(mBack.UlidList[currentIndex].mUlid), new NewWeapon.EquipShowCallBack(OnEquipShown));
+                    BehaviourLocator<NewWeapon, NewWeaponBhvr>.GetInstance().ShowEquip(EquipItem.GetIDFromItemUlid(mBack.UlidList[currentIndex].mUlid), new NewWeapon.EquipShowCallBack(OnEquipShown));
                     pendingEquips.Remove(currentIndex);
                     convertedItems.Add(newBizData);
                 }
-                GetTaskProgressBar().OnesItems[0].GetComponent<Animator>().Play("xianshi");
-                GetTaskProgressBar().ButtonAnimationPlay();
-                GetTaskProgressBar().ButtonSetActive.SetActive(false);
-                GetTaskProgressBar().TenLabel.SetActive(false);
-                GetTaskProgressBar().OneLabel.SetActive(false);
+                GetBhvr().OnesItems[0].GetComponent<Animator>().Play("xianshi");
+                GetBhvr().ButtonAnimationPlay();
+                GetBhvr().ButtonSetActive.SetActive(false);
+                GetBhvr().TenLabel.SetActive(false);
+                GetBhvr().OneLabel.SetActive(false);
             }
 
             // This runs on both paths and reads UlidList[currentIndex], so currentIndex must be
             // valid after either branch.
             ChatRequester.IncPlayerInfo(EPlayerInfoTag.OpenBoxTimes, mBack.UlidList[currentIndex].mUlid);
-            GetTaskProgressBar().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+            GetBhvr().SoundButton.SendMessage(Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>A draw's answer is shown here when it names a treasure box of the shop table.</summary>
@@ -122,13 +122,7 @@ namespace Gameplay
         /// <summary>The new equipment's window was closed: the buttons hidden while it showed come back.</summary>
         private void OnEquipShown()
         {
-            GetTaskProgressBar().ButtonSetActive.SetActive(true);
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new ShowBoxRewardsBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
+            GetBhvr().ButtonSetActive.SetActive(true);
         }
     }
 }

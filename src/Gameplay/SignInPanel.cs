@@ -32,7 +32,7 @@ namespace Gameplay
         /// </summary>
         public void Refresh()
         {
-            SignInBhvr bhvr = GetBehaviour();
+            SignInBhvr bhvr = GetBhvr();
             if (!isActive || bhvr == null)
             {
                 return;
@@ -63,7 +63,7 @@ namespace Gameplay
             CharacterSignInData signIn = GameContext.GetInstance().GetSignIn();
             if (signIn.IsTodaySigned())
             {
-                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday));
+                BehaviourLocator<NotifyMessageBox, UISystem.NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_SignInCantOverToday));
                 return;
             }
             ChatRequester.RequestMonthSignIn(signIn.GetSiginedDays() + 1);

@@ -42,8 +42,8 @@ namespace Gameplay
             this.mStart = true;
             this.mScreenshotpath = CalcSharePicIsExist() ? GameUpdate.UpdateFileUtil.CalcLocalAssetFileFullPath(socialSharePkg.mSharePicPath) : string.Empty;
             OpenWindow();
-            GetTaskProgressBar().ShareImgBtn.isEnabled = false;
-            GetTaskProgressBar().ShareToFriendImgBtn.isEnabled = false;
+            GetBhvr().ShareImgBtn.isEnabled = false;
+            GetBhvr().ShareToFriendImgBtn.isEnabled = false;
             Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
             texture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
             texture.Apply();
@@ -84,10 +84,10 @@ namespace Gameplay
 
         private void OnShareEnable(bool enable)
         {
-            if (GetTaskProgressBar() != null)
+            if (GetBhvr() != null)
             {
-                GetTaskProgressBar().ShareImgBtn.isEnabled = enable && this.mIsCanScene;
-                GetTaskProgressBar().ShareToFriendImgBtn.isEnabled = enable && this.mIsCanScene;
+                GetBhvr().ShareImgBtn.isEnabled = enable && this.mIsCanScene;
+                GetBhvr().ShareToFriendImgBtn.isEnabled = enable && this.mIsCanScene;
             }
         }
 
@@ -123,8 +123,8 @@ namespace Gameplay
                 // The share buttons are enabled after encoding finishes, even when no picture file
                 // was written.
                 this.mIsCanScene = true;
-                GetTaskProgressBar().ShareImgBtn.isEnabled = true;
-                GetTaskProgressBar().ShareToFriendImgBtn.isEnabled = true;
+                GetBhvr().ShareImgBtn.isEnabled = true;
+                GetBhvr().ShareToFriendImgBtn.isEnabled = true;
             }
         }
  
@@ -133,12 +133,6 @@ namespace Gameplay
         private bool CalcSharePicIsExist()
         {
             return mSocialSharePkg != null && !string.IsNullOrEmpty(mSocialSharePkg.mSharePicPath);
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new UISystem.SocialShareBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
         }
     }
 }

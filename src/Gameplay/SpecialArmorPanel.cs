@@ -27,23 +27,17 @@ namespace Gameplay
             // auto-click.
             yield return new WaitForSeconds(0.3f);//此处控制多长时间后显示
             HelmetAndCuirassTweenScript();
-            UISystem.UITools.SendMessage(GetTaskProgressBar().HelmetAndCuirass.gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
+            UISystem.UITools.SendMessage(GetBhvr().HelmetAndCuirass.gameObject, Message.BTN_CLICK, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Plays the tweens of the helmet and cuirass button from their start.</summary>
         private void HelmetAndCuirassTweenScript()
         {
-            foreach (UITweener tween in GetTaskProgressBar().HelmetAndCuirass.gameObject.GetComponentsInChildren<UITweener>(true))
+            foreach (UITweener tween in GetBhvr().HelmetAndCuirass.gameObject.GetComponentsInChildren<UITweener>(true))
             {
                 tween.ResetToBeginning();
                 tween.enabled = true;
             }
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new SpecialArmorBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Gameplay
             yield return new UnityEngine.WaitForEndOfFrame();
 
             GamePlayAchieve.AchieveCenter achieveCenter = GameFlow.GetInstance().GetCurrentPlay().AchieveCenter;
-            for (int index = 0; index < GetTaskProgressBar().StarItems.Length; index++)
+            for (int index = 0; index < GetBhvr().StarItems.Length; index++)
             {
                 // Each star's slot index is cast straight to AchievePos, so the UI order has to
                 // match that enum's order.
@@ -36,20 +36,14 @@ namespace Gameplay
                 bool isOwned = GamePlayAchieve.AchieveCenter.AchieveState.OwnedAchieved == achieveState;
                 if (isOwned)
                 {
-                    GetTaskProgressBar().StarItems[index].OwnedStar.SetActive(true);
+                    GetBhvr().StarItems[index].OwnedStar.SetActive(true);
                 }
                 else
                 {
-                    GetTaskProgressBar().StarItems[index].OwnedStar.SetActive(false);
+                    GetBhvr().StarItems[index].OwnedStar.SetActive(false);
                 }
                 this.StarState[index] = isOwned;
             }
-        }
-
-        /// <summary>The window's Bhvr (the static GetTaskProgressBar of the base gives the window).</summary>
-        public new UISystem.StarsBhvr GetTaskProgressBar()
-        {
-            return GetBhvr();
         }
     }
 }

@@ -19,18 +19,6 @@ namespace Gameplay
             ManualUnFixFire
         }
 
-        /// <summary>Whether the panel is open.</summary>
-        public bool IsActive()
-        {
-            return isActive;
-        }
-
-        /// <summary>Whether the panel is open, as IsActive gives it.</summary>
-        public bool IsOpen()
-        {
-            return IsActive();
-        }
-
         /// <summary>Switches the fire mode to manual.</summary>
         public void ForceManual()
         {

@@ -41,7 +41,7 @@ namespace Gameplay
         }
 
         /// <summary>The shown line is done: shows the next one, or ends the talk after the last.</summary>
-        public void ldr()
+        public void ShowNextLine()
         {
             mStoryId++;
             ShowLine();

@@ -42,12 +42,6 @@ namespace Gameplay
             OpenWindow();
         }
 
-        /// <summary>Shows the message, as ShowTargetMsg does.</summary>
-        public void ActivateAlliance(CSVData.MessageInfo data, object[] param, bool isStatic)
-        {
-            ShowTargetMsg(data, param, isStatic);
-        }
-
         /// <summary>Takes every message down and closes the window.</summary>
         public void CloseMsg()
         {

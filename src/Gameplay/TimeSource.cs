@@ -276,7 +276,7 @@ namespace Gameplay
         /// </summary>
         public static bool IsReconnectOpened()
         {
-            return BehaviourLocator<NetReconnMessage, UISystem.NetReconnMessageBhvr>.GetTaskProgressBar().isActive;
+            return BehaviourLocator<NetReconnMessage, UISystem.NetReconnMessageBhvr>.GetInstance().isActive;
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace Gameplay
         /// </summary>
         public static bool IsAnnouncementOpened()
         {
-            return BehaviourLocator<NoticeWindow, GonggaoBhvr>.GetTaskProgressBar().isActive;
+            return BehaviourLocator<NoticeWindow, GonggaoBhvr>.GetInstance().isActive;
         }
     }
 }

@@ -16,34 +16,19 @@ namespace Gameplay
     {
         private static T _win;
 
-        public static T GetTaskProgressBar()
+        public static T GetInstance()
         {
             if (_win == null) _win = UIManager.FindWindow<T>();
             return _win;
         }
 
-        public new T1 GetWin()
+        public T1 GetBhvr()
         {
             // The as-cast gives null when win is not a T1.
             return win as T1;
         }
 
-        public static void NewT1() { UIManager.StaticAddWindow<T, T1>(); }
-
-        /// <summary>Registers the pair with UIManager; the name the callers use for NewT1.</summary>
-        public static void Register() { NewT1(); }
-
-        /// <summary>The window, as GetTaskProgressBar gives it.</summary>
-        public static T Get() { return GetTaskProgressBar(); }
-
-        /// <summary>The window, as GetTaskProgressBar gives it.</summary>
-        public static T GetInstance() { return GetTaskProgressBar(); }
-
-        /// <summary>The window's Bhvr, as GetWin gives it.</summary>
-        public new T1 GetBehaviour() { return GetWin(); }
-
-        /// <summary>The window's Bhvr, as GetWin gives it.</summary>
-        public T1 GetBhvr() { return GetWin(); }
+        public static void Register() { UIManager.StaticAddWindow<T, T1>(); }
     }
 
     public class BgmController : ObClassBase
@@ -66,7 +51,7 @@ namespace Gameplay
         /// The atlas is unloaded only after the next fixed-update step, not in the frame that asked
         /// for it.
         /// </summary>
-        IEnumerator<WaitForFixedUpdate> WaiteOpenWindowInstruction(AtlasManager.AtlasType type)
+        IEnumerator<WaitForFixedUpdate> UnloadAtlasRoutine(AtlasManager.AtlasType type)
         {
             yield return new WaitForFixedUpdate();
 
@@ -74,7 +59,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// How many Transform calls are not yet matched by Opaque; the window is see-through while
+        /// How many MakeTransparent calls are not yet matched by Opaque; the window is see-through while
         /// it is above 0.
         /// </summary>
         private int _tranCnt;
@@ -89,16 +74,16 @@ namespace Gameplay
         private const int StateHiding = 2;
 
         /// <summary>
-        /// Between HideWindow(true) and HideWindow(), closes hide the Bhvr object at once instead
-        /// of after its HideDelayTime, and are counted for Dissolve.
+        /// Between SetCloseAtOnce(true) and SetCloseAtOnce(), closes hide the Bhvr object at once instead
+        /// of after its HideDelayTime, and are counted for FreeUnusedAssets.
         /// </summary>
-        public static void HideWindow(bool atOnce = false)
+        public static void SetCloseAtOnce(bool atOnce = false)
         {
             _checkUseGC = atOnce;
         }
 
         /// <summary>Sets the flag that OpenWindow raises when a window opens.</summary>
-        public static void Trans(bool opened)
+        public static void SetWindowOpened(bool opened)
         {
             OpenUIWin = opened;
         }
@@ -106,7 +91,7 @@ namespace Gameplay
         /// <summary>
         /// After a bulk close, frees the assets the closed windows no longer use.
         /// </summary>
-        public static void Dissolve()
+        public static void FreeUnusedAssets()
         {
             if (_gcCounter > 0)
             {
@@ -119,7 +104,7 @@ namespace Gameplay
         /// <summary>
         /// The music source: the AudioSource on the main camera, added on first use.
         /// </summary>
-        public static AudioSource mainCamera
+        public static AudioSource MusicSource
         {
             get
             {
@@ -135,12 +120,6 @@ namespace Gameplay
                 }
                 return source;
             }
-        }
-
-        /// <summary>The music source, as mainCamera gives it.</summary>
-        public static AudioSource nxn()
-        {
-            return mainCamera;
         }
 
         /// <summary>
@@ -190,12 +169,6 @@ namespace Gameplay
             get { return WinShow; }
         }
 
-        /// <summary>Whether the window is open, as isActive gives it.</summary>
-        public bool jhr()
-        {
-            return isActive;
-        }
-
         /// <summary>
         /// Shows the window's Bhvr object and closes the other windows of its group.
         /// </summary>
@@ -208,12 +181,6 @@ namespace Gameplay
             {
                 ShowBehaviour();
             }
-        }
-
-        /// <summary>Opens the window, as OpenWindow does.</summary>
-        public void nxq()
-        {
-            OpenWindow();
         }
 
         private void ShowBehaviour()
@@ -231,7 +198,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Hides the window's Bhvr object, after its HideDelayTime unless inside HideWindow(true).
+        /// Hides the window's Bhvr object, after its HideDelayTime unless inside SetCloseAtOnce(true).
         /// A window without a Bhvr is only marked closed.
         /// </summary>
         public virtual void CloseWindow()
@@ -271,12 +238,6 @@ namespace Gameplay
             win.gameObject.SetActive(false);
         }
 
-        /// <summary>Closes the window, as CloseWindow does.</summary>
-        public void nxs()
-        {
-            CloseWindow();
-        }
-
         /// <summary>Called every frame; hides the Bhvr object once a delayed close is due.</summary>
         public virtual void Tick()
         {
@@ -295,8 +256,8 @@ namespace Gameplay
         {
         }
 
-        /// <summary>Whether the window is see-through (Transform called more often than Opaque).</summary>
-        public bool IsTransform
+        /// <summary>Whether the window is see-through (MakeTransparent called more often than Opaque).</summary>
+        public bool IsTransparent
         {
             get { return _tranCnt > 0; }
         }
@@ -305,7 +266,7 @@ namespace Gameplay
         /// Makes the window see-through: the first call hides its panels and renderers and turns
         /// its colliders off, remembering which were on. Each call must be matched by Opaque.
         /// </summary>
-        public void Transform()
+        public void MakeTransparent()
         {
             _tranCnt++;
             if (_tranCnt == 1 && win != null)
@@ -326,7 +287,7 @@ namespace Gameplay
             }
         }
 
-        /// <summary>Undoes one Transform; the last one makes the window visible and clickable again.</summary>
+        /// <summary>Undoes one MakeTransparent; the last one makes the window visible and clickable again.</summary>
         public void Opaque()
         {
             if (_tranCnt > 0)
@@ -339,7 +300,7 @@ namespace Gameplay
             }
         }
 
-        /// <summary>Drops every pending Transform and makes the window visible and clickable again.</summary>
+        /// <summary>Drops every pending MakeTransparent and makes the window visible and clickable again.</summary>
         public void ResetTranCnt()
         {
             if (_tranCnt > 0)

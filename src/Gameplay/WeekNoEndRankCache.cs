@@ -30,7 +30,7 @@ namespace Gameplay
         public void UpdateData(SPlayerInfoRankWeek info)
         {
             rankNodes = new List<SPlayerInfoRankWeekNode>(info.mRankList);
-            BhvrViewBase<PKRankKey, PKRankBhvr>.GetTaskProgressBar().Refresh();
+            BhvrViewBase<PKRankKey, PKRankBhvr>.GetInstance().Refresh();
         }
 
         /// <summary>The first x world rows.</summary>

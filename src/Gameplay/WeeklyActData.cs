@@ -138,12 +138,12 @@ namespace Gameplay
 			CharacterDataHub hub = GameContext.GetInstance();
 			if (remainCount <= 0)
 			{
-				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_OutlandEnterLimit_CountLimit));
+				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_OutlandEnterLimit_CountLimit));
 				return;
 			}
 			if (hub.GetCoin(ECoinFamily.E_CoinFamily_Energy) < outlandData.CostEnergy)
 			{
-				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
+				BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ST_EnergyShort));
 				return;
 			}
 			GameBase.GamePlayInitParam param = new GameBase.GamePlayInitParam();

@@ -272,7 +272,7 @@ namespace NetGame
 			this.Weapon = newWeapon;
 			// Weapon must be non-null here, because its static item type decides whether the ammo
 			// display shows.
-			BehaviourLocator<PvpCombatView, PVPCombatBhvr>.GetTaskProgressBar().ShowAmmo((int)ItemTypeUtil.ParseItemType(this.Weapon.PropertyStatic.WeaponBaseId.ItemTypeId) == ConstantTable.GetInt(92848));
+			BehaviourLocator<PvpCombatView, PVPCombatBhvr>.GetInstance().ShowAmmo((int)ItemTypeUtil.ParseItemType(this.Weapon.PropertyStatic.WeaponBaseId.ItemTypeId) == ConstantTable.GetInt(92848));
 		}
 
 		/// <summary>

@@ -49,7 +49,7 @@ public class SessionManager
     /// </summary>
     private void Connect(string ip, int port, ConnectState state)
     {
-        NetLinkingState linking = BehaviourLocator<NetLinkingState, UISystem.NetLinkingStateBhvr>.GetTaskProgressBar();
+        NetLinkingState linking = BehaviourLocator<NetLinkingState, UISystem.NetLinkingStateBhvr>.GetInstance();
         if (linking != null)
         {
             linking.OpenWindow();

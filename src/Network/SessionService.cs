@@ -97,7 +97,7 @@ public class SessionService
         }
         if (notify == NetRecNotifyType.S2C_ConnSvrOk || notify == NetRecNotifyType.S2C_ConnSvrErr)
         {
-            NetLinkingState linking = BehaviourLocator<NetLinkingState, NetLinkingStateBhvr>.GetTaskProgressBar();
+            NetLinkingState linking = BehaviourLocator<NetLinkingState, NetLinkingStateBhvr>.GetInstance();
             if (linking != null)
             {
                 linking.CloseWindow();
@@ -106,7 +106,7 @@ public class SessionService
         if (state == ConnectState.Session && (notify == NetRecNotifyType.S2C_SendOrRecvErr || notify == NetRecNotifyType.S2C_DisConnOk))
         {
             // The connection is lost after login: reconnect or go back to the login screen.
-            NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetTaskProgressBar();
+            NetReconnMessage reconnect = BehaviourLocator<NetReconnMessage, NetReconnMessageBhvr>.GetInstance();
             if (reconnect != null)
             {
                 reconnect.Show(p => SessionManager.GetInstance().Reconnect(), p => SessionManager.GetInstance().GotoLogin());
@@ -114,7 +114,7 @@ public class SessionService
         }
         else if (notify == NetRecNotifyType.S2C_ConnSvrErr || notify == NetRecNotifyType.S2C_SendOrRecvErr)
         {
-            var login = BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar();
+            var login = BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance();
             if (login != null)
             {
                 login.ShowDailog(StaticText.TextType.RECONNECT_INFO_MSG, true, 1);

@@ -28,18 +28,18 @@ namespace UISystem
         /// </summary>
         public void Move()
         {
-            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetTaskProgressBar().OnMove();
+            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetInstance().OnMove();
         }
 
         public void Reset()
         {
-            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetTaskProgressBar().OnReset();
+            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetInstance().OnReset();
         }
 
         ///动画输出完显示的按钮调用
         public void Hide()
         {
-            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetTaskProgressBar().Hide();
+            BehaviourLocator<ChallengeRankPanel, ChallengeRankBhvr>.GetInstance().Hide();
         }
     }
 }

@@ -103,7 +103,7 @@ namespace UISystem
 		{
 		    get
 		    {
-		        Gameplay.GameHallWindow win = Gameplay.BehaviourLocator<Gameplay.GameHallWindow, GameHallBhvr>.GetTaskProgressBar();
+		        Gameplay.GameHallWindow win = Gameplay.BehaviourLocator<Gameplay.GameHallWindow, GameHallBhvr>.GetInstance();
 		        return win != null ? win.GetBhvr() : null;
 		    }
 		}

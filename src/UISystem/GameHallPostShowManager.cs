@@ -60,25 +60,25 @@ namespace UISystem
             {
                 case WinType.WinEnhanceWeapon:
                 {
-                    Gameplay.BehaviourLocator<Gameplay.EquipEnhanceWindow, EquipEnhanceBhvr>.GetTaskProgressBar().jue(null);
+                    Gameplay.BehaviourLocator<Gameplay.EquipEnhanceWindow, EquipEnhanceBhvr>.GetInstance().BeginEnhanceWithEquip(null);
                     break;
                 }
 
                 case WinType.WinEnhanceMercenary:
                 {
-                    Gameplay.BehaviourLocator<Gameplay.MercenaryInfo2, MercenaryInfoBhvr>.GetTaskProgressBar().nxq();
+                    Gameplay.BehaviourLocator<Gameplay.MercenaryInfo2, MercenaryInfoBhvr>.GetInstance().OpenWindow();
                     break;
                 }
 
                 case WinType.WinTaskOverArena:
                 {
-                    Gameplay.BehaviourLocator<Gameplay.TaskOverArenaView, TaskOverArenaBhvr>.GetTaskProgressBar().nxq();
+                    Gameplay.BehaviourLocator<Gameplay.TaskOverArenaView, TaskOverArenaBhvr>.GetInstance().OpenWindow();
                     break;
                 }
 
                 case WinType.WinBag:
                 {
-                    Gameplay.BehaviourLocator<Gameplay.BagPanel, BagBhvr>.GetTaskProgressBar().nxq();
+                    Gameplay.BehaviourLocator<Gameplay.BagPanel, BagBhvr>.GetInstance().OpenWindow();
                     break;
                 }
             }
@@ -88,7 +88,7 @@ namespace UISystem
 
             // The outland portal opens unless the caller asked to skip it.
             if (!mExcudeOutlandEnter)
-                Gameplay.BehaviourLocator<Gameplay.OutlandPortalWindow, OutlandPortalBhvr>.GetTaskProgressBar().OpenWindow();
+                Gameplay.BehaviourLocator<Gameplay.OutlandPortalWindow, OutlandPortalBhvr>.GetInstance().OpenWindow();
             
             // Skipping applies to one return only, after which the portal opens again by default.
             mExcudeOutlandEnter = false;

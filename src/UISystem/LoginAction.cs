@@ -114,7 +114,7 @@ namespace UISystem
                     // + 150 = 350 is below 370 and fails, while 250 + 150 = 400 passes.
                     if (usedMemoty + totalMemory < 370.0f)
                     {
-                        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowAutoDisappearMsg(StaticText.LoadString(StaticText.TextType.ErrorMemoryNotEnough));
+                        BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.ErrorMemoryNotEnough));
                         return false;
                     }
                 }

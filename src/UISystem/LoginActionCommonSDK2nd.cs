@@ -25,7 +25,7 @@ namespace UISystem
             GameFlow.GetInstance().Register<LocalGame.Event.OnShowUserCenter>(OnShowUserCenter);
 
             // Allows leaving the game from the hall once this flow is active.
-            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().enableExitGame = true;
+            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().enableExitGame = true;
         }
 
         ~LoginActionCommonSDK2nd()
@@ -143,9 +143,9 @@ namespace UISystem
                 );
                 LocalFileUtil.WriteAccountsToFile(accounts);
 
-                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetTaskProgressBar().ShowAutoDisappearMsg(StaticText.LoadString(StaticText.TextType.BindSuccess));
+                BehaviourLocator<NotifyMessageBox, NotifyMessageBoxBhvr>.GetInstance().AddMessageBox(StaticText.LoadString(StaticText.TextType.BindSuccess));
                 // Re-enables the user center button once the bind is confirmed.
-                BehaviourLocator<UISystemView, UISystemBhvr>.GetTaskProgressBar().NewUI.UsersCenterBtn.isEnabled = true;
+                BehaviourLocator<UISystemView, UISystemBhvr>.GetInstance().NewUI.UsersCenterBtn.isEnabled = true;
             }
         }
 

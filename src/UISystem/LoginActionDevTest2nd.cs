@@ -18,7 +18,7 @@ namespace UISystem
             GameFlow.GetInstance().Register<LocalGame.Event.OnBindSucceed>(OnBindSucceed);
             GameFlow.GetInstance().Register<LocalGame.Event.OnShowUserCenter>(OnShowUserCenter);
 
-            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().enableExitGame = true;
+            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().enableExitGame = true;
         }
 
         ~LoginActionDevTest2nd()
@@ -83,12 +83,12 @@ namespace UISystem
         /// </summary>
         private void OnBindRequest()
         {
-            BehaviourLocator<TrialBindView, TrialBindBhvr>.GetTaskProgressBar().ShowUI();
+            BehaviourLocator<TrialBindView, TrialBindBhvr>.GetInstance().ShowUI();
         }
 
         private void OnBindSucceed()
         {
-            BehaviourLocator<TrialBindView, TrialBindBhvr>.GetTaskProgressBar().HideUI();
+            BehaviourLocator<TrialBindView, TrialBindBhvr>.GetInstance().HideUI();
         }
 
         private void OnShowUserCenter()

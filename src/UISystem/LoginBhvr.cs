@@ -102,7 +102,7 @@ namespace UISystem
 		{
 		    get
 		    {
-		        Gameplay.LoginWindow win = Gameplay.BehaviourLocator<Gameplay.LoginWindow, LoginBhvr>.GetTaskProgressBar();
+		        Gameplay.LoginWindow win = Gameplay.BehaviourLocator<Gameplay.LoginWindow, LoginBhvr>.GetInstance();
 		        return win != null ? win.GetBhvr() : null;
 		    }
 		}

@@ -50,11 +50,11 @@ namespace UISystem
                 // again.
                 mWindowDic.Add(vValue, obj);
 
-                // Each close is wrapped in the HideWindow(true) / HideWindow() pair, the same
+                // Each close is wrapped in the SetCloseAtOnce(true) / SetCloseAtOnce() pair, the same
                 // bracket HideAllWindow uses. Every window therefore starts out closed.
-                BgmController.HideWindow(true);
+                BgmController.SetCloseAtOnce(true);
                 obj.CloseWindow();
-                BgmController.HideWindow();
+                BgmController.SetCloseAtOnce();
             }
         }
         static void StaticRegister()
@@ -344,14 +344,14 @@ namespace UISystem
                 if (!GameFlow.IsLobby())
                 {
                     //登陆过程中屏蔽ESC事件
-                    if (BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive)
+                    if (BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive)
                         return;
 
-                    if (BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar().isActive)
+                    if (BehaviourLocator<MessageBox, MessageBoxBhvr>.GetInstance().isActive)
                     {
                         // A second Escape closes the open message box. The guide is then shown
                         // again, undoing the DisableGuide call made when the box opened.
-                        BehaviourLocator<MessageBox, MessageBoxBhvr>.GetTaskProgressBar().CloseWindow();
+                        BehaviourLocator<MessageBox, MessageBoxBhvr>.GetInstance().CloseWindow();
                         if (NewbieGuide.Instance.IsGuideStart && !NewbieGuide.Instance.IsFinish)
                             NewbieGuide.Instance.ShowGuide();
                     }
@@ -359,7 +359,7 @@ namespace UISystem
                     {
                         // This opens the quit prompt. Quit exits the application, and Cancel
                         // re-shows the newbie guide.
-                        MessageBox.ShowMessage(new MessageBox.Event(StaticText.LoadString(StaticText.TextType.HintMessage),
+                        MessageBox.Show(new MessageBox.Event(StaticText.LoadString(StaticText.TextType.HintMessage),
                             new MessageBox.MessageBoxCallBack(Quit), new MessageBox.MessageBoxCallBack(Cancel), null, null, string.Empty, string.Empty));
                         // The guide is disabled while the prompt is open. Cancel and the close
                         // branch above re-show it only when the guide has started and is not
@@ -370,26 +370,26 @@ namespace UISystem
                 }
                 else if (GameFlow.IsLobby())
                 {
-                    if (!BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().isActive)
+                    if (!BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive)
                     {
                         // While the reconnect prompt or the announcement board is up, Escape does nothing in the lobby.
                         if (!TimeSource.IsReconnectOpened() && !TimeSource.IsAnnouncementOpened())
                         {
                             // Escape toggles the lobby: an open system view is closed, and
                             // otherwise the pause view opens in its PvP or normal form.
-                            if (BehaviourLocator<UISystemView, UISystemBhvr>.GetTaskProgressBar().isActive)
+                            if (BehaviourLocator<UISystemView, UISystemBhvr>.GetInstance().isActive)
                             {
-                                BehaviourLocator<UISystemView, UISystemBhvr>.GetTaskProgressBar().CloseWindow();
+                                BehaviourLocator<UISystemView, UISystemBhvr>.GetInstance().CloseWindow();
                             }
                             else
                             {
                                 if (GameBase.LevelLoader.Instance.LevelLoaded.Type != GameBase.LevelType.VostokBigMap)
                                 {
-                                    BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenWindow();
+                                    BehaviourLocator<PauseView, PauseBhvr>.GetInstance().OpenWindow();
                                 }
                                 else
                                 {
-                                    BehaviourLocator<PauseView, PauseBhvr>.GetTaskProgressBar().OpenPvpPause();
+                                    BehaviourLocator<PauseView, PauseBhvr>.GetInstance().OpenPvpPause();
                                 }
                             }
                         }
@@ -418,21 +418,21 @@ namespace UISystem
 
         public static void HideAllWindow()
         {
-            BgmController.HideWindow(true);
-            // Trans(false) is called both before and after the close loop, and the closes are
-            // bracketed by HideWindow(true) / HideWindow() just as in Init.
-            BgmController.Trans(false);
+            BgmController.SetCloseAtOnce(true);
+            // SetWindowOpened(false) is called both before and after the close loop, and the closes are
+            // bracketed by SetCloseAtOnce(true) / SetCloseAtOnce() just as in Init.
+            BgmController.SetWindowOpened(false);
 
             foreach (var w in mWindowDic.Values)
             {
                 w.CloseWindow();
             }
-            BgmController.Trans(false);
-            BgmController.HideWindow();
-            BgmController.Dissolve();
+            BgmController.SetWindowOpened(false);
+            BgmController.SetCloseAtOnce();
+            BgmController.FreeUnusedAssets();
 
             // Every window's transform counter is reset last, after all windows are closed and
-            // dissolved.
+            // their unused assets freed.
             ResetTranCnt();
         }
 
@@ -502,8 +502,8 @@ namespace UISystem
                     continue;
 
                 // A window counts as hidden when it is inactive, or when it is active but
-                // transformed.
-                if (w.isActive && !w.IsTransform)
+                // see-through.
+                if (w.isActive && !w.IsTransparent)
                 {
                     return false;
                 }
@@ -536,7 +536,7 @@ namespace UISystem
             {
                 if (IsIn(w, wins))
                 {
-                    w.Transform();
+                    w.MakeTransparent();
                 }
             }
         }
@@ -547,7 +547,7 @@ namespace UISystem
             {
                 if (!IsIn(w, wins))
                 {
-                    w.Transform();
+                    w.MakeTransparent();
                 }
             }
         }
@@ -600,28 +600,28 @@ namespace UISystem
             // The loading window is spared so it stays up through the switch. Hiding runs before
             // the opens, so the HUD windows opened below are not closed again.
             UIManager.HideAllExcept(new System.Type[] { typeof(LoadingWindow) });
-            BehaviourLocator<HPWindow, HPBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<ScenePlayerNamePanel, ScenePlayerNameBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<ScreenBloodPanel, ScreenBloodBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<HPWindow, HPBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<ScenePlayerNamePanel, ScenePlayerNameBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<ScreenBloodPanel, ScreenBloodBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().OpenWindow();
         }
 
         public static void SwitchPVPDesktop()
         {
             UICamera.selectedObject = null;
             UIManager.HideAllExcept(new System.Type[] { typeof(LoadingWindow) });
-            BehaviourLocator<PvpHpView, PVPHPBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<ScreenBloodPanel, ScreenBloodBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetTaskProgressBar().OpenWindow();
-            BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<PvpHpView, PVPHPBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<ScreenBloodPanel, ScreenBloodBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<PvpScrollView, PVPScrollBhvr>.GetInstance().OpenWindow();
+            BehaviourLocator<PvpSceneNameView, PVPSceneNameBhvr>.GetInstance().OpenWindow();
         }
 
         public static void SwitchLogin()
         {
             // The login window is switched to its PC layout first, and it is the one window left
             // open by the hide that follows.
-            BehaviourLocator<LoginWindow, LoginBhvr>.GetTaskProgressBar().SwitchToPCLogin(true);
+            BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance().SwitchToPCLogin(true);
             UIManager.HideAllExcept(new System.Type[] { typeof(LoginWindow) });
         }
 
@@ -630,7 +630,7 @@ namespace UISystem
             // Everything except the loading window is closed before the hall opens, so the hall is
             // not closed by this call.
             UIManager.HideAllExcept(new System.Type[] { typeof(LoadingWindow) });
-            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetTaskProgressBar().OpenWindow();
+            BehaviourLocator<GameHallWindow, GameHallBhvr>.GetInstance().OpenWindow();
         }
 
         public static void PlayMusic(string musicPath)
@@ -655,7 +655,7 @@ namespace UISystem
                 if (clip != null)
                 {
                     // The clip plays on the main camera, with true passed as the third argument.
-                    SoundDatabase.PlayMusic(BgmController.mainCamera, clip, true);
+                    SoundDatabase.PlayMusic(BgmController.MusicSource, clip, true);
                 }
             }
         }
@@ -669,7 +669,7 @@ namespace UISystem
             foreach (var w in mWindowDic.Values)
             {
                 UIBehavior bhvr = w.GetBehaviour();
-                if (bhvr != null && bhvr.BlockFocus && w.isActive && !w.IsTransform)
+                if (bhvr != null && bhvr.BlockFocus && w.isActive && !w.IsTransparent)
                 {
                     return true;
                 }

@@ -111,7 +111,7 @@ namespace NetGame.GamePlay
             ImpactEffectSpawner.Initialize();
             GameWeapon.BulletTrailManager.StartWorking();
 
-            BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().Show();
+            BehaviourLocator<PvpCountView, PVPCountBhvr>.GetInstance().Show();
         }
         public override void Destroy()
         {
@@ -122,7 +122,7 @@ namespace NetGame.GamePlay
             ImpactEffectSpawner.Destroy();
             GameWeapon.BulletTrailManager.StopWorking();
 
-            BehaviourLocator<PvpCountView, PVPCountBhvr>.GetTaskProgressBar().Hide();
+            BehaviourLocator<PvpCountView, PVPCountBhvr>.GetInstance().Hide();
             GameLevel.GamePlay = null;
             sInstance = null;
             // GameStatistic is created only in RespondStaticData for certain modes, so it can
@@ -182,12 +182,12 @@ namespace NetGame.GamePlay
             base.RefreshModeUi();
 
             if ((byte)ModeState == ConstantTable.GetInt(92096) || (byte)ModeState == ConstantTable.GetInt(92100))
-                BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().Hide();
+                BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().Hide();
 
-            BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetTaskProgressBar().ShowOnMode(ModeInfo.FireMode);
+            BehaviourLocator<SwitchAutoManualPanel, SwitchAutoManualBhvr>.GetInstance().ShowOnMode(ModeInfo.FireMode);
             // The outland's IsShowRadar decides whether the match shows the radar.
             if (ModeInfo.IsShowRadar)
-                BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetTaskProgressBar().OpenWindow();
+                BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetInstance().OpenWindow();
         }
 
         public override void Tick()
@@ -213,7 +213,7 @@ namespace NetGame.GamePlay
         protected void OnModeStateChanged(GamePlayModeState state)
         {
             if ((byte)state == ConstantTable.GetInt(92108) || (byte)state == ConstantTable.GetInt(92112))
-                BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().Hide();
+                BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().Hide();
         }
 
         public void OnCameraAnimLoaded()

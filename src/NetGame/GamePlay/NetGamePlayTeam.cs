@@ -36,7 +36,7 @@ namespace NetGame.GamePlay
 
         public void RPC_AC_NotifyRoundResultTeam(int succeedCampIndex)
         {
-            BehaviourLocator<PvpResultNotifyView, PVPResultNotifyBhvr>.GetTaskProgressBar().Show(succeedCampIndex);
+            BehaviourLocator<PvpResultNotifyView, PVPResultNotifyBhvr>.GetInstance().Show(succeedCampIndex);
         }
     }
 }
@@ -82,7 +82,7 @@ namespace NetGame.GamePlay
             serializer.Out(out mNetGameStatistic.DanPoints);
             // The settle screen opens only after every field has been read, so it never shows
             // partial data.
-            BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetTaskProgressBar().Show();
+            BehaviourLocator<PvpSettleView, PVPSettleBhvr>.GetInstance().Show();
         }
     }
 }

@@ -80,7 +80,7 @@ namespace NetGame.Player
 		public void Start()
 		{
 			this.manager = base.gameObject.GetComponent<NetPlayerCmd>();
-			this.bhvr = BehaviourLocator<CrosshairPanel, CrosshairBhvr>.GetTaskProgressBar();
+			this.bhvr = BehaviourLocator<CrosshairPanel, CrosshairBhvr>.GetInstance();
 			this.bhvr.IsNetMode = (ConstantTable.GetInt(92984) != 0);
 			this.redCross = (Resources.Load(StringTable.GetString(45131)) as Texture);
 			this.whiteCross = (Resources.Load(StringTable.GetString(45176)) as Texture);
@@ -99,7 +99,7 @@ namespace NetGame.Player
 			{
 				return;
 			}
-			if (BehaviourLocator<LoadingWindow, LoadingBhvr>.GetTaskProgressBar().IsLoading())
+			if (BehaviourLocator<LoadingWindow, LoadingBhvr>.GetInstance().isActive)
 			{
 				return;
 			}
@@ -172,7 +172,7 @@ namespace NetGame.Player
 		{
 			if (NetHUD.Instance != null)
 			{
-				NetHUD.Instance.bhvr.ShowKillHitFeedBack();
+				NetHUD.Instance.bhvr.OnHit();
 			}
 		}
 	}

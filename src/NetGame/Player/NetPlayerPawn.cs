@@ -112,8 +112,8 @@ namespace NetGame.Player
                     propItems.Props[index1].MaxCD = fMaxCD;
                     propItems.Props[index1].CurCD = fCurCD;
 
-                    if (Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().IsInited())
-                        Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().RefreshProp(0);
+                    if (Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetInstance().IsInited())
+                        Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetInstance().RefreshProp(0);
                 }
             }
 

@@ -388,9 +388,9 @@ namespace NetGame.Player
                 {
                     try
                     {
-                        if (BehaviourLocator<PvpWeaponView, PVPWeaponBhvr>.GetTaskProgressBar() != null)
+                        if (BehaviourLocator<PvpWeaponView, PVPWeaponBhvr>.GetInstance() != null)
                         {
-                            BehaviourLocator<PvpWeaponView, PVPWeaponBhvr>.GetTaskProgressBar().krq();
+                            BehaviourLocator<PvpWeaponView, PVPWeaponBhvr>.GetInstance().RefreshWeapons();
                         }
                     }
                     catch (System.Exception err)
@@ -731,11 +731,11 @@ namespace NetGame.Player
             }
             
             //取消击杀的连续击杀
-            if (BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar() != null)
+            if (BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance() != null)
             {
                 if (this.IsMainChar)
                 {
-                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().ComboKillCount = 0;   
+                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance().ComboKillCount = 0;   
                 }
             }
 
@@ -1250,7 +1250,7 @@ namespace NetGame.Player
         {
             if (IsMainChar)
             {
-                BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetTaskProgressBar().kpm(initTime);
+                BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetInstance().ShowBeginPrompt(initTime);
             }
         }
 
@@ -1258,7 +1258,7 @@ namespace NetGame.Player
         {
             if (IsMainChar)
             {
-                BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetTaskProgressBar().kpn(initTime);
+                BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetInstance().ShowSuperTimePrompt(initTime);
             }
             else
             {
@@ -1374,9 +1374,9 @@ namespace NetGame.Player
                 //获得攻击者，被谁攻击
                 try
                 {
-                    if (BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetTaskProgressBar() != null)
+                    if (BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetInstance() != null)
                     {
-                        BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetTaskProgressBar().kpy(attacker);
+                        BehaviourLocator<PvpRadarView, PVPRadarBhvr>.GetInstance().AddAttacker(attacker);
                     }
                 }
                 catch (System.Exception err)
@@ -1405,12 +1405,12 @@ namespace NetGame.Player
             }
             
             //玩家被击杀时候替换快报信息
-            BehaviourLocator<PvpScrollView, UISystem.PVPScrollBhvr>.GetTaskProgressBar().kqg(attackerId, weaponTypeId, this, hitboxPos);
+            BehaviourLocator<PvpScrollView, UISystem.PVPScrollBhvr>.GetInstance().AddKill(attackerId, weaponTypeId, this, hitboxPos);
 
             NetPlayerPawnBase killer = GameLevel.GetNetActor(attackerId) as NetPlayerPawnBase;
             if (killer != null && killer.IsMainChar)
             {
-                BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().koe((uint)weaponTypeId, (HitBoxPos)hitboxPos);
+                BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance().AddComboKill((uint)weaponTypeId, (HitBoxPos)hitboxPos);
             }
         }
 
@@ -1442,8 +1442,8 @@ namespace NetGame.Player
             {
                 try
                 {
-                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().IsBonusReady = true;  
-                    BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetTaskProgressBar().kpm();
+                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance().IsBonusReady = true;  
+                    BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetInstance().ShowBeginPrompt();
                 }
                 catch (System.Exception err)
                 {
@@ -1458,8 +1458,8 @@ namespace NetGame.Player
             {
                 try
                 {
-                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetTaskProgressBar().IsFinished = true;
-                    BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetTaskProgressBar().kpn();
+                    BehaviourLocator<PvpComboKillView, PVPComboKillBhvr>.GetInstance().IsFinished = true;
+                    BehaviourLocator<PvpPromptView, PVPPromptBhvr>.GetInstance().ShowSuperTimePrompt();
                 }
                 catch (System.Exception err)
                 {
@@ -1510,9 +1510,9 @@ namespace NetGame.Player
             propItems.Props[2].MaxCD = maxCD2;
             propItems.Props[2].CurCD = 0;
 
-            if (BehaviourLocator<PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().jhr())
+            if (BehaviourLocator<PvpPropView, UISystem.PVPPropBhvr>.GetInstance().isActive)
             {
-                BehaviourLocator<PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().kpr(0);
+                BehaviourLocator<PvpPropView, UISystem.PVPPropBhvr>.GetInstance().RefreshProp(0);
             }
         }
     }

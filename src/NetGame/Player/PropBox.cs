@@ -113,9 +113,9 @@ namespace NetGame.Player
                 Count -= count;
                 if (Count < 0) Count = 0;
 
-                if (Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().jhr())
+                if (Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetInstance().isActive)
                 {
-                    Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetTaskProgressBar().kpr(ItemTypeId);
+                    Gameplay.BehaviourLocator<Gameplay.PvpPropView, UISystem.PVPPropBhvr>.GetInstance().RefreshProp(ItemTypeId);
                 }
             }
 

@@ -24,7 +24,7 @@ namespace NetGame.GamePlay.TeamRevive
 
             base.RefreshModeUi();
 
-            BehaviourLocator<PvpCountView, UISystem.PVPCountBhvr>.GetTaskProgressBar().Show(TargetCount);
+            BehaviourLocator<PvpCountView, UISystem.PVPCountBhvr>.GetInstance().Show(TargetCount);
         }
     }
 }

@@ -239,8 +239,8 @@ namespace NetGame.Weapon.Projectile
                 {
                     // Only one drop is registered at a time: entering a second drop while one is
                     // listed adds nothing.
-                    if (!BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().AddWeaponDrop(this);
+                    if (!BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().HasWeaponDrops()) 
+                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().AddWeaponDrop(this);
 
                 }
             }
@@ -253,8 +253,8 @@ namespace NetGame.Weapon.Projectile
             {
                 if (player.IsMainChar)
                 {
-                    if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
+                    if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().HasWeaponDrops()) 
+                    BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().RemoveWeaponDrop(this);
                 }
             }
         }
@@ -264,8 +264,8 @@ namespace NetGame.Weapon.Projectile
         /// </summary>
         public void OnDestroy()
         {
-            if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().HasWeaponDrops()) 
-            BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetTaskProgressBar().RemoveWeaponDrop(this);
+            if (BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().HasWeaponDrops()) 
+            BehaviourLocator<PickupWeaponView, UISystem.PickupWeaponBhvr>.GetInstance().RemoveWeaponDrop(this);
         }
 
         private NetGame.Player.NetPlayerPawnBase GetPawnFromCollider(Collider player)

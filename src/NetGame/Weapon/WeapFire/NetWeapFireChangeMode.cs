@@ -352,11 +352,11 @@ namespace NetGame.Weapon.WeapFire
             if (isShow)
             {
                 // The returned param is not used.
-                TelescopeBhvr.TelescopeParam param = BehaviourLocator<TelescopeView, TelescopeBhvr>.GetTaskProgressBar().ShowUI(this.mUITelescopName);
+                TelescopeBhvr.TelescopeParam param = BehaviourLocator<TelescopeView, TelescopeBhvr>.GetInstance().ShowUI(this.mUITelescopName);
             }
             else
             {
-                BehaviourLocator<TelescopeView, TelescopeBhvr>.GetTaskProgressBar().HideUI();
+                BehaviourLocator<TelescopeView, TelescopeBhvr>.GetInstance().HideUI();
             }
             // The weapon camera is enabled only while the overlay is shown.
             this.Weapon.Attachment1st.IsWeapCameraEnable = isShow;
@@ -368,7 +368,7 @@ namespace NetGame.Weapon.WeapFire
             // while scoped.
             if ((this.mCurStateIndex > 0) && (this.Weapon.IsSnipingRifle && this.Weapon.IsSnipingRifleAutomatic))
             {
-                TelescopeView view = BehaviourLocator<TelescopeView, TelescopeBhvr>.GetTaskProgressBar();
+                TelescopeView view = BehaviourLocator<TelescopeView, TelescopeBhvr>.GetInstance();
                 view.ShowOperatingProgress(new OperatingProgress(this.Progress));
                 if (GameBase.Weapon.IsSnipingRifleAutoFire)
                 {
