@@ -177,7 +177,10 @@ namespace GameAI
             // tightens as the deadline nears.
             float t2 = flightDuration - t;
 
-            // Homes on the caster's current x/z, kept at the target's height.
+            // Homes on the caster's current x/z, kept at the target's height. Once the caster is
+            // gone the ball holds its place, and Update removes it.
+            if (Owner == null)
+                return HoverPos;
             Vector3 tlocation = Owner.Position;
             tlocation.y = targetPosition.y;
             // In the final 0.1 s the position freezes, which avoids a near-zero smoothing time.
