@@ -289,7 +289,7 @@ namespace GameBase
             else
             {
                 //上报追踪 玩家中途退出
-                AnalyticsTools.TriggerOutlandStatus( gameInstance.OutlandInfo.MapId.ToString(), GameAnalytics.OutlandType.OTHER, OutlandStatus.Quit );
+                AnalyticsTools.TriggerOutlandStatus( ( gameInstance != null ? gameInstance.OutlandInfo.MapId : OutlandId ).ToString(), GameAnalytics.OutlandType.OTHER, OutlandStatus.Quit );
             }
 
             if ( mOutlandType == EOutlandType.EOUTLAND_NOEND )
