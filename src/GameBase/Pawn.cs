@@ -1099,7 +1099,7 @@ namespace GameBase
             case ItemType.BULLET:
 				if(!Dead)
 				{
-					SetArmorHit((int)currentItem.Param1);
+					PickupAmmo(p.ItemTypeId);
 				}
 				break;
 			default:
