@@ -427,10 +427,10 @@ namespace GameBase
                 {
                     long frameEndTick = DateTime.UtcNow.Ticks;
                     long offset = Environment.TickCount * 10000L;
-                    // Drift in 100 ns units. A 5000 threshold is 0.5 ms of disagreement between
-                    // the two clocks since the last baseline.
+                    // Drift in 100 ns units. The threshold is 5000 ms, converted as TickCount is
+                    // above, of disagreement between the two clocks since the last baseline.
                     float tickDelta = Mathf.Abs((offset - tick2) - (frameEndTick - tick1));
-                    if (tickDelta > 5000f)
+                    if (tickDelta > 5000 * 10000f)
                     {
                         // The baselines are re-taken only on a mismatch. Without one, both clocks
                         // keep measuring from the older point.
