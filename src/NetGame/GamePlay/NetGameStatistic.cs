@@ -54,11 +54,12 @@ namespace NetGame.GamePlay
 
         public void ReceivePlayerInfoStatistic(uint Cid, int KillCount, int DeadCount, int RespawnCount)
         {
-            // Only the first record for a cid is stored; a later record for the same cid leaves
-            // the earlier counts unchanged.
+            // The first record for a cid makes its entry; a later record for the same cid
+            // replaces the counts.
             if (!PlayerInfoManager.ContainsKey(Cid))
             {
                 PlayerInfoManager.Add(Cid, new Dictionary<StatisticType, int>());
+            }
                 if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92148)))
                 {
                     PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92152), KillCount);
@@ -77,7 +78,6 @@ namespace NetGame.GamePlay
                 }
                 else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92180)] = RespawnCount;
 
-            }
         }
 
         public virtual void Destroy()
