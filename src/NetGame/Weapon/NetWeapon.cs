@@ -1355,8 +1355,8 @@ namespace NetGame.Weapon
 
             if (!isFire)
             {
-                // Without a left click, a scripted fire trigger can still fire the current mode.
-                fireStates[CurrentMode] = TriggerManager.Instance.IsLaunchedEvent(TriggerEnum.TriggerEnum_Player_Fire);
+                // Without a left click, a scripted fire trigger can also fire the current mode.
+                fireStates[CurrentMode] |= TriggerManager.Instance.IsLaunchedEvent(TriggerEnum.TriggerEnum_Player_Fire);
             }
             else
             {
