@@ -150,10 +150,10 @@ namespace NetGame.Weapon.Projectile
                 root_collider.Clear();
                 if (hasTexture == false)
                 {
-                    return false;
+                    return true;
                 }
             }
-            return true;
+            return false;
         }
         protected void ApplyExplosionDamage(Vector3 position)
         {
