@@ -698,7 +698,7 @@ namespace NetGame.Weapon.WeapFire
             int leftPenetrateCount = PropertyStatic.PenetrateCount;
 
             float distance2LeftRange = 1000.0f;
-            float leftSelfPenRange = 0.0f;
+            float leftSelfPenRange = PropertyStatic.PenetrateRangeFactor;
             // All hits from this one bullet share the same bullet id and piercing index, which
             // lets the receiver tell them apart.
             long localBulletNo = BulletGUID.GenerateBulletGUID();
