@@ -155,9 +155,9 @@ namespace NetGame.WeaponApp
 
             if ( !string.IsNullOrEmpty( BringUpAnim ) ) 
                 if ( AnimComponent.IsPlaying( BringUpAnim ) )
-                    return true;
+                    return false;
 
-            return false;
+            return true;
         }
 
         public IEnumerator PlayAnimWait(AnimParam animParam)
