@@ -107,13 +107,13 @@ public class CharacterCounterData : ObNPMemberBase {
     public void ResetCounter(uint counterId) {
         if (counterDict.ContainsKey(counterId) == false) return;
 
-        // Zeroes the grouped entry and then drops the id, so later lookups by id return null while
-        // the group still holds the zeroed counter.
+        // Drops the counter from its group and then the id, so the server's next node for that
+        // id makes a new counter that joins the group once.
         uint eventId = counterDict[counterId].Data.EventId;
         List<Counter> l = activityDict[eventId];
         for (int i = 0; i < l.Count; i++) {
             if (l[i].CounterId == counterId) {
-                l[i].Count = 0;
+                l.RemoveAt(i);
                 break;
             }
         }
