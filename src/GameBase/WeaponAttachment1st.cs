@@ -359,9 +359,10 @@ namespace GameBase
             Vector3 offsetPos = cameraRoot.position - mWpnCameraLocalOffset.transform.position;
             mMeshObjs[0].transform.position += offsetPos;
 
-            // Needs the shell link child found above, otherwise this throws. LateUpdate offsets
-            // the slot from this rest position.
-            mWpnCameraBoltBackLocalPos = mSlotTrans.localPosition;
+            // Only a model with the shell link child found above has a slot. LateUpdate offsets
+            // it from this rest position.
+            if (mSlotTrans != null)
+                mWpnCameraBoltBackLocalPos = mSlotTrans.localPosition;
 
             if (mMeshObjs[FirstArmIndex] != null)
             {
@@ -1026,7 +1027,8 @@ namespace GameBase
 
                 // The shell slot moves opposite to the sway. When the camera stops turning, it
                 // eases back to the rest position captured at load.
-                mSlotTrans.localPosition = mWpnCameraBoltBackLocalPos - new Vector3(mAttachXLast, mAttachYLast, 0);
+                if (mSlotTrans != null)
+                    mSlotTrans.localPosition = mWpnCameraBoltBackLocalPos - new Vector3(mAttachXLast, mAttachYLast, 0);
             }
 
             ApplyClientWeaponCameraBobbing();
