@@ -6,7 +6,7 @@ namespace GameGuide.Newbie
 {
     /// <summary>
     /// Entered when GameHallWin opens; it shows the equipment bubble and moves the hint on to
-    /// upgrading the weapon.
+    /// the free-in-hall step.
     /// </summary>
     public class ConfirmTrainAward : GuideStateBase<ConfirmTrainAward>
     {
@@ -19,7 +19,7 @@ namespace GameGuide.Newbie
         {
             base.IntoState(isRestore);
             GameHallBhvr.Instance.ShowEquipmentBubble();
-            GuideBhvr.Instance.SetShowType(GuideBhvr.ShowType.NewbieUpgradeWeapon);
+            GuideBhvr.Instance.SetShowType(GuideBhvr.ShowType.NewbieFreeInHall);
         }
     }
 }

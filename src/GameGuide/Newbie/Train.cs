@@ -23,9 +23,9 @@ namespace GameGuide.Newbie
 				UserMessageTips.Show((int)ETipsID.ePleaseMakeTraining);
 			} else 
 			{
-				// Raises the next trigger at once, which moves on to ConfirmTrainAward, since that
-				// state accepts any sub-condition only if the types match.
-				GuideTools.TriggerCondition(GuideCondition.ChangeDummyGrade, typeof(GameHallWin));
+				// Raises the next state's own trigger at once, the hall window's opening, which
+				// moves on to ConfirmTrainAward.
+				GuideTools.TriggerCondition(GuideCondition.OpenWin, typeof(GameHallWin));
 			}
         }
     }

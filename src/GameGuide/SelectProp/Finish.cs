@@ -3,7 +3,7 @@ using A;
 namespace GameGuide.SelectProp
 {
     /// <summary>
-    /// Any ClickBtn accepts this step; on entry start stays locked and the mask stops.
+    /// Any ClickBtn accepts this step; on entry start is unlocked and the mask stops.
     /// </summary>
     public class Finish : GuideStateBase<Finish>
     {
@@ -16,7 +16,7 @@ namespace GameGuide.SelectProp
         public override void IntoState(bool isRestore)
         {
             base.IntoState(isRestore);
-            SelectPropsBhvr.Instance.UnlockGameStart (false);
+            SelectPropsBhvr.Instance.UnlockGameStart (true);
             GuideMaskBhvr.Instance.ForceStop();
         }
     }
