@@ -476,14 +476,17 @@ public class GameStart : MonoBehaviour, ObNPMemberBase
 			case UpdateController.UpdateState.Installing:
 				HideAllBelnoRaDownloaderUI();
 				this.ProgressBar.SetActive(true);
+				this.ProgressBar.SetProgress(LoadingBar.Type.Installing, progress, param1, param2);
 				break;
 			case UpdateController.UpdateState.Updating:
 				HideAllBelnoRaDownloaderUI();
 				this.ProgressBar.SetActive(true);
+				this.ProgressBar.SetProgress(LoadingBar.Type.Updating, progress, param1, param2);
 				break;
 			case UpdateController.UpdateState.Checking:
 				HideAllBelnoRaDownloaderUI();
 				this.ProgressBar.SetActive(true);
+				this.ProgressBar.SetProgress(LoadingBar.Type.Checking, progress, param1, param2);
 				break;
 		}
 
