@@ -957,11 +957,11 @@ namespace NetGame.Player
 
             if (!CharMotor.inputJump)
             {
-                isJump = ((MoveParam.phyState == PhysicsState.Ground) == true) ? 1 : 0;
+                isJump = ((MoveParam.phyState == PhysicsState.Ground) == true) ? 0 : 1;
             }
             else
             {
-                isJump = 0;
+                isJump = 1;
             }
 
             Vector3 velocity = GetVelocity();
