@@ -30,6 +30,9 @@ namespace ResManage
 
         private Dictionary<CameraAnimCsv.AnimType, AnimListObj> mDic;
         private bool mLoadFlag;
+        /// <summary>The callbacks of the calls made since the load started, till it is done.</summary>
+        private DownloadCallback mLoadingCallback;
+        private bool mLoaded;
 
         void Init()
         {
@@ -56,6 +59,13 @@ namespace ResManage
         {
             if (mLoadFlag)
             {
+                // While the lists are still loading, the callback waits for them.
+                if (!mLoaded)
+                {
+                    mLoadingCallback += callback;
+                    return;
+                }
+
                 if (callback != null)
                 {
                     callback();
@@ -65,6 +75,7 @@ namespace ResManage
             }
 
             mLoadFlag = true;
+            mLoadingCallback = callback;
             ResKit.ObjCache.StartDownload(CameraAnimCsv.Instance.GetBundleUrls(), () =>
             {
                 // Walks every AnimType from Zhuangshu up to, but not including, Invalid, so the
@@ -83,9 +94,10 @@ namespace ResManage
                     mDic.Add(i, container);
                 }
 
-                if (callback != null)
+                mLoaded = true;
+                if (mLoadingCallback != null)
                 {
-                    callback();
+                    mLoadingCallback();
                 }
 
              
