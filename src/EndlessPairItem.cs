@@ -19,9 +19,14 @@ public class EndlessPairItem : EndlessItem
 		{
 			pair = dataOffer as EndlessDataPair;
 		}
+		else if (dataOffer != null)
+		{
+			pair = new EndlessDataPair();
+			pair.Provider.Add(dataOffer);
+		}
 		
-		// Data that is not an EndlessDataPair leaves the sub-items unchanged, and OnSetDataDone is
-		// not called for it.
+		// Data that is not an EndlessDataPair fills the first sub-item alone; null data leaves the
+		// sub-items unchanged, and OnSetDataDone is not called for it.
 		if (pair != null) 
 		{
 			// Sub-items beyond the pair's provider count are hidden, so a short pair leaves the
