@@ -59,6 +59,24 @@ namespace Game.Tests
             Assert.True(Until(() => Coins() == start + 700 && GameContext.GetInstance().GetCoin(ECoinFamily.E_CoinFamily_Energy) > 0));
         }
 
+        /// <summary>
+        /// A quest's counter reset as the quests' clear resets it, then sent again as the re-ask of
+        /// the counters brings it, stands once in its event's group.
+        /// </summary>
+        [Fact]
+        public void AResetCounterSentAgainStandsOnceInItsEventGroup()
+        {
+            OpenHall("ann", "Ann");
+            CharacterDataHub hub = GameContext.GetInstance();
+            uint counterId = GameContext.Quest.GetTaskById(1003).CounterId;
+            uint eventId = hub.GetCounterData(counterId).Data.EventId;
+            // The start point: CharacterQuestData's clear, then ReAskActivityQuest's ask.
+            hub.ResetCounter(counterId);
+            ChatRequester.AskPlayerStateInfo(EPlayerInfoTag.Counter, 0);
+            Assert.True(Until(() => hub.GetCounterData(counterId) != null));
+            Assert.Single(hub.GetCounters().GetGroupListByEventType((EEventId)eventId), c => c.CounterId == counterId);
+        }
+
         [Fact]
         public void ACDKeyUnknownToItsTableIsRefusedAndAKnownOneSendsItsGiftAsAMail()
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using GameBase;
 using Gameplay;
@@ -98,6 +99,22 @@ namespace Game.Tests
             Assert.True(Open<NoEndTotalReward>());
             Input("click NoEndTotalRewardBhvr/OnConfirm");
             Assert.Equal(LevelType.Hall, SwitchCalledBack().Type);
+        }
+
+        /// <summary>
+        /// An endless run left without continuing once its gameplay is gone still reports its
+        /// record, which settles the run on the server.
+        /// </summary>
+        [Fact]
+        public void AnEndlessRunLeftAfterItsGameplayIsGoneStillReportsItsRecord()
+        {
+            GamePlay play = Begin("noend", 10001);
+            GameServer.Character character = ((GameServer.World)typeof(GameServer.Server).GetField("mWorld", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server)).Characters.Values.Single(c => c.Name == "noend");
+            Assert.True(Until(() => character.LevelOutland == 10001));
+            // The start point: the gameplay's teardown, then the exit without continue.
+            play.Destroy();
+            GameStatistic.Instance.SendToServer_EndlessOutlandNotContinue(10001);
+            Assert.True(Until(() => character.LevelOutland == 0));
         }
 
         [Fact]

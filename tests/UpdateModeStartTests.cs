@@ -47,6 +47,8 @@ namespace Game.Tests
                     SceneManager.LoadScene(Program.BootScene);
                     Boot(() => GameStart.Instance != null && GameStart.Instance.NormalMessageBox.Buttons[0].Message.functionName == "HandleButtonMessage");
                     Assert.Equal(UpdateController.UpdateState.Checking, UpdateController.State);
+                    // The bar shows the check's progress (UpdateProgress(0, 0) counts as whole).
+                    Assert.Equal("100%", GameStart.Instance.ProgressBar.Labels[1].text);
                     GameStart.Instance.NormalMessageBox.Buttons[0].Message.gameObject.SendMessage("OnClick");
                     loginOpen = Boot(() => BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance() != null
                         && BehaviourLocator<LoginWindow, LoginBhvr>.GetInstance().isActive);
