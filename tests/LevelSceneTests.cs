@@ -16,6 +16,22 @@ namespace Game.Tests
     /// </summary>
     public class LevelSceneTests : ServerTest
     {
+        /// <summary>
+        /// The camera animation lists asked for by a second level's setup (GamePlay.SetupLevelComponents)
+        /// while the first's load still runs are called back once the load is done, not before.
+        /// </summary>
+        [Fact]
+        public void CameraAnimationListsAskedForAgainWhileLoadingWaitForTheLoad()
+        {
+            typeof(ResManage.CameraAnimManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            int first = 0, second = 0;
+            ResManage.CameraAnimManager.Instance.LoadCameraAnimList(() => first++);
+            ResManage.CameraAnimManager.Instance.LoadCameraAnimList(() => second++);
+            Assert.Equal(0, second);
+            Assert.True(Until(() => first == 1));
+            Assert.Equal(1, second);
+        }
+
         [Fact]
         public void TheLevelsTurretActionMountsThePlayerOnTheScenesTurret()
         {
