@@ -957,7 +957,7 @@ namespace NetGame.Player
 
             if (!CharMotor.inputJump)
             {
-                isJump = ((MoveParam.phyState == PhysicsState.Ground) == true) ? 0 : 1;
+                isJump = ((MoveParam.phyState == PhysicsState.Jump) == true) ? 1 : 0;
             }
             else
             {
