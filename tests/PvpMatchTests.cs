@@ -317,6 +317,66 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The right button held on a weapon with drag-to-look (as BringUp sets it for a prop item),
+        /// with no left click and no scripted fire trigger, fires the weapon's normal mode. The
+        /// weapon's own tick never samples the input: the level's Tick stops at the main pawn's
+        /// UpdateMovement (line 639) before it comes to the weapon, and the weapon stays Hidden
+        /// (NetWeapon.WeaponTick returns at line 799), the pawn's switch to it waiting for the
+        /// appearance the weapon of item 0 never gets. So the test makes the call
+        /// HandleFireInput makes, __tickFiring.
+        /// </summary>
+        [Fact]
+        public void TheRightButtonDraggingToLookFiresTheNormalMode()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                NetPlayerPawn mine = Battle(level).mine;
+                NetGame.Weapon.NetWeapon weapon = level.GetNetActors<NetGame.Weapon.NetWeapon>().Single(w => w.Owner == mine);
+                Assert.Equal((int)NetGame.Weapon.EFireMode.MODE_NORMAL, weapon.CurrentMode);
+                InputManager.Instance.HasDragToLook = true;
+                // The stand-in's KeyCode names no Mouse1: the right button is the one after Mouse0.
+                UnityEngine.Input.SetKey(KeyCode.Mouse0 + 1, true);
+                Assert.True(Until(() => InputManager.Instance.GetKey(BindingKeyEnum.BK_RIGHT)));
+                bool[] fire = new bool[(int)NetGame.Weapon.EFireMode.MODE_NUM];
+                typeof(NetGame.Weapon.NetWeapon).GetMethod("__tickFiring", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(weapon, new object[] { fire });
+                UnityEngine.Input.SetKey(KeyCode.Mouse0 + 1, false);
+                InputManager.Instance.HasDragToLook = false;
+                Assert.True(fire[(int)NetGame.Weapon.EFireMode.MODE_NORMAL]);
+            }
+        }
+
+        /// <summary>
+        /// The main player's jump goes with its move: the jump button's request makes the player
+        /// controller jump the pawn, and the move the pawn then sends (Move_Start, which the test
+        /// client gets as it is sent: velocity, position, jump) says it is jumping. The pawn's Tick
+        /// stops at UpdateMovement (line 639) before SyncPhysicsState, so the test makes that call,
+        /// with the velocity the controller's ApplyMovement sets for a move.
+        /// </summary>
+        [Fact]
+        public void TheMainPlayersJumpGoesWithItsMove()
+        {
+            NetGameLevel level = EnterMatch();
+            using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
+            {
+                NetPlayerPawn mine = Battle(level).mine;
+                CrosshairState.Instance.JumpRequested = true;
+                bool jumped = Until(() => mine.CharMotor.inputJump);
+                CrosshairState.Instance.JumpRequested = false;
+                Assert.True(jumped);
+                mine.SetVelocity(Vector3.forward);
+                typeof(NetPlayerPawnBase).GetMethod("SyncPhysicsState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mine, null);
+                Assert.True(Until(() => other.Has(mine.ActorId, PRCFuncProtocol.RPC_AC_Move_Start)));
+                byte[] args;
+                lock (other) args = other.Calls.First(c => c.actor == mine.ActorId && c.func == PRCFuncProtocol.RPC_AC_Move_Start).args;
+                Vector3 velocity, position;
+                bool isJump;
+                new RPCStreamParser(args).Out(out velocity).Out(out position).Out(out isJump);
+                Assert.True(isJump);
+            }
+        }
+
+        /// <summary>
         /// A player whose connection drops mid-battle leaves: the other client loses its actors and
         /// wins the match; a login with a hash that is not the room's is refused.
         /// </summary>
