@@ -1,3 +1,4 @@
+using System.Reflection;
 using GameAI;
 using GameBase;
 using Gameplay;
@@ -23,7 +24,7 @@ namespace Game.Tests
         [Fact]
         public void CameraAnimationListsAskedForAgainWhileLoadingWaitForTheLoad()
         {
-            typeof(ResManage.CameraAnimManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            typeof(ResManage.CameraAnimManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             int first = 0, second = 0;
             ResManage.CameraAnimManager.Instance.LoadCameraAnimList(() => first++);
             ResManage.CameraAnimManager.Instance.LoadCameraAnimList(() => second++);

@@ -427,8 +427,8 @@ namespace GameBase
                 {
                     long frameEndTick = DateTime.UtcNow.Ticks;
                     long offset = Environment.TickCount * 10000L;
-                    // Drift in 100 ns units. The threshold is 5000 ms, converted as TickCount is
-                    // above, of disagreement between the two clocks since the last baseline.
+                    // Drift in 100 ns units. The threshold is 5000 ms of disagreement between the
+                    // two clocks since the last baseline, converted as TickCount is above.
                     float tickDelta = Mathf.Abs((offset - tick2) - (frameEndTick - tick1));
                     if (tickDelta > 5000 * 10000f)
                     {

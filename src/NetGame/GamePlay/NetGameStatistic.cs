@@ -60,24 +60,23 @@ namespace NetGame.GamePlay
             {
                 PlayerInfoManager.Add(Cid, new Dictionary<StatisticType, int>());
             }
-                if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92148)))
-                {
-                    PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92152), KillCount);
-                }
-                else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92156)] = KillCount;
+            if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92148)))
+            {
+                PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92152), KillCount);
+            }
+            else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92156)] = KillCount;
 
-                if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92160)))
-                {
-                    PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92164), DeadCount);
-                }
-                else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92168)] = DeadCount;
+            if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92160)))
+            {
+                PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92164), DeadCount);
+            }
+            else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92168)] = DeadCount;
 
-                if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92172)))
-                {
-                    PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92176), RespawnCount);
-                }
-                else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92180)] = RespawnCount;
-
+            if (!PlayerInfoManager[Cid].ContainsKey((StatisticType)(byte)ConstantTable.GetInt(92172)))
+            {
+                PlayerInfoManager[Cid].Add((StatisticType)(byte)ConstantTable.GetInt(92176), RespawnCount);
+            }
+            else PlayerInfoManager[Cid][(StatisticType)(byte)ConstantTable.GetInt(92180)] = RespawnCount;
         }
 
         public virtual void Destroy()
