@@ -239,7 +239,7 @@ namespace GameUpdate
                     int totalsize = 0;
                     List<string> list = UpdateUtil.CalcMissingFileList(UpdateFileUtil.LoadLocalConfigFile(UpdateFileUtil.CalcRelPathByDownloadType(fileListType)), out totalsize, null);
                     mNeedDownloadSize += totalsize;
-                    if (param.ProcType == EProcessType.DETECT)
+                    if (param.ProcType == EProcessType.PHOTOCOPY)
                     {
                         foreach (string str2 in list)
                         {
@@ -252,17 +252,17 @@ namespace GameUpdate
                     mListFileCount--;
                     if (ClientDef.UpdateMode == UpdateMode.SELF)
                     {
-                        if (param.DownloadType == EDownloadType.GLOBAL_FILE_LIST)
+                        if (fileListType == EDownloadType.GLOBAL_FILE_LIST)
                         {
                             DownloadFile(EDownloadType.VERSION_FILE_LIST, param.ProcType, "list.ini");
                             mListFileCount++;
                         }
-                        else if (mIsCheck && (param.DownloadType == EDownloadType.VERSION_FILE_LIST))
+                        else if (mIsCheck && (fileListType == EDownloadType.VERSION_FILE_LIST))
                         {
                             CheckFinish(mNeedDownloadSize);
                         }
                     }
-                    else if ((ClientDef.UpdateMode == UpdateMode.CYCLE) && (mIsCheck && (param.DownloadType == EDownloadType.UPDATE_FILE)))
+                    else if ((ClientDef.UpdateMode == UpdateMode.CYCLE) && (mIsCheck && (fileListType == EDownloadType.GLOBAL_FILE_LIST)))
                     {
                         CheckFinish(mNeedDownloadSize);
                     }
