@@ -377,19 +377,27 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A player whose connection drops mid-battle leaves: the other client loses its actors and
-        /// wins the match; a login with a hash that is not the room's is refused.
+        /// A player whose connection drops mid-battle leaves: the other client loses its actors (its
+        /// weapon gone is no main player's weapon gone) and wins the match; a login with a hash that
+        /// is not the room's is refused.
         /// </summary>
         [Fact]
         public void APlayerWhoDropsOutLosesTheMatchAndAStrangerIsRefused()
         {
             NetGameLevel level = EnterMatch();
+            int mainWeaponsDestroyed = 0;
+            NetGame.Event.OnNetMainCharWeaponDestroy count = weapon => mainWeaponsDestroyed++;
+            EventCenter.Instance.Register(count);
             using (TestClient other = new TestClient(RoomHash, RoomId, OtherCid))
             {
                 Battle(level);
                 Assert.Throws<Xunit.Sdk.EqualException>(() => new TestClient(RoomHash + 1, RoomId, OtherCid + 1));
             }
             Assert.True(Until(() => level.GetNetActors<NetPlayerPawn>().Count == 1 && NetGamePlay.Instance.ModeState == GamePlayModeState.Finishing));
+            // The leaver's weapon went with it, and it was not the main player's.
+            EventCenter.Instance.Unregister(count);
+            Assert.Single(level.GetNetActors<NetGame.Weapon.NetWeapon>());
+            Assert.Equal(0, mainWeaponsDestroyed);
             Assert.True(Until(() => ((NetGameStatisticTeam)NetGameStatistic.Instance).VictoryCampIndex == 0));
         }
 

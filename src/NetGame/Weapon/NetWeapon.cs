@@ -290,7 +290,8 @@ namespace NetGame.Weapon
             {
                 owner.CarryWeapons.Remove(this);
 
-                EventCenter.Instance.Trigger<OnNetMainCharWeaponDestroy>(this);
+                if (owner.IsMainChar)
+                    EventCenter.Instance.Trigger<OnNetMainCharWeaponDestroy>(this);
             }
 
             if (Attachment1st != null)
