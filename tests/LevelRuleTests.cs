@@ -64,6 +64,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMonsterFromAPointWithAShareOfItsHpKeepsThatShareOnceLoaded()
+        {
+            GamePlay play = Begin("rules10", 1001);
+            AIPawn spawned = null;
+            GameFlow.GetEventCenter().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
+            // npc 10201 (2500 HP) from a point that spawns it at half its HP; its load ends with the spawn event.
+            NpcSpawnPoint point = new NpcSpawnPoint();
+            point.NpcId = 10201;
+            point.HPpercent = 0.5f;
+            AIPawn monster = AIPawn.CreateBot(new NpcSpawnData(point), play.GameLevel);
+            Assert.True(Until(() => spawned == monster));
+            Assert.Equal(1250f, monster.Health);
+        }
+
+        [Fact]
         public void ASpawnPointWaitsItsDelayAndSpawnsOneMonsterAtATimeUpToItsCount()
         {
             GamePlay play = Begin("rules2", 1001);

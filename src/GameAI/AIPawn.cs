@@ -417,7 +417,7 @@ namespace GameAI
             UseProperty.EffectGroupId = CastUtil.ParseInt(nt_table[this.NpcId]["effect_reource_group"]);
             UseProperty.MaxHp = CastUtil.ParseInt(nt_table[this.NpcId]["hp"]);
             // HPpercent is clamped to 0..1, so 0.5 with hp 200 gives 100 health here. ResetHealth
-            // in OnAssetsLoaded later sets health to MaxHealth.
+            // in OnAssetsLoaded later takes the same share of MaxHealth.
             float percent = Mathf.Clamp01(SpawnData.HPpercent);
             Health = UseProperty.MaxHp * percent;
             UseProperty.Armor = CastUtil.ParseFloat(nt_table[this.NpcId]["armor"]);
@@ -641,7 +641,7 @@ namespace GameAI
         }
         protected void ResetHealth()
         {
-            Health = MaxHealth;
+            Health = MaxHealth * Mathf.Clamp01(SpawnData.HPpercent);
         }
         protected virtual StrengthBase.MosterPropertyType[] GetMonsterPropertyTypes()
         {
