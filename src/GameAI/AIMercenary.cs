@@ -350,9 +350,9 @@ public class AIMercenary : AIPawn, IShowPawnName
         {
             if (m_skillItemList[i] == null)
                 continue;
-            // Only skill types from DMG up to, but not including, LIFESTEAL add a
+            // Only skill types from DMG up to and including LIFESTEAL add a
             // bonus. Null entries and other types are skipped.
-            if (m_skillItemList[i].type >= MercenarySkillInfo.SkillItem.SkillType.DMG && m_skillItemList[i].type < MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)
+            if (m_skillItemList[i].type >= MercenarySkillInfo.SkillItem.SkillType.DMG && m_skillItemList[i].type <= MercenarySkillInfo.SkillItem.SkillType.LIFESTEAL)
             {
                 if (m_skillItemList[i].type == MercenarySkillInfo.SkillItem.SkillType.DMG)
                 {
