@@ -98,13 +98,23 @@ public class NPCStrengthCoefCsv
         float theta = min_data.BattleStrength == max_data.BattleStrength ? 1f : (strength - max_data.BattleStrength) / (float)(min_data.BattleStrength - max_data.BattleStrength);
         NPCStrengthIntervalData low_data = NPCStrengthIntervalCsv.Instance.GetLowBound(strength);
         NPCStrengthIntervalData up_data = NPCStrengthIntervalCsv.Instance.GetUpBound(strength);
+        // As above: past the first or the last interval row, the one bound found stands for both.
+        if (low_data == null)
+        {
+            low_data = up_data;
+        }
+
+        if (up_data == null)
+        {
+            up_data = low_data;
+        }
 
         // Default to the last column when delta exceeds every bound.
         int param_index = mParamCnt - 1;
         // Pick the first column whose bound, blended with the same theta, is at least delta.
         for (int i = 0; i < mParamCnt; i += 1)
         {
-            if (delta <= low_data.Params[i] + theta * (up_data.Params[i] - low_data.Params[i]))
+            if (delta <= up_data.Params[i] + theta * (low_data.Params[i] - up_data.Params[i]))
             {
                 param_index = i;
                 break;

@@ -63,7 +63,7 @@ public class NPCStrengthIntervalCsv
         // Descending order returns the highest strength at or below the target.
         var result = from p in mDic.Values where p.BattleStrength <= strength orderby p.BattleStrength descending select p;
         List<NPCStrengthIntervalData> lst = result.ToList();
-        // Null when no row is at or below the strength; callers index Params without checking.
+        // Null when no row is at or below the strength.
         if (lst.Count > 0)
         {
             return lst[0];
