@@ -1,12 +1,12 @@
 namespace GameIAP
 {
     /// <summary>
-    /// CNY is 0, so an unset currency field reads as CNY.
+    /// CurrencyTypeCNY is 0, so an unset currency field reads as CNY.
     /// </summary>
     public enum CurrencyType
     {
-        CNY,
-        USD,
+        CurrencyTypeCNY,
+        CurrencyTypeUSD,
     }
 
     public enum CheckResroreType
