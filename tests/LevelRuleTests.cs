@@ -69,7 +69,8 @@ namespace Game.Tests
             GamePlay play = Begin("rules10", 1001);
             AIPawn spawned = null;
             GameFlow.GetEventCenter().Register<LocalGame.Event.OnSpawnAI>(ai => spawned = ai);
-            // npc 10201 (2500 HP) from a point that spawns it at half its HP; its load ends with the spawn event.
+            // npc 10201 (2500 HP) from a point that spawns it at half its HP; its load ends with
+            // the spawn event.
             NpcSpawnPoint point = new NpcSpawnPoint();
             point.NpcId = 10201;
             point.HPpercent = 0.5f;

@@ -1014,7 +1014,8 @@ namespace NetGame.Player
                     {
                         // This is the part of the segment not yet simulated. For example, with
                         // Time 0.30 and LocalTime 0.25, only 0.05 s is simulated here, and 0.05 is
-                        // taken off the frame delta. A segment already run past its Time takes nothing.
+                        // taken off the frame delta. A segment already run past its Time takes
+                        // nothing.
                         float framreDt = moveData.Time - moveData.LocalTime;
                         if (framreDt > 0)
                         {

@@ -1535,6 +1535,7 @@ namespace NetGame.Weapon
                             // A reload request not taken above is dropped, so it cannot block
                             // fire sampling on the next frames.
                             ClearReloadInput();
+
                             // Sends start and stop only on changes between the current firing
                             // state and the sampled input, so held input produces one start rather
                             // than one per frame.
